@@ -1,0 +1,9 @@
+/// <summary>
+/// None is 0, so a default-initialised value selects no orientation.
+/// </summary>
+public enum CurvyOrientation
+{
+	None,
+	Tangent,
+	ControlPoints
+}

@@ -1,0 +1,14 @@
+public class LabMenu
+{
+	public bool isSettingEnable;
+
+	public bool isShowing;
+
+	public int iShowType;
+
+	public string[] strMenu;
+
+	public int[] iMenuState;
+
+	public int iCount;
+}

@@ -1,0 +1,62 @@
+using UnityEngine;
+using System.Runtime.CompilerServices;
+using System.IO;
+
+/// <summary>
+/// Lab object whose saved state is its chemical contents followed by its vessel state; it can also
+/// take both from another LabObjectChem.
+/// </summary>
+public class LabObjectChem : LabObject
+{
+	public GameObject gmeLiuShui;
+
+	public LabRongQi labRongQi;
+
+	public ChemContainer chemContainer;
+
+	[MethodImpl(MethodImplOptions.NoInlining)]
+	public override void SubSave(BinaryWriter bw)
+	{
+		// Contents are written before vessel state, and SubLoad reads in the same order; changing
+		// one order without the other misreads the stream.
+		chemContainer.Save(bw);
+		labRongQi.Save(bw);
+	}
+
+	[MethodImpl(MethodImplOptions.NoInlining)]
+	public override void SubLoad(BinaryReader br)
+	{
+		chemContainer.Load(br);
+		labRongQi.Load(br);
+	}
+
+	[MethodImpl(MethodImplOptions.NoInlining)]
+	public override void SubCopy(LabObject from)
+	{
+		// This assigns the reference, so both objects share one ChemContainer afterwards, while
+		// labRongQi stays separate and receives field-by-field values. The casts throw
+		// InvalidCastException if from is not a LabObjectChem.
+		chemContainer = ((LabObjectChem)from).chemContainer;
+		labRongQi.oldTalmeRelDeg = ((LabObjectChem)from).labRongQi.oldTalmeRelDeg;
+		labRongQi.isZhenDang = ((LabObjectChem)from).labRongQi.isZhenDang;
+		labRongQi.isJiaoBan = ((LabObjectChem)from).labRongQi.isJiaoBan;
+		labRongQi.speedZD = ((LabObjectChem)from).labRongQi.speedZD;
+		labRongQi.minRadZD = ((LabObjectChem)from).labRongQi.minRadZD;
+		labRongQi.maxRadZD = ((LabObjectChem)from).labRongQi.maxRadZD;
+		labRongQi.currentRadZD = ((LabObjectChem)from).labRongQi.currentRadZD;
+		labRongQi.lifeTimeZD = ((LabObjectChem)from).labRongQi.lifeTimeZD;
+		labRongQi.boolZD = ((LabObjectChem)from).labRongQi.boolZD;
+		labRongQi.isDaoZhi = ((LabObjectChem)from).labRongQi.isDaoZhi;
+		labRongQi.isDaoZhiAndInWater = ((LabObjectChem)from).labRongQi.isDaoZhiAndInWater;
+		labRongQi.isTalmeRel = ((LabObjectChem)from).labRongQi.isTalmeRel;
+		labRongQi.isForceDeg = ((LabObjectChem)from).labRongQi.isForceDeg;
+		labRongQi.forceDeg = ((LabObjectChem)from).labRongQi.forceDeg;
+		labRongQi.isReDrawAll = ((LabObjectChem)from).labRongQi.isReDrawAll;
+		labRongQi.isYiChu = ((LabObjectChem)from).labRongQi.isYiChu;
+		labRongQi.isFaMenOpen = ((LabObjectChem)from).labRongQi.isFaMenOpen;
+		labRongQi.yRongQi = ((LabObjectChem)from).labRongQi.yRongQi;
+		labRongQi.yBottomQD = ((LabObjectChem)from).labRongQi.yBottomQD;
+		labRongQi.maxHeightQD = ((LabObjectChem)from).labRongQi.maxHeightQD;
+		labRongQi.speedXiShuQD = ((LabObjectChem)from).labRongQi.speedXiShuQD;
+	}
+}

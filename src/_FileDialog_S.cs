@@ -1,0 +1,24 @@
+using SimpleFileBrowser;
+using UnityEngine;
+using UnityEngine.UI;
+using WindowsInput;
+
+public class _FileDialog_S : MonoBehaviour
+{
+    /// <summary>
+    /// Always returns an empty string; callers must treat "" as no file chosen.
+    /// </summary>
+    public string OpenFileDialog(string str1, string str2, string str3)
+    {
+        return "";
+    }
+
+    /// <summary>
+    /// Always returns an empty string, whatever the arguments.
+    /// </summary>
+    public string SaveFileDialog(string str1, string str2, string str3, string str4)
+    {
+        return "";
+    }
+
+}

@@ -1,0 +1,1033 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class _RongQiSetting_S : MonoBehaviour
+{
+	public GameObject gmePanelBase;
+
+	public GameObject gmeBaseButton;
+
+	public GameObject gmePanelChemContainer;
+
+	public GameObject gmeChemContainerButton;
+
+	public GameObject gmePanelChemReactant;
+
+	public GameObject gmeChemReactantButton;
+
+	public GameObject gmePanelTableTitleFCS;
+
+	public GameObject gmeTableContentYP;
+
+	public GameObject gmeTableContentFCS;
+
+	public GameObject gmeScrollbarVerticalYP;
+
+	public GameObject gmeScrollbarVerticalFCS;
+
+	public GameObject currentLineYP;
+
+	public GameObject currentLineFCS;
+
+	public InputField ShowNameInputField;
+
+	public InputField textInputField;
+
+	public Toggle toggleIsTextShadow;
+
+	public GameObject gmePanelTextColor;
+
+	public Slider sliderTextFontSize;
+
+	public Toggle toggleIsAuto;
+
+	public Toggle toggleIsManual;
+
+	public Toggle toggleIsHydronium;
+
+	public Toggle toggleIsDissolve;
+
+	public Slider sliderSpeed;
+
+	private LabObjectChem labObj;
+
+	public ChemContainer chemContainer;
+
+	private int iRowCountYP;
+
+	private int iRowCountFCS;
+
+	private int iPlayStation;
+
+	public Sprite JianTou;
+
+	private void Awake()
+	{
+		base.gameObject.name = "PanelRongQiSetting";
+		labObj = Lab3D.FindLabObjectByName(Lab3D.lastSelectedGmeObjName) as LabObjectChem;
+		if (labObj == null)
+		{
+			return;
+		}
+		// The panel edits a copy. labObj.chemContainer changes only when OnApply copies this back,
+		// so closing without Apply discards every edit.
+		chemContainer = new ChemContainer();
+		chemContainer.Copy(labObj.chemContainer);
+		// Substances held by the son object are merged into the working copy by symbol. A symbol
+		// already present has its mass, volume and mol added to the existing row, and a new symbol
+		// gets its own row. OnApply zeroes the son's amounts for this reason, so the merged totals
+		// are not counted twice.
+		if (labObj.chemContainer.sonLabObj != null)
+		{
+			// This local hides the field. Unqualified chemContainer in this block is the son
+			// object's container, and this.chemContainer is the panel's working copy.
+			ChemContainer chemContainer = labObj.chemContainer.sonLabObj.chemContainer;
+			for (int i = 0; i < chemContainer.yp.Count; i++)
+			{
+				int yPIndex = this.chemContainer.GetYPIndex(chemContainer.yp[i].symbol);
+				if (yPIndex == -1)
+				{
+					this.chemContainer.yp.Add(chemContainer.yp[i]);
+					// Appending to yp is assumed to grow yp_zhiliang, yp_tiji and yp_mol as well,
+					// so index Count - 1 is the new entry's slot. The += adds to whatever that
+					// slot already held rather than overwriting it.
+					this.chemContainer.yp_zhiliang[this.chemContainer.yp.Count - 1] += chemContainer.yp_zhiliang[i];
+					this.chemContainer.yp_tiji[this.chemContainer.yp.Count - 1] += chemContainer.yp_tiji[i];
+					this.chemContainer.yp_mol[this.chemContainer.yp.Count - 1] += chemContainer.yp_mol[i];
+				}
+				else
+				{
+					this.chemContainer.yp_zhiliang[yPIndex] += chemContainer.yp_zhiliang[i];
+					this.chemContainer.yp_tiji[yPIndex] += chemContainer.yp_tiji[i];
+					this.chemContainer.yp_mol[yPIndex] += chemContainer.yp_mol[i];
+				}
+			}
+		}
+		// This is a bubble sort, descending by mol. For mols [1, 3, 2] the order becomes [3, 2,
+		// 1]. Every parallel array is swapped with yp, so index k still describes the same
+		// substance in all of them. Any new per-substance array must be swapped here too, or its
+		// rows will drift.
+		for (int j = 0; j < this.chemContainer.yp.Count - 1; j++)
+		{
+			for (int k = 0; k < this.chemContainer.yp.Count - 1 - j; k++)
+			{
+				if (this.chemContainer.yp_mol[k] < this.chemContainer.yp_mol[k + 1])
+				{
+					ChemYP value = this.chemContainer.yp[k + 1];
+					this.chemContainer.yp[k + 1] = this.chemContainer.yp[k];
+					this.chemContainer.yp[k] = value;
+					float value2 = this.chemContainer.yp_zhiliang[k + 1];
+					this.chemContainer.yp_zhiliang[k + 1] = this.chemContainer.yp_zhiliang[k];
+					this.chemContainer.yp_zhiliang[k] = value2;
+					value2 = this.chemContainer.yp_tiji[k + 1];
+					this.chemContainer.yp_tiji[k + 1] = this.chemContainer.yp_tiji[k];
+					this.chemContainer.yp_tiji[k] = value2;
+					value2 = this.chemContainer.yp_mol[k + 1];
+					this.chemContainer.yp_mol[k + 1] = this.chemContainer.yp_mol[k];
+					this.chemContainer.yp_mol[k] = value2;
+					string text2 = this.chemContainer.yp_zhiliang_bl[k + 1];
+					this.chemContainer.yp_zhiliang_bl[k + 1] = this.chemContainer.yp_zhiliang_bl[k];
+					this.chemContainer.yp_zhiliang_bl[k] = text2;
+					text2 = this.chemContainer.yp_mol_bl[k + 1];
+					this.chemContainer.yp_mol_bl[k + 1] = this.chemContainer.yp_mol_bl[k];
+					this.chemContainer.yp_mol_bl[k] = text2;
+					int num = this.chemContainer.iType[k + 1];
+					this.chemContainer.iType[k + 1] = this.chemContainer.iType[k];
+					this.chemContainer.iType[k] = num;
+					value2 = this.chemContainer.chendian_mol[k + 1];
+					this.chemContainer.chendian_mol[k + 1] = this.chemContainer.chendian_mol[k];
+					this.chemContainer.chendian_mol[k] = value2;
+					value2 = this.chemContainer.chendian_mol_add[k + 1];
+					this.chemContainer.chendian_mol_add[k + 1] = this.chemContainer.chendian_mol_add[k];
+					this.chemContainer.chendian_mol_add[k] = value2;
+					value2 = this.chemContainer.chendian_mol_reduce[k + 1];
+					this.chemContainer.chendian_mol_reduce[k + 1] = this.chemContainer.chendian_mol_reduce[k];
+					this.chemContainer.chendian_mol_reduce[k] = value2;
+				}
+			}
+		}
+	}
+
+	/// <summary>
+	/// Play mode 1 is forced to 2 while the panel is open and edit mode is set to 0. OnDisable
+	/// restores the saved play value and sets edit mode to 1.
+	/// </summary>
+	private void Start()
+	{
+		iPlayStation = Lab3D.iPlayStation;
+		if (Lab3D.iPlayStation == 1)
+		{
+			Lab3D.iPlayStation = 2;
+		}
+		Lab3D.iEditStation = 0;
+		ShowPanelBase();
+		// labObj is looked up again here. Awake fills chemContainer only when the lookup there
+		// succeeded, so the chemContainer reads later in this method assume Awake found the same
+		// object.
+		foreach (LabObject labObj in Lab3D.labObjs)
+		{
+			if (labObj.name == Lab3D.lastSelectedGmeObjName)
+			{
+				this.labObj = labObj as LabObjectChem;
+				break;
+			}
+		}
+		if (this.labObj == null)
+		{
+			return;
+		}
+		ShowNameInputField.text = this.labObj.showName;
+		textInputField.text = this.labObj.textString;
+		toggleIsTextShadow.isOn = this.labObj.isTextShadow;
+		((Graphic)gmePanelTextColor.GetComponent<Image>()).color = this.labObj.textColor;
+		// The slider holds the font size divided by 100, and OnApply multiplies by 100. A text
+		// size of 40 shows as 0.4.
+		sliderTextFontSize.value = this.labObj.textSize / 100f;
+		// Auto and manual are kept mutually exclusive. Exactly one of the two toggles is on.
+		if (chemContainer.isAutoFanYing)
+		{
+			toggleIsAuto.isOn = true;
+			toggleIsManual.isOn = false;
+		}
+		else
+		{
+			toggleIsAuto.isOn = false;
+			toggleIsManual.isOn = true;
+		}
+		toggleIsHydronium.isOn = chemContainer.isHydrogenion;
+		toggleIsDissolve.isOn = chemContainer.isDissolving;
+		sliderSpeed.value = chemContainer.fanYingSpeed;
+		RefreshYP("");
+		RefreshFCS("");
+	}
+
+	/// <summary>
+	/// This runs on every disable, including the Destroy in OnOK, and puts back the play state
+	/// saved in Start.
+	/// </summary>
+	private void OnDisable()
+	{
+		Lab3D.iPlayStation = iPlayStation;
+		Lab3D.iEditStation = 1;
+	}
+
+	private void Update()
+	{
+		if (gmePanelChemReactant.activeSelf)
+		{
+			if (Lab3D.showModel == "小屏")
+			{
+				// The FCS title row follows the content's x position, so it scrolls sideways with
+				// the table. The small-screen layout uses z = 1 and the others use 0, the same
+				// convention as the table positions below.
+				gmePanelTableTitleFCS.transform.localPosition = new Vector3(gmeTableContentFCS.transform.localPosition.x - 239f, gmePanelTableTitleFCS.transform.localPosition.y, 1f);
+			}
+			else
+			{
+				gmePanelTableTitleFCS.transform.localPosition = new Vector3(gmeTableContentFCS.transform.localPosition.x - 239f, gmePanelTableTitleFCS.transform.localPosition.y, 0f);
+			}
+		}
+		if (gmePanelChemContainer.activeSelf)
+		{
+			// Each wheel notch moves the scrollbar by one row, 1 / rowCount. With 10 rows a step
+			// is 0.1. With zero rows this divides by zero and gives infinity.
+			float axis = Input.GetAxis("Mouse ScrollWheel");
+			if (axis > 0f)
+			{
+				gmeScrollbarVerticalYP.GetComponent<Scrollbar>().value += 1f / (float)iRowCountYP;
+			}
+			else if (axis < 0f)
+			{
+				gmeScrollbarVerticalYP.GetComponent<Scrollbar>().value -= 1f / (float)iRowCountYP;
+			}
+		}
+		else if (gmePanelChemReactant.activeSelf)
+		{
+			float axis2 = Input.GetAxis("Mouse ScrollWheel");
+			if (axis2 > 0f)
+			{
+				gmeScrollbarVerticalFCS.GetComponent<Scrollbar>().value += 1f / (float)iRowCountFCS;
+			}
+			else if (axis2 < 0f)
+			{
+				gmeScrollbarVerticalFCS.GetComponent<Scrollbar>().value -= 1f / (float)iRowCountFCS;
+			}
+		}
+	}
+
+	public void ShowPanelBase()
+	{
+		gmePanelBase.SetActive(true);
+		gmePanelChemContainer.SetActive(false);
+		gmePanelChemReactant.SetActive(false);
+		// The active tab's button gets the orange normal color and the other two get white. The
+		// same ColorBlock is reused with only normalColor changed.
+		ColorBlock colors = ((Selectable)gmeBaseButton.GetComponent<Button>()).colors;
+		colors.normalColor = Lab3D.colorOrangeButton;
+		((Selectable)gmeBaseButton.GetComponent<Button>()).colors = colors;
+		colors.normalColor = Color.white;
+		((Selectable)gmeChemContainerButton.GetComponent<Button>()).colors = colors;
+		((Selectable)gmeChemReactantButton.GetComponent<Button>()).colors = colors;
+	}
+
+	public void ShowPanelChemContainer()
+	{
+		gmePanelBase.SetActive(false);
+		gmePanelChemContainer.SetActive(true);
+		gmePanelChemReactant.SetActive(false);
+		ColorBlock colors = ((Selectable)gmeChemContainerButton.GetComponent<Button>()).colors;
+		colors.normalColor = Color.white;
+		((Selectable)gmeBaseButton.GetComponent<Button>()).colors = colors;
+		colors.normalColor = Lab3D.colorOrangeButton;
+		((Selectable)gmeChemContainerButton.GetComponent<Button>()).colors = colors;
+		colors.normalColor = Color.white;
+		((Selectable)gmeChemReactantButton.GetComponent<Button>()).colors = colors;
+	}
+
+	public void ShowPanelChemReactant()
+	{
+		gmePanelBase.SetActive(false);
+		gmePanelChemContainer.SetActive(false);
+		gmePanelChemReactant.SetActive(true);
+		ColorBlock colors = ((Selectable)gmeChemReactantButton.GetComponent<Button>()).colors;
+		colors.normalColor = Color.white;
+		((Selectable)gmeBaseButton.GetComponent<Button>()).colors = colors;
+		colors.normalColor = Color.white;
+		((Selectable)gmeChemContainerButton.GetComponent<Button>()).colors = colors;
+		colors.normalColor = Lab3D.colorOrangeButton;
+		((Selectable)gmeChemReactantButton.GetComponent<Button>()).colors = colors;
+	}
+
+	public void SetTextColor()
+	{
+		GameObject gameObject = null;
+		// The host canvas depends on the lab mode. For any other mode gameObject stays null, and
+		// the medium and large layouts or SetParent then use a null object.
+		if (Lab3D.LabModel == "桌面虚拟")
+		{
+			gameObject = GameObject.Find("PPanelBase");
+		}
+		else if (Lab3D.LabModel == "实验室")
+		{
+			gameObject = GameObject.Find("UIPanelBase");
+		}
+		Vector3 position = Vector3.zero;
+		if (Lab3D.showModel == "小屏")
+		{
+			// On a small screen the color picker opens at screen center. Otherwise it opens at the
+			// host canvas position.
+			position = new Vector3((float)(Screen.width / 2), (float)(Screen.height / 2), 0f);
+		}
+		else if (Lab3D.showModel == "中屏" || Lab3D.showModel == "大屏")
+		{
+			position = new Vector3(gameObject.transform.position.x, gameObject.transform.position.y, 0f);
+		}
+		GameObject value = Object.Instantiate(Resources.Load("PanelColorSetting"), position, Quaternion.identity) as GameObject;
+		value.transform.SetParent(gameObject.transform);
+		value.transform.localScale = new Vector3(1f, 1f, 1f);
+		value.GetComponent<_ColorSetting_S>().color = ((Graphic)gmePanelTextColor.GetComponent<Image>()).color;
+		// The picker writes its result back to gmePanelTextColor's Image. OnApply reads the color
+		// from there.
+		value.GetComponent<_ColorSetting_S>().gmeReturn = gmePanelTextColor;
+	}
+
+	public void OnApplyClick()
+	{
+		OnApply();
+	}
+
+	/// <summary>
+	/// This returns false and changes nothing when the name fails a check. Success is what lets
+	/// OnOK close the panel.
+	/// </summary>
+	public bool OnApply()
+	{
+		// The empty check runs before Trim, so a name made only of spaces passes this test. It is
+		// then trimmed to empty and is not rejected again.
+		if (ShowNameInputField.text == "")
+		{
+			Lab3D.ShowMessageBox("错误", "名称不能为空！", 0, ShowNameInputField);
+			return false;
+		}
+		ShowNameInputField.text = ShowNameInputField.text.Trim();
+		// These prefixes are refused because names starting this way are rejected by this panel.
+		// Their meaning elsewhere is not shown here.
+		if (ShowNameInputField.text.StartsWith("Shadow "))
+		{
+			Lab3D.ShowMessageBox("错误", "名称的开头不合法！", 0, ShowNameInputField);
+			ShowNameInputField.ActivateInputField();
+			return false;
+		}
+		if (ShowNameInputField.text.StartsWith("Mirror "))
+		{
+			Lab3D.ShowMessageBox("错误", "名称的开头不合法！", 0, ShowNameInputField);
+			ShowNameInputField.ActivateInputField();
+			return false;
+		}
+		if (ShowNameInputField.text.StartsWith("在试管"))
+		{
+			Lab3D.ShowMessageBox("错误", "名称的开头不合法！", 0, ShowNameInputField);
+			ShowNameInputField.ActivateInputField();
+			return false;
+		}
+		if (ShowNameInputField.text.StartsWith("在烧杯"))
+		{
+			Lab3D.ShowMessageBox("错误", "名称的开头不合法！", 0, ShowNameInputField);
+			ShowNameInputField.ActivateInputField();
+			return false;
+		}
+		if (ShowNameInputField.text.StartsWith("在锥形瓶"))
+		{
+			Lab3D.ShowMessageBox("错误", "名称的开头不合法！", 0, ShowNameInputField);
+			ShowNameInputField.ActivateInputField();
+			return false;
+		}
+		if (ShowNameInputField.text.StartsWith("在量筒"))
+		{
+			Lab3D.ShowMessageBox("错误", "名称的开头不合法！", 0, ShowNameInputField);
+			ShowNameInputField.ActivateInputField();
+			return false;
+		}
+		if (ShowNameInputField.text.StartsWith("在广口瓶"))
+		{
+			Lab3D.ShowMessageBox("错误", "名称的开头不合法！", 0, ShowNameInputField);
+			ShowNameInputField.ActivateInputField();
+			return false;
+		}
+		if (ShowNameInputField.text.StartsWith("第"))
+		{
+			Lab3D.ShowMessageBox("错误", "名称的开头不合法！", 0, ShowNameInputField);
+			ShowNameInputField.ActivateInputField();
+			return false;
+		}
+		if (ShowNameInputField.text.StartsWith("孔"))
+		{
+			Lab3D.ShowMessageBox("错误", "名称的开头不合法！", 0, ShowNameInputField);
+			ShowNameInputField.ActivateInputField();
+			return false;
+		}
+		if (ShowNameInputField.text.StartsWith("号"))
+		{
+			Lab3D.ShowMessageBox("错误", "名称的开头不合法！", 0, ShowNameInputField);
+			ShowNameInputField.ActivateInputField();
+			return false;
+		}
+		// Path and wildcard characters, separators, brackets in both half- and full-width forms,
+		// and inner spaces are all refused. Every check uses the same error message.
+		if (ShowNameInputField.text.Contains("\\"))
+		{
+			Lab3D.ShowMessageBox("错误", "名称中不能有特殊字符！", 0, ShowNameInputField);
+			ShowNameInputField.ActivateInputField();
+			return false;
+		}
+		if (ShowNameInputField.text.Contains("/"))
+		{
+			Lab3D.ShowMessageBox("错误", "名称中不能有特殊字符！", 0, ShowNameInputField);
+			ShowNameInputField.ActivateInputField();
+			return false;
+		}
+		if (ShowNameInputField.text.Contains(":"))
+		{
+			Lab3D.ShowMessageBox("错误", "名称中不能有特殊字符！", 0, ShowNameInputField);
+			ShowNameInputField.ActivateInputField();
+			return false;
+		}
+		if (ShowNameInputField.text.Contains("*"))
+		{
+			Lab3D.ShowMessageBox("错误", "名称中不能有特殊字符！", 0, ShowNameInputField);
+			ShowNameInputField.ActivateInputField();
+			return false;
+		}
+		if (ShowNameInputField.text.Contains("?"))
+		{
+			Lab3D.ShowMessageBox("错误", "名称中不能有特殊字符！", 0, ShowNameInputField);
+			ShowNameInputField.ActivateInputField();
+			return false;
+		}
+		if (ShowNameInputField.text.Contains("\""))
+		{
+			Lab3D.ShowMessageBox("错误", "名称中不能有特殊字符！", 0, ShowNameInputField);
+			ShowNameInputField.ActivateInputField();
+			return false;
+		}
+		if (ShowNameInputField.text.Contains("<"))
+		{
+			Lab3D.ShowMessageBox("错误", "名称中不能有特殊字符！", 0, ShowNameInputField);
+			ShowNameInputField.ActivateInputField();
+			return false;
+		}
+		if (ShowNameInputField.text.Contains(">"))
+		{
+			Lab3D.ShowMessageBox("错误", "名称中不能有特殊字符！", 0, ShowNameInputField);
+			ShowNameInputField.ActivateInputField();
+			return false;
+		}
+		if (ShowNameInputField.text.Contains("|"))
+		{
+			Lab3D.ShowMessageBox("错误", "名称中不能有特殊字符！", 0, ShowNameInputField);
+			ShowNameInputField.ActivateInputField();
+			return false;
+		}
+		if (ShowNameInputField.text.Contains("、"))
+		{
+			Lab3D.ShowMessageBox("错误", "名称中不能有特殊字符！", 0, ShowNameInputField);
+			ShowNameInputField.ActivateInputField();
+			return false;
+		}
+		if (ShowNameInputField.text.Contains("（"))
+		{
+			Lab3D.ShowMessageBox("错误", "名称中不能有特殊字符！", 0, ShowNameInputField);
+			ShowNameInputField.ActivateInputField();
+			return false;
+		}
+		if (ShowNameInputField.text.Contains("）"))
+		{
+			Lab3D.ShowMessageBox("错误", "名称中不能有特殊字符！", 0, ShowNameInputField);
+			ShowNameInputField.ActivateInputField();
+			return false;
+		}
+		if (ShowNameInputField.text.Contains("("))
+		{
+			Lab3D.ShowMessageBox("错误", "名称中不能有特殊字符！", 0, ShowNameInputField);
+			ShowNameInputField.ActivateInputField();
+			return false;
+		}
+		if (ShowNameInputField.text.Contains(")"))
+		{
+			Lab3D.ShowMessageBox("错误", "名称中不能有特殊字符！", 0, ShowNameInputField);
+			ShowNameInputField.ActivateInputField();
+			return false;
+		}
+		if (ShowNameInputField.text.Contains(","))
+		{
+			Lab3D.ShowMessageBox("错误", "名称中不能有特殊字符！", 0, ShowNameInputField);
+			ShowNameInputField.ActivateInputField();
+			return false;
+		}
+		if (ShowNameInputField.text.Contains("，"))
+		{
+			Lab3D.ShowMessageBox("错误", "名称中不能有特殊字符！", 0, ShowNameInputField);
+			ShowNameInputField.ActivateInputField();
+			return false;
+		}
+		if (ShowNameInputField.text.Contains(" "))
+		{
+			Lab3D.ShowMessageBox("错误", "名称中不能有特殊字符！", 0, ShowNameInputField);
+			ShowNameInputField.ActivateInputField();
+			return false;
+		}
+		// Names must be unique across all lab objects, with the edited object itself excluded.
+		for (int i = 0; i < Lab3D.labObjs.Count; i++)
+		{
+			if (Lab3D.labObjs[i] != labObj && ShowNameInputField.text == Lab3D.labObjs[i].showName)
+			{
+				Lab3D.ShowMessageBox("错误", "名称重复！", 0, ShowNameInputField);
+				ShowNameInputField.ActivateInputField();
+				return false;
+			}
+		}
+		labObj.showName = ShowNameInputField.text;
+		labObj.textString = textInputField.text;
+		if (labObj.isTextShadow != toggleIsTextShadow.isOn)
+		{
+			labObj.isTextShadow = toggleIsTextShadow.isOn;
+		}
+		labObj.textColor = ((Graphic)gmePanelTextColor.GetComponent<Image>()).color;
+		if (labObj.textSize != sliderTextFontSize.value * 100f)
+		{
+			labObj.textSize = sliderTextFontSize.value * 100f;
+		}
+		chemContainer.isAutoFanYing = toggleIsAuto.isOn;
+		chemContainer.isHydrogenion = toggleIsHydronium.isOn;
+		chemContainer.isDissolving = toggleIsDissolve.isOn;
+		chemContainer.fanYingSpeed = sliderSpeed.value;
+		// The son's merged amounts now live in the copy written back below. Zeroing them here
+		// keeps the totals from being counted twice.
+		if (labObj.chemContainer.sonLabObj != null)
+		{
+			for (int j = 0; j < labObj.chemContainer.sonLabObj.chemContainer.yp.Count; j++)
+			{
+				labObj.chemContainer.sonLabObj.chemContainer.yp_zhiliang[j] = 0f;
+				labObj.chemContainer.sonLabObj.chemContainer.yp_tiji[j] = 0f;
+				labObj.chemContainer.sonLabObj.chemContainer.yp_mol[j] = 0f;
+			}
+		}
+		// The write-back comes last, after all validation, so a failed check leaves the real
+		// container untouched.
+		labObj.chemContainer.Copy(chemContainer);
+		LabRongQi.UpdateChemContainer(labObj.chemContainer, 0f);
+		return true;
+	}
+
+	public void OnOK()
+	{
+		if (OnApply())
+		{
+			Object.Destroy(base.gameObject);
+		}
+	}
+
+	/// <summary>
+	/// Turning one toggle off turns the other on, so neither mode can end up unset.
+	/// </summary>
+	public void OnIsAutoClick()
+	{
+		if (toggleIsAuto.isOn)
+		{
+			toggleIsManual.isOn = false;
+		}
+		else
+		{
+			toggleIsManual.isOn = true;
+		}
+	}
+
+	public void OnIsManualClick()
+	{
+		if (toggleIsManual.isOn)
+		{
+			toggleIsAuto.isOn = false;
+		}
+		else
+		{
+			toggleIsAuto.isOn = true;
+		}
+	}
+
+	/// <summary>
+	/// The add dialog receives the working copy itself, not a clone, so additions go straight into
+	/// the data this panel edits. It is expected to call RefreshYP through gmeParent.
+	/// </summary>
+	public void AddYP()
+	{
+		GameObject gameObject = Object.Instantiate(Resources.Load("PanelAddChemical"), new Vector3(0f, 0f, 0f), Quaternion.identity) as GameObject;
+		GameObject gameObject2;
+		if (Lab3D.LabModel == "实验室")
+		{
+			gameObject2 = GameObject.Find("UIPanelBase");
+		}
+		else if (Lab3D.LabModel == "桌面虚拟")
+		{
+			gameObject2 = GameObject.Find("PPanelBase");
+		}
+		else
+		{
+			// For an unknown lab mode the dialog has already been instantiated but is never
+			// parented.
+			return;
+		}
+		gameObject.transform.SetParent(gameObject2.transform);
+		gameObject.transform.localScale = new Vector3(1f, 1f, 1f);
+		RectTransform component = gameObject.GetComponent<RectTransform>();
+		Rect rect = gameObject.GetComponent<RectTransform>().rect;
+		// The dialog's x is set to minus half its own width. Its y is minus half of (parent height
+		// minus dialog height). For a 600-high parent and a 200-high dialog, y is -200.
+		float x = (0f - rect.width) / 2f;
+		rect = gameObject2.GetComponent<RectTransform>().rect;
+		float height = rect.height;
+		rect = gameObject.GetComponent<RectTransform>().rect;
+		component.anchoredPosition = new Vector2(x, (0f - (height - rect.height)) / 2f);
+		gameObject.GetComponent<_PanelAddChemical_S>().tmpChemContainer = chemContainer;
+		gameObject.GetComponent<_PanelAddChemical_S>().gmeParent = base.gameObject;
+		gameObject.transform.localPosition = new Vector3(gameObject.transform.localPosition.x, gameObject.transform.localPosition.y, 0f);
+	}
+
+	public void AddFCS()
+	{
+		GameObject gameObject = Object.Instantiate(Resources.Load("PanelAddFCS"), new Vector3(0f, 0f, 0f), Quaternion.identity) as GameObject;
+		GameObject gameObject2;
+		if (Lab3D.LabModel == "实验室")
+		{
+			gameObject2 = GameObject.Find("UIPanelBase");
+		}
+		else if (Lab3D.LabModel == "桌面虚拟")
+		{
+			gameObject2 = GameObject.Find("PPanelBase");
+		}
+		else
+		{
+			return;
+		}
+		gameObject.transform.SetParent(gameObject2.transform);
+		gameObject.transform.localScale = new Vector3(1f, 1f, 1f);
+		RectTransform component = gameObject.GetComponent<RectTransform>();
+		Rect rect = gameObject.GetComponent<RectTransform>().rect;
+		float x = (0f - rect.width) / 2f;
+		rect = gameObject2.GetComponent<RectTransform>().rect;
+		float height = rect.height;
+		rect = gameObject.GetComponent<RectTransform>().rect;
+		component.anchoredPosition = new Vector2(x, (0f - (height - rect.height)) / 2f);
+		gameObject.GetComponent<_PanelAddFCS_S>().chemContainer = chemContainer;
+		gameObject.GetComponent<_PanelAddFCS_S>().gmeParent = base.gameObject;
+		gameObject.transform.localPosition = new Vector3(gameObject.transform.localPosition.x, gameObject.transform.localPosition.y, 0f);
+	}
+
+	public void DeleteYP()
+	{
+		if (currentLineYP == null)
+		{
+			return;
+		}
+		// Table rows are named after the substance symbol, which is how a row maps back to its
+		// entry.
+		string value = currentLineYP.name;
+		int num = 0;
+		// The loop keeps running after RemoveAt, so the element that shifts into index i is
+		// skipped. Only the parallel arrays' entries are left as they were, and only yp is
+		// shortened.
+		for (int i = 0; i < chemContainer.yp.Count; i++)
+		{
+			if (value == chemContainer.yp[i].symbol)
+			{
+				chemContainer.yp.RemoveAt(i);
+				num = i;
+			}
+		}
+		UnityEngine.Object.DestroyImmediate(currentLineYP);
+		if (chemContainer.yp.Count > 0)
+		{
+			// After a delete, the selection moves to the row that now holds the same index, or to
+			// the last row if the deleted row was at the end.
+			if (num >= chemContainer.yp.Count)
+			{
+				value = chemContainer.yp[chemContainer.yp.Count - 1].symbol;
+			}
+			else
+			{
+				value = chemContainer.yp[num].symbol;
+			}
+			currentLineYP = Lab3D.GetChildGameObjectStartsWith(base.gameObject, value);
+			currentLineYP.GetComponent<_PanelTableLineInRongQiSetting_S>().OnPointDown();
+		}
+		else
+		{
+			currentLineYP = null;
+		}
+		// Every row is 19 units high and the visible area is 135 units, about 7 rows. When
+		// everything fits, the table snaps back to the top.
+		gmeTableContentYP.GetComponent<RectTransform>().sizeDelta = new Vector2(465f, 19f * (float)chemContainer.yp.Count);
+		if (19f * (float)chemContainer.yp.Count <= 135f)
+		{
+			if (Lab3D.showModel == "小屏")
+			{
+				gmeTableContentYP.transform.localPosition = new Vector3(0f, 0f, 1f);
+			}
+			else if (Lab3D.showModel == "中屏" || Lab3D.showModel == "大屏")
+			{
+				gmeTableContentYP.transform.localPosition = new Vector3(0f, 0f, 0f);
+			}
+			return;
+		}
+		Rect rect = gmeTableContentYP.GetComponent<RectTransform>().rect;
+		// If the deletion left the view scrolled past the end, the content is pinned so that its
+		// last row sits at the bottom of the view. For 10 rows that is y = 190 - 135 = 55.
+		if (rect.height - gmeTableContentYP.transform.localPosition.y <= 135f)
+		{
+			if (Lab3D.showModel == "小屏")
+			{
+				gmeTableContentYP.transform.localPosition = new Vector3(0f, rect.height - 135f, 1f);
+			}
+			else if (Lab3D.showModel == "中屏" || Lab3D.showModel == "大屏")
+			{
+				gmeTableContentYP.transform.localPosition = new Vector3(0f, rect.height - 135f, 0f);
+			}
+		}
+	}
+
+	public void DeleteFCS()
+	{
+		if (currentLineFCS == null)
+		{
+			return;
+		}
+		// Reaction rows are named after the reaction name, and deletion and reselection work the
+		// same way as for substances.
+		string text = currentLineFCS.name;
+		int num = 0;
+		for (int i = 0; i < chemContainer.fcs.Count; i++)
+		{
+			if (text == chemContainer.fcs[i].name)
+			{
+				chemContainer.fcs.RemoveAt(i);
+				num = i;
+			}
+		}
+		UnityEngine.Object.DestroyImmediate(currentLineFCS);
+		if (chemContainer.fcs.Count > 0)
+		{
+			if (num >= chemContainer.fcs.Count)
+			{
+				text = chemContainer.fcs[chemContainer.fcs.Count - 1].name;
+			}
+			else
+			{
+				text = chemContainer.fcs[num].name;
+			}
+			currentLineFCS = Lab3D.GetChildGameObjectStartsWith(base.gameObject, text);
+			currentLineFCS.GetComponent<_PanelTableLineFCSInRongQiSetting_S>().OnPointDown();
+		}
+		else
+		{
+			currentLineFCS = null;
+		}
+		gmeTableContentFCS.GetComponent<RectTransform>().sizeDelta = new Vector2(467.1f, 19f * (float)chemContainer.fcs.Count);
+		if (19f * (float)chemContainer.fcs.Count <= 135f)
+		{
+			if (Lab3D.showModel == "小屏")
+			{
+				gmeTableContentFCS.transform.localPosition = new Vector3(0f, 0f, 1f);
+			}
+			else if (Lab3D.showModel == "中屏" || Lab3D.showModel == "大屏")
+			{
+				gmeTableContentFCS.transform.localPosition = new Vector3(0f, 0f, 0f);
+			}
+			return;
+		}
+		Rect rect = gmeTableContentFCS.GetComponent<RectTransform>().rect;
+		if (rect.height - gmeTableContentFCS.transform.localPosition.y <= 135f)
+		{
+			if (Lab3D.showModel == "小屏")
+			{
+				gmeTableContentFCS.transform.localPosition = new Vector3(0f, rect.height - 135f, 1f);
+			}
+			else if (Lab3D.showModel == "中屏" || Lab3D.showModel == "大屏")
+			{
+				gmeTableContentFCS.transform.localPosition = new Vector3(0f, rect.height - 135f, 0f);
+			}
+		}
+	}
+
+	public void RefreshYP(string sType)
+	{
+		// Old rows are destroyed immediately rather than at the end of the frame, so childCount
+		// falls and the loop ends. GetChildGameObjectStartsWith also will not find stale rows.
+		while (gmeTableContentYP.transform.childCount > 0)
+		{
+			UnityEngine.Object.DestroyImmediate(gmeTableContentYP.transform.GetChild(0).gameObject);
+		}
+		for (int i = 0; i < chemContainer.yp.Count; i++)
+		{
+			GameObject gameObject = Object.Instantiate(Resources.Load("PanelTableLineInRongQiSetting"), new Vector3(0f, 0f, 0f), Quaternion.identity) as GameObject;
+			gameObject.name = chemContainer.yp[i].symbol;
+			gameObject.transform.SetParent(gmeTableContentYP.transform);
+			gameObject.transform.localScale = new Vector3(1f, 1f, 1f);
+			gameObject.GetComponent<_PanelTableLineInRongQiSetting_S>().chemContainer = chemContainer;
+			GameObject gameObject2 = Lab3D.GetChildGameObjectStartsWith(gameObject, "CHILD_YP_Name");
+			GameObject gameObject3 = Lab3D.GetChildGameObjectStartsWith(gameObject, "CHILD_YP_SearchSymbol");
+			GameObject gameObject4 = Lab3D.GetChildGameObjectStartsWith(gameObject, "CHILD_YP_Remark");
+			GameObject gameObject5 = Lab3D.GetChildGameObjectStartsWith(gameObject, "CHILD_YP_M");
+			GameObject gameObject6 = Lab3D.GetChildGameObjectStartsWith(gameObject, "CHILD_YP_Value");
+			GameObject gameObject7 = Lab3D.GetChildGameObjectStartsWith(gameObject, "CHILD_YP_mol");
+			gameObject2.GetComponent<Text>().text = chemContainer.yp[i].name;
+			// Symbols carry a state suffix in brackets that is stripped for display. A symbol with
+			// no "(" makes LastIndexOf return -1 and Substring throw.
+			gameObject3.GetComponent<Text>().text = ChemCommon.NormalSymbol_To_UpDownSymbol(chemContainer.yp[i].symbol.Substring(0, chemContainer.yp[i].symbol.LastIndexOf("(")));
+			// The first character of wutai selects the category label. Codes outside the listed
+			// set leave the remark text as it is.
+			if (chemContainer.yp[i].wutai.StartsWith("0"))
+			{
+				gameObject4.GetComponent<Text>().text = "强酸";
+			}
+			else if (chemContainer.yp[i].wutai.StartsWith("1"))
+			{
+				gameObject4.GetComponent<Text>().text = "弱酸";
+			}
+			else if (chemContainer.yp[i].wutai.StartsWith("2"))
+			{
+				gameObject4.GetComponent<Text>().text = "强碱";
+			}
+			else if (chemContainer.yp[i].wutai.StartsWith("3"))
+			{
+				gameObject4.GetComponent<Text>().text = "弱碱";
+			}
+			else if (chemContainer.yp[i].wutai.StartsWith("4"))
+			{
+				gameObject4.GetComponent<Text>().text = "有机物";
+			}
+			else if (chemContainer.yp[i].wutai.StartsWith("8"))
+			{
+				gameObject4.GetComponent<Text>().text = "盐";
+			}
+			else if (chemContainer.yp[i].wutai.StartsWith("9"))
+			{
+				gameObject4.GetComponent<Text>().text = "中性物";
+			}
+			gameObject5.GetComponent<Text>().text = chemContainer.yp[i].fenziliang.ToString();
+			gameObject6.GetComponent<InputField>().text = chemContainer.yp_zhiliang[i].ToString(Lab3D.strNumberRule);
+			gameObject7.GetComponent<InputField>().text = chemContainer.yp_mol[i].ToString(Lab3D.strNumberRule);
+			// With "添加" the newest, last row is selected and scrolled into view. Otherwise the
+			// first row is selected.
+			if ((i == 0 && sType != "添加") || (i == chemContainer.yp.Count - 1 && sType == "添加"))
+			{
+				currentLineYP = gameObject;
+				((Graphic)Lab3D.GetChildGameObjectStartsWith(gameObject, "Transferring0").GetComponent<Image>()).color = Lab3D.colorOrangeHighLight;
+				((Graphic)Lab3D.GetChildGameObjectStartsWith(gameObject, "Transferring1").GetComponent<Image>()).color = Lab3D.colorOrangeHighLight;
+				((Graphic)Lab3D.GetChildGameObjectStartsWith(gameObject, "Transferring2").GetComponent<Image>()).color = Lab3D.colorOrangeHighLight;
+				((Graphic)Lab3D.GetChildGameObjectStartsWith(gameObject, "Color").GetComponent<Image>()).color = Lab3D.colorOrangeHighLight;
+				((Graphic)gameObject6.GetComponent<Image>()).color = Lab3D.colorOrangeHighLight;
+				((Graphic)gameObject7.GetComponent<Image>()).color = Lab3D.colorOrangeHighLight;
+			}
+		}
+		gmeTableContentYP.GetComponent<RectTransform>().sizeDelta = new Vector2(465f, 19f * (float)chemContainer.yp.Count);
+		if (Lab3D.showModel == "小屏")
+		{
+			gmeTableContentYP.transform.localPosition = new Vector3(0f, 0f, 1f);
+		}
+		else if (Lab3D.showModel == "中屏" || Lab3D.showModel == "大屏")
+		{
+			gmeTableContentYP.transform.localPosition = new Vector3(0f, 0f, 0f);
+		}
+		iRowCountYP = chemContainer.yp.Count;
+		// Scrolling to the end after an add puts the new row in view. For 9 rows, y = 171 - 135 =
+		// 36.
+		if (sType == "添加" && 19f * (float)chemContainer.yp.Count > 135f)
+		{
+			if (Lab3D.showModel == "小屏")
+			{
+				gmeTableContentYP.transform.localPosition = new Vector3(0f, 19f * (float)chemContainer.yp.Count - 135f, 1f);
+			}
+			else if (Lab3D.showModel == "中屏" || Lab3D.showModel == "大屏")
+			{
+				gmeTableContentYP.transform.localPosition = new Vector3(0f, 19f * (float)chemContainer.yp.Count - 135f, 0f);
+			}
+		}
+	}
+
+	public void RefreshFCS(string sType)
+	{
+		while (gmeTableContentFCS.transform.childCount > 0)
+		{
+			UnityEngine.Object.DestroyImmediate(gmeTableContentFCS.transform.GetChild(0).gameObject);
+		}
+		for (int i = 0; i < chemContainer.fcs.Count; i++)
+		{
+			GameObject gameObject = Object.Instantiate(Resources.Load("PanelTableLineFCSInRongQiSetting"), new Vector3(0f, 0f, 0f), Quaternion.identity) as GameObject;
+			gameObject.name = chemContainer.fcs[i].name;
+			gameObject.transform.SetParent(gmeTableContentFCS.transform);
+			gameObject.transform.localScale = new Vector3(1f, 1f, 1f);
+			gameObject.GetComponent<_PanelTableLineFCSInRongQiSetting_S>().chemContainer = chemContainer;
+			GameObject gameObject2 = Lab3D.GetChildGameObjectStartsWith(gameObject, "Button");
+			if (ChemCommon.FcsStyle == 2)
+			{
+				gameObject2.GetComponent<Image>().sprite = JianTou;
+			}
+			GameObject gameObject3 = Lab3D.GetChildGameObjectStartsWith(gameObject, "CHILD_FCS_State");
+			GameObject gameObject4 = Lab3D.GetChildGameObjectStartsWith(gameObject, "CHILD_FCS_Conditions");
+			GameObject gameObject5 = Lab3D.GetChildGameObjectStartsWith(gameObject, "CHILD_FCS_Fanyingliu");
+			GameObject gameObject6 = Lab3D.GetChildGameObjectStartsWith(gameObject, "CHILD_FCS_Balanced");
+			GameObject gameObject7 = Lab3D.GetChildGameObjectStartsWith(gameObject, "CHILD_FCS_Heat");
+			string text = "";
+			bool flag = false;
+			bool flag2 = false;
+			for (int j = 0; j < chemContainer.fcs[i].reactantCount; j++)
+			{
+				if (chemContainer.fcs[i].strReactant[j].EndsWith("(气)"))
+				{
+					flag = true;
+				}
+				if (chemContainer.fcs[i].strReactant[j].EndsWith("(固)") || chemContainer.fcs[i].strReactant[j].EndsWith("(沉淀)"))
+				{
+					flag2 = true;
+				}
+				// A coefficient of 1 is left out, as in normal equation writing.
+				if (chemContainer.fcs[i].iReactant[j] != 1)
+				{
+					text += chemContainer.fcs[i].iReactant[j];
+				}
+				text += ChemCommon.NormalSymbol_To_UpDownSymbol(chemContainer.fcs[i].strReactant[j].Substring(0, chemContainer.fcs[i].strReactant[j].LastIndexOf("(")));
+				text += " ";
+				if (j < chemContainer.fcs[i].reactantCount - 1)
+				{
+					text += "+ ";
+				}
+			}
+			text += " = ";
+			for (int k = 0; k < chemContainer.fcs[i].productCount; k++)
+			{
+				if (chemContainer.fcs[i].iProduct[k] != 1)
+				{
+					text += chemContainer.fcs[i].iProduct[k];
+				}
+				text += ChemCommon.NormalSymbol_To_UpDownSymbol(chemContainer.fcs[i].strProduct[k].Substring(0, chemContainer.fcs[i].strProduct[k].LastIndexOf("(")));
+				if (!flag && chemContainer.fcs[i].strProduct[k].EndsWith("(气)"))
+				{
+					text += "↑";
+				}
+				if (!flag2 && (chemContainer.fcs[i].strProduct[k].EndsWith("(固)") || chemContainer.fcs[i].strProduct[k].EndsWith("(沉淀)")))
+				{
+					text += "↓";
+				}
+				text += " ";
+				if (k < chemContainer.fcs[i].productCount - 1)
+				{
+					text += "+ ";
+				}
+			}
+			// The button is offset by how far the "=" sits from the centre of the whole equation,
+			// so the arrow lines up with the equals sign. This has to be measured on the
+			// single-line text before the line break is inserted.
+			int num = text.IndexOf("= ");
+			string text2 = text.Substring(0, num);
+			gameObject3.GetComponent<Text>().text = text2 + "=";
+			float num2 = gameObject3.GetComponent<Text>().preferredWidth;
+			gameObject3.GetComponent<Text>().text = text;
+			num2 = gameObject3.GetComponent<Text>().preferredWidth / 2f - num2;
+			gameObject2.GetComponent<RectTransform>().anchoredPosition = new Vector2(gameObject3.GetComponent<RectTransform>().anchoredPosition.x - num2, gameObject3.GetComponent<RectTransform>().anchoredPosition.y);
+			// The products move to a second line after the equals sign.
+			text = text.Replace("= ", "=\n");
+			gameObject3.GetComponent<Text>().text = text;
+			string strCondition = chemContainer.fcs[i].strCondition;
+			// Longer formulas are replaced before shorter ones that are contained in them. Putting
+			// "O2" first would break "MnO2" and "CO2".
+			strCondition = strCondition.Replace("MnO2", "MnO₂");
+			strCondition = strCondition.Replace("H2SO4", "H₂SO₄");
+			strCondition = strCondition.Replace("Al2O3", "Al₂O₃");
+			strCondition = strCondition.Replace("V2O5", "V₂O₅");
+			strCondition = strCondition.Replace("Fe2O3", "Fe₂O₃");
+			strCondition = strCondition.Replace("CO2", "CO₂");
+			strCondition = strCondition.Replace("Cl2", "Cl₂");
+			strCondition = strCondition.Replace("NH3", "NH₃");
+			strCondition = strCondition.Replace("N2", "N₂");
+			strCondition = strCondition.Replace("H2", "H₂");
+			strCondition = strCondition.Replace("O2", "O₂");
+			gameObject4.GetComponent<InputField>().text = strCondition;
+			gameObject5.GetComponent<InputField>().text = chemContainer.fcs[i].fSpeed.ToString(Lab3D.strNumberRule);
+			gameObject6.GetComponent<InputField>().text = chemContainer.fcs[i].fBalance.ToString(Lab3D.strNumberRule);
+			gameObject7.GetComponent<InputField>().text = chemContainer.fcs[i].fHeat.ToString(Lab3D.strNumberRule);
+			if ((i == 0 && sType != "添加") || (i == chemContainer.fcs.Count - 1 && sType == "添加"))
+			{
+				currentLineFCS = gameObject;
+				((Graphic)Lab3D.GetChildGameObjectStartsWith(gameObject, "Transferring0").GetComponent<Image>()).color = Lab3D.colorOrangeHighLight;
+				((Graphic)gameObject4.GetComponent<Image>()).color = Lab3D.colorOrangeHighLight;
+				((Graphic)gameObject5.GetComponent<Image>()).color = Lab3D.colorOrangeHighLight;
+				((Graphic)gameObject6.GetComponent<Image>()).color = Lab3D.colorOrangeHighLight;
+				((Graphic)gameObject7.GetComponent<Image>()).color = Lab3D.colorOrangeHighLight;
+			}
+		}
+		gmeTableContentFCS.GetComponent<RectTransform>().sizeDelta = new Vector2(467.1f, 19f * (float)chemContainer.fcs.Count);
+		if (Lab3D.showModel == "小屏")
+		{
+			gmeTableContentFCS.transform.localPosition = new Vector3(0f, 0f, 1f);
+		}
+		else if (Lab3D.showModel == "中屏" || Lab3D.showModel == "大屏")
+		{
+			gmeTableContentFCS.transform.localPosition = new Vector3(0f, 0f, 0f);
+		}
+		iRowCountFCS = chemContainer.fcs.Count;
+		if (sType == "添加" && 19f * (float)chemContainer.fcs.Count > 135f)
+		{
+			if (Lab3D.showModel == "小屏")
+			{
+				gmeTableContentFCS.transform.localPosition = new Vector3(0f, 19f * (float)chemContainer.fcs.Count - 135f, 1f);
+			}
+			else if (Lab3D.showModel == "中屏" || Lab3D.showModel == "大屏")
+			{
+				gmeTableContentFCS.transform.localPosition = new Vector3(0f, 19f * (float)chemContainer.fcs.Count - 135f, 0f);
+			}
+		}
+	}
+
+	public void OnScrollbarH_FCS_Change()
+	{
+	}
+}

@@ -1,0 +1,137 @@
+using System;
+using UnityEngine;
+public class chm_gao_056_MianBao : MonoBehaviour
+{
+	private LabObjectChem labObj;
+	private float I2;
+	public GameObject banDian;
+
+	private void Awake()
+	{
+		// The name is overwritten before it is copied into labObj.name and used as the
+		// registration key.
+		base.gameObject.name = "tableVessel3";
+		labObj = new LabObjectChem();
+		labObj.gmeObj = base.gameObject;
+		labObj.name = base.gameObject.name;
+		labObj.showName = "ÂèÒÌ£¨" + (Lab3D.ObjNameNO - 1);
+		labObj.parentName = "";
+		labObj.chemContainer.labObj = labObj;
+		labObj.position0 = base.transform.position;
+		labObj.eulerAngles0 = base.transform.eulerAngles;
+		labObj.scale0 = base.transform.localScale;
+		labObj.isCastShadows = true;
+		labObj.isRigidbody = true;
+		labObj.isUseGravity = false;
+		labObj.isKinematic = false;
+		Rigidbody component = labObj.gmeObj.GetComponent<Rigidbody>();
+		if ((UnityEngine.Object)component != (UnityEngine.Object)null)
+		{
+			labObj.mass = component.mass;
+		}
+		else
+		{
+			labObj.mass = 1f;
+		}
+		labObj.limitPXType = 2;
+		labObj.limitPYType = 2;
+		labObj.limitPZType = 2;
+		labObj.limitMinPosition = new Vector3(Lab3D.labScene.desktopMin.x, Lab3D.labScene.desktopMin.y, Lab3D.labScene.desktopMin.z);
+		labObj.limitMaxPosition = new Vector3(Lab3D.labScene.desktopMax.x, Lab3D.labScene.desktopMax.y, Lab3D.labScene.desktopMax.z);
+		labObj.limitEXType = 1;
+		labObj.limitEYType = 1;
+		labObj.limitEZType = 0;
+		labObj.limitMinEulerAngles = new Vector3(0f, 0f, 0f);
+		labObj.limitVXType = 1;
+		labObj.limitVYType = 1;
+		labObj.limitVZType = 1;
+		labObj.limitMinVelocity = Vector3.zero;
+		labObj.limitAVXType = 1;
+		labObj.limitAVYType = 1;
+		labObj.limitAVZType = 1;
+		labObj.limitMinAngleVelocity = Vector3.zero;
+		Lab3D.AddTCBoxA(labObj, "tableVessel3");
+		Lab3D.labObjs.Add(labObj);
+	}
+
+	private void Start()
+	{
+		labObj.chemContainer.fMaxV = 10000f;
+		labObj.gmeObj.transform.position = labObj.position0;
+		labObj.gmeObj.transform.rotation = Quaternion.identity;
+		labObj.gmeObj.transform.Rotate(labObj.eulerAngles0);
+		labObj.gmeObj.transform.localScale = labObj.scale0;
+		if (labObj.isRigidbody)
+		{
+			labObj.gmeObj.GetComponent<Rigidbody>().useGravity = labObj.isUseGravity;
+			labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = labObj.isKinematic;
+		}
+		// Runs one Update at once so the rigidbody state and spot check apply before the first
+		// frame.
+		this.Update();
+	}
+
+	private void LateUpdate()
+	{
+	}
+
+	private void Update()
+	{
+		// Spawn one spot each time the "zhishi" amount rises above the last amount seen; I2 then
+		// records that amount, so a steady amount adds nothing more.
+		if (labObj.chemContainer.GetYPIndex("zhishi") != -1 && I2 < labObj.chemContainer.yp_zhiliang[labObj.chemContainer.GetYPIndex("zhishi")])
+		{
+			GameObject gameObject = Lab3D.FindLabObjectByName(Lab3D.lastSelectedGmeObjName).gmeObj;
+			// The spot takes x and z from the last selected object and sits 0.018 above this
+			// object's y. A random spin about its axis varies the spots, and parenting makes them
+			// move with this object.
+			UnityEngine.Object.Instantiate(banDian, new Vector3(gameObject.transform.position.x, this.gameObject.transform.position.y + 0.018f, gameObject.transform.position.z), Quaternion.Euler(-90f, 0f, UnityEngine.Random.Range(0, 360))).transform.SetParent(labObj.gmeObj.transform);
+			I2 = labObj.chemContainer.yp_zhiliang[labObj.chemContainer.GetYPIndex("zhishi")];
+		}
+		// While this object is on the "enable" layer and mouseState is 1, it is held still. Sleep
+		// and zero velocity stop any drift, and the return skips the resting-state physics below.
+		if (base.gameObject.layer == LayerMask.NameToLayer("enable") && Lab3D.mouseState == 1)
+		{
+			if ((UnityEngine.Object)labObj.gmeObj.GetComponent<Rigidbody>() != (UnityEngine.Object)null)
+			{
+				labObj.gmeObj.GetComponent<Rigidbody>().useGravity = false;
+				labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = false;
+				labObj.gmeObj.GetComponent<Rigidbody>().Sleep();
+				labObj.gmeObj.GetComponent<Rigidbody>().velocity = new Vector3(0f, 0f, 0f);
+			}
+			return;
+		}
+		if ((UnityEngine.Object)labObj.gmeObj.GetComponent<Rigidbody>() != (UnityEngine.Object)null)
+		{
+			labObj.gmeObj.GetComponent<Rigidbody>().useGravity = labObj.isUseGravity;
+			labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = labObj.isKinematic;
+			labObj.gmeObj.GetComponent<Rigidbody>().WakeUp();
+			// Horizontal velocity is cleared every frame, so only vertical motion remains when the
+			// object is released.
+			labObj.gmeObj.GetComponent<Rigidbody>().velocity = new Vector3(0f, labObj.gmeObj.GetComponent<Rigidbody>().velocity.y, 0f);
+		}
+	}
+
+	public void UpdateTransFormForLink()
+	{
+		if (base.gameObject.layer == LayerMask.NameToLayer("enable") && Lab3D.mouseState == 1)
+		{
+			return;
+		}
+		// Any link type other than the listed one makes the body kinematic. A matching link copies
+		// only the linked object's z, and only if this object is enabled or has a single link.
+		foreach (Lab3D.LinkedTo current in labObj.linkedTos)
+		{
+			if (current.linkType != "偻佦肔佦偻佦")
+			{
+				labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
+				continue;
+			}
+			if ((labObj.gmeObj.layer == LayerMask.NameToLayer("enable") || labObj.linkedTos.Count == 1) && Lab3D.FindLabObjectByGuid(current.guid) != null)
+			{
+				GameObject original = Lab3D.FindLabObjectByGuid(current.guid).gmeObj;
+				labObj.gmeObj.transform.position = new Vector3(labObj.gmeObj.transform.position.x, labObj.gmeObj.transform.position.y, original.transform.position.z);
+			}
+		}
+	}
+}
