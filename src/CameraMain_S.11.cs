@@ -4,10 +4,6 @@ using UnityEngine.XR;
 
 public partial class CameraMain_S : MonoBehaviour
 {
-	public delegate void ChangeFrame(float fps);
-
-	public delegate void ChangeQuality(int i);
-
 	private delegate void Fun();
 
 	private struct RECT
@@ -32,6 +28,11 @@ public partial class CameraMain_S : MonoBehaviour
 			function();
 		}
 	}
+
+	/// <summary>
+	/// Switches to the named VR SDK: the XR start below.
+	/// </summary>
+	private IEnumerator ChangeVRSDK(string name) => OpenVR(name);
 
 	/// <summary>
 	/// Loads the named XR device, then waits one frame before enabling XR, because the device

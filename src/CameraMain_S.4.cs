@@ -4,8 +4,6 @@ using Valve.VR;
 using UnityEngine.UI;
 using DG.Tweening;
 using UnityEngine.Networking;
-using SimpleJSON;
-using cakeslice;
 using System.Runtime.CompilerServices;
 
 

@@ -1,10 +1,8 @@
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using poly2tri;
 using UnityEngine.Networking;
-using Assets.Script;
-using LabQJX;
+using static LabQJX;
 using DG.Tweening;
 
 // 相机main

@@ -8,6 +8,7 @@ using System;
 public partial class WorldCanvasRaycast : BaseRaycaster
 {
     private static List<TGraphicRaycastResult> s_SortedGraphices = new List<TGraphicRaycastResult>();
+    private List<TGraphicRaycastResult> m_RaycastResults = new List<TGraphicRaycastResult>();
     private Canvas m_canvas { get { return GetComponent<Canvas>(); } }
 
     private Camera _eventCamera;

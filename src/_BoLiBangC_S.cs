@@ -6,7 +6,6 @@ using UnityEngine.Events;
 using Valve.VR;
 using Valve.VR.InteractionSystem;
 using DG.Tweening;
-using LabDataDefine;
 using vJiGl01UUJfXfNWas3;
 
 public partial class _BoLiBangC_S : MonoBehaviour

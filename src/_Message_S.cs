@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using pp.CaculLevel;
 
 /// <summary>
 /// Short pop-up for hints (type 0) and warnings (type 1); it sizes itself to the text, positions

@@ -1,6 +1,5 @@
 using DG.Tweening;
 using UnityEngine;
-using yanshi;
 
 public partial class chm_chu_MuTiao : MonoBehaviour
 {
