@@ -171,4 +171,6 @@ public partial class CameraMain_S : MonoBehaviour {
         sw.Close();
         sw.Dispose();
     }
+
+    IEnumerator getCameraTransform(string fileName) => CaptureScreenShot(fileName);
 }

@@ -31,6 +31,8 @@ public partial class CameraMain_S : MonoBehaviour
     public bool isMengTaiQi;
     public bool isMengTaiQiing;
     private float fMTQStartTime;
+    public Vector3 MTQPosition;
+    private Vector3 MTQDistance;
 
     private GameObject TCControlPlane;
     private GameObject gmeCanvasHomeTongBu;
@@ -124,6 +126,14 @@ public partial class CameraMain_S : MonoBehaviour
     private Vector2 vctFingersPosition_Now;
     private Vector2 lastTouchPos1;
     private Vector2 lastTouchPos2;
+    private Vector3 vctCameraMainPosition_Before_Zoom_By_Touch;
+    private Vector3 RayCastPoint;
+    private Vector3 RayCastPointToPosition;
+    private Vector3 oldPositionUsedByMove;
+    private Vector3 relativeByHit;
+    private Vector3 hitoffset;
+    private Vector3 tmpPopMenuPosition;
+    private Vector3 LefeLow;
     private GameObject selectedRootGameObject;
     private GameObject gmeVRYTJ;
     private string labName;

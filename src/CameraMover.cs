@@ -1,8 +1,8 @@
-// Camera mover's mouse states, in the values of Lab3D.mouseState (0 idle, 1 left button held, 2 right button held, 3 right button released).
+// Camera mover's mouse states, as the int values of Lab3D.mouseState (see MouseState).
 public class CameraMover
 {
     public static class MouseState
     {
-        public const int None = 0;
+        public const int None = (int)global::MouseState.None;
     }
 }

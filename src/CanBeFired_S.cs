@@ -49,7 +49,7 @@ public class CanBeFired_S : MonoBehaviour
 			Tishi.GetComponent<RectTransform>().anchoredPosition = new Vector3(0f, 38.9f, 0f);
 			Tishi.transform.localPosition = new Vector3(Tishi.transform.localPosition.x, Tishi.transform.localPosition.y, 0);
 			Tishi.transform.localScale = new Vector3(1, 1, 1);
-			Tishi.GetComponent<_Message_S>().ShowMessage(null, false);
+			Tishi.GetComponent<_Message_S>().ShowMessage(null, 0);
 		}
 
 		gameObject.layer = LayerMask.NameToLayer("LabObject");

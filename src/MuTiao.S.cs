@@ -38,6 +38,12 @@ public partial class MuTiao_S : MonoBehaviour {
 
     private bool isShaking;
 
+    private Vector3 OldPos;
+
+    private Vector3 backupPosition;
+
+    private Vector3 backupeulerAngles;
+
     private void Awake() {
         labObj = new LabObjectChem();
         labObj.gmeObj = base.gameObject;

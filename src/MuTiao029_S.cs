@@ -22,6 +22,9 @@ public partial class MuTiao029_S : MonoBehaviour{
     private float _addiTween= 0;
 
     private float _KongQiStartSize = 0;
+    private Vector3 OldPos;
+    private Vector3 backupPosition;
+    private Vector3 backupeulerAngles;
 
 
     /* data*/

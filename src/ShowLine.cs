@@ -67,6 +67,9 @@ public partial class ShowLine : MonoBehaviour
     public static Transform KeyBoardTra;               //虚拟按键的transform
 
     public static Quaternion VRcontroller_rot;         //按键的坐标四元数
+    public static Vector3 VRcontroller_pos;            //右手控制器的位置
+    public static Vector3 VRcontroller_Lastpos;        //右手控制器上一帧的位置
+    public static Vector3 VRcontroller_dir;            //右手控制器的朝向
 
     public static GameObject RayOrigin;                //VR射线下落点
 
@@ -86,6 +89,8 @@ public partial class ShowLine : MonoBehaviour
     public static int Sliding_Dir;       //滑行方向
     public static int Move_State;        //滑行状态
     public static float Move_Angle;      //滑行角度
+    public static Vector3 Move_Dir;      //滑行方向（位移）
+    public static Vector3 Drop_point;    //传送落点
 
     public static float fTimeTriggleExit;                //Trigger与UI脱离碰撞的时间
     public static GameObject TriggerObjStay;             //Trigger与UI脱离碰撞的时间时的物体
@@ -113,6 +118,10 @@ public partial class ShowLine : MonoBehaviour
     /// </summary>
     public static bool IsShowUIPoint;
     public static bool IsShowUILine = true;
+    public static Vector3 UIPoint;                  //射线在UI上的碰撞点
+    public static Vector3 RayCastPoint;             //射线选中物体时的碰撞点
+    public static Vector3 relativeVector3;          //控制器到被移动物体的偏移
+    public static Vector3 oldPositionUsedByMove;    //移动前物体的位置
     /// <summary>
     ///  地图点绘制接地气
     /// </summary>

@@ -26,6 +26,8 @@ public partial class _BoLiBangC_S : MonoBehaviour
 
 	private bool isYinLiu;
 
+	private Vector3 yinLiuPos;
+
 	private bool isZhengFa;
 
 	private Transform traLvZhiMain;

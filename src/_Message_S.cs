@@ -47,7 +47,7 @@ public class _Message_S : MonoBehaviour
     }
 
     //type:消息类型 0:tishi 1:jinggao
-    public void ShowMessage(string strMessage, int type)
+    public void ShowMessage(string strMessage, int type = 0)
     {
         // A null message leaves the pop-up hidden. Any type other than 0 or 1 keeps both images
         // unchanged but still shows the text.

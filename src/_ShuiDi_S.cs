@@ -7,6 +7,10 @@ public partial class _ShuiDi_S : MonoBehaviour
 
 	public LabObjectChem to = null;
 
+	public Vector3 startPosition;
+
+	public Vector3 endPosition;
+
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	private void Start()
 	{

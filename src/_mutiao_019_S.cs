@@ -28,6 +28,9 @@ public partial class _mutiao_019_S : MonoBehaviour
 
     private float fpersent;
     private float fO2mol;
+    private Vector3 OldPos;
+    private Vector3 backupPosition;
+    private Vector3 backupeulerAngles;
 
     void Awake()
     {

@@ -16,6 +16,7 @@ public partial class chm_chu_039_LaZhu_S : MonoBehaviour
 
 	float fpersent;
 	float fO2mol;
+	Vector3 oldHuoChai;
 	int state;
 
 	const string FollowZLinkType = "LINK_TYPE_Z";
@@ -241,7 +242,7 @@ public partial class chm_chu_039_LaZhu_S : MonoBehaviour
 		}
 		else
 		{
-			ChemContainerClass ccon = parentLabObj.chemContainer;
+			ChemContainer ccon = parentLabObj.chemContainer;
 
 			int o2Index = ccon.GetYPIndex("O2");
 			if (o2Index != -1)

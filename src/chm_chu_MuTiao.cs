@@ -21,6 +21,9 @@ public partial class chm_chu_MuTiao : MonoBehaviour
     bool _zhenDang;
     float startTimeZD;
     bool isShaking;
+    Vector3 OldPos;
+    Vector3 backupPosition;
+    Vector3 backupeulerAngles;
 
     void Awake()
     {

@@ -34,6 +34,8 @@ public partial class mutiaoJCH2 : MonoBehaviour
 
 	private bool _zhenDang;
 
+	private Vector3 OldPos;
+
 
 	private void Awake()
 	{
