@@ -422,6 +422,8 @@ public static class ChemCommon {
         return strChar == strPlus || strChar == strMinus;
     }
 
+    public static string StringFromBase(string id) { return vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(id); }
+
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static string NormalSymbol_To_UpDownSymbol(string strSymbol) {
         for (int i = 0; i < strSymbol.Length; i++) {

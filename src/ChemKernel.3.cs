@@ -1,7 +1,7 @@
 using UnityEngine;
 using Valve.VR;
 
-public static class ChemKernel
+public static partial class ChemKernel
 {
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static void SendQTBetween2RongQi(LabObjectChem labObj1, LabObjectChem labObj2)

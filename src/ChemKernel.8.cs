@@ -1,6 +1,5 @@
 using System;
 using DG.Tweening;
-using Excel;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Networking;

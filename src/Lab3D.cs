@@ -81,14 +81,19 @@ public static partial class Lab3D
 	public static int QJXBtnNO = 0;
 	//模型集合
 	public static List<LabObject> labObjs = new List<LabObject>();
+	public static List<LabObject>.Enumerator FindEnumerator;
 	//控制框集合
 	public static List<TranslateControl> tranCtrls = new List<TranslateControl>();
+	//平移控制类型：1 平面内移动（限制在min/max内） 2 沿线段移动
+	public const int UIAxisY = 1, UIAxisX = 2;
 	//鼠标的x
 	public static float mouseX;
 	//鼠标的y
 	public static float mouseY;
 	//鼠标的state 0释放 1按下
 	public static int mouseState;
+	public const int MouseStateClick = 1;
+	public const int MenuStateOn = 1;
 	//是否选中物体
 	public static bool isMouseSelected = false;
 	public static bool isCameraInit = false;
@@ -175,6 +180,28 @@ public static partial class Lab3D
 	public static float standardR = 8.314474f;
 	public static float environmentT = 293.15f;
 	public static string environmentQiTi = "Air – 空气";
+	public static class CEnvironmentQiTi
+	{
+		public const string Air = "Air – 空气";
+		public const string Water = "Water – 水";
+	}
+	//连接类型
+	public static class CLinkType
+	{
+		public const string Lianjie = "连接";
+		public const string DaoGuanShang = "导管上";
+		public const string DaoGuanXia = "导管下";
+	}
+	public static string ColliderType2DBox = "ColliderType2DBox";
+	public static string ColliderTypeCapsule = "ColliderTypeCapsule";
+	public static string PingMoType = "PingMoType";
+	public static string flagEditor = "Editor";
+	public static string flagPosition = "Position";
+	//层名
+	public static string IgnoreRaycast = "Ignore Raycast";
+	public static string RayAfterSphereCast = "RayAfterSphereCast";
+	//导管滴液速度系数
+	public static float ZYPSpeed = 1f;
 	public static string strNumberRule = "xxxxxxxxx-xxxxxxxxx";
 
 	public static List<ParticleSystem> psWorlds = new List<ParticleSystem>();
@@ -892,7 +919,7 @@ public static partial class Lab3D
 		}
 	}
 
-	[MethodImpl(MethodImplOptions.NoInlining)]public static void AddTCBoxA(LabObject labObj, string name)
+	[MethodImpl(MethodImplOptions.NoInlining)]public static LabObject AddTCBoxA(LabObject labObj, string name)
 	{
 		LinkToProperty linkToProperty;
 		//连接容器
@@ -907,6 +934,7 @@ public static partial class Lab3D
 		linkToProperty.zRevType = 1;
 		linkToProperty.rangeMin.z = 0;
 		labObj.linkToPropertys.Add(linkToProperty);
+		return labObj;
 	}
 
 	//角度转换
@@ -1677,6 +1705,7 @@ public static partial class Lab3D
         public int type;
         public bool isLocal;
         public bool isCheckMinMax;
+        public Vector3 position, rotate, min, max, lineBegin, lineEnd;
 
         public void Copy(TranslateControl from)
         {
@@ -1791,6 +1820,7 @@ public static partial class Lab3D
         public string linkType;
         public string linkNameSW;
         public int maxLinkCount;
+        public Vector3 position, eulerAngles, scale, rangeMin, rangeMax;
         public bool isEnable;
 
         /// <summary>
@@ -1863,6 +1893,7 @@ public static partial class Lab3D
     {
         public string linkType;
         public string linkNameSW;
+        public Vector3 position, rangeMin, rangeMax, _rangeMin, _rangeMax;
         public int xRevType;
         public int yRevType;
         public int zRevType;
@@ -2004,6 +2035,7 @@ public static partial class Lab3D
         public string linkNameSW;
         public LinkByProperty linkByProperty;
         public LinkToProperty linkToProperty;
+        public Vector3 relativePosition, relativeRotation, relativeScale;
         public bool isNew;
 
         /// <summary>

@@ -3,16 +3,11 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using DG.Tweening;
-using HighlightingSystem;
-using Lab3D;
-using Number.Curve;
+using static Lab3D;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
-using static BThingEditor;
-using static Lab3D.BLabProject;
-using BaseModel = bbbt.BaseModel;
 
 public partial class LabQJX
 {

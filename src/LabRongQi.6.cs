@@ -2,7 +2,6 @@ using System.Runtime.CompilerServices;
 using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
-using poly2tri;
 
 public partial class LabRongQi : MonoBehaviour
 {

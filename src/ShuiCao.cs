@@ -1,6 +1,6 @@
 using UnityEngine;
 using Valve.VR;
-using Lab3D;
+using static Lab3D;
 using DG.Tweening;
 
 public partial class ShuiCao : MonoBehaviour
@@ -26,10 +26,10 @@ public partial class ShuiCao : MonoBehaviour
             labObj = new LabObjectChem();
             labObj.gmeObj = gmeObjMain;
             labObj.name = gmeObjMain.name;
-            labObj.showName = "ShuiCao" + (Lab3D.Lab3D.ObjNameNO - 1);
+            labObj.showName = "ShuiCao" + (Lab3D.ObjNameNO - 1);
             labObj.parentName = "";
             labObj.chemContainer.labObj = labObj;
-            Lab3D.Lab3D.AddTCBoxA(labObj, "ShuiCao");
+            Lab3D.AddTCBoxA(labObj, "ShuiCao");
             return;
     }
     void Start()
@@ -45,7 +45,7 @@ public partial class ShuiCao : MonoBehaviour
 
         // While dragged with mouse state 1, the trough is held at y 0.1649 or higher and forced to
         // a fixed 180 degree roll each frame, overriding any tilt from the drag.
-        if (gameObject.layer == LayerMask.NameToLayer("LabObj_DragNow") && Lab3D.Lab3D.mouseState == 1)
+        if (gameObject.layer == LayerMask.NameToLayer("LabObj_DragNow") && Lab3D.mouseState == 1)
         {
             if (transform.position.y < 0.1649f)
             {
@@ -165,7 +165,7 @@ public partial class ShuiCao : MonoBehaviour
         // While being dragged, links are not applied, so the drag position wins.
         if (gmeObjMain.layer == LayerMask.NameToLayer("LabObj_DragNow"))
         {
-            if (Lab3D.Lab3D.mouseState == 1)
+            if (Lab3D.mouseState == 1)
             {
                 return;
             }
@@ -178,9 +178,9 @@ public partial class ShuiCao : MonoBehaviour
                 // or has a single link.
                 if (labObj.gmeObj.layer == LayerMask.NameToLayer("LabObj_DragNow") || labObj.linkedTos.Count == 1)
                 {
-                    if (Lab3D.Lab3D.FindLabObjectByGuid(target.guid) != null)
+                    if (Lab3D.FindLabObjectByGuid(target.guid) != null)
                     {
-                        GameObject linkedObj = Lab3D.Lab3D.FindLabObjectByGuid(target.guid).gmeObj;
+                        GameObject linkedObj = Lab3D.FindLabObjectByGuid(target.guid).gmeObj;
                         labObj.gmeObj.transform.position = new Vector3(labObj.gmeObj.transform.position.x, labObj.gmeObj.transform.position.y, linkedObj.transform.position.z);
                     }
                 }

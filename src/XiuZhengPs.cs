@@ -1,4 +1,4 @@
-using Lab3D;
+using static Lab3D;
 using UnityEngine;
 
 public class XiuZhengPs : MonoBehaviour
@@ -18,7 +18,7 @@ public class XiuZhengPs : MonoBehaviour
     void Start()
     {
         ps = this.GetComponent< ParticleSystem>();
-        labRlp = Lab3D.Lab3D.FindLabObjectByGameObject(gmeRlp) as LabObjectChem;
+        labRlp = Lab3D.FindLabObjectByGameObject(gmeRlp) as LabObjectChem;
     }
 
     // Update is called once per frame

@@ -1,5 +1,5 @@
 using UnityEngine;
-using Lab3D;
+using static Lab3D;
 
 public class _DaoGuan_066_S : MonoBehaviour
 {
@@ -45,10 +45,10 @@ public class _DaoGuan_066_S : MonoBehaviour
         // object with the same name in the scene would be found instead.
         gmeObjMain = GameObject.Find(name);
 
-        gmeParticleQiPaoTypeC1 = Lab3D.Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "qipao1");
+        gmeParticleQiPaoTypeC1 = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "qipao1");
         psQiPaoTypeC1 = gmeParticleQiPaoTypeC1.GetComponent<ParticleSystem>();
         emQiPaoTypeC1 = psQiPaoTypeC1.emission;
-        gmeParticleQiPaoTypeC2 = Lab3D.Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "qipao2");
+        gmeParticleQiPaoTypeC2 = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "qipao2");
         psQiPaoTypeC2 = gmeParticleQiPaoTypeC2.GetComponent<ParticleSystem>();
         emQiPaoTypeC2 = psQiPaoTypeC2.emission;
 
@@ -57,17 +57,17 @@ public class _DaoGuan_066_S : MonoBehaviour
             mlType = "PointHandle";
             // A numbered suffix from ObjNameNO keeps names unique. Each prefix branch also picks
             // mlType and which arm shapes exist.
-            gmeObjMain.name = "PL管" + Lab3D.Lab3D.ObjNameNO++;
-            shapesH = Lab3D.Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "Shape_Horizontal");
-            shapeH = Lab3D.Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "Shape_Horizontal");
+            gmeObjMain.name = "PL管" + Lab3D.ObjNameNO++;
+            shapesH = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "Shape_Horizontal");
+            shapeH = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "Shape_Horizontal");
             isHV = true;
         }
         else if (gmeObjMain.name.StartsWith("P管"))
         {
             mlType = "PointHandle";
-            gmeObjMain.name = "P管" + Lab3D.Lab3D.ObjNameNO++;
-            shapesH = Lab3D.Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "Shape_Horizontal");
-            shapeH = Lab3D.Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "Shape_Horizontal");
+            gmeObjMain.name = "P管" + Lab3D.ObjNameNO++;
+            shapesH = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "Shape_Horizontal");
+            shapeH = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "Shape_Horizontal");
         }
         else if (gmeObjMain.name.StartsWith("一出变多出水口"))
         {
@@ -76,16 +76,16 @@ public class _DaoGuan_066_S : MonoBehaviour
         else if (gmeObjMain.name.StartsWith("Gys_jur76"))
         {
             mlType = "Cuboid";
-            gmeObjMain.name = "管子护盾" + Lab3D.Lab3D.ObjNameNO++;
-            shapesH = Lab3D.Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "Shape_Horizontal");
-            shapeH = Lab3D.Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "Shape_Horizontal");
-            shapesV = Lab3D.Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "Shape_Vertical");
-            shapeV = Lab3D.Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "Shape_Vertical");
-            sphereHalf = Lab3D.Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "Sphere_Half");
+            gmeObjMain.name = "管子护盾" + Lab3D.ObjNameNO++;
+            shapesH = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "Shape_Horizontal");
+            shapeH = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "Shape_Horizontal");
+            shapesV = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "Shape_Vertical");
+            shapeV = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "Shape_Vertical");
+            sphereHalf = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "Sphere_Half");
         }
 
-        linkToCenter1 = Lab3D.Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "LinkToCenter1");
-        linkToCenter2 = Lab3D.Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "LinkToCenter2");
+        linkToCenter1 = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "LinkToCenter1");
+        linkToCenter2 = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "LinkToCenter2");
         // The HV variant starts at unit scale with its ends ±0.05 apart in y and turned −90° on Z.
         // Start keeps it at least 0.05 high for that reason.
         if (isHV)
@@ -96,10 +96,10 @@ public class _DaoGuan_066_S : MonoBehaviour
             linkToCenter2.transform.localPosition = new Vector3(0f, -0.05f, 0f);
             linkToCenter2.transform.Rotate(0f, 0f, -90f);
         }
-        cylinder1 = Lab3D.Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "Cylinder1");
-        cylinder2 = Lab3D.Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "Cylinder2");
-        sphere1 = Lab3D.Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "Sphere1");
-        sphere2 = Lab3D.Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "Sphere2");
+        cylinder1 = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "Cylinder1");
+        cylinder2 = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "Cylinder2");
+        sphere1 = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "Sphere1");
+        sphere2 = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "Sphere2");
 
         // Each end gets its own translate control. A straight tube slides its ends along local y
         // and a Cuboid slides end 1 along x. Type 1 is the free-drag state that Update switches to
@@ -125,7 +125,7 @@ public class _DaoGuan_066_S : MonoBehaviour
             tranCtrl.lineEnd = new Vector3(1f, 0f, 0f);
             tranCtrl.rotate = new Vector3(90f, 0f, 0f);
         }
-        Lab3D.Lab3D.tranCtrls.Add(tranCtrl);
+        Lab3D.tranCtrls.Add(tranCtrl);
 
         tranCtrl = new Lab3D.TranslateControl();
         tranCtrl.gameObject = linkToCenter2;
@@ -148,7 +148,7 @@ public class _DaoGuan_066_S : MonoBehaviour
             tranCtrl.lineEnd = new Vector3(0f, 1f, 0f);
             tranCtrl.rotate = new Vector3(90f, 0f, 0f);
         }
-        Lab3D.Lab3D.tranCtrls.Add(tranCtrl);
+        Lab3D.tranCtrls.Add(tranCtrl);
 
         labObj = new LabObject();
         labObj.gmeObj = gmeObjMain;
@@ -184,8 +184,8 @@ public class _DaoGuan_066_S : MonoBehaviour
         labObj.limitPYType = 0;
         labObj.limitPZType = 0;
         // Positions are kept 0.03 inside the bench edges in x and z and 0.005 above its floor.
-        labObj.limitMinPosition = new Vector3(Lab3D.Lab3D.labScene.desktopMin.x + 0.03f, Lab3D.Lab3D.labScene.desktopMin.y + 0.005f, Lab3D.Lab3D.labScene.desktopMin.z + 0.03f);
-        labObj.limitMaxPosition = new Vector3(Lab3D.Lab3D.labScene.desktopMax.x - 0.03f, Lab3D.Lab3D.labScene.desktopMax.y, Lab3D.Lab3D.labScene.desktopMax.z - 0.03f);
+        labObj.limitMinPosition = new Vector3(Lab3D.labScene.desktopMin.x + 0.03f, Lab3D.labScene.desktopMin.y + 0.005f, Lab3D.labScene.desktopMin.z + 0.03f);
+        labObj.limitMaxPosition = new Vector3(Lab3D.labScene.desktopMax.x - 0.03f, Lab3D.labScene.desktopMax.y, Lab3D.labScene.desktopMax.z - 0.03f);
         labObj.limitEXType = 0;
         labObj.limitEYType = 1;
         labObj.limitEZType = 1;
@@ -266,7 +266,7 @@ public class _DaoGuan_066_S : MonoBehaviour
         linkToProperty.rangeMin.z = 0f;
         labObj.linkToPropertys.Add(linkToProperty);
 
-        Lab3D.Lab3D.AddTCBoxA(labObj, "DaoGuan");
+        Lab3D.AddTCBoxA(labObj, "DaoGuan");
         // floatDates[0] and [1] store the gas waiting at end 1 and end 2 for bubbling.
         // vector3Dates stores end 1, end 2, then the Cuboid's horizontal and vertical arm scales,
         // in that order.
@@ -282,7 +282,7 @@ public class _DaoGuan_066_S : MonoBehaviour
             labObj.vector3Dates.Add(shapesH.transform.localScale);
             labObj.vector3Dates.Add(shapesV.transform.localScale);
         }
-        Lab3D.Lab3D.labObjs.Add(labObj);
+        Lab3D.labObjs.Add(labObj);
     }
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -326,7 +326,7 @@ public class _DaoGuan_066_S : MonoBehaviour
                 {
                     // Outside edit station 1 the bubbles freeze where they are instead of being
                     // cleared, so they resume from the same place.
-                    if (Lab3D.Lab3D.iEditStation != 1)
+                    if (Lab3D.iEditStation != 1)
                     {
                         ps.Pause();
                     }
@@ -340,7 +340,7 @@ public class _DaoGuan_066_S : MonoBehaviour
                             // pressure. Example: 0.2 stored, wenduK equal to 1.1 times standardT,
                             // and fPa equal to standardAP give 0.22. A container with zero fPa
                             // would divide by zero here.
-                            volume = volume * (chem1.chemContainer.wenduK / Lab3D.Lab3D.standardT) / (chem1.chemContainer.fPa / Lab3D.Lab3D.standardAP);
+                            volume = volume * (chem1.chemContainer.wenduK / Lab3D.standardT) / (chem1.chemContainer.fPa / Lab3D.standardAP);
                             float bubbleVolume = 0.06544985f;
                             // Whole bubbles are emitted, and the fraction left over is written
                             // back to the store so it adds up over later frames. Example: 0.22 /
@@ -401,7 +401,7 @@ public class _DaoGuan_066_S : MonoBehaviour
                     {
                         // Unlike the container branch, pausing here does not skip the rest. Emit
                         // and Play below still run in the same frame.
-                        if (Lab3D.Lab3D.iEditStation != 1)
+                        if (Lab3D.iEditStation != 1)
                         {
                             ps.Pause();
                         }
@@ -409,7 +409,7 @@ public class _DaoGuan_066_S : MonoBehaviour
                         // Water troughs carry no pressure of their own, so only environment
                         // temperature over standard temperature scales the gas here. The
                         // whole-bubble and remainder rules are the same as for containers.
-                        volume *= Lab3D.Lab3D.environmentT / Lab3D.Lab3D.standardT;
+                        volume *= Lab3D.environmentT / Lab3D.standardT;
                         float bubbleVolume = 0.06544985f;
                         float bubbles = volume / bubbleVolume;
                         int bubbleCount = (int)bubbles;
@@ -466,7 +466,7 @@ public class _DaoGuan_066_S : MonoBehaviour
 
             if (chem2 != null)
             {
-                if (Lab3D.Lab3D.iEditStation != 1)
+                if (Lab3D.iEditStation != 1)
                 {
                     ps2.Pause();
                 }
@@ -475,7 +475,7 @@ public class _DaoGuan_066_S : MonoBehaviour
                     if (chem2.chemContainer.all_yeti_tiji > 0.1f)
                     {
                         float volume = daoGuanChem.daoGuan2LinkNO == 1 ? labObj.floatDates[0] : labObj.floatDates[1];
-                        volume = volume * (chem2.chemContainer.wenduK / Lab3D.Lab3D.standardT) / (chem2.chemContainer.fPa / Lab3D.Lab3D.standardAP);
+                        volume = volume * (chem2.chemContainer.wenduK / Lab3D.standardT) / (chem2.chemContainer.fPa / Lab3D.standardAP);
                         float bubbleVolume = 0.06544985f;
                         float bubbles = volume / bubbleVolume;
                         int bubbleCount = (int)bubbles;
@@ -515,12 +515,12 @@ public class _DaoGuan_066_S : MonoBehaviour
             {
                 if (daoGuanChem.labObj2.name.StartsWith("ShuiCao"))
                 {
-                    if (Lab3D.Lab3D.iEditStation != 1)
+                    if (Lab3D.iEditStation != 1)
                     {
                         ps2.Pause();
                     }
                     float volume = daoGuanChem.daoGuan2LinkNO == 1 ? labObj.floatDates[0] : labObj.floatDates[1];
-                    volume *= Lab3D.Lab3D.environmentT / Lab3D.Lab3D.standardT;
+                    volume *= Lab3D.environmentT / Lab3D.standardT;
                     float bubbleVolume = 0.06544985f;
                     float bubbles = volume / bubbleVolume;
                     int bubbleCount = (int)bubbles;
@@ -590,8 +590,8 @@ public class _DaoGuan_066_S : MonoBehaviour
                 transform.position = new Vector3(transform.position.x, 0.005f, transform.position.z);
             }
         }
-        Lab3D.Lab3D.FixPosition(labObj);
-        Lab3D.Lab3D.FixVelocity(labObj);
+        Lab3D.FixPosition(labObj);
+        Lab3D.FixVelocity(labObj);
         UpdateLinkByPropertys();
         UpdateLinkToPropertys();
         // Update is run once here so the first frame is drawn already laid out. isFirstUpdate is
@@ -604,7 +604,7 @@ public class _DaoGuan_066_S : MonoBehaviour
     {
         // While the tube is dragged, any rigidbody is stilled. Once released, the stored gravity
         // and kinematic flags come back, and only vertical velocity is kept.
-        if (gmeObjMain.layer == LayerMask.NameToLayer("地面") && Lab3D.Lab3D.mouseState == 1)
+        if (gmeObjMain.layer == LayerMask.NameToLayer("地面") && Lab3D.mouseState == 1)
         {
             if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
             {
@@ -639,24 +639,24 @@ public class _DaoGuan_066_S : MonoBehaviour
         {
             // Once the body is linked to something, both end handles switch to translate-control
             // type 2.
-            if (Lab3D.Lab3D.FindLinkedToByType(labObj, "LinkToProperty") != null)
+            if (Lab3D.FindLinkedToByType(labObj, "LinkToProperty") != null)
             {
-                Lab3D.Lab3D.FindTCByGameObject(linkToCenter1).type = 2;
-                Lab3D.Lab3D.FindTCByGameObject(linkToCenter2).type = 2;
+                Lab3D.FindTCByGameObject(linkToCenter1).type = 2;
+                Lab3D.FindTCByGameObject(linkToCenter2).type = 2;
             }
 
             // While one end is dragged it is kept at or above 0.005. Only the first matching case
             // runs in a frame.
-            if (linkToCenter1.layer == LayerMask.NameToLayer("地面") && Lab3D.Lab3D.mouseState == 1 && linkToCenter1.transform.position.y < 0.005f)
+            if (linkToCenter1.layer == LayerMask.NameToLayer("地面") && Lab3D.mouseState == 1 && linkToCenter1.transform.position.y < 0.005f)
             {
                 linkToCenter1.transform.position = new Vector3(linkToCenter1.transform.position.x, 0.005f, linkToCenter1.transform.position.z);
             }
-            else if (linkToCenter2.layer == LayerMask.NameToLayer("地面") && Lab3D.Lab3D.mouseState == 1 && linkToCenter2.transform.position.y < 0.005f)
+            else if (linkToCenter2.layer == LayerMask.NameToLayer("地面") && Lab3D.mouseState == 1 && linkToCenter2.transform.position.y < 0.005f)
             {
                 linkToCenter2.transform.position = new Vector3(linkToCenter2.transform.position.x, 0.005f, linkToCenter2.transform.position.z);
             }
             else if ((linkToCenter1.transform.position.y <= 0.005f || linkToCenter2.transform.position.y <= 0.005f)
-                && gmeObjMain.layer == LayerMask.NameToLayer("地面") && Lab3D.Lab3D.mouseState == 1)
+                && gmeObjMain.layer == LayerMask.NameToLayer("地面") && Lab3D.mouseState == 1)
             {
                 if (linkToCenter1.transform.position.y < linkToCenter2.transform.position.y)
                 {
@@ -682,9 +682,9 @@ public class _DaoGuan_066_S : MonoBehaviour
 
             // When only one end is linked, the free end is the one moved onto the axis. With
             // neither linked, end 1 is moved. With both linked, nothing snaps.
-            if (Lab3D.Lab3D.FindLinkedToByLinkToPropertyLinkNameSW(labObj, "LinkToCenter1") != null)
+            if (Lab3D.FindLinkedToByLinkToPropertyLinkNameSW(labObj, "LinkToCenter1") != null)
             {
-                if (Lab3D.Lab3D.FindLinkedToByLinkToPropertyLinkNameSW(labObj, "LinkToCenter2") == null)
+                if (Lab3D.FindLinkedToByLinkToPropertyLinkNameSW(labObj, "LinkToCenter2") == null)
                 {
                     // Within 1.5° of horizontal or vertical, the angle is snapped and the free end
                     // is lined up with the other on that axis. An angle near 360 is treated as 0.
@@ -753,13 +753,13 @@ public class _DaoGuan_066_S : MonoBehaviour
 
             // The dragged end is put back at the clamped length along the snapped angle from the
             // other end, so the 0.03 minimum and the snap apply to it.
-            if (linkToCenter1.layer == LayerMask.NameToLayer("地面") && Lab3D.Lab3D.mouseState == 1
-                && Lab3D.Lab3D.FindLinkedToByLinkToPropertyLinkNameSW(labObj, "LinkTo1") == null)
+            if (linkToCenter1.layer == LayerMask.NameToLayer("地面") && Lab3D.mouseState == 1
+                && Lab3D.FindLinkedToByLinkToPropertyLinkNameSW(labObj, "LinkTo1") == null)
             {
                 linkToCenter1.transform.position = new Vector3(linkToCenter2.transform.position.x + distance * Mathf.Cos(angleRad), linkToCenter2.transform.position.y + distance * Mathf.Sin(angleRad), linkToCenter1.transform.position.z);
             }
-            else if (linkToCenter2.layer == LayerMask.NameToLayer("地面") && Lab3D.Lab3D.mouseState == 1
-                && Lab3D.Lab3D.FindLinkedToByLinkToPropertyLinkNameSW(labObj, "LinkToOther") == null)
+            else if (linkToCenter2.layer == LayerMask.NameToLayer("地面") && Lab3D.mouseState == 1
+                && Lab3D.FindLinkedToByLinkToPropertyLinkNameSW(labObj, "LinkToOther") == null)
             {
                 // This line is the mirror of the one above. End 2 is placed behind end 1 by the
                 // same length and angle.
@@ -811,7 +811,7 @@ public class _DaoGuan_066_S : MonoBehaviour
             {
                 // This needs the LinkToProperty entry added in Awake; the call result is used
                 // without a null check.
-                Lab3D.LinkToProperty linkToProperty = Lab3D.Lab3D.FindLinkedToPropertyByType(labObj, "LinkToProperty");
+                Lab3D.LinkToProperty linkToProperty = Lab3D.FindLinkedToPropertyByType(labObj, "LinkToProperty");
                 linkToProperty.isEnable = true;
                 if (linkToCenter1.transform.position.y > linkToCenter2.transform.position.y)
                 {
@@ -830,7 +830,7 @@ public class _DaoGuan_066_S : MonoBehaviour
             }
             else
             {
-                Lab3D.Lab3D.FindLinkedToPropertyByType(labObj, "LinkToProperty").isEnable = false;
+                Lab3D.FindLinkedToPropertyByType(labObj, "LinkToProperty").isEnable = false;
             }
         }
         else if (mlType == "Cuboid")
@@ -842,13 +842,13 @@ public class _DaoGuan_066_S : MonoBehaviour
             float dy = 0f;
             // A linked body fixes end 2 to type 2 and frees it back to type 1 once unlinked. End
             // 1's type is never changed here.
-            if (Lab3D.Lab3D.FindLinkedToByType(labObj, "LinkToProperty") != null)
+            if (Lab3D.FindLinkedToByType(labObj, "LinkToProperty") != null)
             {
-                Lab3D.Lab3D.FindTCByGameObject(linkToCenter2).type = 2;
+                Lab3D.FindTCByGameObject(linkToCenter2).type = 2;
             }
-            else if (Lab3D.Lab3D.FindTCByGameObject(linkToCenter2) != null)
+            else if (Lab3D.FindTCByGameObject(linkToCenter2) != null)
             {
-                Lab3D.Lab3D.FindTCByGameObject(linkToCenter2).type = 1;
+                Lab3D.FindTCByGameObject(linkToCenter2).type = 1;
             }
 
             // Unlike the PointHandle case, these floor clamps do not check mouseState.
@@ -874,7 +874,7 @@ public class _DaoGuan_066_S : MonoBehaviour
 
             Vector3 position1 = linkToCenter1.transform.position;
             Vector3 position2 = linkToCenter2.transform.position;
-            if (linkToCenter1.layer == LayerMask.NameToLayer("地面") && Lab3D.Lab3D.mouseState == 1)
+            if (linkToCenter1.layer == LayerMask.NameToLayer("地面") && Lab3D.mouseState == 1)
             {
                 // dx is measured from end 2 to end 1 and dy from end 1 to end 2. Their signs pick
                 // the L's quadrant. Each is pushed out to at least 0.03 in its own direction, and
@@ -1005,7 +1005,7 @@ public class _DaoGuan_066_S : MonoBehaviour
         // The end cylinder and sphere show only while that end is linked to another object. A
         // cylinder also shows when something is linked onto that end, which overrides the hide
         // above.
-        if (Lab3D.Lab3D.FindLinkedToByLinkToPropertyLinkNameSW(labObj, "LinkToCenter1") != null)
+        if (Lab3D.FindLinkedToByLinkToPropertyLinkNameSW(labObj, "LinkToCenter1") != null)
         {
             cylinder1.GetComponent<Renderer>().enabled = true;
             sphere1.GetComponent<Renderer>().enabled = true;
@@ -1015,7 +1015,7 @@ public class _DaoGuan_066_S : MonoBehaviour
             cylinder1.GetComponent<Renderer>().enabled = false;
             sphere1.GetComponent<Renderer>().enabled = false;
         }
-        if (Lab3D.Lab3D.FindLinkedToByLinkToPropertyLinkNameSW(labObj, "LinkToCenter2") != null)
+        if (Lab3D.FindLinkedToByLinkToPropertyLinkNameSW(labObj, "LinkToCenter2") != null)
         {
             cylinder2.GetComponent<MeshRenderer>().enabled = true;
             sphere2.GetComponent<MeshRenderer>().enabled = true;
@@ -1025,11 +1025,11 @@ public class _DaoGuan_066_S : MonoBehaviour
             cylinder2.GetComponent<MeshRenderer>().enabled = false;
             sphere2.GetComponent<MeshRenderer>().enabled = false;
         }
-        if (Lab3D.Lab3D.FindLinkedByByLinkNameSW(labObj, "LinkToCenter1") != null)
+        if (Lab3D.FindLinkedByByLinkNameSW(labObj, "LinkToCenter1") != null)
         {
             cylinder1.GetComponent<Renderer>().enabled = true;
         }
-        if (Lab3D.Lab3D.FindLinkedByByLinkNameSW(labObj, "LinkToCenter2") != null)
+        if (Lab3D.FindLinkedByByLinkNameSW(labObj, "LinkToCenter2") != null)
         {
             cylinder2.GetComponent<Renderer>().enabled = true;
         }
@@ -1057,7 +1057,7 @@ public class _DaoGuan_066_S : MonoBehaviour
         }
 
         // The tube shapes are drawn only while it is dragged or when isAlwaysShowShadow is set.
-        if (Lab3D.Lab3D.isAlwaysShowShadow || gmeObjMain.layer == LayerMask.NameToLayer("地面"))
+        if (Lab3D.isAlwaysShowShadow || gmeObjMain.layer == LayerMask.NameToLayer("地面"))
         {
             if (mlType == "PointHandle")
             {
@@ -1086,10 +1086,10 @@ public class _DaoGuan_066_S : MonoBehaviour
         // way both the solve and the objects linked next read this frame's end positions.
         UpdateLinkByPropertys();
         UpdateLinkToPropertys();
-        Lab3D.Lab3D.UpdateLinkTos(labObj);
+        Lab3D.UpdateLinkTos(labObj);
         UpdateTransFormForLink();
-        Lab3D.Lab3D.FixPosition(labObj);
-        Lab3D.Lab3D.FixVelocity(labObj);
+        Lab3D.FixPosition(labObj);
+        Lab3D.FixVelocity(labObj);
         UpdateLinkByPropertys();
         UpdateLinkToPropertys();
         // Each bubble emitter follows its end so bubbles start at the tube mouth.
@@ -1384,29 +1384,29 @@ public class _DaoGuan_066_S : MonoBehaviour
         {
             if (linkedBy.linkNameSW == "LinkToCenter1")
             {
-                Lab3D.Lab3D.RemoveLinkTosByLinkToProperty(labObj, labObj.linkToPropertys[1]);
+                Lab3D.RemoveLinkTosByLinkToProperty(labObj, labObj.linkToPropertys[1]);
                 labObj.linkToPropertys[1].isEnable = false;
             }
             if (linkedBy.linkNameSW == "LinkToCenter2")
             {
-                Lab3D.Lab3D.RemoveLinkTosByLinkToProperty(labObj, labObj.linkToPropertys[2]);
+                Lab3D.RemoveLinkTosByLinkToProperty(labObj, labObj.linkToPropertys[2]);
                 labObj.linkToPropertys[2].isEnable = false;
             }
         }
         // A linked body drops both end links on a straight tube. On a Cuboid only end 2 is
         // dropped, so end 1 can stay linked.
-        if (Lab3D.Lab3D.FindLinkedToByType(labObj, "LinkToProperty") != null)
+        if (Lab3D.FindLinkedToByType(labObj, "LinkToProperty") != null)
         {
             if (mlType == "PointHandle")
             {
-                Lab3D.Lab3D.RemoveLinkTosByLinkToProperty(labObj, labObj.linkToPropertys[1]);
+                Lab3D.RemoveLinkTosByLinkToProperty(labObj, labObj.linkToPropertys[1]);
                 labObj.linkToPropertys[1].isEnable = false;
-                Lab3D.Lab3D.RemoveLinkTosByLinkToProperty(labObj, labObj.linkToPropertys[2]);
+                Lab3D.RemoveLinkTosByLinkToProperty(labObj, labObj.linkToPropertys[2]);
                 labObj.linkToPropertys[2].isEnable = false;
             }
             else if (mlType == "Cuboid")
             {
-                Lab3D.Lab3D.RemoveLinkTosByLinkToProperty(labObj, labObj.linkToPropertys[2]);
+                Lab3D.RemoveLinkTosByLinkToProperty(labObj, labObj.linkToPropertys[2]);
                 labObj.linkToPropertys[2].isEnable = false;
             }
         }
@@ -1416,7 +1416,7 @@ public class _DaoGuan_066_S : MonoBehaviour
     public void UpdateTransFormForLink()
     {
         // While the tube itself is dragged, links do not move it, so the mouse keeps control.
-        if (gmeObjMain.layer == LayerMask.NameToLayer("地面") && Lab3D.Lab3D.mouseState == 1)
+        if (gmeObjMain.layer == LayerMask.NameToLayer("地面") && Lab3D.mouseState == 1)
         {
             return;
         }
@@ -1436,9 +1436,9 @@ public class _DaoGuan_066_S : MonoBehaviour
                 }
                 else if (linkedTo.linkType == "Gysl_jur76")
                 {
-                    if (Lab3D.Lab3D.FindLabObjectByGuid(linkedTo.guid) != null)
+                    if (Lab3D.FindLabObjectByGuid(linkedTo.guid) != null)
                     {
-                        GameObject linkedObj = Lab3D.Lab3D.FindLabObjectByGuid(linkedTo.guid).gmeObj;
+                        GameObject linkedObj = Lab3D.FindLabObjectByGuid(linkedTo.guid).gmeObj;
                         // This link type only aligns the tube's depth with the linked object and
                         // keeps its x and y.
                         labObj.gmeObj.transform.position = new Vector3(labObj.gmeObj.transform.position.x, labObj.gmeObj.transform.position.y, linkedObj.transform.position.z);
@@ -1450,7 +1450,7 @@ public class _DaoGuan_066_S : MonoBehaviour
                 // With both ends linked, each end is placed on its anchor so the tube stretches
                 // between them. With one end linked, the whole tube is moved by that end's error
                 // instead.
-                if (Lab3D.Lab3D.FindLinkedToByLinkToPropertyLinkNameSW(labObj, "LinkToCenter2") != null)
+                if (Lab3D.FindLinkedToByLinkToPropertyLinkNameSW(labObj, "LinkToCenter2") != null)
                 {
                     linkToCenter1.transform.position = linkedTo.linkByProperty.position + linkedTo.relativePosition;
                     if (mlType == "Cuboid")
@@ -1471,7 +1471,7 @@ public class _DaoGuan_066_S : MonoBehaviour
                 }
                 else if (mlType == "Cuboid")
                 {
-                    Lab3D.LinkedTo bodyLink = Lab3D.Lab3D.FindLinkedToByType(labObj, "LinkToProperty");
+                    Lab3D.LinkedTo bodyLink = Lab3D.FindLinkedToByType(labObj, "LinkToProperty");
                     if (bodyLink != null)
                     {
                         linkToCenter1.transform.position = linkedTo.linkByProperty.position + linkedTo.relativePosition;
@@ -1496,14 +1496,14 @@ public class _DaoGuan_066_S : MonoBehaviour
                 // moves to the 瓶子 layer, so the 地面 layer drag checks stop applying to it.
                 if (linkToCenter1.layer == LayerMask.NameToLayer("地面"))
                 {
-                    Lab3D.Lab3D.isMouseCtrlButton = true;
+                    Lab3D.isMouseCtrlButton = true;
                 }
                 linkToCenter1.GetComponent<Collider>().enabled = false;
                 linkToCenter1.layer = LayerMask.NameToLayer("瓶子");
             }
             else if (linkedTo.linkToProperty.linkNameSW == "LinkToCenter2")
             {
-                if (Lab3D.Lab3D.FindLinkedToByLinkToPropertyLinkNameSW(labObj, "LinkToCenter1") != null)
+                if (Lab3D.FindLinkedToByLinkToPropertyLinkNameSW(labObj, "LinkToCenter1") != null)
                 {
                     linkToCenter2.transform.position = linkedTo.linkByProperty.position + linkedTo.relativePosition;
                     if (mlType == "Cuboid")
@@ -1524,7 +1524,7 @@ public class _DaoGuan_066_S : MonoBehaviour
                 }
                 if (linkToCenter2.layer == LayerMask.NameToLayer("地面"))
                 {
-                    Lab3D.Lab3D.isMouseCtrlButton = true;
+                    Lab3D.isMouseCtrlButton = true;
                 }
                 linkToCenter2.GetComponent<Collider>().enabled = false;
                 linkToCenter2.layer = LayerMask.NameToLayer("瓶子");

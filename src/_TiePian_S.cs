@@ -1,5 +1,5 @@
 using DG.Tweening;
-using Lab3D;
+using static Lab3D;
 using LabAudio;
 using LabEquipment.uModelComponent;
 using System.Collections.Generic;

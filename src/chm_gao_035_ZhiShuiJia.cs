@@ -1,5 +1,5 @@
 using UnityEngine;
-using Lab3D;
+using static Lab3D;
 
 
 public class chm_gao_035_ZhiShuiJia : MonoBehaviour
@@ -19,7 +19,7 @@ public class chm_gao_035_ZhiShuiJia : MonoBehaviour
         _gmeObjMain = GameObject.Find(name);
         // The counter suffix keeps every clamp's name unique, and the name must be read by
         // GameObject.Find before it is renamed.
-        gameObject.name = "chm_gao_035_ZhiShuiJia_" + Lab3D.Lab3D.ObjNameNO++;
+        gameObject.name = "chm_gao_035_ZhiShuiJia_" + Lab3D.ObjNameNO++;
 
         _labObj = new LabObject();
         _labObj.gmeObj = _gmeObjMain;
@@ -50,27 +50,27 @@ public class chm_gao_035_ZhiShuiJia : MonoBehaviour
         _labObj.mass = 0.02f;
 
         //limitXXX...：限制移动范围设置
-        _labObj.limitPXType = Lab3D.Lab3D.LimitType.Limited;
-        _labObj.limitPYType = Lab3D.Lab3D.LimitType.Limited;
-        _labObj.limitPZType = Lab3D.Lab3D.LimitType.Limited;
+        _labObj.limitPXType = Lab3D.LimitType.Limited;
+        _labObj.limitPYType = Lab3D.LimitType.Limited;
+        _labObj.limitPZType = Lab3D.LimitType.Limited;
 
         // The clamp stays 0.04 inside the desktop edges on x and z and 0.013 above its floor, so
         // it cannot be dragged off the tray.
-        _labObj.limitMinPosition = new Vector3(Lab3D.Lab3D.labScene.desktopMin.x + 0.04f, Lab3D.Lab3D.labScene.desktopMin.y + 0.013f, Lab3D.Lab3D.labScene.desktopMin.z + 0.04f); ;
-        _labObj.limitMaxPosition = new Vector3(Lab3D.Lab3D.labScene.desktopMax.x - 0.04f, Lab3D.Lab3D.labScene.desktopMax.y - 0f, Lab3D.Lab3D.labScene.desktopMax.z - 0.04f); ;
+        _labObj.limitMinPosition = new Vector3(Lab3D.labScene.desktopMin.x + 0.04f, Lab3D.labScene.desktopMin.y + 0.013f, Lab3D.labScene.desktopMin.z + 0.04f); ;
+        _labObj.limitMaxPosition = new Vector3(Lab3D.labScene.desktopMax.x - 0.04f, Lab3D.labScene.desktopMax.y - 0f, Lab3D.labScene.desktopMax.z - 0.04f); ;
         //--------------------------------------//
 
         //允许滑动.
-        _labObj.limitEXType = Lab3D.Lab3D.LimitType.UnLimited;
-        _labObj.limitEYType = Lab3D.Lab3D.LimitType.UnLimited;
-        _labObj.limitEZType = Lab3D.Lab3D.LimitType.UnLimited;
+        _labObj.limitEXType = Lab3D.LimitType.UnLimited;
+        _labObj.limitEYType = Lab3D.LimitType.UnLimited;
+        _labObj.limitEZType = Lab3D.LimitType.UnLimited;
 
         _labObj.limitMinEulerAngles = new Vector3(90, 270, 90);
 
         //--------------------------------------//
 
         //和可移动物体的连接属性设置
-        var linkToProperty = new Lab3D.Lab3D.LinkToProperty();
+        var linkToProperty = new Lab3D.LinkToProperty();
 
         linkToProperty.linkType = "可移动连接";
         linkToProperty.linkNameSW = "chm_gao_026_ZhiShuiJia";
@@ -83,18 +83,18 @@ public class chm_gao_035_ZhiShuiJia : MonoBehaviour
         linkToProperty._rangeMin = new Vector3(-0.01f, -0.12f, 0f);
         linkToProperty._rangeMax = new Vector3(0.01f, 0f, 0f);
 
-        linkToProperty.xRevType = Lab3D.Lab3D.RevType.HuaDong;
-        linkToProperty.yRevType = Lab3D.Lab3D.RevType.DingDian;
-        linkToProperty.zRevType = Lab3D.Lab3D.RevType.HuaDong;
+        linkToProperty.xRevType = Lab3D.RevType.HuaDong;
+        linkToProperty.yRevType = Lab3D.RevType.DingDian;
+        linkToProperty.zRevType = Lab3D.RevType.HuaDong;
 
         linkToProperty.isStrong = true;
 
         _labObj.linkToPropertys.Add(linkToProperty);
 
-        Lab3D.Lab3D.AddTCBoxA(_labObj, "chm_gao_026_ZhiShuiJia");
+        Lab3D.AddTCBoxA(_labObj, "chm_gao_026_ZhiShuiJia");
 
         //--------------------------
-        Lab3D.Lab3D.labObjs.Add(_labObj);
+        Lab3D.labObjs.Add(_labObj);
     }
 
     void Update()
@@ -104,14 +104,14 @@ public class chm_gao_035_ZhiShuiJia : MonoBehaviour
         {
             for (int i = 0; i < _labObj.linkedTos.Count; i++)
             {
-                var linkedLabObj = Lab3D.Lab3D.FindLabObjectByGuid(_labObj.linkedTos[i].guid);
+                var linkedLabObj = Lab3D.FindLabObjectByGuid(_labObj.linkedTos[i].guid);
                 if (linkedLabObj == null) continue;
 
                 if (linkedLabObj.name.StartsWith("RuanDaoGuan"))
                 {
                     RuanDaoGuan = linkedLabObj.gmeObj;
                     // The result of this lookup is not used.
-                    Lab3D.Lab3D.GetChildGameObjectStartsWith(RuanDaoGuan, "GuanKou");
+                    Lab3D.GetChildGameObjectStartsWith(RuanDaoGuan, "GuanKou");
 
                     _labObj.gmeObj.transform.GetChild(1).gameObject.SetActive(true);
                     _labObj.gmeObj.transform.GetChild(0).gameObject.SetActive(false);
@@ -129,21 +129,21 @@ public class chm_gao_035_ZhiShuiJia : MonoBehaviour
         // frame's final position.
         UpdateLinkByPropertys();
         UpdateLinkToPropertys();
-        Lab3D.Lab3D.UpdateLinkTos(_labObj);
+        Lab3D.UpdateLinkTos(_labObj);
         UpdateTransFormForLink();
 
         //更新连接物体的位置.
-        Lab3D.Lab3D.FixPosition(_labObj);
+        Lab3D.FixPosition(_labObj);
 
         //移动物体的速度
-        Lab3D.Lab3D.FixVelocity(_labObj);
+        Lab3D.FixVelocity(_labObj);
 
         UpdateLinkByPropertys();
         UpdateLinkToPropertys();
 
         // While the object is held on the drag layer with mouse state 1, it stays weightless and
         // still. Otherwise gravity comes back with only the vertical speed kept.
-        if (_gmeObjMain.layer == LayerMask.NameToLayer("Runtime99Colliders") && Lab3D.Lab3D.mouseState == 1)
+        if (_gmeObjMain.layer == LayerMask.NameToLayer("Runtime99Colliders") && Lab3D.mouseState == 1)
         {
             if (_gmeObjMain.GetComponent<Rigidbody>() != null)
             {
@@ -177,7 +177,7 @@ public class chm_gao_035_ZhiShuiJia : MonoBehaviour
     public void UpdateTransFormForLink()
     {
         // While the object is being dragged, it is not pulled back onto its links.
-        if (gameObject.layer == LayerMask.NameToLayer("Runtime99Colliders") && Lab3D.Lab3D.mouseState == 1)
+        if (gameObject.layer == LayerMask.NameToLayer("Runtime99Colliders") && Lab3D.mouseState == 1)
         {
             return;
         }
@@ -190,7 +190,7 @@ public class chm_gao_035_ZhiShuiJia : MonoBehaviour
                 // link.
                 if (_labObj.gmeObj.layer == LayerMask.NameToLayer("Runtime99Colliders") || _labObj.linkedTos.Count == 1)
                 {
-                    var linkedLabObj = Lab3D.Lab3D.FindLabObjectByGuid(linkTo.guid);
+                    var linkedLabObj = Lab3D.FindLabObjectByGuid(linkTo.guid);
                     if (linkedLabObj == null) continue;
 
                     GameObject linkedObj = linkedLabObj.gmeObj;

@@ -4,8 +4,7 @@ using DG.Tweening;
 using System.IO;
 using System;
 //空间对象类
-namespace Lab3D
-{
+using static Lab3D;
     public partial class LabObject
         /*空间对象类，完整的空间对象分为：1.静态对象（依赖于空间座标系，如各种装置、各种设备、场所、实验室周边环境等等）
      和非静态对象（相对静止或者运动的对象，如自由物体、飞来飞去的东西等等）*/
@@ -20,6 +19,7 @@ namespace Lab3D
         public string type;          /*类型，以文字注释的方法，标明游戏内对象的类型*/
         public string guid;          /*唯一识别码，每一个预制件创建的新对象都被赋一唯一代码*/
         public bool isFreeObject;    /*自由物体，游戏中能被抓取（操作手柄上的Triger时）的对像，即可以手动移动和亲身体验的对象*/
+        public Vector3 position0, eulerAngles0, scale0;   /*初始位置、角度、缩放*/
         public bool isCastShadows;   /*每个对象是否投射阴影到其他对象上*/
         public bool isCollider;      /*碰撞有效标志，每一个游戏内对象都分为触发器对象和碰撞器对象*/
         public bool isTrigger;       /*触发器对象*/
@@ -32,6 +32,7 @@ namespace Lab3D
         public bool isUseGravity;      /*重力作用对象*/
         public bool isKinematic;     /*不是基于物理系统的对象，它追随其他对象的状态变化而变化*/
         public float mass;       /*物体重量*/
+        public Vector3 centerOfMass;
         public bool isDetectCollisions; /*动态碰撞检测处理*/
         public int collisionDetectionMode;      
         /// <summary>
@@ -56,6 +57,8 @@ namespace Lab3D
         public int limitAVXType;
         public int limitAVYType;
         public int limitAVZType;
+        public Vector3 limitMinPosition, limitMaxPosition, limitMinEulerAngles, limitMaxEulerAngles;
+        public Vector3 limitMinVelocity, limitMaxVelocity, limitMinAngleVelocity, limitMaxAngleVelocity;
 
         public List<TranslateControl> translateControls = new List<TranslateControl>();       /*用以控制空间对象播放或者数据传送而设立的数据记录链表*/
         public List<LinkByProperty> linkByPropertys = new List<LinkByProperty>();    /*用于改变LinkTo自身属性而被连接的类LinkBy（射线，圆柱等）注册到该链表*/
@@ -67,6 +70,7 @@ namespace Lab3D
         /// </summary>
         public List<LinkedTo> linkedTos = new List<LinkedTo>();     /*复杂关系建立的两个链表，用于标识当判到如A->B->C那样的嵌套关系时，A->B以及B->C的单体连接记录，本类必须据此判断，从而明白碰撞检测（LinkBy）以及控制关系传递（LinkTo）的判断逻辑*/
         public List<LinkedBy> linkedBys = new List<LinkedBy>();
+        public static string LinkType_Move = "Move";   /*跟随移动的连接类型*/
         public List<GameObject> gmeLinkByColliders = new List<GameObject>();
         public bool isSwitchOn1;      /*State 设1（ON）、2（ON）、3（ON）标志*/
         public bool isSwitchOn2;
@@ -75,6 +79,7 @@ namespace Lab3D
         public float fSwitch2;
         public float fSwitch3;
         public string textString;     /*文字递进显示或者文字对象的文字内容*/
+        public Vector3 textPosition;
         public Color textColor;       /*文字递进显示或者文字对象的文字颜色*/
         public float textSize;        /*文字递进显示或者文字对象的文字大小*/
         public bool isTextActive;     /*文字递进显示或者文字对象的文字激活（显示）开关*/
@@ -86,6 +91,7 @@ namespace Lab3D
         public List<int> intDates = new List<int>();      /*在预制件载入、配置装载、游戏对象与脚本之间传递整型数据*/
         public List<float> floatDates = new List<float>();
         public List<string> strDates = new List<string>();
+        public List<Vector3> vector3Dates = new List<Vector3>();
         public bool isMenuEnable;        /*用于交互式对象，用以标志菜单是否可见*/
         public bool isMenuAutoControl;   /*用于交互式对象，自动控制菜单的显示或者消失*/        
         public LabMenu labMenu;          /*菜单面板对象*/
@@ -471,4 +477,3 @@ namespace Lab3D
             SubLoad(br);
         }
     }
-}
