@@ -2,7 +2,6 @@ using DG.Tweening;
 using System.Runtime.CompilerServices;
 using UnityEngine;
 using UnityEngine.UI;
-using Valve.VR.InteractionSystem;
 
 // CameraMain_S
 // Task: Provide camera main script functionality that was hookup to Camera Main Component in the platform, such as Move GameObject by Mouse

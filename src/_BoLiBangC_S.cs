@@ -4,7 +4,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Events;
 using Valve.VR;
-using Valve.VR.InteractionSystem;
 using DG.Tweening;
 using vJiGl01UUJfXfNWas3;
 
