@@ -63,7 +63,7 @@ public static partial class ChemKernel
 
             // Concentrations come from the current amounts, so they are read again after every
             // step.
-            if (!fcs_nd(chemContainer, cc.fcs[i], fNdR, fNdP, 10))
+            if (!fcs_nd(cc, cc.fcs[i], fNdR, fNdP, 10))
                 return;
 
             for (ir = 0; ir < cc.fcs[i].reactantCount; ir++)

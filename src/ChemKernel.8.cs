@@ -6,7 +6,6 @@ using UnityEngine.Networking;
 using UnityEngine.UI;
 using UnityEngine.Assertions;
 using Valve.VR;
-using Valve.VR.InteractionSystem;
 
 public static partial class ChemKernel
 {

@@ -11,4 +11,6 @@ public class LabMenu
 	public int[] iMenuState;
 
 	public int iCount;
+
+	public UnityEngine.Vector3 menuPosition;
 }

@@ -787,6 +787,48 @@ public static partial class LabMesh
     }
 
     /// <summary>
+    /// 把初始地块的一个顶点（以0.02为单位）换算到容器坐标（米），并限制在容器底面之上、内壁（HRStep）之内。
+    /// </summary>
+    /// <returns>顶点未被限制返回true，被限制返回false。</returns>
+    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+    private static bool LimitSolidMeshByHR(ref Vector3 vertex, int HRCount, float[,] HRStep, float fInitHeight, float fHeight, float randomWide, float fixedWide, float LNow, float xPianYi, bool isTalmeRel, float b2, int iType)
+    {
+        Vector3 p = vertex * 0.02f;
+        bool isInside = true;
+        // The mesh is lowered by fInitHeight - fHeight, so no vertex may go below the bottom.
+        float minY = fInitHeight - fHeight;
+        if (p.y < minY)
+        {
+            p.y = minY;
+            isInside = false;
+        }
+        // Wall radius at the vertex height, interpolated in HRStep; shrunk by fixedWide (<= 0) and the jitter width.
+        float y = HRStep[0, 0] - minY + p.y;
+        float wallR = y < HRStep[0, 0] ? HRStep[0, 1] : HRStep[HRCount - 1, 1];
+        for (int k = 0; k < HRCount - 1; k++)
+        {
+            if (y >= HRStep[k, 0] && y < HRStep[k + 1, 0])
+            {
+                wallR = HRStep[k, 1] + (y - HRStep[k, 0]) / (HRStep[k + 1, 0] - HRStep[k, 0]) * (HRStep[k + 1, 1] - HRStep[k, 1]);
+                break;
+            }
+        }
+        float maxR = Mathf.Max(0f, wallR + fixedWide - randomWide);
+        // The mesh is shifted by xPianYi in x, so the radius is measured from the vessel axis.
+        float x = p.x + xPianYi;
+        float r = Mathf.Sqrt(x * x + p.z * p.z);
+        if (r > maxR)
+        {
+            float k = maxR / r;
+            p.x = x * k - xPianYi;
+            p.z *= k;
+            isInside = false;
+        }
+        vertex = p;
+        return isInside;
+    }
+
+    /// <summary>
     /// 判断一个新交点是否已经存在，存在的话按z值更新，不存在的话添加。z小于0的交点不处理。
     /// </summary>
     /// <param name="crossVertices">映射给交点数组的交点数据。</param>

@@ -14,6 +14,16 @@ public class LabObjectChem : LabObject
 
 	public ChemContainer chemContainer;
 
+	//控制压强的反应容器：即本容器
+	public LabObjectChem reactTankControl { get { return this; } }
+
+	//按理想气体状态方程（R）由气体量、温度和剩余空间求容器压强
+	public static void Lab3DSetAPByR(ChemContainer container1)
+	{
+		float gasSpace = container1.fMaxV - (container1.all_guti_tiji + container1.all_yeti_tiji) * 1E-06f;
+		container1.fPa = container1.all_qiti_mol * Lab3D.standardR * container1.wenduK / gasSpace;
+	}
+
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	public override void SubSave(BinaryWriter bw)
 	{

@@ -165,5 +165,6 @@ public partial class LabQJX
         public List<int> intDates = new List<int>();
         public List<float> floatDates = new List<float>();
         public List<string> strDates = new List<string>();
+        public List<Vector3> vector3Dates = new List<Vector3>();
     }
 }

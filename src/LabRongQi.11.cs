@@ -54,7 +54,7 @@ public partial class LabRongQi : MonoBehaviour
 	}
 
 	[MethodImpl(MethodImplOptions.NoInlining)]
-	public static void UpdateChemContainer(ChemContainer chemContainer, float fStepTime)
+	public static void UpdateChemContainer(ChemContainer chemContainer, float fStepTime = 0f)
 	{
 		chemContainer.all_yeti_tiji = 0f;
 		chemContainer.all_guti_tiji = 0f;

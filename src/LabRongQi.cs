@@ -6,6 +6,7 @@ public partial class LabRongQi : MonoBehaviour
 {
     public LabObjectChem labObj;//关联的仪器对象
     public LabObjectChem parentLabObj;//上层仪器
+    public ChemContainer chemContainer { get { return labObj != null ? labObj.chemContainer : null; } }//关联仪器的化学容器
 
     public float fRongQi_y;
 
@@ -31,6 +32,8 @@ public partial class LabRongQi : MonoBehaviour
     public int QDSolidCount;//QDSolidStep的长度
 
     public float daoGuanAxisR;//在实心管转动中,位置转动的半径，因为绑在dialInColli 上会先转一定角度，才平移，故需要额外记录
+    public Vector3 daoGuanAxisMin, daoGuanAxisMax;//导管轴向范围（局部坐标）
+    public Vector3 talmeRelPoint;//倾倒点（局部坐标）
 
     #endregion 容器体积计算
 
@@ -39,6 +42,7 @@ public partial class LabRongQi : MonoBehaviour
     public float liquidV;//液体体积，单位mL
     public float oldLiquidV;//上一帧液体体积，单位 mL
     public float liquidHeight;//液位高度
+    public Vector3 cutPlanePosition, initCutPlanePosition;//液面切面位置
     public Color liquidColor;
     public Color oldLiquidColor;
     public Color gasColor;
@@ -94,6 +98,7 @@ public partial class LabRongQi : MonoBehaviour
     public float psSolidQiPaoInitR;
     public float psSolidQiPaoR;
     public float psSolidQiPaoXPianYi;//颗粒类的气泡需要左右一点点的偏移，让效果更一些
+    public Vector3 psSolidQiPaoPosition;
 
     #endregion 固体的气泡
 
@@ -105,6 +110,7 @@ public partial class LabRongQi : MonoBehaviour
     public ParticleSystem.EmissionModule emLiquidQiPao;
     public ParticleSystem.ShapeModule shapeLiquidQiPao;
     public float psLiquidQiPaoH;
+    public Vector3 psLiquidQiPaoPosition;
 
     public ParticleSystem psChenDianTypeA;
     public ParticleSystem.EmissionModule emChenDianTypeA;
@@ -116,6 +122,7 @@ public partial class LabRongQi : MonoBehaviour
 
     public float psChenDianTypeAR;
     public float psChenDianTypeBR;
+    public Vector3 psChenDianTypeAPosition, psChenDianTypeBPosition;
 
     public float psChenDianTypeAXPianYi;
     public float psChenDianTypeBXPianYi;//颗粒类的气泡需要左右一点点的偏移，让效果更一些

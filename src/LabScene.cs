@@ -15,6 +15,8 @@ public partial class LabScene
     public float initFieldOfView1Value;//可调整0-75度 为透视-正想的度
     public string cameraType1;
     public string cameraType2;
+    public Vector3 initCameraPosition1, initCameraPosition2, initLookAtPosition1, initLookAtPosition2, initLookAtPosition1Value;
+    public Vector3 lookAtPositionNow1, minCameraPosition1, maxCameraPosition1;
     public float cameraDistance31;
     public float cameraDistance32;
     public float initfieldOfView1;
@@ -45,9 +47,12 @@ public partial class LabScene
     public float fMinFY2;
     public float cameraCount;
     public float focusfieldOfView1;
+    public Vector3 focusCameraPosition1, focusLookAtPosition1;
     public string desktopName;
+    public Vector3 desktopPosition, desktopScale, desktopMin, desktopMax;//桌面位置、缩放与可放置范围
     public bool isTCBoxA;//只用于交叉眼
     public Vector2 initSmallBlackBoardPosition;
+    public Camera scenCamera;
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public void initCamrea(Camera camera,int n)
