@@ -1337,7 +1337,7 @@ public static partial class Lab3D
 		FindLabObjectByName(lastSelectedGmeObjName);
 		// One message box is reused. It is created under CanvasForm and shifted left by half the
 		// form's width only when it is not found by its clone name.
-		if(GameObject.Find("MessageBox(Clone)") == null)
+		if(GameObject.Find("CanvasMessageBox(Clone)") == null)
 		{
 			GameObject gmeFang;
 			GameObject gmeTip = GameObject.Instantiate(Resources.Load("CanvasMessageBox"), new Vector3(0,0,0), Quaternion.identity) as GameObject;
@@ -1349,7 +1349,7 @@ public static partial class Lab3D
 			rtf.anchoredPosition = new Vector2(-rect.width / 2, 0);
 		}
 
-		_MessageBox_S _messageBox_S = GameObject.Find("MessageBox(Clone)").GetComponent<_MessageBox_S>();
+		_MessageBox_S _messageBox_S = GameObject.Find("CanvasMessageBox(Clone)").GetComponent<_MessageBox_S>();
 		_messageBox_S.gmeTitle.GetComponent<Text>().text = strTitle;
 		_messageBox_S.gmeMessage.GetComponent<Text>().text = strMessage;
 		_messageBox_S.inputField = inputFiled;
