@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using TMPro;
 using UnityEngine.UI;
 
 public static partial class ChemKernel
