@@ -1,5 +1,5 @@
 // Stand-in for Unity's rendering objects (Unity engine): nothing is drawn. Meshes, materials,
-// textures, shaders and renderers store what is set and report it back.
+// textures, shaders and renderers store what is set and report it back; a Texture2D keeps its pixels.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -10,17 +10,44 @@ namespace UnityEngine
         public static int PropertyToID(string name) { return name.GetHashCode(); }
     }
 
+    public enum FilterMode { Point, Bilinear, Trilinear }
+    public enum TextureWrapMode { Repeat, Clamp, Mirror, MirrorOnce }
     public class Texture : Object
     {
         public virtual int width { get; set; } = 1;
         public virtual int height { get; set; } = 1;
+        public FilterMode filterMode { get; set; } = FilterMode.Bilinear;
+        public TextureWrapMode wrapMode { get; set; }
+        public int anisoLevel { get; set; } = 1;
     }
     public enum TextureFormat { Alpha8 = 1, ARGB4444 = 2, RGB24 = 3, RGBA32 = 4, ARGB32 = 5 }
+    /// <summary>Keeps its pixels; EncodeToPNG writes a real PNG of them.</summary>
     public class Texture2D : Texture
     {
+        Color[] pixels = { Color.white };
         public Texture2D() { }
-        public Texture2D(int width, int height) { this.width = width; this.height = height; }
-        public Texture2D(int width, int height, TextureFormat format, bool mipChain) : this(width, height) { }
+        public Texture2D(int width, int height) { Resize(width, height); }
+        public Texture2D(int width, int height, TextureFormat format, bool mipChain) : this(width, height) { this.format = format; }
+        public TextureFormat format { get; private set; } = TextureFormat.RGBA32;
+        public bool Resize(int w, int h) { width = Mathf.Max(1, w); height = Mathf.Max(1, h); pixels = new Color[width * height]; return true; }
+        int Index(int x, int y) { return Mathf.Clamp(y, 0, height - 1) * width + Mathf.Clamp(x, 0, width - 1); }
+        public Color GetPixel(int x, int y) { return pixels[Index(x, y)]; }
+        public void SetPixel(int x, int y, Color c) { if (x >= 0 && y >= 0 && x < width && y < height) pixels[y * width + x] = c; }
+        public Color[] GetPixels() { return (Color[])pixels.Clone(); }
+        public void SetPixels(Color[] colors) { System.Array.Copy(colors, pixels, Mathf.Min(colors.Length, pixels.Length)); }
+        public void Apply() { }
+        public void Apply(bool updateMipmaps) { }
+        public void Apply(bool updateMipmaps, bool makeNoLongerReadable) { }
+        /// <summary>Nothing is drawn, so the screen (or render target) reads back as the clear colour.</summary>
+        public void ReadPixels(Rect source, int destX, int destY) { ReadPixels(source, destX, destY, false); }
+        public void ReadPixels(Rect source, int destX, int destY, bool recalculateMipMaps)
+        {
+            Camera cam = Camera.main;
+            Color clear = cam != null ? cam.backgroundColor : Color.black;
+            for (int y = 0; y < (int)source.height; y++)
+                for (int x = 0; x < (int)source.width; x++) SetPixel(destX + x, destY + y, clear);
+        }
+        public byte[] EncodeToPNG() { return PngCodec.Encode(this); }
     }
 
     public class Material : Object
@@ -45,6 +72,27 @@ namespace UnityEngine
         public Vector4 GetVector(string n) { return Get(n, Vector4.zero); }
         public void SetVector(string n, Vector4 value) { props[n] = value; }
         public bool HasProperty(string n) { return true; }
+        public Vector2 mainTextureOffset { get { return GetTextureOffset("_MainTex"); } set { SetTextureOffset("_MainTex", value); } }
+        public Vector2 mainTextureScale { get { return GetTextureScale("_MainTex"); } set { SetTextureScale("_MainTex", value); } }
+        public Vector2 GetTextureOffset(string n) { return Get(n + "_ST_Offset", Vector2.zero); }
+        public void SetTextureOffset(string n, Vector2 value) { props[n + "_ST_Offset"] = value; }
+        public Vector2 GetTextureScale(string n) { return Get(n + "_ST_Scale", Vector2.one); }
+        public void SetTextureScale(string n, Vector2 value) { props[n + "_ST_Scale"] = value; }
+        readonly HashSet<string> keywords = new HashSet<string>();
+        public void EnableKeyword(string k) { keywords.Add(k); }
+        public void DisableKeyword(string k) { keywords.Remove(k); }
+        public bool IsKeywordEnabled(string k) { return keywords.Contains(k); }
+        public string[] shaderKeywords { get { return new List<string>(keywords).ToArray(); } set { keywords.Clear(); foreach (string k in value ?? new string[0]) keywords.Add(k); } }
+        public void CopyPropertiesFromMaterial(Material m) { foreach (var kv in m.props) props[kv.Key] = kv.Value; }
+        public void Lerp(Material start, Material end, float t)
+        {
+            foreach (var kv in end.props)
+            {
+                if (kv.Value is Color ce) props[kv.Key] = Color.Lerp(start.Get(kv.Key, ce), ce, t);
+                else if (kv.Value is float fe) props[kv.Key] = Mathf.Lerp(start.Get(kv.Key, fe), fe, t);
+                else props[kv.Key] = kv.Value;
+            }
+        }
     }
 
     public class Mesh : Object
@@ -53,11 +101,34 @@ namespace UnityEngine
         public int[] triangles { get; set; } = new int[0];
         public Vector2[] uv { get; set; } = new Vector2[0];
         public Vector3[] normals { get; set; } = new Vector3[0];
+        public Color[] colors { get; set; } = new Color[0];
         public Bounds bounds { get; set; }
         public int vertexCount { get { return vertices.Length; } }
-        public void Clear() { vertices = new Vector3[0]; triangles = new int[0]; uv = new Vector2[0]; normals = new Vector3[0]; }
-        public void RecalculateNormals() { }
-        public void RecalculateBounds() { }
+        public void Clear() { vertices = new Vector3[0]; triangles = new int[0]; uv = new Vector2[0]; normals = new Vector3[0]; colors = new Color[0]; }
+        public void RecalculateNormals()
+        {
+            var n = new Vector3[vertices.Length];
+            for (int i = 0; i + 2 < triangles.Length; i += 3)
+            {
+                int a = triangles[i], b = triangles[i + 1], c = triangles[i + 2];
+                Vector3 f = Vector3.Cross(vertices[b] - vertices[a], vertices[c] - vertices[a]);
+                n[a] += f; n[b] += f; n[c] += f;
+            }
+            for (int i = 0; i < n.Length; i++) n[i] = n[i].normalized;
+            normals = n;
+        }
+        public void RecalculateBounds()
+        {
+            if (vertices.Length == 0) { bounds = new Bounds(); return; }
+            var b = new Bounds(vertices[0], Vector3.zero);
+            foreach (Vector3 v in vertices) b.Encapsulate(v);
+            bounds = b;
+        }
+        public void SetVertices(List<Vector3> v) { vertices = v.ToArray(); }
+        public void SetTriangles(int[] t, int submesh) { triangles = t; }
+        public void SetTriangles(List<int> t, int submesh) { triangles = t.ToArray(); }
+        public int[] GetTriangles(int submesh) { return triangles; }
+        public void MarkDynamic() { }
     }
 
     public sealed class MeshFilter : Component
@@ -77,6 +148,57 @@ namespace UnityEngine
         public Bounds bounds { get { return new Bounds(transform.position, transform.lossyScale); } }
         public bool isVisible { get { return enabled && gameObject.activeInHierarchy; } }
         public int sortingOrder { get; set; }
+        public int sortingLayerID { get; set; }
+        public string sortingLayerName { get; set; } = "Default";
+        public Rendering.ShadowCastingMode shadowCastingMode { get; set; } = Rendering.ShadowCastingMode.On;
+        public bool receiveShadows { get; set; } = true;
+        public Rendering.LightProbeUsage lightProbeUsage { get; set; } = Rendering.LightProbeUsage.BlendProbes;
+        public Rendering.ReflectionProbeUsage reflectionProbeUsage { get; set; } = Rendering.ReflectionProbeUsage.BlendProbes;
     }
     public class MeshRenderer : Renderer { }
+
+    static class PngCodec
+    {
+        internal static byte[] Encode(Texture2D tex)
+        {
+            var raw = new System.IO.MemoryStream();
+            for (int y = tex.height - 1; y >= 0; y--)
+            {
+                raw.WriteByte(0);
+                for (int x = 0; x < tex.width; x++)
+                {
+                    Color32 c = tex.GetPixel(x, y);
+                    raw.WriteByte(c.r); raw.WriteByte(c.g); raw.WriteByte(c.b); raw.WriteByte(c.a);
+                }
+            }
+            byte[] data = raw.ToArray();
+            var z = new System.IO.MemoryStream();
+            z.WriteByte(0x78); z.WriteByte(0x01);
+            using (var d = new System.IO.Compression.DeflateStream(z, System.IO.Compression.CompressionMode.Compress, true)) d.Write(data, 0, data.Length);
+            uint a = 1, b = 0;
+            foreach (byte v in data) { a = (a + v) % 65521; b = (b + a) % 65521; }
+            WriteUInt(z, (b << 16) | a);
+            var png = new System.IO.MemoryStream();
+            png.Write(new byte[] { 137, 80, 78, 71, 13, 10, 26, 10 }, 0, 8);
+            var ihdr = new System.IO.MemoryStream();
+            WriteUInt(ihdr, (uint)tex.width); WriteUInt(ihdr, (uint)tex.height);
+            ihdr.Write(new byte[] { 8, 6, 0, 0, 0 }, 0, 5);
+            Chunk(png, "IHDR", ihdr.ToArray()); Chunk(png, "IDAT", z.ToArray()); Chunk(png, "IEND", new byte[0]);
+            return png.ToArray();
+        }
+        static void WriteUInt(System.IO.Stream s, uint v) { s.WriteByte((byte)(v >> 24)); s.WriteByte((byte)(v >> 16)); s.WriteByte((byte)(v >> 8)); s.WriteByte((byte)v); }
+        static void Chunk(System.IO.Stream s, string type, byte[] body)
+        {
+            byte[] head = System.Text.Encoding.ASCII.GetBytes(type);
+            WriteUInt(s, (uint)body.Length); s.Write(head, 0, 4); s.Write(body, 0, body.Length);
+            uint crc = 0xFFFFFFFF;
+            foreach (byte[] part in new[] { head, body })
+                foreach (byte v in part)
+                {
+                    crc ^= v;
+                    for (int k = 0; k < 8; k++) crc = (crc & 1) != 0 ? 0xEDB88320 ^ (crc >> 1) : crc >> 1;
+                }
+            WriteUInt(s, ~crc);
+        }
+    }
 }
