@@ -1,0 +1,235 @@
+// Stand-in for Unity's physics (Unity engine): no simulation runs. Casts and overlaps hit nothing,
+// bodies keep the values set on them, colliders store their shape and report bounds from it.
+// Trigger and collision messages are never sent by this stand-in (a test sends them itself).
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public enum QueryTriggerInteraction { UseGlobal, Ignore, Collide }
+    public enum ForceMode { Force = 0, Impulse = 1, VelocityChange = 2, Acceleration = 5 }
+    [Flags] public enum RigidbodyConstraints { None = 0, FreezePositionX = 2, FreezePositionY = 4, FreezePositionZ = 8, FreezePosition = 14, FreezeRotationX = 16, FreezeRotationY = 32, FreezeRotationZ = 64, FreezeRotation = 112, FreezeAll = 126 }
+    public enum RigidbodyInterpolation { None, Interpolate, Extrapolate }
+    public enum CollisionDetectionMode { Discrete, Continuous, ContinuousDynamic, ContinuousSpeculative }
+
+    /// <summary>Layer numbers: Unity's built-in layers keep their numbers; any other name gets one
+    /// stable number in the user range 8..31, derived from the name.</summary>
+    public struct LayerMask
+    {
+        static readonly Dictionary<string, int> builtIn = new Dictionary<string, int> { { "Default", 0 }, { "TransparentFX", 1 }, { "Ignore Raycast", 2 }, { "Water", 4 }, { "UI", 5 } };
+        static readonly Dictionary<int, string> seen = new Dictionary<int, string>();
+        int mask;
+        public int value { get { return mask; } set { mask = value; } }
+        public static implicit operator int(LayerMask m) { return m.mask; }
+        public static implicit operator LayerMask(int intVal) { return new LayerMask { mask = intVal }; }
+        public static int NameToLayer(string layerName)
+        {
+            if (string.IsNullOrEmpty(layerName)) return -1;
+            if (!builtIn.TryGetValue(layerName, out int layer))
+            {
+                uint h = 2166136261;
+                foreach (char c in layerName) h = (h ^ c) * 16777619;
+                layer = 8 + (int)(h % 24);
+            }
+            if (!seen.ContainsKey(layer)) seen[layer] = layerName;
+            return layer;
+        }
+        public static string LayerToName(int layer)
+        {
+            foreach (var kv in builtIn) if (kv.Value == layer) return kv.Key;
+            return seen.TryGetValue(layer, out string n) ? n : "";
+        }
+        public static int GetMask(params string[] layerNames)
+        {
+            int m = 0;
+            foreach (string n in layerNames) { int l = NameToLayer(n); if (l >= 0) m |= 1 << l; }
+            return m;
+        }
+    }
+
+    public struct RaycastHit
+    {
+        public Vector3 point { get; set; }
+        public Vector3 normal { get; set; }
+        public float distance { get; set; }
+        public Vector3 barycentricCoordinate { get; set; }
+        public int triangleIndex { get { return -1; } }
+        public Vector2 textureCoord { get { return Vector2.zero; } }
+        public Collider collider { get; set; }
+        public Rigidbody rigidbody { get { return collider != null ? collider.attachedRigidbody : null; } }
+        public Transform transform { get { return collider != null ? collider.transform : null; } }
+    }
+
+    public static class Physics
+    {
+        public const int DefaultRaycastLayers = -5;
+        public const int IgnoreRaycastLayer = 4;
+        public const int AllLayers = -1;
+        public static Vector3 gravity { get; set; } = new Vector3(0f, -9.81f, 0f);
+        public static bool queriesHitTriggers { get; set; } = true;
+        public static bool autoSimulation { get; set; } = true;
+
+        static bool Miss(out RaycastHit hit) { hit = default(RaycastHit); return false; }
+        public static bool Raycast(Ray ray) { return false; }
+        public static bool Raycast(Ray ray, float maxDistance) { return false; }
+        public static bool Raycast(Ray ray, float maxDistance, int layerMask) { return false; }
+        public static bool Raycast(Ray ray, out RaycastHit hitInfo) { return Miss(out hitInfo); }
+        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance) { return Miss(out hitInfo); }
+        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance, int layerMask) { return Miss(out hitInfo); }
+        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance, int layerMask, QueryTriggerInteraction q) { return Miss(out hitInfo); }
+        public static bool Raycast(Vector3 origin, Vector3 direction) { return false; }
+        public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance) { return false; }
+        public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance, int layerMask) { return false; }
+        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo) { return Miss(out hitInfo); }
+        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance) { return Miss(out hitInfo); }
+        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance, int layerMask) { return Miss(out hitInfo); }
+        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance, int layerMask, QueryTriggerInteraction q) { return Miss(out hitInfo); }
+        public static RaycastHit[] RaycastAll(Ray ray) { return new RaycastHit[0]; }
+        public static RaycastHit[] RaycastAll(Ray ray, float maxDistance) { return new RaycastHit[0]; }
+        public static RaycastHit[] RaycastAll(Ray ray, float maxDistance, int layerMask) { return new RaycastHit[0]; }
+        public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float maxDistance) { return new RaycastHit[0]; }
+        public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float maxDistance, int layerMask) { return new RaycastHit[0]; }
+        public static bool Linecast(Vector3 start, Vector3 end) { return false; }
+        public static bool Linecast(Vector3 start, Vector3 end, int layerMask) { return false; }
+        public static bool Linecast(Vector3 start, Vector3 end, out RaycastHit hitInfo) { return Miss(out hitInfo); }
+        public static bool Linecast(Vector3 start, Vector3 end, out RaycastHit hitInfo, int layerMask) { return Miss(out hitInfo); }
+        public static bool SphereCast(Ray ray, float radius, out RaycastHit hitInfo, float maxDistance) { return Miss(out hitInfo); }
+        public static bool SphereCast(Ray ray, float radius, out RaycastHit hitInfo, float maxDistance, int layerMask) { return Miss(out hitInfo); }
+        public static bool SphereCast(Vector3 origin, float radius, Vector3 direction, out RaycastHit hitInfo, float maxDistance) { return Miss(out hitInfo); }
+        public static bool SphereCast(Vector3 origin, float radius, Vector3 direction, out RaycastHit hitInfo, float maxDistance, int layerMask) { return Miss(out hitInfo); }
+        public static Collider[] OverlapSphere(Vector3 position, float radius) { return new Collider[0]; }
+        public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask) { return new Collider[0]; }
+        public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask, QueryTriggerInteraction q) { return new Collider[0]; }
+        public static Collider[] OverlapBox(Vector3 center, Vector3 halfExtents) { return new Collider[0]; }
+        public static Collider[] OverlapBox(Vector3 center, Vector3 halfExtents, Quaternion orientation, int layerMask) { return new Collider[0]; }
+        public static void IgnoreCollision(Collider a, Collider b) { }
+        public static void IgnoreCollision(Collider a, Collider b, bool ignore) { }
+        public static void IgnoreLayerCollision(int layer1, int layer2) { }
+        public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore) { }
+        public static void SyncTransforms() { }
+    }
+
+    public sealed class Rigidbody : Component
+    {
+        bool sleeping;
+        public bool isKinematic { get; set; }
+        public bool useGravity { get; set; } = true;
+        public Vector3 velocity { get; set; }
+        public Vector3 angularVelocity { get; set; }
+        public float mass { get; set; } = 1f;
+        public float drag { get; set; }
+        public float angularDrag { get; set; } = 0.05f;
+        public bool freezeRotation { get; set; }
+        public bool detectCollisions { get; set; } = true;
+        public RigidbodyConstraints constraints { get; set; }
+        public RigidbodyInterpolation interpolation { get; set; }
+        public CollisionDetectionMode collisionDetectionMode { get; set; }
+        public Vector3 centerOfMass { get; set; }
+        public float maxAngularVelocity { get; set; } = 7f;
+        public Vector3 position { get { return transform.position; } set { transform.position = value; } }
+        public Quaternion rotation { get { return transform.rotation; } set { transform.rotation = value; } }
+        public void MovePosition(Vector3 p) { transform.position = p; }
+        public void MoveRotation(Quaternion r) { transform.rotation = r; }
+        public void Sleep() { sleeping = true; }
+        public void WakeUp() { sleeping = false; }
+        public bool IsSleeping() { return sleeping; }
+        /// <summary>No simulation runs: an impulse or velocity change is applied to the stored velocity at once; forces over time are not integrated.</summary>
+        public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force)
+        {
+            if (isKinematic) return;
+            if (mode == ForceMode.VelocityChange) velocity += force;
+            else if (mode == ForceMode.Impulse && mass > 0f) velocity += force / mass;
+            sleeping = false;
+        }
+        public void AddForce(float x, float y, float z, ForceMode mode = ForceMode.Force) { AddForce(new Vector3(x, y, z), mode); }
+        public void AddRelativeForce(Vector3 force, ForceMode mode = ForceMode.Force) { AddForce(transform.TransformDirection(force), mode); }
+        public void AddTorque(Vector3 torque, ForceMode mode = ForceMode.Force) { if (!isKinematic && mode == ForceMode.VelocityChange) angularVelocity += torque; }
+        public void AddExplosionForce(float explosionForce, Vector3 explosionPosition, float explosionRadius) { }
+    }
+
+    public class Collider : Component
+    {
+        public bool enabled { get; set; } = true;
+        public bool isTrigger { get; set; }
+        public float contactOffset { get; set; } = 0.01f;
+        public Rigidbody attachedRigidbody { get { return gameObject.GetComponentInParent<Rigidbody>(); } }
+        internal virtual Bounds LocalBounds { get { return new Bounds(Vector3.zero, Vector3.one); } }
+        /// <summary>The world box around the collider's local shape, from the transform.</summary>
+        public Bounds bounds
+        {
+            get
+            {
+                Bounds lb = LocalBounds;
+                var b = new Bounds(transform.TransformPoint(lb.center), Vector3.zero);
+                Vector3 e = lb.extents;
+                for (int i = 0; i < 8; i++)
+                    b.Encapsulate(transform.TransformPoint(lb.center + new Vector3((i & 1) == 0 ? -e.x : e.x, (i & 2) == 0 ? -e.y : e.y, (i & 4) == 0 ? -e.z : e.z)));
+                return b;
+            }
+        }
+        public Vector3 ClosestPointOnBounds(Vector3 position) { return bounds.ClosestPoint(position); }
+        public Vector3 ClosestPoint(Vector3 position) { return bounds.ClosestPoint(position); }
+        public bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance) { hitInfo = default(RaycastHit); return false; }
+    }
+    public sealed class BoxCollider : Collider
+    {
+        public Vector3 center { get; set; }
+        public Vector3 size { get; set; } = Vector3.one;
+        internal override Bounds LocalBounds { get { return new Bounds(center, size); } }
+    }
+    public sealed class SphereCollider : Collider
+    {
+        public Vector3 center { get; set; }
+        public float radius { get; set; } = 0.5f;
+        internal override Bounds LocalBounds { get { return new Bounds(center, Vector3.one * radius * 2f); } }
+    }
+    public sealed class CapsuleCollider : Collider
+    {
+        public Vector3 center { get; set; }
+        public float radius { get; set; } = 0.5f;
+        public float height { get; set; } = 2f;
+        /// <summary>The axis of the capsule: 0 = X, 1 = Y, 2 = Z.</summary>
+        public int direction { get; set; } = 1;
+        internal override Bounds LocalBounds
+        {
+            get
+            {
+                Vector3 s = Vector3.one * radius * 2f;
+                s[direction] = Mathf.Max(height, radius * 2f);
+                return new Bounds(center, s);
+            }
+        }
+    }
+    public sealed class MeshCollider : Collider
+    {
+        public Mesh sharedMesh { get; set; }
+        public bool convex { get; set; }
+        internal override Bounds LocalBounds { get { return sharedMesh != null ? sharedMesh.bounds : base.LocalBounds; } }
+    }
+
+    public struct ContactPoint
+    {
+        public ContactPoint(Vector3 point, Vector3 normal, Collider thisCollider, Collider otherCollider, float separation)
+        { this.point = point; this.normal = normal; this.thisCollider = thisCollider; this.otherCollider = otherCollider; this.separation = separation; }
+        public Vector3 point { get; }
+        public Vector3 normal { get; }
+        public Collider thisCollider { get; }
+        public Collider otherCollider { get; }
+        public float separation { get; }
+    }
+
+    /// <summary>What OnCollision* receives; the physics never sends it, a test builds one itself.</summary>
+    public class Collision
+    {
+        public Collision(Collider collider, params ContactPoint[] contacts) { this.collider = collider; this.contacts = contacts ?? new ContactPoint[0]; }
+        public Collider collider { get; }
+        public ContactPoint[] contacts { get; }
+        public Vector3 relativeVelocity { get; set; }
+        public Vector3 impulse { get; set; }
+        public int contactCount { get { return contacts.Length; } }
+        public ContactPoint GetContact(int index) { return contacts[index]; }
+        public GameObject gameObject { get { return collider != null ? collider.gameObject : null; } }
+        public Transform transform { get { return collider != null ? collider.transform : null; } }
+        public Rigidbody rigidbody { get { return collider != null ? collider.attachedRigidbody : null; } }
+    }
+}
