@@ -257,7 +257,8 @@ namespace UnityEngine
         public void Clear(bool withChildren) { foreach (ParticleSystem p in Family(withChildren)) p.alive.Clear(); }
         public void Simulate(float t) { Simulate(t, true, true); }
         public void Simulate(float t, bool withChildren) { Simulate(t, withChildren, true); }
-        public void Simulate(float t, bool withChildren, bool restart) { foreach (ParticleSystem p in Family(withChildren)) { p.time = restart ? t : p.time + t; p.paused = true; } }
+        public void Simulate(float t, bool withChildren, bool restart) { Simulate(t, withChildren, restart, true); }
+        public void Simulate(float t, bool withChildren, bool restart, bool fixedTimeStep) { foreach (ParticleSystem p in Family(withChildren)) { p.time = restart ? t : p.time + t; p.paused = true; } }
 
         public void Emit(int count)
         {

@@ -144,7 +144,15 @@ namespace UnityEngine
         public void AddForce(float x, float y, float z, ForceMode mode = ForceMode.Force) { AddForce(new Vector3(x, y, z), mode); }
         public void AddRelativeForce(Vector3 force, ForceMode mode = ForceMode.Force) { AddForce(transform.TransformDirection(force), mode); }
         public void AddTorque(Vector3 torque, ForceMode mode = ForceMode.Force) { if (!isKinematic && mode == ForceMode.VelocityChange) angularVelocity += torque; }
-        public void AddExplosionForce(float explosionForce, Vector3 explosionPosition, float explosionRadius) { }
+        /// <summary>A force away from the explosion, falling off linearly to the radius, applied as AddForce applies it.</summary>
+        public void AddExplosionForce(float explosionForce, Vector3 explosionPosition, float explosionRadius, float upwardsModifier = 0f, ForceMode mode = ForceMode.Force)
+        {
+            Vector3 d = position - (explosionPosition - Vector3.up * upwardsModifier);
+            float dist = d.magnitude;
+            if (explosionRadius > 0f && dist > explosionRadius) return;
+            float scale = explosionRadius > 0f ? 1f - dist / explosionRadius : 1f;
+            AddForce((dist > 0f ? d / dist : Vector3.up) * explosionForce * scale, mode);
+        }
     }
 
     public class Collider : Component
