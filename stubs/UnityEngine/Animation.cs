@@ -45,15 +45,27 @@ namespace UnityEngine
     {
         float baseTime, startedAt, rate = 1f;
         public void Start(float at) { baseTime = at; startedAt = Time.time; }
+        public PlayClock Copy() { return (PlayClock)MemberwiseClone(); }
         public float Elapsed { get { return baseTime + (Time.time - startedAt) * rate; } }
         public float Rate { get { return rate; } set { baseTime = Elapsed; startedAt = Time.time; rate = value; } }
     }
 
     public class Animator : Behaviour
     {
-        readonly Dictionary<int, object> parameters = new Dictionary<int, object>();
-        readonly Dictionary<int, int> layerStates = new Dictionary<int, int>();
-        readonly Dictionary<int, PlayClock> layerClocks = new Dictionary<int, PlayClock>();
+        Dictionary<int, object> parameterTable; Dictionary<int, int> stateTable; Dictionary<int, PlayClock> clockTable; int parameterOwner, stateOwner, clockOwner; // see InstanceTables
+        Dictionary<int, object> parameters { get { return InstanceTables.Own(this, ref parameterTable, ref parameterOwner); } }
+        Dictionary<int, int> layerStates { get { return InstanceTables.Own(this, ref stateTable, ref stateOwner); } }
+        Dictionary<int, PlayClock> layerClocks
+        {
+            get
+            {
+                if (clockOwner == GetInstanceID()) return clockTable;
+                var own = new Dictionary<int, PlayClock>();
+                if (clockTable != null) foreach (var kv in clockTable) own[kv.Key] = kv.Value.Copy();
+                clockOwner = GetInstanceID();
+                return clockTable = own;
+            }
+        }
         public RuntimeAnimatorController runtimeAnimatorController { get; set; }
         public bool applyRootMotion { get; set; }
         public float speed { get { return clockRate; } set { clockRate = value; foreach (PlayClock c in layerClocks.Values) c.Rate = value; } }
@@ -133,8 +145,9 @@ namespace UnityEngine
 
     public sealed class AnimationState
     {
-        internal readonly PlayClock clock = new PlayClock();
+        PlayClock clock = new PlayClock();
         internal bool playing;
+        internal AnimationState Copy() { var c = (AnimationState)MemberwiseClone(); c.clock = clock.Copy(); return c; }
         public AnimationClip clip { get; internal set; }
         public string name { get; internal set; }
         public float length { get { return clip != null ? clip.length : 1f; } }
@@ -150,7 +163,18 @@ namespace UnityEngine
     /// loops, until its clip's length has run.</summary>
     public sealed class Animation : Behaviour, System.Collections.IEnumerable
     {
-        readonly Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
+        Dictionary<string, AnimationState> stateTable; int stateOwner;
+        Dictionary<string, AnimationState> states
+        {
+            get
+            {
+                if (stateOwner == GetInstanceID()) return stateTable;
+                var own = new Dictionary<string, AnimationState>();
+                if (stateTable != null) foreach (var kv in stateTable) own[kv.Key] = kv.Value.Copy();
+                stateOwner = GetInstanceID();
+                return stateTable = own;
+            }
+        }
         public AnimationClip clip { get; set; }
         public bool playAutomatically { get; set; } = true;
         public WrapMode wrapMode { get; set; }

@@ -1,5 +1,5 @@
 // Stand-in for Unity's lights, render settings, quality settings, render textures and the other
-// renderers (LineRenderer, SkinnedMeshRenderer, TextMesh), Gizmos and SystemInfo (Unity engine):
+// renderers (LineRenderer, SkinnedMeshRenderer, SpriteRenderer, TextMesh), Gizmos and SystemInfo (Unity engine):
 // nothing is drawn; they store what is set and report it back.
 using System.Collections.Generic;
 
@@ -91,11 +91,15 @@ namespace UnityEngine
         public Mesh sharedMesh { get; set; } = new Mesh();
         public Transform[] bones { get; set; } = new Transform[0];
         public Transform rootBone { get; set; }
-        readonly Dictionary<int, float> weights = new Dictionary<int, float>();
+        Dictionary<int, float> weightTable; int weightOwner;
+        Dictionary<int, float> weights { get { return InstanceTables.Own(this, ref weightTable, ref weightOwner); } }
         public float GetBlendShapeWeight(int index) { return weights.TryGetValue(index, out float w) ? w : 0f; }
         public void SetBlendShapeWeight(int index, float value) { weights[index] = value; }
         public void BakeMesh(Mesh mesh) { mesh.vertices = sharedMesh.vertices; mesh.triangles = sharedMesh.triangles; }
     }
+
+    /// <summary>Only what src/ uses of it: the renderer's own settings (its sprite is not read).</summary>
+    public sealed class SpriteRenderer : Renderer { }
 
     public sealed class TextMesh : Component
     {

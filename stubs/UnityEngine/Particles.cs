@@ -19,7 +19,8 @@ namespace UnityEngine
 
     public sealed class ParticleSystem : Component
     {
-        readonly Dictionary<string, object> values = new Dictionary<string, object>();
+        Dictionary<string, object> valuesTable; int valuesOwner;
+        Dictionary<string, object> values { get { return InstanceTables.Own(this, ref valuesTable, ref valuesOwner); } }
         readonly List<Particle> alive = new List<Particle>();
         bool playing = true, paused;
         internal T Get<T>(string key, T fallback) { return values.TryGetValue(key, out object v) && v is T t ? t : fallback; }

@@ -52,7 +52,18 @@ namespace UnityEngine
 
     public class Material : Object
     {
-        readonly Dictionary<string, object> props = new Dictionary<string, object>();
+        // A copy made by Instantiate shares these tables until it first touches them (the owner id tells).
+        Dictionary<string, object> propsTable = new Dictionary<string, object>();
+        HashSet<string> keywordsTable = new HashSet<string>();
+        int tablesOwner;
+        void OwnTables()
+        {
+            if (tablesOwner == GetInstanceID()) return;
+            propsTable = new Dictionary<string, object>(propsTable); keywordsTable = new HashSet<string>(keywordsTable);
+            tablesOwner = GetInstanceID();
+        }
+        Dictionary<string, object> props { get { OwnTables(); return propsTable; } }
+        HashSet<string> keywords { get { OwnTables(); return keywordsTable; } }
         public Material() { }
         public Material(Shader shader) { this.shader = shader; }
         public Material(Material source) { shader = source.shader; foreach (var kv in source.props) props[kv.Key] = kv.Value; name = source.name; }
@@ -78,7 +89,6 @@ namespace UnityEngine
         public void SetTextureOffset(string n, Vector2 value) { props[n + "_ST_Offset"] = value; }
         public Vector2 GetTextureScale(string n) { return Get(n + "_ST_Scale", Vector2.one); }
         public void SetTextureScale(string n, Vector2 value) { props[n + "_ST_Scale"] = value; }
-        readonly HashSet<string> keywords = new HashSet<string>();
         public void EnableKeyword(string k) { keywords.Add(k); }
         public void DisableKeyword(string k) { keywords.Remove(k); }
         public bool IsKeywordEnabled(string k) { return keywords.Contains(k); }
@@ -140,11 +150,25 @@ namespace UnityEngine
     public class Renderer : Component
     {
         Material[] mats = { new Material() };
+        int instancedFor;
         public bool enabled { get; set; } = true;
-        public Material material { get { return mats.Length > 0 ? mats[0] : null; } set { mats = new[] { value }; } }
-        public Material sharedMaterial { get { return material; } set { material = value; } }
-        public Material[] materials { get { return mats; } set { mats = value ?? new Material[0]; } }
-        public Material[] sharedMaterials { get { return mats; } set { materials = value; } }
+        /// <summary>As in Unity: the first read gives this renderer its own copies of its shared materials.</summary>
+        public Material material { get { Material[] m = materials; return m.Length > 0 ? m[0] : null; } set { materials = new[] { value }; } }
+        public Material sharedMaterial { get { return mats.Length > 0 ? mats[0] : null; } set { sharedMaterials = new[] { value }; } }
+        public Material[] materials
+        {
+            get
+            {
+                if (instancedFor != GetInstanceID())
+                {
+                    mats = System.Array.ConvertAll(mats, m => m == null ? null : new Material(m) { name = m.name + " (Instance)" });
+                    instancedFor = GetInstanceID();
+                }
+                return mats;
+            }
+            set { mats = value ?? new Material[0]; instancedFor = GetInstanceID(); }
+        }
+        public Material[] sharedMaterials { get { return mats; } set { mats = value ?? new Material[0]; instancedFor = 0; } }
         public Bounds bounds { get { return new Bounds(transform.position, transform.lossyScale); } }
         public bool isVisible { get { return enabled && gameObject.activeInHierarchy; } }
         public int sortingOrder { get; set; }
