@@ -86,7 +86,7 @@ public class iTween : MonoBehaviour
     {
         elapsed += dt;
         if (elapsed < delay - Eps) return;
-        if (!started) { started = true; Begin(); elapsed = delay; if (stopped) return; }
+        if (!started) { started = true; Begin(); if (stopped) return; }
         float t = time <= 0f ? 1f : Mathf.Clamp01((elapsed - delay) / time);
         if (elapsed - delay >= time - Eps) t = 1f;
         object value = evaluate(t);
