@@ -16,7 +16,7 @@ namespace DG.Tweening
     public abstract class Tween
     {
         const float Eps = 1e-4f;
-        public object target;
+        internal object target;
         internal float duration, position;
         internal int loops = 1, completedLoops;
         internal LoopType loopType;
@@ -125,7 +125,7 @@ namespace DG.Tweening.Core
         internal T1 startValue;
         internal T2 endValue;
         internal Func<T1, T2, float, T1> evaluate;
-        public TPlugOptions plugOptions;
+        internal TPlugOptions plugOptions;
 
         internal TweenerCore(DOGetter<T1> getter, DOSetter<T1> setter, T2 endValue, float duration, Func<T1, T2, float, T1> evaluate)
         {
