@@ -1,7 +1,7 @@
 // Stand-in for DOTween (DG.Tweening, Demigiant): tweens, their settings and callbacks, and the
 // DOTween entry, driven by the Unity stand-in's frame loop (FrameLoop.TweenUpdate, Time.deltaTime).
 // All eases run linear. A tween starts moving on the frame after it is made, reads its start value
-// when its delay has passed, and stops (is killed) when its target is destroyed.
+// then, and stops (is killed) when its target is destroyed.
 using System;
 using System.Collections.Generic;
 using DG.Tweening.Core;
@@ -23,7 +23,7 @@ namespace DG.Tweening
         internal Ease ease = Ease.Linear;
         internal bool active = true, playing = true, started, complete;
         internal readonly int createdFrame = UnityEngine.Time.frameCount;
-        internal TweenCallback onStart, onUpdate, onStepComplete, onComplete, onKill;
+        internal TweenCallback onStart, onUpdate, onComplete;
 
         internal abstract void Startup();
         internal abstract void Apply(float t);
@@ -43,7 +43,6 @@ namespace DG.Tweening
                 Apply(LoopT(1f));
                 completedLoops++;
                 if (mode == UpdateMode.Update) onUpdate?.Invoke();
-                onStepComplete?.Invoke();
                 if (loops >= 0 && completedLoops >= loops) { complete = true; onComplete?.Invoke(); if (active) Kill(false); return; }
                 if (duration <= 0f || mode == UpdateMode.Goto) return;
             }
@@ -56,7 +55,6 @@ namespace DG.Tweening
             if (!active) return;
             active = false;
             TweenManager.Remove(this);
-            onKill?.Invoke();
         }
         /// <summary>Jumps to the end (an endless tween to the end of its current loop) and fires OnComplete.</summary>
         internal void Complete()
