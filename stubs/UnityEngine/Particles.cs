@@ -137,6 +137,7 @@ namespace UnityEngine
             public ParticleSystemScalingMode scalingMode { get { return ps.Get("scalingMode", ParticleSystemScalingMode.Local); } set { ps.Set("scalingMode", value); } }
             public int maxParticles { get { return ps.Get("maxParticles", 1000); } set { ps.Set("maxParticles", value); } }
             public ParticleSystemCullingMode cullingMode { get { return ps.Get("cullingMode", ParticleSystemCullingMode.Automatic); } set { ps.Set("cullingMode", value); } }
+            public bool useUnscaledTime { get { return ps.Get("useUnscaledTime", false); } set { ps.Set("useUnscaledTime", value); } }
             public ParticleSystemStopAction stopAction { get { return ps.Get("stopAction", ParticleSystemStopAction.None); } set { ps.Set("stopAction", value); } }
         }
 
