@@ -360,7 +360,7 @@ public static partial class Lab3D
 	/// <summary>
 	/// 查询任何gmeobject的根节点
 	/// </summary>
-	[MethodImpl(MethodImplOptions.NoInlining)]public static GameObject GetRootGameObjectFormChild(GameObject child, int type)
+	[MethodImpl(MethodImplOptions.NoInlining)]public static GameObject GetRootGameObjectFormChild(GameObject child, int type = 1)
 	{
 		// Type 2 stops climbing at a Key_PlayerControl object or at the scene root. Type 1 climbs
 		// to the scene root. Any other type returns null.

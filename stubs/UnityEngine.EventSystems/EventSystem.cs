@@ -122,9 +122,8 @@ namespace UnityEngine.EventSystems
         public InputButton button { get; set; }
         public int clickCount { get; set; }
         public float clickTime { get; set; }
-        // Needs Camera (add once Camera is in stubs):
-        //   public Camera enterEventCamera { get { return pointerCurrentRaycast.module != null ? pointerCurrentRaycast.module.eventCamera : null; } }
-        //   public Camera pressEventCamera { get { return pointerPressRaycast.module != null ? pointerPressRaycast.module.eventCamera : null; } }
+        public Camera enterEventCamera { get { return pointerCurrentRaycast.module != null ? pointerCurrentRaycast.module.eventCamera : null; } }
+        public Camera pressEventCamera { get { return pointerPressRaycast.module != null ? pointerPressRaycast.module.eventCamera : null; } }
     }
 
     public struct RaycastResult
@@ -148,7 +147,7 @@ namespace UnityEngine.EventSystems
     {
         internal static readonly List<BaseRaycaster> all = new List<BaseRaycaster>();
         public abstract void Raycast(PointerEventData eventData, List<RaycastResult> resultAppendList);
-        // Needs Camera (add once Camera is in stubs): public abstract Camera eventCamera { get; }
+        public abstract Camera eventCamera { get; }
         public virtual int sortOrderPriority { get { return int.MinValue; } }
         public virtual int renderOrderPriority { get { return int.MinValue; } }
         protected override void OnEnable() { all.Add(this); }

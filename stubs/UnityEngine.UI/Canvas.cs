@@ -12,7 +12,7 @@ namespace UnityEngine
         public int sortingLayerID { get; set; }
         public int targetDisplay { get; set; }
         public float scaleFactor { get; set; } = 1f;
-        // Needs Camera (add once Camera is in stubs): public Camera worldCamera { get; set; }
+        public Camera worldCamera { get; set; }
     }
 
     /// <summary>A sprite's art is not loaded: it stands on a blank texture named after it.</summary>
@@ -24,10 +24,16 @@ namespace UnityEngine
 
     public static class RectTransformUtility
     {
-        // Needs Camera (add once Camera is in stubs); with a null camera (an overlay canvas) the
-        // screen point is the world point, as the helpers below compute:
-        //   public static bool ScreenPointToLocalPointInRectangle(RectTransform rect, Vector2 screenPoint, Camera cam, out Vector2 localPoint)
-        //   public static bool RectangleContainsScreenPoint(RectTransform rect, Vector2 screenPoint, Camera cam)
+        // With a null camera (an overlay canvas) the screen point is the world point; with a camera
+        // the screen point goes through the camera's ray.
+        public static bool ScreenPointToLocalPointInRectangle(RectTransform rect, Vector2 screenPoint, Camera cam, out Vector2 localPoint)
+        {
+            return ScreenPointToLocal(rect, cam == null ? screenPoint : (Vector2)cam.ScreenToWorldPoint(screenPoint), out localPoint);
+        }
+        public static bool RectangleContainsScreenPoint(RectTransform rect, Vector2 screenPoint, Camera cam)
+        {
+            return ContainsScreenPoint(rect, cam == null ? screenPoint : (Vector2)cam.ScreenToWorldPoint(screenPoint));
+        }
 
         /// <summary>Screen point to the rect's local plane along the view axis (no camera: screen is world).</summary>
         internal static bool ScreenPointToLocal(RectTransform rect, Vector2 screenPoint, out Vector2 localPoint)

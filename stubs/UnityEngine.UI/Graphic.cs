@@ -24,8 +24,7 @@ namespace UnityEngine.UI
         public int depth { get { return -1; } }
         public RectTransform rectTransform { get { return transform as RectTransform; } }
         public Canvas canvas { get { return GetComponentInParent<Canvas>(); } }
-        // Needs Camera (add once Camera is in stubs):
-        //   public virtual bool Raycast(Vector2 sp, Camera eventCamera) { return isActiveAndEnabled; }
+        public virtual bool Raycast(Vector2 sp, Camera eventCamera) { return isActiveAndEnabled; }
 
         protected override void OnEnable() { GraphicRegistry.enabled.Add(this); }
         protected override void OnDisable() { GraphicRegistry.enabled.Remove(this); }
@@ -154,6 +153,6 @@ namespace UnityEngine.UI
     public class GraphicRaycaster : BaseRaycaster
     {
         public override void Raycast(PointerEventData eventData, List<RaycastResult> resultAppendList) { }
-        // Needs Camera (add once Camera is in stubs): public override Camera eventCamera { get { return null; } }
+        public override Camera eventCamera { get { return null; } }
     }
 }
