@@ -59,6 +59,12 @@ namespace UnityEngine
             behaviours.RemoveAll(b => b.destroyed);
         }
 
+        /// <summary>Sends OnApplicationQuit to every live script, as Unity does when the player quits.</summary>
+        public static void SendApplicationQuit()
+        {
+            foreach (Behaviour b in Snapshot()) if (!b.destroyed) Call(b, "OnApplicationQuit", null, false);
+        }
+
         static Behaviour[] Snapshot() { return behaviours.ToArray(); }
         internal static void Track(Behaviour b) { if (!behaviours.Contains(b)) behaviours.Add(b); }
 
