@@ -2,7 +2,6 @@ using JDSystem.ExternalMes;
 using Xunit;
 
 // The outer shell hands the program its user and lab through _JDExternalMesMgr_S.
-[Collection("engine")]
 public class ExternalMesTests
 {
     [Fact]

@@ -59,6 +59,14 @@ namespace UnityEngine
             behaviours.RemoveAll(b => b.destroyed);
         }
 
+        /// <summary>Destroys every object and pending call, so a test starts from an empty scene.</summary>
+        public static void Reset()
+        {
+            foreach (GameObject go in GameObject.AllLive()) if (go.transform.parent == null) go.DestroyNow();
+            coroutines.Clear(); invokes.Clear(); timers.Clear(); destroyQueue.Clear(); behaviours.Clear();
+            QuitRequested = false;
+        }
+
         /// <summary>Sends OnApplicationQuit to every live script, as Unity does when the player quits.</summary>
         public static void SendApplicationQuit()
         {
