@@ -63,6 +63,8 @@ public static partial class Lab3D
 	public static string ResPath_ChemLabObjects = "Assets_CL/Prefabs/CL_Objects_FangTi/";
 	//当前场景
 	public static string currentSceneName = "";
+	//当前活动场景的名字
+	public static string thisSceneName => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name;
 	//当前场景的标题名
 	public static string currentSceneTitleName = "非实验室场景";
 	//当前场景的注释名
@@ -93,6 +95,11 @@ public static partial class Lab3D
 	//鼠标的state 0释放 1按下
 	public static int mouseState;
 	public const int MouseStateClick = 1;
+	//mouseState 的取值：0 释放，1 左键按下，3 右键刚释放
+	public static class MouseState
+	{
+		public const int MouseNone = 0, Off = 0, MouseDown = 1, MouseHold = 1, EditStart = 1, SelectGmeObj = 1, MouseUp = 3;
+	}
 	public const int MenuStateOn = 1;
 	//是否选中物体
 	public static bool isMouseSelected = false;
@@ -185,6 +192,12 @@ public static partial class Lab3D
 		public const string Air = "Air – 空气";
 		public const string Water = "Water – 水";
 	}
+	public const string ENVIRONMENT_CHEMY = "ENVIRONMENT_CHEMY";
+	public static class EnvironmentQiTi
+	{
+		public const string KongQi = CEnvironmentQiTi.Air, Air = CEnvironmentQiTi.Air, Water = CEnvironmentQiTi.Water;
+		public const string Full = "Full", TaiQi = "TaiQi", hidden = "hidden";
+	}
 	//连接类型
 	public static class CLinkType
 	{
@@ -208,8 +221,11 @@ public static partial class Lab3D
 
 	//所有语言
 	public static Dictionary<string, string> languagesDic = new Dictionary<string, string>();
+	public static Dictionary<string, string> _StringDatasDic = new Dictionary<string, string>();
 	//当前语言 
 	public static string languageStr = "";
+	//提示框的标题、温度单位、药剂名
+	public static string tipsName = "提示", unitWenDu = "℃", yaoJiName = "药剂";
 	public static string languageSYJJStr;
 	public static string languageSYMDStr;
 	public static string languageSYYLStr;
@@ -1674,6 +1690,16 @@ public static partial class Lab3D
 		{
 			LoadDictionary_Scene("LANGUAGE_PATH_SCENE" + sceneName + languageStr);
 		}
+	}
+
+	[MethodImpl(MethodImplOptions.NoInlining)]public static string GetSceneTitle(string lang, string sceneName)
+	{
+		return Chm_Chu_Labs.SceneNameToLabName(sceneName);
+	}
+
+	[MethodImpl(MethodImplOptions.NoInlining)]public static string GetSceneNotes(string lang, string sceneName)
+	{
+		return sceneName + "_notes" + lang;
 	}
 
 	[MethodImpl(MethodImplOptions.NoInlining)]private static void LoadDictionary_Scene(object path)

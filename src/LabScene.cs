@@ -55,7 +55,7 @@ public partial class LabScene
     public Camera scenCamera;
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-    public void initCamrea(Camera camera,int n)
+    public void initCamrea(Camera camera,int n = 1)
     {
         // Only index 1 is handled; any other n leaves the camera and the stored look-at state
         // unchanged.

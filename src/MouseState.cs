@@ -2,5 +2,6 @@
 public enum MouseState
 {
     None = 0,
+    无 = 0,
     MouseUp = 3
 }

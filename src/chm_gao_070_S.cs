@@ -40,6 +40,7 @@ public partial class chm_gao_070_S : MonoBehaviour
 
     bool cameraMove;
     float timer;
+    Vector3 currentPos, currentRotation, currentLookAt, currentPos_VR;
 
     GameObject gmeVR;
     private Camera cameraVR;

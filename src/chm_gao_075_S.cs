@@ -81,21 +81,21 @@ public class chm_gao_075_S : MonoBehaviour
 				labFenYeLouDou1 = a as LabObjectChem;
 				// Both funnels hold 40 ml of Su_Nong_Yan_Suan and differ only in Yi_Suan amount
 				// (0.04 and 0.16), which is the variable being compared.
-				labFenYeLouDou1.chemContainer.AddYP_By_ml(yp.Su_Nong_Yan_Suan, 40);
-				labFenYeLouDou1.chemContainer.AddYP(yp.Yi_Suan, 0.04f);
+				labFenYeLouDou1.chemContainer.AddYP_By_ml(yp_symbols.Su_Nong_Yan_Suan, 40);
+				labFenYeLouDou1.chemContainer.AddYP(yp_symbols.Yi_Suan, 0.04f);
 				labFenYeLouDou1.isMenuEnable = false;
 			}
 			else if (a.gmeObj == gmeFenYeLouDou2)
 			{
 				labFenYeLouDou2 = a as LabObjectChem;
-				labFenYeLouDou2.chemContainer.AddYP_By_ml(yp.Su_Nong_Yan_Suan, 40);
-				labFenYeLouDou2.chemContainer.AddYP(yp.Yi_Suan, 0.16f);
+				labFenYeLouDou2.chemContainer.AddYP_By_ml(yp_symbols.Su_Nong_Yan_Suan, 40);
+				labFenYeLouDou2.chemContainer.AddYP(yp_symbols.Yi_Suan, 0.16f);
 				labFenYeLouDou2.isMenuEnable = false;
 			}
 			else if (a.gmeObj == gmeZhuiXingPing1)
 			{
 				labZhuiXingPing1 = a as LabObjectChem;
-				labZhuiXingPing1.chemContainer.AddYP_By_g(yp.Fen_Mo, 2);
+				labZhuiXingPing1.chemContainer.AddYP_By_g(yp_symbols.Fen_Mo, 2);
 				// The two flasks get different reaction speed factors (0.1 and 0.5), which set how
 				// far apart the two timings come out.
 				labZhuiXingPing1.chemContainer.fanYingSpeed *= 0.1f;
@@ -104,7 +104,7 @@ public class chm_gao_075_S : MonoBehaviour
 			else if (a.gmeObj == gmeZhuiXingPing2)
 			{
 				labZhuiXingPing2 = a as LabObjectChem;
-				labZhuiXingPing2.chemContainer.AddYP_By_g(yp.Fen_Mo, 2);
+				labZhuiXingPing2.chemContainer.AddYP_By_g(yp_symbols.Fen_Mo, 2);
 				labZhuiXingPing2.chemContainer.fanYingSpeed *= 0.5f;
 				labZhuiXingPing2.isMenuEnable = false;
 			}
@@ -171,20 +171,20 @@ public class chm_gao_075_S : MonoBehaviour
 	
 	void Update()
 	{
-		if (labZhuiXingPing1.chemContainer.GetYPIndex(yp.Fen_Ming_Huo) != -1 && !isStop1)
+		if (labZhuiXingPing1.chemContainer.GetYPIndex(yp_symbols.Fen_Ming_Huo) != -1 && !isStop1)
 		{
 			gmeMiaoBiao1.GetComponent<chm_gao_MiaoBiao_075_S>().startRun = true;
 		}
 
-		if (labZhuiXingPing2.chemContainer.GetYPIndex(yp.Fen_Ming_Huo) != -1 && !isStop2)
+		if (labZhuiXingPing2.chemContainer.GetYPIndex(yp_symbols.Fen_Ming_Huo) != -1 && !isStop2)
 		{
 			gmeMiaoBiao2.GetComponent<chm_gao_MiaoBiao_075_S>().startRun = true;
 		}
 
 		// The gas index is looked up every frame because the gas only appears once the reaction
 		// starts; -1 means no gas in that syringe yet.
-		int indexHuoSai_1 = labZhuSheQi1.chemContainer.GetYPIndex(yp.Fen_Ming_Huo);
-		int index = labZhuSheQi2.chemContainer.GetYPIndex(yp.Fen_Ming_Huo);
+		int indexHuoSai_1 = labZhuSheQi1.chemContainer.GetYPIndex(yp_symbols.Fen_Ming_Huo);
+		int index = labZhuSheQi2.chemContainer.GetYPIndex(yp_symbols.Fen_Ming_Huo);
 
 		if (indexHuoSai_1 != -1)
 		{
@@ -264,7 +264,7 @@ public class chm_gao_075_S : MonoBehaviour
 		}
 		else
 		{
-			indexZn_1 = labZhuiXingPing1.chemContainer.GetYPIndex(yp.Fen_Mo);
+			indexZn_1 = labZhuiXingPing1.chemContainer.GetYPIndex(yp_symbols.Fen_Mo);
 		}
 
 		if (indexZn_2 != -1)
@@ -273,7 +273,7 @@ public class chm_gao_075_S : MonoBehaviour
 		}
 		else
 		{
-			indexZn_2 = labZhuiXingPing2.chemContainer.GetYPIndex(yp.Fen_Mo);
+			indexZn_2 = labZhuiXingPing2.chemContainer.GetYPIndex(yp_symbols.Fen_Mo);
 		}
 	}
 

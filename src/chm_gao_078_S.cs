@@ -361,7 +361,7 @@ public class chm_gao_078_S : MonoBehaviour
         LabObject labFuGuan = LabRongQi.WorldPositionInWitchRongQi(lab.gmeObj.transform.position, out var groupPositionPy);
         if (labFuGuan != null)
         {
-            lab.chemContainer.parentLabObj = labFuGuan;
+            lab.chemContainer.parentLabObj = labFuGuan as LabObjectChem;
         }
         else
         {

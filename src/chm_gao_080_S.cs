@@ -1,17 +1,11 @@
 #pragma warning disable 108
-using DigitalOpus.MB.Core;
 using DG.Tweening;
-using Kino;
-using RVP;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.AI;
 using UnityEngine.EventSystems;
 using UnityEngine.Networking;
 using UnityEngine.UI;
-using UnityStandardAssets.Effects;
-using UnityStandardAssets.ImageEffects;
 using static chm_gao_080_S;
 
 public class chm_gao_080_S : MonoBehaviour

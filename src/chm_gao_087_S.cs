@@ -1,5 +1,4 @@
 using DG.Tweening;
-using poly2tri;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;

@@ -1,4 +1,3 @@
-using chemUnitySoftware;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;

@@ -26,6 +26,7 @@ public partial class chm_gao_092_ShiGuan_S : MonoBehaviour
     private LabObjectChem labObj;
 
     string mlType;
+    Vector3 backupPosition, backupeulerAngles;
 
     float fml = 21.2f;
 

@@ -59,7 +59,7 @@ public class chm_gao_092_WeiGuan : MonoBehaviour
         Lab3D.labScene.initCamrea(GameObject.Find("CameraMain").GetComponent<Camera>(), 1);
         Lab3D.currentSceneName = "chm_gao_092";
         Lab3D.currentSceneTitleName = "chm_gao_092";
-        Lab3D.currentSceneNotesName = "chm_gao_092" + "_notes" + Lab3D.currentLanguageCodeShort;
+        Lab3D.currentSceneNotesName = "chm_gao_092" + "_notes" + Lab3D.languageStr;
         Lab3D.titleNamePY = "chm_gao_092_t1";
         if (GameObject.Find("CameraMain"))
         {

@@ -23,6 +23,7 @@ public partial class chm_gao_093_ShiGuan_S : MonoBehaviour
 
     LabObjectChem labObj;
     string mlType;
+    Vector3 backupPosition, backupeulerAngles;
     float fml;
     float halfR;
     float startTimeZD;

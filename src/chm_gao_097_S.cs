@@ -182,7 +182,7 @@ public class chm_gao_097_S : MonoBehaviour
 			gmeJiuJingDengGai.transform.DOPath(path, 3f).OnStart(delegate
 			{
 				isMoving = true;
-				Lab3D.RemoveLinkTos(labJiuJingDengGai, simple: true);
+				Lab3D.RemoveLinkTos(labJiuJingDengGai, isClearStrong: true);
 				foreach (Lab3D.LinkToProperty linkToProperty in labJiuJingDengGai.linkToPropertys)
 				{
 					if (linkToProperty.linkType != vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(2940))

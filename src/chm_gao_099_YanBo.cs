@@ -1,5 +1,4 @@
 using DG.Tweening;
-using Valve.VR.InteractionSystem;
 using UnityEngine;
 
 /// <summary>

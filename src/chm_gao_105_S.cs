@@ -3,7 +3,6 @@ using UnityEngine.UI;
 using UnityEngine.SceneManagement;
 using DG.Tweening;
 using vJiGl01UUJfXfNWas3;
-using LitJson;
 
 public class chm_gao_105_S : MonoBehaviour
 {

@@ -1,5 +1,4 @@
 using DG.Tweening;
-using Steamworks;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;

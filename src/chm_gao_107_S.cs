@@ -153,7 +153,7 @@ public class chm_gao_107_S : MonoBehaviour {
 
 		_MessageTiShi_S._instance.ShowMessage (Lab3D.languagesDic["ksdsdk"], Lab3D.languagesDic["ddt"]);
 
-		Lab3D.mouseState = MouseState.无;
+		Lab3D.mouseState = (int)MouseState.无;
 
 		materialLiq = Lab3D.GetChildGameObjectByName(gmeShiGuan, "LiquidMesh").GetComponent<MeshRenderer>().material;
 		buttonCXSY.GetComponentInChildren<Text>().text = Lab3D.languagesDic["ui_cxsy"];

@@ -16,6 +16,7 @@ public partial class chm_gao_110_ShiGuan_S : MonoBehaviour
     private LabObjectChem labObj;                                                       //LabObject 类
     private float initMeshScaleX, initMeshScaleY, initmlScale;
     private string mlType;
+    Vector3 backupPosition, backupeulerAngles;
     private float fml;
     private float halfR;
 

@@ -1,7 +1,4 @@
 using DG.Tweening;
-using Dreamteck.Splines;
-using PDollarGestureRecognizer;
-using TMPro;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.Networking;
@@ -37,6 +34,7 @@ public partial class chm_gao_115_S : MonoBehaviour
 
     public GameObject gmeBoLiBang;
     GameObject gmeBoLiBangJiaoBan;
+    Vector3 tempPos;
 
 
     int state = 0;

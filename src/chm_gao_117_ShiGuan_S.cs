@@ -36,6 +36,7 @@ public partial class chm_gao_117_ShiGuan_S : MonoBehaviour
 
 	LabObjectChem labObj;
 	string mlType;
+	Vector3 backupPosition, backupeulerAngles;
 	float fml;
 	float halfR;
 

@@ -34,6 +34,7 @@ public partial class chm_gao_117_ZhuiXingPing_S : MonoBehaviour
 	float halfR;
 
 	GameObject gmeShake;
+	Vector3 backupPosition, backupeulerAngles;
 	float startTimeZD;
 	bool isShaking;
 

@@ -4,7 +4,6 @@ using UnityEngine;
 using DG.Tweening;
 using HighlightingSystem;
 using Valve.VR;
-using Valve.VR.InteractionSystem;
 
 public class chm_gao_120_JinShuPian: MonoBehaviour
 {

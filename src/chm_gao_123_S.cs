@@ -4,7 +4,6 @@ using UnityEngine.SceneManagement;
 
 using DG.Tweening;
 
-using HTC.UnityPlugin.Vive;
 
 
 /// <summary>
@@ -28,8 +27,8 @@ public class chm_gao_123_S : MonoBehaviour
 
     void Start()
     {
-        Lab3D.currentSceneTitleName = Lab3D.GetSceneTitle(Lab3D.currentLanguage, SceneManager.GetActiveScene().name);
-		Lab3D.currentSceneNotesName = Lab3D.GetSceneNotes(Lab3D.currentLanguage, SceneManager.GetActiveScene().name);
+        Lab3D.currentSceneTitleName = Lab3D.GetSceneTitle(Lab3D.languageStr, SceneManager.GetActiveScene().name);
+		Lab3D.currentSceneNotesName = Lab3D.GetSceneNotes(Lab3D.languageStr, SceneManager.GetActiveScene().name);
         Lab3D.currentSceneName = SceneManager.GetActiveScene().name;
 
         Lab3D.mouseState = 0;//左手可以抓手

@@ -21,6 +21,7 @@
     GameObject gmePSChenDianTypeB;
     LabObjectChem labObj;
     string mlType;
+    Vector3 backupPosition, backupeulerAngles;
     float fml;
     float halfR;
     float startTimeZD;

@@ -1,3 +1,4 @@
+using static Lab3D;
 using UnityEngine;
 using UnityEngine.UI;
 public class chm_gao_128_S : MonoBehaviour

@@ -1,3 +1,4 @@
+using static Lab3D;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
@@ -56,7 +57,7 @@ public class chm_gao_133_S : MonoBehaviour
     {
         Lab3D.labScene.initfieldOfView1 = 60;
         // The language suffix is part of the name, and CXSY reloads the scene by this name.
-        Lab3D.currentSceneName = "chm-gao-133" + Lab3D.language;
+        Lab3D.currentSceneName = "chm-gao-133" + Lab3D.languageStr;
         Lab3D.titleNamePY = "chgzhlcym";
         Lab3D.currentSceneTitleName = "城市污水处理";
         Lab3D.labScene.initCamrea(GameObject.Find("CamPos_Main").GetComponent<Camera>(), 1);

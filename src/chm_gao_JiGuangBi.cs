@@ -1,9 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
-using static HT_Tool;
 using DG.Tweening;
 using UnityEngine.UI;
-using LitJson;
 public class chm_gao_JiGuangBi : MonoBehaviour
 {
 

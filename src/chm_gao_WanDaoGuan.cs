@@ -2,7 +2,6 @@ using UnityEngine;
 using DG.Tweening;
 using UnityEngine.Events;
 using Valve.VR;
-using Valve.VR.InteractionSystem;
 /// <summary>
 /// 湾导管
 /// </summary>

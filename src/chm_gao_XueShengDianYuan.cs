@@ -72,4 +72,6 @@ public partial class chm_gao_XueShengDianYuan : MonoBehaviour {
 		CanbeUse = false;
 		isON = !isON;
 	}
+
+	private string ADFV(string data, string key) { return vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(data + key); }
 }

@@ -7,4 +7,5 @@ public static class yp_symbols
     public const string Other = "CO2";
     public const string H2O = "yp_yeti";     //以液体方式排出
     public const string Hybrid = "yp_qiti";  //以混合气体方式排出
+    public const string Su_Nong_Yan_Suan = "Su_Nong_Yan_Suan", Yi_Suan = "Yi_Suan", Fen_Mo = "Fen_Mo", Fen_Ming_Huo = "Fen_Ming_Huo";
 }
