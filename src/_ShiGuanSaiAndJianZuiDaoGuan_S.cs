@@ -1,10 +1,8 @@
-using Velvelin;
 using System;
 using System.Runtime.CompilerServices;
 
 
 using UnityEngine;
-using Valve.VR.InteractionSystem;
 using DG.Tweening;
 using UnityEngine.UI;
 

@@ -5,6 +5,7 @@ using UnityEngine.UI;
 public partial class _ShiGuan_026 : MonoBehaviour
 {
 	private GameObject gmeBody;
+	private Vector3 backupPosition, backupeulerAngles;
 	
 	private GameObject linkToCenter;
 	private GameObject linkByCenterShiGuanKou;

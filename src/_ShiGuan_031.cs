@@ -6,6 +6,7 @@ public partial class _ShiGuan_031 : MonoBehaviour
 
 	//各个部件的GameObject	
 	private GameObject gmeBody, linkToCenter, linkByCenterShiGuanKou, gmeShake;
+	private Vector3 backupPosition, backupeulerAngles;
 
 	private GameObject gmeLiquidMesh;
 	private float initMeshScaleX, initMeshScaleY;

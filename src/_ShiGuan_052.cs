@@ -4,6 +4,7 @@ using UnityEngine.Rendering;
 public partial class _ShiGuan_052 : MonoBehaviour
 {
 	private GameObject gmeBody;
+	private Vector3 backupPosition, backupeulerAngles;
 
 	private GameObject linkToCenter;
 

@@ -3,6 +3,7 @@ using UnityEngine;
 public partial class _ShiGuan_S : MonoBehaviour
 {
     private GameObject gmeBody;
+    private Vector3 backupPosition, backupeulerAngles;
     private GameObject linkToCenter;
     private GameObject linkByCenterShiGuanKou;
     private GameObject hitPoint;

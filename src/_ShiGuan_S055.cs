@@ -7,10 +7,10 @@ using UnityEngine;
 using UnityEngine.Networking;
 using UnityEngine.Rendering;
 using UnityEngine.UI;
-using Valve.VR.InteractionSystem;
 public partial class _ShiGuan_S055 : MonoBehaviour
 {
 	private GameObject gmeBody;
+	private Vector3 backupPosition, backupeulerAngles;
 	private GameObject linkToCenter;
 	private GameObject linkByCenterShiGuanKou;
 

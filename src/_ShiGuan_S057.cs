@@ -1,16 +1,14 @@
 using System.Collections.Generic;
 using UnityEngine;
-using LabExtension;
 using System;
-using LS;
-using Steamworks;
-using DTT;
 using DG.Tweening;
 using UnityEngine.UI;
 
 public partial class _ShiGuan_S057 : MonoBehaviour
 {
     GameObject gmeBody;
+    Vector3 backupPosition, backupeulerAngles;
+    static string L(int id) { return vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(id); }
     GameObject linkToCenter;
     GameObject linkByCenterShiGuanKou;
     GameObject gmeShake;

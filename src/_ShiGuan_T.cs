@@ -4,6 +4,7 @@ using UnityEngine.Rendering;
 public partial class _ShiGuan_T : MonoBehaviour
 {
 	private GameObject gmeBody;
+	private Vector3 backupPosition, backupeulerAngles;
 	private GameObject gmeShake;
 	private GameObject gmeLiquidMesh;
 	private float initMeshScaleX;

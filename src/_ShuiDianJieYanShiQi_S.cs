@@ -1,5 +1,4 @@
 using System.Runtime.CompilerServices;
-using LubanData;
 using UnityEngine;
 using UnityEngine.Rendering;
 using static Lab3D;

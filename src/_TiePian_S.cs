@@ -1,7 +1,5 @@
 using DG.Tweening;
 using static Lab3D;
-using LabAudio;
-using LabEquipment.uModelComponent;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Rendering;

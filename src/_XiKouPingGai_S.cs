@@ -1,7 +1,5 @@
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using VRTK;
-using UnityEngine.AI;
 using UnityEngine.UI;
 using Valve.VR;
 using DG.Tweening;

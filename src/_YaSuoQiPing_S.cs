@@ -1,11 +1,7 @@
 using UnityEngine;
 using System;
-using Valve.VR.InteractionSystem;
-using Lean.Touch;
 using System.Linq;
-using Assets.Scripts;
 using UnityEngine.SceneManagement;
-using LitJson;
 using Valve.VR;
 using System.Runtime.CompilerServices;
 using UnityEngine.Networking;

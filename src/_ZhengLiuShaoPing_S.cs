@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 using UnityEngine.UI;
-using Valve.VR.InteractionSystem;
 using System.Runtime.CompilerServices;
 
 

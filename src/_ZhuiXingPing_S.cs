@@ -1,14 +1,13 @@
 using UnityEngine;
 using System;
 using System.Runtime.CompilerServices;
-using Valve.VR.InteractionSystem;
-using UnityEngine.Serialization;
 using UnityEngine.Rendering;
 
 public partial class _ZhuiXingPing_S : MonoBehaviour {
 
 	GameObject gmeObjMain;
 	GameObject gmeBody;
+	Vector3 backupPosition, backupeulerAngles;
 	GameObject gmeTextNoraml;
 	GameObject gmePointText;
 	GameObject linkByCenter;

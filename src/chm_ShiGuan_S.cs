@@ -6,6 +6,7 @@ using UnityEngine.Rendering;
 public partial class chm_ShiGuan_S : MonoBehaviour {
     //Private variables
     private GameObject gmeBody;
+    private Vector3 backupPosition, backupeulerAngles;
     private GameObject linkToCenter;
     private GameObject linkByCenterShiGuanKou;
     private GameObject gmeShake;
