@@ -192,7 +192,7 @@ public class _TiePian_S : MonoBehaviour
         labObj.labRongQi.HRStep[7, 0] = 0.0355f * initMeshScale;
         labObj.labRongQi.HRStep[7, 1] = 0.05f * initMeshScale;
         // Builds the meshes from HRStep, so HRCount and HRStep must be set before this call.
-        labObj.labRongQi.CreatInitMesh(isSolid: true, isLiquid: true, isGas: true);
+        labObj.labRongQi.CreatInitMesh(true, true, true);
         labObj.labRongQi.HVCount = 5;
         labObj.labRongQi.HVStep = new float[labObj.labRongQi.HVCount, 2];
         labObj.labRongQi.HVStep[0, 0] = 0f * initMeshScale;

@@ -3,6 +3,7 @@ using UnityEngine;
 public partial class _TieSiA_S : MonoBehaviour
 {
 	private Mesh mesh;
+	private Vector3[] vertices;
 
 	public GameObject gmeFlare;
 

@@ -354,6 +354,14 @@ public partial class _XiaoPenPing_S : MonoBehaviour
 		UpdateLinkToPropertys();
 	}
 
+	public void UpdateLinkByPropertys()
+	{
+		foreach (Lab3D.LinkByProperty linkByProperty in labObj.linkByPropertys)
+		{
+			linkByProperty.position = labObj.gmeObj.transform.position;
+		}
+	}
+
 	public void UpdateLinkToPropertys()
 	{
 		foreach (Lab3D.LinkToProperty linkToProperty in labObj.linkToPropertys)

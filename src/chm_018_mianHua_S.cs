@@ -5,6 +5,7 @@ public partial class chm_018_mianHua_S : MonoBehaviour
     public GameObject ShiGuan;
     GameObject _mianhua;
     LabObjectChem labObjShiGuan;
+    Vector3 startPosition;
     void Start()
     {
         startPosition = transform.position;

@@ -6,6 +6,7 @@ public partial class chm_FenCeng_FenYeLouDou_S : MonoBehaviour {
     private GameObject gmeObjMain;
     private GameObject gmeBody;
     private GameObject gmeGaiZi;
+    private Vector3 v3GaiZiInitLocalPosition;
     private GameObject gmeInnerMeshGuan;
     private GameObject linkToCenter;
 	public GameObject gmeShapeKaiGuan;
@@ -41,6 +42,7 @@ public partial class chm_FenCeng_FenYeLouDou_S : MonoBehaviour {
         gmeObjMain = GameObject.Find(name);
         gmeBody = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "Body");
         gmeGaiZi = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "GaiZi");
+        v3GaiZiInitLocalPosition = gmeGaiZi.transform.localPosition;
         gmeInnerMeshGuan = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "InnerMeshGuan");
         linkToCenter = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "linkTo_center");
 
@@ -831,7 +833,7 @@ public partial class chm_FenCeng_FenYeLouDou_S : MonoBehaviour {
         else
         {
             foreach (var item in labObj.linkedTos) {
-                Lab3D.LinkToProperty linkByProperty = item.linkByProperty;
+                Lab3D.LinkByProperty linkByProperty = item.linkByProperty;
 
                 if (item.linkType != "Cube")
                 {
