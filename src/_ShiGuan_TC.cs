@@ -22,6 +22,8 @@ public partial class _ShiGuan_TC : MonoBehaviour
     private bool _tc;
     public bool _InZhiJia;
     private RaycastHit hit;
+    private Vector3 _hit, _my, _old, _cha, _oldMousePosition, _chaMousePosition;
+    private System.Collections.Generic.List<Vector3> LinkByCenter = new System.Collections.Generic.List<Vector3>();
     private int _CanRotation;
     private int _Xstate;
     public int minRotation;
