@@ -7,6 +7,6 @@ public class AnimationEvent_070 : MonoBehaviour
 	/// </summary>
 	public void PowerOff()
 	{
-		chm_gao_weiguan_070.isTongDian = false;
+		garvetec_gao_weiguan_070.isTongDian = false;
 	}
 }

@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using DG.Tweening;
-using Valve.VR.InteractionSystem;
 public class ChemicalS_S : MonoBehaviour {
     public GameObject gmeFire;
     public GameObject gmeBodyS;

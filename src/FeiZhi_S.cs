@@ -16,6 +16,9 @@ public partial class FeiZhi_S : MonoBehaviour
 	private bool _zhenDang;
 	private float startTimeZD;
 	private bool isShaking;
+	Vector3 backupPosition;
+	Vector3 backupeulerAngles;
+	private Vector3 OldPos;
 
 	private void Awake()
 	{

@@ -15,6 +15,8 @@ public partial class InverseKinetic : MonoBehaviour
     LineRenderer line;
     float distance;
     float angle;
+    public Vector3 offSet;
+    Vector3 mousPosition;
     void Start()
     {
         line = GetComponent<LineRenderer>();

@@ -4,6 +4,7 @@ public partial class JiQiPingPos : MonoBehaviour
 {
     public GameObject JiQiPing;
     private LabObjectChem Labobj;
+    Vector3 _my;
     private void Start()
     {
         foreach (LabObject labObj in Lab3D.labObjs)

@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using UnityEngine.UI;
-using TinyJSON;
 using vJiGl01UUJfXfNWas3;
 
 public partial class JianZuiDaoGuan1 : MonoBehaviour
@@ -534,6 +533,10 @@ public partial class JianZuiDaoGuan1 : MonoBehaviour
     GameObject shapeV;
     GameObject linkToCenter1;
     GameObject linkToCenter2;
+    Vector3 orgPosLink1;
+    Vector3 orgEulerLink1;
+    Vector3 orgPosLink2;
+    Vector3 orgEulerLink2;
     GameObject cylinder1;
     GameObject cylinder2;
     GameObject sphere1;

@@ -739,4 +739,6 @@ public partial class JuZhiShiGuan : MonoBehaviour
 		}
 
 		bool isShaking;
+		Vector3 backupPosition;
+		Vector3 backupeulerAngles;
 	}

@@ -94,6 +94,18 @@ public static partial class Lab3D
 	public static int mouseState;
 	public const int MouseStateClick = 1;
 	public const int MenuStateOn = 1;
+	//mouseState 的名字：0 空闲 1 左键按住（拿起、拖动、编辑） 2 右键按住 3 右键松开
+	public const int STATE_GRAP = 1;
+	public static class MouseState { public const int MouseNone = 0, Off = 0, MouseUp = 0, MouseDown = 1, MouseHold = 1, SelectGmeObj = 1, EditStart = 1, 用户控制 = 1; }
+	//限位类型：0无限制 1常量 2区域
+	public static class LimitType { public const int none = 0, UnLimited = 0, Limited = 2, desk = 2; }
+	//拖动中的物体所在的层
+	public const string SHOW_LAYER = "Ignore Raycast";
+	//连接类型
+	public const string typeObj = "Obj", typeTG = "TG", typeJD = "JD", LinkType_Position = "position";
+	public static class EnumLinkType { public const string staticLink = "static"; }
+	//物体菜单的第一项
+	public const string LabObjMenu = "删除";
 	//是否选中物体
 	public static bool isMouseSelected = false;
 	public static bool isCameraInit = false;

@@ -10,7 +10,11 @@ public class LabMenu
 
 	public int[] iMenuState;
 
+	public const int MENU_STATE_ENABLE = 1;
+
 	public int iCount;
+
+	public UnityEngine.Vector3 screen2DCenterPosition;
 
 	public UnityEngine.Vector3 menuPosition;
 }

@@ -50,6 +50,7 @@ public partial class LabScene
     public Vector3 focusCameraPosition1, focusLookAtPosition1;
     public string desktopName;
     public Vector3 desktopPosition, desktopScale, desktopMin, desktopMax;//桌面位置、缩放与可放置范围
+    public const string JOIN_LINK = "join";//可拼接的连接类型
     public bool isTCBoxA;//只用于交叉眼
     public Vector2 initSmallBlackBoardPosition;
     public Camera scenCamera;

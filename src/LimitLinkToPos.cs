@@ -1,5 +1,4 @@
 using DG.Tweening;
-using LitJson;
 using UnityEngine;
 using UnityEngine.Networking;
 using UnityEngine.SceneManagement;

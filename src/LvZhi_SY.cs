@@ -2,8 +2,6 @@ using UnityEngine;
 using DG.Tweening;
 using Valve.VR;
 using UnityEngine.UI;
-using Attach = Hand.AttachType;
-using LitJson;
 using UnityEngine.Networking;
 /// <summary>
 /// 铝制

@@ -6,6 +6,7 @@ public partial class MuTiaoTC : MonoBehaviour
   public GameObject BoLiPian;
 
   private GameObject Fire;
+  private Vector3 _offset;
 
   private GameObject GmeHuoXin;
 

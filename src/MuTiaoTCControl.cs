@@ -1,12 +1,12 @@
 using UnityEngine;
 using DG.Tweening;
 using Valve.VR;
-using Valve.VR.Extras;
 public partial class MuTiaoTCControl : MonoBehaviour
 {
     public GameObject BoLiPian;
     public GameObject BoLiPian2;
     private GameObject Fire;
+    private Vector3 _offset;
     private bool _TcControler = false;
  
     // Start is called before the first frame update

@@ -1,4 +1,3 @@
-using Assets.Scripts.ThridPartyScicence.poly2tri;
 using UnityEngine;
 
 /// <summary>

@@ -5,6 +5,8 @@ public partial class PsXiuZhengC : MonoBehaviour {
     ParticleSystem ps;
     GameObject waterHight;
 
+    static string ADFV(string data, string key) { return vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(data); }
+
 	void Start()
 	{
 		ps = gameObject.GetComponent<ParticleSystem>();

@@ -30,6 +30,7 @@ public partial class QuGTKLYaoPin: MonoBehaviour
     GameObject nz_yp;
     bool _IsCaCO3;//是否为碳酸钙药品
     bool _NZCanBeRotate;
+    Vector3 Yp_rotate;
 
     [MethodImpl(MethodImplOptions.NoInlining)] void Awake()
     {

@@ -4,6 +4,8 @@ using UnityEngine;
 
 public partial class RandomTrans : MonoBehaviour
 {
+	private Vector3 startPos;
+
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	private void Start()
 	{

@@ -9,6 +9,7 @@ public partial class Rope : MonoBehaviour
 
     float distance;
     float angle;
+    Vector3 v3GaiZiInitLocalPosition;
 
    
     // Start is called before the first frame update

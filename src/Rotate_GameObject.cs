@@ -38,6 +38,8 @@ public partial class Rotate_GameObject : MonoBehaviour
     GameObject Mouse3D;
     GameObject gmeCanvas;
     bool IsinZhiJia;
+    Vector3 LocalLinkToCenter1;
+    Vector3 LocalLinkToCenter2;
 
     void Start()
     {

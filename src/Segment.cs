@@ -1,11 +1,23 @@
 using UnityEngine;
-[SerializeField]
+[System.Serializable]
 public partial class Segment
 {
     public Vector2 a;
     public Vector2 b;
     public float len;
     public float angle;
+
+    public Segment(float x, float y, float len_, float angle_)
+    {
+        a = new Vector2(x, y); len = len_; angle = angle_;
+        CaculateB();
+    }
+
+    public Segment(Segment parent, float len_, float angle_)
+    {
+        a = parent.b; len = len_; angle = angle_;
+        CaculateB();
+    }
 
     public void SetA(Vector2 a_)
     {

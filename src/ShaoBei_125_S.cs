@@ -56,6 +56,8 @@ public partial class ShaoBei_125_S : MonoBehaviour
     float startTimeZD = 0f;
 
     bool isShaking = false;
+    Vector3 backupPosition;
+    Vector3 backupeulerAngles;
     bool hasShak = false;
 
     GameObject boLiBangYL = null;

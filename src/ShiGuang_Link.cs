@@ -19,6 +19,8 @@ public partial class ShiGuang_Link : MonoBehaviour {
     string mlType;
     float fml, halfR, startTimeZD;
     bool isShaking;
+    Vector3 backupPosition;
+    Vector3 backupeulerAngles;
 
     void Awake() {
         //获取子物体

@@ -73,7 +73,7 @@ public class UXGTalmeRelMesh : MonoBehaviour
 		labObj.labRongQi.HRStep[9, 0] = 0.1991f * initMeshScaleY;
 		labObj.labRongQi.HRStep[9, 1] = 0.0113f * initMeshScaleX;
 		// Called once HRCount and the full HRStep table are set, since it reads them.
-		labObj.labRongQi.CreatInitMesh(init0: true, init1: true, init2: true);
+		labObj.labRongQi.CreatInitMesh(isAroud: true, isTop: true, isBottom: true);
 		labObj.labRongQi.HVCount = 2;
 		labObj.labRongQi.HVStep = new float[labObj.labRongQi.HVCount, 2];
 		// The HV table needs a matching scale, so its top height 0.198 stays close to the HR top

@@ -174,6 +174,7 @@ using static Lab3D;
         Update();
     }
         float tmpDeg;
+        Vector3 rotateAround;
         float[,] talmeRelGaoDu;
         [MethodImpl(MethodImplOptions.NoInlining)]
         void Update()

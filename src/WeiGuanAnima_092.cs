@@ -44,7 +44,7 @@ public class WeiGuanAnima_092 : MonoBehaviour
     {
         // Both branches act only on a state change, guarded by isFirstTD, so tweens and visibility
         // are not reissued every frame while the link state holds.
-        if (chm_zenvano_092_S._instance.isLinked)
+        if (chm_gao_092_S._instance.isLinked)
         {
             if (isFirstTD)
             {
@@ -52,7 +52,7 @@ public class WeiGuanAnima_092 : MonoBehaviour
                 animator.speed = animatorSpeed;
                 // Electron streams reappear only when the micro view is enabled, but the
                 // disconnect branch always hides them.
-                if (chm_zenvano_092_S._instance.isShowWeiGuan)
+                if (chm_gao_092_S._instance.isShowWeiGuan)
                 {
                     gmeDianZi_Cu.SetActive(true);
                     gmeDianZi_Zn.SetActive(true);

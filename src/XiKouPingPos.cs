@@ -3,6 +3,7 @@ using UnityEngine;
 public partial class XiKouPingPos : MonoBehaviour
 {
     public GameObject JiQiPing1, JiQiPing2;
+    Vector3 _my;
     // Start is called before the first frame update
     void Start()
     {

@@ -1,4 +1,3 @@
-using DraraTia;
 using UnityEngine;
 
 /// <summary>

@@ -179,7 +179,7 @@ public class chm_chu_ShaoBei_S : MonoBehaviour
 		// Vertical speed may drop to -10. The zero angular limit pins rotation along with the
 		// E*Type settings below.
 		labObj.limitMinVelocity=new Vector3(0,-10,0);
-		labObj.limitMaxAngularVelocity=new Vector3(0,0,0);
+		labObj.limitMaxAngleVelocity=new Vector3(0,0,0);
 //限位，1为范围限位（以0为中心）；2为上下限位（即双向限位）
 
 		labObj.limitPXType=1;

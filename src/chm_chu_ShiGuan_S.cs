@@ -25,6 +25,8 @@ public partial class chm_chu_ShiGuan_S : MonoBehaviour
     private float halfR;
     private float startTimeZD;
     private bool isShaking;
+    Vector3 backupPosition;
+    Vector3 backupeulerAngles;
 
     void Awake()
     {

@@ -15,6 +15,8 @@ public partial class chm_chu_ShiLa : MonoBehaviour
     private float _Speed;
     private float _StartTime = 0;
     private float _height;
+    private Vector3 Offset;
+    private Vector3 originPos;
 
     [MethodImpl(MethodImplOptions.NoInlining)]
     void Awake()

@@ -34,6 +34,8 @@ public partial class chm_chu_fengCeng : MonoBehaviour
     float halfR;
     float startTimeZD;
     bool isShaking;
+    Vector3 backupPosition;
+    Vector3 backupeulerAngles;
 
     GameObject gmeRongQi;
     float oldotherLiquid;

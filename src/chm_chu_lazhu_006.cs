@@ -1,5 +1,4 @@
 using UnityEngine;
-using cs;
 
 public class chm_chu_lazhu_006 : MonoBehaviour {
 	public GameObject gmeFire;

@@ -8,6 +8,8 @@ public partial class testParticle : MonoBehaviour
         public float radiu;
 
         public float angle;
+
+        public particleClass(float radiu_, float angle_) { radiu = radiu_; angle = angle_; }
     }
 
     public ParticleSystem particleSystem;

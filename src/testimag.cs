@@ -12,6 +12,7 @@ public partial class testimag : MonoBehaviour
     private float _3DCanvasY;
     private GameObject Camera1;
     private GameObject Camera2;
+    private Vector3 oldCanvas;
     // Use this for initialization
     void Start()
     {

@@ -6,6 +6,8 @@ public partial class tieDing : MonoBehaviour
 {
 	private Mesh mesh;
 
+	private Vector3[] vertices;
+
 	public GameObject gmeIn;
 
 	public GameObject gmeShapeTieSi;

@@ -41,16 +41,16 @@ public class WeiGuanTuShi : MonoBehaviour
 	public void ShowOrHide()
 	{
 		// Panel state is read from the button label, so both labels must come from languagesDic.
-		if (this.textButton.text == Lab3D.languagesDic[124752])
+		if (this.textButton.text == Lab3D.languagesDic["124752"])
 		{
 			this.imageButton.color = new Color(0.28235295f, 0.35686275f, 0.41568628f);
-			this.textButton.text = Lab3D.languagesDic[124764];
+			this.textButton.text = Lab3D.languagesDic["124764"];
 			// Enlarges to 2.5 × 5; the other branch restores the start scale.
 			this.plane_Table.DOScale(new Vector3(2.5f, 5f, 1f), 0.1f);
 			return;
 		}
 		this.imageButton.color = new Color(0.8862745f, 0.6627451f, 0.1882353f);
-		this.textButton.text = Lab3D.languagesDic[124752];
+		this.textButton.text = Lab3D.languagesDic["124752"];
 		this.plane_Table.DOScale(new Vector3(0.98f, 0.82f, 1f), 0.1f);
 	}
 
@@ -59,7 +59,7 @@ public class WeiGuanTuShi : MonoBehaviour
 	{
 		// Always resets to the shrunk state, whatever the current label.
 		this.imageButton.color = new Color(0.8862745f, 0.6627451f, 0.1882353f);
-		this.textButton.text = Lab3D.languagesDic[124752];
+		this.textButton.text = Lab3D.languagesDic["124752"];
 		this.plane_Table.DOScale(new Vector3(0.98f, 0.82f, 1f), 0.1f);
 	}
 }

@@ -37,7 +37,7 @@ public class ZiYouLiZiMove : MonoBehaviour
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	private void Update()
 	{
-		if (chm_gao_weiguan_070.isTongDian)
+		if (garvetec_gao_weiguan_070.isTongDian)
 		{
 			// Zeroed every frame while powered, so the particles stay still.
 			this.rigidbody.velocity = Vector3.zero;
