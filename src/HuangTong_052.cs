@@ -10,6 +10,9 @@ public partial class HuangTong_052 : MonoBehaviour
     private GameObject gmeNieZi;
     private GameObject gmeCarvePoint;
     private GameObject tmpScratch;
+    private Vector3 oldPos;
+    private Vector3 newPos;
+    private Vector3 lastNewPos;
 
     [MethodImpl(MethodImplOptions.NoInlining)]
     private void Awake()

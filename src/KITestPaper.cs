@@ -4,6 +4,8 @@ public partial class KITestPaper : MonoBehaviour {
 
 	private LabObjectChem labObj;
 
+	static string ADFV(string data, string key) { return vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(data); }
+
 	public GameObject gmeSurfaceTop;
 	public GameObject gmeSurfaceTop2;
 	public GameObject gmeSurfaceBottom;

@@ -27,6 +27,9 @@ public partial class MuTiao005_S : MonoBehaviour
     bool _zhenDang;
     float startTimeZD;
     bool isShaking;
+    Vector3 backupPosition;
+    Vector3 backupeulerAngles;
+    Vector3 OldPos;
 
     private void Awake()
     {

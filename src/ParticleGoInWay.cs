@@ -9,6 +9,8 @@ using System.Runtime.CompilerServices;
 public partial class ParticleGoInWay : MonoBehaviour
 {
     public GameObject gmeFather;
+    private List<Vector3> wayPoints = new List<Vector3>();
+    private Vector3[] directions;
     /// <summary>
     /// The particles of the particle system
     /// </summary>

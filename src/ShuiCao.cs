@@ -7,6 +7,8 @@ public partial class ShuiCao : MonoBehaviour
 {
     public GameObject ShaoBeiA;
     public GameObject ShaoBeiB;
+    Vector3 _ShaoBeiA;
+    Vector3 _ShaoBeiB;
 
     public GameObject DiGuanA;
     public GameObject DiGuanB;

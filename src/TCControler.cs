@@ -6,6 +6,9 @@ public partial class TCControler : MonoBehaviour
     public int tcType;
     public bool isLocal;
     public bool isCheckMinMax;
+    public Vector3 min, max, lineBegin, lineEnd;
+    public Vector3 tcPosition, tcRotate;
+    Vector3 localPosition;
 
     /// <summary>
     /// Registers one TranslateControl per object in Lab3D.tranCtrls; Refresh and RemoveTC look it

@@ -15,6 +15,9 @@ public partial class Tong_052: MonoBehaviour
     GameObject gmeCarvePoint;
 
     GameObject tmpScratch;
+    Vector3 oldPos;
+    Vector3 newPos;
+    Vector3 lastNewPos;
 
     GameObject gmeBody;
 
@@ -246,6 +249,10 @@ public partial class Tong_052: MonoBehaviour
 
             lastNewPos = newPos;
         }
+    }
+
+    public void UpdateLinkByPropertys()
+    {
     }
 
     public void UpdateLinkToPropertys()

@@ -69,6 +69,9 @@ public partial class chm_chu_SGTC : MonoBehaviour {
 
 
     float[] _Distance = new float[6];
+    Vector3[] _LinkByCenter = new Vector3[6];
+    System.Collections.Generic.List<Vector3> LinkByCenter = new System.Collections.Generic.List<Vector3>();
+    Vector3 _my, _old, _cha, _oldMousePosition, _chaMousePosition, _hit;
 
     void Update() {
         if (_CanXuanZhuan) {
