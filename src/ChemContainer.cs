@@ -53,6 +53,8 @@ public class ChemContainer
     public Color YeTi_Color;
     public float all_yeti_tiji;
     public float all_qiti_mol;
+    //所有药品的总物质的量
+    public float all_mol { get { float sum = 0f; for (int i = 0; i < yp.Count; i++) sum += yp_mol[i]; return sum; } }
     public float all_qiti_tiji;
     public float all_guti_tiji;
     public float all_zhi_liang;

@@ -77,6 +77,9 @@ public static partial class Lab3D
 	public static string str_Application_persistentDataPath = "";
 	//Object num
 	public static int ObjNameNO = 0;
+	//物体的默认名字前缀和显示名
+	public const string kObjectName = "LabObject_";
+	public static string showName = "实验室对象";
 	//QJX num
 	public static int QJXBtnNO = 0;
 	//模型集合
@@ -94,6 +97,9 @@ public static partial class Lab3D
 	public static int mouseState;
 	public const int MouseStateClick = 1;
 	public const int MenuStateOn = 1;
+	public static class MouseState { public const int MouseNone = 0, Off = 0, MouseUp = 0, MouseDown = 1, MouseHold = 1, SelectGmeObj = 1, EditStart = 1, 用户控制 = 1; }
+	//容器操作时的鼠标状态（与 mouseState 对应）
+	public enum RONGQI_STATE { MOUSE_UP = 0, MOUSE_DOWN = 1 }
 	//是否选中物体
 	public static bool isMouseSelected = false;
 	public static bool isCameraInit = false;
@@ -192,6 +198,9 @@ public static partial class Lab3D
 		public const string DaoGuanShang = "导管上";
 		public const string DaoGuanXia = "导管下";
 	}
+	//连接方式：LinkXAndZ 只跟随被连接物体的 z
+	public const string LinkX = "LinkX", LinkXAndZ = "LinkXAndZ";
+	public static string[] sLinkTypes = { "Link", LinkX, LinkXAndZ };
 	public static string ColliderType2DBox = "ColliderType2DBox";
 	public static string ColliderTypeCapsule = "ColliderTypeCapsule";
 	public static string PingMoType = "PingMoType";
@@ -200,6 +209,7 @@ public static partial class Lab3D
 	//层名
 	public static string IgnoreRaycast = "Ignore Raycast";
 	public static string RayAfterSphereCast = "RayAfterSphereCast";
+	public static string kTableLayerName = "Desktop";
 	//导管滴液速度系数
 	public static float ZYPSpeed = 1f;
 	public static string strNumberRule = "xxxxxxxxx-xxxxxxxxx";

@@ -100,6 +100,9 @@ public partial class LabRongQi : MonoBehaviour
         ps.SetParticles(particles, count);
     }
 
+    //PSXiuZheng 的修正类型（iType）
+    public static class XiuZhengType { public const int xieShou = 0, chenDian = 1; }
+
     /// <summary>
     /// Clamps liquid-borne particles to the tilted liquid surface and the vessel walls. iType 0
     /// handles explosion particles, 1 precipitate and 2 pH-colour. The particle system is laid out

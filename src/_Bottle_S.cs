@@ -23,6 +23,8 @@ public partial class _Bottle_S : MonoBehaviour
 	private LabObjectChem labObj;
 	private float startTimeZD;
 	private bool isShaking;
+	private Vector3 backupPosition;
+	private Vector3 backupeulerAngles;
 
 	private void Awake()
 	{

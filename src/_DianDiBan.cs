@@ -16,6 +16,7 @@ public partial class _DianDiBan : MonoBehaviour
 	private GameObject[] gmeSolidMeshKeLi;//颗粒
 	private LabObjectChem labObj;
 	private GameObject gmeParent;
+	private Vector3 distance;
 	void Awake()
 	{
 		gmeParent = this.transform.parent.gameObject;

@@ -13,6 +13,7 @@ public partial class _FenYeLouDouQiu_S : MonoBehaviour {
 
 	private GameObject gmeBody;
 	private GameObject gmeGaiZi;
+	private Vector3 v3GaiZiInitLocalPosition;
 	private GameObject linkToCenter;
     public GameObject gmeInnerMeshGuan;
 
@@ -59,6 +60,7 @@ public partial class _FenYeLouDouQiu_S : MonoBehaviour {
         gmeBody = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "orig_fenyeshaozhong");
         
         gmeGaiZi = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "chem_huoweiji");
+        v3GaiZiInitLocalPosition = gmeGaiZi.transform.localPosition;
         linkToCenter = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "shui");
         // The root is renamed to the next value of the shared counter; showName further down
         // reuses that value as ObjNameNO minus one, after the increment.

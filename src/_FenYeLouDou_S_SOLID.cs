@@ -9,6 +9,7 @@ public partial class _FenYeLouDou_S : MonoBehaviour
     GameObject gmeObjMain;
     GameObject gmeBody;
     GameObject gmeGaiZi;
+    Vector3 v3GaiZiInitLocalPosition;
     GameObject gmeInnerMeshGuan;
     GameObject linkToCenter;
     public GameObject gmeShapeKaiGuan;
@@ -44,6 +45,7 @@ public partial class _FenYeLouDou_S : MonoBehaviour
 
         gmeBody = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "3_FenYeLouDou");
         gmeGaiZi = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "4_FenYeLouDou");
+        v3GaiZiInitLocalPosition = gmeGaiZi.transform.localPosition;
 
         gmeInnerMeshGuan = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "$FenYeLouDou_yeti monjin kuah$janhz");
 

@@ -19,6 +19,7 @@ public partial class _HuoChai_S : MonoBehaviour
     public int iDianRanState = -1;
     float distance;
     float OldTime;
+    Vector3 OldPos;
 
     void Awake()
     {
@@ -414,7 +415,7 @@ public partial class _HuoChai_S : MonoBehaviour
                         {
 
                             TarObj = Lab3D.labObjs[k];
-                            ffff = TarObj.chemContainer.all_mol;
+                            ffff = ((LabObjectChem)TarObj).chemContainer.all_mol;
                             break;
                         }
 

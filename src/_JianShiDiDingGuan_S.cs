@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.Profiling;
 using UnityEngine.UI;
 
 public class _JianShiDiDingGuan_S : MonoBehaviour

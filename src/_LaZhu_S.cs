@@ -11,6 +11,7 @@ public partial class _LaZhu_S : MonoBehaviour
     private float fpersent;
     private float fO2mol;
     private int state;
+    Vector3 oldHuoChai;
 
     private void Awake()
     {

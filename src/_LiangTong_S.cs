@@ -578,6 +578,14 @@ public partial class _LiangTong_S : MonoBehaviour
         LabRongQi.PSXiuZheng(labObj.labRongQi.psChenDianTypeB, labObj, gmePSChenDianTypeB.transform.localPosition, 2);
     }
 
+    public void UpdateLinkByPropertys()
+    {
+        foreach (Lab3D.LinkByProperty linkByP in labObj.linkByPropertys)
+        {
+            linkByP.position = gameObject.transform.position;
+        }
+    }
+
     public void UpdateLinkToPropertys()
     {
         foreach (Lab3D.LinkToProperty linkToP in labObj.linkToPropertys)

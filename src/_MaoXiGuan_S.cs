@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using Valve.VR.InteractionSystem;
 
 /// <summary>
 /// 毛细管

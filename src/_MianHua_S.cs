@@ -1,6 +1,5 @@
 using UnityEngine;
 using Valve.VR;
-using Valve.VR.InteractionSystem;
 
 /// <summary>
 /// Cotton piece that snaps onto linked flasks and resizes its first child to fit the flask type.

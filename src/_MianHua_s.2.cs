@@ -6,6 +6,7 @@ public partial class _MianHua_s : MonoBehaviour
 
     GameObject _mianhua;
     LabObjectChem labObjShiGuan;
+    Vector3 startPosition;
 
     void Start()
     {

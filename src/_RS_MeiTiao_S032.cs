@@ -44,6 +44,9 @@ public class _RS_MeiTiao_S032 : MonoBehaviour
 
 	private bool isFirstSelected;
 
+	//Lab3D.mouseState 的取值
+	private static class eMouseState { public const int onMouseOneDown = 1; }
+
 	private void Awake()
 	{
 		// The post-increment means the name takes the counter's old value; showName below

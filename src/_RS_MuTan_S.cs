@@ -18,6 +18,7 @@ public partial class _RS_MuTan_S : MonoBehaviour
 	_MuTiaoDuan_S scriptMuTiaoDuan;
 	ParticleSystem psFlare;
 	ParticleSystem psSparks;
+	Vector3 initGmeFlareLocalPosition;
 
 	LabObjectChem labObj;
 

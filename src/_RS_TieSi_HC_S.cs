@@ -4,6 +4,7 @@ using UnityEngine;
 public partial class _RS_TieSi_HC_S : MonoBehaviour
 {
     Mesh mesh;
+    Vector3[] vertices;
     public GameObject gmeIn;
     public GameObject gmePS;
     public GameObject gmeFlare;

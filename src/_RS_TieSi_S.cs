@@ -3,6 +3,7 @@ using UnityEngine;
 public partial class _RS_TieSi_S : MonoBehaviour
 {
     private Mesh mesh;
+    private Vector3[] vertices;
 
     public GameObject gmeIn;
     public GameObject gmeShapeTieSi;

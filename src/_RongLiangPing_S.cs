@@ -10,6 +10,7 @@ public partial class _RongLiangPing_S : MonoBehaviour {
     private GameObject gmeObjMain;
     private GameObject gmeBody;
     private GameObject gmeGaiZi;
+    private Vector3 v3GaiZiInitLocalPosition;
     private GameObject gmeTop;
     private GameObject gmeLiquidMesh;
     /// <summary>

@@ -12,7 +12,7 @@ public partial class chm_chu_039_LaZhu_S : MonoBehaviour
 	public GameObject gmeSmoke; // 火烟
 
 	public int iDianRanState;
-	LabObjectChem labObj;
+	public LabObjectChem labObj;
 
 	float fpersent;
 	float fO2mol;

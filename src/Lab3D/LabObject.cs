@@ -20,6 +20,7 @@ using static Lab3D;
         public string guid;          /*唯一识别码，每一个预制件创建的新对象都被赋一唯一代码*/
         public bool isFreeObject;    /*自由物体，游戏中能被抓取（操作手柄上的Triger时）的对像，即可以手动移动和亲身体验的对象*/
         public Vector3 position0, eulerAngles0, scale0;   /*初始位置、角度、缩放*/
+        public Vector3 oldPosition, oldEulerAngles;
         public bool isCastShadows;   /*每个对象是否投射阴影到其他对象上*/
         public bool isCollider;      /*碰撞有效标志，每一个游戏内对象都分为触发器对象和碰撞器对象*/
         public bool isTrigger;       /*触发器对象*/
