@@ -8,6 +8,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 public class iTween : MonoBehaviour
@@ -51,6 +52,10 @@ public class iTween : MonoBehaviour
         if (target == null || table == null) return;
         var args = new Dictionary<string, object>();
         foreach (DictionaryEntry e in table) args[e.Key.ToString().ToLowerInvariant()] = e.Value;
+        // A call identical to a tween of the same kind still running (a script calling it every frame from
+        // Update) is dropped and the running tween goes on, as iTween's conflict check does.
+        foreach (iTween old in target.GetComponents<iTween>())
+            if (old.kind == kind && kind != "value" && !old.stopped && old.args.Count == args.Count && args.All(a => old.args.TryGetValue(a.Key, out object v) && Equals(v, a.Value))) return;
         foreach (iTween old in target.GetComponents<iTween>())
             if (old.kind == kind && !old.stopped && (kind != "value" || Equals(old.Arg("onupdate"), args.TryGetValue("onupdate", out object u) ? u : null))) old.Halt();
         iTween t = target.AddComponent<iTween>();
