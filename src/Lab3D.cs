@@ -77,6 +77,9 @@ public static partial class Lab3D
 	public static string str_Application_persistentDataPath = "";
 	//Object num
 	public static int ObjNameNO = 0;
+	//物体的默认名字前缀和显示名
+	public const string kObjectName = "LabObject_";
+	public static string showName = "实验室对象";
 	//QJX num
 	public static int QJXBtnNO = 0;
 	//模型集合
@@ -106,6 +109,8 @@ public static partial class Lab3D
 	public static class EnumLinkType { public const string staticLink = "static"; }
 	//物体菜单的第一项
 	public const string LabObjMenu = "删除";
+	//容器操作时的鼠标状态（与 mouseState 对应）
+	public enum RONGQI_STATE { MOUSE_UP = 0, MOUSE_DOWN = 1 }
 	//是否选中物体
 	public static bool isMouseSelected = false;
 	public static bool isCameraInit = false;
@@ -204,6 +209,9 @@ public static partial class Lab3D
 		public const string DaoGuanShang = "导管上";
 		public const string DaoGuanXia = "导管下";
 	}
+	//连接方式：LinkXAndZ 只跟随被连接物体的 z
+	public const string LinkX = "LinkX", LinkXAndZ = "LinkXAndZ";
+	public static string[] sLinkTypes = { "Link", LinkX, LinkXAndZ };
 	public static string ColliderType2DBox = "ColliderType2DBox";
 	public static string ColliderTypeCapsule = "ColliderTypeCapsule";
 	public static string PingMoType = "PingMoType";
@@ -212,6 +220,7 @@ public static partial class Lab3D
 	//层名
 	public static string IgnoreRaycast = "Ignore Raycast";
 	public static string RayAfterSphereCast = "RayAfterSphereCast";
+	public static string kTableLayerName = "Desktop";
 	//导管滴液速度系数
 	public static float ZYPSpeed = 1f;
 	public static string strNumberRule = "xxxxxxxxx-xxxxxxxxx";
