@@ -95,6 +95,7 @@ public static class ChemCommon {
             chemYP.keLiSize = float.Parse(strLine[i++]);
             chemYP.UVSize = float.Parse(strLine[i++]);
             chemYP.i_wutai = int.Parse(strLine[i++]);
+            chemYP.yangshi = ""; //表中没有样式行
 
             // Colours are stored as 0–255 and kept as 0–1. Example: 255 becomes 1.0 and 51 becomes
             // 0.2.

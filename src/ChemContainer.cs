@@ -63,6 +63,18 @@ public class ChemContainer
     public bool isShowWDAndQY;
     public bool isCanBeSendYaoPin;
 
+    // The per-substance arrays hold 300 entries (ClearYP and the Add methods count on that); Save
+    // writes name and the strings, so they start empty rather than null.
+    public ChemContainer()
+    {
+        name = ""; yp = new List<ChemYP>(); fcs = new List<ChemFCS>();
+        yp_zhiliang = new float[300]; yp_tiji = new float[300]; yp_mol = new float[300]; yp_zhiliang_bl = new string[300]; yp_mol_bl = new string[300];
+        iType = new int[300]; bUpdated = new bool[300]; strBL = new string[300];
+        for (int i = 0; i < 300; i++) { yp_zhiliang_bl[i] = ""; yp_mol_bl[i] = ""; strBL[i] = ""; }
+        chendian_mol = new float[300]; chendian_mol_add = new float[300]; chendian_mol_reduce = new float[300];
+        smoke_mol = new float[300]; smoke_mol_add = new float[300]; smoke_mol_reduce = new float[300];
+    }
+
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public float GetPH()
     {

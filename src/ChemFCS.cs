@@ -83,6 +83,16 @@ public class ChemFCS
 
 	public string strData3;
 
+	// A reaction has at most 10 reactants and 10 products (the kernel works on arrays of 10); a
+	// reaction starts enabled, and the copies the kernel makes for each container are enabled too.
+	public ChemFCS ()
+	{
+		strReactant = new string[10]; strProduct = new string[10]; iReactant = new int[10]; iProduct = new int[10];
+		fReactantSpeed_ND_A = new float[10]; fReactantSpeed_ND_B = new float[10]; fReactantSpeed_ND_Min = new float[10]; fReactantSpeed_ND_Max = new float[10];
+		fProductSpeed_ND_A = new float[10]; fProductSpeed_ND_B = new float[10]; fProductSpeed_ND_Min = new float[10]; fProductSpeed_ND_Max = new float[10];
+		isEnabled = true;
+	}
+
 	/// <summary>
 	/// Stream layout is five header fields, then six values per reactant, six per product, then the
 	/// tail. With 2 reactants and 1 product that is 18 per-item values. canBeShow and fLastMol are

@@ -50,7 +50,7 @@ public static partial class ChemKernel
             var deltaPp1 = labObj1.chemContainer.all_qiti_mol * f1 * Lab3D.standardR * Lab3D.standardT / Lab3D.standardAP * 1e6f;
             float deltaPa1 = 0;
             deltaPa1 = deltaPp1;
-            LabRongQi.SendYaoPin("qiti", labObj1.chemContainer, labObj2.chemContainer, deltaPa1);
+            LabRongQi.SendYaoPin("yp_qiti", labObj1.chemContainer, labObj2.chemContainer, deltaPa1);
             return;
         }
         else if (pa2 > pa1)
@@ -61,7 +61,7 @@ public static partial class ChemKernel
             var deltaPp2 = labObj2.chemContainer.all_qiti_mol * f2 * Lab3D.standardR * Lab3D.standardT / Lab3D.standardAP * 1e6f;
             float deltaPa2 = 0;
             deltaPa2 = deltaPp2;
-            LabRongQi.SendYaoPin("qiti", labObj2.chemContainer, labObj1.chemContainer, deltaPa2);
+            LabRongQi.SendYaoPin("yp_qiti", labObj2.chemContainer, labObj1.chemContainer, deltaPa2);
         }
     }
 }

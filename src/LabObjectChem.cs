@@ -14,6 +14,9 @@ public class LabObjectChem : LabObject
 
 	public ChemContainer chemContainer;
 
+	// Every apparatus script fills labRongQi and chemContainer right after new LabObjectChem()
+	public LabObjectChem() { labRongQi = new LabRongQi(); chemContainer = new ChemContainer(); }
+
 	//控制压强的反应容器：即本容器
 	public LabObjectChem reactTankControl { get { return this; } }
 

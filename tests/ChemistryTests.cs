@@ -1,0 +1,176 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+// The chemistry as RunChemLab_S joins it: its Awake loads the shipped substance and reaction tables,
+// its LateUpdate steps every LabObjectChem in Lab3D.labObjs through ChemKernel.Run and
+// LabRongQi.UpdateChemContainer about ten times a second while playing.
+public class ChemistryTests
+{
+    // Symbols as the shipped tables write them: sign, then the tag between the kernel's two brackets.
+    static string Tag(string sign, string tag) { return sign + StringDecryptor.Decrypt(25760) + tag + StringDecryptor.Decrypt(29126); }
+    static readonly string HCl = Tag("HCl", "aq"), Zn = Tag("Zn", "s"), ZnCl2 = Tag("ZnCl2", "aq"), H2 = Tag("H2", "g"), NaCl = Tag("NaCl", "s");
+
+    static RunChemLab_S Lab()
+    {
+        FrameLoop.Reset();
+        Lab3D.Init();
+        RunChemLab_S run = new GameObject("RunChemLab").AddComponent<RunChemLab_S>();
+        run.Stop();
+        FrameLoop.Step();
+        return run;
+    }
+
+    // A vessel as the apparatus scripts register one (RongQiTest, _ShaoBei_C): capacity in ml.
+    static ChemContainer Vessel(string name, float ml)
+    {
+        LabObjectChem labObj = new LabObjectChem { gmeObj = new GameObject(name), name = name, showName = name, parentName = "", prefabName = "", mass = 0.1f };
+        labObj.chemContainer.labObj = labObj;
+        labObj.labRongQi.labObj = labObj;
+        labObj.chemContainer.fMaxV = ml * 1e-6f;
+        labObj.chemContainer.wendu = 20f;
+        labObj.chemContainer.isAutoFanYing = true;
+        labObj.chemContainer.fanYingSpeed = 1f;
+        Lab3D.labObjs.Add(labObj);
+        return labObj.chemContainer;
+    }
+
+    static float Mol(ChemContainer c, string symbol) { int i = c.GetYPIndex(symbol); return i < 0 ? 0f : c.yp_mol[i]; }
+
+    [Fact]
+    public void ChemicalsGoInByMolGramsAndMillilitresAndClear()
+    {
+        Lab();
+        ChemContainer c = Vessel("ShaoBei1", 100f);
+        c.AddYP_By_ml("水", 18f);
+        c.AddYP_By_g(NaCl, 5.844f);
+        c.AddYP(HCl, 0.02f);
+        FrameLoop.RunSeconds(0.3f);
+
+        Assert.Equal(18f / 18.015f, Mol(c, "水"), 4);
+        Assert.Equal(0.1f, Mol(c, NaCl), 4);
+        Assert.Equal(0.02f, Mol(c, HCl), 5);
+        Assert.Equal(18f, c.all_yeti_tiji, 2);
+        Assert.Equal(5.844f / 2.165f, c.all_guti_tiji, 2);
+        Assert.Equal(18f + 5.844f + 0.02f * 36.46f, c.all_zhi_liang, 2);
+
+        Assert.Equal(-1, ChemCommon.allyp_symbol_to_index("Xx"));
+        Assert.Throws<ArgumentOutOfRangeException>(() => c.AddYP("Xx", 1f));
+        Assert.Equal(3, c.yp.Count);
+
+        c.ClearYP();
+        FrameLoop.RunSeconds(0.3f);
+        Assert.Empty(c.yp);
+        Assert.Equal(0f, c.all_yeti_tiji);
+        Assert.Equal(0f, c.all_zhi_liang);
+    }
+
+    [Fact]
+    public void ZincAndHydrochloricAcidReactOverTimeByTheEquationAndPauseStopsIt()
+    {
+        RunChemLab_S run = Lab();
+        ChemContainer c = Vessel("ShaoBei1", 100f);
+        c.AddYP_By_ml("水", 50f);
+        c.AddYP(Zn, 0.01f);
+        c.AddYP(HCl, 0.05f);
+
+        run.Play();
+        FrameLoop.RunSeconds(2f);
+
+        float x = 0.01f - Mol(c, Zn);
+        Assert.InRange(x, 0.0015f, 0.0022f);                // fSpeed 0.001 mol/s for about 2 s
+        Assert.Equal(0.05f - 2f * x, Mol(c, HCl), 5);     // Zn + 2HCl = ZnCl2 + H2
+        Assert.Equal(x, Mol(c, ZnCl2), 5);
+        Assert.Equal(x, Mol(c, H2), 5);
+        Assert.Equal("Zn + 2HCl = ZnCl2 + H2↑", Assert.Single(c.fcs).name);
+
+        float zn = Mol(c, Zn), h2 = Mol(c, H2);
+        run.Pause();
+        FrameLoop.RunSeconds(1f);
+        Assert.Equal(zn, Mol(c, Zn));
+        Assert.Equal(h2, Mol(c, H2));
+    }
+
+    [Fact]
+    public void ContainerStateGivesVolumePressurePhAndBoilingPoint()
+    {
+        Lab();
+        ChemContainer acid = Vessel("ShaoBei1", 100f);
+        acid.AddYP_By_ml("水", 50f);
+        acid.AddYP("H", 0.0005f);                            // 0.01 mol/L
+        float n = 2f * 101325f * 50e-6f / (Lab3D.standardR * 293.15f);
+        acid.AddYP("N2", n);                                  // two atmospheres in the 50 ml left
+        ChemContainer lye = Vessel("ShaoBei2", 100f);
+        lye.AddYP_By_ml("水", 50f);
+        lye.AddYP("OH", 0.0005f);
+        FrameLoop.RunSeconds(0.3f);
+
+        Assert.Equal(50f, acid.all_yeti_tiji, 2);
+        Assert.Equal(50f, acid.liquidV, 2);
+        Assert.Equal(n * Lab3D.standardV * 1000f, acid.all_qiti_tiji, 2);
+        Assert.Equal(202650f, acid.fPa, 0);
+        Assert.Equal(2f, acid.GetPH(), 3);
+        Assert.Equal(12f, lye.GetPH(), 3);
+        Assert.Equal(119.6f, H2O_Pa_T.GetT(acid.fPa), 1);
+        Assert.Equal(100f, H2O_Pa_T.GetT(Lab3D.standardAP));
+        Assert.Equal(12.2323f, H2O_Pa_T.GetT(1500f), 3);
+    }
+
+    [Fact]
+    public void PouringMovesLiquidsByVolumeAndOneSubstanceBySymbol()
+    {
+        Lab();
+        ChemContainer a = Vessel("ShaoBei1", 100f);
+        ChemContainer b = Vessel("ShaoBei2", 100f);
+        a.AddYP_By_ml("水", 40f);
+        a.AddYP(HCl, 0.004f);
+        a.AddYP(Zn, 0.01f);
+        FrameLoop.RunSeconds(0.3f);
+
+        LabRongQi.SendYaoPin(YanWuManage.inst.YP_CHEMICAL, a, b, 10f);
+        Assert.Equal(30f, a.all_yeti_tiji, 2);
+        Assert.Equal(10f, b.all_yeti_tiji, 2);
+        Assert.Equal(0.001f, Mol(b, HCl), 6);
+        Assert.Equal(-1, b.GetYPIndex(Zn));
+
+        int j = LabRongQi.SendYPBySymbol(Zn, a, b, 0.004f);
+        Assert.Equal(Zn, b.yp[j].symbol);
+        Assert.Equal(0.004f, b.yp_mol[j], 6);
+        Assert.Equal(0.006f, Mol(a, Zn), 6);
+        Assert.Equal(-1, LabRongQi.SendYPBySymbol("Xx", a, b, 1f));
+    }
+
+    [Fact]
+    public void ContainerContentsSaveAndLoadBack()
+    {
+        RunChemLab_S run = Lab();
+        ChemContainer c = Vessel("ShaoBei1", 100f);
+        c.AddYP_By_ml("水", 50f);
+        c.AddYP(Zn, 0.01f);
+        c.AddYP(HCl, 0.05f);
+        run.Play();
+        FrameLoop.RunSeconds(1f);
+        run.Stop();
+
+        MemoryStream stream = new MemoryStream();
+        c.Save(new BinaryWriter(stream));
+        stream.Position = 0;
+        ChemContainer back = new ChemContainer();
+        back.Load(new BinaryReader(stream));
+
+        Assert.Equal(stream.Length, stream.Position);
+        Assert.Equal(c.yp.Count, back.yp.Count);
+        for (int i = 0; i < c.yp.Count; i++)
+        {
+            Assert.Equal(c.yp[i].symbol, back.yp[i].symbol);
+            Assert.Equal(c.yp[i].midu, back.yp[i].midu);
+            Assert.Equal(c.yp_mol[i], back.yp_mol[i]);
+        }
+        Assert.Equal(c.fcs[0].name, Assert.Single(back.fcs).name);
+        Assert.True(back.fcs[0].isEnabled);
+        Assert.Equal(c.fPa, back.fPa);
+        Assert.Equal(c.fMaxV, back.fMaxV);
+        Assert.Equal(20f, back.wendu);
+    }
+}
