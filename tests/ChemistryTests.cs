@@ -14,6 +14,8 @@ public class ChemistryTests
 
     static RunChemLab_S Lab()
     {
+        // The tables write '.' decimals and ChemCommon parses them with the current culture.
+        System.Threading.Thread.CurrentThread.CurrentCulture = System.Globalization.CultureInfo.InvariantCulture;
         FrameLoop.Reset();
         Lab3D.Init();
         RunChemLab_S run = new GameObject("RunChemLab").AddComponent<RunChemLab_S>();
@@ -42,6 +44,7 @@ public class ChemistryTests
     public void ChemicalsGoInByMolGramsAndMillilitresAndClear()
     {
         Lab();
+        Assert.Equal(18.015f, ChemCommon.yp_shui.fenziliang);
         ChemContainer c = Vessel("ShaoBei1", 100f);
         c.AddYP_By_ml("水", 18f);
         c.AddYP_By_g(NaCl, 5.844f);
