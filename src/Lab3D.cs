@@ -79,6 +79,9 @@ public static partial class Lab3D
 	public static string str_Application_persistentDataPath = "";
 	//Object num
 	public static int ObjNameNO = 0;
+	//物体的默认名字前缀和显示名
+	public const string kObjectName = "LabObject_";
+	public static string showName = "实验室对象";
 	//QJX num
 	public static int QJXBtnNO = 0;
 	//模型集合
@@ -95,12 +98,21 @@ public static partial class Lab3D
 	//鼠标的state 0释放 1按下
 	public static int mouseState;
 	public const int MouseStateClick = 1;
-	//mouseState 的取值：0 释放，1 左键按下，3 右键刚释放
-	public static class MouseState
-	{
-		public const int MouseNone = 0, Off = 0, MouseDown = 1, MouseHold = 1, EditStart = 1, SelectGmeObj = 1, MouseUp = 3;
-	}
 	public const int MenuStateOn = 1;
+	//mouseState 的名字：0 空闲 1 左键按住（拿起、拖动、编辑） 2 右键按住 3 右键松开
+	public const int STATE_GRAP = 1;
+	public static class MouseState { public const int MouseNone = 0, Off = 0, MouseUp = 0, MouseDown = 1, MouseHold = 1, SelectGmeObj = 1, EditStart = 1, 用户控制 = 1; }
+	//限位类型：0无限制 1常量 2区域
+	public static class LimitType { public const int none = 0, UnLimited = 0, Limited = 2, desk = 2; }
+	//拖动中的物体所在的层
+	public const string SHOW_LAYER = "Ignore Raycast";
+	//连接类型
+	public const string typeObj = "Obj", typeTG = "TG", typeJD = "JD", LinkType_Position = "position";
+	public static class EnumLinkType { public const string staticLink = "static"; }
+	//物体菜单的第一项
+	public const string LabObjMenu = "删除";
+	//容器操作时的鼠标状态（与 mouseState 对应）
+	public enum RONGQI_STATE { MOUSE_UP = 0, MOUSE_DOWN = 1 }
 	//是否选中物体
 	public static bool isMouseSelected = false;
 	public static bool isCameraInit = false;
@@ -205,6 +217,9 @@ public static partial class Lab3D
 		public const string DaoGuanShang = "导管上";
 		public const string DaoGuanXia = "导管下";
 	}
+	//连接方式：LinkXAndZ 只跟随被连接物体的 z
+	public const string LinkX = "LinkX", LinkXAndZ = "LinkXAndZ";
+	public static string[] sLinkTypes = { "Link", LinkX, LinkXAndZ };
 	public static string ColliderType2DBox = "ColliderType2DBox";
 	public static string ColliderTypeCapsule = "ColliderTypeCapsule";
 	public static string PingMoType = "PingMoType";
@@ -213,6 +228,7 @@ public static partial class Lab3D
 	//层名
 	public static string IgnoreRaycast = "Ignore Raycast";
 	public static string RayAfterSphereCast = "RayAfterSphereCast";
+	public static string kTableLayerName = "Desktop";
 	//导管滴液速度系数
 	public static float ZYPSpeed = 1f;
 	public static string strNumberRule = "xxxxxxxxx-xxxxxxxxx";

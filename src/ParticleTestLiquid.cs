@@ -6,6 +6,12 @@ using UnityEngine;
 /// </summary>
 public class ParticleTestLiquid : MonoBehaviour
 {
+	// Child-object names that this script looks up.
+	static class Strings
+	{
+		public const string heitiaoGo = "heitiao";  //黑条粒子
+	}
+
     public GameObject gmeTarObj = null;
     // Start is called before the first frame update
     void Start()
