@@ -3,6 +3,8 @@ using UnityEngine;
 
 internal partial class FCSYPPanelMove : MonoBehaviour
 {
+	private Vector3 relativePos;
+
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	private void LateUpdate()
 	{

@@ -41,6 +41,7 @@ public partial class JD_VR_Ctr : MonoBehaviour
     private float startVelocity = 5f;
     private float currentTime = 0, currentTimeOffset = 0, hitTime;
     private float arcDuration, arcTimeOffset;
+    private Vector3 arcSpeed;
     private bool IsUseGravity = true;
     private int segmentCount = 100;
     List<LineRenderer> LineRendererList;
@@ -58,6 +59,8 @@ public partial class JD_VR_Ctr : MonoBehaviour
     public CVRSystem hmd;
     public float Ground_Height;
     private float view_h;
+    private Vector3 localPosition;                                  //抓取物在手柄下的位置
+    private Vector3 pos0;                                           //开始时的位置
     public GameObject HeadCamer;
 
     public GameObject Tips;

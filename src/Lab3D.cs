@@ -19,6 +19,10 @@ public static partial class Lab3D
 	public static string defineOS = "PC";
 	//模型显式方式
 	public static string showModel = "";
+	public static class ShowModel
+	{
+		public const string WebGL = "WebGL";
+	}
 	//是3D环境
 	public static bool is3DEnabled = false;
 	public static bool isVREnabled = false;
@@ -192,6 +196,8 @@ public static partial class Lab3D
 		public const string DaoGuanShang = "导管上";
 		public const string DaoGuanXia = "导管下";
 	}
+	//器件箱子面板
+	public const string QIJIANXIANGHXRQ = "HXRQ", QIJIANXIANGFZQC = "FZQC", QIJIANXIANGZHZZ = "ZHZZ", QIJIANXIANGYAOPIN = "YAOPIN", QIJIANXIANGSHIJI = "SHIJI";
 	public static string ColliderType2DBox = "ColliderType2DBox";
 	public static string ColliderTypeCapsule = "ColliderTypeCapsule";
 	public static string PingMoType = "PingMoType";
@@ -222,6 +228,9 @@ public static partial class Lab3D
 	public static string languageSYBZJudgeStr;
 	public static string languageSYJLJudgeStr;
 	public static string languageSYYLJudgeStr;
+	//实验目的中的符号标记及其替换文字
+	public static string languageSYSJDFuHao = "[FuHao]";
+	public static string languageSYSJDFuHaoReplace = "    ";
 
 
 	/// <summary>
@@ -1324,6 +1333,12 @@ public static partial class Lab3D
 			}
 		}
 		return iResult;
+	}
+
+	//界面文字（按编号取的隐藏字符串）
+	public static string GetLangText(int id)
+	{
+		return vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(id);
 	}
 
 	//模态窗口

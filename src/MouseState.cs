@@ -2,5 +2,7 @@
 public enum MouseState
 {
     None = 0,
+    Up = 0,
+    Down = 1,
     MouseUp = 3
 }

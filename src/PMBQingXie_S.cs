@@ -30,7 +30,7 @@ public class PMBQingXie_S : MonoBehaviour
             LabObjectChem labObjectChem = Lab3D.FindLabObjectByGameObject(Lab3D.GetChildGameObjectStartsWith(labObject.gmeObj, CHMConst.CHM_YP_PREFIX_NAME)) as LabObjectChem;
             if (labObjectChem != null)
             {
-                List<GameObject> list = labObjectChem.chemContainer.all_yeti_tiji;
+                float list = labObjectChem.chemContainer.all_yeti_tiji;
             }
         }
 

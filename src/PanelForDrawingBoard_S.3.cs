@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
-using RenderHeads.Media.AVProVideo;
 
 public partial class PanelForDrawingBoard_S : MonoBehaviour
 {

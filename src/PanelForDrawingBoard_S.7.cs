@@ -1,4 +1,3 @@
-using DefaultNamespace;
 using System.Runtime.CompilerServices;
 using UnityEngine;
 using UnityEngine.UI;

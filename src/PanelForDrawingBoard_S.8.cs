@@ -200,11 +200,11 @@ public partial class PanelForDrawingBoard_S : MonoBehaviour
         /// <summary>
         /// 中间点
         /// </summary>
-        public List<Vector2> penDots;
+        public List<Vector2> penDots = new List<Vector2>();
         /// <summary>
         /// 线段数组
         /// </summary>
-        public List<float> penLengths;
+        public List<float> penLengths = new List<float>();
         /// <summary>
         /// 总长度
         /// </summary>
@@ -275,6 +275,6 @@ public partial class PanelForDrawingBoard_S : MonoBehaviour
         /// <summary>
         /// 绘制对象
         /// </summary>
-        public DrawObject drawObj;
+        public DrawObject drawObj = new DrawObject();
     }
 }

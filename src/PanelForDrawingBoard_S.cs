@@ -78,12 +78,12 @@ public partial class PanelForDrawingBoard_S : MonoBehaviour
         }
     }
     bool isFirstUpdate;
-    //DrawObject
+    //DrawObject (earlier form; the drawing code uses DrawObject in PanelForDrawingBoard_S.8.cs)
     [System.Serializable]
-    public class DrawObject
+    public class DrawObjectMag
     {
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public DrawObject(GameObject _gmeDrawObject = null, float _fDrawCanvasSizeMag = 1, float _fDrawObjectSizeMag = 1)
+        public DrawObjectMag(GameObject _gmeDrawObject = null, float _fDrawCanvasSizeMag = 1, float _fDrawObjectSizeMag = 1)
         {
             gmeDrawObject = _gmeDrawObject;
             fDrawCanvasSizeMag = _fDrawCanvasSizeMag;
@@ -99,18 +99,18 @@ public partial class PanelForDrawingBoard_S : MonoBehaviour
     }
     public List<DrawObject> drawObjs = new List<DrawObject>();
 
-    //【撤销、恢复】
-    class OperateRecorder
+    //【撤销、恢复】(earlier form; the undo code uses OperateRecorder in PanelForDrawingBoard_S.8.cs)
+    class ImageOperateRecorder
     {
         public ImageInfo imageInfo;
-        public DrawObject drawObject;
+        public DrawObjectMag drawObject;
 
-        public OperateRecorder(ImageInfo _imageInfo)
+        public ImageOperateRecorder(ImageInfo _imageInfo)
         {
             imageInfo = _imageInfo;
             drawObject = null;
         }
-        public OperateRecorder(DrawObject _drawObject)
+        public ImageOperateRecorder(DrawObjectMag _drawObject)
         {
             imageInfo = null;
             drawObject = _drawObject;
@@ -129,6 +129,28 @@ public partial class PanelForDrawingBoard_S : MonoBehaviour
     private float fBroken;
     private float fBrokenWithWidth;
     private bool isPanelForDrawingBoardMouseDown;
+    //绘制类型（strCreatType 的取值）
+    private const string strCreatTypePen = "Curve", strCreatTypeEraser = "Rubber", strCreatTypeClear = "Clear", strCreatTypeImageText = "Text";
+    private const string strCreatTypeRectangle = "RectFill", strCreatTypeEllipse = "Ellipse", strCreatTypeStraightLine = "StraightLine";
+    private const string strCreatTypeBrokenLine = "BrokenLine", strCreatTypeBrokenLineWithWidth = "BrokenLineWithWidth";
+    private const string strEraserType = "Erase";
+    //绘制对象的命名
+    private const string StrLabelObject = "LabelObject", StrImagePen = "ImagePen", StrpSkPen = "pSkPen", StrpEnPen = "pEnPen", StrpPenSeg = "pPenSeg";
+    private const string StrImageLine = "ImageLine", StrpSkLine = "pSkLine", StrpEnLine = "pEnLine";
+    public GameObject gmeImageBrokenLine;
+    public GameObject gmeImageBrokenLineWithWidth;
+    public GameObject gmeImageRectangle;
+    public GameObject gmeImageStraightLine;
+    private GameObject gmeBrokenLineWithWidthFather;
+    private Vector3 vct3MousePosNow;
+    private Vector3 vct3MousePosDown;
+    private int fEllipsePotsNum = 40;
+    //椭圆上第 fIndex 段的点（fStep 为每段占周长的比例，0 在顶部）
+    private Vector2 getPos(float fRadiusX, float fRadiusY, float fIndex, float fStep)
+    {
+        float rad = fIndex * fStep * 2 * Mathf.PI;
+        return new Vector2(Mathf.Sin(rad) * fRadiusX, Mathf.Cos(rad) * fRadiusY);
+    }
 
     public int iNowPrebNumber
     {

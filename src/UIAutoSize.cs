@@ -5,6 +5,7 @@ public partial class UIAutoSize : MonoBehaviour
 {
     private Canvas mCanvas;
     private RectTransform _canvasRect;
+    private Vector3 offset;
 
     public static bool isCanvasHomeTongBu;
 

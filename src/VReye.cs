@@ -6,6 +6,7 @@ public partial class VReye : MonoBehaviour
 	public GameObject BiaoDian;
 	public GameObject TipText;
 	public LayerMask HitLayer;
+	Vector3 Dir;
 	// Start is called before the first frame update
 	void Start()
 	{

@@ -1,13 +1,8 @@
 using UnityEngine;
 using UnityEngine.UI;
-using RenderHeads.Media.AVProVideo;
 using UnityEngine.SceneManagement;
 using DG.Tweening;
-using LitJson;
-using UnityEngine.Video;
 using UnityEngine.Networking;
-using TMPro;
-using Valve.VR.InteractionSystem;
 using DG.Tweening.Core.Enums;
 using System.Runtime.CompilerServices;
 

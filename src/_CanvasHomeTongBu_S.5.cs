@@ -7,17 +7,7 @@ using UnityEngine.UI;
 /// Filters the home-screen lab list by keyword; _style picks the mode, 1 for text rows and 0 for
 /// the picture grid.
 /// </summary>
-public class _CanvasHomeTongBu_S : MonoBehaviour {
-
-    public GameObject gmeContentItems;
-    public GameObject gmeContentItems_Pic;
-
-    public InputField seachInput_Text;
-    public InputField seachInput_Pic;
-
-    public static  int _style = 0;
-    List<int> remNum;
-    int col = 21;
+public partial class _CanvasHomeTongBu_S : MonoBehaviour {
 
     public void SearchLab()
     {

@@ -202,6 +202,11 @@ public partial class _CanvasHomeTongBu_S : MonoBehaviour
         }
     }
 
+    private IEnumerator StartLoading()
+    {
+        return new SceneLoadRoutine { owner = this };
+    }
+
     private sealed class SceneLoadRoutine : IEnumerator<object>, IEnumerator, IDisposable
     {
         private int state;

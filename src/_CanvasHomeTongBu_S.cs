@@ -78,7 +78,7 @@ public partial class _CanvasHomeTongBu_S : MonoBehaviour
     public GameObject[] Btn;
     private int LastBtn;
     private List<int> remNum;
-    private int col;
+    private int col = 21;
 
     public GameObject gmeTextCQ;
     public RectTransform closeButton;

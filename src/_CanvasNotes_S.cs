@@ -21,6 +21,9 @@ public partial class _CanvasNotes_S : MonoBehaviour
     RectTransform rTRawImageBackGroundSub;
     RectTransform rTTextExperimentName;
 
+    Vector3 scale0;
+    Vector3 initPosition0;
+    Vector3 initPositionTop;
     float width0;
     float height0;
     float fStep;

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using pp.CaculLevel;
 
 /// <summary>
 /// Desktop setting panel: one toggle decides whether the SlotA box exists in the scene; OnOk

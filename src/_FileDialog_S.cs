@@ -1,7 +1,5 @@
-using SimpleFileBrowser;
 using UnityEngine;
 using UnityEngine.UI;
-using WindowsInput;
 
 public class _FileDialog_S : MonoBehaviour
 {

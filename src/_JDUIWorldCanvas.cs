@@ -18,6 +18,9 @@ public partial class _JDUIWorldCanvas : MonoBehaviour {
 	private float maxScale;
 	private float lerpSpeed;
 	private float offsetScale;
+	private Vector3 localScale;
+	private Vector3 offsetWorld;
+	private Vector3 beforeClickPos;
 	// Use this for initialization
 	void Start () {
 		mainCamera = Camera.main.transform;
@@ -61,7 +64,7 @@ public partial class _JDUIWorldCanvas : MonoBehaviour {
 
 		// Layer 8 marks the clicked parent. A release elsewhere closes an open panel; a release on
 		// it opens at once in VR, otherwise it only arms isClicked.
-		if (Lab3D.mouseState == MouseState.Up) {
+		if (Lab3D.mouseState == (int)MouseState.Up) {
 			if (transform.parent.gameObject.layer != 8) {
 				if (isOpened) {
 					isClosing = true;
@@ -74,7 +77,7 @@ public partial class _JDUIWorldCanvas : MonoBehaviour {
 				}
 				isClicked = true;
 			}
-		}else if (Lab3D.mouseState == MouseState.Down) {
+		}else if (Lab3D.mouseState == (int)MouseState.Down) {
 			// On desktop the panel opens on the next press only if the parent has not moved since
 			// the last press, so a drag does not open it.
 			if (!CameraMain_S.IsChange && beforeClickPos == transform.parent.position && isClicked && isClosed) {

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using VRStandardAssets.Utils;
 using DG.Tweening;
 using System;
 

@@ -28,6 +28,9 @@ public class _SN_User_Setting_S : MonoBehaviour
   public static string textJC;
   public static string textCC;
   public static string textAJ;
+  public static string textJH;
+  public static string textYD;
+  public static string textLS;
   public GameObject keyText;
   public GameObject emailText;
   public GameObject userText;

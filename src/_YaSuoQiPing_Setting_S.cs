@@ -4,8 +4,6 @@ using UnityEngine.SceneManagement;
 using System;
 using UnityEngine.EventSystems;
 using UnityEngine.Networking;
-using LanguageOption;
-using Valve.VR.InteractionSystem;
 using Valve.VR;
 
 public class _YaSuoQiPing_Setting_S : MonoBehaviour
@@ -119,7 +117,7 @@ public class _YaSuoQiPing_Setting_S : MonoBehaviour
             // Applying with no row selected shows a message and keeps the panel open.
             if (currentLine == null)
             {
-                Lab3D.ShowMessageBox(Lab3D.GetLangText(14996), Lab3D.GetLangText(30288), 1);
+                Lab3D.ShowMessageBox(Lab3D.GetLangText(14996), Lab3D.GetLangText(30288), 1, null);
                 return;
             }
             // The cylinder is emptied first, so it holds exactly one substance after applying.

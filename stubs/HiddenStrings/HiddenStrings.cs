@@ -26,3 +26,10 @@ public sealed class EncodedStrings
     public static readonly EncodedStrings Default = new EncodedStrings();
     public string Get(int id) { return vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(id); }
 }
+
+// Stand-in for the obfuscator's runtime start-up call (cH8IXcwQY4Peh2qpAn.xrUtBVoaXtCT6B0w6a.IqwLJibz1ymGb),
+// which some constructors make first: it prepares the obfuscator's own tables and has no effect on the program.
+namespace cH8IXcwQY4Peh2qpAn
+{
+    public static class xrUtBVoaXtCT6B0w6a { public static void IqwLJibz1ymGb() { } }
+}

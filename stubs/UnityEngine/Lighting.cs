@@ -109,6 +109,7 @@ namespace UnityEngine
         public float characterSize { get; set; } = 1f;
         public float lineSpacing { get; set; } = 1f;
         public bool richText { get; set; } = true;
+        public Font font { get; set; }
     }
 
     public static class Gizmos

@@ -1,0 +1,5 @@
+// Grade levels of a reagent (ChemYP.iDengJi).
+public enum eDengjiFourLevel
+{
+    ChongZhuanYong = 4
+}
