@@ -11,5 +11,5 @@ public static class MouseState
     public const int Dragging = 1;
     public const int Rotate = 2;
     public const int MouseUp = 3;
-    public const int Up = 3;
+    public const int Up = 0;
 }
