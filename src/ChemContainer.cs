@@ -28,6 +28,7 @@ public class ChemContainer
     public bool isDissolving;
     //物质属性
     public List<ChemYP> yp;
+    public List<string> yao_Pin_List = new List<string>();//试剂瓶所装药品名
     public float[] yp_zhiliang;
     public float[] yp_tiji;
     public float[] yp_mol;

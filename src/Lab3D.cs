@@ -93,6 +93,7 @@ public static partial class Lab3D
 	//鼠标的state 0释放 1按下
 	public static int mouseState;
 	public const int MouseStateClick = 1;
+	public static class MouseState { public const int EditStart = MouseStateClick; }
 	public const int MenuStateOn = 1;
 	//是否选中物体
 	public static bool isMouseSelected = false;
@@ -195,6 +196,11 @@ public static partial class Lab3D
 	public static string ColliderType2DBox = "ColliderType2DBox";
 	public static string ColliderTypeCapsule = "ColliderTypeCapsule";
 	public static string PingMoType = "PingMoType";
+	//挂接盒与连接方式名
+	public static string LABNAME_TCBOX_A = "TCBoxA", LABTYPE_TCBOX_A = "TCBoxA";
+	public static string ObjectProperty_Node = "Node", ObjectProperty_Shell = "Shell";
+	//仪器菜单项名
+	public static string strType = "Type", strMo = "Mo", strChongXiang = "ChongXiang", strDaoZhi = "DaoZhi", strRongLiangKeDu = "RongLiangKeDu", strYiChu = "YiChu", strTalmeRel = "TalmeRel", strFeiQing = "FeiQing", strYiLiao = "YiLiao", strFanZhuan = "FanZhuan";
 	public static string flagEditor = "Editor";
 	public static string flagPosition = "Position";
 	//层名
@@ -208,6 +214,10 @@ public static partial class Lab3D
 
 	//所有语言
 	public static Dictionary<string, string> languagesDic = new Dictionary<string, string>();
+	//场景数据文字（药品名等）
+	public static Dictionary<string, string> _StringDatasDic = new Dictionary<string, string>();
+	//按编号取隐藏文字
+	public sealed class consChinese_s { public static readonly consChinese_s _instance = new consChinese_s(); public readonly EncodedStrings chinese = EncodedStrings.Default; }
 	//当前语言 
 	public static string languageStr = "";
 	public static string languageSYJJStr;

@@ -13,4 +13,6 @@ public class LabMenu
 	public int iCount;
 
 	public UnityEngine.Vector3 menuPosition;
+
+	public UnityEngine.Vector3 screen2DCenterPosition;
 }

@@ -14,6 +14,11 @@ public class LabObjectChem : LabObject
 
 	public ChemContainer chemContainer;
 
+	//上一帧的位置和角度
+	public Vector3 oldPosition;
+
+	public Vector3 oldEulerAngles;
+
 	//控制压强的反应容器：即本容器
 	public LabObjectChem reactTankControl { get { return this; } }
 

@@ -9,6 +9,7 @@ public partial class LabRongQi : MonoBehaviour
     public ChemContainer chemContainer { get { return labObj != null ? labObj.chemContainer : null; } }//关联仪器的化学容器
 
     public float fRongQi_y;
+    public static string yp_H2O = "H2O";//水
 
     #region 容器体积计算
 
@@ -194,6 +195,7 @@ public partial class LabRongQi : MonoBehaviour
     public bool isFaMenOpen;//电磁阀是否开启，用于磁力控制，段燎等功能
 
     public float yRongQi;//容器的默认 y
+    public float yLiquid;//液面的 y
 
     public float yBottomQD;//试管架上，试管的最低点的高度
     public float maxHeightQD;//最大高度：试管的高度

@@ -1,4 +1,3 @@
-using StateCodes;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;

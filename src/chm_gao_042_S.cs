@@ -54,7 +54,7 @@ public class chm_gao_042_S : MonoBehaviour {
     void Start () {
 
         Lab3D.currentSceneName = "chmExp_042";
-        Lab3D.currentSceneNotesName = "chmExp_042" + B1.csv_Lang;
+        Lab3D.currentSceneNotesName = "chmExp_042" + Lab3D.languageStr;
         strStep2 = Lab3D.languagesDic["chm_study_042_TiShi_Step2"];
         strStep3 = Lab3D.languagesDic["chm_study_042_TiShi_Step3"];
         strStep4 = Lab3D.languagesDic["chm_study_042_TiShi_Step4"];

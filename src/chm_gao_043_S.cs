@@ -44,7 +44,7 @@ public class chm_gao_043_S : MonoBehaviour
         {
             _instance = this;
         }
-        Lab3D.environmentQiTi = 8f;
+        Lab3D.environmentQiTi = 8f.ToString();
         Scene activeScene = SceneManager.GetActiveScene();
         Lab3D.LoadLanguages(activeScene.name);
     }

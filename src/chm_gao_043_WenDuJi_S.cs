@@ -181,7 +181,7 @@ public class chm_gao_043_WenDuJi_S : MonoBehaviour
 			if (tmpLabObj.chemContainer.GetYPIndex (LabObject.YP_NaCl) == -1 && tmpLabObj.chemContainer.GetYPIndex (LabObject.YP_HCl) != -1
 				&& (tmpLabObj.name.StartsWith (LabObject.PREFABNAME_CHEM_HUNHEQI_A) || tmpLabObj.name.StartsWith (LabObject.PREFABNAME_CHM_GAO_043_SHUCHU_A))) {
 				//浓盐酸HCl
-				if (chm_gao_043_S._instance.tableState == TableState.TS_NORMAL && textHCl.GetComponent<Text>().text == "") {
+				if (chm_gao_043_S._instance.tableState == chm_gao_043_S.TableState.up && textHCl.GetComponent<Text>().text == "") {
 					chm_gao_043_S._instance.Click_TableMove ();
 				}
 				textHCl.GetComponent<Text>().text = fWenDu.ToString("0.000");
@@ -191,7 +191,7 @@ public class chm_gao_043_WenDuJi_S : MonoBehaviour
 			} else if (tmpLabObj.chemContainer.GetYPIndex (LabObject.YP_NaCl) == -1 && tmpLabObj.chemContainer.GetYPIndex (LabObject.YP_NaOH) != -1
 				&& (tmpLabObj.name.StartsWith (LabObject.PREFABNAME_CHEM_HUNHEQI_A) || tmpLabObj.name.StartsWith (LabObject.PREFABNAME_CHM_GAO_043_SHUCHU_A))) {
 				//浓氢氧化钠NaOH
-				if (chm_gao_043_S._instance.tableState == TableState.TS_NORMAL && textNaOH.GetComponent<Text>().text == "") {
+				if (chm_gao_043_S._instance.tableState == chm_gao_043_S.TableState.up && textNaOH.GetComponent<Text>().text == "") {
 					chm_gao_043_S._instance.Click_TableMove ();
 				}
 				textNaOH.GetComponent<Text>().text = fWenDu.ToString("0.000");
@@ -224,7 +224,7 @@ public class chm_gao_043_WenDuJi_S : MonoBehaviour
 					if (zhongHeWenDu < fWenDu) {
 						zhongHeWenDu = fWenDu;
 					}
-					if (chm_gao_043_S._instance.tableState == TableState.TS_NORMAL && textZhongHe.GetComponent<Text>().text == "") {
+					if (chm_gao_043_S._instance.tableState == chm_gao_043_S.TableState.up && textZhongHe.GetComponent<Text>().text == "") {
 						chm_gao_043_S._instance.Click_TableMove ();
 					}
 					textZhongHe.GetComponent<Text>().text = zhongHeWenDu.ToString("0.000");

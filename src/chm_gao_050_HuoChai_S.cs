@@ -11,6 +11,7 @@ public partial class chm_gao_050_HuoChai_S : MonoBehaviour
     private LabObject TheLabobj;
     public int iDianRanState;
     private float distance, OldTime;
+    private Vector3 OldPos;
     private ParticleSystem gmeFireC2H4;
     string hint;
     void Awake()

@@ -31,6 +31,7 @@ public partial class chm_gao_050_ShiGuan_S : MonoBehaviour
 	
 	private float startTimeZD;
 	private bool isShaking;
+	private Vector3 backupPosition, backupeulerAngles;
 	private string hint;
 	
 	private void Awake()

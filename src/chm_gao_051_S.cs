@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using DG.Tweening;
-using LitJson;
 using UnityEngine.Networking;
 
 // 水制取氧气实验

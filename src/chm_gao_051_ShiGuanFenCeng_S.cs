@@ -39,6 +39,7 @@ public partial class chm_gao_051_ShiGuanFenCeng_S : MonoBehaviour
     private float halfR;
     private float startTimeZD;
     private bool isShaking;
+    private Vector3 backupPosition, backupeulerAngles;
     void Awake()
     {
         gmeBody = Lab3D.GetChildGameObjectStartsWith(gameObject, "GME-Body");

@@ -25,6 +25,7 @@ public partial class chm_gao_051_ShiGuan_S : MonoBehaviour
     private float halfR;
     private float startTimeZD;
     private bool isShaking;
+    private Vector3 backupPosition, backupeulerAngles;
 
     public GameObject gmeFenCengShape;
     private LabObjectChem labFenCengShape;

@@ -21,6 +21,7 @@ public partial class chm_gao_052_HuoChai_S : MonoBehaviour {
 
 	private float distance;
 	float OldTime;
+	Vector3 OldPos;
 	//火焰
 	GameObject gmeFireH2S;
 

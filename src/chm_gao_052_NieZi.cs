@@ -13,6 +13,8 @@ public class chm_gao_052_NieZi : MonoBehaviour
 
     private Ray ray;
     private RaycastHit hit;
+    //Lab3D.FixPosition 的限制类型：0 不限，1 定在最小值，2 夹在最小最大之间
+    static class LimitType { public const int FREE = 0, FIXED = 1, LIMIT = 2; }
 
     void Awake()
     {

@@ -33,6 +33,7 @@ public partial class chm_gao_052_ShiGuan_S : MonoBehaviour
 
     float startTimeZD = 0.0f;// 震荡开始时间
     bool isShaking = false;
+    Vector3 backupPosition, backupeulerAngles;
 
 
 

@@ -24,6 +24,8 @@ public partial class chm_gao_057_ShiGuan_S : MonoBehaviour
     float halfR;
     float startTimeZD;
     bool isShaking = false;
+    Vector3 backupPosition, backupeulerAngles;
+    Vector3 offset;
     ParticleSystem ps;
     ParticleSystem.ShapeModule myShape;
     bool lastState;

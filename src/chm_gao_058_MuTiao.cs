@@ -20,6 +20,8 @@ public partial class chm_gao_058_MuTiao : MonoBehaviour
     bool _zhenDang;
     float startTimeZD;
     bool isShaking;
+    Vector3 backupPosition, backupeulerAngles;
+    Vector3 OldPos;
 
     void Awake()
     {

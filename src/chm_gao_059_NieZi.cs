@@ -2,7 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using DG.Tweening;
-using SimpleJSON;
 
 /// <summary>
 /// Tongs that pick up the haiDai object on trigger contact and tween it into a "ResGas:" or "Tube:"

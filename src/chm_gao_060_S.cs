@@ -46,6 +46,7 @@ public partial class chm_gao_060_S : MonoBehaviour
     private Color color;
 
     private Mesh mesh;
+    private Vector3[] vertices;
 
     private int state = 0;
 

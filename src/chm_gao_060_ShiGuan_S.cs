@@ -31,6 +31,8 @@ public partial class chm_gao_060_ShiGuan_S : MonoBehaviour
 
     private float startTimeZD;
     private bool isShaking;
+    private Vector3 backupPosition, backupeulerAngles;
+    private Vector3 offset;
 
     private bool isInShaoBei;
     private GameObject gmeShaoBei;

@@ -140,7 +140,7 @@ public class chm_gao_066_S : MonoBehaviour
     #region 初始化数据
     void Awake()
     {
-        Lab3D.environmentQiTi = true;
+        Lab3D.environmentQiTi = true.ToString();
 
 		//初始化多语言
 		Scene scene = SceneManager.GetActiveScene();

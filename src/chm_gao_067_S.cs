@@ -57,7 +57,7 @@ public class chm_gao_067_S : MonoBehaviour
 	/// </summary>
 	private void Awake()
     {
-        Lab3D.environmentQiTi = 3;
+        Lab3D.environmentQiTi = 3.ToString();
         Scene currentScene = SceneManager.GetActiveScene();
         string sceneName = currentScene.name;
         Lab3D.LoadLanguages(sceneName);

@@ -71,6 +71,9 @@ using static Lab3D;
         public List<LinkedTo> linkedTos = new List<LinkedTo>();     /*复杂关系建立的两个链表，用于标识当判到如A->B->C那样的嵌套关系时，A->B以及B->C的单体连接记录，本类必须据此判断，从而明白碰撞检测（LinkBy）以及控制关系传递（LinkTo）的判断逻辑*/
         public List<LinkedBy> linkedBys = new List<LinkedBy>();
         public static string LinkType_Move = "Move";   /*跟随移动的连接类型*/
+        public static string RAY_TARGET = "Ignore Raycast";   /*拖动中的对象所在层*/
+        public static string YP_HCl = "HCl", YP_NaCl = "NaCl", YP_NaOH = "NaOH";
+        public static string PREFABNAME_CHEM_HUNHEQI_A = "HunHeQiA", PREFABNAME_CHM_GAO_043_SHUCHU_A = "chm_gao_043_ShuChuA";
         public List<GameObject> gmeLinkByColliders = new List<GameObject>();
         public bool isSwitchOn1;      /*State 设1（ON）、2（ON）、3（ON）标志*/
         public bool isSwitchOn2;

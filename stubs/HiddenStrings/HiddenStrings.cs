@@ -25,4 +25,5 @@ public sealed class EncodedStrings
 {
     public static readonly EncodedStrings Default = new EncodedStrings();
     public string Get(int id) { return vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(id); }
+    public string this[int id] { get { return Get(id); } }
 }
