@@ -17,4 +17,5 @@ public class LabMenu
 	public UnityEngine.Vector3 screen2DCenterPosition;
 
 	public UnityEngine.Vector3 menuPosition;
+
 }

@@ -16,6 +16,10 @@ public class LabObjectChem : LabObject
 
 	// Every apparatus script fills labRongQi and chemContainer right after new LabObjectChem()
 	public LabObjectChem() { labRongQi = new LabRongQi(); chemContainer = new ChemContainer(); }
+	//上一帧的位置和角度
+	public Vector3 oldPosition;
+
+	public Vector3 oldEulerAngles;
 
 	//控制压强的反应容器：即本容器
 	public LabObjectChem reactTankControl { get { return this; } }

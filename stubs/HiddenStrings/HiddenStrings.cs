@@ -28,6 +28,7 @@ public sealed class EncodedStrings
 {
     public static readonly EncodedStrings Default = new EncodedStrings();
     public string Get(int id) { return vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(id); }
+    public string this[int id] { get { return Get(id); } }
 }
 
 // Stand-in for the obfuscator's runtime start-up call (cH8IXcwQY4Peh2qpAn.xrUtBVoaXtCT6B0w6a.IqwLJibz1ymGb),
