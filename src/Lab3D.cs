@@ -22,6 +22,7 @@ public static partial class Lab3D
 	//是3D环境
 	public static bool is3DEnabled = false;
 	public static bool isVREnabled = false;
+	public static bool nonVR = true;
 	//当前实验室模型
 	public static string LabModel = "";
 	//类型QuadBuffer/SplitV
@@ -69,6 +70,9 @@ public static partial class Lab3D
 	public static string currentSceneNotesName = "";
 	//当前场景类型
 	public static string currentSceneType = "Non";
+	//有实验室介绍
+	public static bool hasMyLabIntroduce = false;
+	public static bool isXiaoke = false;
 	public static string strTitleNameDatas = "";
 	public static string titleNamePY = "";
 	public static bool isCanvasHomeTongBu = true;
@@ -93,6 +97,11 @@ public static partial class Lab3D
 	//鼠标的state 0释放 1按下
 	public static int mouseState;
 	public const int MouseStateClick = 1;
+	//mouseState的取值：0释放 1按下
+	public static class MouseState
+	{
+		public const int Off = 0, SelectGmeObj = 0, MouseHold = 1, EditStart = 1, 用户控制 = 1;
+	}
 	public const int MenuStateOn = 1;
 	//是否选中物体
 	public static bool isMouseSelected = false;
@@ -180,6 +189,8 @@ public static partial class Lab3D
 	public static float standardR = 8.314474f;
 	public static float environmentT = 293.15f;
 	public static string environmentQiTi = "Air – 空气";
+	//药品名
+	public const string YP_H2O = "H2O", YP_HCl = "HCl", YP_BaCl2_2H2O = "BaCl2·2H2O", YP_Ba = "Ba", YP_Na2SO4 = "Na2SO4", YP_BaSO4 = "BaSO4";
 	public static class CEnvironmentQiTi
 	{
 		public const string Air = "Air – 空气";
@@ -191,6 +202,19 @@ public static partial class Lab3D
 		public const string Lianjie = "连接";
 		public const string DaoGuanShang = "导管上";
 		public const string DaoGuanXia = "导管下";
+	}
+	//限制类型：0无限制 1常量 2区域
+	public static class LimitType
+	{
+		public const int none = 0, UnLimited = 0, Limited = 2, desk = 2;
+	}
+	public enum LimitVelocityType { FixToZero = 1 }
+	public enum LimitPositionType { FixToValue = 1 }
+	public enum LimitEulerAngleType { None = 0, FixToZero = 1 }
+	//连接的变换类型：0无变换 1定点 2滑动
+	public static class RevType
+	{
+		public const int DingDian = 1, HuaDong = 2;
 	}
 	public static string ColliderType2DBox = "ColliderType2DBox";
 	public static string ColliderTypeCapsule = "ColliderTypeCapsule";
@@ -208,6 +232,8 @@ public static partial class Lab3D
 
 	//所有语言
 	public static Dictionary<string, string> languagesDic = new Dictionary<string, string>();
+	//语言版本
+	public static int languageClass = 0;
 	//当前语言 
 	public static string languageStr = "";
 	public static string languageSYJJStr;

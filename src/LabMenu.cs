@@ -13,4 +13,8 @@ public class LabMenu
 	public int iCount;
 
 	public UnityEngine.Vector3 menuPosition;
+
+	public UnityEngine.Vector3 screen2DCenterPosition;
+
+	public UnityEngine.GameObject[] gmeItem = new UnityEngine.GameObject[11];
 }

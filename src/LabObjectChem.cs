@@ -14,6 +14,9 @@ public class LabObjectChem : LabObject
 
 	public ChemContainer chemContainer;
 
+	//氢气的药品名
+	public const string STR_YP_H2 = "H2";
+
 	//控制压强的反应容器：即本容器
 	public LabObjectChem reactTankControl { get { return this; } }
 

@@ -2,5 +2,6 @@
 public enum MouseState
 {
     None = 0,
+    NULL = 0,
     MouseUp = 3
 }

@@ -186,7 +186,7 @@ public class chm_gao_003_S : MonoBehaviour
             // the links are ordered in the list.
             for (int i = 0; i < ChemCommon.logicDaoGuans.Count; i++)
             {
-                LogicDaoGuan ldg = ChemCommon.logicDaoGuans[i];
+                ChemCommon.LogicDaoGuan ldg = ChemCommon.logicDaoGuans[i];
                 bool linked = false;
                 if (ldg.labObj1 != null && ldg.labObj2 != null)
                 {

@@ -2,6 +2,8 @@ using UnityEngine;
 
 public partial class chm_gao_003_ShuiDi : MonoBehaviour
 {
+    public Vector3 startPos, endPos;
+
     void Start ()
     {
         // Starts at the base size that the growth rate in Update also uses, so the droplet grows

@@ -1,5 +1,3 @@
-using CurvedUI;
-using LitJson;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -22,6 +20,7 @@ public partial class chm_gao_004_S : MonoBehaviour
 	private LabObjectChem labShaoBei;
 	private LabObjectChem labShaoBei2;
 	private bool canShowPoPMenu;
+	private Vector3 startPos;
 	private LabObject labTieJiaTai;
 	public GameObject gmeFenCeng;//分层液
 	private LabObjectChem labFenCeng;

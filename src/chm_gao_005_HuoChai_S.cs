@@ -1,6 +1,5 @@
 using System;
 using HighlightingSystem;
-using SimpleJSON;
 using UnityEngine;
 using DG.Tweening;
 using System.Collections.Generic;
@@ -16,6 +15,7 @@ public partial class chm_gao_005_HuoChai_S : MonoBehaviour
     LabObjectChem labObj;
     LabObject TheLabobj;
     float distance;
+    Vector3 OldPos;
     float OldTime;
     GameObject gmeFireH2, parentObj;
     LabObjectChem parentLabObjChem;

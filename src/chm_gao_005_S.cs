@@ -1,4 +1,3 @@
-using SoftWare;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;

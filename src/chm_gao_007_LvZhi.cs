@@ -122,7 +122,7 @@ public class chm_gao_007_LvZhi : MonoBehaviour
 		labObj.labRongQi.HRStep[2, 0] = 0.0577f; labObj.labRongQi.HRStep[2, 1] = 0.0371f;
 
 		//创建液体和气体
-		labObj.labRongQi.CreatInitMesh(liquidMesh: true, gasMesh: true, solidMesh: true);
+		labObj.labRongQi.CreatInitMesh(true, true, true);
 
 		labObj.labRongQi.HVCount = 4;
 		labObj.labRongQi.HVStep = new float[labObj.labRongQi.HVCount, 2];

@@ -49,6 +49,8 @@ public partial class chm_gao_007_S : MonoBehaviour
     //-----------------------定义变量
 
     public GameObject gmeHuoChaiHe;//火柴盒
+    Vector3 initHuoChaiHePos;
+    string currentSceneName1 = "chm_gao_007_S";
     public GameObject buttonCXSY;//重新试验
 	public GameObject buttonGD;//关灯
 

@@ -18,6 +18,7 @@ public partial class chm_gao_014_Na : MonoBehaviour
 	private bool isContainFenTai;
 	private bool startDestory;
 	private bool canMove;
+	private Vector3 scale, newPosition, lastPosition, direction;
 	private float startMoveTimer;
 	private string hint1;
 	private string hint2;

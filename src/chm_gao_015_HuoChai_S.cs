@@ -27,6 +27,7 @@ public partial class chm_gao_015_HuoChai_S : MonoBehaviour {
 	LabObject TheLabobj;
 	public int iDianRanState;
 	float distance;
+	Vector3 OldPos;
 	float OldTime;
 	public ParticleSystem ps_FireH2;
 	public ParticleSystem ps_FeiZaoPao;

@@ -247,7 +247,7 @@ public class chm_gao_015_S : MonoBehaviour
         {
             for (i = 0; i < ChemCommon.logicDaoGuans.Count; i++)
             {
-                LogicDaoGuan l = ChemCommon.logicDaoGuans[i];
+                ChemCommon.LogicDaoGuan l = ChemCommon.logicDaoGuans[i];
                 if ((l.send_mol1 > 0f && l.isUnderLiquid1) ||
                     (l.send_mol2 > 0f && l.isUnderLiquid2))
                 {

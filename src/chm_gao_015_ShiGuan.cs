@@ -30,6 +30,7 @@ public partial class chm_gao_015_ShiGuan : MonoBehaviour
     private string mlType;
     private float fml;
     private float halfR;
+    private Vector3 backupPosition, backupeulerAngles;
     private float startTimeZD;
 
     void Awake()

@@ -21,6 +21,7 @@ public partial class chm_gao_017_MuTiao_S : MonoBehaviour
 
     float _addiTween = 0f;
     float _KongQiStartSize = 0;
+    Vector3 OldPos;
 
     bool isFirstSelected = false;
 
@@ -363,6 +364,7 @@ public partial class chm_gao_017_MuTiao_S : MonoBehaviour
         }
     }
 
+    private Vector3 backupPosition, backupeulerAngles;
     private float startTimeZD = 0;
     private bool _zhenDang = false;
     private bool isShaking = false;//是否正在摇晃 

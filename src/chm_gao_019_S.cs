@@ -42,7 +42,7 @@ public class chm_gao_019_S : MonoBehaviour
         //设置背景颜色
         Lab3D.labScene.backGroundColor1 = new Color(0.3137255f, 0.3137255f, 0.3137255f, 1.0f);
 
-        Lab3D.labScene.initCamrea(GameObject.Find("Main Camera_Tuning").GetComponent<Camera>(), 1f);
+        Lab3D.labScene.initCamrea(GameObject.Find("Main Camera_Tuning").GetComponent<Camera>(), 1);
         //实验室名
         Lab3D.currentSceneName = "chm_gao_019_S";
         //实验名称

@@ -6,6 +6,8 @@ public partial class chm_gao_019_TiSi : MonoBehaviour
 {
 
     Mesh mesh;
+    Vector3[] vertices;
+    Vector3 startPos_Na, startPos_K, startPos_NaK, startPos_Ca, startPos_Ba, startPos_Cu, startPos;
     public GameObject gmeIn;
     public GameObject gmeShapeTieSi;
     public GameObject gmeFireNa_1;

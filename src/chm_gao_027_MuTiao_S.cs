@@ -21,6 +21,7 @@ public partial class chm_gao_027_MuTiao_S : MonoBehaviour
     float iHeatingType_HC;
     float _addiTween;
     float _KongQiStartSize;
+    Vector3 OldPos;
     string number;
     string rongYe = "";
     string strHint1;
@@ -28,6 +29,7 @@ public partial class chm_gao_027_MuTiao_S : MonoBehaviour
     string strHint3;
     string strHint4;
     bool _zhenDang;
+    Vector3 backupPosition, backupeulerAngles;
     float startTimeZD;
     bool isShaking;//抖动状态
     /// <summary>

@@ -18,6 +18,7 @@ public partial class chm_gao_028_HuoChai_S : MonoBehaviour
     public int iDianRanState;
 
     float distance;
+    Vector3 OldPos;
     float OldTime;
     GameObject gmeFireH2;
 

@@ -1,9 +1,7 @@
 using UnityEngine;
-using iTween3D;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;
 using DG.Tweening;
-using Valve.VR.InteractionSystem;
 
 public class chm_gao_029_S : MonoBehaviour
 {

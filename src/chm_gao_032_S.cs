@@ -158,7 +158,7 @@ public class chm_gao_032_S : MonoBehaviour
 		strStep4 = Lab3D.languagesDic["1050-10"];//步骤4--反应结束时撤下加热装置，冷却至室温。
         strStep5 = Lab3D.languagesDic["1050-11"];//步骤5--向第二个试管滴入氢氧化钠至实验紫色，然后向试管加入浓氯水至紫色消失。
 
-        Lab3D.mouseState = MouseState.NULL;
+        Lab3D.mouseState = (int)MouseState.NULL;
 
 		// Starts a delayed call by name one second after Start; the name must match an existing
 		// method.

@@ -22,6 +22,7 @@ public partial class chm_gao_032_ShiGuan_S : MonoBehaviour
     LabObjectChem labObj;
     string mlType;
     float fml, halfR;
+    Vector3 backupPosition, backupeulerAngles;
     float startTimeZD;
     bool isShaking;
     string strHint0, strHint1, strHint2, strHint3, strHint4;

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 using DG.Tweening;
-using VRKeyboard.Utils;
 
 public partial class chm_gao_033_ShiGuan_S : MonoBehaviour
 {
@@ -36,6 +35,7 @@ public partial class chm_gao_033_ShiGuan_S : MonoBehaviour
     private float fml;
 
     private float halfR;
+    private Vector3 backupPosition, backupeulerAngles;
     private float startTimeZD;
 
     private bool isShaking = false;

@@ -39,6 +39,7 @@ public partial class chm_gao_035_S : MonoBehaviour
 
     bool canCreatWater;                 //进水
     GameObject shuiZhu;                 //真正的水柱
+    Vector3 shuiZhuScale, DaoGuanKou2;
     int shuiZhuIndex;                   //水柱位置索引
 
     bool startJinShui = false;          //启动进水

@@ -11,6 +11,7 @@ public partial class chm_gao_037_K : MonoBehaviour {
 
     private GameObject gmeZhengFaMin;
     private LabObjectChem labZhengFaMin;
+    private Vector3 startScale;
     private float startWenDu;
     private bool startFanYin;
     private int fanYinType;

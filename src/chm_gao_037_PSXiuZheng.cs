@@ -2,8 +2,6 @@ using DG.Tweening;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
-using UnityEngine.VR;
-using Valve.VR.InteractionSystem;
 
 /// <summary>
 /// Attached to a spray's particle system; each frame, particles not inside any vessel are killed.

@@ -2,8 +2,6 @@ using DG.Tweening;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
-using UnityEngine.VR;
-using Valve.VR.InteractionSystem;
 
 public class chm_gao_037_S : MonoBehaviour
 {

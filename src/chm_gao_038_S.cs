@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.SceneManagement; 
 using UnityEngine.UI;
-using Valve.VR.InteractionSystem;
 using Valve.VR;
 using UnityEngine.EventSystems;
 

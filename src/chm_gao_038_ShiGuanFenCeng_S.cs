@@ -18,6 +18,7 @@ public partial class chm_gao_038_ShiGuanFenCeng_S : MonoBehaviour {
 	string mlType;
 	float fml, halfR;
 
+	Vector3 backupPosition, backupeulerAngles;
 	float startTimeZD;
 
 	bool isShaking;

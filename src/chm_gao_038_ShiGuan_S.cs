@@ -30,6 +30,7 @@ public partial class chm_gao_038_ShiGuan_S : MonoBehaviour
 
     private float halfR;//容器半径
 
+    private Vector3 backupPosition, backupeulerAngles;
     private float startTimeZD;
 
     private bool isShaking;

@@ -65,7 +65,7 @@ public class chm_gao_039_S : MonoBehaviour
         Lab3D.currentSceneNotesName = "化学-氯化铝氢氧化钠制备.txt";
         Lab3D.currentSceneName = "chm_gao_039_S";
         // Sodium hydroxide is hidden from the chemical list for this scene.
-        foreach (Chemical c in ChemCommon.all_fcs)
+        foreach (ChemFCS c in ChemCommon.all_fcs)
         {
             if (c.name == "氢氧化钠")
             {

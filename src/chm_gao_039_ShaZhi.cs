@@ -35,7 +35,7 @@ public class chm_gao_039_ShaZhi : MonoBehaviour
 		labObj.limitEYType = 1;
 		labObj.limitEZType = 1;
 		labObj.limitMinEulerAngles = new Vector3(0f, 0f, 0f);
-		Lab3D.AddTCBoxA(labObj, 110362);
+		Lab3D.AddTCBoxA(labObj, vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(110362));
 		Lab3D.labObjs.Add(labObj);
 	}
 	private void Start()
@@ -184,7 +184,7 @@ public class chm_gao_039_ShaZhi : MonoBehaviour
 		// warned and nothing starts.
 		if (labMeiTiao.limitEXType != 1)
 		{
-			WaringMessage._instance.ShowWarningMesssage(Lab3D.languagesDic[110378], 0, 3f);
+			WaringMessage._instance.ShowWarningMesssage(Lab3D.languagesDic[vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(110378)], 0, 3f);
 			return;
 		}
 		base.gameObject.layer = LayerMask.NameToLayer("Default");
