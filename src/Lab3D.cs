@@ -26,6 +26,7 @@ public static partial class Lab3D
 	//是3D环境
 	public static bool is3DEnabled = false;
 	public static bool isVREnabled = false;
+	public static bool nonVR = true;
 	//当前实验室模型
 	public static string LabModel = "";
 	//类型QuadBuffer/SplitV
@@ -73,6 +74,9 @@ public static partial class Lab3D
 	public static string currentSceneNotesName = "";
 	//当前场景类型
 	public static string currentSceneType = "Non";
+	//有实验室介绍
+	public static bool hasMyLabIntroduce = false;
+	public static bool isXiaoke = false;
 	public static string strTitleNameDatas = "";
 	public static string titleNamePY = "";
 	public static bool isCanvasHomeTongBu = true;
@@ -201,6 +205,8 @@ public static partial class Lab3D
 	public static float standardR = 8.314474f;
 	public static float environmentT = 293.15f;
 	public static string environmentQiTi = "Air – 空气";
+	//药品名
+	public const string YP_H2O = "H2O", YP_HCl = "HCl", YP_BaCl2_2H2O = "BaCl2·2H2O", YP_Ba = "Ba", YP_Na2SO4 = "Na2SO4", YP_BaSO4 = "BaSO4";
 	public static class CEnvironmentQiTi
 	{
 		public const string Air = "Air – 空气";
@@ -218,6 +224,14 @@ public static partial class Lab3D
 	public static string[] sLinkTypes = { "Link", LinkX, LinkXAndZ };
 	//器件箱子面板
 	public const string QIJIANXIANGHXRQ = "HXRQ", QIJIANXIANGFZQC = "FZQC", QIJIANXIANGZHZZ = "ZHZZ", QIJIANXIANGYAOPIN = "YAOPIN", QIJIANXIANGSHIJI = "SHIJI";
+	public enum LimitVelocityType { FixToZero = 1 }
+	public enum LimitPositionType { FixToValue = 1 }
+	public enum LimitEulerAngleType { None = 0, FixToZero = 1 }
+	//连接的变换类型：0无变换 1定点 2滑动
+	public static class RevType
+	{
+		public const int DingDian = 1, HuaDong = 2;
+	}
 	public static string ColliderType2DBox = "ColliderType2DBox";
 	public static string ColliderTypeCapsule = "ColliderTypeCapsule";
 	public static string PingMoType = "PingMoType";
@@ -244,6 +258,8 @@ public static partial class Lab3D
 	public static Dictionary<string, string> _StringDatasDic = new Dictionary<string, string>();
 	//按编号取隐藏文字
 	public sealed class consChinese_s { public static readonly consChinese_s _instance = new consChinese_s(); public readonly EncodedStrings chinese = EncodedStrings.Default; }
+	//语言版本
+	public static int languageClass = 0;
 	//当前语言 
 	public static string languageStr = "";
 	public static string languageSYJJStr;

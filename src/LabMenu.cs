@@ -18,4 +18,5 @@ public class LabMenu
 
 	public UnityEngine.Vector3 menuPosition;
 
+	public UnityEngine.GameObject[] gmeItem = new UnityEngine.GameObject[11];
 }

@@ -20,6 +20,8 @@ public class LabObjectChem : LabObject
 	public Vector3 oldPosition;
 
 	public Vector3 oldEulerAngles;
+	//氢气的药品名
+	public const string STR_YP_H2 = "H2";
 
 	//控制压强的反应容器：即本容器
 	public LabObjectChem reactTankControl { get { return this; } }
