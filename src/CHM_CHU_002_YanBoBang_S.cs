@@ -1,5 +1,4 @@
 using UnityEngine;
-using Valve.VR.InteractionSystem;
 
 /// <summary>
 /// Stirring rod for the same vessel; each touch converts 0.05 of "B" into "L" and forces the vessel

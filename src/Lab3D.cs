@@ -52,6 +52,13 @@ public static partial class Lab3D
 	public static Color colorOrangeHighLight = new Color(0.9764706f, 0.78039217f, 0.6098039f, 1);
 	//高亮颜色
 	public static Color colorHighLighting = new Color(1, 1, 1, 0.5f);
+	//"RRGGBB" or "RRGGBBAA" to a color
+	public static Color HTMLStringToColor(string hex)
+	{
+		uint v = System.Convert.ToUInt32(hex.TrimStart('#'), 16);
+		if (hex.TrimStart('#').Length <= 6) v = (v << 8) | 0xFF;
+		return new Color32((byte)(v >> 24), (byte)(v >> 16), (byte)(v >> 8), (byte)v);
+	}
 	public static AssetBundle astCommon;
 	public static AssetBundle astPhy_Chu_Notes;
 	public static AssetBundle astPhy_Gao_Notes;
@@ -93,6 +100,10 @@ public static partial class Lab3D
 	//鼠标的state 0释放 1按下
 	public static int mouseState;
 	public const int MouseStateClick = 1;
+	public static class MouseState
+	{
+		public const int MouseDown = 1, MouseUp = 3;
+	}
 	public const int MenuStateOn = 1;
 	//是否选中物体
 	public static bool isMouseSelected = false;
@@ -185,12 +196,23 @@ public static partial class Lab3D
 		public const string Air = "Air – 空气";
 		public const string Water = "Water – 水";
 	}
+	//药品名
+	public static string dH2O = "H2O", dO2 = "O2", dMgOs = "MgO", dFuChenDian = "FuChenDian", dJiXingPongTuan = "JiXingPongTuan", DefaultFreeCount = "DefaultFreeCount";
 	//连接类型
 	public static class CLinkType
 	{
 		public const string Lianjie = "连接";
 		public const string DaoGuanShang = "导管上";
 		public const string DaoGuanXia = "导管下";
+	}
+	public static string LinkType_YS = "LinkType_YS", LinkType_TS = "LinkType_TS";
+	public static class LinkToType
+	{
+		public const string MouseDown = "MouseDown";
+	public static class LabObjectType
+	{
+		public const string StaticObject = "StaticObject";
+	}
 	}
 	public static string ColliderType2DBox = "ColliderType2DBox";
 	public static string ColliderTypeCapsule = "ColliderTypeCapsule";
@@ -200,6 +222,7 @@ public static partial class Lab3D
 	//层名
 	public static string IgnoreRaycast = "Ignore Raycast";
 	public static string RayAfterSphereCast = "RayAfterSphereCast";
+	public static string UILayerName = "UI";
 	//导管滴液速度系数
 	public static float ZYPSpeed = 1f;
 	public static string strNumberRule = "xxxxxxxxx-xxxxxxxxx";

@@ -12,5 +12,7 @@ public class LabMenu
 
 	public int iCount;
 
+	public UnityEngine.Vector3 screen2DCenterPosition;
+
 	public UnityEngine.Vector3 menuPosition;
 }

@@ -2,5 +2,8 @@
 public enum MouseState
 {
     None = 0,
+    view_model = 0,
+    Dragging = 1,
+    Rotate = 2,
     MouseUp = 3
 }

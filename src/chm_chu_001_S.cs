@@ -15,6 +15,7 @@ public partial class chm_chu_001_S : MonoBehaviour
     public GameObject gmeJiuJingDengGai;
     private List<GameObject> allgameobject;
     private List<Quaternion> _Quaternion;
+    private List<Vector3> _V3 = new List<Vector3>();
     private int i;
     private GameObject gmeCanvas;
     void Start()

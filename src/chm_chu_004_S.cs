@@ -1,14 +1,10 @@
 using vJiGl01UUJfXfNWas3;
 using DG.Tweening;
-using HighlightPlus;
-using Leap;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Valve.VR;
-using Valve.VR.InteractionSystem;
 using Debug = UnityEngine.Debug;
-using Hand = Valve.VR.InteractionSystem.Hand;
 
 /// <summary>
 /// Scene controller. It seeds the tube and the two beakers once, then every frame ties the tube's

@@ -1,15 +1,10 @@
 using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
-using Valve.VR.InteractionSystem;
 using Valve.VR;
-using Interactable = Valve.VR.InteractionSystem.Interactable;
 using Object = UnityEngine.Object;
-using Hand = Valve.VR.InteractionSystem.Hand;
 using Debug = UnityEngine.Debug;
 using UnityEngine.SceneManagement;
-using Leap;
-using HighlightPlus;
 using Vector3 = UnityEngine.Vector3;
 using vJiGl01UUJfXfNWas3;
 

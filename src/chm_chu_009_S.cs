@@ -3,7 +3,6 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using System.Collections.Concurrent;
 using DG.Tweening;
-using DentedPixel;
 using Valve.VR;
 using static Lab3D;
 

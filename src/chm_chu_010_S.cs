@@ -1,10 +1,8 @@
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
-using Vectrosity;
 using DG.Tweening;
 using Valve.VR;
-using Valve.VR.InteractionSystem;
 
 public class chm_chu_010_S : MonoBehaviour
 {
@@ -31,7 +29,7 @@ public class chm_chu_010_S : MonoBehaviour
     void Start()
     {
 
-        if (VRManager.VR)
+        if (CameraMain_S.IsVR)
         {
             Lab3D.currentSceneNotesName = "SceneSelect_VRNotes0";
             Lab3D.labScene.initCamrea(GameObject.Find("[CameraRig]/Camera (eye)").GetComponent<Camera>(),1);

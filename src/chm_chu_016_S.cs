@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
-using Valve.VR.InteractionSystem;
 
 public class chm_chu_016_S : MonoBehaviour {
     public GameObject gmeJiQiPingO2;

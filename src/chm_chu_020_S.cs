@@ -1,5 +1,4 @@
 using UnityEngine;
-using LitJson;
 using UnityEngine.SceneManagement;
 using DG.Tweening;
 using UnityEngine.UI;

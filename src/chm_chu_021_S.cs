@@ -13,6 +13,7 @@ public partial class chm_chu_021_S : MonoBehaviour
 	public GameObject gmeGaoMengSuanJia ;
 	public GameObject gmeJiuJingDeng ;
 	public GameObject MuKuai;
+	Vector3 ys, mukuai_position;
 	public GameObject GmeMianHua ;
 	public GameObject GmeYaoShao ;
 	public GameObject GmeMuTan ;

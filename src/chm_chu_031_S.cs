@@ -17,6 +17,7 @@ public partial class chm_chu_031_S : MonoBehaviour
     LabObject labShiGuanZhiJia;
     float waterDis;
     public bool isStartSend = false;
+    public Vector3 overPos;
     GameObject gmeLiuShui;
     // Start is called before the first frame update
     void Start()

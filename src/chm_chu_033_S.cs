@@ -4,7 +4,6 @@ using UnityEngine.SceneManagement;
 using UnityEngine.EventSystems;
 using DG.Tweening;
 using Valve.VR;
-using Valve.VR.InteractionSystem;
 
 public partial class chm_chu_033_S : MonoBehaviour
 {
@@ -32,6 +31,7 @@ public partial class chm_chu_033_S : MonoBehaviour
     private float startTimeZD;
     private GameObject gmeShake;
     private bool isShaking;
+    private Vector3 backupPosition, backupeulerAngles;
     int m;
     float _currentTime;
 

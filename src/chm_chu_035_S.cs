@@ -1,5 +1,4 @@
 using DG.Tweening;
-using DraraTia;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;

@@ -9,6 +9,7 @@ public partial class chm_chu_038_NieZi : MonoBehaviour
     private GameObject gmeBody;
     private GameObject gmeYPKL;
     private GameObject gmeNZyp;
+    private Vector3 lastObjPos;
     private GameObject gmeLeft;
     private GameObject gmeRight;
 

@@ -1,4 +1,5 @@
 using UnityEngine;
+using ChmNames;
 
 public class chm_chu_039_MuTiao : MonoBehaviour
 {

@@ -50,6 +50,7 @@ public partial class chm_chu_039_ShiGuan : MonoBehaviour
 	private float startTimeZD;
 
 	private bool isShaking;
+	private Vector3 backupPosition, backupeulerAngles;
 
 	private bool isFirstShiGuanJia;
 
@@ -464,7 +465,7 @@ public partial class chm_chu_039_ShiGuan : MonoBehaviour
 		num++;
 		labObj.labRongQi.HRStep[num, 0] = 0.1991f * initMeshScaleY;
 		labObj.labRongQi.HRStep[num, 1] = 0.0113f * initMeshScaleX;
-		labObj.labRongQi.CreatInitMesh(boolQD: true, boolHuaRong: true, boolFenMoKeLi: true);
+		labObj.labRongQi.CreatInitMesh(true, true, true);
 		labObj.labRongQi.HVCount = 2;
 		// This is a height-to-volume table with two points. It is empty at the bottom height, and
 		// at the top it holds 98 × initmlScale, so volume follows fill height between them.

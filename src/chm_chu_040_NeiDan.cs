@@ -35,6 +35,7 @@ public partial class chm_chu_040_NeiDan : MonoBehaviour
 
     private float startTimeZD;
     private bool isShaking;
+    private Vector3 backupPosition, backupeulerAngles;
 
     void Awake()
     {

@@ -6,6 +6,7 @@ public partial class chm_chu_040_QiNang : MonoBehaviour
     public GameObject gmeNeiDan;
 
     GameObject GmeSwitch;
+    Vector3 SwitchPos;
 
     LabObjectChem LabNeiDan;
 

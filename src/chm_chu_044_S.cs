@@ -1,4 +1,5 @@
 using UnityEngine;
+using ChmNames;
 
 /// <summary>
 /// Drives the chm_chu_044 scene: sets up the camera and apparatus, tracks whether the reaction in

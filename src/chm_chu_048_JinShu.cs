@@ -10,6 +10,7 @@ public partial class chm_chu_048_JinShu : MonoBehaviour {
 	public GameObject gmehh;
 	private GameObject Dot;
 	private GameObject gmehit;
+	private Vector3 StartDot, EndDot1, EndDot2;
 	private float _Oldx;
 	private float _Offset;
 	private bool _CanBeHuaheng;

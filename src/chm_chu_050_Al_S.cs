@@ -15,6 +15,7 @@ public partial class chm_chu_050_Al_S : MonoBehaviour
 
 	float _hieght;
 	Mesh mesh, meshStart;
+	Vector3[] vertices, VerticesStart;
 
 	int startNum;
 	float oldLiuideH;

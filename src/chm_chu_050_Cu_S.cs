@@ -16,6 +16,7 @@ public partial class chm_chu_050_Cu_S : MonoBehaviour
     private float _hieght;
     private Mesh mesh;
     private Mesh meshStart;
+    private Vector3[] vertices, VerticesStart;
     private int startNum;
     private float oldLiuideH;
     public float _CanShu;

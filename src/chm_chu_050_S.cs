@@ -2,6 +2,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using DG.Tweening;
+using LC3 = LC3Strings;
 
 /// <summary>
 /// Scene setup for three test tubes and three reagent bottles; all configuration happens once in

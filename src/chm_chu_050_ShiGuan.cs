@@ -36,6 +36,7 @@ public partial class chm_chu_050_ShiGuan : MonoBehaviour
 	//左右振荡
 	private float startTimeZD;
 	private bool isShaking;
+	private Vector3 backupPosition, backupeulerAngles;
 	private int number;
 
 	void Awake()

@@ -103,7 +103,7 @@ public class chm_chu_051_DingZi : MonoBehaviour
 
 	private void Update()
 	{
-		if (base.gameObject.layer == LayerMask.NameToLayer("Mask") && Lab3D.mouseState == MouseState.Dragging)
+		if (base.gameObject.layer == LayerMask.NameToLayer("Mask") && Lab3D.mouseState == (int)MouseState.Dragging)
 		{
 			labObj.gmeObj.transform.eulerAngles = new Vector3(270f, 0f, 0f);
 		}
@@ -279,7 +279,7 @@ public class chm_chu_051_DingZi : MonoBehaviour
 
 	public void UpdateTransFormForLink()
 	{
-		if (base.gameObject.layer == LayerMask.NameToLayer("Mask") && Lab3D.mouseState == MouseState.Dragging)
+		if (base.gameObject.layer == LayerMask.NameToLayer("Mask") && Lab3D.mouseState == (int)MouseState.Dragging)
 		{
 			return;
 		}

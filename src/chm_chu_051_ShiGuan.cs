@@ -30,6 +30,7 @@ public partial class chm_chu_051_ShiGuan : MonoBehaviour
 	float halfR;
 	float startTimeZD;
 	bool isShaking;
+	Vector3 backupPosition, backupeulerAngles;
 	public GameObject gmeFenCeng;
 	public LabObjectChem LabFenCeng;
 	public GameObject GmeTalmeRelBottom;

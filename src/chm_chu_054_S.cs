@@ -1,11 +1,8 @@
 using DG.Tweening;
-using Parabox.CSG;
-using SPStudios;
 using System.Runtime.CompilerServices;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
-using Valve.VR.InteractionSystem;
 
 /// <summary>
 /// Scene script that sets up the camera and texts, links the apparatus, preloads reagents, and each

@@ -4,6 +4,7 @@ public partial class chm_chu_059_YouMa_S : MonoBehaviour
 {
     
     public GameObject imag;//要打开的屏保物体
+    Vector3 ys;
 
 
     Vector2 _gobjys;

@@ -7,6 +7,7 @@ public partial class chm_chu_062_S : MonoBehaviour
     public GameObject gmeShaoBeiA;
     public GameObject gmeShaoBeiB;
     public GameObject gmeShaoBeiH2O;
+    Vector3 _ShaoBeiH2O, _ShaoBeiB;
     public GameObject gmeLiangTong;
     public GameObject gmeShaoBeiC;
     public GameObject gmeGuangKouPing;

@@ -1,8 +1,5 @@
-using centelles;
-using Obi;
 using UnityEngine;
 using UnityEngine.UI;
-using Valve.VR.InteractionSystem;
 
 /// <summary>
 /// Drives grinding animations on two sets of Animators from trigger contact with a "Mark" collider

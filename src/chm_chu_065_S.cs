@@ -15,6 +15,7 @@ public partial class chm_chu_065_S : MonoBehaviour
 	private MeshRenderer liquid;
 
 	public GameObject shou;
+	Vector3 distance;
 	
 	[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 	void Start () 

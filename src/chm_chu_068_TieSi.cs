@@ -3,6 +3,7 @@ using UnityEngine;
 public partial class chm_chu_068_TieSi : MonoBehaviour
 {
     private Mesh mesh;
+    private Vector3[] vertices;
     public GameObject gmeIn;
     public GameObject gmeShapeTieSi;
 

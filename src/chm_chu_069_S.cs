@@ -28,7 +28,7 @@ public class chm_chu_069_S : MonoBehaviour
         Lab3D.currentSceneName = "m-chm-chu-069-S";
         Lab3D.currentSceneNotesName = "N_chu_069";
 
-        Lab3D.mouseState = MouseState.view_model; 
+        Lab3D.mouseState = (int)MouseState.view_model; 
 		Lab3D.labScene.backGroundColor1 = new Color(0.3137255f, 0.3137255f, 0.3137255f, 1);
         Lab3D.labScene.initLookAtPosition1 = new Vector3(0, 0.1f, 0);
 		Lab3D.labScene.initCameraPosition1 =new Vector3(0f, 0.13f, -0.65f);

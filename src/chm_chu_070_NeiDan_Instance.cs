@@ -28,6 +28,7 @@ public partial class chm_chu_070_NeiDan : MonoBehaviour
 	private float halfR;
 	private float startTimeZD;
 	private bool isShaking;
+	private Vector3 backupPosition, backupeulerAngles;
 
 	[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 	private void Awake()

@@ -1,13 +1,13 @@
 using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
-using Valve.VR.InteractionSystem;
 
 public partial class chm_chu_070_QiNang : MonoBehaviour
 {
 
 	public GameObject gmeNeiDan;
 	private GameObject GmeSwitch;
+	private Vector3 SwitchPos;
 	LabObjectChem LabNeiDan;
 	private LabObjectChem labObj;
 	float halfR;

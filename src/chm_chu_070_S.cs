@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.EventSystems;
-using Valve.VR.InteractionSystem;
 using DG.Tweening;
 using UnityEngine.UI;
 using Valve.VR;
@@ -305,7 +304,7 @@ public class chm_chu_070_S : MonoBehaviour
 	{
 		// Stirring counts only when the rod is on the PreventCtrlThrough layer, the mouse is
 		// rotating, and the pointer moved more than 0.1 on either axis since the last frame.
-		if (Game.layer == LayerMask.NameToLayer("PreventCtrlThrough") && Lab3D.mouseState == MouseState.Rotate && (Mathf.Abs(oldMouseX - Lab3D.mouseX) > 0.1f || Mathf.Abs(oldMouseY - Lab3D.mouseY) > 0.1f))
+		if (Game.layer == LayerMask.NameToLayer("PreventCtrlThrough") && Lab3D.mouseState == (int)MouseState.Rotate && (Mathf.Abs(oldMouseX - Lab3D.mouseX) > 0.1f || Mathf.Abs(oldMouseY - Lab3D.mouseY) > 0.1f))
 		{
 			LabObjectChem labObjectChem = LabRongQi.WorldPositionInWitchRongQiInWater(Game.transform.position);
 			if (labObjectChem != null)

@@ -7,6 +7,7 @@ using UnityEngine.UI;
 public partial class chm_chu_076_TieDing : MonoBehaviour
 {
     private Mesh mesh;
+    private Vector3[] vertices;
     public GameObject gmeIn;
     public GameObject gmeShapeTieSi;
     public GameObject Dot_1;
@@ -26,6 +27,7 @@ public partial class chm_chu_076_TieDing : MonoBehaviour
     private float timeForFuShi;
     private float timeForCiShu;
     private GameObject isInShiGuan;
+    private Vector3 direct;
 
     void Awake()
     {

@@ -51,7 +51,7 @@ public class chm_chu_081_S : MonoBehaviour
             Lab3D.titleNamePY = "化学";
 
             Lab3D.labScene.initCameraPosition1 = new Vector3(0, 0.13f, -0.65f);
-            Lab3D.labScene.initCamrea(GameObject.Find("Ca_0").GetComponent<Camera>());
+            Lab3D.labScene.initCamrea(GameObject.Find("Ca_0").GetComponent<Camera>(), 1);
         }
 
         /******************** 声明实验对象 ********************/

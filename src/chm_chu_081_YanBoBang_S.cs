@@ -6,6 +6,7 @@ using System.Runtime.CompilerServices;
 public partial class chm_chu_081_YanBoBang_S : MonoBehaviour
 {
     private GameObject gmeBody;
+    private Vector3 oldPos, newPos;
 
     private LabObject labObj;
 

@@ -32,6 +32,7 @@ public partial class chm_chu_083_S : MonoBehaviour
     private List<GameObject> allgameobject;
 
     private List<Quaternion> _Quaternion;
+    private List<Vector3> _V3 = new List<Vector3>();
 
     private int i;
 

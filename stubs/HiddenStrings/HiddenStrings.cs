@@ -1,7 +1,7 @@
 // Stand-in for the obfuscator's hidden-string lookup, under every name the files use for it
 // (DyyVDbaRvM1YfIq9il.KX0HrYNeb, StringTable.Get, StringUtil.GetString, EncryptedStrings.Get,
 // StringEncrypt.decStr, EncodedStrings.Default.Get, StringDecryptor.Decrypt, OpCodesSW5.SW5,
-// Program.SealString, GetComponentLab3DCHEM.GetElement_id). The real lookup returns text that the
+// Program.SealString, GetComponentLab3DCHEM.GetElement_id, LC3.LC3.LC3 through the alias LC3 = LC3Strings). The real lookup returns text that the
 // obfuscator hid from readers; this stand-in never returns that text: it returns a placeholder
 // made from the id ("str#82728"), so the code that reads names and messages runs on stable keys.
 namespace vJiGl01UUJfXfNWas3
@@ -21,6 +21,9 @@ public static class StringDecryptor { public static string Decrypt(int id) { ret
 public static class OpCodesSW5 { public static string SW5(int id) { return vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(id); } }
 public static class Program { public static string SealString(int id) { return vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(id); } }
 public static class GetComponentLab3DCHEM { public static string GetElement_id(int id) { return vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(id); } }
+// C# forbids a member named as its class, so a file calling LC3.LC3.LC3(...) names this class by `using LC3 = LC3Strings;`.
+public static class LC3Strings { public static readonly LC3Lookup LC3 = new LC3Lookup(); }
+public sealed class LC3Lookup { public string LC3(string id) { return vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(id); } }
 public sealed class EncodedStrings
 {
     public static readonly EncodedStrings Default = new EncodedStrings();

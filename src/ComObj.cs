@@ -1,0 +1,5 @@
+// Substance names shared by the experiment controllers.
+public static class ComObj
+{
+    public const string YP_Water = "H2O";
+}
