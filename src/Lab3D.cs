@@ -209,10 +209,10 @@ public static partial class Lab3D
 	public static class LinkToType
 	{
 		public const string MouseDown = "MouseDown";
+	}
 	public static class LabObjectType
 	{
 		public const string StaticObject = "StaticObject";
-	}
 	}
 	public static string ColliderType2DBox = "ColliderType2DBox";
 	public static string ColliderTypeCapsule = "ColliderTypeCapsule";
