@@ -19,9 +19,14 @@ public static partial class Lab3D
 	public static string defineOS = "PC";
 	//模型显式方式
 	public static string showModel = "";
+	public static class ShowModel
+	{
+		public const string WebGL = "WebGL";
+	}
 	//是3D环境
 	public static bool is3DEnabled = false;
 	public static bool isVREnabled = false;
+	public static bool nonVR = true;
 	//当前实验室模型
 	public static string LabModel = "";
 	//类型QuadBuffer/SplitV
@@ -52,6 +57,13 @@ public static partial class Lab3D
 	public static Color colorOrangeHighLight = new Color(0.9764706f, 0.78039217f, 0.6098039f, 1);
 	//高亮颜色
 	public static Color colorHighLighting = new Color(1, 1, 1, 0.5f);
+	//"RRGGBB" or "RRGGBBAA" to a color
+	public static Color HTMLStringToColor(string hex)
+	{
+		uint v = System.Convert.ToUInt32(hex.TrimStart('#'), 16);
+		if (hex.TrimStart('#').Length <= 6) v = (v << 8) | 0xFF;
+		return new Color32((byte)(v >> 24), (byte)(v >> 16), (byte)(v >> 8), (byte)v);
+	}
 	public static AssetBundle astCommon;
 	public static AssetBundle astPhy_Chu_Notes;
 	public static AssetBundle astPhy_Gao_Notes;
@@ -71,6 +83,9 @@ public static partial class Lab3D
 	public static string currentSceneNotesName = "";
 	//当前场景类型
 	public static string currentSceneType = "Non";
+	//有实验室介绍
+	public static bool hasMyLabIntroduce = false;
+	public static bool isXiaoke = false;
 	public static string strTitleNameDatas = "";
 	public static string titleNamePY = "";
 	public static bool isCanvasHomeTongBu = true;
@@ -199,6 +214,8 @@ public static partial class Lab3D
 	public static float standardR = 8.314474f;
 	public static float environmentT = 293.15f;
 	public static string environmentQiTi = "Air – 空气";
+	//药品名
+	public const string YP_H2O = "H2O", YP_HCl = "HCl", YP_BaCl2_2H2O = "BaCl2·2H2O", YP_Ba = "Ba", YP_Na2SO4 = "Na2SO4", YP_BaSO4 = "BaSO4";
 	public static class CEnvironmentQiTi
 	{
 		public const string Air = "Air – 空气";
@@ -210,6 +227,8 @@ public static partial class Lab3D
 		public const string KongQi = CEnvironmentQiTi.Air, Air = CEnvironmentQiTi.Air, Water = CEnvironmentQiTi.Water;
 		public const string Full = "Full", TaiQi = "TaiQi", hidden = "hidden";
 	}
+	//药品名
+	public static string dH2O = "H2O", dO2 = "O2", dMgOs = "MgO", dFuChenDian = "FuChenDian", dJiXingPongTuan = "JiXingPongTuan", DefaultFreeCount = "DefaultFreeCount";
 	//连接类型
 	public static class CLinkType
 	{
@@ -220,15 +239,40 @@ public static partial class Lab3D
 	//连接方式：LinkXAndZ 只跟随被连接物体的 z
 	public const string LinkX = "LinkX", LinkXAndZ = "LinkXAndZ";
 	public static string[] sLinkTypes = { "Link", LinkX, LinkXAndZ };
+	//器件箱子面板
+	public const string QIJIANXIANGHXRQ = "HXRQ", QIJIANXIANGFZQC = "FZQC", QIJIANXIANGZHZZ = "ZHZZ", QIJIANXIANGYAOPIN = "YAOPIN", QIJIANXIANGSHIJI = "SHIJI";
+	public enum LimitVelocityType { FixToZero = 1 }
+	public enum LimitPositionType { FixToValue = 1 }
+	public enum LimitEulerAngleType { None = 0, FixToZero = 1 }
+	//连接的变换类型：0无变换 1定点 2滑动
+	public static class RevType
+	{
+		public const int DingDian = 1, HuaDong = 2;
+	}
+	public static string LinkType_YS = "LinkType_YS", LinkType_TS = "LinkType_TS";
+	public static class LinkToType
+	{
+		public const string MouseDown = "MouseDown";
+	}
+	public static class LabObjectType
+	{
+		public const string StaticObject = "StaticObject";
+	}
 	public static string ColliderType2DBox = "ColliderType2DBox";
 	public static string ColliderTypeCapsule = "ColliderTypeCapsule";
 	public static string PingMoType = "PingMoType";
+	//挂接盒与连接方式名
+	public static string LABNAME_TCBOX_A = "TCBoxA", LABTYPE_TCBOX_A = "TCBoxA";
+	public static string ObjectProperty_Node = "Node", ObjectProperty_Shell = "Shell";
+	//仪器菜单项名
+	public static string strType = "Type", strMo = "Mo", strChongXiang = "ChongXiang", strDaoZhi = "DaoZhi", strRongLiangKeDu = "RongLiangKeDu", strYiChu = "YiChu", strTalmeRel = "TalmeRel", strFeiQing = "FeiQing", strYiLiao = "YiLiao", strFanZhuan = "FanZhuan";
 	public static string flagEditor = "Editor";
 	public static string flagPosition = "Position";
 	//层名
 	public static string IgnoreRaycast = "Ignore Raycast";
 	public static string RayAfterSphereCast = "RayAfterSphereCast";
 	public static string kTableLayerName = "Desktop";
+	public static string UILayerName = "UI";
 	//导管滴液速度系数
 	public static float ZYPSpeed = 1f;
 	public static string strNumberRule = "xxxxxxxxx-xxxxxxxxx";
@@ -237,7 +281,12 @@ public static partial class Lab3D
 
 	//所有语言
 	public static Dictionary<string, string> languagesDic = new Dictionary<string, string>();
+	//场景数据文字（药品名等）
 	public static Dictionary<string, string> _StringDatasDic = new Dictionary<string, string>();
+	//按编号取隐藏文字
+	public sealed class consChinese_s { public static readonly consChinese_s _instance = new consChinese_s(); public readonly EncodedStrings chinese = EncodedStrings.Default; }
+	//语言版本
+	public static int languageClass = 0;
 	//当前语言 
 	public static string languageStr = "";
 	//提示框的标题、温度单位、药剂名
@@ -254,6 +303,9 @@ public static partial class Lab3D
 	public static string languageSYBZJudgeStr;
 	public static string languageSYJLJudgeStr;
 	public static string languageSYYLJudgeStr;
+	//实验目的中的符号标记及其替换文字
+	public static string languageSYSJDFuHao = "[FuHao]";
+	public static string languageSYSJDFuHaoReplace = "    ";
 
 
 	/// <summary>
@@ -1356,6 +1408,12 @@ public static partial class Lab3D
 			}
 		}
 		return iResult;
+	}
+
+	//界面文字（按编号取的隐藏字符串）
+	public static string GetLangText(int id)
+	{
+		return vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(id);
 	}
 
 	//模态窗口

@@ -17,4 +17,6 @@ public class LabMenu
 	public UnityEngine.Vector3 screen2DCenterPosition;
 
 	public UnityEngine.Vector3 menuPosition;
+
+	public UnityEngine.GameObject[] gmeItem = new UnityEngine.GameObject[11];
 }

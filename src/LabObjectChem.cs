@@ -16,6 +16,12 @@ public class LabObjectChem : LabObject
 
 	// Every apparatus script fills labRongQi and chemContainer right after new LabObjectChem()
 	public LabObjectChem() { labRongQi = new LabRongQi(); chemContainer = new ChemContainer(); }
+	//上一帧的位置和角度
+	public Vector3 oldPosition;
+
+	public Vector3 oldEulerAngles;
+	//氢气的药品名
+	public const string STR_YP_H2 = "H2";
 
 	//控制压强的反应容器：即本容器
 	public LabObjectChem reactTankControl { get { return this; } }

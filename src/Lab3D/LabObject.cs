@@ -17,6 +17,7 @@ using static Lab3D;
         public string prefabName;    /*预制件名称，用于装置重建*/
         public string settingDialogName;   /*实验装置设置面板的对话框名称，主要用于自由物体，目前实验装置的设置面板单一，自由物体很多，故加此项*/
         public string type;          /*类型，以文字注释的方法，标明游戏内对象的类型*/
+        public string propertykKeyb;  /*layer name that marks the object as held*/
         public string guid;          /*唯一识别码，每一个预制件创建的新对象都被赋一唯一代码*/
         public bool isFreeObject;    /*自由物体，游戏中能被抓取（操作手柄上的Triger时）的对像，即可以手动移动和亲身体验的对象*/
         public Vector3 position0, eulerAngles0, scale0;   /*初始位置、角度、缩放*/
@@ -73,6 +74,9 @@ using static Lab3D;
         public List<LinkedTo> linkedTos = new List<LinkedTo>();     /*复杂关系建立的两个链表，用于标识当判到如A->B->C那样的嵌套关系时，A->B以及B->C的单体连接记录，本类必须据此判断，从而明白碰撞检测（LinkBy）以及控制关系传递（LinkTo）的判断逻辑*/
         public List<LinkedBy> linkedBys = new List<LinkedBy>();
         public static string LinkType_Move = "Move";   /*跟随移动的连接类型*/
+        public static string RAY_TARGET = "Ignore Raycast";   /*拖动中的对象所在层*/
+        public static string YP_HCl = "HCl", YP_NaCl = "NaCl", YP_NaOH = "NaOH";
+        public static string PREFABNAME_CHEM_HUNHEQI_A = "HunHeQiA", PREFABNAME_CHM_GAO_043_SHUCHU_A = "chm_gao_043_ShuChuA";
         public List<GameObject> gmeLinkByColliders = new List<GameObject>();
         public bool isSwitchOn1;      /*State 设1（ON）、2（ON）、3（ON）标志*/
         public bool isSwitchOn2;
