@@ -63,6 +63,7 @@ public static partial class Lab3D
 	public static string ResPath_ChemLabObjects = "Assets_CL/Prefabs/CL_Objects_FangTi/";
 	//当前场景
 	public static string currentSceneName = "";
+	public const string labSceneZhenDuan2 = "labSceneZhenDuan2";
 	//当前场景的标题名
 	public static string currentSceneTitleName = "非实验室场景";
 	//当前场景的注释名
@@ -97,15 +98,31 @@ public static partial class Lab3D
 	//mouseState 的名字：0 空闲 1 左键按住（拿起、拖动、编辑） 2 右键按住 3 右键松开
 	public const int STATE_GRAP = 1;
 	public static class MouseState { public const int MouseNone = 0, Off = 0, MouseUp = 0, MouseDown = 1, MouseHold = 1, SelectGmeObj = 1, EditStart = 1, 用户控制 = 1; }
+	public enum EMouseState { None = 0, MouseLDrag = 1 }
 	//限位类型：0无限制 1常量 2区域
 	public static class LimitType { public const int none = 0, UnLimited = 0, Limited = 2, desk = 2; }
 	//拖动中的物体所在的层
 	public const string SHOW_LAYER = "Ignore Raycast";
+	public static string[] layerName = { "layerName0", "layerName1", "layerName2", "layerName3", "layerName4", "layerName5", "layerName6", "layerName7", "layerName8" };
+	public const string HideLayerName = "HideLayerName";
+	public const string moniCHLayerIgnoreRaycastName = "moniCHLayerIgnoreRaycastName";
 	//连接类型
 	public const string typeObj = "Obj", typeTG = "TG", typeJD = "JD", LinkType_Position = "position";
 	public static class EnumLinkType { public const string staticLink = "static"; }
+	public const string TYPE_LINK_ALONE = "TYPE_LINK_ALONE";
+	public const string TYPE_EndPoint = "TYPE_EndPoint";
+	public const string TYPE_PickPoint = "TYPE_PickPoint";
+	public const string RUN_LINKTO = "RUN_LINKTO";
+	public static class sw { public const string DEG = "DEG", JIN_YAO = "JIN_YAO", ZHENG_JI_SHEN_CHUAN_SHENG = "ZHENG_JI_SHEN_CHUAN_SHENG", FU_JI_SHEN_CHUAN_SHENG = "FU_JI_SHEN_CHUAN_SHENG"; }
+	public static class staticPNames { public const string chm_YaoChi_S = "chm_YaoChi_S", MenuTriggerDown = "MenuTriggerDown", objLinkPoint = "objLinkPoint"; }
+	public static class names { public const string objName = "objName"; }
+	public const string Lab1DLUOSiTongMLTaoShu = "Lab1DLUOSiTongMLTaoShu", Lab1DLUOSiTongMLXiangPiSai3ZLabel = "Lab1DLUOSiTongMLXiangPiSai3ZLabel", Lab1DLUOSiTongMLXiangPiSaiZLabel = "Lab1DLUOSiTongMLXiangPiSaiZLabel", Lab1DLUOSiTongMLYeXinDSPXSaiZLabel = "Lab1DLUOSiTongMLYeXinDSPXSaiZLabel";
+	public const string LabLinkByCenter1 = "LabLinkByCenter1", LabLinkByCenter2 = "LabLinkByCenter2", LabLinkByCenter3 = "LabLinkByCenter3", LabNoName = "LabNoName", LabShape = "LabShape", LabTZXiangPiSai2 = "LabTZXiangPiSai2", LabTZXiangPiSai2Prefab = "LabTZXiangPiSai2Prefab", LabXPSCenter1 = "LabXPSCenter1", LabXPSCenter2 = "LabXPSCenter2", LabXPSCenter3 = "LabXPSCenter3", LabXPSIsLink = "LabXPSIsLink", LabXPSLinkTo = "LabXPSLinkTo", LabXPSScene = "LabXPSScene", LabXXXX = "LabXXXX", LabXiangPiSai1 = "LabXiangPiSai1", LabXiangPiSai2 = "LabXiangPiSai2", LabXiangPiSai3 = "LabXiangPiSai3", LabXiangPiSai1Prefab = "LabXiangPiSai1Prefab", LabXiangPiSai2Prefab = "LabXiangPiSai2Prefab", LabXiangPiSai3Prefab = "LabXiangPiSai3Prefab", Layer3DWorld = "Layer3DWorld";
+	public const string LabTypeTZXiangPiSai2 = "LabTypeTZXiangPiSai2", LabTypeXiangPiSai1 = "LabTypeXiangPiSai1", LabTypeXiangPiSai2 = "LabTypeXiangPiSai2", LabTypeXiangPiSai3 = "LabTypeXiangPiSai3";
+	public const string LabXPSLinkTarget1 = "LabXPSLinkTarget1", LabXPSLinkTarget2 = "LabXPSLinkTarget2", LabXPSLinkTarget3 = "LabXPSLinkTarget3", LabXPSLinkTarget4 = "LabXPSLinkTarget4", LabXPSLinkTarget5 = "LabXPSLinkTarget5", LabXPSLinkTarget6 = "LabXPSLinkTarget6", LabXPSLinkTarget7 = "LabXPSLinkTarget7", LabXPSLinkTarget8 = "LabXPSLinkTarget8", LabXPSLinkTarget9 = "LabXPSLinkTarget9", LabXPSLinkTarget10 = "LabXPSLinkTarget10", LabXPSLinkTarget11 = "LabXPSLinkTarget11", LabXPSLinkTarget12 = "LabXPSLinkTarget12", LabXPSLinkTarget13 = "LabXPSLinkTarget13", LabXPSLinkTarget14 = "LabXPSLinkTarget14", LabXPSLinkTarget15 = "LabXPSLinkTarget15", LabXPSLinkTarget16 = "LabXPSLinkTarget16", LabXPSLinkTarget17 = "LabXPSLinkTarget17", LabXPSLinkTarget18 = "LabXPSLinkTarget18", LabXPSLinkTarget19 = "LabXPSLinkTarget19", LabXPSLinkTarget20 = "LabXPSLinkTarget20", LabXPSLinkTarget21 = "LabXPSLinkTarget21", LabXPSLinkTarget22 = "LabXPSLinkTarget22", LabXPSLinkTarget23 = "LabXPSLinkTarget23";
 	//物体菜单的第一项
 	public const string LabObjMenu = "删除";
+	public const string LANG_COM_AUTO_CONTROL = "LANG_COM_AUTO_CONTROL", LANG_COM_SETTINGS = "LANG_COM_SETTINGS", LANG_COM_ZOOM_IN = "LANG_COM_ZOOM_IN", LANG_COM_DELETE = "LANG_COM_DELETE", LANG_BASE_SETTING = "LANG_BASE_SETTING";
 	//是否选中物体
 	public static bool isMouseSelected = false;
 	public static bool isCameraInit = false;
@@ -1909,6 +1926,7 @@ public static partial class Lab3D
         public int xRevType;
         public int yRevType;
         public int zRevType;
+        public enum E_RevType { None = 0, Rev = 1 }
         /// <summary>
         /// xRevType = 0 - 无变换 1 - 连带位移 2 - 边界
         /// yRevType = 0 - 无变换 1 - 连带位移 2 - 边界

@@ -46,6 +46,8 @@ using static Lab3D;
         /// The same index scheme is used by every limit*Type field below; -1 means no limit, so a
         /// field left at its default of 0 means a depth limit, not no limit.
         /// </summary>
+        public enum E_LimitType { None = 0, Constant = 1, Limited = 2 }
+        public enum E_LimitEulerAngles { None = 0, Constant = 1, Limited = 2 }
         public int limitPXType;         /*以下各类限制类型的序号，含义参见LabSpeedDistance类，-1没有限制，0深度限制，1夹紧限制，2取余限制，3取模限制，4地板限制，5地板上下左右限制，6反弹限制*/
         public int limitPYType;
         public int limitPZType;
