@@ -40,4 +40,36 @@ public class ApparatusSZTests
         tube.SendMessage("OnTriggerExit", mesh.GetComponent<Collider>());
         Assert.Empty(labObj.gmeLinkByColliders);
     }
+    [Fact]
+    public void ShaoBeiRegistersBySizeAndMovesItsLinkPoints()
+    {
+        FrameLoop.Reset();
+        Lab3D.Init();
+        // A 100 mL beaker laid out as its prefab would be: the children _ShaoBei_S.Awake finds by name.
+        var beaker = new GameObject("MineLab_ShaoBei_100");
+        beaker.AddComponent<Rigidbody>();
+        foreach (string child in new[] { "Body", "Screen2DCenter", "PSQiPaoTypeA", "PSQiPaoTypeB", "PSChenDianTypeA", "PSChenDianTypeB",
+            "PointText", "LiquidMesh", "GasMesh", "SolidMesh", "SolidMeshFenMo" })
+            new GameObject(child).transform.SetParent(beaker.transform, false);
+        for (int i = 0; i < 10; i++) new GameObject("SolidMeshKeLi" + i).transform.SetParent(beaker.transform, false);
+        beaker.transform.Find("Body").localScale = new Vector3(0.513f, 0.513f, 0.513f);
+        int no = Lab3D.ObjNameNO;
+        var script = beaker.AddComponent<_ShaoBei_S>();
+
+        Assert.Equal(Const.labObjectName_shaoBei100 + no, beaker.name);
+        LabObjectChem labObj = Assert.IsType<LabObjectChem>(Assert.Single(Lab3D.labObjs));
+        Assert.Same(beaker, labObj.gmeObj);
+        Assert.Equal(Const.labObject_shaoBei100, labObj.prefabName);
+        Assert.Equal(Const.labObjectType_shaoBei100, labObj.type);
+        Assert.Equal(Const.labObjectShowName_shaoBei + no, labObj.showName);
+        // Only the 100 and 200 sizes accept links: one link-by entry holding two; six link-to entries and the TC box one.
+        Assert.Equal(2, Assert.Single(labObj.linkByPropertys).maxLinkCount);
+        Assert.Equal(7, labObj.linkToPropertys.Count);
+
+        beaker.transform.position = new Vector3(0.3f, 0.8f, -0.2f);
+        script.UpdateLinkByPropertys();
+        script.UpdateLinkToPropertys();
+        Assert.Equal(beaker.transform.position, labObj.linkByPropertys[0].position);
+        Assert.All(labObj.linkToPropertys, e => Assert.Equal(beaker.transform.position, e.position));
+    }
 }
