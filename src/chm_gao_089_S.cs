@@ -43,7 +43,7 @@ public class chm_gao_089_S : MonoBehaviour
     }
     void Start()
     {
-        Lab3D.environmentQiTi = 1;
+        Lab3D.environmentQiTi = 1.ToString();
         //背景窗口右上角的 制作者 组别 年级
         Lab3D.titleNamePY = "制作者：示例作者 示例学校九年级二班";
 
