@@ -181,4 +181,180 @@ public class LabToolsTests
         Assert.Equal("此版暂时没有保存文件功能", MessageBoxText("Title").text);
         File.Delete(path);
     }
+
+    [Fact]
+    public void LabSettingsOkWritesSpeedsAndNotesAndCancelRollsBack()
+    {
+        Lab();
+        ChemCommon.fRunSpeed = 1f; ChemCommon.fRongJieSpeed = 0.5f;
+        ChemCommon.chemDiscoveryNotes.Init();
+        Lab3D.labSetting.fHJLight = 0.8f;
+        _LabSettingDialog_S Open()
+        {
+            var d = Wire(Add<_LabSettingDialog_S>("LabSettingDialog"));
+            foreach (Slider sl in d.GetComponentsInChildren<Slider>(true)) sl.maxValue = 20f;
+            d.gameObject.SetActive(true);
+            FrameLoop.Step();
+            return d;
+        }
+        _LabSettingDialog_S dlg = Open();
+        Assert.Equal(10f, dlg.sliderRunSpeed.value);
+        Assert.Equal(5f, dlg.sliderRongJieSpeed.value);
+        dlg.sliderRunSpeed.value = 14f;
+        dlg.sliderRongJieSpeed.value = 2f;
+        dlg.inputFieldText.text = "Zinc and acid";
+        dlg.inputFieldText1.text = "bubbles";
+        dlg.ToggleIsShowLine.isOn = true;
+        dlg.OnOK();
+        FrameLoop.Step();
+        Assert.Equal(5f, ChemCommon.fRunSpeed);
+        Assert.Equal(0.2f, ChemCommon.fRongJieSpeed, 5);
+        Assert.Equal("Zinc and acid", ChemCommon.chemDiscoveryNotes.strTitle);
+        Assert.Equal("bubbles", ChemCommon.chemDiscoveryNotes.strText1);
+        Assert.True(ChemCommon.chemDiscoveryNotes.isShowLine);
+        Assert.False(dlg);
+
+        dlg = Open();
+        Assert.Equal("Zinc and acid", dlg.inputFieldText.text);
+        dlg.HJLight.value = 0.3f;
+        dlg.OnHJLightValueChanged();
+        Assert.Equal(0.3f, Lab3D.labSetting.fHJLight);
+        dlg.sliderRunSpeed.value = 1f;
+        dlg.inputFieldText.text = "other";
+        dlg.OnCancel();
+        FrameLoop.Step();
+        Assert.Equal(0.8f, Lab3D.labSetting.fHJLight);
+        Assert.Equal(5f, ChemCommon.fRunSpeed);
+        Assert.Equal("Zinc and acid", ChemCommon.chemDiscoveryNotes.strTitle);
+        Assert.False(dlg);
+    }
+
+    [Fact]
+    public void ContainerSettingsApplyWritesBackAndAnEmptyOrTakenNameIsRefused()
+    {
+        Lab();
+        LabObjectChem beaker = Vessel("ShaoBei1", 100f);
+        beaker.chemContainer.isAutoFanYing = true;
+        beaker.chemContainer.fanYingSpeed = 1f;
+        Vessel("ShaoBei2", 100f);
+        Lab3D.lastSelectedGmeObjName = "ShaoBei1";
+        var dlg = Wire(Add<_RongQiSetting_S>("RongQiSetting"));
+        dlg.sliderSpeed.maxValue = 5f;
+        dlg.gameObject.SetActive(true);
+        FrameLoop.Step();
+        Assert.Equal("ShaoBei1", dlg.ShowNameInputField.text);
+        Assert.True(dlg.toggleIsAuto.isOn);
+        Assert.Equal(1f, dlg.sliderSpeed.value);
+
+        dlg.ShowNameInputField.text = " Beaker ";
+        dlg.textInputField.text = "HCl";
+        dlg.gmePanelTextColor.GetComponent<Image>().color = Color.red;
+        dlg.sliderTextFontSize.value = 0.5f;
+        dlg.toggleIsAuto.isOn = false;
+        dlg.toggleIsDissolve.isOn = true;
+        dlg.sliderSpeed.value = 2.5f;
+        Assert.True(dlg.OnApply());
+        Assert.Equal("Beaker", beaker.showName);
+        Assert.Equal("HCl", beaker.textString);
+        Assert.Equal(Color.red, beaker.textColor);
+        Assert.Equal(50f, beaker.textSize);
+        Assert.False(beaker.chemContainer.isAutoFanYing);
+        Assert.True(beaker.chemContainer.isDissolving);
+        Assert.Equal(2.5f, beaker.chemContainer.fanYingSpeed);
+
+        dlg.ShowNameInputField.text = "";
+        Assert.False(dlg.OnApply());
+        Assert.Equal("Beaker", beaker.showName);
+        Assert.Equal("错误", MessageBoxText("Title").text);
+        dlg.ShowNameInputField.text = "ShaoBei2";
+        Assert.False(dlg.OnApply());
+        Assert.Equal("Beaker", beaker.showName);
+        Assert.Equal("名称重复！", MessageBoxText("Message").text);
+    }
+
+    [Fact]
+    public void MessageViewsShowTheirTextAndGoAwayAsTheirCodeSays()
+    {
+        Lab();
+        // Lab3D.ShowMessageBox: one box, reused; closing it gives the focus back to the field.
+        var field = new GameObject("Input").AddComponent<InputField>();
+        Lab3D.ShowMessageBox("T1", "M1", 0, null);
+        Lab3D.ShowMessageBox("T2", "M2", 0, field);
+        Assert.Equal("T2", MessageBoxText("Title").text);
+        Assert.Equal("M2", MessageBoxText("Message").text);
+        Assert.Single(GameObject.Find("CanvasForm").GetComponentsInChildren<_MessageBox_S>());
+        UnityEngine.Object.Destroy(GameObject.Find("CanvasMessageBox(Clone)"));
+        FrameLoop.Step();
+        Assert.True(field.isFocused);
+        Lab3D.isShowingDialog = true;
+        Lab3D.ShowMessageBox("T3", "M3", 0, null);
+        Assert.Null(GameObject.Find("CanvasMessageBox(Clone)"));
+
+        // _Message_S: a hint for 4 seconds.
+        var msg = new GameObject("Message"); msg.AddComponent<RectTransform>(); msg.SetActive(false);
+        foreach (string n in new[] { "Img_JingGao", "Img_TiShi", "Img_TiShi/Text" })
+        {
+            var c = new GameObject(n.Substring(n.LastIndexOf('/') + 1)); c.AddComponent<RectTransform>(); c.AddComponent<Text>();
+            c.transform.SetParent(n.Contains("/") ? msg.transform.Find("Img_TiShi") : msg.transform);
+        }
+        var m = msg.AddComponent<_Message_S>();
+        msg.SetActive(true);
+        m.ShowMessage("careful", 1);
+        Assert.Equal("careful", msg.transform.Find("Img_TiShi/Text").GetComponent<Text>().text);
+        Assert.True(msg.transform.Find("Img_JingGao").gameObject.activeSelf);
+        Assert.False(msg.transform.Find("Img_TiShi").gameObject.activeSelf);
+        FrameLoop.RunSeconds(3.5f);
+        Assert.True(msg.activeSelf);
+        FrameLoop.RunSeconds(1f);
+        Assert.False(msg.activeSelf);
+
+        // WaringMessage: hidden at start, shown for the given time.
+        var w = Add<WaringMessage>("Waring");
+        Wire(w);
+        w.gameObject.SetActive(true);
+        Assert.False(w.waringPanel.activeSelf);
+        w.ShowWarningMesssage("hot", 0, 1f);
+        Assert.Equal("hot", w.waringText.text);
+        Assert.True(w.TiShi.activeSelf);
+        Assert.False(w.JinGao.activeSelf);
+        FrameLoop.RunSeconds(1.2f);
+        Assert.False(w.waringPanel.activeSelf);
+
+        // _MessageBuZhou_S: step number and text.
+        var bz = new GameObject("BuZhou"); bz.AddComponent<RectTransform>();
+        foreach (string n in new[] { "Message_Text", "Num_Text" }) { var c = new GameObject(n); c.AddComponent<Text>(); c.transform.SetParent(bz.transform); }
+        var b = bz.AddComponent<_MessageBuZhou_S>();
+        FrameLoop.Step();
+        b.SendMessageBuZhou("3", "heat the tube");
+        Assert.Equal("3", b.num_Text.text);
+        Assert.Equal("heat the tube", b.message_Text.text);
+
+        // _MessageTiShi_S: the step id at once, the text over the next frames.
+        var ts = Add<_MessageTiShi_S>("TiShi");
+        ts.gmeScrollView = new GameObject("ScrollView");
+        var content = new GameObject(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(141028)); content.AddComponent<RectTransform>();
+        content.transform.SetParent(ts.gmeScrollView.transform);
+        Wire(ts);
+        ts.gameObject.SetActive(true);
+        FrameLoop.Step();
+        Assert.False(ts.message.gameObject.activeSelf);
+        ts.ShowMessage("2", "add zinc");
+        FrameLoop.Run(3);
+        Assert.Equal("2", ts.buZhou.text);
+        Assert.Equal("add zinc", ts.message_SV.text);
+        Assert.Equal(70f, content.GetComponent<RectTransform>().sizeDelta.y);
+
+        // QuitTiShi_S goes after 2 seconds; SureExit hides on "no" and quits on "yes".
+        var q = new GameObject("QuitTiShi").AddComponent<QuitTiShi_S>();
+        FrameLoop.RunSeconds(1.5f);
+        Assert.True(q);
+        FrameLoop.RunSeconds(0.7f);
+        Assert.False(q);
+        var sure = new GameObject("SureExit").AddComponent<SureExit>();
+        sure.Change(1);
+        Assert.False(sure.gameObject.activeSelf);
+        Assert.False(FrameLoop.QuitRequested);
+        sure.Change(0);
+        Assert.True(FrameLoop.QuitRequested);
+    }
 }
