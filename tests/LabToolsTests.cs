@@ -357,4 +357,51 @@ public class LabToolsTests
         sure.Change(0);
         Assert.True(FrameLoop.QuitRequested);
     }
+
+    [Fact]
+    public void NotesShowTheSectionFromTheNotesTextAndHide()
+    {
+        Lab();
+        // The scene's notes text asset: sections between "--Notes--" marks.
+        Lab3D.currentSceneNotesName = "Notes_LabToolsTest";
+        string asset = Path.Combine(Resources.RootFolder, "Notes_LabToolsTest.txt");
+        File.WriteAllText(asset, "--Notes--\r\n\r\nWear goggles.\n--Notes--");
+        var title = new GameObject("Canvas-Title"); title.AddComponent<Canvas>().enabled = false;
+        var root = new GameObject("Notes"); root.AddComponent<RectTransform>(); root.AddComponent<Canvas>(); root.SetActive(false);
+        foreach (string n in new[] { "Canvas-Notes-Top", "Canvas-Notes-Top-Canvas", "Canvas-Notes-Sub1", "Text-Note", "RawImage-BackGround", "RawImage-BackGround-Sub", "Panel-SYQC", "Panel-SYQC-Mask", "RawImage-Mask", "Scrollbar-1" })
+        {
+            var c = new GameObject(n); c.AddComponent<RectTransform>(); c.transform.SetParent(root.transform);
+            if (n.StartsWith("Canvas")) c.AddComponent<Canvas>();
+            if (n == "Text-Note") c.AddComponent<Text>();
+            if (n == "Panel-SYQC") c.AddComponent<Image>();
+            if (n == "Scrollbar-1") c.AddComponent<Scrollbar>();
+        }
+        var notes = root.AddComponent<_CanvasNotes_S>();
+        root.SetActive(true);
+        FrameLoop.Step();
+        Canvas top = root.transform.Find("Canvas-Notes-Top").GetComponent<Canvas>(), sub = root.transform.Find("Canvas-Notes-Sub1").GetComponent<Canvas>();
+        Assert.Equal("Canvas-Notes", root.name);
+        Assert.False(top.enabled);
+
+        notes.Show();
+        FrameLoop.Run(20);
+        Assert.True(top.enabled);
+        Assert.False(sub.enabled);
+        Assert.Equal(3, notes.iState);
+
+        notes.ShowSYQC();
+        Assert.True(sub.enabled);
+        Assert.EndsWith("\nWear goggles.", root.transform.Find("Text-Note").GetComponent<Text>().text);
+        FrameLoop.Run(20);
+        Assert.False(notes.isSubShowing);
+
+        Lab3D.isFreeze = true;
+        notes.Hide();
+        Assert.False(sub.enabled);
+        FrameLoop.Run(20);
+        Assert.False(root.GetComponent<Canvas>().enabled);
+        Assert.True(title.GetComponent<Canvas>().enabled);
+        Assert.False(Lab3D.isFreeze);
+        File.Delete(asset);
+    }
 }
