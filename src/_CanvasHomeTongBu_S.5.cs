@@ -64,7 +64,7 @@ public partial class _CanvasHomeTongBu_S : MonoBehaviour {
                 GameObject g2 = gmeContentItems_Pic.transform.GetChild(f).gameObject;
                 g2.SetActive(false);
                
-                if (g2.GetComponentInChildren<Text>().text.ToLower().Contains(keyword))
+                if (g2.GetComponentInChildren<Text>(true).text.ToLower().Contains(keyword))
                 {
                     g2.SetActive(true);
                     i++;

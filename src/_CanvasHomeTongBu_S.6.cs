@@ -233,37 +233,37 @@ public partial class _CanvasHomeTongBu_S : MonoBehaviour
 
         // Only the purpose (SYMD) and principle (SYYL) sections place inline symbol markers. Any
         // other strCurrentNoteType value leaves the previous note text in place.
-        if (strCurrentNoteType == "SYJJ")
+        if (strCurrentNoteType == "slow")
         {
             //实验笔记
             gmeTextNote.GetComponent<Text>().text = ChangeSpace(strJianJie);
         }
-        else if (strCurrentNoteType == "SYMD")
+        else if (strCurrentNoteType == "aim")
         {
             //实验笔记
             gmeTextNote.GetComponent<Text>().text = ChangeSpace(strMuDi);
             ReplceSYMD(ChangeSpace(strMuDi));
 
         }
-        else if (strCurrentNoteType == "SYQC")
+        else if (strCurrentNoteType == "equip")
         {
             //实验笔记
             gmeTextNote.GetComponent<Text>().text = ChangeSpace(strQiCai);
 
         }
-        else if (strCurrentNoteType == "SYBZ")
+        else if (strCurrentNoteType == "step")
         {
             //实验笔记
             gmeTextNote.GetComponent<Text>().text = ChangeSpace(strBuZhou);
 
         }
-        else if (strCurrentNoteType == "SYJL")
+        else if (strCurrentNoteType == "conclusion")
         {
             //实验笔记
             gmeTextNote.GetComponent<Text>().text = ChangeSpace(strJieLun);
 
         }
-        else if (strCurrentNoteType == "SYYL")
+        else if (strCurrentNoteType == "theory")
         {
 
             //实验笔记

@@ -187,7 +187,7 @@ public partial class _CanvasHomeTongBu_S : MonoBehaviour {
 		// This walks backwards to the nearest earlier lab whose node starts with "0-0." plus the
 		// current node. The left arrow is disabled only when no such lab exists.
 		for(int i=currentIndex-1;i>=0;i--){
-			if(Chm_Chu_Labs.strLabNode[i].StartsWith("0-0."+Chm_Chu_Labs.currentNode)){
+			if(Chm_Chu_Labs.strLabNode[i].StartsWith("./"+Chm_Chu_Labs.currentNode)){
 				Chm_Chu_Labs.currentScene = Chm_Chu_Labs.strUnityNO[i];
 				RefreshNotes();
 				return;

@@ -30,7 +30,7 @@ public partial class _CanvasHomeTongBu_S : MonoBehaviour
             // The next lab is the first later entry whose node begins with "2" plus the current
             // node. If there is no such entry, the loop falls through and the right arrow is
             // disabled.
-            if (Chm_Chu_Labs.strLabNode[i].StartsWith("2" + Chm_Chu_Labs.currentNode))
+            if (Chm_Chu_Labs.strLabNode[i].StartsWith("./" + Chm_Chu_Labs.currentNode))
             {
                 Chm_Chu_Labs.currentScene = Chm_Chu_Labs.strUnityNO[i];
                 RefreshNotes();

@@ -77,7 +77,7 @@ public partial class _CanvasHomeTongBu_S : MonoBehaviour
     public GameObject[] PanelCenter;
     public GameObject[] Btn;
     private int LastBtn;
-    private List<int> remNum;
+    private List<int> remNum = new List<int>();
     private int col = 21;
 
     public GameObject gmeTextCQ;
@@ -86,8 +86,8 @@ public partial class _CanvasHomeTongBu_S : MonoBehaviour
     public GameObject gmeImageLogoSellaVia;
     public GameObject gmeBiaoDian;
 
-    private List<GameObject> fuHaos_SYYL;
-    private List<GameObject> fuHaos_SYMD;
+    private List<GameObject> fuHaos_SYYL = new List<GameObject>();
+    private List<GameObject> fuHaos_SYMD = new List<GameObject>();
 
     public Slider slidrValue;
     public Text textValue;
@@ -371,7 +371,7 @@ public partial class _CanvasHomeTongBu_S : MonoBehaviour
                 {
                     GameObject item = gmeContentItems_Pic.transform.GetChild(o).gameObject;
                     item.SetActive(false);
-                    if (item.GetComponentInChildren<Text>().text.ToLower().Contains(input))
+                    if (item.GetComponentInChildren<Text>(true).text.ToLower().Contains(input))
                     {
                         item.SetActive(true);
                         shownCount++;

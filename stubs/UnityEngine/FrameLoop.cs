@@ -261,7 +261,14 @@ namespace UnityEngine
     public class AsyncOperation : YieldInstruction
     {
         public bool isDone { get; internal set; }
-        public float progress { get; internal set; }
+        float value; int readFrame, reads;
+        /// <summary>A script that polls progress in a loop within one frame waits on the loading thread, as in Unity: the load moves on a step.</summary>
+        public float progress
+        {
+            get { if (readFrame != Time.frameCount) { readFrame = Time.frameCount; reads = 0; } else if (++reads > 1000 && LoadStep != null) { reads = 0; LoadStep(); } return value; }
+            internal set { this.value = value; }
+        }
+        internal Action LoadStep;
         public bool allowSceneActivation { get; set; } = true;
         public int priority { get; set; }
         public event Action<AsyncOperation> completed;

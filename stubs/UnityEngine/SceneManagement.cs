@@ -66,7 +66,9 @@ namespace UnityEngine.SceneManagement
         public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode)
         {
             var op = new AsyncOperation();
-            pending.Add(new Pending { name = sceneName, mode = mode, op = op });
+            var p = new Pending { name = sceneName, mode = mode, op = op };
+            op.LoadStep = () => { p.frames++; op.progress = Mathf.Min(0.9f, p.frames * 0.3f); };
+            pending.Add(p);
             return op;
         }
         public static AsyncOperation UnloadSceneAsync(string sceneName)
@@ -92,8 +94,7 @@ namespace UnityEngine.SceneManagement
             {
                 if (p.op != null)
                 {
-                    p.frames++;
-                    p.op.progress = Mathf.Min(0.9f, p.frames * 0.3f);
+                    p.op.LoadStep();
                     if (p.op.progress < 0.9f || !p.op.allowSceneActivation) continue;
                 }
                 pending.Remove(p);
