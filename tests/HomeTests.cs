@@ -13,6 +13,8 @@ public class HomeTests
     static string Hidden(int id) { return vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(id); }
     static string Active { get { return SceneManager.GetActiveScene().name; } }
     static void Call(object target, string method, params object[] args) { target.GetType().GetMethod(method, Any).Invoke(target, args); }
+    // BeforeStart's statics (scene name, first-load mask) back to their start values, for the tests after.
+    static void ResetBoot() { typeof(BeforeStart).TypeInitializer.Invoke(null, null); }
     static void Click(GameObject gme) { gme.GetComponent<Button>().OnPointerClick(new PointerEventData(null) { button = PointerEventData.InputButton.Left }); }
 
     static GameObject Add(Transform parent, string name, params Type[] types)
@@ -53,6 +55,7 @@ public class HomeTests
         FrameLoop.Step();
         Assert.Equal(demo, Active);
         FrameLoop.Run(5);
+        ResetBoot();
         Assert.Equal("Home", Active);
     }
 
@@ -69,6 +72,7 @@ public class HomeTests
         Lab3D.currentSceneNotesName = "kept";
         Call(boot, "Partial_LoadLabScene", Chm_Chu_Labs.strUnityNO[3]);
         FrameLoop.Step();
+        ResetBoot();
         Assert.Equal("kept", Lab3D.currentSceneNotesName);
         Assert.True(GameObject.Find("canvasMain"));
     }
