@@ -118,6 +118,7 @@ public partial class CameraMain_S : MonoBehaviour {
     }
 
     void Start() {
+        cameraMain = GetComponent<Camera>();
         LabScene_Manager.ins.Start_LabScene_Main(Lab3D.currentSceneName);
 
         if (Lab3D.currentSceneName == "3_3" || Lab3D.currentSceneName == "3_4" || Lab3D.currentSceneName == "4_1") {

@@ -121,7 +121,7 @@ public partial class CameraMain_S : MonoBehaviour {
 				+ EncryptedStrings.Get(61202)
 				+ Vector3.Distance(cameraMain.transform.position, Lab3D.labScene.lookAtPositionNow1).ToString(EncryptedStrings.Get(61194));
 		}
-		else
+		else if (ShowText)
 		{
 			ShowText.SetActive(false);
 		}

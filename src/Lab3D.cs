@@ -1901,7 +1901,7 @@ public static partial class Lab3D
         public string linkNameSW;
         public int maxLinkCount;
         public Vector3 position, eulerAngles, scale, rangeMin, rangeMax;
-        public bool isEnable;
+        public bool isEnable = true;
 
         /// <summary>
         /// Load reads the fields in this same order. Adding or moving a field breaks files saved
@@ -1997,7 +1997,7 @@ public static partial class Lab3D
         /// 特殊功能
         /// </summary>
         public bool isFixedWithRoot;
-        public bool isEnable;
+        public bool isEnable = true;
         public bool isStrong;
         public bool isCheckByColliderTrigger;
 

@@ -18,7 +18,7 @@ using static Lab3D;
         public string settingDialogName;   /*实验装置设置面板的对话框名称，主要用于自由物体，目前实验装置的设置面板单一，自由物体很多，故加此项*/
         public string type;          /*类型，以文字注释的方法，标明游戏内对象的类型*/
         public string propertykKeyb;  /*layer name that marks the object as held*/
-        public string guid;          /*唯一识别码，每一个预制件创建的新对象都被赋一唯一代码*/
+        public string guid = Guid.NewGuid().ToString();          /*唯一识别码，每一个预制件创建的新对象都被赋一唯一代码*/
         public bool isFreeObject;    /*自由物体，游戏中能被抓取（操作手柄上的Triger时）的对像，即可以手动移动和亲身体验的对象*/
         public Vector3 position0, eulerAngles0, scale0;   /*初始位置、角度、缩放*/
         public Vector3 oldPosition, oldEulerAngles;
