@@ -18,7 +18,7 @@ public partial class LabQJX
     public Vector2 AnchoredPosition0;
     public Vector2 AnchoredPosition;
 
-    public List<QJXButton> buttons;
+    public List<QJXButton> buttons = new List<QJXButton>();
 
     public string currentSubPanelQJX="";
 
