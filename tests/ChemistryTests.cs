@@ -18,6 +18,7 @@ public class ChemistryTests
         System.Threading.Thread.CurrentThread.CurrentCulture = System.Globalization.CultureInfo.InvariantCulture;
         FrameLoop.Reset();
         Lab3D.Init();
+        ChemCommon.fRunSpeed = ChemCommon.fRongJieSpeed = 1f; // the lab settings dialog may have changed them
         RunChemLab_S run = new GameObject("RunChemLab").AddComponent<RunChemLab_S>();
         run.Stop();
         FrameLoop.Step();
