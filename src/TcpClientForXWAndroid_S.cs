@@ -31,7 +31,7 @@ public class TcpClientForXWAndroid_S : MonoBehaviour
     /// <summary>    
     /// 用于接收指示    
     /// </summary>
-    private byte[] recvData;
+    private byte[] recvData = new byte[1024];
     /// <summary>    
     /// 用于发送的指示    
     /// </summary>

@@ -1,0 +1,404 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Text;
+using System.Threading;
+using GarveTec;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+
+// Server stand-in for the licence, activation and authorisation servers: a TCP server on
+// 127.0.0.1 at a free port. It takes one client, greets it, runs the test's exchange, then waits
+// for the client to hang up. It never grants anything: no key, no activation, no passing answer.
+sealed class LoopbackServer : IDisposable
+{
+    readonly TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+    public readonly ManualResetEventSlim Accepted = new ManualResetEventSlim(), Closed = new ManualResetEventSlim();
+    public string Port { get { return ((IPEndPoint)listener.LocalEndpoint).Port.ToString(); } }
+
+    public LoopbackServer(string greeting, Action<Socket> talk)
+    {
+        listener.Start();
+        new Thread(() =>
+        {
+            try
+            {
+                using (Socket s = listener.AcceptSocket())
+                {
+                    s.ReceiveTimeout = 9000;
+                    Accepted.Set();
+                    s.Send(Encoding.UTF8.GetBytes(greeting));
+                    talk?.Invoke(s);
+                    while (s.Receive(new byte[4096]) > 0) { }
+                    Closed.Set();
+                }
+            }
+            catch (Exception) { }
+        }) { IsBackground = true }.Start();
+    }
+
+    public static string Read(Socket s) { var b = new byte[4096]; return Encoding.UTF8.GetString(b, 0, s.Receive(b)); }
+    public void Dispose() { listener.Stop(); }
+}
+
+// Server stand-in for the web API that GarveTec.HttpTool calls: an HttpListener on 127.0.0.1 at a
+// free port. /api/user answers with the credential it got, /files/ serves a text and a binary
+// file, /api/echo answers what was posted; any other path is 404.
+sealed class LoopbackHttp : IDisposable
+{
+    readonly HttpListener http = new HttpListener();
+    public readonly string Url;
+    public static readonly byte[] Logo = { 0x89, 0x50, 0x4e, 0x47, 0x00, 0xff };
+
+    public LoopbackHttp()
+    {
+        var probe = new TcpListener(IPAddress.Loopback, 0);
+        probe.Start();
+        Url = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port + "/";
+        probe.Stop();
+        http.Prefixes.Add(Url);
+        http.Start();
+        new Thread(() =>
+        {
+            try
+            {
+                while (true)
+                {
+                    HttpListenerContext c = http.GetContext();
+                    string body = new StreamReader(c.Request.InputStream, Encoding.UTF8).ReadToEnd();
+                    string auth = c.Request.Headers["Authorization"], path = c.Request.Url.AbsolutePath;
+                    byte[] answer = path == "/api/user" ? Encoding.UTF8.GetBytes(auth)
+                        : path == "/files/notes.txt" ? Encoding.UTF8.GetBytes("CuSO4·5H2O 蓝矾")
+                        : path == "/files/logo.bin" ? Logo
+                        : path == "/api/echo" ? Encoding.UTF8.GetBytes(c.Request.HttpMethod + "|" + c.Request.ContentType + "|" + auth + "|" + body)
+                        : null;
+                    c.Response.StatusCode = answer == null ? 404 : 200;
+                    answer = answer ?? Encoding.UTF8.GetBytes("not found");
+                    c.Response.OutputStream.Write(answer, 0, answer.Length);
+                    c.Response.Close();
+                }
+            }
+            catch (Exception) { }
+        }) { IsBackground = true }.Start();
+    }
+
+    public void Dispose() { http.Close(); }
+}
+
+public class NetTestHost : MonoBehaviour { }
+
+public class NetworkClientsTests
+{
+    const string Pw = "73915046";
+
+    /// <summary>Waits (frames run with short real sleeps when asked) until done or 5 s.</summary>
+    static bool Until(Func<bool> done, bool frames = true)
+    {
+        var sw = Stopwatch.StartNew();
+        while (!done())
+        {
+            if (sw.ElapsedMilliseconds > 5000) return false;
+            if (frames) FrameLoop.Step();
+            Thread.Sleep(5);
+        }
+        return true;
+    }
+
+    static object Get(object o, string field) { return o.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(o); }
+    static void Set(object o, string field, object v) { o.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(o, v); }
+    static T Add<T>(string name, Transform parent = null) where T : Component
+    {
+        var go = new GameObject(name);
+        go.transform.SetParent(parent);
+        return go.AddComponent<T>();
+    }
+
+    // The server's lock: XOR with the password, then each group of three bytes turned one place left.
+    static byte[] Lock(string text, string pw)
+    {
+        byte[] d = Encoding.UTF8.GetBytes(text), p = Encoding.UTF8.GetBytes(pw);
+        for (int i = 0; i < d.Length; i++) d[i] ^= p[i % p.Length];
+        for (int i = 0; i + 2 < d.Length; i += 3) { byte b = d[i]; d[i] = d[i + 1]; d[i + 1] = d[i + 2]; d[i + 2] = b; }
+        return d;
+    }
+
+    /// <summary>Points ApplicationData at a fresh folder holding the installed program's VRLab folder.</summary>
+    static string SettingsFile(out string oldConfig)
+    {
+        oldConfig = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
+        string dir = Path.Combine(Path.GetTempPath(), "netcfg" + Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(Path.Combine(dir, "VRLab"));
+        Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", dir);
+        return Path.Combine(dir, "VRLab", "服务器地址.txt");
+    }
+
+    // The address dialog as its prefab holds it, opened on the scene's TcpClient_S.
+    static _IP_Port_Setting_S AddressDialog(out TcpClient_S tcp)
+    {
+        FrameLoop.Reset();
+        Lab3D.Init();
+        tcp = Add<TcpClient_S>("TcpClient");
+        var dialog = Add<_IP_Port_Setting_S>("IP_Port_Setting");
+        dialog.InputFieldIP = Add<InputField>("InputFieldIP", dialog.transform);
+        dialog.InputFieldPort = Add<InputField>("InputFieldPort", dialog.transform);
+        dialog.gmeTcpClient = tcp.gameObject;
+        FrameLoop.Step();
+        return dialog;
+    }
+
+    [Fact]
+    public void AddressDialogReconnectsTheClientThereSavesTheAddressAndReloadsTheScene()
+    {
+        using (var server = new LoopbackServer("welcome", null))
+        {
+            string file = SettingsFile(out string oldConfig);
+            try
+            {
+                var dialog = AddressDialog(out TcpClient_S tcp);
+                Assert.Equal(tcp.strIP, dialog.InputFieldIP.text);
+                Assert.Equal(tcp.strPort, dialog.InputFieldPort.text);
+
+                dialog.InputFieldIP.text = "127.0.0.1";
+                dialog.InputFieldPort.text = server.Port;
+                dialog.OnButtonOKClick();
+                Assert.True(Until(() => tcp.iState == 1, false));
+                Assert.True(tcp.bSocketConnected);
+                Assert.Equal(new[] { "127.0.0.1", server.Port }, File.ReadAllLines(file));
+
+                int loads = 0;
+                Action<Scene, LoadSceneMode> loaded = (s, m) => loads++;
+                SceneManager.sceneLoaded += loaded;
+                FrameLoop.RunSeconds(0.5f);
+                SceneManager.sceneLoaded -= loaded;
+                Assert.Equal(1, loads);
+                Assert.True(dialog == null);
+                // The reload destroyed the client, which closed its connection.
+                Assert.True(tcp == null);
+                Assert.True(server.Closed.Wait(3000));
+            }
+            finally { FrameLoop.SendApplicationQuit(); Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", oldConfig); }
+        }
+    }
+
+    [Fact]
+    public void AnEmptyOrMalformedPortConnectsNothingSavesNothingAndKeepsTheDialog()
+    {
+        using (var server = new LoopbackServer("welcome", null))
+        {
+            string file = SettingsFile(out string oldConfig);
+            try
+            {
+                var dialog = AddressDialog(out TcpClient_S tcp);
+                dialog.InputFieldIP.text = "127.0.0.1";
+                foreach (string port in new[] { "", "66o6" })
+                {
+                    dialog.InputFieldPort.text = port;
+                    Assert.Throws<FormatException>(() => dialog.OnButtonOKClick());
+                }
+                FrameLoop.RunSeconds(1f);
+                Assert.True(dialog != null);
+                Assert.False(File.Exists(file));
+                Assert.False(server.Accepted.Wait(300));
+                Assert.Equal(0, tcp.iState);
+            }
+            finally { FrameLoop.SendApplicationQuit(); Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", oldConfig); }
+        }
+    }
+
+    [Fact]
+    public void UnlockClientsReadTheGreetingUndoTheLockAndStayLockedWhenRefused()
+    {
+        foreach (Type type in new[] { typeof(TcpClient_S), typeof(TcpClientForXWAndroid_S) })
+        {
+            FrameLoop.Reset();
+            Lab3D.Init();
+            Lab3D.isNetPassed = false;
+            var send = new ManualResetEventSlim();
+            using (var server = new LoopbackServer("welcome", s => { send.Wait(5000); s.Send(Lock("NO,refused:-10002", Pw)); }))
+            {
+                var client = new GameObject(type.Name).AddComponent(type);
+                Set(client, "strIP", "127.0.0.1");
+                Set(client, "strPort", server.Port);
+                // The scripts never set their password (strPW); it is the one the server locks with.
+                Set(client, "strPW", Pw);
+                try
+                {
+                    type.GetMethod("InitSocket").Invoke(client, null);
+                    Assert.True(Until(() => (int)Get(client, "iState") == 1, false));
+                    Assert.True((bool)Get(client, "bSocketConnected"));
+                    send.Set();
+                    Assert.True(Until(() => (int)Get(client, "iState") == 4, false));
+                    Assert.Equal("NO,refused:-10002", Get(client, "recvStr"));
+                    Assert.False(Lab3D.isNetPassed);
+                    Assert.False(Lab3D.isUnlocked);
+                    Assert.False(server.Closed.Wait(100));
+                }
+                finally { FrameLoop.SendApplicationQuit(); }
+                Assert.Equal(0, Get(client, "iState"));
+                Assert.True(server.Closed.Wait(3000));
+            }
+        }
+    }
+
+    // The serial-number dialog ("Panel") and its activation client, as the prefab holds them.
+    static _SN_User_Setting_S SerialDialog(string port, out _SN_TCPClient_S client)
+    {
+        FrameLoop.Reset();
+        Lab3D.Init();
+        Lab3D.isNetPassed = false;
+        Lab3D.strUserSn = "";
+        Add<RectTransform>("CanvasForm");
+        var panel = Add<_SN_User_Setting_S>("Panel");
+        panel.inputField_SN = Add<InputField>("InputField_SN", panel.transform);
+        panel.inputField_Email = Add<InputField>("InputField_Email", panel.transform);
+        panel.inputField_UserName = Add<InputField>("InputField_UserName", panel.transform);
+        panel.inputField_UnitName = Add<InputField>("InputField_UnitName", panel.transform);
+        panel.textNotes = Add<Text>("TextNotes", panel.transform);
+        panel.textButtonQuit = Add<Text>("TextButtonQuit", panel.transform);
+        panel.buttonJH = Add<Button>("ButtonJH", panel.transform);
+        client = Add<_SN_TCPClient_S>("SNUserTCPClient");
+        client.textNotes = panel.textNotes;
+        panel.gmeSNUserTCPClient = client.gameObject;
+        // Awake set the server's fixed address; the setting points it at the stand-in.
+        client.strIP = "127.0.0.1";
+        client.strPort = port;
+        FrameLoop.Step();
+        panel.inputField_UserName.text = "Li Lei";
+        panel.inputField_UnitName.text = "No. 2 Middle School";
+        // The e-mail pattern is hidden text: an address matching it comes from the same lookup.
+        panel.inputField_Email.text = "lab." + vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(18260);
+        return panel;
+    }
+
+    [Fact]
+    public void SerialActivationHandsTheCheckedSerialToTheClientWhichConnectsAndStaysLocked()
+    {
+        using (var server = new LoopbackServer("welcome", null))
+        {
+            var panel = SerialDialog(server.Port, out _SN_TCPClient_S client);
+            try
+            {
+                panel.inputField_SN.text = "A1B2C3D4E5F6G7H8";
+                panel.OnButtonOKClick();
+                Assert.Equal("A1B2C3D4E5F6G7H8", Lab3D.strUserSn);
+                Assert.Equal(panel.inputField_Email.text, Lab3D.strUserEmail);
+                Assert.Equal("No. 2 Middle School", Lab3D.strUserUnitName);
+                Assert.Equal(_SN_User_Setting_S.textCC, panel.textNotes.text);
+                Assert.True(Until(() => client.iState == 2));
+                Assert.True(server.Accepted.IsSet && client.bSocketConnected);
+                // No verdict arrives (see the report: the request cannot be encrypted): after 3 s
+                // the notes say so and the program stays locked.
+                FrameLoop.RunSeconds(3.2f);
+                Assert.Equal(_SN_User_Setting_S.textAJ, panel.textNotes.text);
+                Assert.False(Lab3D.isUnlocked || Lab3D.isNetPassed);
+                Assert.NotEqual(_SN_User_Setting_S.confirmText, panel.textButtonQuit.text);
+            }
+            finally { FrameLoop.SendApplicationQuit(); }
+            Assert.True(server.Closed.Wait(3000));
+        }
+    }
+
+    [Fact]
+    public void A15CharacterSerialIsRefusedBeforeAnythingIsSent()
+    {
+        using (var server = new LoopbackServer("welcome", null))
+        {
+            var panel = SerialDialog(server.Port, out _SN_TCPClient_S client);
+            try
+            {
+                panel.inputField_SN.text = "A1B2C3D4E5F6G7H";
+                panel.OnButtonOKClick();
+                var box = GameObject.Find("CanvasMessageBox(Clone)").GetComponent<_MessageBox_S>();
+                Assert.Equal(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(18174), box.gmeMessage.GetComponent<Text>().text);
+                Assert.Equal("", Lab3D.strUserSn);
+                FrameLoop.Run(10);
+                Assert.False(server.Accepted.Wait(300));
+                Assert.False(client.bSocketConnected);
+            }
+            finally { FrameLoop.SendApplicationQuit(); }
+        }
+    }
+
+    [Fact]
+    public void AuthorisationClientAsksAfterServerReadyAndQuitsThreeSecondsAfterAStopAnswer()
+    {
+        FrameLoop.Reset();
+        Lab3D.Init();
+        Lab3D.strEncryptType = "T1";
+        Lab3D.strUserInfo = "school-7";
+        string request = null;
+        float answeredAt = 0;
+        using (var server = new LoopbackServer("SERVER_READY", s =>
+        {
+            request = LoopbackServer.Read(s);
+            answeredAt = Time.time;
+            s.Send(Encoding.UTF8.GetBytes("StopThreadFromSever:licence withdrawn:"));
+        }))
+        {
+            var client = Add<SellaViaHomeServer_S>("SellaViaHomeServer");
+            // Its address fields are private and never set by the script; the test sets them.
+            Set(client, "strIP", "127.0.0.1");
+            Set(client, "strPort", server.Port);
+            try
+            {
+                client.InitSocket();
+                Assert.True(Until(() => FrameLoop.QuitRequested));
+                Assert.StartsWith("\0" + "1a2b3c4d5e6f7g8h" + SystemInfo.deviceUniqueIdentifier + "MAC", request);
+                Assert.Contains("GetAuthorizationInfo", request);
+                Assert.Contains("T1MAC", request);
+                Assert.EndsWith("fefdfededfdfabba" + "school-7", request);
+                Assert.InRange(Time.time - answeredAt, 3f, 3.5f);
+            }
+            finally { FrameLoop.SendApplicationQuit(); }
+            Assert.True(server.Closed.Wait(3000));
+        }
+    }
+
+    [Fact]
+    public void HttpToolGetsWithTheBearerTokenGetsTextAndBytesAndPostsJson()
+    {
+        FrameLoop.Reset();
+        using (var web = new LoopbackHttp())
+        {
+            var host = Add<NetTestHost>("Net");
+            var tool = new HttpTool();
+            string user = null, text = null, posted = null, ok = null;
+            byte[] bytes = null;
+            host.StartCoroutine(tool.GetWebData(web.Url + "api/user", "tok-42", r => user = r));
+            host.StartCoroutine(tool.GetWebFile_Str(web.Url + "files/notes.txt", r => text = r, null));
+            host.StartCoroutine(tool.GetWebFile_Bytes(web.Url + "files/logo.bin", (b, r) => { bytes = b; ok = r; }));
+            host.StartCoroutine(tool.PostWebData(web.Url + "api/echo", "tok-42", "{\"name\":\"硫酸\"}", r => posted = r));
+            Assert.True(Until(() => user != null && text != null && ok != null && posted != null));
+            Assert.Equal("Bearer tok-42", user);
+            Assert.Equal("CuSO4·5H2O 蓝矾", text);
+            Assert.Equal("ok", ok);
+            Assert.Equal(LoopbackHttp.Logo, bytes);
+            string[] post = posted.Split('|');
+            var type = new System.Net.Mime.ContentType(post[1]);
+            Assert.Equal(new[] { "POST", "application/json", "utf-8", "Bearer tok-42", "{\"name\":\"硫酸\"}" }, new[] { post[0], type.MediaType, type.CharSet, post[2], post[3] });
+        }
+    }
+
+    [Fact]
+    public void HttpToolReportsA404AsAnErrorWithoutData()
+    {
+        FrameLoop.Reset();
+        using (var web = new LoopbackHttp())
+        {
+            var host = Add<NetTestHost>("Net");
+            string text = null, result = null;
+            byte[] bytes = { 1 };
+            host.StartCoroutine(new HttpTool().GetWebData(web.Url + "api/missing", "tok-42", r => text = r));
+            host.StartCoroutine(new HttpTool().GetWebFile_Bytes(web.Url + "files/missing.bin", (b, r) => { bytes = b; result = r; }));
+            Assert.True(Until(() => text != null && result != null));
+            Assert.StartsWith("请求接口错误code404-", text);
+            Assert.StartsWith("请求接口错误code404-", result);
+            Assert.Null(bytes);
+        }
+    }
+}
