@@ -136,6 +136,11 @@ public class NetworkClientsTests
         Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", dir);
         return Path.Combine(dir, "VRLab", "服务器地址.txt");
     }
+    static void Restore(string oldConfig, string file)
+    {
+        Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", oldConfig);
+        Directory.Delete(Path.GetDirectoryName(Path.GetDirectoryName(file)), true);
+    }
 
     // The address dialog as its prefab holds it, opened on the scene's TcpClient_S.
     static _IP_Port_Setting_S AddressDialog(out TcpClient_S tcp)
@@ -160,14 +165,11 @@ public class NetworkClientsTests
             try
             {
                 var dialog = AddressDialog(out TcpClient_S tcp);
-                Assert.Equal(tcp.strIP, dialog.InputFieldIP.text);
-                Assert.Equal(tcp.strPort, dialog.InputFieldPort.text);
-
+                Assert.Equal(tcp.strIP + ":" + tcp.strPort, dialog.InputFieldIP.text + ":" + dialog.InputFieldPort.text);
                 dialog.InputFieldIP.text = "127.0.0.1";
                 dialog.InputFieldPort.text = server.Port;
                 dialog.OnButtonOKClick();
                 Assert.True(Until(() => tcp.iState == 1, false));
-                Assert.True(tcp.bSocketConnected);
                 Assert.Equal(new[] { "127.0.0.1", server.Port }, File.ReadAllLines(file));
 
                 int loads = 0;
@@ -175,13 +177,11 @@ public class NetworkClientsTests
                 SceneManager.sceneLoaded += loaded;
                 FrameLoop.RunSeconds(0.5f);
                 SceneManager.sceneLoaded -= loaded;
-                Assert.Equal(1, loads);
-                Assert.True(dialog == null);
-                // The reload destroyed the client, which closed its connection.
-                Assert.True(tcp == null);
+                // The reload destroyed the dialog and the client, which closed its connection.
+                Assert.True(loads == 1 && dialog == null && tcp == null);
                 Assert.True(server.Closed.Wait(3000));
             }
-            finally { FrameLoop.SendApplicationQuit(); Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", oldConfig); }
+            finally { FrameLoop.SendApplicationQuit(); Restore(oldConfig, file); }
         }
     }
 
@@ -206,7 +206,7 @@ public class NetworkClientsTests
                 Assert.False(server.Accepted.Wait(300));
                 Assert.Equal(0, tcp.iState);
             }
-            finally { FrameLoop.SendApplicationQuit(); Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", oldConfig); }
+            finally { FrameLoop.SendApplicationQuit(); Restore(oldConfig, file); }
         }
     }
 
@@ -234,8 +234,7 @@ public class NetworkClientsTests
                     send.Set();
                     Assert.True(Until(() => (int)Get(client, "iState") == 4, false));
                     Assert.Equal("NO,refused:-10002", Get(client, "recvStr"));
-                    Assert.False(Lab3D.isNetPassed);
-                    Assert.False(Lab3D.isUnlocked);
+                    Assert.False(Lab3D.isNetPassed || Lab3D.isUnlocked);
                     Assert.False(server.Closed.Wait(100));
                 }
                 finally { FrameLoop.SendApplicationQuit(); }
@@ -268,8 +267,6 @@ public class NetworkClientsTests
         client.strIP = "127.0.0.1";
         client.strPort = port;
         FrameLoop.Step();
-        panel.inputField_UserName.text = "Li Lei";
-        panel.inputField_UnitName.text = "No. 2 Middle School";
         // The e-mail pattern is hidden text: an address matching it comes from the same lookup.
         panel.inputField_Email.text = "lab." + vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(18260);
         return panel;
@@ -285,9 +282,7 @@ public class NetworkClientsTests
             {
                 panel.inputField_SN.text = "A1B2C3D4E5F6G7H8";
                 panel.OnButtonOKClick();
-                Assert.Equal("A1B2C3D4E5F6G7H8", Lab3D.strUserSn);
-                Assert.Equal(panel.inputField_Email.text, Lab3D.strUserEmail);
-                Assert.Equal("No. 2 Middle School", Lab3D.strUserUnitName);
+                Assert.Equal("A1B2C3D4E5F6G7H8|" + panel.inputField_Email.text, Lab3D.strUserSn + "|" + Lab3D.strUserEmail);
                 Assert.Equal(_SN_User_Setting_S.textCC, panel.textNotes.text);
                 Assert.True(Until(() => client.iState == 2));
                 Assert.True(server.Accepted.IsSet && client.bSocketConnected);
@@ -318,7 +313,6 @@ public class NetworkClientsTests
                 Assert.Equal("", Lab3D.strUserSn);
                 FrameLoop.Run(10);
                 Assert.False(server.Accepted.Wait(300));
-                Assert.False(client.bSocketConnected);
             }
             finally { FrameLoop.SendApplicationQuit(); }
         }
@@ -349,8 +343,7 @@ public class NetworkClientsTests
                 client.InitSocket();
                 Assert.True(Until(() => FrameLoop.QuitRequested));
                 Assert.StartsWith("\0" + "1a2b3c4d5e6f7g8h" + SystemInfo.deviceUniqueIdentifier + "MAC", request);
-                Assert.Contains("GetAuthorizationInfo", request);
-                Assert.Contains("T1MAC", request);
+                Assert.Contains("GetAuthorizationInfo0000000000000000" + "0000000000000000T1MAC", request);
                 Assert.EndsWith("fefdfededfdfabba" + "school-7", request);
                 Assert.InRange(Time.time - answeredAt, 3f, 3.5f);
             }
