@@ -215,7 +215,7 @@ public partial class PanelForDrawingBoard_S : MonoBehaviour
         // ====================== 鼠标处理 结束 ======================
 
         // ====================== 菜单功能处理 开始 ======================
-        if (Lab3D.mouseState == 0)
+        if (Lab3D.mouseState == 0 && drawObjs.Count > 0)
         {
             switch (strCreatType)
             {

@@ -15,7 +15,7 @@ public partial class PanelForDrawingBoard_S : MonoBehaviour
             if (strCreatType != "Text")
             {
                 //创建新的drawobj
-                GameObject gmeNewForTrans = new GameObject("NewForTrans" + drawObjs[drawObjs.Count - 1].iNumber);
+                GameObject gmeNewForTrans = new GameObject("NewForTrans" + iNumber);
 
                 // isCreated is cleared while the entry is being built and set again once the
                 // holder object exists. OnPanelForDrawingBoardMouseUp only records a stroke when
@@ -28,6 +28,9 @@ public partial class PanelForDrawingBoard_S : MonoBehaviour
                 drawObj.strLineType = strLineType;
                 drawObj.col = colNow;
                 drawObj.fWidth = fWidthNow;
+                drawObj.penDots.Add(new Vector2(Lab3D.mouseX, Lab3D.mouseY));
+                drawObj.penDots.Add(new Vector2(Lab3D.mouseX, Lab3D.mouseY));
+                drawObj.penLengths.Add(0f);
                 drawObjs.Add(drawObj);
 
                 // The holder is parented under the paint panel and then placed at local zero, so
@@ -64,15 +67,6 @@ public partial class PanelForDrawingBoard_S : MonoBehaviour
                     Lab3D.GetChildGameObjectByName(tmpInputField, "Text").GetComponent<Text>().fontSize = 32;
                 }
 
-                drawObjs[drawObjs.Count - 1].gmeParent = tmpInputField;
-                tmpInputField.transform.SetParent(drawObjs[drawObjs.Count - 1].gmeParent.transform);
-
-                tmpInputField.GetComponent<InputField>().ActivateInputField();
-                // FinishTextInput(true) runs only after four frames have passed, not during this
-                // press.
-                StartCoroutine(TestInputField(() => { FinishTextInput(true); }));
-                isCreated = true;
-
                 //向List（总列表）中新增drawObj
                 var drawObj = new DrawObject();
                 drawObj.iNumber = iNumber++;
@@ -82,8 +76,18 @@ public partial class PanelForDrawingBoard_S : MonoBehaviour
                 drawObj.fWidth = fWidthNow;
                 drawObjs.Add(drawObj);
 
+                drawObjs[drawObjs.Count - 1].gmeParent = new GameObject(StrLabelObject + drawObj.iNumber);
+                drawObjs[drawObjs.Count - 1].gmeParent.transform.SetParent(gmePanelForDrawingBoard_Paint.transform);
+                tmpInputField.transform.SetParent(drawObjs[drawObjs.Count - 1].gmeParent.transform);
+
+                tmpInputField.GetComponent<InputField>().ActivateInputField();
+                // FinishTextInput(true) runs only after four frames have passed, not during this
+                // press.
+                StartCoroutine(TestInputField(() => { FinishTextInput(true); }));
+                isCreated = true;
+
                 tmpInputField.GetComponent<InputField>().text = "";
-                tmpInputField.name = "tmpInputField";
+                tmpInputField.name = "InputField";
             }
         }
     }
@@ -111,6 +115,7 @@ public partial class PanelForDrawingBoard_S : MonoBehaviour
         {
             OperateRecorder operateRecorder;
             operateRecorder = new OperateRecorder();
+            operateRecorder.strType = "Draw";
 
             // The undo record is copied before the points are converted below, so it keeps the
             // positions as they were during drawing, not the board-local ones.

@@ -246,7 +246,7 @@ public partial class PanelForDrawingBoard_S : MonoBehaviour
             for (int i = 0; i < from.penDots.Count; i++)
             {
                 penDots.Add(new Vector2(from.penDots[i].x, from.penDots[i].y));
-                penLengths.Add(from.penLengths[i]);
+                if (i < from.penLengths.Count) penLengths.Add(from.penLengths[i]);
             }
             vct2Start = from.vct2Start;
             vct2End = from.vct2End;

@@ -124,10 +124,10 @@ public partial class PanelForDrawingBoard_S : MonoBehaviour
     private int iColButtonIndex;
     private string strMainButton;
     private float fWidthNow;
-    private float fWidthXiShu;
+    private float fWidthXiShu = 1f;
     private string strLineType;
     private float fBroken;
-    private float fBrokenWithWidth;
+    private float fBrokenWithWidth = 10f;
     private bool isPanelForDrawingBoardMouseDown;
     //绘制类型（strCreatType 的取值）
     private const string strCreatTypePen = "Curve", strCreatTypeEraser = "Rubber", strCreatTypeClear = "Clear", strCreatTypeImageText = "Text";

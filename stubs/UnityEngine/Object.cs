@@ -152,6 +152,8 @@ namespace UnityEngine
 
         static object Remap(object value, Dictionary<Object, Object> map)
         {
+            // Runtime listeners of a UnityEvent are not serialized, so a clone starts with none.
+            if (value is Events.UnityEventBase) return Activator.CreateInstance(value.GetType());
             if (value == null || map == null) return value;
             if (value is Object o) return map.TryGetValue(o, out Object m) ? m : value;
             if (value is Array arr && !arr.GetType().GetElementType().IsPrimitive)
