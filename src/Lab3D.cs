@@ -70,11 +70,14 @@ public static partial class Lab3D
 	public static AssetBundle astChm_Chu_Notes;
 	public static AssetBundle astChm_Gao_Notes;
 	public static string ResPath_Objects = "Objects/";
+	public const string prefixObjPath = "prefixObjPath";
+	public const string sep = "sep";
 	public static string ResPath_Components = "Prefabs/Channel_AR_VR/";
 	public static string ResPath_ChemLabButtons = "Assets_CL/Prefabs/CL_JieMian/";
 	public static string ResPath_ChemLabObjects = "Assets_CL/Prefabs/CL_Objects_FangTi/";
 	//当前场景
 	public static string currentSceneName = "";
+	public const string scene_Catch = "scene_Catch";
 	//当前场景的标题名
 	public static string currentSceneTitleName = "非实验室场景";
 	//当前场景的注释名
@@ -117,10 +120,18 @@ public static partial class Lab3D
 	public static class MouseState { public const int MouseNone = 0, Off = 0, MouseUp = 0, MouseDown = 1, MouseHold = 1, SelectGmeObj = 1, EditStart = 1, 用户控制 = 1; }
 	//限位类型：0无限制 1常量 2区域
 	public static class LimitType { public const int none = 0, UnLimited = 0, Limited = 2, desk = 2; }
+	public const int limitTypeEqual = 1;
+	public const int limitTypeLarger = 2;
 	//拖动中的物体所在的层
 	public const string SHOW_LAYER = "Ignore Raycast";
 	//连接类型
 	public const string typeObj = "Obj", typeTG = "TG", typeJD = "JD", LinkType_Position = "position";
+	public const string type_Object = "type_Object";
+	public const string prefab_ChangJingDaoJv = "prefab_ChangJingDaoJv";
+	public const string typeGongGeTXPiSai = "typeGongGeTXPiSai";
+	public const string LinkedTypePipe = "LinkedTypePipe";
+	public const string linkTypeTCBox = "linkTypeTCBox";
+	public const string linkTypeFree = "linkTypeFree";
 	public static class EnumLinkType { public const string staticLink = "static"; }
 	//物体菜单的第一项
 	public const string LabObjMenu = "删除";
@@ -256,6 +267,11 @@ public static partial class Lab3D
 	//挂接盒与连接方式名
 	public static string LABNAME_TCBOX_A = "TCBoxA", LABTYPE_TCBOX_A = "TCBoxA";
 	public static string ObjectProperty_Node = "Node", ObjectProperty_Shell = "Shell";
+	public const string gmae_In = "gmae_In";
+	public const string gmae_Smoke = "gmae_Smoke";
+	public const string gmae_HuoChaiTou = "gmae_HuoChaiTou";
+	public const string gmae_Links = "gmae_Links";
+	public const string propertyColor = "_Color";
 	//仪器菜单项名
 	public static string strType = "Type", strMo = "Mo", strChongXiang = "ChongXiang", strDaoZhi = "DaoZhi", strRongLiangKeDu = "RongLiangKeDu", strYiChu = "YiChu", strTalmeRel = "TalmeRel", strFeiQing = "FeiQing", strYiLiao = "YiLiao", strFanZhuan = "FanZhuan";
 	public static string flagEditor = "Editor";

@@ -146,7 +146,7 @@ public class chm_chu_051_MianHua : MonoBehaviour
             // trigger entry.
             if (labP.chemContainer.all_zhi_liang > 4.0f)
             {
-                LabRongQi.SendYaoPin("SSD#lab_siqi", labP.chemContainer, null);
+                LabRongQi.SendYaoPin("SSD#lab_siqi", labP.chemContainer, null, 0.1f);
             }
         }
     }

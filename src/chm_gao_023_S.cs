@@ -19,6 +19,7 @@ public class chm_gao_023_S : MonoBehaviour
     private float timerRed;
 
     public GameObject buttonCXSY;
+    public int iDianRanState;
     private int isTrue;
     private bool HaveSolid;
 

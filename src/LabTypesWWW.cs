@@ -1,0 +1,51 @@
+// Child, prefab, type, scene, layer and menu names of chm_gao_049's test-tube cover (each name is its own value).
+public static class LabTypesWWW
+{
+    public const string CHILD_HITPOINT = "CHILD_HITPOINT";
+    public const string CHILD_LINKBYCENTER_SGK = "CHILD_LINKBYCENTER_SGK";
+    public const string CHILD_LINKTOCENTER = "CHILD_LINKTOCENTER";
+    public const string CHILD_SGT_BODY = "CHILD_SGT_BODY";
+    public const string DIALOG_PRE_SGT = "DIALOG_PRE_SGT";
+    public const string LABMENUGO_REPLAY = "LABMENUGO_REPLAY";
+    public const string LABMENUGO_STOP_RESUME = "LABMENUGO_STOP_RESUME";
+    public const string LABMENURANDOM_COLOR = "LABMENURANDOM_COLOR";
+    public const string LABMENU_ATTDATAENABLE = "LABMENU_ATTDATAENABLE";
+    public const string LABMENU_BIGGER = "LABMENU_BIGGER";
+    public const string LABMENU_DETACH = "LABMENU_DETACH";
+    public const string LABMENU_NORMAL = "LABMENU_NORMAL";
+    public const string LABMENU_SMALLER = "LABMENU_SMALLER";
+    public const string LABMENU_STOP = "LABMENU_STOP";
+    public const string LABMENU_TRACK = "LABMENU_TRACK";
+    public const string LAYER_SCENE_PLB = "LAYER_SCENE_PLB";
+    public const string PARAM_MODELTYPE1 = "PARAM_MODELTYPE1";
+    public const string PARAM_MODELTYPE2 = "PARAM_MODELTYPE2";
+    public const string PARAM_MODELTYPE3 = "PARAM_MODELTYPE3";
+    public const string PARAM_MODELTYPE4 = "PARAM_MODELTYPE4";
+    public const string PARAM_MODELTYPE5 = "PARAM_MODELTYPE5";
+    public const string PARAM_MODELTYPE6 = "PARAM_MODELTYPE6";
+    public const string PREFAB_LINKDOT = "PREFAB_LINKDOT";
+    public const string PREFAB_SGT = "PREFAB_SGT";
+    public const string PREFAB_SGT_BX = "PREFAB_SGT_BX";
+    public const string PREFAB_SGT_DZ = "PREFAB_SGT_DZ";
+    public const string PREFAB_SGT_JS = "PREFAB_SGT_JS";
+    public const string PREFAB_SGT_JU = "PREFAB_SGT_JU";
+    public const string PREFAB_SGT_LH = "PREFAB_SGT_LH";
+    public const string PREFAB_SGT_YX = "PREFAB_SGT_YX";
+    public const string SCENE_BX_PRE = "SCENE_BX_PRE";
+    public const string SCENE_DZ_PRE = "SCENE_DZ_PRE";
+    public const string SCENE_JS_PRE = "SCENE_JS_PRE";
+    public const string SCENE_JU_PRE = "SCENE_JU_PRE";
+    public const string SCENE_LH_PRE = "SCENE_LH_PRE";
+    public const string SCENE_YX_PRE = "SCENE_YX_PRE";
+    public const string SHOWNAME_SGT = "SHOWNAME_SGT";
+    public const string TYPE_GAO = "TYPE_GAO";
+    public const string TYPE_LINK_SGT = "TYPE_LINK_SGT";
+    public const string TYPE_SGT_BX = "TYPE_SGT_BX";
+    public const string TYPE_SGT_DZ = "TYPE_SGT_DZ";
+    public const string TYPE_SGT_JS = "TYPE_SGT_JS";
+    public const string TYPE_SGT_JU = "TYPE_SGT_JU";
+    public const string TYPE_SGT_LH = "TYPE_SGT_LH";
+    public const string TYPE_SGT_YX = "TYPE_SGT_YX";
+    public const string TYPE_STATIC_POS = "TYPE_STATIC_POS";
+    public const string TYPE_STATIC_VEL = "TYPE_STATIC_VEL";
+}
