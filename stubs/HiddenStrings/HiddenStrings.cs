@@ -1,9 +1,9 @@
 // Stand-in for the obfuscator's hidden-string lookup, under every name the files use for it
 // (DyyVDbaRvM1YfIq9il.KX0HrYNeb, StringTable.Get, StringUtil.GetString, EncryptedStrings.Get,
 // StringEncrypt.decStr, EncodedStrings.Default.Get, StringDecryptor.Decrypt, OpCodesSW5.SW5,
-// Program.SealString, GetComponentLab3DCHEM.GetElement_id, MyCommon.KX0Str). The real lookup returns text that the
-// Program.SealString, GetComponentLab3DCHEM.GetElement_id, D.d). The real lookup returns text that the
-// Program.SealString, GetComponentLab3DCHEM.GetElement_id, LC3.LC3.LC3 through the alias LC3 = LC3Strings). The real lookup returns text that the
+// Program.SealString, GetComponentLab3DCHEM.GetElement_id, MyCommon.KX0Str, D.d, TString.strings,
+// LC3.LC3.LC3 through the alias LC3 = LC3Strings), and for the obfuscator's start-up call
+// (cH8IXcwQY4Peh2qpAn.xrUtBVoaXtCT6B0w6a.IqwLJibz1ymGb, which does nothing). The real lookup returns text that the
 // obfuscator hid from readers; this stand-in never returns that text: it returns a placeholder
 // made from the id ("str#82728"), so the code that reads names and messages runs on stable keys.
 namespace vJiGl01UUJfXfNWas3
