@@ -41,7 +41,7 @@ public class _PanelAddChemical_S : MonoBehaviour
     {
         gameObject.name = "添加试剂";
 
-        gmeTableContent = Lab3D.GetChildGameObjectStartsWith(gameObject, "panel_scroll_vertical/table_content");
+        gmeTableContent = gameObject.transform.Find("panel_scroll_vertical/table_content").gameObject;
 
         gmeTextToAdd = Lab3D.GetChildGameObjectStartsWith(gameObject, "InputFieldZhiLiang");
 

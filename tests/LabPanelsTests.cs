@@ -1,0 +1,165 @@
+using System;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+// The chemical and reaction panels and the container viewers, over the shipped substances (whose
+// symbols carry the hidden bracket strings) and the shipped reaction.
+public class LabPanelsTests
+{
+    static LabObjectChem Bench()
+    {
+        System.Threading.Thread.CurrentThread.CurrentCulture = System.Globalization.CultureInfo.InvariantCulture;
+        FrameLoop.Reset();
+        Lab3D.Init();
+        ChemCommon.Init();
+        new GameObject("CanvasForm").AddComponent<RectTransform>();
+        var v = new LabObjectChem { gmeObj = new GameObject("ShaoBei1"), name = "ShaoBei1", showName = "烧杯", parentName = "", prefabName = "", settingDialogName = "", type = "RongQi", guid = "", textString = "" };
+        v.chemContainer.labObj = v; v.labRongQi.labObj = v; v.chemContainer.fMaxV = 1e-3f;
+        Lab3D.labObjs.Add(v);
+        Lab3D.lastSelectedGmeObjName = "ShaoBei1";
+        return v;
+    }
+
+    static GameObject Open(string view) { var g = (GameObject)UnityEngine.Object.Instantiate(Resources.Load(view)); FrameLoop.Step(); return g; }
+    static Transform Rows(GameObject panel, string path) { return panel.transform.Find(path); }
+    static void Type(GameObject panel, string field, string text) { Lab3D.GetChildGameObjectByName(panel, field).GetComponent<InputField>().text = text; }
+    static float Mol(ChemContainer c, string symbol) { return c.yp_mol[ChemCommon.ypname_to_index_in_ChemContainer(c, symbol)]; }
+    static void Put(ChemContainer c, string symbol, float mol) { c.yp.Add(ChemCommon.all_yp[ChemCommon.allyp_symbol_to_index(symbol)]); c.yp_mol[c.yp.Count - 1] = mol; }
+    static string Sym(string f, string state) { return f + StringTable.Get(25760) + state + StringTable.Get(29126); }
+    static GameObject Kid(GameObject parent, string name, params System.Type[] comps)
+    {
+        var g = new GameObject(name); g.AddComponent<RectTransform>();
+        foreach (var t in comps) g.AddComponent(t);
+        if (parent) g.transform.SetParent(parent.transform);
+        return g;
+    }
+
+    [Fact]
+    public void AddChemicalSearchesByNameAndBySymbol()
+    {
+        Bench();
+        GameObject panel = Open("PanelAddChemical");
+        Transform rows = Rows(panel, "panel_scroll_vertical/table_content");
+        Assert.Equal(5, rows.childCount); // the listable substances (plain-symbol ones are grade -1)
+
+        Type(panel, "InputFieldSearch", "盐酸");
+        panel.GetComponent<_PanelAddChemical_S>().OnSearchMoHu();
+        Assert.Equal(1, rows.childCount);
+        Assert.Equal(Sym("HCl", "aq"), rows.GetChild(0).name);
+        Assert.StartsWith("HCl", rows.GetChild(0).GetChild(0).GetComponent<Text>().text);
+
+        Type(panel, "InputFieldSearch", "zn");
+        panel.GetComponent<_PanelAddChemical_S>().OnSearch();
+        Assert.Equal(new[] { Sym("Zn", "s"), Sym("ZnCl2", "aq") }, new[] { rows.GetChild(0).name, rows.GetChild(1).name });
+    }
+
+    [Fact]
+    public void AddChemicalByVolumeMassMolMassFractionAndMolarity()
+    {
+        ChemContainer c = Bench().chemContainer;
+        GameObject panel = Open("PanelAddChemical");
+        var p = panel.GetComponent<_PanelAddChemical_S>();
+        Transform rows = Rows(panel, "panel_scroll_vertical/table_content");
+        string zn = Sym("Zn", "s"), nacl = Sym("NaCl", "s"), hcl = Sym("HCl", "aq");
+
+        p.currentLine = rows.Find(zn).gameObject; // as a click on the row would
+        Type(panel, "InputFieldTianJiaTiJi", "1"); p.AddTiJi();        // 1 cm3 of zinc: 7.14 g
+        Assert.Equal(7.14f / 65.38f, Mol(c, zn), 4);
+        Type(panel, "InputFieldTianJiaMol", "0.5"); p.AddMol();
+        Assert.Equal(7.14f / 65.38f + 0.5f, Mol(c, zn), 4);
+        Assert.Equal(7.14f + 0.5f * 65.38f, c.yp_zhiliang[ChemCommon.ypname_to_index_in_ChemContainer(c, zn)], 2);
+
+        p.currentLine = rows.Find(nacl).gameObject;
+        Type(panel, "InputFieldTianJiaZhiLiang", "5.844"); p.AddZhiLiang();
+        Assert.Equal(0.1f, Mol(c, nacl), 4);
+        // The solution adds take rows whose unit column reads "渗(Sol)"; no code writes that column.
+        p.currentLine.transform.Find("text").GetComponent<Text>().text = "渗(Sol)";
+        Type(panel, "InputFieldTianJiaChongZhuanYongFenShu", "10"); Type(panel, "InputFieldTianJiaRongYeZhiLiang", "200");
+        p.AddRongYeZLFS();                                              // 200 g at 10 %: 20 g salt, 180 g water
+        Assert.Equal(0.1f + 20f / 58.44f, Mol(c, nacl), 4);
+        Assert.Equal(180f / 18.015f, Mol(c, "水"), 3);
+
+        p.currentLine = rows.Find(hcl).gameObject;
+        p.currentLine.transform.Find("text").GetComponent<Text>().text = "渗(Sol)";
+        Type(panel, "InputFieldTianJiaMolND", "2"); Type(panel, "InputFieldTianJiaRongYeTiJi", "500");
+        p.AddRongYeMolND();                                             // 500 ml of 2 mol/L: 1 mol, 500 g water
+        Assert.Equal(1f, Mol(c, hcl), 4);
+        Assert.Equal(680f / 18.015f, Mol(c, "水"), 3);
+        Assert.Equal(4, c.yp.Count);
+    }
+
+    [Fact]
+    public void AddChemicalRefusesTextThatIsNoNumberAndAFractionOf100()
+    {
+        ChemContainer c = Bench().chemContainer;
+        GameObject panel = Open("PanelAddChemical");
+        var p = panel.GetComponent<_PanelAddChemical_S>();
+        p.currentLine = Rows(panel, "panel_scroll_vertical/table_content").Find(Sym("NaCl", "s")).gameObject;
+        Type(panel, "InputFieldTianJiaTiJi", "abc"); p.AddTiJi();
+        Assert.Equal("请输入数字！", GameObject.Find("CanvasMessageBox(Clone)/Message").GetComponent<Text>().text);
+        p.currentLine.transform.Find("text").GetComponent<Text>().text = "渗(Sol)";
+        Type(panel, "InputFieldTianJiaChongZhuanYongFenShu", "100"); Type(panel, "InputFieldTianJiaRongYeZhiLiang", "200");
+        p.AddRongYeZLFS();
+        Assert.Empty(c.yp);
+    }
+
+    [Fact]
+    public void AddReactionPutsTheChosenReactionInTheContainerOnce()
+    {
+        ChemContainer c = Bench().chemContainer;
+        Put(c, Sym("Zn", "s"), 1f); Put(c, Sym("HCl", "aq"), 2f);
+        var panel = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("PanelAddFCS"));
+        var p = panel.GetComponent<_PanelAddFCS_S>();
+        p.chemContainer = c; p.gmeParent = new GameObject("RongQiSetting"); // as _RongQiSetting_S.AddFCS does
+        FrameLoop.Step();
+        // The filtered list holds the reaction whose reactants are all in the container.
+        Transform rows = panel.transform.Find("ScrollView/TableContentFCS");
+        Assert.Equal(ChemCommon.all_fcs[0].name, rows.GetChild(0).name);
+        p.currentLineFCS = rows.GetChild(0).gameObject; // as a click on the row would
+        p.AddFCS();
+        p.AddFCS();
+        Assert.Single(c.fcs);
+        Assert.Equal(ChemCommon.all_fcs[0].name, c.fcs[0].name);
+    }
+
+    [Fact]
+    public void ContainerViewersListTheContentsAndTheReactions()
+    {
+        LabObjectChem v = Bench();
+        Put(v.chemContainer, Sym("HCl", "aq"), 1f); Put(v.chemContainer, "水", 27.75f);
+        foreach (string k in new[] { "化学名称", "化学式", "质量", "物质的量", "KeyWenDu", "KeyYaQiang", "fd_h2o", "fd_qgzs", "jqr", "fd_gw", "fd_dj", "fd_fd", "fd_dr", "fd_wd", "fd_nd", "fd_qt", "LookText_5" })
+            Lab3D.languagesDic[k] = "L:" + k;
+
+        GameObject yp = Kid(null, "PanelChemContainerYP"); yp.SetActive(false);
+        foreach (string n in new[] { "PanelForControlTable", "PanelForControlScroll", "ScrollBody" }) Kid(yp, n);
+        GameObject content = Kid(yp, "TableContent");
+        foreach (string n in new[] { "TextTitle", "TextWenDu", "TextYaQiang" }) Kid(yp, n, typeof(Text));
+        var s = yp.AddComponent<_PanelChemContainerYP_S>();
+        s.gmeWenDuYaQiang = Kid(yp, "WenDuYaQiang"); s.gmePanelTableTitle = Kid(yp, "TableTitle"); s.gmePanelTable = Kid(yp, "Table");
+        s.textTitleMingCheng = Kid(yp, "ColA", typeof(Text)).GetComponent<Text>(); s.textTitleHuaXueShi = Kid(yp, "ColB", typeof(Text)).GetComponent<Text>();
+        s.textTitleZhiLiang = Kid(yp, "ColC", typeof(Text)).GetComponent<Text>(); s.textTitleWuZhiDeLiang = Kid(yp, "ColD", typeof(Text)).GetComponent<Text>();
+        yp.SetActive(true);
+
+        v.chemContainer.fcs.Add(ChemCommon.all_fcs[0]); v.chemContainer.fcs[0].canBeShow = true;
+        GameObject fcs = Kid(null, "PanelChemContainerFCS"); fcs.SetActive(false);
+        Kid(fcs, "Text_Title", typeof(Text)); Kid(fcs, "Scroll");
+        GameObject body = Kid(Kid(fcs, "ScrollView"), "ScrollView_TableBody");
+        GameObject fcsContent = Kid(body, "TableContent");
+        Text placeholder = Kid(Kid(fcsContent, "Row"), "Text", typeof(Text)).GetComponent<Text>(); // the prefab's sample row
+        Kid(Kid(fcs, "PanelTable"), "PageSwitch");
+        fcs.AddComponent<_PanelChemContainerFCS_S>();
+        fcs.SetActive(true);
+        FrameLoop.Step();
+
+        // Rows by amount, most first, with their names; the title and temperature follow the container.
+        Assert.Equal(2, content.transform.childCount);
+        Assert.Equal("水", content.transform.GetChild(0).name);
+        Assert.Equal("水", content.transform.GetChild(0).Find("RowTextMingCheng").GetComponent<Text>().text);
+        Assert.StartsWith("L:KeyWenDu", yp.transform.Find("TextWenDu").GetComponent<Text>().text);
+        Assert.Equal("L:化学名称", s.textTitleMingCheng.text);
+        // The reaction viewer: empty before its first copy of the container, then a row per reaction.
+        Assert.Equal("L:LookText_5", placeholder.text);
+        Assert.Equal(ChemCommon.all_fcs[0].name, fcsContent.transform.GetChild(0).name);
+    }
+}
