@@ -227,6 +227,7 @@ public class LabToolsTests
         Assert.Equal(5f, ChemCommon.fRunSpeed);
         Assert.Equal("Zinc and acid", ChemCommon.chemDiscoveryNotes.strTitle);
         Assert.False(dlg);
+        ChemCommon.fRunSpeed = 1f; ChemCommon.fRongJieSpeed = 1f; // no load resets them: leave them as shipped
     }
 
     [Fact]
