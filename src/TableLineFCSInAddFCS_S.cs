@@ -20,9 +20,8 @@ public class TableLineFCSInAddFCS_S : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        // Looks the panel up by name, so a scene object must be called exactly "PanelAddFCS" or
-        // the next line fails.
-        gmePanelAddFCS = GameObject.Find("PanelAddFCS");
+        // Looks the panel up by the name the panel gives itself in its Awake.
+        gmePanelAddFCS = GameObject.Find("_PanelAddFCS_S");
         scriptPanelAddFCS_S = gmePanelAddFCS.GetComponent<_PanelAddFCS_S>();
 
         // Force local z to 0 so the row sits on the table's plane however it was instantiated.
