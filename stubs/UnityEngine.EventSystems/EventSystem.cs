@@ -30,7 +30,6 @@ namespace UnityEngine.EventSystems
             set { if (value == null) return; systems.Remove(value); systems.Insert(0, value); }
         }
         public GameObject currentSelectedGameObject { get { return selected; } }
-        public bool alreadySelecting { get { return selecting; } }
         public BaseInputModule currentInputModule { get; private set; }
 
         public void SetSelectedGameObject(GameObject selected) { SetSelectedGameObject(selected, new BaseEventData(this)); }
@@ -118,11 +117,7 @@ namespace UnityEngine.EventSystems
         public Vector2 pressPosition { get; set; }
         public Vector2 scrollDelta { get; set; }
         public bool dragging { get; set; }
-        public bool useDragThreshold { get; set; } = true;
         public InputButton button { get; set; }
-        public int clickCount { get; set; }
-        public float clickTime { get; set; }
-        public Camera enterEventCamera { get { return pointerCurrentRaycast.module != null ? pointerCurrentRaycast.module.eventCamera : null; } }
         public Camera pressEventCamera { get { return pointerPressRaycast.module != null ? pointerPressRaycast.module.eventCamera : null; } }
     }
 
@@ -139,7 +134,6 @@ namespace UnityEngine.EventSystems
         public Vector3 worldPosition;
         public Vector3 worldNormal;
         public Vector2 screenPosition;
-        public bool isValid { get { return module != null && gameObject != null; } }
         public void Clear() { this = default(RaycastResult); }
     }
 
@@ -148,8 +142,6 @@ namespace UnityEngine.EventSystems
         internal static readonly List<BaseRaycaster> all = new List<BaseRaycaster>();
         public abstract void Raycast(PointerEventData eventData, List<RaycastResult> resultAppendList);
         public abstract Camera eventCamera { get; }
-        public virtual int sortOrderPriority { get { return int.MinValue; } }
-        public virtual int renderOrderPriority { get { return int.MinValue; } }
         protected override void OnEnable() { all.Add(this); }
         protected override void OnDisable() { all.Remove(this); }
     }
@@ -167,7 +159,6 @@ namespace UnityEngine.EventSystems
 
     public abstract class PointerInputModule : BaseInputModule
     {
-        public const int kMouseLeftId = -1;
     }
 
     /// <summary>No device is connected: processing finds no pointer press, key or axis to send.</summary>

@@ -17,8 +17,6 @@ namespace UnityEngine.Events
         internal readonly List<Delegate> listeners = new List<Delegate>();
         internal void Add(Delegate d) { if (d != null) listeners.Add(d); }
         internal void Remove(Delegate d) { int i = listeners.LastIndexOf(d); if (i >= 0) listeners.RemoveAt(i); }
-        public void RemoveAllListeners() { listeners.Clear(); }
-        public int GetPersistentEventCount() { return 0; }
         internal void InvokeAll(Action<Delegate> call) { foreach (Delegate d in listeners.ToArray()) call(d); }
     }
 

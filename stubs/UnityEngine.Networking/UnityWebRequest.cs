@@ -67,17 +67,10 @@ namespace UnityEngine.Networking
         public long responseCode { get; private set; }
         public string error { get; private set; }
         public Result result { get; private set; }
-        public bool isNetworkError { get { return result == Result.ConnectionError; } }
-        public bool isHttpError { get { return result == Result.ProtocolError; } }
         public float downloadProgress { get { return IsDoneNow() ? 1f : reading != null ? 0.5f : 0f; } }
-        public float uploadProgress { get { return sending == null ? 0f : sending.IsCompleted ? 1f : 0f; } }
-        public ulong downloadedBytes { get { return (ulong)(downloadHandler?.data?.Length ?? 0); } }
         public bool isDone { get { return IsDoneNow(); } }
         readonly Dictionary<string, string> responseHeaders = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
-        public string GetResponseHeader(string name) { return responseHeaders.TryGetValue(name, out string v) ? v : null; }
-        public Dictionary<string, string> GetResponseHeaders() { return new Dictionary<string, string>(responseHeaders); }
         public void SetRequestHeader(string name, string value) { headers[name] = value; }
-        public string GetRequestHeader(string name) { return headers.TryGetValue(name, out string v) ? v : ""; }
 
         public UnityWebRequestAsyncOperation SendWebRequest()
         {
@@ -154,9 +147,5 @@ namespace UnityEngine.Networking
     /// <summary>The old networking's script base: no network session exists, so it is never the server or a client.</summary>
     public class NetworkBehaviour : MonoBehaviour
     {
-        public bool isServer { get { return false; } }
-        public bool isClient { get { return false; } }
-        public bool isLocalPlayer { get { return false; } }
-        public bool hasAuthority { get { return false; } }
     }
 }

@@ -57,8 +57,6 @@ namespace UnityEngine
         public IList<UIVertex> verts { get { return vertList; } }
         public IList<UILineInfo> lines { get { return lineList; } }
         public int vertexCount { get { return vertList.Count; } }
-        public int lineCount { get { return lineList.Count; } }
-        public int characterCount { get { return vertList.Count / 4; } }
         internal float width, height;
 
         /// <summary>Lays the text out: four vertices per character (a line break's quad is empty), one entry per line.</summary>

@@ -11,7 +11,6 @@ namespace UnityEngine
     public class AnimationClip : Object
     {
         public float length { get; set; } = 1f;
-        public float frameRate { get; set; } = 60f;
         public WrapMode wrapMode { get; set; }
         public bool legacy { get; set; }
     }
@@ -24,15 +23,10 @@ namespace UnityEngine
     public struct AnimatorStateInfo
     {
         internal int hash; internal float norm, len; internal bool looping;
-        public int fullPathHash { get { return hash; } }
-        public int shortNameHash { get { return hash; } }
-        public int nameHash { get { return hash; } }
         public float normalizedTime { get { return norm; } }
         public float length { get { return len; } }
         public float speed { get; internal set; }
         public bool loop { get { return looping; } }
-        public bool IsName(string name) { return Animator.StringToHash(name) == hash || Animator.StringToHash(name.Substring(name.LastIndexOf('.') + 1)) == hash; }
-        public bool IsTag(string tag) { return false; }
     }
     public struct AnimatorClipInfo
     {
@@ -67,10 +61,8 @@ namespace UnityEngine
             }
         }
         public RuntimeAnimatorController runtimeAnimatorController { get; set; }
-        public bool applyRootMotion { get; set; }
         public float speed { get { return clockRate; } set { clockRate = value; foreach (PlayClock c in layerClocks.Values) c.Rate = value; } }
         float clockRate = 1f;
-        public int layerCount { get { return 1; } }
         public bool isInitialized { get { return gameObject.activeInHierarchy; } }
 
         public static int StringToHash(string name)
@@ -114,10 +106,7 @@ namespace UnityEngine
         public void CrossFade(string stateName, float transitionDuration) { Play(stateName); }
         public void CrossFade(string stateName, float transitionDuration, int layer) { Play(stateName, layer); }
         public void CrossFade(string stateName, float transitionDuration, int layer, float normalizedTime) { Play(stateName, layer, normalizedTime); }
-        public void Rebind() { parameters.Clear(); layerStates.Clear(); layerClocks.Clear(); }
         public void Update(float deltaTime) { }
-        public float GetLayerWeight(int layerIndex) { return layerIndex == 0 ? 1f : 0f; }
-        public void SetLayerWeight(int layerIndex, float weight) { }
 
         AnimationClip Clip
         {
@@ -135,8 +124,6 @@ namespace UnityEngine
             float t = layerClocks.TryGetValue(layerIndex, out PlayClock c) ? c.Elapsed : 0f;
             return new AnimatorStateInfo { hash = layerStates.TryGetValue(layerIndex, out int h) ? h : 0, norm = t / len, len = len, speed = clockRate };
         }
-        public AnimatorStateInfo GetNextAnimatorStateInfo(int layerIndex) { return default(AnimatorStateInfo); }
-        public bool IsInTransition(int layerIndex) { return false; }
         public AnimatorClipInfo[] GetCurrentAnimatorClipInfo(int layerIndex)
         {
             return new[] { new AnimatorClipInfo { clip = Clip ?? new AnimationClip { name = "placeholder" }, weight = 1f } };
@@ -176,7 +163,6 @@ namespace UnityEngine
             }
         }
         public AnimationClip clip { get; set; }
-        public bool playAutomatically { get; set; } = true;
         public WrapMode wrapMode { get; set; }
         public System.Collections.IEnumerator GetEnumerator() { return new List<AnimationState>(states.Values).GetEnumerator(); }
 
@@ -189,8 +175,6 @@ namespace UnityEngine
         }
         public AnimationState this[string name] { get { return State(name); } }
         public void AddClip(AnimationClip c, string newName) { states[newName] = new AnimationState { name = newName, clip = c, wrapMode = c.wrapMode }; }
-        public int GetClipCount() { return states.Count; }
-        public AnimationClip GetClip(string name) { return states.TryGetValue(name, out AnimationState s) ? s.clip : null; }
 
         bool Running(AnimationState s)
         {
@@ -198,7 +182,6 @@ namespace UnityEngine
             return s.playing && (m == WrapMode.Loop || m == WrapMode.PingPong || m == WrapMode.ClampForever || s.time < s.length);
         }
         public bool isPlaying { get { foreach (AnimationState s in states.Values) if (Running(s)) return true; return false; } }
-        public bool IsPlaying(string name) { return states.TryGetValue(name, out AnimationState s) && Running(s); }
         public bool Play() { return clip != null ? Play(clip.name) : Play("default"); }
         public bool Play(PlayMode mode) { return Play(); }
         public bool Play(string animation) { return Play(animation, PlayMode.StopSameLayer); }
@@ -213,7 +196,6 @@ namespace UnityEngine
         public void CrossFade(string animation, float fadeLength) { Play(animation); }
         public void Stop() { foreach (AnimationState s in states.Values) { s.playing = false; s.time = 0f; } }
         public void Stop(string name) { if (states.TryGetValue(name, out AnimationState s)) { s.playing = false; s.time = 0f; } }
-        public void Rewind() { foreach (AnimationState s in states.Values) s.time = 0f; }
         public void Sample() { }
     }
     public enum PlayMode { StopSameLayer = 0, StopAll = 4 }

@@ -18,11 +18,8 @@ namespace UnityEngine
         public float volume { get; set; } = 1f;
         public float pitch { get; set; } = 1f;
         public bool loop { get; set; }
-        public bool mute { get; set; }
         public bool playOnAwake { get; set; } = true;
-        public float spatialBlend { get; set; }
         public int priority { get; set; } = 128;
-        public float minDistance { get; set; } = 1f;
         public float maxDistance { get; set; } = 500f;
         public float time
         {
@@ -41,12 +38,10 @@ namespace UnityEngine
         void Awake() { if (playOnAwake && clip != null) Play(); }
         public void Play() { playing = true; paused = false; startedAt = Time.time; }
         public void Play(ulong delay) { Play(); }
-        public void PlayDelayed(float delay) { Play(); startedAt = Time.time + delay; }
         public void PlayOneShot(AudioClip oneShot) { }
         public void PlayOneShot(AudioClip oneShot, float volumeScale) { }
         public void Stop() { playing = false; paused = false; }
         public void Pause() { if (playing && !paused) { pausedAt = time; paused = true; } }
-        public void UnPause() { if (paused) { paused = false; time = pausedAt; } }
         public static void PlayClipAtPoint(AudioClip clip, Vector3 position) { }
         public static void PlayClipAtPoint(AudioClip clip, Vector3 position, float volume) { }
     }

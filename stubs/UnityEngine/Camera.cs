@@ -6,7 +6,6 @@ using System.Collections.Generic;
 namespace UnityEngine
 {
     public enum CameraClearFlags { Skybox = 1, Color = 2, SolidColor = 2, Depth = 3, Nothing = 4 }
-    [System.Flags] public enum DepthTextureMode { None = 0, Depth = 1, DepthNormals = 2, MotionVectors = 4 }
     public enum StereoTargetEyeMask { None = 0, Left = 1, Right = 2, Both = 3 }
 
     public sealed class Camera : Behaviour
@@ -20,8 +19,6 @@ namespace UnityEngine
         static Camera[] Live() { return cameras.FindAll(c => c && c.isActiveAndEnabled).ToArray(); }
         public static Camera main { get { foreach (Camera c in Live()) if (c.CompareTag("MainCamera")) return c; return null; } }
         public static Camera current { get { return main; } }
-        public static Camera[] allCameras { get { return Live(); } }
-        public static int allCamerasCount { get { return Live().Length; } }
 
         public float fieldOfView { get; set; } = 60f;
         public bool orthographic { get; set; }
@@ -30,15 +27,10 @@ namespace UnityEngine
         public float farClipPlane { get; set; } = 1000f;
         public float depth { get; set; }
         public int cullingMask { get; set; } = -1;
-        public int eventMask { get; set; } = -1;
         public RenderTexture targetTexture { get; set; }
         public CameraClearFlags clearFlags { get; set; } = CameraClearFlags.Skybox;
         public Color backgroundColor { get; set; } = new Color(0.19f, 0.3f, 0.47f, 0f);
-        public DepthTextureMode depthTextureMode { get; set; }
         public StereoTargetEyeMask stereoTargetEye { get; set; } = StereoTargetEyeMask.Both;
-        public bool allowHDR { get; set; } = true;
-        public bool allowMSAA { get; set; } = true;
-        public bool useOcclusionCulling { get; set; } = true;
         public int targetDisplay { get; set; }
         public Rect rect { get; set; } = new Rect(0f, 0f, 1f, 1f);
         public Rect pixelRect
@@ -46,20 +38,14 @@ namespace UnityEngine
             get { Rect r = rect; return new Rect(r.x * Screen.width, r.y * Screen.height, r.width * Screen.width, r.height * Screen.height); }
             set { rect = new Rect(value.x / Screen.width, value.y / Screen.height, value.width / Screen.width, value.height / Screen.height); }
         }
-        public int pixelWidth { get { return (int)pixelRect.width; } }
-        public int pixelHeight { get { return (int)pixelRect.height; } }
         public float aspect { get { Rect p = pixelRect; return p.height > 0f ? p.width / p.height : 1f; } set { } }
         public Vector3 velocity { get { return Vector3.zero; } }
 
-        public Matrix4x4 worldToCameraMatrix { get { return Matrix4x4.Scale(new Vector3(1f, 1f, -1f)) * Matrix4x4.TRS(transform.position, transform.rotation, Vector3.one).inverse; } }
-        public Matrix4x4 cameraToWorldMatrix { get { return worldToCameraMatrix.inverse; } }
         public Matrix4x4 projectionMatrix
         {
             get { return orthographic ? Matrix4x4.Ortho(-orthographicSize * aspect, orthographicSize * aspect, -orthographicSize, orthographicSize, nearClipPlane, farClipPlane) : Matrix4x4.Perspective(fieldOfView, aspect, nearClipPlane, farClipPlane); }
             set { }
         }
-        public void ResetProjectionMatrix() { }
-        public void ResetAspect() { }
         public void Render() { }
         public void CopyFrom(Camera other)
         {
@@ -109,10 +95,7 @@ namespace UnityEngine
         public bool active { get; private set; } = true;
         public int renderingWidth { get { return Screen.width; } }
         public int renderingHeight { get { return Screen.height; } }
-        public int systemWidth { get { return Screen.width; } }
-        public int systemHeight { get { return Screen.height; } }
         public void Activate() { active = true; }
         public void Activate(int width, int height, int refreshRate) { active = true; }
-        public void SetRenderingResolution(int w, int h) { }
     }
 }

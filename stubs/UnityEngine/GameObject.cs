@@ -81,7 +81,6 @@ namespace UnityEngine
                 return p == null || p.gameObject.activeInHierarchy;
             }
         }
-        public bool isStatic { get; set; }
         public bool CompareTag(string t) { return tag == t; }
 
         public void SetActive(bool value)

@@ -1,6 +1,6 @@
 // Stand-in for UnityEngine.Input (Unity engine): no device is connected. Nothing is pressed and
 // the pointer rests unless a test's own call sets keys, buttons, axes or the pointer (SetKey,
-// SetMouseButton, SetAxis, mousePosition); a press is "down" in the frame it is set.
+// SetMouseButton, SetAxis, mousePosition); a press is "down" in the next frame run.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -20,9 +20,7 @@ namespace UnityEngine
     {
         public int fingerId { get; set; }
         public Vector2 position { get; set; }
-        public Vector2 deltaPosition { get; set; }
         public TouchPhase phase { get; set; }
-        public int tapCount { get; set; }
     }
 
     public static class Input
@@ -33,12 +31,7 @@ namespace UnityEngine
         static readonly List<Touch> touches = new List<Touch>();
 
         public static Vector3 mousePosition { get; set; }
-        public static Vector2 mouseScrollDelta { get { return new Vector2(0f, GetAxis("Mouse ScrollWheel")); } }
         public static int touchCount { get { return touches.Count; } }
-        public static bool multiTouchEnabled { get; set; }
-        public static bool anyKey { get { return pressedAt.Count > 0; } }
-        public static bool anyKeyDown { get { foreach (int f in pressedAt.Values) if (f == Time.frameCount + 1 || f == Time.frameCount) return true; return false; } }
-        public static string inputString { get { return ""; } }
 
         /// <summary>A test's own call: presses or releases a key; the press counts as "down" in the next frame run.</summary>
         public static void SetKey(KeyCode key, bool down)
@@ -48,7 +41,6 @@ namespace UnityEngine
         }
         public static void SetMouseButton(int button, bool down) { SetKey(KeyCode.Mouse0 + button, down); }
         public static void SetAxis(string name, float value) { axes[name] = value; }
-        public static void SetTouches(params Touch[] list) { touches.Clear(); touches.AddRange(list); }
 
         public static bool GetKey(KeyCode key) { return pressedAt.ContainsKey(key); }
         public static bool GetKeyDown(KeyCode key) { return pressedAt.TryGetValue(key, out int f) && f == Time.frameCount; }
@@ -56,14 +48,9 @@ namespace UnityEngine
         public static bool GetKey(string name) { return System.Enum.TryParse(name, true, out KeyCode k) && GetKey(k); }
         public static bool GetKeyDown(string name) { return System.Enum.TryParse(name, true, out KeyCode k) && GetKeyDown(k); }
         public static bool GetKeyUp(string name) { return System.Enum.TryParse(name, true, out KeyCode k) && GetKeyUp(k); }
-        public static bool GetMouseButton(int button) { return GetKey(KeyCode.Mouse0 + button); }
         public static bool GetMouseButtonDown(int button) { return GetKeyDown(KeyCode.Mouse0 + button); }
         public static bool GetMouseButtonUp(int button) { return GetKeyUp(KeyCode.Mouse0 + button); }
         public static float GetAxis(string axisName) { return axes.TryGetValue(axisName, out float v) ? v : 0f; }
-        public static float GetAxisRaw(string axisName) { return GetAxis(axisName); }
-        public static bool GetButton(string buttonName) { return GetAxis(buttonName) != 0f; }
-        public static bool GetButtonDown(string buttonName) { return false; }
-        public static bool GetButtonUp(string buttonName) { return false; }
         public static Touch GetTouch(int index) { return touches[index]; }
     }
 }

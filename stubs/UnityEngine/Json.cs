@@ -22,7 +22,6 @@ namespace UnityEngine
             Fill(obj, MiniJson.Parse(json) as Dictionary<string, object>);
             return obj;
         }
-        public static void FromJsonOverwrite(string json, object objectToOverwrite) { Fill(objectToOverwrite, MiniJson.Parse(json) as Dictionary<string, object>); }
 
         static IEnumerable<FieldInfo> Fields(Type t)
         {

@@ -13,10 +13,7 @@ namespace UnityEngine
         public Color color { get; set; } = Color.white;
         public float intensity { get; set; } = 1f;
         public float range { get; set; } = 10f;
-        public float spotAngle { get; set; } = 30f;
         public LightShadows shadows { get; set; }
-        public float shadowStrength { get; set; } = 1f;
-        public float bounceIntensity { get; set; } = 1f;
         public int cullingMask { get; set; } = -1;
     }
 
@@ -25,13 +22,9 @@ namespace UnityEngine
         public static Material skybox { get; set; }
         public static Color ambientLight { get; set; } = new Color(0.2f, 0.2f, 0.2f, 1f);
         public static float ambientIntensity { get; set; } = 1f;
-        public static Rendering.AmbientMode ambientMode { get; set; }
         public static float reflectionIntensity { get; set; } = 1f;
         public static int reflectionBounces { get; set; } = 1;
         public static bool fog { get; set; }
-        public static Color fogColor { get; set; } = Color.gray;
-        public static float fogDensity { get; set; } = 0.01f;
-        public static Light sun { get; set; }
     }
 
     public static class QualitySettings
@@ -40,11 +33,7 @@ namespace UnityEngine
         public static string[] names { get; } = { "Very Low", "Low", "Medium", "High", "Very High", "Ultra" };
         public static int antiAliasing { get; set; }
         public static bool realtimeReflectionProbes { get; set; } = true;
-        public static int vSyncCount { get; set; } = 1;
         public static ShadowQuality shadows { get; set; } = ShadowQuality.All;
-        public static float shadowDistance { get; set; } = 150f;
-        public static int pixelLightCount { get; set; } = 4;
-        public static int GetQualityLevel() { return level; }
         public static void SetQualityLevel(int index) { SetQualityLevel(index, true); }
         public static void SetQualityLevel(int index, bool applyExpensiveChanges) { level = Mathf.Clamp(index, 0, names.Length - 1); }
     }
@@ -62,40 +51,27 @@ namespace UnityEngine
         public static RenderTexture active { get; set; }
         public bool Create() { return true; }
         public void Release() { }
-        public bool IsCreated() { return true; }
     }
 
     public sealed class LineRenderer : Renderer
     {
         Vector3[] points = new Vector3[2];
         public int positionCount { get { return points.Length; } set { System.Array.Resize(ref points, Mathf.Max(0, value)); } }
-        public int numPositions { get { return positionCount; } set { positionCount = value; } }
         public void SetVertexCount(int count) { positionCount = count; }
         public void SetPosition(int index, Vector3 position) { points[index] = position; }
         public Vector3 GetPosition(int index) { return points[index]; }
-        public void SetPositions(Vector3[] positions) { points = (Vector3[])positions.Clone(); }
-        public int GetPositions(Vector3[] positions) { int n = Mathf.Min(positions.Length, points.Length); System.Array.Copy(points, positions, n); return n; }
         public float startWidth { get; set; } = 1f;
         public float endWidth { get; set; } = 1f;
-        public float widthMultiplier { get; set; } = 1f;
-        public void SetWidth(float start, float end) { startWidth = start; endWidth = end; }
         public Color startColor { get; set; } = Color.white;
         public Color endColor { get; set; } = Color.white;
-        public void SetColors(Color start, Color end) { startColor = start; endColor = end; }
-        public bool useWorldSpace { get; set; } = true;
         public bool loop { get; set; }
     }
 
     public class SkinnedMeshRenderer : Renderer
     {
         public Mesh sharedMesh { get; set; } = new Mesh();
-        public Transform[] bones { get; set; } = new Transform[0];
-        public Transform rootBone { get; set; }
         Dictionary<int, float> weightTable; int weightOwner;
         Dictionary<int, float> weights { get { return InstanceTables.Own(this, ref weightTable, ref weightOwner); } }
-        public float GetBlendShapeWeight(int index) { return weights.TryGetValue(index, out float w) ? w : 0f; }
-        public void SetBlendShapeWeight(int index, float value) { weights[index] = value; }
-        public void BakeMesh(Mesh mesh) { mesh.vertices = sharedMesh.vertices; mesh.triangles = sharedMesh.triangles; }
     }
 
     /// <summary>Only what src/ uses of it: the renderer's own settings (its sprite is not read).</summary>
@@ -106,7 +82,6 @@ namespace UnityEngine
         public string text { get; set; } = "";
         public int fontSize { get; set; }
         public Color color { get; set; } = Color.white;
-        public float characterSize { get; set; } = 1f;
         public float lineSpacing { get; set; } = 1f;
         public bool richText { get; set; } = true;
         public Font font { get; set; }
@@ -118,9 +93,6 @@ namespace UnityEngine
         public static Matrix4x4 matrix { get; set; } = Matrix4x4.identity;
         public static void DrawLine(Vector3 from, Vector3 to) { }
         public static void DrawSphere(Vector3 center, float radius) { }
-        public static void DrawWireSphere(Vector3 center, float radius) { }
-        public static void DrawCube(Vector3 center, Vector3 size) { }
-        public static void DrawWireCube(Vector3 center, Vector3 size) { }
         public static void DrawRay(Vector3 from, Vector3 direction) { }
     }
 
@@ -140,12 +112,5 @@ namespace UnityEngine
             }
         }
         public static string deviceName { get { return System.Environment.MachineName; } }
-        public static string deviceModel { get { return "PC"; } }
-        public static string operatingSystem { get { return System.Environment.OSVersion.ToString(); } }
-        public static int processorCount { get { return System.Environment.ProcessorCount; } }
-        public static int systemMemorySize { get { return 8192; } }
-        public static string graphicsDeviceName { get { return "Null Device"; } }
-        public static int graphicsMemorySize { get { return 1024; } }
-        public static bool supportsImageEffects { get { return true; } }
     }
 }

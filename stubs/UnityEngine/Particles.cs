@@ -71,9 +71,7 @@ namespace UnityEngine
         {
             public Vector3 position { get; set; }
             public Vector3 velocity { get; set; }
-            public Vector3 angularVelocity3D { get; set; }
             public float angularVelocity { get; set; }
-            public Vector3 rotation3D { get; set; }
             public float rotation { get; set; }
             public float startLifetime { get; set; }
             public float remainingLifetime { get; set; }
@@ -81,12 +79,9 @@ namespace UnityEngine
             public Color32 startColor { get; set; }
             public Color32 color { get { return startColor; } set { startColor = value; } }
             public float startSize { get; set; }
-            public Vector3 startSize3D { get { return Vector3.one * startSize; } set { startSize = value.x; } }
             public float size { get { return startSize; } set { startSize = value; } }
             public uint randomSeed { get; set; }
             public float GetCurrentSize(ParticleSystem system) { return startSize; }
-            public Vector3 GetCurrentSize3D(ParticleSystem system) { return startSize3D; }
-            public Color32 GetCurrentColor(ParticleSystem system) { return startColor; }
         }
 
         public struct EmitParams
@@ -98,9 +93,6 @@ namespace UnityEngine
             public Color32 startColor { get { return col; } set { col = value; hasColor = true; } }
             public float startSize { get { return siz; } set { siz = value; hasSize = true; } }
             public float startLifetime { get { return life; } set { life = value; hasLifetime = true; } }
-            public bool applyShapeToPosition { get; set; }
-            public void ResetPosition() { hasPosition = false; }
-            public void ResetStartColor() { hasColor = false; }
         }
 
         public struct Burst
@@ -111,7 +103,6 @@ namespace UnityEngine
             public short minCount { get; set; }
             public short maxCount { get; set; }
             public int cycleCount { get; set; }
-            public float repeatInterval { get; set; }
         }
 
         public struct MainModule
@@ -125,13 +116,10 @@ namespace UnityEngine
             public MinMaxCurve startLifetime { get { return ps.Get("startLifetime", new MinMaxCurve(5f)); } set { ps.Set("startLifetime", value); } }
             public float startLifetimeMultiplier { get { return startLifetime.constant; } set { MinMaxCurve c = startLifetime; c.constant = value; startLifetime = c; } }
             public MinMaxCurve startSpeed { get { return ps.Get("startSpeed", new MinMaxCurve(5f)); } set { ps.Set("startSpeed", value); } }
-            public float startSpeedMultiplier { get { return startSpeed.constant; } set { MinMaxCurve c = startSpeed; c.constant = value; startSpeed = c; } }
             public MinMaxCurve startSize { get { return ps.Get("startSize", new MinMaxCurve(1f)); } set { ps.Set("startSize", value); } }
-            public float startSizeMultiplier { get { return startSize.constant; } set { MinMaxCurve c = startSize; c.constant = value; startSize = c; } }
             public MinMaxCurve startRotation { get { return ps.Get("startRotation", new MinMaxCurve(0f)); } set { ps.Set("startRotation", value); } }
             public MinMaxGradient startColor { get { return ps.Get("startColor", new MinMaxGradient(Color.white)); } set { ps.Set("startColor", value); } }
             public MinMaxCurve gravityModifier { get { return ps.Get("gravityModifier", new MinMaxCurve(0f)); } set { ps.Set("gravityModifier", value); } }
-            public float gravityModifierMultiplier { get { return gravityModifier.constant; } set { MinMaxCurve c = gravityModifier; c.constant = value; gravityModifier = c; } }
             public ParticleSystemSimulationSpace simulationSpace { get { return ps.Get("simulationSpace", ParticleSystemSimulationSpace.Local); } set { ps.Set("simulationSpace", value); } }
             public float simulationSpeed { get { return ps.Get("simulationSpeed", 1f); } set { ps.Set("simulationSpeed", value); } }
             public ParticleSystemScalingMode scalingMode { get { return ps.Get("scalingMode", ParticleSystemScalingMode.Local); } set { ps.Set("scalingMode", value); } }
@@ -146,9 +134,7 @@ namespace UnityEngine
             readonly ParticleSystem ps; internal EmissionModule(ParticleSystem ps) { this.ps = ps; }
             public bool enabled { get { return ps.Get("emission.enabled", true); } set { ps.Set("emission.enabled", value); } }
             public MinMaxCurve rateOverTime { get { return ps.Get("emission.rateOverTime", new MinMaxCurve(10f)); } set { ps.Set("emission.rateOverTime", value); } }
-            public float rateOverTimeMultiplier { get { return rateOverTime.constant; } set { MinMaxCurve c = rateOverTime; c.constant = value; rateOverTime = c; } }
             public MinMaxCurve rateOverDistance { get { return ps.Get("emission.rateOverDistance", new MinMaxCurve(0f)); } set { ps.Set("emission.rateOverDistance", value); } }
-            public float rateOverDistanceMultiplier { get { return rateOverDistance.constant; } set { MinMaxCurve c = rateOverDistance; c.constant = value; rateOverDistance = c; } }
             /// <summary>The old single rate: the time rate or the distance rate, as type says.</summary>
             public MinMaxCurve rate
             {
@@ -156,11 +142,6 @@ namespace UnityEngine
                 set { if (type == ParticleSystemEmissionType.Time) rateOverTime = value; else rateOverDistance = value; }
             }
             public ParticleSystemEmissionType type { get { return ps.Get("emission.type", ParticleSystemEmissionType.Time); } set { ps.Set("emission.type", value); } }
-            public int burstCount { get { return ps.Get("emission.bursts", new Burst[0]).Length; } set { Burst[] b = ps.Get("emission.bursts", new Burst[0]); Array.Resize(ref b, value); ps.Set("emission.bursts", b); } }
-            public void SetBursts(Burst[] bursts) { ps.Set("emission.bursts", (Burst[])bursts.Clone()); }
-            public int GetBursts(Burst[] bursts) { Burst[] b = ps.Get("emission.bursts", new Burst[0]); Array.Copy(b, bursts, Math.Min(b.Length, bursts.Length)); return b.Length; }
-            public void SetBurst(int index, Burst burst) { ps.Get("emission.bursts", new Burst[0])[index] = burst; }
-            public Burst GetBurst(int index) { return ps.Get("emission.bursts", new Burst[0])[index]; }
         }
 
         public struct ShapeModule
@@ -209,8 +190,6 @@ namespace UnityEngine
         public EmissionModule emission { get { return new EmissionModule(this); } }
         public ShapeModule shape { get { return new ShapeModule(this); } }
         public VelocityOverLifetimeModule velocityOverLifetime { get { return new VelocityOverLifetimeModule(this); } }
-        public ColorOverLifetimeModule colorOverLifetime { get { return new ColorOverLifetimeModule(this); } }
-        public SizeOverLifetimeModule sizeOverLifetime { get { return new SizeOverLifetimeModule(this); } }
 
         // The old direct settings, the same values as the modules'.
         public Color startColor { get { return main.startColor.color; } set { MainModule m = main; m.startColor = value; } }
@@ -226,16 +205,12 @@ namespace UnityEngine
         public float duration { get { return main.duration; } }
         public float playbackSpeed { get { return main.simulationSpeed; } set { MainModule m = main; m.simulationSpeed = value; } }
         public ParticleSystemSimulationSpace simulationSpace { get { return main.simulationSpace; } set { MainModule m = main; m.simulationSpace = value; } }
-        public float emissionRate { get { return emission.rateOverTime.constant; } set { EmissionModule e = emission; e.rateOverTime = value; } }
-        public bool enableEmission { get { return emission.enabled; } set { EmissionModule e = emission; e.enabled = value; } }
         public float time { get; set; }
         public uint randomSeed { get; set; }
         public bool useAutoRandomSeed { get; set; } = true;
 
         public bool isPlaying { get { return playing && !paused; } }
-        public bool isPaused { get { return paused; } }
         public bool isStopped { get { return !playing && !paused; } }
-        public bool isEmitting { get { return playing && !paused; } }
         public int particleCount { get { return alive.Count; } }
         public bool IsAlive() { return IsAlive(true); }
         public bool IsAlive(bool withChildren) { return playing || alive.Count > 0; }
@@ -309,12 +284,7 @@ namespace UnityEngine
     {
         public ParticleSystemRenderMode renderMode { get; set; }
         public Mesh mesh { get; set; }
-        public Material trailMaterial { get; set; }
         public float lengthScale { get; set; } = 2f;
-        public float velocityScale { get; set; }
-        public float maxParticleSize { get; set; } = 0.5f;
-        public float minParticleSize { get; set; }
-        public float sortingFudge { get; set; }
     }
 
     /// <summary>What OnParticleCollision reports; nothing collides here, so none are reported.</summary>
@@ -323,7 +293,6 @@ namespace UnityEngine
         public Vector3 intersection { get; set; }
         public Vector3 normal { get; set; }
         public Vector3 velocity { get; set; }
-        public Component colliderComponent { get; set; }
     }
     public static class ParticlePhysicsExtensions
     {

@@ -34,17 +34,6 @@ namespace UnityEngine
             if (!seen.ContainsKey(layer)) seen[layer] = layerName;
             return layer;
         }
-        public static string LayerToName(int layer)
-        {
-            foreach (var kv in builtIn) if (kv.Value == layer) return kv.Key;
-            return seen.TryGetValue(layer, out string n) ? n : "";
-        }
-        public static int GetMask(params string[] layerNames)
-        {
-            int m = 0;
-            foreach (string n in layerNames) { int l = NameToLayer(n); if (l >= 0) m |= 1 << l; }
-            return m;
-        }
     }
 
     public struct RaycastHit
@@ -52,9 +41,6 @@ namespace UnityEngine
         public Vector3 point { get; set; }
         public Vector3 normal { get; set; }
         public float distance { get; set; }
-        public Vector3 barycentricCoordinate { get; set; }
-        public int triangleIndex { get { return -1; } }
-        public Vector2 textureCoord { get { return Vector2.zero; } }
         public Collider collider { get; set; }
         public Rigidbody rigidbody { get { return collider != null ? collider.attachedRigidbody : null; } }
         public Transform transform { get { return collider != null ? collider.transform : null; } }
@@ -62,12 +48,7 @@ namespace UnityEngine
 
     public static class Physics
     {
-        public const int DefaultRaycastLayers = -5;
-        public const int IgnoreRaycastLayer = 4;
-        public const int AllLayers = -1;
         public static Vector3 gravity { get; set; } = new Vector3(0f, -9.81f, 0f);
-        public static bool queriesHitTriggers { get; set; } = true;
-        public static bool autoSimulation { get; set; } = true;
 
         static bool Miss(out RaycastHit hit) { hit = default(RaycastHit); return false; }
         public static bool Raycast(Ray ray) { return false; }
@@ -106,44 +87,32 @@ namespace UnityEngine
         public static void IgnoreCollision(Collider a, Collider b, bool ignore) { }
         public static void IgnoreLayerCollision(int layer1, int layer2) { }
         public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore) { }
-        public static void SyncTransforms() { }
     }
 
     public sealed class Rigidbody : Component
     {
-        bool sleeping;
         public bool isKinematic { get; set; }
         public bool useGravity { get; set; } = true;
         public Vector3 velocity { get; set; }
         public Vector3 angularVelocity { get; set; }
         public float mass { get; set; } = 1f;
         public float drag { get; set; }
-        public float angularDrag { get; set; } = 0.05f;
-        public bool freezeRotation { get; set; }
-        public bool detectCollisions { get; set; } = true;
         public RigidbodyConstraints constraints { get; set; }
         public RigidbodyInterpolation interpolation { get; set; }
         public CollisionDetectionMode collisionDetectionMode { get; set; }
         public Vector3 centerOfMass { get; set; }
-        public float maxAngularVelocity { get; set; } = 7f;
         public Vector3 position { get { return transform.position; } set { transform.position = value; } }
         public Quaternion rotation { get { return transform.rotation; } set { transform.rotation = value; } }
-        public void MovePosition(Vector3 p) { transform.position = p; }
-        public void MoveRotation(Quaternion r) { transform.rotation = r; }
-        public void Sleep() { sleeping = true; }
-        public void WakeUp() { sleeping = false; }
-        public bool IsSleeping() { return sleeping; }
+        public void Sleep() { }
+        public void WakeUp() { }
         /// <summary>No simulation runs: an impulse or velocity change is applied to the stored velocity at once; forces over time are not integrated.</summary>
         public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force)
         {
             if (isKinematic) return;
             if (mode == ForceMode.VelocityChange) velocity += force;
             else if (mode == ForceMode.Impulse && mass > 0f) velocity += force / mass;
-            sleeping = false;
         }
         public void AddForce(float x, float y, float z, ForceMode mode = ForceMode.Force) { AddForce(new Vector3(x, y, z), mode); }
-        public void AddRelativeForce(Vector3 force, ForceMode mode = ForceMode.Force) { AddForce(transform.TransformDirection(force), mode); }
-        public void AddTorque(Vector3 torque, ForceMode mode = ForceMode.Force) { if (!isKinematic && mode == ForceMode.VelocityChange) angularVelocity += torque; }
         /// <summary>A force away from the explosion, falling off linearly to the radius, applied as AddForce applies it.</summary>
         public void AddExplosionForce(float explosionForce, Vector3 explosionPosition, float explosionRadius, float upwardsModifier = 0f, ForceMode mode = ForceMode.Force)
         {
@@ -159,7 +128,6 @@ namespace UnityEngine
     {
         public bool enabled { get; set; } = true;
         public bool isTrigger { get; set; }
-        public float contactOffset { get; set; } = 0.01f;
         public Rigidbody attachedRigidbody { get { return gameObject.GetComponentInParent<Rigidbody>(); } }
         internal virtual Bounds LocalBounds { get { return new Bounds(Vector3.zero, Vector3.one); } }
         /// <summary>The world box around the collider's local shape, from the transform.</summary>
@@ -175,7 +143,6 @@ namespace UnityEngine
                 return b;
             }
         }
-        public Vector3 ClosestPointOnBounds(Vector3 position) { return bounds.ClosestPoint(position); }
         public Vector3 ClosestPoint(Vector3 position) { return bounds.ClosestPoint(position); }
         public bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance) { hitInfo = default(RaycastHit); return false; }
     }
@@ -211,7 +178,6 @@ namespace UnityEngine
     public sealed class MeshCollider : Collider
     {
         public Mesh sharedMesh { get; set; }
-        public bool convex { get; set; }
         internal override Bounds LocalBounds { get { return sharedMesh != null ? sharedMesh.bounds : base.LocalBounds; } }
     }
 
@@ -232,10 +198,7 @@ namespace UnityEngine
         public Collision(Collider collider, params ContactPoint[] contacts) { this.collider = collider; this.contacts = contacts ?? new ContactPoint[0]; }
         public Collider collider { get; }
         public ContactPoint[] contacts { get; }
-        public Vector3 relativeVelocity { get; set; }
         public Vector3 impulse { get; set; }
-        public int contactCount { get { return contacts.Length; } }
-        public ContactPoint GetContact(int index) { return contacts[index]; }
         public GameObject gameObject { get { return collider != null ? collider.gameObject : null; } }
         public Transform transform { get { return collider != null ? collider.transform : null; } }
         public Rigidbody rigidbody { get { return collider != null ? collider.attachedRigidbody : null; } }

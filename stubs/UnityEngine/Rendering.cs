@@ -7,18 +7,14 @@ namespace UnityEngine
     public class Shader : Object
     {
         public static Shader Find(string name) { return new Shader { name = name }; }
-        public static int PropertyToID(string name) { return name.GetHashCode(); }
     }
 
-    public enum FilterMode { Point, Bilinear, Trilinear }
     public enum TextureWrapMode { Repeat, Clamp, Mirror, MirrorOnce }
     public class Texture : Object
     {
         public virtual int width { get; set; } = 1;
         public virtual int height { get; set; } = 1;
-        public FilterMode filterMode { get; set; } = FilterMode.Bilinear;
         public TextureWrapMode wrapMode { get; set; }
-        public int anisoLevel { get; set; } = 1;
     }
     public enum TextureFormat { Alpha8 = 1, ARGB4444 = 2, RGB24 = 3, RGBA32 = 4, ARGB32 = 5 }
     /// <summary>Keeps its pixels; EncodeToPNG writes a real PNG of them.</summary>
@@ -33,8 +29,6 @@ namespace UnityEngine
         int Index(int x, int y) { return Mathf.Clamp(y, 0, height - 1) * width + Mathf.Clamp(x, 0, width - 1); }
         public Color GetPixel(int x, int y) { return pixels[Index(x, y)]; }
         public void SetPixel(int x, int y, Color c) { if (x >= 0 && y >= 0 && x < width && y < height) pixels[y * width + x] = c; }
-        public Color[] GetPixels() { return (Color[])pixels.Clone(); }
-        public void SetPixels(Color[] colors) { System.Array.Copy(colors, pixels, Mathf.Min(colors.Length, pixels.Length)); }
         public void Apply() { }
         public void Apply(bool updateMipmaps) { }
         public void Apply(bool updateMipmaps, bool makeNoLongerReadable) { }
@@ -80,20 +74,12 @@ namespace UnityEngine
         public void SetInt(string n, int value) { props[n] = value; }
         public Texture GetTexture(string n) { return Get<Texture>(n, null); }
         public void SetTexture(string n, Texture value) { props[n] = value; }
-        public Vector4 GetVector(string n) { return Get(n, Vector4.zero); }
-        public void SetVector(string n, Vector4 value) { props[n] = value; }
-        public bool HasProperty(string n) { return true; }
         public Vector2 mainTextureOffset { get { return GetTextureOffset("_MainTex"); } set { SetTextureOffset("_MainTex", value); } }
         public Vector2 mainTextureScale { get { return GetTextureScale("_MainTex"); } set { SetTextureScale("_MainTex", value); } }
         public Vector2 GetTextureOffset(string n) { return Get(n + "_ST_Offset", Vector2.zero); }
         public void SetTextureOffset(string n, Vector2 value) { props[n + "_ST_Offset"] = value; }
         public Vector2 GetTextureScale(string n) { return Get(n + "_ST_Scale", Vector2.one); }
         public void SetTextureScale(string n, Vector2 value) { props[n + "_ST_Scale"] = value; }
-        public void EnableKeyword(string k) { keywords.Add(k); }
-        public void DisableKeyword(string k) { keywords.Remove(k); }
-        public bool IsKeywordEnabled(string k) { return keywords.Contains(k); }
-        public string[] shaderKeywords { get { return new List<string>(keywords).ToArray(); } set { keywords.Clear(); foreach (string k in value ?? new string[0]) keywords.Add(k); } }
-        public void CopyPropertiesFromMaterial(Material m) { foreach (var kv in m.props) props[kv.Key] = kv.Value; }
         public void Lerp(Material start, Material end, float t)
         {
             foreach (var kv in end.props)
@@ -127,18 +113,8 @@ namespace UnityEngine
             for (int i = 0; i < n.Length; i++) n[i] = n[i].normalized;
             normals = n;
         }
-        public void RecalculateBounds()
-        {
-            if (vertices.Length == 0) { bounds = new Bounds(); return; }
-            var b = new Bounds(vertices[0], Vector3.zero);
-            foreach (Vector3 v in vertices) b.Encapsulate(v);
-            bounds = b;
-        }
-        public void SetVertices(List<Vector3> v) { vertices = v.ToArray(); }
         public void SetTriangles(int[] t, int submesh) { triangles = t; }
         public void SetTriangles(List<int> t, int submesh) { triangles = t.ToArray(); }
-        public int[] GetTriangles(int submesh) { return triangles; }
-        public void MarkDynamic() { }
     }
 
     public sealed class MeshFilter : Component
@@ -154,7 +130,6 @@ namespace UnityEngine
         public bool enabled { get; set; } = true;
         /// <summary>As in Unity: the first read gives this renderer its own copies of its shared materials.</summary>
         public Material material { get { Material[] m = materials; return m.Length > 0 ? m[0] : null; } set { materials = new[] { value }; } }
-        public Material sharedMaterial { get { return mats.Length > 0 ? mats[0] : null; } set { sharedMaterials = new[] { value }; } }
         public Material[] materials
         {
             get
@@ -170,10 +145,8 @@ namespace UnityEngine
         }
         public Material[] sharedMaterials { get { return mats; } set { mats = value ?? new Material[0]; instancedFor = 0; } }
         public Bounds bounds { get { return new Bounds(transform.position, transform.lossyScale); } }
-        public bool isVisible { get { return enabled && gameObject.activeInHierarchy; } }
         public int sortingOrder { get; set; }
         public int sortingLayerID { get; set; }
-        public string sortingLayerName { get; set; } = "Default";
         public Rendering.ShadowCastingMode shadowCastingMode { get; set; } = Rendering.ShadowCastingMode.On;
         public bool receiveShadows { get; set; } = true;
         public Rendering.LightProbeUsage lightProbeUsage { get; set; } = Rendering.LightProbeUsage.BlendProbes;

@@ -14,10 +14,6 @@ namespace UnityEngine.SceneManagement
         internal string sceneName;
         internal int index;
         public string name { get { return sceneName; } }
-        public int buildIndex { get { return index; } }
-        public bool isLoaded { get { return SceneManager.IsLoaded(sceneName); } }
-        public bool IsValid() { return sceneName != null; }
-        public int rootCount { get { return GetRootGameObjects().Length; } }
         public GameObject[] GetRootGameObjects()
         {
             var roots = new List<GameObject>();
@@ -49,11 +45,8 @@ namespace UnityEngine.SceneManagement
             return new Scene { sceneName = name, index = names.IndexOf(name) };
         }
         internal static bool IsLoaded(string name) { return loaded.Contains(name); }
-        public static int sceneCount { get { return loaded.Count; } }
         public static Scene GetActiveScene() { return Make(active); }
         public static Scene GetSceneByName(string name) { return loaded.Contains(name) ? Make(name) : default(Scene); }
-        public static Scene GetSceneAt(int index) { return Make(loaded[index]); }
-        public static bool SetActiveScene(Scene scene) { if (!loaded.Contains(scene.name)) return false; Scene old = GetActiveScene(); active = scene.name; activeSceneChanged?.Invoke(old, scene); return true; }
         public static void MoveGameObjectToScene(GameObject go, Scene scene) { go.sceneName = scene.name; }
 
         static string NameOf(int index) { return index >= 0 && index < names.Count ? names[index] : "Scene" + index; }

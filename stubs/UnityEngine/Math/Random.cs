@@ -71,7 +71,6 @@ namespace UnityEngine
                 return new Vector3(r * (float)Math.Cos(angle), r * (float)Math.Sin(angle), z);
             }
         }
-        public static Vector3 insideUnitSphere => onUnitSphere * (float)Math.Pow(value, 1.0 / 3.0);
         public static Vector2 insideUnitCircle
         {
             get
