@@ -123,7 +123,6 @@ namespace DG.Tweening.Core
         internal T1 startValue;
         internal T2 endValue;
         internal Func<T1, T2, float, T1> evaluate;
-        internal TPlugOptions plugOptions;
 
         internal TweenerCore(DOGetter<T1> getter, DOSetter<T1> setter, T2 endValue, float duration, Func<T1, T2, float, T1> evaluate)
         {

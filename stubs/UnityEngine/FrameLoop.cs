@@ -284,7 +284,6 @@ namespace UnityEngine
         public static float timeScale { get; set; } = 1f;
         public static int frameCount { get; private set; }
         public static float realtimeSinceStartup { get; private set; }
-        internal static float levelLoadTime;
         internal static void Advance(float step)
         {
             frameCount++;

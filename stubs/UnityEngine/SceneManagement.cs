@@ -12,7 +12,6 @@ namespace UnityEngine.SceneManagement
     public struct Scene
     {
         internal string sceneName;
-        internal int index;
         public string name { get { return sceneName; } }
         public GameObject[] GetRootGameObjects()
         {
@@ -42,9 +41,8 @@ namespace UnityEngine.SceneManagement
         static Scene Make(string name)
         {
             if (!names.Contains(name)) names.Add(name);
-            return new Scene { sceneName = name, index = names.IndexOf(name) };
+            return new Scene { sceneName = name };
         }
-        internal static bool IsLoaded(string name) { return loaded.Contains(name); }
         public static Scene GetActiveScene() { return Make(active); }
         public static Scene GetSceneByName(string name) { return loaded.Contains(name) ? Make(name) : default(Scene); }
         public static void MoveGameObjectToScene(GameObject go, Scene scene) { go.sceneName = scene.name; }
@@ -95,7 +93,7 @@ namespace UnityEngine.SceneManagement
                     foreach (string s in loaded.ToArray()) Unload(s);
                 if (!loaded.Contains(p.name)) loaded.Add(p.name);
                 Scene old = GetActiveScene();
-                if (p.mode == LoadSceneMode.Single) { active = p.name; Time.levelLoadTime = Time.time; }
+                if (p.mode == LoadSceneMode.Single) active = p.name;
                 foreach (GameObject go in GameObject.AllLive()) if (go.dontDestroy) go.sceneName = "DontDestroyOnLoad";
                 if (p.mode == LoadSceneMode.Single) activeSceneChanged?.Invoke(old, GetActiveScene());
                 sceneLoaded?.Invoke(Make(p.name), p.mode);
