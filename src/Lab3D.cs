@@ -121,7 +121,6 @@ public static partial class Lab3D
 	//mouseState 的名字：0 空闲 1 左键按住（拿起、拖动、编辑） 2 右键按住 3 右键松开
 	public const int STATE_GRAP = 1;
 	public static class MouseState { public const int MouseNone = 0, Off = 0, MouseUp = 0, MouseDown = 1, MouseHold = 1, SelectGmeObj = 1, EditStart = 1, 用户控制 = 1; }
-	public enum EMouseState { None = 0, MouseLDrag = 1 }
 	//限位类型：0无限制 1常量 2区域
 	public static class LimitType { public const int none = 0, UnLimited = 0, Limited = 2, desk = 2; }
 	public const int limitTypeEqual = 1;

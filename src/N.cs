@@ -1,8 +1,7 @@
 // Names the lab scripts compare against: the layer of an object being dragged (as Lab3D.UpdateLinkTos
-// reads it), the mouse state of a held left button, and the plain link type.
+// reads it) and the plain link type.
 public static class N
 {
     public static class Layer { public const string flying = "Ignore Raycast"; }
-    public static class MouseState { public const int leftDown = 1; }
     public static class ConstValueLab { public const string linkTypeN = "N"; }
 }

@@ -227,7 +227,7 @@ public class ShaBu_072_S : MonoBehaviour
     public void UpdateTransFormForLink()
     {
         //关联物体
-        if (this.gameObject.layer == LayerMask.NameToLayer(N.Layer.flying) && Lab3D.mouseState == N.MouseState.leftDown)
+        if (this.gameObject.layer == LayerMask.NameToLayer(N.Layer.flying) && Lab3D.mouseState == MouseState.MouseDown)
         {
             // While the item is on the flying layer and the left mouse button is down, it does not
             // follow its links.

@@ -44,9 +44,6 @@ public class _RS_MeiTiao_S032 : MonoBehaviour
 
 	private bool isFirstSelected;
 
-	//Lab3D.mouseState 的取值
-	private static class eMouseState { public const int onMouseOneDown = 1; }
-
 	private void Awake()
 	{
 		// The post-increment means the name takes the counter's old value; showName below
@@ -168,7 +165,7 @@ public class _RS_MeiTiao_S032 : MonoBehaviour
 	{
 		// Only on the first drag with the left button held is the rotation zeroed and taken as the
 		// new rotation limit.
-		if (isFirstSelected && base.gameObject.layer == LayerMask.NameToLayer("LabItemCanLink") && Lab3D.mouseState == eMouseState.onMouseOneDown)
+		if (isFirstSelected && base.gameObject.layer == LayerMask.NameToLayer("LabItemCanLink") && Lab3D.mouseState == MouseState.MouseDown)
 		{
 			base.gameObject.transform.eulerAngles = Vector3.zero;
 			labObj.limitMinEulerAngles = base.transform.localEulerAngles;
@@ -400,7 +397,7 @@ public class _RS_MeiTiao_S032 : MonoBehaviour
 			LabObject labObject2 = Lab3D.FindLabObjectByGuid(linkedBy.linkByGuid);
 			// A linked object that is being dragged is left out, so its weight does not load this
 			// one.
-			if (Lab3D.mouseState != eMouseState.onMouseOneDown || labObject2.gmeObj.layer != LayerMask.NameToLayer("LabItemCanLink"))
+			if (Lab3D.mouseState != MouseState.MouseDown || labObject2.gmeObj.layer != LayerMask.NameToLayer("LabItemCanLink"))
 			{
 				labObj.mass += labObject2.mass;
 			}
@@ -408,7 +405,7 @@ public class _RS_MeiTiao_S032 : MonoBehaviour
 		// While this object is being dragged, gravity is turned off, it is put to sleep and its
 		// velocity is cleared. Releasing it restores the saved physics settings but keeps only
 		// vertical velocity.
-		if (base.gameObject.layer == LayerMask.NameToLayer("LabItemCanLink") && Lab3D.mouseState == eMouseState.onMouseOneDown)
+		if (base.gameObject.layer == LayerMask.NameToLayer("LabItemCanLink") && Lab3D.mouseState == MouseState.MouseDown)
 		{
 			if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
 			{
@@ -477,7 +474,7 @@ public class _RS_MeiTiao_S032 : MonoBehaviour
 	{
 		// Links are not enforced while the object is being dragged, so the pointer can move it
 		// freely.
-		if (base.gameObject.layer == LayerMask.NameToLayer("LabItemCanLink") && Lab3D.mouseState == eMouseState.onMouseOneDown)
+		if (base.gameObject.layer == LayerMask.NameToLayer("LabItemCanLink") && Lab3D.mouseState == MouseState.MouseDown)
 		{
 			return;
 		}

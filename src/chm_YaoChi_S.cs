@@ -259,7 +259,7 @@ public class chm_YaoChi_S : MonoBehaviour
         }
 
         //当是鼠标左键拖拽物体时，让药池自适应添加关联物体
-        if (gmeObjMain.layer == LayerMask.NameToLayer("TriggerByAutoLink") && Lab3D.mouseState == (int)Lab3D.EMouseState.MouseLDrag)
+        if (gmeObjMain.layer == LayerMask.NameToLayer("TriggerByAutoLink") && Lab3D.mouseState == MouseState.Dragging)
         {
             if (isFirstChose)
             {
@@ -420,7 +420,7 @@ public class chm_YaoChi_S : MonoBehaviour
         #region 松开鼠标后加药或取药
         // Actions armed while dragging only start once the mouse is released, and each flag is
         // cleared so the action starts just once.
-        if (Lab3D.mouseState == (int)Lab3D.EMouseState.None)
+        if (Lab3D.mouseState == MouseState.None)
         {
             if (isAddYP)
             {
@@ -588,7 +588,7 @@ public class chm_YaoChi_S : MonoBehaviour
             LabObject iLO = Lab3D.FindLabObjectByGuid(iLB.linkByGuid);
             // Linked objects being dragged are left out of the total so the mass does not include
             // them mid-drag.
-            if (Lab3D.mouseState == (int)Lab3D.EMouseState.MouseLDrag && iLO.gmeObj.layer == LayerMask.NameToLayer("TriggerByAutoLink"))
+            if (Lab3D.mouseState == MouseState.Dragging && iLO.gmeObj.layer == LayerMask.NameToLayer("TriggerByAutoLink"))
                 continue;//拖拽中的对象不计入
             labObj.mass += iLO.mass;
         }
@@ -856,7 +856,7 @@ public class chm_YaoChi_S : MonoBehaviour
     public void UpdateTransFormForLink()
     {
         // The transform is not moved by links while the spoon itself is being dragged.
-        if (gmeObjMain.layer == LayerMask.NameToLayer("TriggerByAutoLink") && Lab3D.mouseState == (int)Lab3D.EMouseState.MouseLDrag)
+        if (gmeObjMain.layer == LayerMask.NameToLayer("TriggerByAutoLink") && Lab3D.mouseState == MouseState.Dragging)
             return;//拖拽时不更新
 
         foreach (Lab3D.LinkedTo i in labObj.linkedTos)

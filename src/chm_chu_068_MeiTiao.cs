@@ -170,7 +170,7 @@ public class chm_chu_068_MeiTiao : MonoBehaviour
 	public void UpdateTransFormForLink()
 	{
 		// While the grid layer is being dragged, links do not override the drag position.
-		if (Lab3D.mouseState == (int)GLB.MouseState.DRAGGING && gameObject.layer == LayerMask.NameToLayer("Grid"))
+		if (Lab3D.mouseState == MouseState.Dragging && gameObject.layer == LayerMask.NameToLayer("Grid"))
 			return;
 
 		foreach (Lab3D.LinkedTo lt in labObj.linkedTos)

@@ -165,7 +165,7 @@ public partial class chm_gao_035_S : MonoBehaviour
 
         shuiZhuScale = daoGuanWaterPrefab.transform.localScale;
 
-        Lab3D.mouseState = MOUSE_STATE.NONE_CONTROL;
+        Lab3D.mouseState = MouseState.None;
 
         _MessageTiShi_S._instance.ShowMessage(Lab3D.languagesDic["296"], Lab3D.languagesDic["272"]);
 

@@ -229,7 +229,7 @@ public partial class chm_gao_037_K : MonoBehaviour {
         // A click while on this layer warns unless the piece is held by an object whose name has
         // the given prefix. The layer is then reset so the warning shows only once per
         // click-enable.
-        if (gameObject.layer == LayerMask.NameToLayer(StringTable.Get(2812)) && Lab3D.mouseState == (int)E_SupMouseType.Click) {
+        if (gameObject.layer == LayerMask.NameToLayer(StringTable.Get(2812)) && Lab3D.mouseState == MouseState.MouseDown) {
             if (transform.parent == null || !transform.parent.name.StartsWith(StringTable.Get(18618))) {
                 WaringMessage._instance.ShowWarningMesssage(strHint1, 0, 3);
             }

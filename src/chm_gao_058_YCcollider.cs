@@ -83,7 +83,7 @@ public class chm_gao_058_YCcollider  : MonoBehaviour {
         }
         // The warning appears only on the frame the left button is pressed, not every frame the
         // tube stays in contact.
-        if (Lab3D.mouseState == MouseStates.LEFT_DOWN)
+        if (Lab3D.mouseState == MouseState.MouseDown)
         {
             WaringMessage._instance.ShowWarningMesssage("请先为仪器加入固体",0,3);
         }

@@ -104,7 +104,7 @@ public class chm_gao_119_NieZi : MonoBehaviour {
 		// from the bottle.
 		if(labObj.limitEXType == 0){
 			if(this.gameObject.layer == LayerMask.NameToLayer("layer0")){
-				if(Lab3D.mouseState == MOUSESTATE.PRESS){
+				if(Lab3D.mouseState == MouseState.MouseDown){
 					labObj.limitEXType = 1;
 					canGetChild = true;
 				}
@@ -132,7 +132,7 @@ public class chm_gao_119_NieZi : MonoBehaviour {
 		{
 			GameObject obj = Lab3D.GetRootGameObjectFormChild(hit.collider.gameObject,1);
 			if(child != null && isHaveChild){
-				if(Lab3D.mouseState == MOUSESTATE.RELEASE){
+				if(Lab3D.mouseState == MouseState.None){
 					// The item is placed only on release while a child is held and the hit root's
 					// name starts with "PutTarget".
 					if(obj.name.StartsWith("PutTarget")){
@@ -153,7 +153,7 @@ public class chm_gao_119_NieZi : MonoBehaviour {
 		}
 		// While the tool is pressed on layer0, its rigidbody, if any, is held still; otherwise the
 		// body's stored gravity and kinematic flags return and only vertical velocity is kept.
-		if(this.gameObject.layer == LayerMask.NameToLayer("layer0") && Lab3D.mouseState == MOUSESTATE.PRESS){
+		if(this.gameObject.layer == LayerMask.NameToLayer("layer0") && Lab3D.mouseState == MouseState.MouseDown){
 			if(labObj.gmeObj.GetComponent<Rigidbody>()!= null){
 				labObj.gmeObj.GetComponent<Rigidbody>().useGravity=false;
 				labObj.gmeObj.GetComponent<Rigidbody>().isKinematic=false;
@@ -195,7 +195,7 @@ public class chm_gao_119_NieZi : MonoBehaviour {
     {        
 		// While the tool is being dragged on layer0, links do not move it, so the pointer keeps
 		// control.
-		if(Lab3D.mouseState == MOUSESTATE.PRESS){
+		if(Lab3D.mouseState == MouseState.MouseDown){
 			if(this.gameObject.layer == LayerMask.NameToLayer("layer0")){
 				return;
 			}
