@@ -17,7 +17,7 @@ public class PanelTableLine_S : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        gmePanelAddChemical = GameObject.Find("DevicePanelAddChemical");
+        gmePanelAddChemical = GameObject.Find("添加试剂");
         scriptPanelAddChemical_S = gmePanelAddChemical.GetComponent<_PanelAddChemical_S>();
         // Flattens the row to z = 0 in its parent and keeps its x and y.
         transform.localPosition = new Vector3(transform.localPosition.x, transform.localPosition.y, 0.0f);

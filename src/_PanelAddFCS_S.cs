@@ -173,9 +173,10 @@ public class _PanelAddFCS_S : MonoBehaviour
                 {
                     strChemicalEquation += ChemCommon.all_fcs[i].iReactant[j];
                 }
-                // The trailing "(...)" state suffix is cut off. Each species string must contain
-                // "(", because LastIndexOf returns -1 otherwise and Substring throws.
-                strChemicalEquation += ChemCommon.NormalSymbol_To_UpDownSymbol(ChemCommon.all_fcs[i].strReactant[j].Substring(0, ChemCommon.all_fcs[i].strReactant[j].LastIndexOf("(")));
+                // The trailing state suffix is cut off at the bracket the kernel cuts at. Each
+                // species string must contain it, because LastIndexOf returns -1 otherwise and
+                // Substring throws.
+                strChemicalEquation += ChemCommon.NormalSymbol_To_UpDownSymbol(ChemCommon.all_fcs[i].strReactant[j].Substring(0, ChemCommon.all_fcs[i].strReactant[j].LastIndexOf(StringDecryptor.Decrypt(25760))));
                 if (j < ChemCommon.all_fcs[i].reactantCount - 1)
                 {
                     strChemicalEquation += " + ";
@@ -189,7 +190,7 @@ public class _PanelAddFCS_S : MonoBehaviour
                 {
                     strChemicalEquation += ChemCommon.all_fcs[i].iProduct[j];
                 }
-                strChemicalEquation += ChemCommon.NormalSymbol_To_UpDownSymbol(ChemCommon.all_fcs[i].strProduct[j].Substring(0, ChemCommon.all_fcs[i].strProduct[j].LastIndexOf("(")));
+                strChemicalEquation += ChemCommon.NormalSymbol_To_UpDownSymbol(ChemCommon.all_fcs[i].strProduct[j].Substring(0, ChemCommon.all_fcs[i].strProduct[j].LastIndexOf(StringDecryptor.Decrypt(25760))));
                 // The gas arrow is added only when no reactant is a gas.
                 if (!isExsistG && ChemCommon.all_fcs[i].strProduct[j].EndsWith("(g)"))
                 {

@@ -22,6 +22,7 @@ public class _PanelChemContainerFCS_S : MonoBehaviour
     private ChemContainer chemContainer;
 
     private int FCSCount;
+    private int FCSRowCount;
     private int FCSCountLimit;
 
     private Sprite JianTou;
@@ -75,6 +76,7 @@ public class _PanelChemContainerFCS_S : MonoBehaviour
     {
         // Resets any rotation the panel picked up from its parent when it was spawned.
         transform.localEulerAngles = Vector3.zero;
+        FCSCountLimit = 7;
         // The localized condition strings are cached once here. The condition text is matched
         // against them later in Update.
         strH2OFD = Lab3D.languagesDic["fd_h2o"];
@@ -145,6 +147,20 @@ public class _PanelChemContainerFCS_S : MonoBehaviour
         RTTableContent.sizeDelta = new Vector2(310, 19.5f * FCSCount);
 
         //表格加载
+        // As in the substance viewer, row objects are reused: only the difference between the old
+        // and new row counts is destroyed or created. Rows destroyed this frame (the prefab's
+        // sample row, rows no longer needed) stay at the front until the frame ends, so the rows
+        // are filled from the first one that stays.
+        for (int i = FCSCount; i < FCSRowCount; i++)
+            Destroy(gmeTableContent.transform.GetChild(i - FCSCount).gameObject);
+        for (int i = FCSRowCount; i < FCSCount; i++)
+        {
+            GameObject gmeRow = Instantiate(Resources.Load("Prefab/_RowPanel"), new Vector3(0, 0, 0), Quaternion.identity) as GameObject;
+            gmeRow.transform.SetParent(gmeTableContent.transform);
+            gmeRow.transform.localScale = new Vector3(1f, 1f, 1f);
+        }
+        FCSRowCount = FCSCount;
+        int rowIndex = 0;
 
         for (int i = 0; i < chemContainer.fcs.Count; i++)
         {
@@ -152,10 +168,8 @@ public class _PanelChemContainerFCS_S : MonoBehaviour
 
             if (chemContainer.fcs[i].canBeShow)
             {
-                gmeObj = Instantiate(Resources.Load("Prefab/_RowPanel"), new Vector3(0, 0, 0), Quaternion.identity) as GameObject;
-                gmeObj.transform.SetParent(gmeTableContent.transform);
+                gmeObj = gmeTableContent.transform.GetChild(gmeTableContent.transform.childCount - FCSCount + rowIndex++).gameObject;
                 gmeObj.name = chemContainer.fcs[i].name;
-                gmeObj.transform.localScale = new Vector3(1f, 1f, 1f);
                 
 
                 Text text = Lab3D.GetChildGameObjectStartsWith(gmeObj, "Text").GetComponent<Text>();
@@ -182,14 +196,14 @@ public class _PanelChemContainerFCS_S : MonoBehaviour
 
                     if (j < chemContainer.fcs[i].reactantCount - 1)
                     {
-                        // Every name except "H2" must contain "(", because the text from the last
-                        // "(" onward is cut off. Without it, Substring gets -1 and throws. Only
-                        // the last reactant has no trailing space.
-                        str += chemContainer.fcs[i].strReactant[j] == "H2" ? ChemCommon.NormalSymbol_To_UpDownSymbol("H2") : ChemCommon.NormalSymbol_To_UpDownSymbol(chemContainer.fcs[i].strReactant[j].Substring(0, chemContainer.fcs[i].strReactant[j].LastIndexOf("("))) + " ";
+                        // Every name except "H2" must contain the state bracket the kernel cuts at,
+                        // because the text from the last one onward is cut off. Without it,
+                        // Substring gets -1 and throws. Only the last reactant has no trailing space.
+                        str += chemContainer.fcs[i].strReactant[j] == "H2" ? ChemCommon.NormalSymbol_To_UpDownSymbol("H2") : ChemCommon.NormalSymbol_To_UpDownSymbol(chemContainer.fcs[i].strReactant[j].Substring(0, chemContainer.fcs[i].strReactant[j].LastIndexOf(StringDecryptor.Decrypt(25760)))) + " ";
                     }
                     else
                     {
-                        str += chemContainer.fcs[i].strReactant[j] == "H2" ? ChemCommon.NormalSymbol_To_UpDownSymbol("H2") : ChemCommon.NormalSymbol_To_UpDownSymbol(chemContainer.fcs[i].strReactant[j].Substring(0, chemContainer.fcs[i].strReactant[j].LastIndexOf("(")));
+                        str += chemContainer.fcs[i].strReactant[j] == "H2" ? ChemCommon.NormalSymbol_To_UpDownSymbol("H2") : ChemCommon.NormalSymbol_To_UpDownSymbol(chemContainer.fcs[i].strReactant[j].Substring(0, chemContainer.fcs[i].strReactant[j].LastIndexOf(StringDecryptor.Decrypt(25760))));
                     }
 
                     // Once a "%" entry has been seen, later entries ending in "g" get no
@@ -251,12 +265,12 @@ public class _PanelChemContainerFCS_S : MonoBehaviour
 
                     if (j < chemContainer.fcs[i].productCount - 1)
                     {
-                        // Product names follow the same rule as reactants: each must contain "(".
-                        str += ChemCommon.NormalSymbol_To_UpDownSymbol(chemContainer.fcs[i].strProduct[j].Substring(0, chemContainer.fcs[i].strProduct[j].LastIndexOf("("))) + " ";
+                        // Product names follow the same rule as reactants: each must contain the bracket.
+                        str += ChemCommon.NormalSymbol_To_UpDownSymbol(chemContainer.fcs[i].strProduct[j].Substring(0, chemContainer.fcs[i].strProduct[j].LastIndexOf(StringDecryptor.Decrypt(25760)))) + " ";
                     }
                     else
                     {
-                        str += ChemCommon.NormalSymbol_To_UpDownSymbol(chemContainer.fcs[i].strProduct[j].Substring(0, chemContainer.fcs[i].strProduct[j].LastIndexOf("(")));
+                        str += ChemCommon.NormalSymbol_To_UpDownSymbol(chemContainer.fcs[i].strProduct[j].Substring(0, chemContainer.fcs[i].strProduct[j].LastIndexOf(StringDecryptor.Decrypt(25760))));
                     }
 
                     if (chemContainer.fcs[i].strProduct[j].EndsWith("g"))

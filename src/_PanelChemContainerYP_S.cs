@@ -12,8 +12,8 @@ public class _PanelChemContainerYP_S : MonoBehaviour
     private const string RowTextWuZhiDeLiang = "RowTextWuZhiDeLiang";
 
     // 物态后缀的括号，也用于从符号中截取化学式
-    private const string WuTaiOpen = "WuTaiOpen";
-    private const string WuTaiClose = "WuTaiClose";
+    private static readonly string WuTaiOpen = StringDecryptor.Decrypt(25760);
+    private static readonly string WuTaiClose = StringDecryptor.Decrypt(29126);
 
     // 物态前缀及其在语言字典中的键
     private const string WuTaiPrefix1 = "WuTaiPrefix1";
@@ -34,10 +34,10 @@ public class _PanelChemContainerYP_S : MonoBehaviour
     private const string TitleSeparator = "TitleSeparator";
     private const string LabelSeparator = "LabelSeparator";
     private const string KeyWenDu = "KeyWenDu";
-    private const string WenDuFormat = "WenDuFormat";
+    private const string WenDuFormat = "0.0";
     private const string WenDuUnit = "WenDuUnit";
     private const string KeyYaQiang = "KeyYaQiang";
-    private const string YaQiangFormat = "YaQiangFormat";
+    private const string YaQiangFormat = "0";
     private const string YaQiangUnit = "YaQiangUnit";
 
     // 表格内容
@@ -115,6 +115,7 @@ public class _PanelChemContainerYP_S : MonoBehaviour
     //在第一次执行Update()方法之前被调用
     void Start()
     {
+        YPCountLimit = 7;
         textTitleMingCheng.text = Lab3D.languagesDic["化学名称"];
         textTitleHuaXueShi.text = Lab3D.languagesDic["化学式"];
         textTitleZhiLiang.text = Lab3D.languagesDic["质量"] + "(g)";

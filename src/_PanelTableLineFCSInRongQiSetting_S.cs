@@ -26,7 +26,7 @@ public class _PanelTableLineFCSInRongQiSetting_S : MonoBehaviour{
         do
         {
             // In this mode the settings panel is looked up by name; otherwise gmeRongQiSetting
-            // must be assigned in the Inspector or Start throws.
+            // is the one the settings panel hands on when it builds the row.
             if (Lab3D.showModel == "HidModelOld")
             {
                 do { gmeRongQiSetting = GameObject.Find("PanelRongQiSetting"); } while (false);

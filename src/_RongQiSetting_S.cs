@@ -812,6 +812,7 @@ public class _RongQiSetting_S : MonoBehaviour
 			gameObject.transform.SetParent(gmeTableContentYP.transform);
 			gameObject.transform.localScale = new Vector3(1f, 1f, 1f);
 			gameObject.GetComponent<_PanelTableLineInRongQiSetting_S>().chemContainer = chemContainer;
+			gameObject.GetComponent<_PanelTableLineInRongQiSetting_S>().gmeRongQiSetting = base.gameObject;
 			GameObject gameObject2 = Lab3D.GetChildGameObjectStartsWith(gameObject, "CHILD_YP_Name");
 			GameObject gameObject3 = Lab3D.GetChildGameObjectStartsWith(gameObject, "CHILD_YP_SearchSymbol");
 			GameObject gameObject4 = Lab3D.GetChildGameObjectStartsWith(gameObject, "CHILD_YP_Remark");
@@ -819,9 +820,10 @@ public class _RongQiSetting_S : MonoBehaviour
 			GameObject gameObject6 = Lab3D.GetChildGameObjectStartsWith(gameObject, "CHILD_YP_Value");
 			GameObject gameObject7 = Lab3D.GetChildGameObjectStartsWith(gameObject, "CHILD_YP_mol");
 			gameObject2.GetComponent<Text>().text = chemContainer.yp[i].name;
-			// Symbols carry a state suffix in brackets that is stripped for display. A symbol with
-			// no "(" makes LastIndexOf return -1 and Substring throw.
-			gameObject3.GetComponent<Text>().text = ChemCommon.NormalSymbol_To_UpDownSymbol(chemContainer.yp[i].symbol.Substring(0, chemContainer.yp[i].symbol.LastIndexOf("(")));
+			// Symbols carry a state suffix in brackets that is stripped for display, cut at the
+			// bracket the kernel cuts at. A symbol with no bracket makes LastIndexOf return -1 and
+			// Substring throw.
+			gameObject3.GetComponent<Text>().text = ChemCommon.NormalSymbol_To_UpDownSymbol(chemContainer.yp[i].symbol.Substring(0, chemContainer.yp[i].symbol.LastIndexOf(StringDecryptor.Decrypt(25760))));
 			// The first character of wutai selects the category label. Codes outside the listed
 			// set leave the remark text as it is.
 			if (chemContainer.yp[i].wutai.StartsWith("0"))
@@ -906,6 +908,7 @@ public class _RongQiSetting_S : MonoBehaviour
 			gameObject.transform.SetParent(gmeTableContentFCS.transform);
 			gameObject.transform.localScale = new Vector3(1f, 1f, 1f);
 			gameObject.GetComponent<_PanelTableLineFCSInRongQiSetting_S>().chemContainer = chemContainer;
+			gameObject.GetComponent<_PanelTableLineFCSInRongQiSetting_S>().gmeRongQiSetting = base.gameObject;
 			GameObject gameObject2 = Lab3D.GetChildGameObjectStartsWith(gameObject, "Button");
 			if (ChemCommon.FcsStyle == 2)
 			{
@@ -934,7 +937,7 @@ public class _RongQiSetting_S : MonoBehaviour
 				{
 					text += chemContainer.fcs[i].iReactant[j];
 				}
-				text += ChemCommon.NormalSymbol_To_UpDownSymbol(chemContainer.fcs[i].strReactant[j].Substring(0, chemContainer.fcs[i].strReactant[j].LastIndexOf("(")));
+				text += ChemCommon.NormalSymbol_To_UpDownSymbol(chemContainer.fcs[i].strReactant[j].Substring(0, chemContainer.fcs[i].strReactant[j].LastIndexOf(StringDecryptor.Decrypt(25760))));
 				text += " ";
 				if (j < chemContainer.fcs[i].reactantCount - 1)
 				{
@@ -948,7 +951,7 @@ public class _RongQiSetting_S : MonoBehaviour
 				{
 					text += chemContainer.fcs[i].iProduct[k];
 				}
-				text += ChemCommon.NormalSymbol_To_UpDownSymbol(chemContainer.fcs[i].strProduct[k].Substring(0, chemContainer.fcs[i].strProduct[k].LastIndexOf("(")));
+				text += ChemCommon.NormalSymbol_To_UpDownSymbol(chemContainer.fcs[i].strProduct[k].Substring(0, chemContainer.fcs[i].strProduct[k].LastIndexOf(StringDecryptor.Decrypt(25760))));
 				if (!flag && chemContainer.fcs[i].strProduct[k].EndsWith("(气)"))
 				{
 					text += "↑";
@@ -1029,5 +1032,22 @@ public class _RongQiSetting_S : MonoBehaviour
 
 	public void OnScrollbarH_FCS_Change()
 	{
+	}
+
+	/// <summary>
+	/// The add-chemical panel that AddYP opens calls this after each add; the new substance is
+	/// already in the working copy.
+	/// </summary>
+	public void OnAddChemComed(string sTable)
+	{
+		RefreshYP("添加");
+	}
+
+	/// <summary>
+	/// The add-reaction panel that AddFCS opens calls this after each add.
+	/// </summary>
+	public void SetThisPanelUIRemainingItems(string sState)
+	{
+		RefreshFCS("添加");
 	}
 }

@@ -127,7 +127,7 @@ public class LabPanelsTests
     public void ContainerViewersListTheContentsAndTheReactions()
     {
         LabObjectChem v = Bench();
-        Put(v.chemContainer, Sym("HCl", "aq"), 1f); Put(v.chemContainer, "水", 27.75f);
+        Put(v.chemContainer, Sym("HCl", "aq"), 1f); Put(v.chemContainer, Sym("ZnCl2", "aq"), 2f);
         foreach (string k in new[] { "化学名称", "化学式", "质量", "物质的量", "KeyWenDu", "KeyYaQiang", "fd_h2o", "fd_qgzs", "jqr", "fd_gw", "fd_dj", "fd_fd", "fd_dr", "fd_wd", "fd_nd", "fd_qt", "LookText_5" })
             Lab3D.languagesDic[k] = "L:" + k;
 
@@ -150,16 +150,20 @@ public class LabPanelsTests
         Kid(Kid(fcs, "PanelTable"), "PageSwitch");
         fcs.AddComponent<_PanelChemContainerFCS_S>();
         fcs.SetActive(true);
-        FrameLoop.Step();
+        FrameLoop.Run(3);
 
-        // Rows by amount, most first, with their names; the title and temperature follow the container.
+        // One row per substance, by amount, most first, with name and formula; the title and temperature follow the container.
         Assert.Equal(2, content.transform.childCount);
-        Assert.Equal("水", content.transform.GetChild(0).name);
-        Assert.Equal("水", content.transform.GetChild(0).Find("RowTextMingCheng").GetComponent<Text>().text);
+        Assert.Equal(Sym("ZnCl2", "aq"), content.transform.GetChild(0).name);
+        Assert.Equal("氯化锌", content.transform.GetChild(0).Find("RowTextMingCheng").GetComponent<Text>().text);
+        Assert.Equal("HCl", content.transform.GetChild(1).Find("RowTextHuaXueShi").GetComponent<Text>().text);
         Assert.StartsWith("L:KeyWenDu", yp.transform.Find("TextWenDu").GetComponent<Text>().text);
+        Assert.Contains(v.chemContainer.wendu.ToString("0.0"), yp.transform.Find("TextWenDu").GetComponent<Text>().text);
         Assert.Equal("L:化学名称", s.textTitleMingCheng.text);
-        // The reaction viewer: empty before its first copy of the container, then a row per reaction.
+        // The reaction viewer: empty before its first copy of the container, then one row per reaction.
         Assert.Equal("L:LookText_5", placeholder.text);
+        Assert.Equal(1, fcsContent.transform.childCount);
         Assert.Equal(ChemCommon.all_fcs[0].name, fcsContent.transform.GetChild(0).name);
+        Assert.StartsWith("Zn", fcsContent.transform.GetChild(0).Find("Text").GetComponent<Text>().text);
     }
 }

@@ -231,12 +231,17 @@ public class LabToolsTests
     }
 
     [Fact]
-    public void ContainerSettingsApplyWritesBackAndAnEmptyOrTakenNameIsRefused()
+    public void ContainerSettingsOpenOnAFilledContainerAddByRowClickApplyAndRefuseAnEmptyOrTakenName()
     {
         Lab();
         LabObjectChem beaker = Vessel("ShaoBei1", 100f);
         beaker.chemContainer.isAutoFanYing = true;
         beaker.chemContainer.fanYingSpeed = 1f;
+        string hcl = "HCl" + StringTable.Get(25760) + "aq" + StringTable.Get(29126), zn = "Zn" + StringTable.Get(25760) + "s" + StringTable.Get(29126);
+        string nacl = "NaCl" + StringTable.Get(25760) + "s" + StringTable.Get(29126);
+        beaker.chemContainer.AddYP(zn, 0.5f);
+        beaker.chemContainer.AddYP(hcl, 1f);
+        beaker.chemContainer.fcs.Add(ChemCommon.all_fcs[0]);
         Vessel("ShaoBei2", 100f);
         Lab3D.lastSelectedGmeObjName = "ShaoBei1";
         var dlg = Wire(Add<_RongQiSetting_S>("RongQiSetting"));
@@ -246,6 +251,24 @@ public class LabToolsTests
         Assert.Equal("ShaoBei1", dlg.ShowNameInputField.text);
         Assert.True(dlg.toggleIsAuto.isOn);
         Assert.Equal(1f, dlg.sliderSpeed.value);
+        // The tables: the contents, most first, with their formulas, and the reaction.
+        Transform yp = dlg.gmeTableContentYP.transform;
+        Assert.Equal(new[] { hcl, zn }, new[] { yp.GetChild(0).name, yp.GetChild(1).name });
+        Assert.Equal("HCl", yp.GetChild(0).Find("CHILD_YP_SearchSymbol").GetComponent<Text>().text);
+        Assert.Equal(ChemCommon.all_fcs[0].name, dlg.gmeTableContentFCS.transform.GetChild(0).name);
+
+        // Adding salt by clicking its row in the add panel that the dialog opens: the dialog's table shows it.
+        Lab3D.LabModel = "实验室";
+        new GameObject("UIPanelBase").AddComponent<RectTransform>();
+        dlg.AddYP();
+        FrameLoop.Run(2);
+        GameObject add = GameObject.Find("添加试剂");
+        add.transform.Find("panel_scroll_vertical/table_content/" + nacl).GetComponent<PanelTableLine_S>().OnPointDown();
+        Lab3D.GetChildGameObjectByName(add, "InputFieldTianJiaMol").GetComponent<InputField>().text = "0.1";
+        add.GetComponent<_PanelAddChemical_S>().AddMol();
+        Assert.Equal(3, yp.childCount);
+        Assert.Equal(nacl, yp.GetChild(2).name);
+        Lab3D.LabModel = "";
 
         dlg.ShowNameInputField.text = " Beaker ";
         dlg.textInputField.text = "HCl";
