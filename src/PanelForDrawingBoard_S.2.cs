@@ -7,10 +7,10 @@ public partial class PanelForDrawingBoard_S : MonoBehaviour
 {
     void Update()
     {
-        // Mouse state 1 runs the eraser and returns at the end. A pending panel click is handled
-        // next. State 0 then runs the drawing tools, so only one of the three paths runs in a
-        // frame.
-        if (Lab3D.mouseState == 1)
+        // While the left button is held (mouse state 1) the eraser runs and returns at the end. A
+        // pending panel click is handled next. The drawing tools then run while the button is
+        // held on the paint surface, so only one of the three paths runs in a frame.
+        if (Lab3D.mouseState == 1 && strCreatType == strCreatTypeEraser)
         {
             switch (strCreatType)
             {
@@ -128,23 +128,8 @@ public partial class PanelForDrawingBoard_S : MonoBehaviour
                                                     operateRecorders.Add(operateRecorder);
 
                                                     /*显示图片修改显示*/
-                                                    gmeOverlappedPen = GameObject.Find(StrLabelObject + drawObjs[i].iNumber + StrImagePen);
-                                                    // Stroke pieces are found by name under the object
-                                                    // named StrLabelObject + iNumber + StrImagePen. The
-                                                    // piece index is k / 2, so k = 5 moves the
-                                                    // StrpSkPen2 piece onto the new dot k.
-                                                    gmeOverlappedPen.transform.Find(StrpSkPen + (k) / 2).transform.position = (Vector3)drawObjs[i].penDots[k];
-                                                    // The guard keeps the index at 0 or above. The
-                                                    // segment length is padded by one stroke width and
-                                                    // divided by the panel's lossy x scale to turn a
-                                                    // world length into a local scale.
-                                                    if ((k) / 2 - 1 >= 0)
-                                                        gmeOverlappedPen.transform.Find(StrpPenSeg + ((k) / 2 - 1)).transform.localScale = new Vector3((drawObjs[i].penLengths[(k) / 2 - 1] + fWidthNow) / gmePanelForDrawingBoard_Paint.transform.lossyScale.x, fWidthNow, 1);
-                                                    // The start and end pieces of the next index are
-                                                    // destroyed by their full path names. If no object
-                                                    // has that name, the lookup finds nothing.
-                                                    Destroy(GameObject.Find(StrLabelObject + drawObjs[i].iNumber + StrImagePen + StrpSkPen + ((k) / 2 + 1)));
-                                                    Destroy(GameObject.Find(StrLabelObject + drawObjs[i].iNumber + StrImagePen + StrpEnPen + ((k) / 2 + 1)));
+                                                    // The stroke's pieces are drawn again from its cut record.
+                                                    ReFresh(drawObjs[i]);
 
                                                     break;
                                                 }
@@ -168,8 +153,8 @@ public partial class PanelForDrawingBoard_S : MonoBehaviour
         //选中的功能中有需要显示的图片时，选区外点击生成记录实例，说明已进入新记录生成
         if (isPanelForDrawingBoardMouseDown)
         {
-            // With no records, the count check reads -1 == -1, so isCreated is cleared. It is then
-            // set to true at the end of this block whatever the count.
+            // With no records, the count check reads -1 == -1, so isCreated is cleared. A new
+            // record keeps isCreated false until its first drawing frame has built its pieces.
             if (-1 == drawObjs.Count - 1)
                 isCreated = false;
 
@@ -207,7 +192,6 @@ public partial class PanelForDrawingBoard_S : MonoBehaviour
                     drawObjs[i].gmeParent.transform.SetAsLastSibling();
                 }
             }
-            isCreated = true;
 
             return;
         }
@@ -215,20 +199,19 @@ public partial class PanelForDrawingBoard_S : MonoBehaviour
         // ====================== 鼠标处理 结束 ======================
 
         // ====================== 菜单功能处理 开始 ======================
-        if (Lab3D.mouseState == 0 && drawObjs.Count > 0)
+        if (Lab3D.mouseState == 1 && !Lab3D.isMouseCtrlButton && drawObjs.Count > 0)
         {
             switch (strCreatType)
             {
                 case strCreatTypePen:
                     {
-                        // The first drawing frame of a stroke only creates the parent object and
-                        // the start dot. Segments are added on later frames, once isCreated is
+                        // The first drawing frame of a stroke only adds the start dot to the
+                        // object that the press made. Segments are added on later frames, once isCreated is
                         // true.
                         if (isCreated == false)
                         {
                             //生成节点对应的线段组件
-                            GameObject gmeInkPenFather = new GameObject(StrLabelObject + drawObjs[drawObjs.Count - 1].iNumber);
-                            drawObjs[drawObjs.Count - 1].gmeParent = gmeInkPenFather;
+                            GameObject gmeInkPenFather = drawObjs[drawObjs.Count - 1].gmeParent;
                             vct3MousePosNow = new Vector3(Lab3D.mouseX, Lab3D.mouseY, 0);
                             //图片手写笔写同时生成笔尖图片
                             gmeImagePen.transform.position = vct3MousePosNow;
@@ -363,8 +346,7 @@ public partial class PanelForDrawingBoard_S : MonoBehaviour
                         if (isCreated == false)
                         {
                             //生成节点对应的线段组件
-                            GameObject gmeBrokenLineFather = new GameObject(StrLabelObject + drawObjs[drawObjs.Count - 1].iNumber);
-                            drawObjs[drawObjs.Count - 1].gmeParent = gmeBrokenLineFather;
+                            GameObject gmeBrokenLineFather = drawObjs[drawObjs.Count - 1].gmeParent;
                             vct3MousePosNow = new Vector3(Lab3D.mouseX, Lab3D.mouseY, 0);
                             //图片手写笔写同时生成笔尖图片
                             gmeImageBrokenLine.transform.position = vct3MousePosNow;
@@ -471,8 +453,7 @@ public partial class PanelForDrawingBoard_S : MonoBehaviour
                         if (isCreated == false && drawObjs[drawObjs.Count - 1].penDots.Count != 0 && Lab3D.mouseX != drawObjs[drawObjs.Count - 1].penDots[drawObjs[drawObjs.Count - 1].penDots.Count - 1].x && Lab3D.mouseY != drawObjs[drawObjs.Count - 1].penDots[drawObjs[drawObjs.Count - 1].penDots.Count - 1].y)
                         {
 
-                            GameObject gmeImageTextFather = new GameObject(StrLabelObject + drawObjs[drawObjs.Count - 1].iNumber);
-                            drawObjs[drawObjs.Count - 1].gmeParent = gmeImageTextFather;
+                            GameObject gmeImageTextFather = drawObjs[drawObjs.Count - 1].gmeParent;
 
                             //添加图片组件，仅维持对象类型区分
                             GameObject gmeImageTexts = Instantiate(gmeImageBaseFull);
@@ -503,8 +484,7 @@ public partial class PanelForDrawingBoard_S : MonoBehaviour
                         if (isCreated == false)
                         {
                             //生成节点对应的线段组件
-                            GameObject gmeRectFather = new GameObject(StrLabelObject + drawObjs[drawObjs.Count - 1].iNumber);
-                            drawObjs[drawObjs.Count - 1].gmeParent = gmeRectFather;
+                            GameObject gmeRectFather = drawObjs[drawObjs.Count - 1].gmeParent;
                             Vector2 vct2PS = drawObjs[drawObjs.Count - 1].penDots[drawObjs[drawObjs.Count - 1].penDots.Count - 2];
                             Vector2 vct2PE = drawObjs[drawObjs.Count - 1].penDots[drawObjs[drawObjs.Count - 1].penDots.Count - 1];
 
@@ -560,6 +540,7 @@ public partial class PanelForDrawingBoard_S : MonoBehaviour
                             gmeRectUpp.transform.eulerAngles = new Vector3(0, 0, fAngleZ + 90);
                             gmeRectUpp.GetComponent<Image>().color = colNow;
                             gmeRectUpp.SetActive(true);
+                            isCreated = true;
 
 
                             drawObjs[drawObjs.Count - 1].vct2Start = drawObjs[drawObjs.Count - 1].penDots[0];
@@ -671,6 +652,8 @@ public partial class PanelForDrawingBoard_S : MonoBehaviour
                         }
                         else
                         {
+                            // The ellipse's box runs from the press point to the pointer.
+                            drawObjs[drawObjs.Count - 1].rect = new Rect(vct3MousePosDown.x, vct3MousePosDown.y, Lab3D.mouseX - vct3MousePosDown.x, Lab3D.mouseY - vct3MousePosDown.y);
                             // The ellipse is drawn as one piece per dash period, with the count
                             // from fLengthAll / period. A length of 35 with a period of 10 gives 3
                             // whole periods and a remainder of 0.5.
@@ -708,6 +691,10 @@ public partial class PanelForDrawingBoard_S : MonoBehaviour
                             // The ellipse's dots are generated from the rect centre and half its
                             // width and height, so the rect must be final before this call.
                             CreatEllipsePoints(drawObjs[drawObjs.Count - 1], fEllipsePotsNum, drawObjs[drawObjs.Count - 1].rect.center, drawObjs[drawObjs.Count - 1].rect.width / 2, drawObjs[drawObjs.Count - 1].rect.height / 2);
+                            // Its length is the sum of the generated dots' distances.
+                            drawObjs[drawObjs.Count - 1].fLengthAll = 0;
+                            for (int i = 1; i < drawObjs[drawObjs.Count - 1].penDots.Count; i++)
+                                drawObjs[drawObjs.Count - 1].fLengthAll += Vector2.Distance(drawObjs[drawObjs.Count - 1].penDots[i - 1], drawObjs[drawObjs.Count - 1].penDots[i]);
 
                             drawObjs[drawObjs.Count - 1].vct2Start = drawObjs[drawObjs.Count - 1].penDots[0];
                             // vct2End is the dot halfway through the generated list. With 40 dots
@@ -717,13 +704,13 @@ public partial class PanelForDrawingBoard_S : MonoBehaviour
                         }
                         break;
                     }
+                case "LeftArrow":
                 case strCreatTypeStraightLine:
                     {
                         if (isCreated == false)
                         {
                             //生成节点对应的线段组件
-                            GameObject gmeStraightLineFather = new GameObject(StrLabelObject + drawObjs[drawObjs.Count - 1].iNumber);
-                            drawObjs[drawObjs.Count - 1].gmeParent = gmeStraightLineFather;
+                            GameObject gmeStraightLineFather = drawObjs[drawObjs.Count - 1].gmeParent;
                             Vector2 vct2PS = drawObjs[drawObjs.Count - 1].penDots[drawObjs[drawObjs.Count - 1].penDots.Count - 2];
                             Vector2 vct2PE = drawObjs[drawObjs.Count - 1].penDots[drawObjs[drawObjs.Count - 1].penDots.Count - 1];
                             vct3MousePosNow = new Vector3(Lab3D.mouseX, Lab3D.mouseY, 0);
@@ -831,8 +818,7 @@ public partial class PanelForDrawingBoard_S : MonoBehaviour
                 case strCreatTypeBrokenLineWithWidth:
                     if (isCreated == false)
                     {   //生成节点对应的线段组件
-                        gmeBrokenLineWithWidthFather = new GameObject(StrLabelObject + drawObjs[drawObjs.Count - 1].iNumber);
-                        drawObjs[drawObjs.Count - 1].gmeParent = gmeBrokenLineWithWidthFather;
+                        gmeBrokenLineWithWidthFather = drawObjs[drawObjs.Count - 1].gmeParent;
                         vct3MousePosNow = new Vector3(Lab3D.mouseX, Lab3D.mouseY, 0);
                         //图片手写笔写同时生成笔尖图片
                         gmeImageBrokenLineWithWidth.transform.position = vct3MousePosNow;

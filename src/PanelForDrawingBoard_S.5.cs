@@ -8,6 +8,9 @@ public partial class PanelForDrawingBoard_S : MonoBehaviour
     public void OnPanelForDrawingBoardMouseDown()
     {
         isPanelForDrawingBoardMouseDown = true;
+        vct3MousePosDown = new Vector3(Lab3D.mouseX, Lab3D.mouseY, 0);
+        // A press on the paint surface closes a text box that is still open, as a control button does.
+        FinishTextInput(true);
 
         //创建新的drawObjs，或者创建新的tmpinputfield
         if (strCreatType != "")
@@ -15,11 +18,10 @@ public partial class PanelForDrawingBoard_S : MonoBehaviour
             if (strCreatType != "Text")
             {
                 //创建新的drawobj
-                GameObject gmeNewForTrans = new GameObject("NewForTrans" + iNumber);
+                GameObject gmeNewForTrans = new GameObject(StrLabelObject + iNumber);
 
-                // isCreated is cleared while the entry is being built and set again once the
-                // holder object exists. OnPanelForDrawingBoardMouseUp only records a stroke when
-                // this flag is true.
+                // isCreated stays cleared until the first drawing frame has built the stroke's
+                // pieces. OnPanelForDrawingBoardMouseUp only records a stroke when this flag is true.
                 isCreated = false;
                 //向List（总列表）中新增drawObj
                 var drawObj = new DrawObject();
@@ -38,7 +40,6 @@ public partial class PanelForDrawingBoard_S : MonoBehaviour
                 gmeNewForTrans.transform.SetParent(gmePanelForDrawingBoard_Paint.transform);
                 gmeNewForTrans.transform.localPosition = Vector3.zero;
 
-                isCreated = true;
                 drawObjs[drawObjs.Count - 1].gmeParent = gmeNewForTrans;
                 gmeNewForTrans.transform.localScale = new Vector3(1f, 1f, 1f);
             }
@@ -81,9 +82,6 @@ public partial class PanelForDrawingBoard_S : MonoBehaviour
                 tmpInputField.transform.SetParent(drawObjs[drawObjs.Count - 1].gmeParent.transform);
 
                 tmpInputField.GetComponent<InputField>().ActivateInputField();
-                // FinishTextInput(true) runs only after four frames have passed, not during this
-                // press.
-                StartCoroutine(TestInputField(() => { FinishTextInput(true); }));
                 isCreated = true;
 
                 tmpInputField.GetComponent<InputField>().text = "";
@@ -183,7 +181,6 @@ public partial class PanelForDrawingBoard_S : MonoBehaviour
     //副 画笔
     public void OnButtonPenClick()
     {
-        // Pen and Line both create "Curve" objects. Only strMainButton tells the two tools apart.
         strCreatType = "Curve";
 
         gmePanellSubButtons.SetActive(true);
@@ -207,7 +204,7 @@ public partial class PanelForDrawingBoard_S : MonoBehaviour
     //副 线条（直线）
     public void OnButtonLineClick()
     {
-        strCreatType = "Curve";
+        strCreatType = strCreatTypeStraightLine;
 
         gmePanellSubButtons.SetActive(true);
         gmeImageArrow.SetActive(true);

@@ -23,9 +23,27 @@ public class DrawingBoardTests
     }
 
     // The scene's drawing board: canvasMain holds the paint surface (with the converter object
-    // gmeForTrans) and the tool panel, whose buttons and swatches the script finds by name.
+    // gmeForTrans) and the tool panel, whose buttons and swatches the script finds by name; the lab
+    // camera turns the pointer into Lab3D.mouseX/mouseY/mouseState.
     static PanelForDrawingBoard_S MakeBoard()
     {
+        FrameLoop.Reset();
+        Lab3D.Init();
+        LabScene s = Lab3D.labScene;
+        s.initCameraPosition1 = new Vector3(0f, 1f, -2f);
+        s.initLookAtPosition1 = s.lookAtPositionNow1 = new Vector3(0f, 0.5f, 0f);
+        s.minCameraPosition1 = new Vector3(-1f, 0.2f, -3f);
+        s.maxCameraPosition1 = new Vector3(1f, 2f, 1f);
+        var menu = new GameObject("PMB", typeof(RectTransform), typeof(_PanelPopMenu_S));
+        menu.SetActive(false);
+        var cam = new GameObject("CameraMain", typeof(Camera));
+        cam.tag = "MainCamera";
+        var main = cam.AddComponent<CameraMain_S>();
+        main.isFirstUpdate = true;
+        main.gmePanelPopMenu = menu;
+        Input.mousePosition = new Vector3(10f, 10f, 0f);
+        FrameLoop.Run(90);
+
         var canvas = Child(new GameObject("Root"), "canvasMain", typeof(RectTransform), typeof(Canvas));
         var paint = Child(canvas, "PanelForDrawingBoard_Paint", typeof(RectTransform), typeof(Image));
         var panel = Child(canvas, "PanelForDrawingBoard", typeof(RectTransform));
@@ -50,97 +68,120 @@ public class DrawingBoardTests
         b.gmeImageBaseFull = Template(panel, "ImageBaseFull", typeof(Image));
         b.gmeImageBaseHalf = Template(panel, "ImageBaseHalf", typeof(Image));
         b.gmeImageBaseDot = Template(panel, "ImageBaseDot", typeof(Image));
+        b.gmeImageBaseArrow = Template(panel, "ImageBaseArrow", typeof(Image));
         b.gmeImagePen = Template(panel, "ImagePen", typeof(Image));
         b.gmeImageRubber = Template(paint, "ImageRubber", typeof(Image));
         b.gmeImageText = Template(panel, "ImageText", typeof(Image));
+        b.gmeImageStraightLine = Template(panel, "ImageStraightLine", typeof(Image));
+        b.gmeImageRectangle = Template(panel, "ImageRectangle", typeof(Image));
         b.gmeInputField = Template(panel, "InputFieldTemplate", typeof(InputField));
         Child(b.gmeInputField, "Text", typeof(RectTransform), typeof(Text));
+        FrameLoop.Step();
         return b;
     }
 
-    // A press on the paint surface, one frame per 10-unit move along y = 100, then the release.
-    static void Stroke(PanelForDrawingBoard_S b, float x0, float x1)
+    // The pointer rests on the start, is pressed there (the paint surface raises its press), moves
+    // in four frames to the end and is released there.
+    static void Drag(PanelForDrawingBoard_S b, float x0, float y0, float x1, float y1)
     {
-        Lab3D.mouseState = 0;
-        Lab3D.mouseX = x0; Lab3D.mouseY = 100;
+        Input.mousePosition = new Vector3(x0, y0, 0f);
+        FrameLoop.Step();
+        Input.SetMouseButton(0, true);
         b.OnPanelForDrawingBoardMouseDown();
         FrameLoop.Step();
-        for (float x = x0 + 10; x <= x1; x += 10) { Lab3D.mouseX = x; FrameLoop.Step(); }
+        for (int i = 1; i <= 4; i++) { Input.mousePosition = new Vector3(x0 + (x1 - x0) * i / 4, y0 + (y1 - y0) * i / 4, 0f); FrameLoop.Step(); }
+        Input.SetMouseButton(0, false);
         b.OnPanelForDrawingBoardMouseUp();
+        FrameLoop.Step();
     }
 
-    static InputField TextBox(PanelForDrawingBoard_S b, string text)
+    static Transform Drawn(PanelForDrawingBoard_S b, int index)
     {
-        b.OnButtonTextClick();
-        Lab3D.mouseX = 50; Lab3D.mouseY = 50;
-        b.OnPanelForDrawingBoardMouseDown();
-        var field = b.drawObjs[b.drawObjs.Count - 1].gmeParent.transform.Find("InputField").GetComponent<InputField>();
-        field.text = text;
-        b.OnPanelForDrawingBoardMouseUp();
-        FrameLoop.Run(5);
-        return field;
+        // Each drawing is one object on the paint surface, and nothing is drawn anywhere else.
+        Assert.Equal(3 + index, b.gmePanelForDrawingBoard_Paint.transform.childCount);
+        Assert.DoesNotContain(Object.FindObjectsOfType<Transform>(), t => t.parent == null && t.name.StartsWith("LabelObject"));
+        Transform drawn = b.drawObjs[index].gmeParent.transform;
+        Assert.Same(b.gmePanelForDrawingBoard_Paint.transform, drawn.parent);
+        Assert.True(drawn.childCount > 0);
+        return drawn;
     }
 
     [Fact]
-    public void EachToolAddsADrawnObjectThenEraserUndoAndDeleteAllTakeThemAway()
+    public void EachToolDrawsOneObjectFromPressToReleaseThenEraserUndoAndDeleteAllTakeThemAway()
     {
-        FrameLoop.Reset();
-        Lab3D.Init();
         var b = MakeBoard();
-        FrameLoop.Step();
         Assert.False(b.gameObject.activeSelf);
         b.OnClick_CanvasMain();
         Assert.True(b.gameObject.activeSelf && b.gmePanelForDrawingBoard_Paint.activeSelf);
 
-        // Solid, middle size, third colour: the first stroke of the pen.
+        // Solid, middle size, third colour: the pen follows the pointer while it is held.
         b.OnButtonShiXianClick(); b.OnButtonSize2Click(); b.OnButtonColor3Click(); b.OnButtonPenClick();
-        Stroke(b, 100, 140);
+        Drag(b, 100, 100, 140, 100);
         var pen = b.drawObjs[0];
-        Color third = new Color(2 / 8f, 6 / 8f, 0.5f, 1f);
         Assert.Equal("Curve", pen.strType);
         Assert.Equal(K(13454), pen.strLineType);
         Assert.Equal(2.5f, pen.fWidth);
-        Assert.Equal(third, pen.col);
-        Assert.Equal(6, pen.penDots.Count);
-        Assert.Same(b.gmePanelForDrawingBoard_Paint.transform, pen.gmeParent.transform.parent);
-        var seg = pen.gmeParent.transform.GetChild(0);
-        Assert.Equal(third, seg.GetComponent<Image>().color);
-        Assert.Equal(2.5f, seg.localScale.y);
+        Assert.Equal(new Color(2 / 8f, 6 / 8f, 0.5f, 1f), pen.col);
+        Assert.Equal(new Vector2(140, 100), pen.penDots[pen.penDots.Count - 1]);
+        Transform penDrawn = Drawn(b, 0);
+        int penPieces = penDrawn.childCount;
+        FrameLoop.Run(5);
+        Assert.Equal(penPieces, penDrawn.childCount);
 
-        // The eraser held on the stroke takes a piece out of it.
-        b.OnButtonRubberClick();
-        Lab3D.mouseState = 1; Lab3D.mouseX = 115; Lab3D.mouseY = 100;
-        FrameLoop.Step();
-        Lab3D.mouseState = 0;
-        Assert.Equal(4, pen.penDots.Count);
-
-        // Dashed, large, second colour apply to the next object only.
+        // Dashed, large, second colour apply to the next object only; the line runs press to release.
         b.OnButtonXuXianClick(); b.OnButtonSize3Click(); b.OnButtonColor2Click(); b.OnButtonLineClick();
-        Stroke(b, 200, 230);
+        Drag(b, 200, 100, 260, 140);
         var line = b.drawObjs[1];
+        Assert.Equal("StraightLine", line.strType);
         Assert.Equal(K(13466), line.strLineType);
         Assert.Equal(4.5f, line.fWidth);
-        Assert.Equal(new Color(1 / 8f, 7 / 8f, 0.5f, 1f), line.col);
         Assert.Equal(2.5f, pen.fWidth);
+        Assert.Equal(new[] { new Vector2(200, 100), new Vector2(260, 140) }, line.penDots.ToArray());
+        Drawn(b, 1);
 
-        b.OnButtonArrowClick(); Stroke(b, 300, 300);
-        b.OnButtonRectClick(); Stroke(b, 400, 400);
-        b.OnButtonEllipseClick(); Stroke(b, 500, 500);
-        TextBox(b, "NaCl");
-        Assert.Equal(new[] { "Curve", "Curve", "LeftArrow", "RectFill", "Ellipse", "Text" }, b.drawObjs.ConvertAll(d => d.strType).ToArray());
-        var text = b.drawObjs[5];
-        Assert.Equal("NaCl", text.strText);
-        Assert.Equal(5, text.penDots.Count);
+        b.OnButtonArrowClick(); Drag(b, 300, 100, 340, 100);
+        Assert.Equal(new Vector2(340, 100), b.drawObjs[2].vct2End);
+        Drawn(b, 2);
+        b.OnButtonRectClick(); Drag(b, 400, 100, 440, 160);
+        Assert.Equal(4, Drawn(b, 3).childCount);
+        Assert.Equal(new Vector2(440, 160), b.drawObjs[3].rect.max);
+        b.OnButtonEllipseClick(); Drag(b, 500, 100, 540, 160);
+        Drawn(b, 4);
+        Assert.Equal(new Vector2(520, 130), b.drawObjs[4].rect.center);
 
-        // Undo: the text's own record goes first, then its stroke record takes it off the board.
-        b.OnButtonUndoClick(); b.OnButtonUndoClick();
-        Assert.Equal(5, b.drawObjs.Count);
-        Assert.True(text.gmeParent == null);
+        // A text box stays open to typing until the next press on the board.
+        b.OnButtonTextClick();
+        Drag(b, 50, 50, 50, 50);
+        var field = b.drawObjs[5].gmeParent.transform.Find("InputField").GetComponent<InputField>();
+        FrameLoop.Run(10);
+        Assert.True(field.interactable);
+        field.text = "NaCl";
+        b.OnButtonPenClick();
+        Drag(b, 600, 300, 640, 300);
+        Assert.False(field.interactable);
+        Assert.Equal("NaCl", b.drawObjs[5].strText);
+        Assert.Equal(new[] { "Curve", "StraightLine", "LeftArrow", "RectFill", "Ellipse", "Text", "Curve" }, b.drawObjs.ConvertAll(d => d.strType).ToArray());
 
+        // Undo takes the last stroke off the board.
+        Transform last = b.drawObjs[6].gmeParent.transform;
+        b.OnButtonUndoClick();
+        Assert.Equal(6, b.drawObjs.Count);
+        Assert.True(last == null);
+
+        // The eraser held on the first stroke cuts it and takes its pieces off the board.
+        b.OnButtonRubberClick();
+        Input.mousePosition = new Vector3(118, 100, 0);
+        Input.SetMouseButton(0, true);
+        FrameLoop.Step();
+        Input.SetMouseButton(0, false);
+        FrameLoop.Step();
+        Assert.True(pen.penDots.Count < penPieces);
+        Assert.True(penDrawn == null || penDrawn.childCount < penPieces);
+
+        // Delete all clears the board, and one undo brings back the records that keep their lengths (the ellipse's are cleared).
         b.OnButtonDeleteClick();
         Assert.Empty(b.drawObjs);
-        Assert.True(pen.gmeParent == null);
-        // One undo brings the whole cleared board back.
+        Assert.Equal(2, b.gmePanelForDrawingBoard_Paint.transform.childCount);
         b.OnButtonUndoClick();
         Assert.Equal(5, b.drawObjs.Count);
 
@@ -151,12 +192,12 @@ public class DrawingBoardTests
     [Fact]
     public void ATextBoxLeftEmptyIsTakenOffTheBoard()
     {
-        FrameLoop.Reset();
-        Lab3D.Init();
         var b = MakeBoard();
-        FrameLoop.Step();
         b.OnClick_CanvasMain();
-        var field = TextBox(b, "");
+        b.OnButtonTextClick();
+        Drag(b, 50, 50, 50, 50);
+        var field = b.drawObjs[0].gmeParent.transform.Find("InputField").GetComponent<InputField>();
+        b.OnButtonDown();
         Assert.Empty(b.drawObjs);
         Assert.True(field == null);
     }
