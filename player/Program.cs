@@ -1,7 +1,9 @@
 // The start: plays Unity's part and no more. It puts in place the objects that the boot script's
 // own fields and the Find calls on its path name, as the boot scene would hold them, then runs
-// frames at about 60 a second until Application.Quit or Ctrl-C, printing the log.
+// frames at about 60 a second until Application.Quit or Ctrl-C, printing the log and, as the plain
+// stand-in for drawing, the text of each UI Text in an active canvas when it first shows or changes.
 using System;
+using System.Collections.Generic;
 using System.Threading;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -23,6 +25,10 @@ namespace Player
             text.transform.SetParent(canvasMain.transform, false);
             var background = new GameObject("panel_Background", typeof(RectTransform), typeof(Image));
             background.transform.SetParent(canvasMain.transform, false);
+            var jiaMiPanel = new GameObject("jiaMiPanel", typeof(RectTransform), typeof(Image));
+            jiaMiPanel.transform.SetParent(canvasMain.transform, false);
+            var quit = new GameObject("quit", typeof(RectTransform), typeof(Image), typeof(Button));
+            quit.transform.SetParent(jiaMiPanel.transform, false);
 
             var boot = new GameObject("BeforeStart");
             boot.SetActive(false);
@@ -35,14 +41,29 @@ namespace Player
             return script;
         }
 
+        /// <summary>Prints the text of each Text in an active canvas that shows for the first time or has changed.</summary>
+        static void Draw(Dictionary<Text, string> shown)
+        {
+            foreach (Text text in UnityEngine.Object.FindObjectsOfType<Text>())
+            {
+                Canvas canvas = text.GetComponentInParent<Canvas>();
+                if (canvas == null || !canvas.isActiveAndEnabled || text.text == "") continue;
+                if (shown.TryGetValue(text, out string was) && was == text.text) continue;
+                shown[text] = text.text;
+                Console.WriteLine(text.text);
+            }
+        }
+
         public static void Main(string[] args)
         {
             bool stop = false;
             Console.CancelKeyPress += (s, e) => { e.Cancel = true; stop = true; };
             LayBootScene();
+            var shown = new Dictionary<Text, string>();
             while (!stop && !FrameLoop.QuitRequested)
             {
                 FrameLoop.Step();
+                Draw(shown);
                 Thread.Sleep(16);
             }
             FrameLoop.SendApplicationQuit();

@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
@@ -21,5 +22,8 @@ public class StartTests
         Assert.Equal(GameObject.Find("CanvasForm").transform, box.transform.parent);
         Assert.Equal(scene, SceneManager.GetActiveScene().name);
         Assert.False(GameObject.Find("panel_Background"));
+
+        GameObject.Find("jiaMiPanel/quit").GetComponent<Button>().OnPointerClick(new PointerEventData(null));
+        Assert.True(FrameLoop.QuitRequested);
     }
 }
