@@ -36,7 +36,7 @@ public partial class CameraMain_S : MonoBehaviour
 
     private GameObject TCControlPlane;
     private GameObject gmeCanvasHomeTongBu;
-    private GameObject gmeCanvas;
+    public GameObject gmeCanvas;
     private GameObject gme_CanvasMain;
     private GameObject gme_CanvasMain_VR;
     private GameObject gme_CanvasNotes;

@@ -278,8 +278,8 @@ public class RunChemLab_S : MonoBehaviour
     {
         strCurrentFileName = "";
         // TubeBox_A is detached from the camera first, so destroying scene objects below cannot
-        // take the camera with it.
-        GameObject.Find("Main Camera_New/TubeBox_A").transform.SetParent(null);
+        // take the camera with it; a later clear finds it where the first one left it.
+        GameObject.Find("TubeBox_A").transform.SetParent(null);
         ChemCommon.chemDiscoveryNotes.Init();
 
         // The named helper objects are looked up again on every pass. After the first pass Find
@@ -506,13 +506,13 @@ public class RunChemLab_S : MonoBehaviour
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public void SaveAsToFile()
     {
-        Lab3D.ShowMessageBox("此版暂时没有保存文件功能", "保存", MessageBoxButton.OK, null);
+        Lab3D.ShowMessageBox("保存", "此版暂时没有保存文件功能", MessageBoxButton.OK, null);
     }
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public void SaveToFile()
     {
-        Lab3D.ShowMessageBox("此版暂时没有保存文件功能", "保存", MessageBoxButton.OK, null);
+        Lab3D.ShowMessageBox("保存", "此版暂时没有保存文件功能", MessageBoxButton.OK, null);
     }
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

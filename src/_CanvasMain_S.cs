@@ -339,7 +339,7 @@ public class _CanvasMain_S : MonoBehaviour {
 		if (!isModuleOpened) {
 			return;
 		}
-		Lab3D.showModel = "3D";
+		Lab3D.showModel = "2D";
 
 		isSettingShowModelDown = false;
 		gmePanelShowModels.SetActive (false);
@@ -353,7 +353,6 @@ public class _CanvasMain_S : MonoBehaviour {
 			return;
 		}
 
-		// The real 3D choice sets the same mode value as the normal view.
 		Lab3D.showModel = "3D";
 
 		isSettingShowModelDown = false;

@@ -69,7 +69,8 @@ public class LabToolsTests
     {
         Lab();
         Vessel("ShaoBei1", 100f);
-        new GameObject("_CameraMain_").AddComponent<CameraMain_S>();
+        var camera = new GameObject("_CameraMain_", typeof(Camera)).AddComponent<CameraMain_S>();
+        camera.gmeCanvas = new GameObject("Canvas_Main", typeof(RectTransform), typeof(Canvas), typeof(GraphicRaycaster));
         var bar = Add<_CanvasMain_S>("CanvasMain");
         foreach (string n in new[] { "CameraLock", "CameraLockUnlocked", "CameraLockLocked", "CIFQJ" })
         {
@@ -89,8 +90,11 @@ public class LabToolsTests
         bar.SetShowModel_MixA();
         Assert.Equal("MixA", Lab3D.showModel);
         Assert.False(bar.gmePanelShowModels.activeSelf);
+        bar.SetShowModel_VR();
+        Assert.Equal(RenderMode.WorldSpace, camera.gmeCanvas.GetComponent<Canvas>().renderMode);
+        Assert.Equal("VR", CameraMain_S.NowShowModel);
         bar.SetShowModel_Normal();
-        Assert.Equal("3D", Lab3D.showModel);
+        Assert.Equal("2D", CameraMain_S.NowShowModel);
 
         bar.OnCameraLockClick();
         Assert.True(Lab3D.isCameraLocked);
@@ -106,6 +110,8 @@ public class LabToolsTests
         Assert.True(box.activeSelf);
 
         ChemCommon.chemDiscoveryNotes.strTitle = "old";
+        bar.OnFileClick();
+        bar.OnFileNewClick();
         bar.OnFileClick();
         bar.OnFileNewClick();
         Assert.Empty(Lab3D.labObjs);
@@ -155,6 +161,8 @@ public class LabToolsTests
 
         WinDll.ChooseFile(path);
         run.LoadFromFile();
+        WinDll.ChooseFile(path);
+        run.LoadFromFile();
         Assert.Equal(2, Lab3D.labObjs.Count);
         Assert.Equal("Zinc and acid", ChemCommon.chemDiscoveryNotes.strTitle);
         Assert.Equal("scene1", Lab3D.currentSceneName);
@@ -174,11 +182,11 @@ public class LabToolsTests
 
         // This edition cannot save: Save and Save As only say so.
         run.SaveToFile();
-        Assert.Equal("此版暂时没有保存文件功能", MessageBoxText("Title").text);
-        Assert.Equal("保存", MessageBoxText("Message").text);
+        Assert.Equal("保存", MessageBoxText("Title").text);
+        Assert.Equal("此版暂时没有保存文件功能", MessageBoxText("Message").text);
         UnityEngine.Object.DestroyImmediate(GameObject.Find("CanvasMessageBox(Clone)"));
         run.SaveAsToFile();
-        Assert.Equal("此版暂时没有保存文件功能", MessageBoxText("Title").text);
+        Assert.Equal("保存", MessageBoxText("Title").text);
         File.Delete(path);
     }
 
