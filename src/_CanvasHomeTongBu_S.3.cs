@@ -17,7 +17,7 @@ public partial class _CanvasHomeTongBu_S : MonoBehaviour
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	public void OnHuaXueYuJiShuDown()
 	{
-		Chm_Chu_Labs.currentNode = "string_9786";
+		Chm_Chu_Labs.currentNode = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(9786);
 		// Must run before the orange is applied, because it resets every topic button, this one
 		// included, to the default colours.
 		AllZhiShiDianInitColor();
@@ -55,7 +55,7 @@ public partial class _CanvasHomeTongBu_S : MonoBehaviour
 		GameObject gameObject = Lab3D.GetChildGameObjectStartsWith(gmeButtonHuaXueYuJiShu, "string_10026");
 		// The label of the current topic is left as it is on leave, so the selected topic keeps
 		// its highlighted text.
-		if (Chm_Chu_Labs.currentNode != "string_9786")
+		if (Chm_Chu_Labs.currentNode != vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(9786))
 		{
 			gameObject.GetComponent<Text>().color = new Color(0.6039216f, 0.6039216f, 0.6039216f);
 		}
@@ -64,7 +64,7 @@ public partial class _CanvasHomeTongBu_S : MonoBehaviour
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	public void OnHuaXueYuShengHuoDown()
 	{
-		Chm_Chu_Labs.currentNode = "string_9800";
+		Chm_Chu_Labs.currentNode = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(9800);
 		AllZhiShiDianInitColor();
 		ColorBlock colors = gmeButtonHuaXueYuShengHuo.GetComponent<Button>().colors;
 		colors.normalColor = Lab3D.colorOrange;
@@ -94,7 +94,7 @@ public partial class _CanvasHomeTongBu_S : MonoBehaviour
 	public void OnHuaXueYuShengHuoExit()
 	{
 		GameObject gameObject = Lab3D.GetChildGameObjectStartsWith(gmeButtonHuaXueYuShengHuo, "string_10026");
-		if (Chm_Chu_Labs.currentNode != "string_9800")
+		if (Chm_Chu_Labs.currentNode != vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(9800))
 		{
 			gameObject.GetComponent<Text>().color = new Color(0.6039216f, 0.6039216f, 0.6039216f);
 		}

@@ -144,27 +144,27 @@ public partial class _CanvasHomeTongBu_S : MonoBehaviour
             OnQuanBuEnter();
             OnQuanBuDown();
         }
-        else if (Chm_Chu_Labs.currentNode == "力学")
+        else if (Chm_Chu_Labs.currentNode == "理学")
         {
             OnLiXueEnter();
             OnLiXueDown();
         }
-        else if (Chm_Chu_Labs.currentNode == "能量")
+        else if (Chm_Chu_Labs.currentNode == "化学基础概念")
         {
             OnNengLiangEnter();
             OnNengLiangDown();
         }
-        else if (Chm_Chu_Labs.currentNode == "光学")
+        else if (Chm_Chu_Labs.currentNode == "中药的物质基础")
         {
             OnGuangXueEnter();
             OnGuangXueDown();
         }
-        else if (Chm_Chu_Labs.currentNode == "电学")
+        else if (Chm_Chu_Labs.currentNode == "物质结构与性质")
         {
             OnDianXueEnter();
             OnDianXueDown();
         }
-        else if (Chm_Chu_Labs.currentNode == "生现象")
+        else if (Chm_Chu_Labs.currentNode == "化学反应原理")
         {
             OnShengXianXiangEnter();
             OnShengXianXiangDown();
@@ -174,12 +174,12 @@ public partial class _CanvasHomeTongBu_S : MonoBehaviour
             OnYouJiHuaXueJiChuEnter();
             OnYouJiHuaXueJiChuDown();
         }
-        else if (Chm_Chu_Labs.currentNode == "化学与技术")
+        else if (Chm_Chu_Labs.currentNode == vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(9786))
         {
             OnHuaXueYuJiShuEnter();
             OnHuaXueYuJiShuDown();
         }
-        else if (Chm_Chu_Labs.currentNode == "化学与生活")
+        else if (Chm_Chu_Labs.currentNode == vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(9800))
         {
             OnHuaXueYuShengHuoEnter();
             OnHuaXueYuShengHuoDown();

@@ -204,6 +204,12 @@ public class HomeTests
         Assert.NotEqual(names[2], Active);
         FrameLoop.RunSeconds(2f);
         Assert.Equal(names[2], Active);
+
+        // Back from the lab, the list reopens on the topic chosen.
+        s = LayCurriculum();
+        FrameLoop.Step();
+        Assert.Equal(Lab3D.colorOrange, s.gmeButtonHuaXueShiYan.GetComponent<Button>().colors.normalColor);
+        Assert.Equal("gmeButtonHuaXueShiYan", s.gmePanelItemsTitleText.GetComponent<Text>().text);
     }
 
     [Fact]
