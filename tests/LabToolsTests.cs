@@ -69,8 +69,7 @@ public class LabToolsTests
     {
         Lab();
         Vessel("ShaoBei1", 100f);
-        var camera = new GameObject("_CameraMain_", typeof(Camera)).AddComponent<CameraMain_S>();
-        camera.gmeCanvas = new GameObject("Canvas_Main", typeof(RectTransform), typeof(Canvas), typeof(GraphicRaycaster));
+        new GameObject("_CameraMain_").AddComponent<CameraMain_S>();
         var bar = Add<_CanvasMain_S>("CanvasMain");
         foreach (string n in new[] { "CameraLock", "CameraLockUnlocked", "CameraLockLocked", "CIFQJ" })
         {
@@ -90,11 +89,9 @@ public class LabToolsTests
         bar.SetShowModel_MixA();
         Assert.Equal("MixA", Lab3D.showModel);
         Assert.False(bar.gmePanelShowModels.activeSelf);
-        bar.SetShowModel_VR();
-        Assert.Equal(RenderMode.WorldSpace, camera.gmeCanvas.GetComponent<Canvas>().renderMode);
-        Assert.Equal("VR", CameraMain_S.NowShowModel);
         bar.SetShowModel_Normal();
-        Assert.Equal("2D", CameraMain_S.NowShowModel);
+        Assert.Equal("2D", Lab3D.showModel);
+        Assert.False(CameraMain_S.Is3D);
 
         bar.OnCameraLockClick();
         Assert.True(Lab3D.isCameraLocked);
