@@ -23,7 +23,7 @@ public class LimitMultiWindow : MonoBehaviour
         string path = Application.dataPath;
         int index = path.LastIndexOf(@"/");
         string gameName = path.Substring(index + 1, path.Length - index - 1);
-        string gamePath = gameName.Substring(0, gameName.LastIndexOf("."));
+        string gamePath = gameName.Substring(0, gameName.LastIndexOf("_"));
 
         if (exeName != gamePath)
         {

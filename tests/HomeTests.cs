@@ -230,25 +230,20 @@ public class HomeTests
         Assert.Equal("", Active); // LoadingPage.cs names the scene "".
     }
 
-    // The data folder's name ("Assets" here, "<exe>_Data" in a Windows player) has no extension,
-    // so Virfy fails at the name before it compares it or looks at the processes.
+    // The program here is Tests.dll, whose data folder is Tests_Data: a copy named so runs on,
+    // a copy under another name quits. No process is named Tests, so none is killed.
     [Fact]
-    public void SingleInstanceCheckFailsOnTheDataFolderNameAndNeitherQuitsNorKills()
+    public void SingleInstanceCheckQuitsACopyWhoseDataFolderNamesAnotherProgram()
     {
-        FrameLoop.Reset();
-        string logged = null;
-        Application.LogCallback log = (text, stack, type) => { if (type == LogType.Exception) logged = text; };
-        Application.logMessageReceived += log;
-        try
+        foreach (string exe in new[] { "Tests", "Other" })
         {
+            FrameLoop.Reset();
             var gme = new GameObject("LimitMultiWindow");
             gme.SetActive(false);
-            gme.AddComponent<LimitMultiWindow>().exeName = "Program";
+            gme.AddComponent<LimitMultiWindow>().exeName = exe;
             gme.SetActive(true);
             FrameLoop.Step();
+            Assert.Equal(exe == "Other", FrameLoop.QuitRequested);
         }
-        finally { Application.logMessageReceived -= log; }
-        Assert.Contains("ArgumentOutOfRange", logged);
-        Assert.False(FrameLoop.QuitRequested);
     }
 }

@@ -10,13 +10,9 @@ public class MiscTests
     {
         FrameLoop.Reset();
         Chm_Chu_Labs.init();
-        // The install's StreamingAssets folders: beside the data folder (settings) and inside it (demo list).
-        string data = Application.dataPath;
-        string settings = data.Substring(0, data.LastIndexOf('/')) + "/StreamingAssets/typeandEye.txt";
-        Directory.CreateDirectory(Path.GetDirectoryName(settings));
-        Directory.CreateDirectory(data + "/StreamingAssets");
-        File.Delete(settings);
-        Lab3D.typeOf3D = "QuadBuffer"; Lab3D.EyeDis = 0.024f; Lab3D.ChangeLR = -1;
+        // A first run: the data folder as the install holds it, empty.
+        Directory.Delete(Application.dataPath, true);
+        string settings = Application.streamingAssetsPath + "/typeandEye.txt";
 
         new GameObject("Config3D").AddComponent<ConfigOf3D>();
         FrameLoop.RunSeconds(0.3f);
@@ -29,7 +25,7 @@ public class MiscTests
         Assert.Equal(1, Lab3D.ChangeLR);
         var demos = Chm_Chu_Labs.strLabName.Where((name, i) => Chm_Chu_Labs.isDemo[i]).ToArray();
         Assert.NotEmpty(demos);
-        Assert.Equal(demos, File.ReadAllLines(data + "/StreamingAssets/DemoLabs.txt"));
+        Assert.Equal(demos, File.ReadAllLines(Application.streamingAssetsPath + "/DemoLabs.txt"));
 
         // A later start reads the changed file.
         FrameLoop.Reset();

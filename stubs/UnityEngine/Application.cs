@@ -1,7 +1,9 @@
 // Stand-in for UnityEngine.Application, Debug, PlayerPrefs, Screen, Cursor and Input (Unity
-// engine). Paths are folders under one data folder (PROGRAM_DATA_DIR, else "Data" beside the
-// program); PlayerPrefs are kept in a file there. Debug writes to the console. Input has no
-// device: nothing is pressed and the pointer rests, unless a test's own call sets them.
+// engine). Paths follow a Unity player's install, created as it holds them: dataPath is
+// <folder of the program>/<program>_Data, streamingAssetsPath is dataPath + "/StreamingAssets";
+// persistentDataPath is "Persistent" beside the data folder, and PlayerPrefs are kept in a file
+// there. Debug writes to the console. Input has no device: nothing is pressed and the pointer
+// rests, unless a test's own call sets them.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -18,23 +20,11 @@ namespace UnityEngine
         public static event LogCallback logMessageReceived;
         internal static void RaiseLog(string text, string stack, LogType type) { logMessageReceived?.Invoke(text, stack, type); }
 
-        static string root;
-        static string Root
-        {
-            get
-            {
-                if (root == null)
-                {
-                    root = Environment.GetEnvironmentVariable("PROGRAM_DATA_DIR");
-                    if (string.IsNullOrEmpty(root)) root = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data");
-                }
-                return root;
-            }
-        }
-        static string Folder(string name) { string p = Path.Combine(Root, name); Directory.CreateDirectory(p); return p.Replace('\\', '/'); }
-        public static string dataPath { get { return Folder("Assets"); } }
+        static string Folder(string name) { string p = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, name); Directory.CreateDirectory(p); return p.Replace('\\', '/'); }
+        static string Program { get { return Path.GetFileNameWithoutExtension(AppDomain.CurrentDomain.FriendlyName); } }
+        public static string dataPath { get { Folder(Program + "_Data/StreamingAssets"); return Folder(Program + "_Data"); } }
         public static string persistentDataPath { get { return Folder("Persistent"); } }
-        public static string streamingAssetsPath { get { return Folder("StreamingAssets"); } }
+        public static string streamingAssetsPath { get { return Folder(Program + "_Data/StreamingAssets"); } }
 
         public static bool isPlaying { get { return true; } }
         public static bool isFocused { get { return true; } }
