@@ -13,8 +13,8 @@ using System.Globalization;
 
 public class SellaViaHomeServer_S : MonoBehaviour
 {   
-    private string strIP;
-    private string strPort;
+    public string strIP;
+    public string strPort;
 
     private Socket clientSocket;
     private IPAddress ip;

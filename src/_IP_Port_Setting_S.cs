@@ -30,9 +30,7 @@ public class _IP_Port_Setting_S : MonoBehaviour
         StreamWriter sw = null;
         try
         {
-            // OpenOrCreate does not truncate, so a shorter address can leave trailing text from
-            // the old file.
-            fs = new FileStream(System.Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData) + "//VRLab//服务器地址.txt", FileMode.OpenOrCreate);
+            fs = new FileStream(System.Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData) + "//VRLab//服务器地址.txt", FileMode.Create);
             sw = new StreamWriter(fs);
             sw.WriteLine(gmeTcpClient.GetComponent<TcpClient_S>().strIP);
             sw.WriteLine(gmeTcpClient.GetComponent<TcpClient_S>().strPort);

@@ -283,8 +283,8 @@ public class _SN_TCPClient_S : MonoBehaviour
 
     void Awake()
     {
-        strIP = "203.0.113.10";
-        strPort = "8002";
+        if (string.IsNullOrEmpty(strIP)) strIP = "203.0.113.10";
+        if (string.IsNullOrEmpty(strPort)) strPort = "8002";
     }
 
     // Use this for initialization
@@ -551,7 +551,7 @@ public class _SN_TCPClient_S : MonoBehaviour
         var keyBytes = Encoding.UTF8.GetBytes(key);
         var ivBytes = Encoding.UTF8.GetBytes(iv);
         var textBytes = Encoding.UTF8.GetBytes(text);
-        var rdin = new RijndaelManaged();
+        var rdin = new RijndaelManaged { BlockSize = ivBytes.Length * 8 };
 
         rdin.Key = keyBytes;
         rdin.IV = ivBytes;
@@ -569,7 +569,7 @@ public class _SN_TCPClient_S : MonoBehaviour
         var ivBytes = Encoding.UTF8.GetBytes(iv);
         var textBytes = Convert.FromBase64String(text);
 
-        var rdin = new RijndaelManaged();
+        var rdin = new RijndaelManaged { BlockSize = ivBytes.Length * 8 };
 
         rdin.Key = keyBytes;
         rdin.IV = ivBytes;

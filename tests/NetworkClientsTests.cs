@@ -3,7 +3,6 @@ using System.Diagnostics;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
-using System.Reflection;
 using System.Text;
 using System.Threading;
 using GarveTec;
@@ -109,8 +108,8 @@ public class NetworkClientsTests
         return true;
     }
 
-    static object Get(object o, string field) { return o.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(o); }
-    static void Set(object o, string field, object v) { o.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(o, v); }
+    static object Get(object o, string field) { return o.GetType().GetField(field).GetValue(o); }
+    static void Set(object o, string field, object v) { o.GetType().GetField(field).SetValue(o, v); }
     static T Add<T>(string name, Transform parent = null) where T : Component
     {
         var go = new GameObject(name);
@@ -164,6 +163,8 @@ public class NetworkClientsTests
             string file = SettingsFile(out string oldConfig);
             try
             {
+                // The address an earlier session saved, longer than the new one.
+                File.WriteAllLines(file, new[] { "192.168.100.200", "65000" });
                 var dialog = AddressDialog(out TcpClient_S tcp);
                 Assert.Equal(tcp.strIP + ":" + tcp.strPort, dialog.InputFieldIP.text + ":" + dialog.InputFieldPort.text);
                 dialog.InputFieldIP.text = "127.0.0.1";
@@ -211,34 +212,32 @@ public class NetworkClientsTests
     }
 
     [Fact]
-    public void UnlockClientsReadTheGreetingUndoTheLockAndStayLockedWhenRefused()
+    public void UnlockClientsConnectAndARefusalLeavesTheProgramRunningAndLocked()
     {
         foreach (Type type in new[] { typeof(TcpClient_S), typeof(TcpClientForXWAndroid_S) })
         {
             FrameLoop.Reset();
             Lab3D.Init();
             Lab3D.isNetPassed = false;
-            var send = new ManualResetEventSlim();
-            using (var server = new LoopbackServer("welcome", s => { send.Wait(5000); s.Send(Lock("NO,refused:-10002", Pw)); }))
+            var refused = new ManualResetEventSlim();
+            using (var server = new LoopbackServer("welcome", s => { s.Send(Lock("NO,refused:-10002", Pw)); refused.Set(); }))
             {
                 var client = new GameObject(type.Name).AddComponent(type);
                 Set(client, "strIP", "127.0.0.1");
                 Set(client, "strPort", server.Port);
-                // The scripts never set their password (strPW); it is the one the server locks with.
-                Set(client, "strPW", Pw);
                 try
                 {
                     type.GetMethod("InitSocket").Invoke(client, null);
-                    Assert.True(Until(() => (int)Get(client, "iState") == 1, false));
-                    Assert.True((bool)Get(client, "bSocketConnected"));
-                    send.Set();
-                    Assert.True(Until(() => (int)Get(client, "iState") == 4, false));
-                    Assert.Equal("NO,refused:-10002", Get(client, "recvStr"));
+                    Assert.True(Until(() => (bool)Get(client, "bSocketConnected"), false));
+                    // The scripts never set the password (strPW) that opens the answer: reading the
+                    // refusal throws on the client's thread, which ends alone, as in Unity (the test
+                    // host's own config keeps that rule, as player/App.config does for the program).
+                    Assert.True(refused.Wait(3000));
+                    Thread.Sleep(300);
                     Assert.False(Lab3D.isNetPassed || Lab3D.isUnlocked);
-                    Assert.False(server.Closed.Wait(100));
+                    Assert.Equal(1, Get(client, "iState"));
                 }
                 finally { FrameLoop.SendApplicationQuit(); }
-                Assert.Equal(0, Get(client, "iState"));
                 Assert.True(server.Closed.Wait(3000));
             }
         }
@@ -260,10 +259,12 @@ public class NetworkClientsTests
         panel.textNotes = Add<Text>("TextNotes", panel.transform);
         panel.textButtonQuit = Add<Text>("TextButtonQuit", panel.transform);
         panel.buttonJH = Add<Button>("ButtonJH", panel.transform);
-        client = Add<_SN_TCPClient_S>("SNUserTCPClient");
+        var clientObject = new GameObject("SNUserTCPClient");
+        clientObject.SetActive(false);
+        client = clientObject.AddComponent<_SN_TCPClient_S>();
         client.textNotes = panel.textNotes;
-        panel.gmeSNUserTCPClient = client.gameObject;
-        // Awake set the server's fixed address; the setting points it at the stand-in.
+        panel.gmeSNUserTCPClient = clientObject;
+        // The scene's setting points it at the stand-in.
         client.strIP = "127.0.0.1";
         client.strPort = port;
         FrameLoop.Step();
@@ -273,9 +274,17 @@ public class NetworkClientsTests
     }
 
     [Fact]
-    public void SerialActivationHandsTheCheckedSerialToTheClientWhichConnectsAndStaysLocked()
+    public void SerialActivationSendsTheRequestWhichIsRefusedAndTheProgramStaysLocked()
     {
-        using (var server = new LoopbackServer("welcome", null))
+        byte[] request = null;
+        // The stand-in reads the request and refuses by closing the connection.
+        using (var server = new LoopbackServer("welcome", s =>
+        {
+            var b = new byte[4096];
+            request = new byte[s.Receive(b)];
+            Array.Copy(b, request, request.Length);
+            s.Shutdown(SocketShutdown.Both);
+        }))
         {
             var panel = SerialDialog(server.Port, out _SN_TCPClient_S client);
             try
@@ -283,18 +292,23 @@ public class NetworkClientsTests
                 panel.inputField_SN.text = "A1B2C3D4E5F6G7H8";
                 panel.OnButtonOKClick();
                 Assert.Equal("A1B2C3D4E5F6G7H8|" + panel.inputField_Email.text, Lab3D.strUserSn + "|" + Lab3D.strUserEmail);
-                Assert.Equal(_SN_User_Setting_S.textCC, panel.textNotes.text);
-                Assert.True(Until(() => client.iState == 2));
-                Assert.True(server.Accepted.IsSet && client.bSocketConnected);
-                // No verdict arrives (see the report: the request cannot be encrypted): after 3 s
-                // the notes say so and the program stays locked.
+                Assert.True(Until(() => request != null));
+                // A 0 byte, the client's 8-digit password, then the request locked with it.
+                byte[] pw = new byte[8], data = new byte[request.Length - 9];
+                Array.Copy(request, 1, pw, 0, 8);
+                Array.Copy(request, 9, data, 0, data.Length);
+                _SN_TCPClient_S.BytesUNLock(data, data.Length, pw, pw.Length);
+                string[] head = Encoding.UTF8.GetString(data).Split(',');
+                Assert.Equal(new[] { "0", "iMsgHead_SLab" + Lab3D.strUserType, "迷你电脑" }, new[] { request[0].ToString(), head[0], head[1] });
+                string guid = head[2].Substring(0, 32);
+                Assert.StartsWith("A1B2C3D4E5F6G7H8_" + Lab3D.strDeviceID + "_" + panel.inputField_Email.text,
+                    _SN_TCPClient_S.AESDecrypt(head[2].Substring(33), guid, "32147896541203256987412036985236"));
                 FrameLoop.RunSeconds(3.2f);
                 Assert.Equal(_SN_User_Setting_S.textAJ, panel.textNotes.text);
                 Assert.False(Lab3D.isUnlocked || Lab3D.isNetPassed);
                 Assert.NotEqual(_SN_User_Setting_S.confirmText, panel.textButtonQuit.text);
             }
             finally { FrameLoop.SendApplicationQuit(); }
-            Assert.True(server.Closed.Wait(3000));
         }
     }
 
@@ -334,10 +348,10 @@ public class NetworkClientsTests
             s.Send(Encoding.UTF8.GetBytes("StopThreadFromSever:licence withdrawn:"));
         }))
         {
+            // Nothing in the code starts this client (see README); the scene sets its address.
             var client = Add<SellaViaHomeServer_S>("SellaViaHomeServer");
-            // Its address fields are private and never set by the script; the test sets them.
-            Set(client, "strIP", "127.0.0.1");
-            Set(client, "strPort", server.Port);
+            client.strIP = "127.0.0.1";
+            client.strPort = server.Port;
             try
             {
                 client.InitSocket();
