@@ -90,7 +90,8 @@ public class LabToolsTests
         Assert.Equal("MixA", Lab3D.showModel);
         Assert.False(bar.gmePanelShowModels.activeSelf);
         bar.SetShowModel_Normal();
-        Assert.Equal("3D", Lab3D.showModel);
+        Assert.Equal("2D", Lab3D.showModel);
+        Assert.False(CameraMain_S.Is3D);
 
         bar.OnCameraLockClick();
         Assert.True(Lab3D.isCameraLocked);
@@ -106,6 +107,8 @@ public class LabToolsTests
         Assert.True(box.activeSelf);
 
         ChemCommon.chemDiscoveryNotes.strTitle = "old";
+        bar.OnFileClick();
+        bar.OnFileNewClick();
         bar.OnFileClick();
         bar.OnFileNewClick();
         Assert.Empty(Lab3D.labObjs);
@@ -155,6 +158,8 @@ public class LabToolsTests
 
         WinDll.ChooseFile(path);
         run.LoadFromFile();
+        WinDll.ChooseFile(path);
+        run.LoadFromFile();
         Assert.Equal(2, Lab3D.labObjs.Count);
         Assert.Equal("Zinc and acid", ChemCommon.chemDiscoveryNotes.strTitle);
         Assert.Equal("scene1", Lab3D.currentSceneName);
@@ -174,11 +179,11 @@ public class LabToolsTests
 
         // This edition cannot save: Save and Save As only say so.
         run.SaveToFile();
-        Assert.Equal("此版暂时没有保存文件功能", MessageBoxText("Title").text);
-        Assert.Equal("保存", MessageBoxText("Message").text);
+        Assert.Equal("保存", MessageBoxText("Title").text);
+        Assert.Equal("此版暂时没有保存文件功能", MessageBoxText("Message").text);
         UnityEngine.Object.DestroyImmediate(GameObject.Find("CanvasMessageBox(Clone)"));
         run.SaveAsToFile();
-        Assert.Equal("此版暂时没有保存文件功能", MessageBoxText("Title").text);
+        Assert.Equal("保存", MessageBoxText("Title").text);
         File.Delete(path);
     }
 
