@@ -15,7 +15,7 @@ public class LabObjectChem : LabObject
 	public ChemContainer chemContainer;
 
 	// Every apparatus script fills labRongQi and chemContainer right after new LabObjectChem()
-	public LabObjectChem() { labRongQi = new LabRongQi(); chemContainer = new ChemContainer(); }
+	public LabObjectChem() { labRongQi = new LabRongQi { labObj = this }; chemContainer = new ChemContainer { labObj = this }; }
 	//上一帧的位置和角度
 	public Vector3 oldPosition;
 
@@ -56,6 +56,7 @@ public class LabObjectChem : LabObject
 		// labRongQi stays separate and receives field-by-field values. The casts throw
 		// InvalidCastException if from is not a LabObjectChem.
 		chemContainer = ((LabObjectChem)from).chemContainer;
+		chemContainer.labObj = this;
 		labRongQi.oldTalmeRelDeg = ((LabObjectChem)from).labRongQi.oldTalmeRelDeg;
 		labRongQi.isZhenDang = ((LabObjectChem)from).labRongQi.isZhenDang;
 		labRongQi.isJiaoBan = ((LabObjectChem)from).labRongQi.isJiaoBan;

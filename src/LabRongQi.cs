@@ -58,11 +58,11 @@ public partial class LabRongQi : MonoBehaviour
 
     public float SQXb2;//随机取点时的，开平方项的值
 
-    private Mesh initSolidMeshFM;//初始体积块固体
+    private Mesh initSolidMeshFM = new Mesh();//初始体积块固体
     public int randomIndexFM;//随机数索引
 
-    private Mesh[] initSolidMeshKL;//初始颗粒固体
-    public int[] randomIndexKL;//随机数索引
+    private Mesh[] initSolidMeshKL = System.Array.ConvertAll(new int[10], i => new Mesh());//初始颗粒固体
+    public int[] randomIndexKL = new int[10];//随机数索引
 
     private float solidFMTiJi;//当前拥有的微粒体积体积，初始化后为 0
     private float oldSolidFMTiJi;
@@ -165,14 +165,14 @@ public partial class LabRongQi : MonoBehaviour
     public bool isZhenDang;//是否震荡
     public bool isJiaoBan;//是否搅拌
 
-    public float speedZD;//速度倍率
+    public float speedZD = 100f;//速度倍率
 
     public float minRadZD;//最小半径
-    public float maxRadZD;//最大半径
+    public float maxRadZD = 10f;//最大半径
 
     public float currentRadZD;//当前半径，推算出角速度，角度
 
-    public float lifeTimeZD;//总验证时间
+    public float lifeTimeZD = 2f;//总验证时间
 
     public bool boolZD;//震荡完一轮，角速度由正变负的标识，负变正的标识
 

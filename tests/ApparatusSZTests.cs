@@ -1,18 +1,29 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
 public class ApparatusSZTests
 {
-    // A test tube laid out as its prefab would be: the children that _ShiGuan_S.Awake finds by name.
-    static GameObject LayShiGuan(string name)
+    // A test tube laid out as its prefab would be: the children that _ShiGuan_S.Awake finds by name, with
+    // their meshes and particle systems, and the steam its public field names.
+    internal static GameObject LayShiGuan(string name)
     {
         var tube = new GameObject(name);
+        tube.SetActive(false);
         tube.AddComponent<Rigidbody>().mass = 0.05f;
-        foreach (string child in new[] { "gmeBody", "gmePSQiPaoTypeA", "gmePSQiPaoTypeB", "gmePSChenDianTypeA", "gmePSChenDianTypeB",
-            "linkToCenter", "linkByCenterShiGuanKou", "hitPoint", "gmeLiquidMesh", "gmeGasMesh", "gmeSolidMesh", "gmeSolidMeshFenMo" })
-            new GameObject(child).transform.SetParent(tube.transform, false);
-        for (int i = 0; i < 10; i++) new GameObject("gmeSolidMeshKeLi" + i).transform.SetParent(tube.transform, false);
+        foreach (string child in new[] { "gmeBody", "linkToCenter", "linkByCenterShiGuanKou", "hitPoint", "gmeLiquidMesh", "gmeGasMesh", "gmeSolidMesh", "gmeSolidMeshFenMo" }
+            .Concat(Enumerable.Range(0, 10).Select(i => "gmeSolidMeshKeLi" + i)))
+        {
+            var g = new GameObject(child); g.transform.SetParent(tube.transform, false); g.AddComponent<MeshFilter>(); g.AddComponent<MeshRenderer>();
+        }
+        foreach (string child in new[] { "gmePSQiPaoTypeA", "gmePSQiPaoTypeB", "gmePSChenDianTypeA", "gmePSChenDianTypeB", "Steam" })
+        {
+            var g = new GameObject(child); g.transform.SetParent(tube.transform, false); g.AddComponent<ParticleSystem>(); g.AddComponent<ParticleSystemRenderer>();
+        }
         tube.transform.Find("gmeBody").localScale = new Vector3(0.024f, 0.02146f, 0.024f);
+        tube.AddComponent<_ShiGuan_S>().psParticleSteam = tube.transform.Find("Steam").GetComponent<ParticleSystem>();
+        Lab3D.languagesDic["Y3"] = "tube"; // the shown name's entry in the lab's language table
+        tube.SetActive(true);
         return tube;
     }
 
@@ -22,7 +33,6 @@ public class ApparatusSZTests
         FrameLoop.Reset();
         Lab3D.Init();
         GameObject tube = LayShiGuan("ShiGuan_20ml");
-        tube.AddComponent<_ShiGuan_S>();
 
         Assert.Equal("ShiGuan_20ml_0", tube.name);
         LabObjectChem labObj = Assert.IsType<LabObjectChem>(Assert.Single(Lab3D.labObjs));

@@ -25,18 +25,12 @@ public class ChemistryTests
         return run;
     }
 
-    // A vessel as the apparatus scripts register one (RongQiTest, _ShaoBei_C): capacity in ml.
-    static ChemContainer Vessel(string name, float ml)
+    // A vessel as the lab holds one: a 98 ml test tube laid out as its prefab, registered by _ShiGuan_S.
+    static ChemContainer Vessel()
     {
-        LabObjectChem labObj = new LabObjectChem { gmeObj = new GameObject(name), name = name, showName = name, parentName = "", prefabName = "", mass = 0.1f };
-        labObj.chemContainer.labObj = labObj;
-        labObj.labRongQi.labObj = labObj;
-        labObj.chemContainer.fMaxV = ml * 1e-6f;
-        labObj.chemContainer.wendu = 20f;
-        labObj.chemContainer.isAutoFanYing = true;
-        labObj.chemContainer.fanYingSpeed = 1f;
-        Lab3D.labObjs.Add(labObj);
-        return labObj.chemContainer;
+        GameObject tube = ApparatusSZTests.LayShiGuan("ShiGuan_99ml");
+        FrameLoop.Step();
+        return ((LabObjectChem)Lab3D.FindLabObjectByGameObject(tube)).chemContainer;
     }
 
     static float Mol(ChemContainer c, string symbol) { int i = c.GetYPIndex(symbol); return i < 0 ? 0f : c.yp_mol[i]; }
@@ -46,7 +40,7 @@ public class ChemistryTests
     {
         Lab();
         Assert.Equal(18.015f, ChemCommon.yp_shui.fenziliang);
-        ChemContainer c = Vessel("ShaoBei1", 100f);
+        ChemContainer c = Vessel();
         c.AddYP_By_ml("水", 18f);
         c.AddYP_By_g(NaCl, 5.844f);
         c.AddYP(HCl, 0.02f);
@@ -74,7 +68,7 @@ public class ChemistryTests
     public void ZincAndHydrochloricAcidReactOverTimeByTheEquationAndPauseStopsIt()
     {
         RunChemLab_S run = Lab();
-        ChemContainer c = Vessel("ShaoBei1", 100f);
+        ChemContainer c = Vessel();
         c.AddYP_By_ml("水", 50f);
         c.AddYP(Zn, 0.01f);
         c.AddYP(HCl, 0.05f);
@@ -100,12 +94,12 @@ public class ChemistryTests
     public void ContainerStateGivesVolumePressurePhAndBoilingPoint()
     {
         Lab();
-        ChemContainer acid = Vessel("ShaoBei1", 100f);
+        ChemContainer acid = Vessel();
         acid.AddYP_By_ml("水", 50f);
         acid.AddYP("H", 0.0005f);                            // 0.01 mol/L
-        float n = 2f * 101325f * 50e-6f / (Lab3D.standardR * 293.15f);
-        acid.AddYP("N2", n);                                  // two atmospheres in the 50 ml left
-        ChemContainer lye = Vessel("ShaoBei2", 100f);
+        float n = 2f * 101325f * (acid.fMaxV - 50e-6f) / (Lab3D.standardR * 293.15f);
+        acid.AddYP("N2", n);                                  // two atmospheres in the room left, at room temperature
+        ChemContainer lye = Vessel();
         lye.AddYP_By_ml("水", 50f);
         lye.AddYP("OH", 0.0005f);
         FrameLoop.RunSeconds(0.3f);
@@ -125,8 +119,8 @@ public class ChemistryTests
     public void PouringMovesLiquidsByVolumeAndOneSubstanceBySymbol()
     {
         Lab();
-        ChemContainer a = Vessel("ShaoBei1", 100f);
-        ChemContainer b = Vessel("ShaoBei2", 100f);
+        ChemContainer a = Vessel();
+        ChemContainer b = Vessel();
         a.AddYP_By_ml("水", 40f);
         a.AddYP(HCl, 0.004f);
         a.AddYP(Zn, 0.01f);
@@ -149,7 +143,7 @@ public class ChemistryTests
     public void ContainerContentsSaveAndLoadBack()
     {
         RunChemLab_S run = Lab();
-        ChemContainer c = Vessel("ShaoBei1", 100f);
+        ChemContainer c = Vessel();
         c.AddYP_By_ml("水", 50f);
         c.AddYP(Zn, 0.01f);
         c.AddYP(HCl, 0.05f);

@@ -53,22 +53,19 @@ public class LabToolsTests
 
     static Text MessageBoxText(string child) { return GameObject.Find("CanvasMessageBox(Clone)/" + child).GetComponent<Text>(); }
 
-    static LabObjectChem Vessel(string name, float ml)
+    // A vessel as the lab lays one out: a test tube as its prefab holds it, registered by _ShiGuan_S.
+    static LabObjectChem Vessel()
     {
-        LabObjectChem labObj = new LabObjectChem { gmeObj = new GameObject(name), name = name, showName = name, parentName = "", prefabName = "", settingDialogName = "", type = "RongQi", guid = "", textString = "", mass = 0.1f };
-        labObj.chemContainer.labObj = labObj;
-        labObj.labRongQi.labObj = labObj;
-        labObj.chemContainer.fMaxV = ml * 1e-6f;
-        labObj.chemContainer.wendu = 20f;
-        Lab3D.labObjs.Add(labObj);
-        return labObj;
+        GameObject tube = ApparatusSZTests.LayShiGuan("ShiGuan_99ml");
+        FrameLoop.Step();
+        return (LabObjectChem)Lab3D.FindLabObjectByGameObject(tube);
     }
 
     [Fact]
     public void ToolbarNewClearsTheBenchSwitchesViewLocksCameraTogglesEquipmentBoxAndQuits()
     {
         Lab();
-        Vessel("ShaoBei1", 100f);
+        string vessel = Vessel().name;
         new GameObject("_CameraMain_").AddComponent<CameraMain_S>();
         var bar = Add<_CanvasMain_S>("CanvasMain");
         foreach (string n in new[] { "CameraLock", "CameraLockUnlocked", "CameraLockLocked", "CIFQJ" })
@@ -109,7 +106,7 @@ public class LabToolsTests
         bar.OnFileClick();
         bar.OnFileNewClick();
         Assert.Empty(Lab3D.labObjs);
-        Assert.Null(GameObject.Find("ShaoBei1"));
+        Assert.Null(GameObject.Find(vessel));
         Assert.Equal("", ChemCommon.chemDiscoveryNotes.strTitle);
         Assert.False(bar.gmePanelFilesOperate.activeSelf);
 
@@ -123,7 +120,7 @@ public class LabToolsTests
     {
         RunChemLab_S run = Lab();
         // The file as SaveToFileKernel lays it out, written with the classes' own Save methods.
-        LabObjectChem beaker = Vessel("容器7", 100f);
+        LabObjectChem beaker = Vessel();
         beaker.prefabName = "RongQiTest";
         beaker.gmeObj.transform.position = new Vector3(0.1f, 0.8f, 0.2f);
         beaker.chemContainer.AddYP_By_ml("水", 20f);
@@ -137,7 +134,7 @@ public class LabToolsTests
             w.Write("FILE_HEADER"); w.Write(1);
             notes.Save(w);
             foreach (string s in new[] { "scene1", "title1", "Notes_X", "Chem" }) w.Write(s);
-            foreach (float f in new[] { 101325f, 273.15f, 22.4f, 8.31f, 25f }) w.Write(f);
+            foreach (float f in new[] { 101325f, 273.15f, 22.4f, 8.31f, 293.15f }) w.Write(f);
             w.Write("Air"); w.Write("rule"); w.Write(0); w.Write(1);
             Lab3D.labScene = new LabScene { name = "bench", instruction = "", sType = "", cameraType1 = "", cameraType2 = "", desktopName = "" };
             Lab3D.labScene.Save(w);
@@ -163,11 +160,12 @@ public class LabToolsTests
         Assert.Equal(8, Lab3D.ObjNameNO);
         Assert.Equal(1, Lab3D.iEditStation);
         var loaded = (LabObjectChem)Lab3D.labObjs[0];
-        GameObject gme = GameObject.Find("容器7");
+        GameObject gme = GameObject.Find(beaker.name);
         Assert.Same(gme, loaded.gmeObj);
         Assert.Equal(new Vector3(0.1f, 0.8f, 0.2f), gme.transform.position);
         Assert.Equal(20f / 18.015f, loaded.chemContainer.yp_mol[loaded.chemContainer.GetYPIndex("水")], 4);
         Assert.True(loaded.labRongQi.isJiaoBan);
+        Assert.Same(loaded, loaded.chemContainer.labObj);
         Assert.Equal("Note1", Lab3D.labObjs[1].name);
         Assert.Null(GameObject.Find("Note1"));
         Assert.False(Lab3D.isLoading);
@@ -234,16 +232,13 @@ public class LabToolsTests
     public void ContainerSettingsApplyWritesBackAndAnEmptyOrTakenNameIsRefused()
     {
         Lab();
-        LabObjectChem beaker = Vessel("ShaoBei1", 100f);
-        beaker.chemContainer.isAutoFanYing = true;
-        beaker.chemContainer.fanYingSpeed = 1f;
-        Vessel("ShaoBei2", 100f);
-        Lab3D.lastSelectedGmeObjName = "ShaoBei1";
+        LabObjectChem beaker = Vessel(), other = Vessel();
+        Lab3D.lastSelectedGmeObjName = beaker.name;
         var dlg = Wire(Add<_RongQiSetting_S>("RongQiSetting"));
         dlg.sliderSpeed.maxValue = 5f;
         dlg.gameObject.SetActive(true);
         FrameLoop.Step();
-        Assert.Equal("ShaoBei1", dlg.ShowNameInputField.text);
+        Assert.Equal(beaker.showName, dlg.ShowNameInputField.text);
         Assert.True(dlg.toggleIsAuto.isOn);
         Assert.Equal(1f, dlg.sliderSpeed.value);
 
@@ -267,7 +262,7 @@ public class LabToolsTests
         Assert.False(dlg.OnApply());
         Assert.Equal("Beaker", beaker.showName);
         Assert.Equal("错误", MessageBoxText("Title").text);
-        dlg.ShowNameInputField.text = "ShaoBei2";
+        dlg.ShowNameInputField.text = other.showName;
         Assert.False(dlg.OnApply());
         Assert.Equal("Beaker", beaker.showName);
         Assert.Equal("名称重复！", MessageBoxText("Message").text);

@@ -86,7 +86,7 @@ using static Lab3D;
         public float fSwitch1;        /*设1（PWER）、2（?）、3（SPEED）数值，如电动机*/
         public float fSwitch2;
         public float fSwitch3;
-        public string textString;     /*文字递进显示或者文字对象的文字内容*/
+        public string textString = "";     /*文字递进显示或者文字对象的文字内容*/
         public Vector3 textPosition;
         public Color textColor;       /*文字递进显示或者文字对象的文字颜色*/
         public float textSize;        /*文字递进显示或者文字对象的文字大小*/

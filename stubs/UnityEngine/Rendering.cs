@@ -119,8 +119,10 @@ namespace UnityEngine
 
     public sealed class MeshFilter : Component
     {
-        public Mesh mesh { get; set; } = new Mesh();
-        public Mesh sharedMesh { get { return mesh; } set { mesh = value; } }
+        Mesh m = new Mesh();
+        /// <summary>As in Unity: reading it when no mesh is set gives the filter a new one.</summary>
+        public Mesh mesh { get { return m ?? (m = new Mesh()); } set { m = value; } }
+        public Mesh sharedMesh { get { return m; } set { m = value; } }
     }
 
     public class Renderer : Component
