@@ -22,7 +22,7 @@ public partial class JuZhiShiGuan : MonoBehaviour
 		GameObject gmeGasMesh;
 		GameObject gmeSolidMesh;
 		GameObject gmeSolidMeshFenMo;
-		GameObject[] gmeSolidMeshKeLi;
+		GameObject[] gmeSolidMeshKeLi = new GameObject[10];
 
 		GameObject gmePSQiPaoTypeA;
 		GameObject gmePSQiPaoTypeB;

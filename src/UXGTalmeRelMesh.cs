@@ -16,7 +16,7 @@ public class UXGTalmeRelMesh : MonoBehaviour
 
 	private GameObject gmeSolidMeshFenMo;
 
-	private GameObject[] gmeSolidMeshKeLi;
+	private GameObject[] gmeSolidMeshKeLi = new GameObject[10];
 
 	private LabObjectChem labObj;
 

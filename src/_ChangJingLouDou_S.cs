@@ -23,7 +23,7 @@ public class _ChangJingLouDou_S : MonoBehaviour
 
 	private GameObject gmeSolidMeshFenMo;
 
-	private GameObject[] gmeSolidMeshKeLi;
+	private GameObject[] gmeSolidMeshKeLi = new GameObject[10];
 
 	private GameObject gmePSQiPaoTypeA;
 

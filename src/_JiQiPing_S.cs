@@ -590,12 +590,12 @@ public class _JiQiPing_S : MonoBehaviour
     {
       for (int index = 0; index < this.labObj.chemContainer.yp.Count; ++index)
       {
-        if (this.labObj.chemContainer.yp[index].wutai.StartsWith("气体"))
+        if (this.labObj.chemContainer.yp[index].wutai.StartsWith("qiti"))
           this.ClearYP(index);
         if (this.labObj.chemContainer.isMiFeng || this.labObj.labRongQi.isDaoZhiAndInWater)
           continue;
         string wutai = this.labObj.chemContainer.yp[index].wutai;
-        if (wutai.StartsWith("液体") || wutai.StartsWith("液态") || wutai.StartsWith("溶液") || wutai.StartsWith("溶剂"))
+        if (wutai.StartsWith("yeti"))
           this.ClearYP(index);
       }
       // While the bottle is upside down, its own link targets are turned off, so nothing can

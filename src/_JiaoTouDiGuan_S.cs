@@ -295,7 +295,7 @@ public class _JiaoTouDiGuan_S : MonoBehaviour
                     // Setting isXiQu here makes the non-dripping branch below play the bulb
                     // animation in reverse on this same frame.
                     isXiQu = true;
-                    LabRongQi.SendYaoPin("YaoPin", parentLab.chemContainer, labObj.chemContainer, volume);
+                    LabRongQi.SendYaoPin(YanWuManage.inst.YP_CHEMICAL, parentLab.chemContainer, labObj.chemContainer, volume);
                     labObj.labRongQi.isReDrawAll = true;
                     parentLab.labRongQi.isReDrawAll = true;
                 }

@@ -25,7 +25,7 @@ public class _LouDou_S : MonoBehaviour
 
 	private GameObject gmeSolidMeshFenMo;
 
-	private GameObject[] gmeSolidMeshKeLi;
+	private GameObject[] gmeSolidMeshKeLi = new GameObject[10];
 
 	private GameObject gmePSQiPaoTypeA;
 

@@ -14,7 +14,7 @@ public class _LvZhi_S : MonoBehaviour {
     private GameObject gmeGasMesh;
     private GameObject gmeSolidMesh;
     private GameObject gmeSolidMeshFenMo;
-    private GameObject[] gmeSolidMeshKeLi;
+    private GameObject[] gmeSolidMeshKeLi = new GameObject[10];
 
     private GameObject gmePSQiPaoTypeA;//调整好大小，模型不放大的情况下做出的设置（小的容器）
     private GameObject gmePSQiPaoTypeB;//大的容器

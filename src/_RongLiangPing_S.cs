@@ -21,7 +21,7 @@ public partial class _RongLiangPing_S : MonoBehaviour {
     private GameObject gmeGasMesh;
     private GameObject gmeSolidMesh;
     private GameObject gmeSolidMeshFenMo;
-    private GameObject[] gmeSolidMeshKeLi;
+    private GameObject[] gmeSolidMeshKeLi = new GameObject[10];
     private GameObject gmePSQiPaoTypeA;
     private GameObject gmePSQiPaoTypeB;
     private GameObject gmePSChenDianTypeA;

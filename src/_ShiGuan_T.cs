@@ -13,7 +13,7 @@ public partial class _ShiGuan_T : MonoBehaviour
 	private GameObject gmeGasMesh;
 	private GameObject gmeSolidMesh;
 	private GameObject gmeSolidMeshFenMo;
-	private GameObject[] gmeSolidMeshKeLi;
+	private GameObject[] gmeSolidMeshKeLi = new GameObject[10];
 	private GameObject gmePSQiPaoTypeA;
 	private GameObject gmePSQiPaoTypeB;
 	public ParticleSystem psParticleSteam;

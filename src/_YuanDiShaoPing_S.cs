@@ -18,7 +18,7 @@ public class _YuanDiShaoPing_S : MonoBehaviour {
 	private GameObject gmeGasMesh;
 	private GameObject gmeSolidMesh;
 	private GameObject gmeSolidMeshFenMo;
-	private GameObject[] gmeSolidMeshKeLi;
+	private GameObject[] gmeSolidMeshKeLi = new GameObject[10];
 	private GameObject gmePSQiPaoTypeA;
 	private GameObject gmePSQiPaoTypeB;
 

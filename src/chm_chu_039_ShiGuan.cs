@@ -29,7 +29,7 @@ public partial class chm_chu_039_ShiGuan : MonoBehaviour
 
 	private GameObject gmeSolidMeshFenMo;
 
-	private GameObject[] gmeSolidMeshKeLi;
+	private GameObject[] gmeSolidMeshKeLi = new GameObject[10];
 
 	private GameObject gmePSQiPaoTypeA;
 

@@ -17,7 +17,7 @@ public partial class chm_chu_040_NeiDan : MonoBehaviour
     private GameObject gmeGasMesh;//球体内气体容器
     private GameObject gmeSolidMesh;//球体内固体
     private GameObject gmeSolidMeshFenMo;//球体内固体（粉末）
-    private GameObject[] gmeSolidMeshKeLi;//球体内固体（颗粒）
+    private GameObject[] gmeSolidMeshKeLi = new GameObject[10];//球体内固体（颗粒）
 
     private GameObject gmePSQiPaoTypeA;
     private GameObject gmePSQiPaoTypeB;

@@ -18,7 +18,7 @@ public partial class chm_chu_050_ShiGuan : MonoBehaviour
 	//固体
 	private GameObject gmeSolidMesh;
 	private GameObject gmeSolidMeshFenMo;
-	private GameObject[] gmeSolidMeshKeLi;
+	private GameObject[] gmeSolidMeshKeLi = new GameObject[10];
 	//气泡
 	private GameObject gmePSQiPaoTypeA;//气泡，固体
 	private GameObject gmePSQiPaoTypeB;//气泡，液体，水

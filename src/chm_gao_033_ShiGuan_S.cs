@@ -21,7 +21,7 @@ public partial class chm_gao_033_ShiGuan_S : MonoBehaviour
 
     private GameObject gmeSolidMesh;
     private GameObject gmeSolidMeshFenMo;
-    private GameObject[] gmeSolidMeshKeLi;
+    private GameObject[] gmeSolidMeshKeLi = new GameObject[10];
 
     private GameObject gmePSQiPaoTypeA, gmePSQiPaoTypeB;
     public ParticleSystem psParticleSteam;

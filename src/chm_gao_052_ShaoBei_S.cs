@@ -19,7 +19,7 @@ public class chm_gao_052_ShaoBei_S : MonoBehaviour
     private GameObject gmeGasMesh;            //气体Mesh物体
     private GameObject gmeSolidMesh;          //固体Mesh物体
     private GameObject gmeSolidMeshFenMo;     //固体Mesh粉末物体
-    private GameObject[] gmeSolidMeshKeLi;    //固体Mesh颗粒物体
+    private GameObject[] gmeSolidMeshKeLi = new GameObject[10];    //固体Mesh颗粒物体
 
     private GameObject gmePSQiPaoTypeA;       //【固态+液态】气泡粒子系统A
     private GameObject gmePSQiPaoTypeB;       //【液态】气泡粒子系统B
