@@ -1,8 +1,123 @@
+using System.Linq;
+using System.Reflection;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 public class ApparatusARTests
 {
+    // An apparatus laid out as its prefab: the mesh children its Awake finds by name (the first is the
+    // body, at the given scale) with the ten granule meshes <keLi>0..9, the particle-system children,
+    // and its public ParticleSystem fields pointing at the children of their names.
+    internal static T Lay<T>(string name, Vector3 body, string keLi, string[] meshes, params string[] particles) where T : MonoBehaviour
+    {
+        var root = new GameObject(name);
+        root.SetActive(false);
+        root.AddComponent<Rigidbody>().mass = 0.05f;
+        foreach (string m in meshes.Concat(Enumerable.Range(0, 10).Select(i => keLi + i)))
+        {
+            var g = new GameObject(m); g.transform.SetParent(root.transform, false); g.AddComponent<MeshFilter>(); g.AddComponent<MeshRenderer>();
+        }
+        root.transform.GetChild(0).localScale = body;
+        foreach (string p in particles)
+        {
+            var g = new GameObject(p); g.transform.SetParent(root.transform, false); g.AddComponent<ParticleSystem>(); g.AddComponent<ParticleSystemRenderer>();
+        }
+        T script = root.AddComponent<T>();
+        foreach (FieldInfo f in typeof(T).GetFields(BindingFlags.Public | BindingFlags.Instance).Where(f => f.FieldType == typeof(ParticleSystem)))
+            f.SetValue(script, root.transform.Find(f.Name).GetComponent<ParticleSystem>());
+        root.SetActive(true);
+        return script;
+    }
+
+    // The lab running as a lab scene holds it: a bench, RunChemLab_S playing.
+    internal static void Bench()
+    {
+        System.Threading.Thread.CurrentThread.CurrentCulture = System.Globalization.CultureInfo.InvariantCulture;
+        FrameLoop.Reset();
+        Lab3D.Init();
+        Lab3D.labScene = new LabScene { desktopMin = new Vector3(-1f, 0f, -1f), desktopMax = new Vector3(1f, 1f, 1f) };
+        ChemCommon.fRunSpeed = ChemCommon.fRongJieSpeed = 1f;
+        new GameObject("RunChemLab").AddComponent<RunChemLab_S>().Play();
+    }
+    static string Tag(string sign, string tag) { return sign + StringDecryptor.Decrypt(25760) + tag + StringDecryptor.Decrypt(29126); }
+    static float Mol(ChemContainer c, string symbol) { int i = c.GetYPIndex(symbol); return i < 0 ? 0f : c.yp_mol[i]; }
+    static ChemContainer Contents(Component apparatus) { return ((LabObjectChem)Lab3D.FindLabObjectByGameObject(apparatus.gameObject)).chemContainer; }
+
+    [Fact]
+    public void FunnelRegistersAndZincInItsAcidGivesHydrogen()
+    {
+        Bench();
+        var funnel = Lay<_ChangJingLouDou_S>("Chongqilou", Vector3.one, "SolidMeshKeLi", new[] { "Body", "LiquidMesh", "LiquidGasMesh", "SolidMesh", "SolidMeshFenMo" },
+            "PSQiPaoTypeA", "PSQiPaoTypeB", "PSChenDianTypeA", "PSChenDianTypeB", "psQiPaoTypeC1");
+        FrameLoop.Step();
+        ChemContainer c = Contents(funnel);
+        Assert.Equal(55e-6f, c.fMaxV);
+        c.AddYP_By_ml("水", 10f);
+        c.AddYP(Tag("Zn", "s"), 0.01f);
+        c.AddYP(Tag("HCl", "aq"), 0.02f);
+        FrameLoop.RunSeconds(1f);
+        Assert.InRange(Mol(c, Tag("H2", "g")), 0.0005f, 0.0012f);   // 0.001 mol/s at room temperature
+    }
+
+    [Fact]
+    public void GasJarHoldsItsReactionAndInvertedWithThePlateOffLosesGasAndLiquid()
+    {
+        Bench();
+        var jar = Lay<_JiQiPing_S>("_ShiJi_Liti", new Vector3(0.95f, 0.95f, 0.95f), "_SolidMeshKeLi", new[] { "gmeBody", "_YeTi01", "_QiTi01", "_SolidMesh", "_SolidMeshFenMo", "gmeCubeBoLiPian", "linkByCenter" },
+            "_PS_QiPao_A", "_PS_QiPao_B", "_PS_ChenDian_A", "_PS_ChenDian_B", "psParticleSteam");
+        FrameLoop.Step();
+        ChemContainer c = Contents(jar);
+        c.AddYP(Tag("Zn", "s"), 0.01f);
+        c.AddYP(Tag("HCl", "aq"), 0.02f);
+        FrameLoop.RunSeconds(1f);
+        Assert.InRange(Mol(c, Tag("H2", "g")), 0.0005f, 0.0012f);
+
+        // The glass plate slid off the mouth, then the jar turned upside down from its menu.
+        jar.transform.Find("gmeCubeBoLiPian").localPosition = new Vector3(0.05f, 0f, 0f);
+        var menu = new GameObject("PanelLeftLab");
+        var button = new GameObject("DaoZhi"); button.transform.SetParent(menu.transform);
+        new GameObject("Icon").AddComponent<Image>().transform.SetParent(button.transform);
+        Lab3D.lastSelectedGmeObjName = jar.name;
+        button.AddComponent<PMBDaoZhi_S>().OnPointDown();
+        FrameLoop.Step();
+        Assert.Equal(0f, Mol(c, Tag("H2", "g")));
+        Assert.Equal(0f, Mol(c, Tag("HCl", "aq")));
+        Assert.True(Mol(c, Tag("Zn", "s")) > 0.008f);
+    }
+
+    [Fact]
+    public void DropperDippedBelowTheSurfaceDrawsTheLiquidUpToItsThreeMillilitres()
+    {
+        Bench();
+        GameObject tube = ApparatusSZTests.LayShiGuan("ShiGuan_99ml");
+        FrameLoop.Step();
+        ChemContainer water = Contents(tube.transform);
+        water.AddYP_By_ml("水", 30f);
+        FrameLoop.RunSeconds(0.2f);
+        // The scene's hint view, and the dropper's hints in the language table.
+        var message = new GameObject("Message"); message.AddComponent<RectTransform>();
+        message.transform.SetParent(new GameObject("Canvas").transform);
+        foreach (string n in new[] { "Img_JingGao", "Img_TiShi", "Img_TiShi/Text" })
+            new GameObject(n.Substring(n.LastIndexOf('/') + 1)).AddComponent<Text>().transform.SetParent(n.Contains("/") ? message.transform.Find("Img_TiShi") : message.transform);
+        message.AddComponent<_Message_S>();
+        for (int i = 1; i <= 5; i++) Lab3D.languagesDic["YaoChiTip" + i] = "tip";
+
+        var dropper = new GameObject("JiaoTouDiGuan");
+        dropper.SetActive(false);
+        dropper.transform.position = tube.transform.position + new Vector3(0f, 0.005f, 0f);
+        foreach (string m in new[] { "JiaoTouBody", "LiquidMesh", "GasMesh", "Powder1", "Powder0" }.Concat(Enumerable.Range(0, 10).Select(i => "Model_M_ML_Fuping" + i)))
+        {
+            var g = new GameObject(m); g.transform.SetParent(dropper.transform, false); g.AddComponent<MeshFilter>(); g.AddComponent<MeshRenderer>();
+        }
+        dropper.transform.Find("JiaoTouBody").gameObject.AddComponent<Animator>();
+        dropper.AddComponent<_JiaoTouDiGuan_S>();
+        dropper.SetActive(true);
+        FrameLoop.Run(3);
+        Assert.Equal(3f - 0.0103f, Contents(dropper.transform).all_yeti_tiji, 3);
+        Assert.Equal(30f - 3f + 0.0103f, water.all_yeti_tiji, 3);
+    }
+
     [Fact]
     public void LaZhuRegistersItsLabObjectAndLightsWhenTheMatchArrives()
     {

@@ -1,30 +1,16 @@
-using System.Linq;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 public class ApparatusSZTests
 {
-    // A test tube laid out as its prefab would be: the children that _ShiGuan_S.Awake finds by name, with
-    // their meshes and particle systems, and the steam its public field names.
+    // A test tube laid out as its prefab would be: the children that _ShiGuan_S.Awake finds by name.
     internal static GameObject LayShiGuan(string name)
     {
-        var tube = new GameObject(name);
-        tube.SetActive(false);
-        tube.AddComponent<Rigidbody>().mass = 0.05f;
-        foreach (string child in new[] { "gmeBody", "linkToCenter", "linkByCenterShiGuanKou", "hitPoint", "gmeLiquidMesh", "gmeGasMesh", "gmeSolidMesh", "gmeSolidMeshFenMo" }
-            .Concat(Enumerable.Range(0, 10).Select(i => "gmeSolidMeshKeLi" + i)))
-        {
-            var g = new GameObject(child); g.transform.SetParent(tube.transform, false); g.AddComponent<MeshFilter>(); g.AddComponent<MeshRenderer>();
-        }
-        foreach (string child in new[] { "gmePSQiPaoTypeA", "gmePSQiPaoTypeB", "gmePSChenDianTypeA", "gmePSChenDianTypeB", "Steam" })
-        {
-            var g = new GameObject(child); g.transform.SetParent(tube.transform, false); g.AddComponent<ParticleSystem>(); g.AddComponent<ParticleSystemRenderer>();
-        }
-        tube.transform.Find("gmeBody").localScale = new Vector3(0.024f, 0.02146f, 0.024f);
-        tube.AddComponent<_ShiGuan_S>().psParticleSteam = tube.transform.Find("Steam").GetComponent<ParticleSystem>();
         Lab3D.languagesDic["Y3"] = "tube"; // the shown name's entry in the lab's language table
-        tube.SetActive(true);
-        return tube;
+        return ApparatusARTests.Lay<_ShiGuan_S>(name, new Vector3(0.024f, 0.02146f, 0.024f), "gmeSolidMeshKeLi",
+            new[] { "gmeBody", "linkToCenter", "linkByCenterShiGuanKou", "hitPoint", "gmeLiquidMesh", "gmeGasMesh", "gmeSolidMesh", "gmeSolidMeshFenMo" },
+            "gmePSQiPaoTypeA", "gmePSQiPaoTypeB", "gmePSChenDianTypeA", "gmePSChenDianTypeB", "psParticleSteam").gameObject;
     }
 
     [Fact]
@@ -81,5 +67,26 @@ public class ApparatusSZTests
         script.UpdateLinkToPropertys();
         Assert.Equal(beaker.transform.position, labObj.linkByPropertys[0].position);
         Assert.All(labObj.linkToPropertys, e => Assert.Equal(beaker.transform.position, e.position));
+    }
+
+    [Fact]
+    public void TubeShakenFromItsMenuSwingsForTwoSecondsAndStandsBackUp()
+    {
+        ApparatusARTests.Bench();
+        GameObject tube = LayShiGuan("ShiGuan_20ml");
+        FrameLoop.Step();
+        LabObjectChem labObj = (LabObjectChem)Lab3D.FindLabObjectByGameObject(tube);
+        var menu = new GameObject("PanelPopMenu");
+        var button = new GameObject("ZhenDang"); button.transform.SetParent(menu.transform);
+        new GameObject("Icon").AddComponent<Image>().transform.SetParent(button.transform);
+        Lab3D.lastSelectedGmeObjName = tube.name;
+        button.AddComponent<PMBZhenDang_S>().OnPointDown();
+        float swing = 0f;
+        for (int i = 0; i < 60; i++) { FrameLoop.Step(); float z = tube.transform.eulerAngles.z; swing = Mathf.Max(swing, Mathf.Min(z, 360f - z)); }
+        Assert.True(labObj.labRongQi.isZhenDang);
+        Assert.InRange(swing, 5f, 15f);
+        FrameLoop.RunSeconds(1.2f);
+        Assert.False(labObj.labRongQi.isZhenDang);
+        Assert.Equal(Vector3.zero, tube.transform.eulerAngles);
     }
 }
