@@ -14,6 +14,27 @@ public class ApparatusSZTests
     }
 
     [Fact]
+    public void TubeShakenFromItsMenuSwingsForTwoSecondsAndStandsBackUp()
+    {
+        ApparatusARTests.Bench();
+        GameObject tube = LayShiGuan("ShiGuan_20ml");
+        FrameLoop.Step();
+        LabObjectChem labObj = (LabObjectChem)Lab3D.FindLabObjectByGameObject(tube);
+        var menu = new GameObject("PanelPopMenu");
+        var button = new GameObject("ZhenDang"); button.transform.SetParent(menu.transform);
+        new GameObject("Icon").AddComponent<Image>().transform.SetParent(button.transform);
+        Lab3D.lastSelectedGmeObjName = tube.name;
+        button.AddComponent<PMBZhenDang_S>().OnPointDown();
+        float swing = 0f;
+        for (int i = 0; i < 60; i++) { FrameLoop.Step(); float z = tube.transform.eulerAngles.z; swing = Mathf.Max(swing, Mathf.Min(z, 360f - z)); }
+        Assert.True(labObj.labRongQi.isZhenDang);
+        Assert.InRange(swing, 5f, 15f);
+        FrameLoop.RunSeconds(1.2f);
+        Assert.False(labObj.labRongQi.isZhenDang);
+        Assert.Equal(Vector3.zero, tube.transform.eulerAngles);
+    }
+
+    [Fact]
     public void ShiGuanRegistersItsLabObjectAndTracksTransMeshTriggers()
     {
         FrameLoop.Reset();
@@ -67,26 +88,5 @@ public class ApparatusSZTests
         script.UpdateLinkToPropertys();
         Assert.Equal(beaker.transform.position, labObj.linkByPropertys[0].position);
         Assert.All(labObj.linkToPropertys, e => Assert.Equal(beaker.transform.position, e.position));
-    }
-
-    [Fact]
-    public void TubeShakenFromItsMenuSwingsForTwoSecondsAndStandsBackUp()
-    {
-        ApparatusARTests.Bench();
-        GameObject tube = LayShiGuan("ShiGuan_20ml");
-        FrameLoop.Step();
-        LabObjectChem labObj = (LabObjectChem)Lab3D.FindLabObjectByGameObject(tube);
-        var menu = new GameObject("PanelPopMenu");
-        var button = new GameObject("ZhenDang"); button.transform.SetParent(menu.transform);
-        new GameObject("Icon").AddComponent<Image>().transform.SetParent(button.transform);
-        Lab3D.lastSelectedGmeObjName = tube.name;
-        button.AddComponent<PMBZhenDang_S>().OnPointDown();
-        float swing = 0f;
-        for (int i = 0; i < 60; i++) { FrameLoop.Step(); float z = tube.transform.eulerAngles.z; swing = Mathf.Max(swing, Mathf.Min(z, 360f - z)); }
-        Assert.True(labObj.labRongQi.isZhenDang);
-        Assert.InRange(swing, 5f, 15f);
-        FrameLoop.RunSeconds(1.2f);
-        Assert.False(labObj.labRongQi.isZhenDang);
-        Assert.Equal(Vector3.zero, tube.transform.eulerAngles);
     }
 }
