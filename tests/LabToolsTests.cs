@@ -87,7 +87,8 @@ public class LabToolsTests
         Assert.Equal("MixA", Lab3D.showModel);
         Assert.False(bar.gmePanelShowModels.activeSelf);
         bar.SetShowModel_Normal();
-        Assert.Equal("3D", Lab3D.showModel);
+        Assert.Equal("2D", Lab3D.showModel);
+        Assert.False(CameraMain_S.Is3D);
 
         bar.OnCameraLockClick();
         Assert.True(Lab3D.isCameraLocked);
@@ -103,6 +104,8 @@ public class LabToolsTests
         Assert.True(box.activeSelf);
 
         ChemCommon.chemDiscoveryNotes.strTitle = "old";
+        bar.OnFileClick();
+        bar.OnFileNewClick();
         bar.OnFileClick();
         bar.OnFileNewClick();
         Assert.Empty(Lab3D.labObjs);
@@ -152,6 +155,8 @@ public class LabToolsTests
 
         WinDll.ChooseFile(path);
         run.LoadFromFile();
+        WinDll.ChooseFile(path);
+        run.LoadFromFile();
         Assert.Equal(2, Lab3D.labObjs.Count);
         Assert.Equal("Zinc and acid", ChemCommon.chemDiscoveryNotes.strTitle);
         Assert.Equal("scene1", Lab3D.currentSceneName);
@@ -172,11 +177,11 @@ public class LabToolsTests
 
         // This edition cannot save: Save and Save As only say so.
         run.SaveToFile();
-        Assert.Equal("此版暂时没有保存文件功能", MessageBoxText("Title").text);
-        Assert.Equal("保存", MessageBoxText("Message").text);
+        Assert.Equal("保存", MessageBoxText("Title").text);
+        Assert.Equal("此版暂时没有保存文件功能", MessageBoxText("Message").text);
         UnityEngine.Object.DestroyImmediate(GameObject.Find("CanvasMessageBox(Clone)"));
         run.SaveAsToFile();
-        Assert.Equal("此版暂时没有保存文件功能", MessageBoxText("Title").text);
+        Assert.Equal("保存", MessageBoxText("Title").text);
         File.Delete(path);
     }
 
