@@ -31,14 +31,16 @@ public class ApparatusARTests
     }
 
     // The lab running as a lab scene holds it: a bench, RunChemLab_S playing.
-    internal static void Bench()
+    internal static RunChemLab_S Bench()
     {
         System.Threading.Thread.CurrentThread.CurrentCulture = System.Globalization.CultureInfo.InvariantCulture;
         FrameLoop.Reset();
         Lab3D.Init();
         Lab3D.labScene = new LabScene { desktopMin = new Vector3(-1f, 0f, -1f), desktopMax = new Vector3(1f, 1f, 1f) };
         ChemCommon.fRunSpeed = ChemCommon.fRongJieSpeed = 1f;
-        new GameObject("RunChemLab").AddComponent<RunChemLab_S>().Play();
+        var run = new GameObject("RunChemLab").AddComponent<RunChemLab_S>();
+        run.Play();
+        return run;
     }
     static string Tag(string sign, string tag) { return sign + StringDecryptor.Decrypt(25760) + tag + StringDecryptor.Decrypt(29126); }
     static float Mol(ChemContainer c, string symbol) { int i = c.GetYPIndex(symbol); return i < 0 ? 0f : c.yp_mol[i]; }

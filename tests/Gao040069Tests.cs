@@ -1,38 +1,27 @@
-using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
 public class Gao040069Tests
 {
-    // A test tube as its apparatus script registers it: a LabObjectChem with a menu, a container and a vessel.
-    static LabObjectChem Tube(string name)
-    {
-        var go = new GameObject(name);
-        var lab = new LabObjectChem { gmeObj = go, name = name, labMenu = new LabMenu { iCount = 3, iMenuState = new int[3], strMenu = new string[3] } };
-        lab.chemContainer = new ChemContainer { labObj = lab, fcs = new List<ChemFCS>(), fanYingSpeed = 1f };
-        lab.labRongQi = go.AddComponent<LabRongQi>();
-        lab.labRongQi.labObj = lab;
-        Lab3D.labObjs.Add(lab);
-        return lab;
-    }
+    // A test tube as the scene holds one: laid out as its prefab, registered by _ShiGuan_S.
+    static LabObjectChem Tube(string name) { return (LabObjectChem)Lab3D.FindLabObjectByGameObject(ApparatusSZTests.LayShiGuan(name)); }
 
     [Fact]
     public void Experiment047SetsEachTubesRateByTheReactionThatRan()
     {
-        FrameLoop.Reset();
-        Lab3D.Init1();
+        ApparatusARTests.Bench().Stop();   // the reactions stand still: the test sets which ran
         new GameObject("Main Camera").AddComponent<Camera>();
         var button = new GameObject("buttonCXSY");
         button.AddComponent<RectTransform>();
         var caption = new GameObject("Text");
         caption.AddComponent<Text>();
         caption.transform.SetParent(button.transform);
-        LabObjectChem t1 = Tube("ShiGuan1"), t2 = Tube("ShiGuan2"), t3 = Tube("ShiGuan3");
+        LabObjectChem t1 = Tube("ShiGuan_20ml"), t2 = Tube("ShiGuan_20ml"), t3 = Tube("ShiGuan_20ml");
 
         var s = new GameObject("chm_gao_047").AddComponent<chm_gao_047_S>();
-        // Awake loaded the scene's language table; it holds the restart caption.
-        Lab3D.languagesDic["CXSY_00"] = "restart";
+        // Awake loaded the scene's language table; it holds the restart caption and the tubes' name.
+        Lab3D.languagesDic["CXSY_00"] = "restart"; Lab3D.languagesDic["Y3"] = "tube";
         s.gmeShiGuan_1 = t1.gmeObj; s.gmeShiGuan_2 = t2.gmeObj; s.gmeShiGuan_3 = t3.gmeObj; s.buttonCXSY = button;
         FrameLoop.Step();
 
@@ -40,15 +29,15 @@ public class Gao040069Tests
         Assert.Equal(-1, t1.labMenu.iMenuState[2]);
         Assert.Equal(0.5f, t1.chemContainer.fanYingSpeed);
 
-        // Empty tubes keep their rate; once liquid is in, the reaction that ran picks the rate.
+        // Water in but no reaction yet: the rate stays; once a reaction has run, it picks the rate.
+        foreach (var t in new[] { t1, t2, t3 }) t.chemContainer.AddYP_By_ml("水", 2f);
+        FrameLoop.RunSeconds(0.2f);
+        Assert.Equal(0.5f, t1.chemContainer.fanYingSpeed);
+
         foreach (var t in new[] { t1, t2, t3 }) { t.chemContainer.fcs.Add(new ChemFCS()); t.chemContainer.fcs.Add(new ChemFCS()); t.chemContainer.qi_pao_molB = 1f; }
         t1.chemContainer.fcs[0].fLastMol = 0.01f;
         t2.chemContainer.fcs[1].fLastMol = 0.01f;
         t3.chemContainer.fcs[0].fLastMol = 0.01f; t3.chemContainer.fcs[1].fLastMol = 0.01f;
-        FrameLoop.Step();
-        Assert.Equal(0.5f, t1.chemContainer.fanYingSpeed);
-
-        foreach (var t in new[] { t1, t2, t3 }) t.labRongQi.liquidV = 2f;
         FrameLoop.Step();
         Assert.Equal(0.03f, t1.chemContainer.fanYingSpeed);
         Assert.Equal(0.1f, t2.chemContainer.fanYingSpeed);
