@@ -5,18 +5,6 @@ using vJiGl01UUJfXfNWas3;
 
 public class Gao000039Tests
 {
-    // A vessel as the apparatus scripts register one: container and vessel state joined to the lab object.
-    static LabObjectChem Vessel(GameObject go, float ml)
-    {
-        var lab = new LabObjectChem { gmeObj = go, name = go.name, showName = go.name, parentName = "", prefabName = "", labMenu = new LabMenu() };
-        lab.chemContainer.labObj = lab;
-        lab.labRongQi.labObj = lab;
-        lab.chemContainer.fMaxV = ml * 1e-6f;
-        lab.chemContainer.wendu = 20f;
-        Lab3D.labObjs.Add(lab);
-        return lab;
-    }
-
     static T UI<T>(string name, Transform parent) where T : Component
     {
         var go = new GameObject(name);
@@ -33,15 +21,9 @@ public class Gao000039Tests
     [Fact]
     public void InvertedTubeWhoseMouthEntersTheTroughAdvancesTheStep()
     {
-        // The tables write '.' decimals and ChemCommon parses them with the current culture.
-        System.Threading.Thread.CurrentThread.CurrentCulture = System.Globalization.CultureInfo.InvariantCulture;
-        FrameLoop.Reset();
-        Lab3D.Init();
-        var run = new GameObject("RunChemLab").AddComponent<RunChemLab_S>();
-        run.Stop();
+        ApparatusARTests.Bench();
 
-        // The scene: camera, step panel, restart button, gas cylinder, water trough and the 100 ml
-        // tube (98 ml inside) with its mouth at the top and its gas body.
+        // The scene: camera, step panel, restart button, gas cylinder, water trough and the 100 ml tube.
         new GameObject("MainCameraTransform").AddComponent<Camera>();
         var tiShiObj = new GameObject("PanelTiShi");
         tiShiObj.SetActive(false);
@@ -56,19 +38,25 @@ public class Gao000039Tests
         tiShiObj.SetActive(true);
         var caption = UI<Text>("Text", UI<RectTransform>("buttonCXSY", null).transform);
 
-        LabObjectChem cylinder = Vessel(new GameObject("YaSuoQiPing"), 1000f);
+        // The gas cylinder as its prefab holds it: its shell, its link point and its valve panel on a world canvas.
+        var cylinderObj = new GameObject("YaSuoQiPing");
+        cylinderObj.SetActive(false);
+        cylinderObj.AddComponent<Rigidbody>();
+        var valve = new GameObject("FaMen", typeof(Canvas), typeof(GraphicRaycaster), typeof(WorldCanvasRaycast));
+        var yaSuoQiPing = cylinderObj.AddComponent<_YaSuoQiPing_S>();
+        yaSuoQiPing.Cylinder = new GameObject("Cylinder", typeof(MeshRenderer));
+        yaSuoQiPing.linkByCenter = new GameObject("linkByCenter");
+        foreach (GameObject child in new[] { valve, yaSuoQiPing.Cylinder, yaSuoQiPing.linkByCenter }) child.transform.SetParent(cylinderObj.transform, false);
+        cylinderObj.SetActive(true);
         var trough = new GameObject("ShuiCao");
         trough.transform.position = new Vector3(0f, 0.1f, 0f);
-        Lab3D.labObjs.Add(new LabObject { gmeObj = trough, name = "ShuiCao" });
-        var tubeObj = new GameObject("ShiGuanNO2");
-        tubeObj.transform.position = new Vector3(0.3f, 0.2f, 0f);
-        var mouth = new GameObject("ShiGuanKou");
-        mouth.transform.SetParent(tubeObj.transform);
-        mouth.transform.localPosition = new Vector3(0f, 0.06f, 0f);
-        var gas = new GameObject("Gas");
-        gas.transform.SetParent(tubeObj.transform);
-        gas.AddComponent<MeshRenderer>();
-        LabObjectChem tube = Vessel(tubeObj, 98f);
+        trough.AddComponent<_ShuiCao_S>();
+        // The scene's 100 ml tube (98 ml inside): a test tube's prefab with the mark of its mouth at the top and its gas body.
+        GameObject tubeObj = ApparatusARTests.Lay<chm_gao_033_ShiGuan_S>("chm_gao_033_ShiGuan100_S", new Vector3(0.024f, 0.02146f, 0.024f), "gmeSolidMeshKeLi",
+            new[] { "gmeBody", "linkToCenter", "linkByCenterShiGuanKou", "hitPoint", "gmeLiquidMesh", "gmeGasMesh", "gmeSolidMesh", "gmeSolidMeshFenMo", "ShiGuanKou", "Gas" },
+            "gmePSQiPaoTypeA", "gmePSQiPaoTypeB", "gmePSChenDianTypeA", "gmePSChenDianTypeB", "psParticleSteam").gameObject;
+        tubeObj.transform.Find("ShiGuanKou").localPosition = new Vector3(0f, 0.199f, 0f);
+        LabObjectChem cylinder = (LabObjectChem)Lab3D.FindLabObjectByGameObject(cylinderObj), tube = (LabObjectChem)Lab3D.FindLabObjectByGameObject(tubeObj);
 
         // The controller as the scene holds it: its fields are set before it wakes.
         var ctrlObj = new GameObject("chm_gao_033");
@@ -77,7 +65,7 @@ public class Gao000039Tests
         ctrl.gmeYaSuoQiPing = cylinder.gmeObj; ctrl.gmeShiGuanNO2 = tubeObj; ctrl.gmeShuiCao = trough; ctrl.buttonCXSY = caption.transform.parent.gameObject;
         ctrlObj.SetActive(true);
         // Awake loaded the scene's language tables; they hold the captions Start shows.
-        Lab3D.languagesDic["cxsy"] = "restart"; Lab3D.languagesDic["step2"] = "2"; Lab3D.languagesDic["buZhou2"] = "invert the tube into the trough";
+        Lab3D.languagesDic["cxsy"] = "restart"; Lab3D.languagesDic["fmlString"] = "tube"; Lab3D.languagesDic["fml_136"] = "stopped"; Lab3D.languagesDic["step2"] = "2"; Lab3D.languagesDic["buZhou2"] = "invert the tube into the trough";
         FrameLoop.Step();
 
         Assert.Equal("chemistry/chm_gao_033_S", Lab3D.currentSceneName);
@@ -89,13 +77,12 @@ public class Gao000039Tests
         Assert.Equal(1f, Mol(cylinder.chemContainer, "YL_N2O4"));
         Assert.Equal(0, ctrl.state);
 
-        // Turned upside down by the menu's invert button while held above the trough: the mouth is
-        // out of the water, the step stays and the tube is emptied.
+        // Held above the trough and turned upside down by the menu's invert button (the tube turns
+        // itself about its middle): the mouth is out of the water, the step stays and the tube is emptied.
         var panel = new GameObject("PanelLeftLab");
         var invert = UI<PMBDaoZhi_S>("ButtonDaoZhi", panel.transform);
         UI<Image>("Image", invert.transform);
         tubeObj.transform.position = new Vector3(0f, 0.35f, 0f);
-        tubeObj.transform.eulerAngles = new Vector3(0f, 0f, 180f);
         Lab3D.lastSelectedGmeObjName = tube.name;
         invert.OnPointDown();
         Assert.True(tube.labRongQi.isDaoZhi);
@@ -104,9 +91,9 @@ public class Gao000039Tests
         Assert.False(tube.labRongQi.isDaoZhiAndInWater);
         Assert.Equal(-1, tube.chemContainer.GetYPIndex("YL_CO2"));
 
-        // Lowered until its mouth is under water (0.04 above the trough's origin): the step moves to 2
-        // and gas comes in at 5 ml a second while the tube is below one atmosphere.
-        tubeObj.transform.position = new Vector3(0f, 0.2f, 0f);
+        // Lowered until its mouth is under the water line (0.056 above the trough's origin): the step
+        // moves to 2 and gas comes in at 5 ml a second while the tube is below one atmosphere.
+        tubeObj.transform.position = new Vector3(0f, 0.3f, 0f);
         FrameLoop.Step();
         Assert.Equal(2, ctrl.state);
         Assert.True(tube.labRongQi.isDaoZhiAndInWater);
