@@ -78,6 +78,7 @@ public class _CanvasHomeModule_S : MonoBehaviour
     {
         Chm_Chu_Labs.currentScene = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(9540);
         Lab3D.Init();
+        Lab3D.LoadLanguages("SCENE_WITHOUT_LANGUAGE");
         Lab3D.isCanvasHomeTongBu = true;
         Lab3D.LabModel = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(9566);
         SceneManager.LoadScene(Chm_Chu_Labs.currentScene, LoadSceneMode.Single);

@@ -76,13 +76,12 @@ public class Gao000039Tests
         var ctrl = ctrlObj.AddComponent<chm_gao_033_S>();
         ctrl.gmeYaSuoQiPing = cylinder.gmeObj; ctrl.gmeShiGuanNO2 = tubeObj; ctrl.gmeShuiCao = trough; ctrl.buttonCXSY = caption.transform.parent.gameObject;
         ctrlObj.SetActive(true);
-        // Awake loaded the scene's language tables; they hold the captions Start shows.
-        Lab3D.languagesDic["cxsy"] = "restart"; Lab3D.languagesDic["step2"] = "2"; Lab3D.languagesDic["buZhou2"] = "invert the tube into the trough";
         FrameLoop.Step();
 
+        // Awake loaded the language tables; Start shows their captions (each holds its own key).
         Assert.Equal("chemistry/chm_gao_033_S", Lab3D.currentSceneName);
-        Assert.Equal("restart", caption.text);
-        Assert.Equal("2", tiShi.buZhou.text);
+        Assert.Equal("cxsy", caption.text);
+        Assert.Equal("step2", tiShi.buZhou.text);
         Assert.Equal(45f * 0.001977f / 44.009f, Mol(tube.chemContainer, "YL_CO2"), 6);
         Assert.False(cylinder.isMenuEnable);
         FrameLoop.RunSeconds(1.1f);

@@ -143,15 +143,12 @@ public class HomeTests
     {
         FrameLoop.Reset();
         _CanvasHomeTongBu_S._style = 1;
+        // Reached from the module menu, which loads the language tables.
+        new GameObject("_CanvasHomeModule").AddComponent<_CanvasHomeModule_S>().OnPanelTongBuDown();
+        FrameLoop.Step();
         Chm_Chu_Labs.init();
         Chm_Chu_Labs.currentNode = "";
         Chm_Chu_Labs.currentScene = Chm_Chu_Labs.strUnityNO[0];
-        // The language table as Lab3D.LoadLanguages fills it: no translations.
-        Lab3D.languagesDic.Clear();
-        foreach (string key in new[] { "Introduction_Text", "manual_target", "Standards", "safety_tips", "Records_text", "currently_textbook",
-            "Introduction_experiment", "data_directions", "Standard", "Safety2_triple", "Records", "materials", "progress" })
-            Lab3D.languagesDic[key] = "";
-        for (int i = 0; i < Chm_Chu_Labs.labCount; i++) Lab3D.languagesDic[Chm_Chu_Labs.strLabName[i].Substring(3)] = "";
         _CanvasHomeTongBu_S s = LayCurriculum();
         FrameLoop.Step();
         // The catalogue's topic column is hidden text; give three labs the topic "理学".
@@ -182,7 +179,7 @@ public class HomeTests
         item.OnEnter();
         item.OnPointerClick(new PointerEventData(null));
         Assert.Equal(Chm_Chu_Labs.strLabName[0].Substring(3), s.gmeBigLabName.GetComponent<Text>().text);
-        Assert.Equal("实验简介：", s.gmeTextNote.GetComponent<Text>().text);
+        Assert.Equal("[HEAD_OPEN]Introduction_Text[HEAD_CLOSE]：What this experiment shows.", s.gmeTextNote.GetComponent<Text>().text);
         s.OnArrowRightDown();
         s.OnArrowRightDown();
         Assert.Equal(names[2], Chm_Chu_Labs.currentScene);
