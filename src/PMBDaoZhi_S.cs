@@ -41,9 +41,9 @@ public class PMBDaoZhi_S : MonoBehaviour
             // them.
             Lab3D.RemoveLinkTos(labObj, true);
             labObj.labRongQi.isReDrawAll = true;
-            if (gameObject.transform.parent.name == "PanelLeftLab")
+            if (gameObject.transform.parent.name == "PMB")
             {
-                GameObject.Find("PanelLeftLab").SetActive(false);
+                GameObject.Find("PMB").SetActive(false);
             }
             else
             {

@@ -47,7 +47,7 @@ public class PMBQingLi_S : MonoBehaviour
         }
 
         // The same button sits in two menus, so the parent's name decides which menu to hide.
-        if (transform.gameObject.transform.parent.name == "PMBInfos") GameObject.Find("PMBInfos").SetActive(false);
+        if (transform.gameObject.transform.parent.name == "PMB") GameObject.Find("PMB").SetActive(false);
         else
         {
             GameObject.Find("PMBInfosChmYp").SetActive(false);

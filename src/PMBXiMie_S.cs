@@ -38,8 +38,8 @@ public class PMBXiMie_S : MonoBehaviour
         // No null check here: the last selected name must resolve to a lab object.
         gmeObjInfo.isXiMieing = true;
         Debug.Log("OnPointDown==inXiMie Up");
-        if (gameObject.transform.parent.name == "PanelPopMenu")
-            GameObject.Find("PanelPopMenu").SetActive(false);
+        if (gameObject.transform.parent.name == "PMB")
+            GameObject.Find("PMB").SetActive(false);
         else
         {
             GameObject.Find("PanelPopMenuRotateCtrl").SetActive(false);

@@ -50,8 +50,8 @@ public class PMBZhenDang_S : MonoBehaviour
             }
         }
 
-        if (gameObject.transform.parent.name == "PanelPopMenu")
-            GameObject.Find("PanelPopMenu").SetActive(false);
+        if (gameObject.transform.parent.name == "PMB")
+            GameObject.Find("PMB").SetActive(false);
         else
         {
             GameObject.Find("PanelPopMenuRotateCtrl").SetActive(false);

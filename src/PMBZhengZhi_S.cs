@@ -54,8 +54,8 @@ public class PMBZhengZhi_S : MonoBehaviour
                 gmeObjBiaoQian.transform.localEulerAngles = new Vector3(0, 0, 0);
         }
 
-        if (gameObject.transform.parent.name == "PanelPopMenu")
-            GameObject.Find("PanelPopMenu").SetActive(false);
+        if (gameObject.transform.parent.name == "PMB")
+            GameObject.Find("PMB").SetActive(false);
         else
         {
             GameObject.Find("PanelPopMenuRotateCtrl").SetActive(false);

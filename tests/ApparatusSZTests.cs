@@ -4,7 +4,7 @@ using Xunit;
 public class ApparatusSZTests
 {
     // A test tube laid out as its prefab would be: the children that _ShiGuan_S.Awake finds by name.
-    static GameObject LayShiGuan(string name)
+    internal static GameObject LayShiGuan(string name)
     {
         var tube = new GameObject(name);
         tube.AddComponent<Rigidbody>().mass = 0.05f;

@@ -90,7 +90,7 @@ public class Gao000039Tests
 
         // Turned upside down by the menu's invert button while held above the trough: the mouth is
         // out of the water, the step stays and the tube is emptied.
-        var panel = new GameObject("PanelLeftLab");
+        var panel = new GameObject("PMB");
         var invert = UI<PMBDaoZhi_S>("ButtonDaoZhi", panel.transform);
         UI<Image>("Image", invert.transform);
         tubeObj.transform.position = new Vector3(0f, 0.35f, 0f);

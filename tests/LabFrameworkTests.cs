@@ -261,4 +261,39 @@ public class LabFrameworkTests
         Assert.Equal(0, panel.transform.childCount);
         Assert.Equal(Vector2.zero, panel.GetComponent<RectTransform>().sizeDelta);
     }
+
+    // Each entry of the tube's menu is the view named after it (Y3 pour, Y4 set upright, Y5 shake) in the camera's panel.
+    [Fact]
+    public void PopMenuOfATestTubePoursSetsUprightAndShakesAndEachButtonClosesTheMenu()
+    {
+        Begin();
+        GameObject panel = LabCamera().gmePanelPopMenu;
+        GameObject tube = ApparatusSZTests.LayShiGuan("ShiGuan_20ml");
+        tube.AddComponent<_ShiGuan_S>();
+        var tubeObj = (LabObjectChem)Lab3D.FindLabObjectByGameObject(tube);
+        FrameLoop.Step();
+        // Picks the tube as the mouse would, runs a frame and returns the menu's button of type T.
+        T Select<T>() where T : Component
+        {
+            tube.layer = LayerMask.NameToLayer("Player");
+            Lab3D.lastSelectedGmeObjName = tube.name;
+            Lab3D.isMouseSelected = true;
+            FrameLoop.Step();
+            Assert.True(panel.activeSelf);
+            return panel.GetComponentInChildren<T>();
+        }
+
+        Select<PMBTalmeRel_S>().OnPointDown();
+        Assert.True(tubeObj.labRongQi.isTalmeRel);
+        Assert.False(panel.activeSelf);
+        Assert.False(Lab3D.isMouseSelected);
+
+        Select<PMBZhengZhi_S>().OnPointDown();
+        Assert.False(tubeObj.labRongQi.isTalmeRel);
+        Assert.False(panel.activeSelf);
+
+        Select<PMBZhenDang_S>().OnPointDown();
+        Assert.True(tubeObj.labRongQi.isZhenDang);
+        Assert.False(panel.activeSelf);
+    }
 }

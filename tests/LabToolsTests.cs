@@ -362,11 +362,7 @@ public class LabToolsTests
     [Fact]
     public void NotesShowTheSectionFromTheNotesTextAndHide()
     {
-        Lab();
-        // The scene's notes text asset: sections between "--Notes--" marks.
-        Lab3D.currentSceneNotesName = "Notes_LabToolsTest";
-        string asset = Path.Combine(Resources.RootFolder, "Notes_LabToolsTest.txt");
-        File.WriteAllText(asset, "--Notes--\r\n\r\nWear goggles.\n--Notes--");
+        Lab(); // Lab3D.Init names the notes text Notes_FangTi: its text stands between "--Notes--" marks.
         var title = new GameObject("Canvas-Title"); title.AddComponent<Canvas>().enabled = false;
         var root = new GameObject("Notes"); root.AddComponent<RectTransform>(); root.AddComponent<Canvas>(); root.SetActive(false);
         foreach (string n in new[] { "Canvas-Notes-Top", "Canvas-Notes-Top-Canvas", "Canvas-Notes-Sub1", "Text-Note", "RawImage-BackGround", "RawImage-BackGround-Sub", "Panel-SYQC", "Panel-SYQC-Mask", "RawImage-Mask", "Scrollbar-1" })
@@ -392,7 +388,7 @@ public class LabToolsTests
 
         notes.ShowSYQC();
         Assert.True(sub.enabled);
-        Assert.EndsWith("\nWear goggles.", root.transform.Find("Text-Note").GetComponent<Text>().text);
+        Assert.EndsWith("\nRead the steps of this experiment before you start, and follow them one by one.", root.transform.Find("Text-Note").GetComponent<Text>().text);
         FrameLoop.Run(20);
         Assert.False(notes.isSubShowing);
 
@@ -403,6 +399,5 @@ public class LabToolsTests
         Assert.False(root.GetComponent<Canvas>().enabled);
         Assert.True(title.GetComponent<Canvas>().enabled);
         Assert.False(Lab3D.isFreeze);
-        File.Delete(asset);
     }
 }
