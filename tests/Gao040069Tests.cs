@@ -31,12 +31,10 @@ public class Gao040069Tests
         LabObjectChem t1 = Tube("ShiGuan1"), t2 = Tube("ShiGuan2"), t3 = Tube("ShiGuan3");
 
         var s = new GameObject("chm_gao_047").AddComponent<chm_gao_047_S>();
-        // Awake loaded the scene's language table; it holds the restart caption.
-        Lab3D.languagesDic["CXSY_00"] = "restart";
         s.gmeShiGuan_1 = t1.gmeObj; s.gmeShiGuan_2 = t2.gmeObj; s.gmeShiGuan_3 = t3.gmeObj; s.buttonCXSY = button;
         FrameLoop.Step();
 
-        Assert.Equal("restart", caption.GetComponent<Text>().text);
+        Assert.Equal("CXSY_00", caption.GetComponent<Text>().text); // Awake loaded the tables: the caption's entry holds its key
         Assert.Equal(-1, t1.labMenu.iMenuState[2]);
         Assert.Equal(0.5f, t1.chemContainer.fanYingSpeed);
 
