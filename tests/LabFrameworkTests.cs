@@ -269,7 +269,6 @@ public class LabFrameworkTests
         Begin();
         GameObject panel = LabCamera().gmePanelPopMenu;
         GameObject tube = ApparatusSZTests.LayShiGuan("ShiGuan_20ml");
-        tube.AddComponent<_ShiGuan_S>();
         var tubeObj = (LabObjectChem)Lab3D.FindLabObjectByGameObject(tube);
         FrameLoop.Step();
         // Picks the tube as the mouse would, runs a frame and returns the menu's button of type T.
