@@ -20,7 +20,7 @@ public class ApparatusSZTests
         GameObject tube = LayShiGuan("ShiGuan_20ml");
         FrameLoop.Step();
         LabObjectChem labObj = (LabObjectChem)Lab3D.FindLabObjectByGameObject(tube);
-        var menu = new GameObject("PanelPopMenu");
+        var menu = new GameObject("PMB");
         var button = new GameObject("ZhenDang"); button.transform.SetParent(menu.transform);
         new GameObject("Icon").AddComponent<Image>().transform.SetParent(button.transform);
         Lab3D.lastSelectedGmeObjName = tube.name;

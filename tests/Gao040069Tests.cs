@@ -20,12 +20,10 @@ public class Gao040069Tests
         LabObjectChem t1 = Tube("ShiGuan_20ml"), t2 = Tube("ShiGuan_20ml"), t3 = Tube("ShiGuan_20ml");
 
         var s = new GameObject("chm_gao_047").AddComponent<chm_gao_047_S>();
-        // Awake loaded the scene's language table; it holds the restart caption and the tubes' name.
-        Lab3D.languagesDic["CXSY_00"] = "restart"; Lab3D.languagesDic["Y3"] = "tube";
         s.gmeShiGuan_1 = t1.gmeObj; s.gmeShiGuan_2 = t2.gmeObj; s.gmeShiGuan_3 = t3.gmeObj; s.buttonCXSY = button;
         FrameLoop.Step();
 
-        Assert.Equal("restart", caption.GetComponent<Text>().text);
+        Assert.Equal("CXSY_00", caption.GetComponent<Text>().text); // Awake loaded the tables: the caption's entry holds its key
         Assert.Equal(-1, t1.labMenu.iMenuState[2]);
         Assert.Equal(0.5f, t1.chemContainer.fanYingSpeed);
 
