@@ -418,12 +418,10 @@ public class _ShiJiPing_S : MonoBehaviour
 		labObj.labRongQi.HVStep[0, 0] = 0.002f * initMeshScale;
 		labObj.labRongQi.HVStep[0, 1] = 0;
 		labObj.labRongQi.HVStep[1, 0] = 0.0582f * initOtherScale;
-		// Capacity comes from mlType minus its trailing "L", so "250mL" gives "250m", which
-		// float.Parse rejects with a FormatException rather than yielding 250. Every mlType set in
-		// Awake ends in "mL", so this parse fails on every path.
-		labObj.labRongQi.HVStep[1, 1] = (60 * float.Parse(mlType.Substring(0, mlType.Length - 1))) / 60;
+		// Capacity comes from mlType minus its trailing "mL", so "250mL" gives 250.
+		labObj.labRongQi.HVStep[1, 1] = (60 * float.Parse(mlType.Substring(0, mlType.Length - 2))) / 60;
 		labObj.labRongQi.HVStep[2, 0] = 0.07719f * initOtherScale;
-		labObj.labRongQi.HVStep[2, 1] = (62 * float.Parse(mlType.Substring(0, mlType.Length - 1))) / 60;
+		labObj.labRongQi.HVStep[2, 1] = (62 * float.Parse(mlType.Substring(0, mlType.Length - 2))) / 60;
 
 		//倾倒有关参数
 		labObj.labRongQi.QDCount = 2;
@@ -432,7 +430,7 @@ public class _ShiJiPing_S : MonoBehaviour
 		labObj.labRongQi.QDStep[0, 1] = 0;
 		labObj.labRongQi.QDStep[0, 2] = 0;
 		labObj.labRongQi.QDStep[1, 0] = 30;
-		labObj.labRongQi.QDStep[1, 1] = (62 * float.Parse(mlType.Substring(0, mlType.Length - 1))) / 60;
+		labObj.labRongQi.QDStep[1, 1] = (62 * float.Parse(mlType.Substring(0, mlType.Length - 2))) / 60;
 		labObj.labRongQi.QDStep[1, 2] = 0;
 
 		//固体有关参数

@@ -14,25 +14,18 @@ public class Gao070136Tests
         "#91 碳酸钾", "碳酸钾", ChemKernel.碳酸钾, "1", "固体", "138.205", "0", "guti", "s", "", "", "0.001", "1", "1", "255", "255", "255", "255", "2.43", "891", "0", "易溶", "111",
     };
 
-    static LabObjectChem Apparatus(string name, params string[] children)
+    static LabObjectChem Lab(Component apparatus) { return (LabObjectChem)Lab3D.FindLabObjectByGameObject(apparatus.gameObject); }
+    static LabObjectChem ShiJiPing(string name)
     {
-        var gme = new GameObject(name);
-        foreach (string child in children) new GameObject(child).transform.SetParent(gme.transform, false);
-        var lab = new LabObjectChem { gmeObj = gme, name = name, showName = name, parentName = "", prefabName = "" };
-        lab.chemContainer.labObj = lab;
-        lab.labRongQi.labObj = lab;
-        lab.chemContainer.wendu = 20f;
-        Lab3D.labObjs.Add(lab);
-        return lab;
+        return Lab(ApparatusARTests.Lay<_ShiJiPing_S>(name, new Vector3(1.3f, 1.3f, 1.3f), "固体20*9*4_粉末Mesh_可粒",
+            new[] { "实验20*9*4_瓶身", "试剂瓶连接中心点", "液体20*9*4_液体Mesh", "气体20*9*4_气体Mesh", "固体20*9*4_粉末Mesh", "固体20*9*4_粉末Mesh_粉末Mesh" },
+            "实验20*9*4_气泡_站位粉末", "实验20*9*4_气泡_上浮水", "实验20*9*4_沉淀_粉末沉淀", "实验20*9*4_沉淀_沉淀_液体混合"));
     }
 
     [Fact]
     public void Chm126StartFillsTheBottlesAndTheFirstStepAdvancesWhenABeakerIsFilledToTheMark()
     {
-        System.Threading.Thread.CurrentThread.CurrentCulture = System.Globalization.CultureInfo.InvariantCulture;
-        FrameLoop.Reset();
-        Lab3D.Init();
-        ChemCommon.Init();
+        ApparatusARTests.Bench();
         string table = Resources.Load<TextAsset>("lab3d_script_chem_content").text;
         ChemCommon.LoadChemic(table.Replace("\r\nEND", "\r\n" + string.Join("\r\n", ExtraSubstances) + "\r\nEND"));
         ChemCommon.LoadChemFCS(Resources.Load<TextAsset>("lab3d_script_chem_fcs").text);
@@ -64,25 +57,34 @@ public class Gao070136Tests
         tiShi.message_SV = tips.transform.Find("MessageSV").GetComponent<Text>();
         tips.SetActive(true);
 
-        LabObjectChem guangKouPing = Apparatus("GuangKouPing"), shiJiPing = Apparatus("ShiJiPing");
-        LabObjectChem shaoBei1 = Apparatus("ShaoBei1", "Core", "BuHang"), shaoBei2 = Apparatus("ShaoBei2", "Core", "BuHang"), shaoBei3 = Apparatus("ShaoBei3", "Core", "BuHang");
-        foreach (LabObjectChem b in new[] { shaoBei1, shaoBei2, shaoBei3 }) b.gmeObj.transform.Find("BuHang").gameObject.AddComponent<ParticleSystem>();
-        LabObjectChem zhengFaMin = Apparatus("ZhengFaMin"), boLiBang = Apparatus("BoLiBang"), boLiBang2 = Apparatus("BoLiBang2");
-        LabObjectChem tieJiaTai = Apparatus("TieJiaTai");
-        tieJiaTai.intDates.AddRange(new[] { 1, 0, 1 });   // as _TieJiaTai_S registers it
+        // The apparatus laid out as their prefabs: two reagent bottles (the wide-mouth bottle's script cuts its new name
+        // at a hidden-text separator that a placeholder name lacks and stops in Awake, so a 250 ml reagent bottle stands
+        // in for it), three 100 ml beakers with the scene's level mark "Core" and particles "BuHang", the evaporating
+        // dish, two glass rods and the iron stand.
+        LabObjectChem guangKouPing = ShiJiPing("实验器材_试剂瓶250mL"), shiJiPing = ShiJiPing("实验器材_试剂瓶125mL");
+        LabObjectChem[] shaoBei = new LabObjectChem[3];
+        for (int i = 0; i < 3; i++)
+            shaoBei[i] = Lab(ApparatusARTests.Lay<_ShaoBei_S>("MineLab_ShaoBei_100", new Vector3(0.513f, 0.513f, 0.513f), "SolidMeshKeLi",
+                new[] { "Body", "Screen2DCenter", "PointText", "LiquidMesh", "GasMesh", "SolidMesh", "SolidMeshFenMo", "Core" },
+                "PSQiPaoTypeA", "PSQiPaoTypeB", "PSChenDianTypeA", "PSChenDianTypeB", "psParticleSteam", "BuHang"));
+        LabObjectChem zhengFaMin = Lab(ApparatusARTests.Lay<chm_gao_012_ZhengFaMin_S>("ZhengFaMin", Vector3.one, "KeLi", new[] { "Body" }));
+        LabObjectChem boLiBang = Lab(ApparatusARTests.Lay<_BoLiBang_S>("BoLiBang", Vector3.one, "KeLi", new[] { "Body" }));
+        LabObjectChem boLiBang2 = Lab(ApparatusARTests.Lay<_BoLiBang_S>("BoLiBang", Vector3.one, "KeLi", new[] { "Body" }));
+        GameObject tieJiaTai = ApparatusARTests.Lay<_TieJiaTai_S>("TieJiaTai", Vector3.one, "KeLi",
+            new[] { "vShapeTieJia", "vShapeTieQuanS", "vShapeTieQuanB", "vLinkByTieJiaTaiCenter", "vLinkByTieJiaTaiQuanS", "vLinkByTieJiaTaiQuanB", "vCubeTieJia", "vCubeS", "vCubeB", "vLinkByCenter", _LabObj.strs[96] }).gameObject;
 
         var scene = new GameObject("chm_gao_126_S");
         scene.SetActive(false);
         var s = scene.AddComponent<chm_gao_126_S>();
         s.gmeGuangKouPing = guangKouPing.gmeObj;
         s.gmeShiJiPing = shiJiPing.gmeObj;
-        s.gmeShaoBei1 = shaoBei1.gmeObj;
-        s.gmeShaoBei2 = shaoBei2.gmeObj;
-        s.gmeShaoBei3 = shaoBei3.gmeObj;
+        s.gmeShaoBei1 = shaoBei[0].gmeObj;
+        s.gmeShaoBei2 = shaoBei[1].gmeObj;
+        s.gmeShaoBei3 = shaoBei[2].gmeObj;
         s.gmeZhengFaMin = zhengFaMin.gmeObj;
         s.gmeBoLiBang = boLiBang.gmeObj;
         s.gmeBoLiBang2 = boLiBang2.gmeObj;
-        s.gmeTieJiaTai = tieJiaTai.gmeObj;
+        s.gmeTieJiaTai = tieJiaTai;
         scene.SetActive(true);
         FrameLoop.Run(5);
 
@@ -90,24 +92,21 @@ public class Gao070136Tests
         Assert.Equal(0.25f, guangKouPing.chemContainer.yp_mol[guangKouPing.chemContainer.GetYPIndex("水")], 5);
         Assert.Equal(60f * 2.20f / 84.007f, shiJiPing.chemContainer.yp_mol[shiJiPing.chemContainer.GetYPIndex(ChemKernel.NAHCO3)], 4);
         Assert.Equal(5f, shiJiPing.labRongQi.speedXiShuQD);
-        Assert.Equal(-1, tieJiaTai.intDates[0]);
+        Assert.False(tieJiaTai.transform.Find("vShapeTieJia").gameObject.activeSelf);   // the stand's rod and clamp put away
         Assert.Equal("MTS_chm_gao_126_S", tiShi.buZhou.text);
         Assert.Equal("Scenes_Chemistry_2/chm_gao_126_S", Lab3D.currentSceneName);
 
-        // Water poured into beaker 1 but still below the mark (Core sits 0.02 above the initial height).
-        shaoBei1.chemContainer.AddYP_By_ml("水", 50f);
-        shaoBei1.labRongQi.cutPlanePosition = new Vector3(0f, 0.01f, 0f);
-        FrameLoop.Run(5);
+        // Water poured into beaker 1 but still below the mark (Core sits 0.02 above the initial height, about 30 ml).
+        shaoBei[0].chemContainer.AddYP_By_ml("水", 15f);
+        FrameLoop.RunSeconds(0.3f);
         Assert.Equal("MTS_chm_gao_126_S", tiShi.buZhou.text);
-        Assert.True(shaoBei1.gmeObj.transform.Find("Core").gameObject.activeSelf);
-        Assert.Equal(0.02f, shaoBei1.gmeObj.transform.Find("Core").localPosition.y, 5);
+        Assert.True(shaoBei[0].gmeObj.transform.Find("Core").gameObject.activeSelf);
+        Assert.Equal(0.02f, shaoBei[0].gmeObj.transform.Find("Core").localPosition.y, 5);
 
-        // The level reaches the mark: the step advances to dissolving the ash.
-        shaoBei1.labRongQi.cutPlanePosition = new Vector3(0f, 0.03f, 0f);
-        FrameLoop.Step();
+        // Filled on to 50 ml, the level passes the mark: the step advances to dissolving the ash.
+        shaoBei[0].chemContainer.AddYP_By_ml("水", 35f);
+        FrameLoop.RunSeconds(0.3f);
         Assert.Equal("MTS_6_chm_gao_126_S", tiShi.buZhou.text);
-        Assert.False(shaoBei1.gmeObj.transform.Find("Core").gameObject.activeSelf);
-        FrameLoop.Run(5);
-        Assert.Equal("MTS_6_chm_gao_126_S", tiShi.buZhou.text);
+        Assert.False(shaoBei[0].gmeObj.transform.Find("Core").gameObject.activeSelf);
     }
 }
