@@ -11,6 +11,7 @@ public class ChemistryTests
     // Symbols as the shipped tables write them: sign, then the tag between the kernel's two brackets.
     static string Tag(string sign, string tag) { return sign + StringDecryptor.Decrypt(25760) + tag + StringDecryptor.Decrypt(29126); }
     static readonly string HCl = Tag("HCl", "aq"), Zn = Tag("Zn", "s"), ZnCl2 = Tag("ZnCl2", "aq"), H2 = Tag("H2", "g"), NaCl = Tag("NaCl", "s");
+    static readonly string BaCl2 = Tag("BaCl2", "aq"), Na2SO4 = Tag("Na2SO4", "aq"), BaSO4 = Tag("BaSO4", "s"), NaClAq = Tag("NaCl", "aq");
 
     static RunChemLab_S Lab()
     {
@@ -49,15 +50,15 @@ public class ChemistryTests
         ChemContainer c = Vessel("ShaoBei1", 100f);
         c.AddYP_By_ml("水", 18f);
         c.AddYP_By_g(NaCl, 5.844f);
-        c.AddYP(HCl, 0.02f);
+        c.AddYP_By_ml(HCl, 1f);                               // 37 % hydrochloric acid, 1.18 g/cm3
         FrameLoop.RunSeconds(0.3f);
 
         Assert.Equal(18f / 18.015f, Mol(c, "水"), 4);
         Assert.Equal(0.1f, Mol(c, NaCl), 4);
-        Assert.Equal(0.02f, Mol(c, HCl), 5);
+        Assert.Equal(1.18f * 0.37f / 36.46f, Mol(c, HCl), 4);
         Assert.Equal(18f, c.all_yeti_tiji, 2);
         Assert.Equal(5.844f / 2.165f, c.all_guti_tiji, 2);
-        Assert.Equal(18f + 5.844f + 0.02f * 36.46f, c.all_zhi_liang, 2);
+        Assert.Equal(18f + 5.844f + 1.18f, c.all_zhi_liang, 2);
 
         Assert.Equal(-1, ChemCommon.allyp_symbol_to_index("Xx"));
         Assert.Throws<ArgumentOutOfRangeException>(() => c.AddYP("Xx", 1f));
@@ -78,6 +79,10 @@ public class ChemistryTests
         c.AddYP_By_ml("水", 50f);
         c.AddYP(Zn, 0.01f);
         c.AddYP(HCl, 0.05f);
+        ChemContainer b = Vessel("ShaoBei2", 100f);
+        b.AddYP_By_ml("水", 50f);
+        b.AddYP(BaCl2, 0.01f);
+        b.AddYP(Na2SO4, 0.01f);
 
         run.Play();
         FrameLoop.RunSeconds(2f);
@@ -88,6 +93,12 @@ public class ChemistryTests
         Assert.Equal(x, Mol(c, ZnCl2), 5);
         Assert.Equal(x, Mol(c, H2), 5);
         Assert.Equal("Zn + 2HCl = ZnCl2 + H2↑", Assert.Single(c.fcs).name);
+        float y = Mol(b, BaSO4);                           // BaCl2 + Na2SO4 = BaSO4↓ + 2NaCl, settling as a precipitate
+        Assert.InRange(y, 0.0015f, 0.0022f);
+        Assert.Equal(0.01f - y, Mol(b, Na2SO4), 5);
+        Assert.Equal(2f * y, Mol(b, NaClAq), 5);
+        Assert.True(b.chendian_mol[b.GetYPIndex(BaSO4)] > 0f);
+        Assert.Equal("BaCl2 + Na2SO4 = BaSO4↓ + 2NaCl", Assert.Single(b.fcs).name);
 
         float zn = Mol(c, Zn), h2 = Mol(c, H2);
         run.Pause();
