@@ -73,7 +73,7 @@ public class ChemistryTests
         c.AddYP_By_ml("水", 50f);
         c.AddYP(Zn, 0.01f);
         c.AddYP(HCl, 0.05f);
-        ChemContainer b = Vessel("ShaoBei2", 100f);
+        ChemContainer b = Vessel();
         b.AddYP_By_ml("水", 50f);
         b.AddYP(BaCl2, 0.01f);
         b.AddYP(Na2SO4, 0.01f);
