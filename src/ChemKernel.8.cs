@@ -27,15 +27,15 @@ public static partial class ChemKernel
         int multiple;
 
         //容器内溶剂的质量
-        if (ChemCommon.ypname_to_index_in_ChemContainer((ChemContainer)chemContainer, "STR_31698") != -1)
-            shuiZhiLiang = ((ChemContainer)chemContainer).yp_mol[ChemCommon.ypname_to_index_in_ChemContainer((ChemContainer)chemContainer, "STR_31698")] * ChemCommon.yp_shui.fenziliang;
+        if (ChemCommon.ypname_to_index_in_ChemContainer((ChemContainer)chemContainer, vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(31698)) != -1)
+            shuiZhiLiang = ((ChemContainer)chemContainer).yp_mol[ChemCommon.ypname_to_index_in_ChemContainer((ChemContainer)chemContainer, vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(31698))] * ChemCommon.yp_shui.fenziliang;
         else
             shuiZhiLiang = 0f;
 
         // This substance's moles are turned into mass with a molar mass of 46.07. That mass widens
         // the limit for one solute further down.
-        if (ChemCommon.ypname_to_index_in_ChemContainer((ChemContainer)chemContainer, "STR_65210") != -1)
-            fuJiaLiang = ((ChemContainer)chemContainer).yp_mol[ChemCommon.ypname_to_index_in_ChemContainer((ChemContainer)chemContainer, "STR_65210")] * 46.07f;
+        if (ChemCommon.ypname_to_index_in_ChemContainer((ChemContainer)chemContainer, vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(65210)) != -1)
+            fuJiaLiang = ((ChemContainer)chemContainer).yp_mol[ChemCommon.ypname_to_index_in_ChemContainer((ChemContainer)chemContainer, vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(65210))] * 46.07f;
         else
             fuJiaLiang = 0f;
 
@@ -51,14 +51,14 @@ public static partial class ChemKernel
             //常温下直接取物质本来的溶解度，否则按温度计算溶解度
             if (Mathf.Abs(((ChemContainer)chemContainer).wendu - 20f) < 0.5f)
                 rongjiedu = ((ChemContainer)chemContainer).yp[i].d_rongjiedu;
-            else if (yp_biao_shi(chemSign) != "STR_65238" && yp_biao_shi(chemSign) != "STR_27774")
+            else if (yp_biao_shi(chemSign) != vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(65238) && yp_biao_shi(chemSign) != vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(27774))
                 rongjiedu = ((ChemContainer)chemContainer).yp[i].d_rongjiedu;
             else
                 rongjiedu = rongjieduByWenDu((ChemContainer)chemContainer, chemSign, ((ChemContainer)chemContainer).wendu);
 
             //最大溶解量
             rongjia = shuiZhiLiang * rongjiedu / 100f;
-            if (yp_chem_sign(chemSign) == "STR_65250" && fuJiaLiang != 0f)
+            if (yp_chem_sign(chemSign) == vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(65250) && fuJiaLiang != 0f)
                 rongjia += fuJiaLiang * 0.1f;
 
             //溶解态物质超出溶解量的部分析出
@@ -69,7 +69,7 @@ public static partial class ChemKernel
                 // molar mass, so yp_mol stays in moles.
                 wuZhiRongJiaLiang = (((ChemContainer)chemContainer).yp_mol[i] * ((ChemContainer)chemContainer).yp[i].fenziliang - rongjia) / ((ChemContainer)chemContainer).yp[i].fenziliang;
 
-                ypName = yp_chem_sign(chemSign) + "STR_27774";
+                ypName = yp_chem_sign(chemSign) + vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(27774);
                 index = ChemCommon.ypname_to_index_in_ChemContainer((ChemContainer)chemContainer, ypName);
                 allIndex = ChemCommon.allyp_symbol_to_index(ypName);
                 if (index != -1)
@@ -90,7 +90,7 @@ public static partial class ChemKernel
                 }
                 else
                 {
-                    ypName = yp_chem_sign(chemSign) + "STR_27762";
+                    ypName = yp_chem_sign(chemSign) + vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(27762);
                     index = ChemCommon.ypname_to_index_in_ChemContainer((ChemContainer)chemContainer, ypName);
                     allIndex = ChemCommon.allyp_symbol_to_index(ypName);
                     if (index != -1)
@@ -108,20 +108,20 @@ public static partial class ChemKernel
             }
 
             //找到对应的溶解态物质
-            if (chemSign.EndsWith("STR_65258") || chemSign.EndsWith("STR_65276"))
+            if (chemSign.EndsWith(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(65258)) || chemSign.EndsWith(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(65276)))
             {
                 // The integer between the two markers sets how much solvent each mole dissolved
                 // releases.
-                ypName = chemSign.Substring(0, chemSign.LastIndexOf("STR_860"));
-                multiple = int.Parse(chemSign.Substring(chemSign.LastIndexOf("STR_860") + 1, chemSign.LastIndexOf("STR_65298") - chemSign.LastIndexOf("STR_860") - 1));
+                ypName = chemSign.Substring(0, chemSign.LastIndexOf(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(860)));
+                multiple = int.Parse(chemSign.Substring(chemSign.LastIndexOf(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(860)) + 1, chemSign.LastIndexOf(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(65298)) - chemSign.LastIndexOf(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(860)) - 1));
             }
             else
                 ypName = yp_chem_sign(chemSign);
 
-            if (ypName == "STR_65250" || ypName == "STR_65314")
-                ypName += "STR_65322";
+            if (ypName == vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(65250) || ypName == vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(65314))
+                ypName += vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(65322);
             else
-                ypName += "STR_65238";
+                ypName += vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(65238);
 
             index = ChemCommon.ypname_to_index_in_ChemContainer((ChemContainer)chemContainer, ypName);
             allIndex = ChemCommon.allyp_symbol_to_index(ypName);
@@ -150,7 +150,7 @@ public static partial class ChemKernel
                         wuZhiRongJiaLiang = rongjie_speed * fStepTime;
                     ((ChemContainer)chemContainer).yp_mol[i] -= wuZhiRongJiaLiang;
                     ((ChemContainer)chemContainer).yp_mol[index] += wuZhiRongJiaLiang;
-                    ((ChemContainer)chemContainer).AddYP("STR_31698", multiple * wuZhiRongJiaLiang);
+                    ((ChemContainer)chemContainer).AddYP(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(31698), multiple * wuZhiRongJiaLiang);
                 }
             }
             else if (allIndex != -1 && ((ChemContainer)chemContainer).yp.Count < 300)
@@ -170,7 +170,7 @@ public static partial class ChemKernel
                         wuZhiRongJiaLiang = rongjie_speed * fStepTime;
                     ((ChemContainer)chemContainer).yp_mol[i] -= wuZhiRongJiaLiang;
                     ((ChemContainer)chemContainer).yp_mol[last] += wuZhiRongJiaLiang;
-                    ((ChemContainer)chemContainer).AddYP("STR_31698", multiple * wuZhiRongJiaLiang);
+                    ((ChemContainer)chemContainer).AddYP(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(31698), multiple * wuZhiRongJiaLiang);
                 }
             }
         }

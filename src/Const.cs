@@ -1,5 +1,7 @@
-// Names of the beaker script _ShaoBei_S (sizes, prefab and type names, link and layer names); nothing shows their values, so each holds its own name.
-// The sizes are `case` labels, so all are constants.
+// Names of the beaker script _ShaoBei_S (sizes, prefab and type names, link and layer names). The sizes are the numbers
+// _ShaoBei_50ml gives its mlType (Start parses them); the link types and layers are the hidden strings that the same-built
+// beaker chm_chu_040_ShaoBei uses in the same places; the other names are shown by nothing, so each holds its own name.
+// The sizes are `case` labels, so they are constants.
 public static class Const
 {
     public const string dialogName_labShaoBeiA = "dialogName_labShaoBeiA";
@@ -21,18 +23,18 @@ public static class Const
     public const string labObject_shaoBei250 = "labObject_shaoBei250";
     public const string labObject_shaoBei500 = "labObject_shaoBei500";
     public const string layerName_dontTouch = "layerName_dontTouch";
-    public const string layerName_grasp = "layerName_grasp";
+    public static readonly string layerName_grasp = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(2812);
     public const string linkName_shaoBei = "linkName_shaoBei";
-    public const string linkType_none = "linkType_none";
-    public const string linkType_position = "linkType_position";
-    public const string linkType_position_onlyY = "linkType_position_onlyY";
-    public const string linkType_position_onlyY2 = "linkType_position_onlyY2";
-    public const string linkType_position_rotateY = "linkType_position_rotateY";
-    public const string linkType_position_xyz = "linkType_position_xyz";
-    public const string linkType_position_xyz2 = "linkType_position_xyz2";
-    public const string ml_100 = "ml_100";
-    public const string ml_150 = "ml_150";
-    public const string ml_200 = "ml_200";
-    public const string ml_250 = "ml_250";
-    public const string ml_500 = "ml_500";
+    public static readonly string linkType_none = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(2940);
+    public static readonly string linkType_position = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(19648);
+    public static readonly string linkType_position_onlyY = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(19610);
+    public static readonly string linkType_position_onlyY2 = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(19632);
+    public static readonly string linkType_position_rotateY = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(19002);
+    public static readonly string linkType_position_xyz = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(20812);
+    public static readonly string linkType_position_xyz2 = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(20844);
+    public const string ml_100 = "100";
+    public const string ml_150 = "150";
+    public const string ml_200 = "200";
+    public const string ml_250 = "250";
+    public const string ml_500 = "500";
 }

@@ -285,8 +285,10 @@ public static partial class Lab3D
 	{
 		public const string StaticObject = "StaticObject";
 	}
-	public static string ColliderType2DBox = "ColliderType2DBox";
-	public static string ColliderTypeCapsule = "ColliderTypeCapsule";
+	// The balance's link types: the desk box it only takes z from, as the trough and the beakers test it (2940), and the
+	// one its pans take, which the vessels declare to be set on it (19002; chm_chu_030_S weighs a flask linked by it).
+	public static string ColliderType2DBox = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(2940);
+	public static string ColliderTypeCapsule = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(19002);
 	public static string PingMoType = "PingMoType";
 	//挂接盒与连接方式名
 	public static string LABNAME_TCBOX_A = "TCBoxA", LABTYPE_TCBOX_A = "TCBoxA";

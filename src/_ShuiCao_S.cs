@@ -14,7 +14,7 @@ public class _ShuiCao_S : MonoBehaviour
 		labObj = new LabObject();
 		labObj.gmeObj = base.gameObject;
 		labObj.name = base.gameObject.name;
-		labObj.showName = "STR_54376" + (Lab3D.ObjNameNO - 1);
+		labObj.showName = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(54376) + (Lab3D.ObjNameNO - 1);
 		labObj.parentName = "";
 		labObj.prefabName = "ShuiCao";
 		labObj.type = "";
@@ -63,7 +63,7 @@ public class _ShuiCao_S : MonoBehaviour
 		labObj.labMenu.iCount = 1;
 		labObj.labMenu.strMenu = new string[1];
 		labObj.labMenu.iMenuState = new int[1];
-		labObj.labMenu.strMenu[0] = "STR_19370";
+		labObj.labMenu.strMenu[0] = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(19370);
 		labObj.labMenu.iMenuState[0] = 2;
 		Lab3D.labObjs.Add(labObj);
 	}
@@ -73,7 +73,7 @@ public class _ShuiCao_S : MonoBehaviour
 	{
 		// While held, gravity is off and velocity is cleared so the trough does not drift;
 		// otherwise the stored physics state is restored each frame.
-		if (base.gameObject.layer == LayerMask.NameToLayer("STR_2812") && Lab3D.mouseState == 1)
+		if (base.gameObject.layer == LayerMask.NameToLayer(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(2812)) && Lab3D.mouseState == 1)
 		{
 			if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
 			{
@@ -122,20 +122,20 @@ public class _ShuiCao_S : MonoBehaviour
 	public void UpdateTransFormForLink()
 	{
 		// Links are ignored while held, so dragging overrides any attachment.
-		if (base.gameObject.layer == LayerMask.NameToLayer("STR_2812") && Lab3D.mouseState == 1)
+		if (base.gameObject.layer == LayerMask.NameToLayer(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(2812)) && Lab3D.mouseState == 1)
 		{
 			return;
 		}
 		foreach (Lab3D.LinkedTo current in labObj.linkedTos)
 		{
-			if (current.linkType != "STR_2940")
+			if (current.linkType != vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(2940))
 			{
 				// Non-matching link types pin the trough to the linked point and make it
 				// kinematic, so physics stops moving it.
 				labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
 				labObj.gmeObj.transform.position = current.linkByProperty.position + current.relativePosition;
 			}
-			else if (labObj.gmeObj.layer == LayerMask.NameToLayer("STR_2812") || labObj.linkedTos.Count == 1)
+			else if (labObj.gmeObj.layer == LayerMask.NameToLayer(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(2812)) || labObj.linkedTos.Count == 1)
 			{
 				if (Lab3D.FindLabObjectByGuid(current.guid) == null)
 				{

@@ -25,8 +25,8 @@ public partial class _ShuiDi_S : MonoBehaviour
 		{
 			return;
 		}
-		LabRongQi.SendYaoPin("STR_31242", from.chemContainer, to.chemContainer, 0.05f);
-		if (to.name.IndexOf("STR_30854") != -1)
+		LabRongQi.SendYaoPin(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(31242), from.chemContainer, to.chemContainer, 0.05f);
+		if (to.name.IndexOf(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(30854)) != -1)
 		{
 			to.intDates[0] = 1;
 		}

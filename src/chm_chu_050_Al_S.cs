@@ -196,7 +196,7 @@ public partial class chm_chu_050_Al_S : MonoBehaviour
 		LabObjectChem pp = (LabRongQi.WorldPositionInWitchRongQiByHRStep(labObj, gmeIn.transform.position, out hrStep)) as LabObjectChem;
 		// Containers with this name prefix are ignored entirely, and the rest of the frame is
 		// skipped.
-		if (pp != null && pp.name.StartsWith("STR_63970"))
+		if (pp != null && pp.name.StartsWith(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(63970)))
 		{
 			return;
 		}
@@ -236,9 +236,9 @@ public partial class chm_chu_050_Al_S : MonoBehaviour
 		{
 			if (pp != null)
 			{
-				if (pp.chemContainer.GetYPIndex("STR_98536") != -1)
+				if (pp.chemContainer.GetYPIndex(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(98536)) != -1)
 				{
-					gmeParticleSystem.GetComponent<Renderer>().material.SetColor("STR_73432", new Color32(169, 169, 169, 45));
+					gmeParticleSystem.GetComponent<Renderer>().material.SetColor(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(73432), new Color32(169, 169, 169, 45));
 					if (pp.chemContainer.GetYPIndex("YCHCA-Base") != -1)
 					{
 						if (!gmeParticleSystem.GetComponent<ParticleSystem>().isPlaying || gmeParticleSystem.GetComponent<ParticleSystem>().playbackSpeed == 0)
@@ -258,7 +258,7 @@ public partial class chm_chu_050_Al_S : MonoBehaviour
 				}
 				else if (pp.chemContainer.GetYPIndex("YkeGRATE-Single-") != -1)
 				{
-					gmeParticleSystem.GetComponent<Renderer>().material.SetColor("STR_73432", new Color32(101, 45, 13, 45));
+					gmeParticleSystem.GetComponent<Renderer>().material.SetColor(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(73432), new Color32(101, 45, 13, 45));
 					if (pp.chemContainer.GetYPIndex("YkeGRATE-Single-Z") != -1)
 					{
 						if (startNum == 0)
@@ -267,7 +267,7 @@ public partial class chm_chu_050_Al_S : MonoBehaviour
 						{
 							gmeParticleSystem.GetComponent<ParticleSystem>().Play();
 							gmeParticleSystem.GetComponent<ParticleSystem>().playbackSpeed = 0.5F;
-							Lab3D.GetChildGameObjectStartsWith(gameObject, "STR_98574").gameObject.GetComponent<MeshRenderer>().material.SetFloat("STR_98592", -0.1F);
+							Lab3D.GetChildGameObjectStartsWith(gameObject, vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(98574)).gameObject.GetComponent<MeshRenderer>().material.SetFloat(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(98592), -0.1F);
 						}
 						if (pp.chemContainer.yp_mol[pp.chemContainer.GetYPIndex("YkeGRATE-Single-Z")] > 0)
 						{
@@ -350,7 +350,7 @@ public partial class chm_chu_050_Al_S : MonoBehaviour
 				if (pp.chemContainer.GetYPIndex("YkeGRATE-Single-") == -1)
 					return;
 				// The ramp runs only after the reaction start has set the shader value to -0.1.
-				if (Lab3D.GetChildGameObjectStartsWith(gameObject, "STR_98574").gameObject.GetComponent<MeshRenderer>().material.GetFloat("STR_98592") != -0.1F)
+				if (Lab3D.GetChildGameObjectStartsWith(gameObject, vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(98574)).gameObject.GetComponent<MeshRenderer>().material.GetFloat(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(98592)) != -0.1F)
 					return;
 
 				// The step is 5 degrees in radians and stops at pi/2, so the sine reaches 1 after
@@ -361,7 +361,7 @@ public partial class chm_chu_050_Al_S : MonoBehaviour
 				float sinRad = 1 * Mathf.Sin(radStep);
 				// At the 0.074 band limit this gives 0.074 * 2.5675676 ≈ 0.19 at full sine.
 				float heightFactor = pp.labRongQi.liquidHeight * 2.5675676F;
-				Lab3D.GetChildGameObjectStartsWith(gameObject, "STR_98574").gameObject.GetComponent<MeshRenderer>().material.SetFloat("STR_98618", heightFactor * sinRad);
+				Lab3D.GetChildGameObjectStartsWith(gameObject, vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(98574)).gameObject.GetComponent<MeshRenderer>().material.SetFloat(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(98618), heightFactor * sinRad);
 			}
 			else if (pp.labRongQi.liquidHeight > 0.074F)
 			{
@@ -372,14 +372,14 @@ public partial class chm_chu_050_Al_S : MonoBehaviour
 					return;
 				}
 
-				if (Lab3D.GetChildGameObjectStartsWith(gameObject, "STR_98574").gameObject.GetComponent<MeshRenderer>().material.GetFloat("STR_98618") != 0.23F)
-					Lab3D.GetChildGameObjectStartsWith(gameObject, "STR_98574").gameObject.GetComponent<MeshRenderer>().material.SetFloat("STR_98618", 0.23F);
+				if (Lab3D.GetChildGameObjectStartsWith(gameObject, vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(98574)).gameObject.GetComponent<MeshRenderer>().material.GetFloat(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(98618)) != 0.23F)
+					Lab3D.GetChildGameObjectStartsWith(gameObject, vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(98574)).gameObject.GetComponent<MeshRenderer>().material.SetFloat(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(98618), 0.23F);
 				if (!PsCD.isPlaying)
 					PsCD.Play();
 				if (mesh.vertices != gmeBody.GetComponent<MeshFilter>().mesh.vertices)
 					mesh.vertices = gmeBody.GetComponent<MeshFilter>().mesh.vertices;
 
-				if (Lab3D.GetChildGameObjectStartsWith(gameObject, "STR_98574").gameObject.GetComponent<MeshRenderer>().material.GetFloat("STR_98592") == -0.1F)
+				if (Lab3D.GetChildGameObjectStartsWith(gameObject, vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(98574)).gameObject.GetComponent<MeshRenderer>().material.GetFloat(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(98592)) == -0.1F)
 				{
 					HradStep += littleStep;
 					if (HradStep >= 1.5707964F)
@@ -388,7 +388,7 @@ public partial class chm_chu_050_Al_S : MonoBehaviour
 					// At the 0.074 boundary this starts at 0.21 and rises 1.3966479 per unit of
 					// extra height.
 					float heightFactor = (pp.labRongQi.liquidHeight - 0.074F) * 1.3966479F + 0.21F;
-					Lab3D.GetChildGameObjectStartsWith(gameObject, "STR_98638").gameObject.GetComponent<MeshRenderer>().material.SetFloat("STR_98618", heightFactor * sinHrad);
+					Lab3D.GetChildGameObjectStartsWith(gameObject, vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(98638)).gameObject.GetComponent<MeshRenderer>().material.SetFloat(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(98618), heightFactor * sinHrad);
 				}
 			}
 		}

@@ -40,21 +40,43 @@ public class ApparatusSZTests
         tube.SendMessage("OnTriggerExit", mesh.GetComponent<Collider>());
         Assert.Empty(labObj.gmeLinkByColliders);
     }
-    [Fact]
-    public void ShaoBeiRegistersBySizeAndMovesItsLinkPoints()
+    // A 100 mL beaker laid out as its prefab would be: the children _ShaoBei_S.Awake finds by name and the steam its field holds.
+    static GameObject LayShaoBei(Vector3 at)
+    {
+        var beaker = new GameObject("MineLab_ShaoBei_100");
+        beaker.SetActive(false);
+        beaker.transform.position = at;
+        beaker.AddComponent<Rigidbody>().mass = 0.1f;
+        foreach (string child in new[] { "Body", "Screen2DCenter", "PSQiPaoTypeA", "PSQiPaoTypeB", "PSChenDianTypeA", "PSChenDianTypeB",
+            "PointText", "LiquidMesh", "GasMesh", "SolidMesh", "SolidMeshFenMo", "Steam" })
+            new GameObject(child).transform.SetParent(beaker.transform, false);
+        for (int i = 0; i < 10; i++) new GameObject("SolidMeshKeLi" + i).transform.SetParent(beaker.transform, false);
+        foreach (Transform child in beaker.transform)
+        {
+            if (child.name.StartsWith("PS") || child.name == "Steam") child.gameObject.AddComponent<ParticleSystem>();
+            else if (child.name.Contains("Mesh")) child.gameObject.AddComponent<MeshFilter>();
+            if (child.name.Contains("Mesh") || child.name == "Body") child.gameObject.AddComponent<MeshRenderer>();
+        }
+        beaker.transform.Find("Body").localScale = new Vector3(0.513f, 0.513f, 0.513f);
+        beaker.AddComponent<_ShaoBei_S>().psParticleSteam = beaker.transform.Find("Steam").GetComponent<ParticleSystem>();
+        return beaker;
+    }
+
+    static void Desk()
     {
         FrameLoop.Reset();
         Lab3D.Init();
-        // A 100 mL beaker laid out as its prefab would be: the children _ShaoBei_S.Awake finds by name.
-        var beaker = new GameObject("MineLab_ShaoBei_100");
-        beaker.AddComponent<Rigidbody>();
-        foreach (string child in new[] { "Body", "Screen2DCenter", "PSQiPaoTypeA", "PSQiPaoTypeB", "PSChenDianTypeA", "PSChenDianTypeB",
-            "PointText", "LiquidMesh", "GasMesh", "SolidMesh", "SolidMeshFenMo" })
-            new GameObject(child).transform.SetParent(beaker.transform, false);
-        for (int i = 0; i < 10; i++) new GameObject("SolidMeshKeLi" + i).transform.SetParent(beaker.transform, false);
-        beaker.transform.Find("Body").localScale = new Vector3(0.513f, 0.513f, 0.513f);
+        Lab3D.labScene = new LabScene { desktopMin = new Vector3(-2f, 0f, -2f), desktopMax = new Vector3(2f, 1f, 2f) };
+    }
+
+    [Fact]
+    public void ShaoBeiRegistersBySizeAndMovesItsLinkPoints()
+    {
+        Desk();
         int no = Lab3D.ObjNameNO;
-        var script = beaker.AddComponent<_ShaoBei_S>();
+        GameObject beaker = LayShaoBei(Vector3.zero);
+        beaker.SetActive(true);
+        var script = beaker.GetComponent<_ShaoBei_S>();
 
         Assert.Equal(Const.labObjectName_shaoBei100 + no, beaker.name);
         LabObjectChem labObj = Assert.IsType<LabObjectChem>(Assert.Single(Lab3D.labObjs));
@@ -65,11 +87,74 @@ public class ApparatusSZTests
         // Only the 100 and 200 sizes accept links: one link-by entry holding two; six link-to entries and the TC box one.
         Assert.Equal(2, Assert.Single(labObj.linkByPropertys).maxLinkCount);
         Assert.Equal(7, labObj.linkToPropertys.Count);
+        // Started, the 100 mL beaker holds up to 125 mL, the last row of its height-volume table.
+        FrameLoop.Step();
+        Assert.Equal(125e-6f, labObj.chemContainer.fMaxV, 9);
 
         beaker.transform.position = new Vector3(0.3f, 0.8f, -0.2f);
         script.UpdateLinkByPropertys();
         script.UpdateLinkToPropertys();
         Assert.Equal(beaker.transform.position, labObj.linkByPropertys[0].position);
         Assert.All(labObj.linkToPropertys, e => Assert.Equal(beaker.transform.position, e.position));
+    }
+
+    // The iron stand as its prefab holds it: rod and clamp, small ring (hidden at first) and big ring 0.2 up, each
+    // with its link point; the base's link centre.
+    static GameObject LayTieJiaTai()
+    {
+        var stand = new GameObject("TieJiaTai");
+        stand.SetActive(false);
+        foreach (string part in new[] { "vShapeTieJia", "vShapeTieQuanS", "vShapeTieQuanB" })
+        {
+            var shape = new GameObject(part);
+            shape.transform.SetParent(stand.transform, false);
+            shape.transform.localPosition = new Vector3(0.1f, part == "vShapeTieQuanB" ? 0.2f : 0.4f, 0f);
+            new GameObject(part == "vShapeTieJia" ? "vLinkByTieJiaTaiCenter" : "vLinkByTieJiaTaiQuan" + part[part.Length - 1]).transform.SetParent(shape.transform, false);
+        }
+        foreach (string child in new[] { "vCubeTieJia", "vCubeS", "vCubeB", "vLinkByCenter" })
+            new GameObject(child).transform.SetParent(stand.transform, false);
+        stand.AddComponent<_TieJiaTai_S>();
+        stand.SetActive(true);
+        return stand;
+    }
+
+    [Fact]
+    public void JiuJingDengHangsInTheTieJiaTaiRing()
+    {
+        Desk();
+        GameObject stand = LayTieJiaTai();
+        Vector3 ring = stand.transform.Find("vShapeTieQuanB/vLinkByTieJiaTaiQuanB").position;
+        GameObject lamp = LabFrameworkTests.Lamp("JiuJingDeng", ring + new Vector3(0.02f, 0.01f, -0.01f));
+        FrameLoop.Run(3);
+        Lab3D.LinkedTo link = Assert.Single(Lab3D.FindLabObjectByGameObject(lamp).linkedTos);
+        Assert.Same(stand, Lab3D.FindLabObjectByGuid(link.guid).gmeObj);
+        Assert.Equal("vLinkByTieJiaTaiQuanB", link.linkNameSW);
+        // Held in the ring, out of the physics' reach: at the ring's height, where it was set sideways.
+        Assert.True(Vector3.Distance(ring + new Vector3(0.02f, 0f, -0.01f), lamp.transform.position) < 1e-4f);
+        Assert.True(lamp.GetComponent<Rigidbody>().isKinematic);
+    }
+
+    [Fact]
+    public void AHeldShuiCaoStopsFalling()
+    {
+        LabFrameworkTests.Begin();
+        LabFrameworkTests.LabCamera();
+        var trough = new GameObject("ShuiCao");
+        Rigidbody body = trough.AddComponent<Rigidbody>();
+        body.velocity = new Vector3(0f, -1f, 0f);
+        trough.AddComponent<_ShuiCao_S>();
+        FrameLoop.Step();
+        Assert.Equal(-1f, body.velocity.y);
+
+        Input.SetMouseButton(0, true);
+        FrameLoop.Step();
+        // The pick under the pointer puts the trough on the selected layer (casts hit nothing here).
+        trough.layer = LayerMask.NameToLayer(EncryptedStrings.Get(2812));
+        FrameLoop.Step();
+        Assert.False(body.useGravity);
+        Assert.Equal(Vector3.zero, body.velocity);
+        Input.SetMouseButton(0, false);
+        FrameLoop.Step();
+        Assert.True(body.useGravity);
     }
 }

@@ -3,7 +3,7 @@ using Xunit;
 
 public class LabFrameworkTests
 {
-    static void Begin()
+    internal static void Begin()
     {
         FrameLoop.Reset();
         Lab3D.Init();
@@ -14,7 +14,7 @@ public class LabFrameworkTests
     }
 
     // The spirit lamp as its prefab holds it: link centre, inner box, match and flare.
-    static GameObject Lamp(string name, Vector3 at)
+    internal static GameObject Lamp(string name, Vector3 at)
     {
         var lamp = new GameObject(name);
         lamp.SetActive(false);
@@ -150,7 +150,7 @@ public class LabFrameworkTests
     }
 
     // The lab camera as the scene holds it, with the pop-up panel "PMB" its field names.
-    static CameraMain_S LabCamera()
+    internal static CameraMain_S LabCamera()
     {
         LabScene s = Lab3D.labScene;
         s.initCameraPosition1 = new Vector3(0f, 1f, -2f);
