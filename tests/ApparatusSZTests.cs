@@ -1,19 +1,37 @@
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 public class ApparatusSZTests
 {
     // A test tube laid out as its prefab would be: the children that _ShiGuan_S.Awake finds by name.
-    static GameObject LayShiGuan(string name)
+    internal static GameObject LayShiGuan(string name)
     {
-        var tube = new GameObject(name);
-        tube.AddComponent<Rigidbody>().mass = 0.05f;
-        foreach (string child in new[] { "gmeBody", "gmePSQiPaoTypeA", "gmePSQiPaoTypeB", "gmePSChenDianTypeA", "gmePSChenDianTypeB",
-            "linkToCenter", "linkByCenterShiGuanKou", "hitPoint", "gmeLiquidMesh", "gmeGasMesh", "gmeSolidMesh", "gmeSolidMeshFenMo" })
-            new GameObject(child).transform.SetParent(tube.transform, false);
-        for (int i = 0; i < 10; i++) new GameObject("gmeSolidMeshKeLi" + i).transform.SetParent(tube.transform, false);
-        tube.transform.Find("gmeBody").localScale = new Vector3(0.024f, 0.02146f, 0.024f);
-        return tube;
+        Lab3D.languagesDic["Y3"] = "tube"; // the shown name's entry in the lab's language table
+        return ApparatusARTests.Lay<_ShiGuan_S>(name, new Vector3(0.024f, 0.02146f, 0.024f), "gmeSolidMeshKeLi",
+            new[] { "gmeBody", "linkToCenter", "linkByCenterShiGuanKou", "hitPoint", "gmeLiquidMesh", "gmeGasMesh", "gmeSolidMesh", "gmeSolidMeshFenMo" },
+            "gmePSQiPaoTypeA", "gmePSQiPaoTypeB", "gmePSChenDianTypeA", "gmePSChenDianTypeB", "psParticleSteam").gameObject;
+    }
+
+    [Fact]
+    public void TubeShakenFromItsMenuSwingsForTwoSecondsAndStandsBackUp()
+    {
+        ApparatusARTests.Bench();
+        GameObject tube = LayShiGuan("ShiGuan_20ml");
+        FrameLoop.Step();
+        LabObjectChem labObj = (LabObjectChem)Lab3D.FindLabObjectByGameObject(tube);
+        var menu = new GameObject("PanelPopMenu");
+        var button = new GameObject("ZhenDang"); button.transform.SetParent(menu.transform);
+        new GameObject("Icon").AddComponent<Image>().transform.SetParent(button.transform);
+        Lab3D.lastSelectedGmeObjName = tube.name;
+        button.AddComponent<PMBZhenDang_S>().OnPointDown();
+        float swing = 0f;
+        for (int i = 0; i < 60; i++) { FrameLoop.Step(); float z = tube.transform.eulerAngles.z; swing = Mathf.Max(swing, Mathf.Min(z, 360f - z)); }
+        Assert.True(labObj.labRongQi.isZhenDang);
+        Assert.InRange(swing, 5f, 15f);
+        FrameLoop.RunSeconds(1.2f);
+        Assert.False(labObj.labRongQi.isZhenDang);
+        Assert.Equal(Vector3.zero, tube.transform.eulerAngles);
     }
 
     [Fact]
@@ -22,7 +40,6 @@ public class ApparatusSZTests
         FrameLoop.Reset();
         Lab3D.Init();
         GameObject tube = LayShiGuan("ShiGuan_20ml");
-        tube.AddComponent<_ShiGuan_S>();
 
         Assert.Equal("ShiGuan_20ml_0", tube.name);
         LabObjectChem labObj = Assert.IsType<LabObjectChem>(Assert.Single(Lab3D.labObjs));
