@@ -79,17 +79,10 @@ public class ApparatusSZTests
         return beaker;
     }
 
-    static void Desk()
-    {
-        FrameLoop.Reset();
-        Lab3D.Init();
-        Lab3D.labScene = new LabScene { desktopMin = new Vector3(-2f, 0f, -2f), desktopMax = new Vector3(2f, 1f, 2f) };
-    }
-
     [Fact]
     public void ShaoBeiRegistersBySizeAndMovesItsLinkPoints()
     {
-        Desk();
+        ApparatusARTests.Bench();
         int no = Lab3D.ObjNameNO;
         GameObject beaker = LayShaoBei(Vector3.zero);
         beaker.SetActive(true);
@@ -115,6 +108,37 @@ public class ApparatusSZTests
         Assert.All(labObj.linkToPropertys, e => Assert.Equal(beaker.transform.position, e.position));
     }
 
+    // The pan balance as its prefab holds it: pointer, beam, nuts, pans with their capsules, rider, base, tweezers.
+    static _TuoPanTianPing_S LayTuoPanTianPing()
+    {
+        var balance = new GameObject("TuoPanTianPing");
+        balance.SetActive(false);
+        foreach (string child in new[] { "指针", "指针-横梁", "螺母_左", "螺母_右", "托盘_左", "碰撞胶囊_左", "托盘_右", "碰撞胶囊_右", "游码", "底座", "托盘天平_a_57铁镍合金" })
+            new GameObject(child).transform.SetParent(balance.transform, false);
+        balance.transform.Find("指针").gameObject.AddComponent<MeshRenderer>();
+        balance.transform.Find("指针-横梁").localPosition = new Vector3(0f, 0.1035f, 0f);
+        var script = balance.AddComponent<_TuoPanTianPing_S>();
+        balance.SetActive(true);
+        return script;
+    }
+
+    [Fact]
+    public void TuoPanTianPingWeighsABeakerSetOnItsPan()
+    {
+        ApparatusARTests.Bench();
+        _TuoPanTianPing_S balance = LayTuoPanTianPing();
+        Transform pan = balance.transform.Find("碰撞胶囊_左");
+        GameObject beaker = LayShaoBei(new Vector3(-0.09f, 0.125f, 0f));
+        beaker.SetActive(true);
+        FrameLoop.RunSeconds(3f);
+        Assert.Equal(0.1f, balance.massLeft, 4);
+        Assert.Equal(0f, balance.massRight);
+        // The loaded pan sinks to the beam's stop and carries the beaker down with it.
+        Assert.Equal(6f, balance.angleS);
+        Assert.Equal(pan.position.y, beaker.transform.position.y, 4);
+        Assert.True(pan.position.y < 0.12f);
+    }
+
     // The iron stand as its prefab holds it: rod and clamp, small ring (hidden at first) and big ring 0.2 up, each
     // with its link point; the base's link centre.
     static GameObject LayTieJiaTai()
@@ -138,7 +162,7 @@ public class ApparatusSZTests
     [Fact]
     public void JiuJingDengHangsInTheTieJiaTaiRing()
     {
-        Desk();
+        ApparatusARTests.Bench();
         GameObject stand = LayTieJiaTai();
         Vector3 ring = stand.transform.Find("vShapeTieQuanB/vLinkByTieJiaTaiQuanB").position;
         GameObject lamp = LabFrameworkTests.Lamp("JiuJingDeng", ring + new Vector3(0.02f, 0.01f, -0.01f));
