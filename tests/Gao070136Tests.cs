@@ -7,13 +7,6 @@ using Xunit;
 // stand, the camera its Start finds and the tip panel it writes to.
 public class Gao070136Tests
 {
-    // The shipped substance table lacks the two salts the scene names (ChemKernel.NAHCO3, ChemKernel.碳酸钾):
-    // the test adds their records in the table's own format.
-    static readonly string[] ExtraSubstances = {
-        "#90 碳酸氢钠", "碳酸氢钠", ChemKernel.NAHCO3, "1", "固体", "84.007", "0", "guti", "s", "", "", "0.001", "1", "1", "255", "255", "255", "255", "2.20", "50", "0", "可溶", "9.6",
-        "#91 碳酸钾", "碳酸钾", ChemKernel.碳酸钾, "1", "固体", "138.205", "0", "guti", "s", "", "", "0.001", "1", "1", "255", "255", "255", "255", "2.43", "891", "0", "易溶", "111",
-    };
-
     static LabObjectChem Lab(Component apparatus) { return (LabObjectChem)Lab3D.FindLabObjectByGameObject(apparatus.gameObject); }
     static LabObjectChem ShiJiPing(string name)
     {
@@ -26,10 +19,6 @@ public class Gao070136Tests
     public void Chm126StartFillsTheBottlesAndTheFirstStepAdvancesWhenABeakerIsFilledToTheMark()
     {
         ApparatusARTests.Bench();
-        string table = Resources.Load<TextAsset>("lab3d_script_chem_content").text;
-        ChemCommon.LoadChemic(table.Replace("\r\nEND", "\r\n" + string.Join("\r\n", ExtraSubstances) + "\r\nEND"));
-        ChemCommon.LoadChemFCS(Resources.Load<TextAsset>("lab3d_script_chem_fcs").text);
-
         var cameraRoot = new GameObject("uuuu_` j]h _0");
         var camera = new GameObject("действующий");
         camera.transform.SetParent(cameraRoot.transform, false);
