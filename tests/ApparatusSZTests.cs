@@ -58,7 +58,7 @@ public class ApparatusSZTests
         Assert.Empty(labObj.gmeLinkByColliders);
     }
     // A 100 mL beaker laid out as its prefab would be: the children _ShaoBei_S.Awake finds by name and the steam its field holds.
-    static GameObject LayShaoBei(Vector3 at)
+    internal static GameObject LayShaoBei(Vector3 at)
     {
         var beaker = new GameObject("MineLab_ShaoBei_100");
         beaker.SetActive(false);
@@ -141,7 +141,7 @@ public class ApparatusSZTests
 
     // The iron stand as its prefab holds it: rod and clamp, small ring (hidden at first) and big ring 0.2 up, each
     // with its link point; the base's link centre.
-    static GameObject LayTieJiaTai()
+    internal static GameObject LayTieJiaTai()
     {
         var stand = new GameObject("TieJiaTai");
         stand.SetActive(false);

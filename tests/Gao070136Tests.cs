@@ -51,16 +51,19 @@ public class Gao070136Tests
         // in for it), three 100 ml beakers with the scene's level mark "Core" and particles "BuHang", the evaporating
         // dish, two glass rods and the iron stand.
         LabObjectChem guangKouPing = ShiJiPing("实验器材_试剂瓶250mL"), shiJiPing = ShiJiPing("实验器材_试剂瓶125mL");
-        LabObjectChem[] shaoBei = new LabObjectChem[3];
+        var shaoBei = new LabObjectChem[3];
         for (int i = 0; i < 3; i++)
-            shaoBei[i] = Lab(ApparatusARTests.Lay<_ShaoBei_S>("MineLab_ShaoBei_100", new Vector3(0.513f, 0.513f, 0.513f), "SolidMeshKeLi",
-                new[] { "Body", "Screen2DCenter", "PointText", "LiquidMesh", "GasMesh", "SolidMesh", "SolidMeshFenMo", "Core" },
-                "PSQiPaoTypeA", "PSQiPaoTypeB", "PSChenDianTypeA", "PSChenDianTypeB", "psParticleSteam", "BuHang"));
+        {
+            GameObject beaker = ApparatusSZTests.LayShaoBei(new Vector3(0.2f * i, 0f, 0.2f));
+            new GameObject("Core").transform.SetParent(beaker.transform, false);
+            new GameObject("BuHang", typeof(ParticleSystem)).transform.SetParent(beaker.transform, false);
+            beaker.SetActive(true);
+            shaoBei[i] = (LabObjectChem)Lab3D.FindLabObjectByGameObject(beaker);
+        }
         LabObjectChem zhengFaMin = Lab(ApparatusARTests.Lay<chm_gao_012_ZhengFaMin_S>("ZhengFaMin", Vector3.one, "KeLi", new[] { "Body" }));
         LabObjectChem boLiBang = Lab(ApparatusARTests.Lay<_BoLiBang_S>("BoLiBang", Vector3.one, "KeLi", new[] { "Body" }));
         LabObjectChem boLiBang2 = Lab(ApparatusARTests.Lay<_BoLiBang_S>("BoLiBang", Vector3.one, "KeLi", new[] { "Body" }));
-        GameObject tieJiaTai = ApparatusARTests.Lay<_TieJiaTai_S>("TieJiaTai", Vector3.one, "KeLi",
-            new[] { "vShapeTieJia", "vShapeTieQuanS", "vShapeTieQuanB", "vLinkByTieJiaTaiCenter", "vLinkByTieJiaTaiQuanS", "vLinkByTieJiaTaiQuanB", "vCubeTieJia", "vCubeS", "vCubeB", "vLinkByCenter", _LabObj.strs[96] }).gameObject;
+        GameObject tieJiaTai = ApparatusSZTests.LayTieJiaTai();
 
         var scene = new GameObject("chm_gao_126_S");
         scene.SetActive(false);
