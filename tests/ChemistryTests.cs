@@ -11,6 +11,7 @@ public class ChemistryTests
     // Symbols as the shipped tables write them: sign, then the tag between the kernel's two brackets.
     static string Tag(string sign, string tag) { return sign + StringDecryptor.Decrypt(25760) + tag + StringDecryptor.Decrypt(29126); }
     static readonly string HCl = Tag("HCl", "aq"), Zn = Tag("Zn", "s"), ZnCl2 = Tag("ZnCl2", "aq"), H2 = Tag("H2", "g"), NaCl = Tag("NaCl", "s");
+    static readonly string BaCl2 = Tag("BaCl2", "aq"), Na2SO4 = Tag("Na2SO4", "aq"), BaSO4 = Tag("BaSO4", "s"), NaClAq = Tag("NaCl", "aq");
 
     static RunChemLab_S Lab()
     {
@@ -25,18 +26,12 @@ public class ChemistryTests
         return run;
     }
 
-    // A vessel as the apparatus scripts register one (RongQiTest, _ShaoBei_C): capacity in ml.
-    static ChemContainer Vessel(string name, float ml)
+    // A vessel as the lab holds one: a 98 ml test tube laid out as its prefab, registered by _ShiGuan_S.
+    static ChemContainer Vessel()
     {
-        LabObjectChem labObj = new LabObjectChem { gmeObj = new GameObject(name), name = name, showName = name, parentName = "", prefabName = "", mass = 0.1f };
-        labObj.chemContainer.labObj = labObj;
-        labObj.labRongQi.labObj = labObj;
-        labObj.chemContainer.fMaxV = ml * 1e-6f;
-        labObj.chemContainer.wendu = 20f;
-        labObj.chemContainer.isAutoFanYing = true;
-        labObj.chemContainer.fanYingSpeed = 1f;
-        Lab3D.labObjs.Add(labObj);
-        return labObj.chemContainer;
+        GameObject tube = ApparatusSZTests.LayShiGuan("ShiGuan_99ml");
+        FrameLoop.Step();
+        return ((LabObjectChem)Lab3D.FindLabObjectByGameObject(tube)).chemContainer;
     }
 
     static float Mol(ChemContainer c, string symbol) { int i = c.GetYPIndex(symbol); return i < 0 ? 0f : c.yp_mol[i]; }
@@ -46,18 +41,18 @@ public class ChemistryTests
     {
         Lab();
         Assert.Equal(18.015f, ChemCommon.yp_shui.fenziliang);
-        ChemContainer c = Vessel("ShaoBei1", 100f);
+        ChemContainer c = Vessel();
         c.AddYP_By_ml("水", 18f);
         c.AddYP_By_g(NaCl, 5.844f);
-        c.AddYP(HCl, 0.02f);
+        c.AddYP_By_ml(HCl, 1f);                               // 37 % hydrochloric acid, 1.18 g/cm3
         FrameLoop.RunSeconds(0.3f);
 
         Assert.Equal(18f / 18.015f, Mol(c, "水"), 4);
         Assert.Equal(0.1f, Mol(c, NaCl), 4);
-        Assert.Equal(0.02f, Mol(c, HCl), 5);
+        Assert.Equal(1.18f * 0.37f / 36.46f, Mol(c, HCl), 4);
         Assert.Equal(18f, c.all_yeti_tiji, 2);
         Assert.Equal(5.844f / 2.165f, c.all_guti_tiji, 2);
-        Assert.Equal(18f + 5.844f + 0.02f * 36.46f, c.all_zhi_liang, 2);
+        Assert.Equal(18f + 5.844f + 1.18f, c.all_zhi_liang, 2);
 
         Assert.Equal(-1, ChemCommon.allyp_symbol_to_index("Xx"));
         Assert.Throws<ArgumentOutOfRangeException>(() => c.AddYP("Xx", 1f));
@@ -74,10 +69,14 @@ public class ChemistryTests
     public void ZincAndHydrochloricAcidReactOverTimeByTheEquationAndPauseStopsIt()
     {
         RunChemLab_S run = Lab();
-        ChemContainer c = Vessel("ShaoBei1", 100f);
+        ChemContainer c = Vessel();
         c.AddYP_By_ml("水", 50f);
         c.AddYP(Zn, 0.01f);
         c.AddYP(HCl, 0.05f);
+        ChemContainer b = Vessel();
+        b.AddYP_By_ml("水", 50f);
+        b.AddYP(BaCl2, 0.01f);
+        b.AddYP(Na2SO4, 0.01f);
 
         run.Play();
         FrameLoop.RunSeconds(2f);
@@ -88,6 +87,12 @@ public class ChemistryTests
         Assert.Equal(x, Mol(c, ZnCl2), 5);
         Assert.Equal(x, Mol(c, H2), 5);
         Assert.Equal("Zn + 2HCl = ZnCl2 + H2↑", Assert.Single(c.fcs).name);
+        float y = Mol(b, BaSO4);                           // BaCl2 + Na2SO4 = BaSO4↓ + 2NaCl, settling as a precipitate
+        Assert.InRange(y, 0.0015f, 0.0022f);
+        Assert.Equal(0.01f - y, Mol(b, Na2SO4), 5);
+        Assert.Equal(2f * y, Mol(b, NaClAq), 5);
+        Assert.True(b.chendian_mol[b.GetYPIndex(BaSO4)] > 0f);
+        Assert.Equal("BaCl2 + Na2SO4 = BaSO4↓ + 2NaCl", Assert.Single(b.fcs).name);
 
         float zn = Mol(c, Zn), h2 = Mol(c, H2);
         run.Pause();
@@ -100,12 +105,12 @@ public class ChemistryTests
     public void ContainerStateGivesVolumePressurePhAndBoilingPoint()
     {
         Lab();
-        ChemContainer acid = Vessel("ShaoBei1", 100f);
+        ChemContainer acid = Vessel();
         acid.AddYP_By_ml("水", 50f);
         acid.AddYP("H", 0.0005f);                            // 0.01 mol/L
-        float n = 2f * 101325f * 50e-6f / (Lab3D.standardR * 293.15f);
-        acid.AddYP("N2", n);                                  // two atmospheres in the 50 ml left
-        ChemContainer lye = Vessel("ShaoBei2", 100f);
+        float n = 2f * 101325f * (acid.fMaxV - 50e-6f) / (Lab3D.standardR * 293.15f);
+        acid.AddYP("N2", n);                                  // two atmospheres in the room left, at room temperature
+        ChemContainer lye = Vessel();
         lye.AddYP_By_ml("水", 50f);
         lye.AddYP("OH", 0.0005f);
         FrameLoop.RunSeconds(0.3f);
@@ -125,8 +130,8 @@ public class ChemistryTests
     public void PouringMovesLiquidsByVolumeAndOneSubstanceBySymbol()
     {
         Lab();
-        ChemContainer a = Vessel("ShaoBei1", 100f);
-        ChemContainer b = Vessel("ShaoBei2", 100f);
+        ChemContainer a = Vessel();
+        ChemContainer b = Vessel();
         a.AddYP_By_ml("水", 40f);
         a.AddYP(HCl, 0.004f);
         a.AddYP(Zn, 0.01f);
@@ -149,7 +154,7 @@ public class ChemistryTests
     public void ContainerContentsSaveAndLoadBack()
     {
         RunChemLab_S run = Lab();
-        ChemContainer c = Vessel("ShaoBei1", 100f);
+        ChemContainer c = Vessel();
         c.AddYP_By_ml("水", 50f);
         c.AddYP(Zn, 0.01f);
         c.AddYP(HCl, 0.05f);

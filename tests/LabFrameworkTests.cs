@@ -3,7 +3,7 @@ using Xunit;
 
 public class LabFrameworkTests
 {
-    static void Begin()
+    internal static void Begin()
     {
         FrameLoop.Reset();
         Lab3D.Init();
@@ -14,7 +14,7 @@ public class LabFrameworkTests
     }
 
     // The spirit lamp as its prefab holds it: link centre, inner box, match and flare.
-    static GameObject Lamp(string name, Vector3 at)
+    internal static GameObject Lamp(string name, Vector3 at)
     {
         var lamp = new GameObject(name);
         lamp.SetActive(false);
@@ -150,7 +150,7 @@ public class LabFrameworkTests
     }
 
     // The lab camera as the scene holds it, with the pop-up panel "PMB" its field names.
-    static CameraMain_S LabCamera()
+    internal static CameraMain_S LabCamera()
     {
         LabScene s = Lab3D.labScene;
         s.initCameraPosition1 = new Vector3(0f, 1f, -2f);
@@ -260,5 +260,39 @@ public class LabFrameworkTests
         Assert.True(panel.activeSelf);
         Assert.Equal(0, panel.transform.childCount);
         Assert.Equal(Vector2.zero, panel.GetComponent<RectTransform>().sizeDelta);
+    }
+
+    // Each entry of the tube's menu is the view named after it (Y3 pour, Y4 set upright, Y5 shake) in the camera's panel.
+    [Fact]
+    public void PopMenuOfATestTubePoursSetsUprightAndShakesAndEachButtonClosesTheMenu()
+    {
+        Begin();
+        GameObject panel = LabCamera().gmePanelPopMenu;
+        GameObject tube = ApparatusSZTests.LayShiGuan("ShiGuan_20ml");
+        var tubeObj = (LabObjectChem)Lab3D.FindLabObjectByGameObject(tube);
+        FrameLoop.Step();
+        // Picks the tube as the mouse would, runs a frame and returns the menu's button of type T.
+        T Select<T>() where T : Component
+        {
+            tube.layer = LayerMask.NameToLayer("Player");
+            Lab3D.lastSelectedGmeObjName = tube.name;
+            Lab3D.isMouseSelected = true;
+            FrameLoop.Step();
+            Assert.True(panel.activeSelf);
+            return panel.GetComponentInChildren<T>();
+        }
+
+        Select<PMBTalmeRel_S>().OnPointDown();
+        Assert.True(tubeObj.labRongQi.isTalmeRel);
+        Assert.False(panel.activeSelf);
+        Assert.False(Lab3D.isMouseSelected);
+
+        Select<PMBZhengZhi_S>().OnPointDown();
+        Assert.False(tubeObj.labRongQi.isTalmeRel);
+        Assert.False(panel.activeSelf);
+
+        Select<PMBZhenDang_S>().OnPointDown();
+        Assert.True(tubeObj.labRongQi.isZhenDang);
+        Assert.False(panel.activeSelf);
     }
 }
