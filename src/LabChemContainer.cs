@@ -1,5 +1,5 @@
 // 化学容器常量：药品传送方式
 public static class LabChemContainer
 {
-    public const string YAO_PING_YE_TI = "yp_yeti";   //液体
+    public static readonly string YAO_PING_YE_TI = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(31242);   //液体
 }

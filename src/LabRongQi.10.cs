@@ -233,7 +233,7 @@ public partial class LabRongQi : MonoBehaviour
 
 
     //按成分传送药品时的类型：液体
-    public const string YaoPinChengFenClassName = LabChemContainer.YAO_PING_YE_TI;
+    public static readonly string YaoPinChengFenClassName = LabChemContainer.YAO_PING_YE_TI;
 
     /// <summary>
     /// Moves the fraction ml / total volume of every substance in the chosen state; if ml exceeds

@@ -1,5 +1,5 @@
 // Send type of the dropper's draw (PMBXiQu_S): the liquid in the vessel.
 public static class LabWenJian
 {
-    public const string wenJianName = LabChemContainer.YAO_PING_YE_TI;
+    public static readonly string wenJianName = LabChemContainer.YAO_PING_YE_TI;
 }

@@ -1,8 +1,9 @@
-// The lab's shared names for what LabRongQi.SendYaoPin moves: liquid or solid (gas is "yp_qiti").
+// The lab's shared names for what LabRongQi.SendYaoPin moves: liquid or solid (gas is "yp_qiti"),
+// the same names that the pouring code (LabRongQi.7.cs) and the funnel send from the hidden-string lookup.
 public class YanWuManage
 {
     public static YanWuManage inst = new YanWuManage();
 
-    public string YP_CHEMICAL = "yp_yeti";
-    public string YP_Drug = "yp_guti";
+    public string YP_CHEMICAL = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(31242);
+    public string YP_Drug = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(41820);
 }

@@ -35,10 +35,10 @@ public class chm_gao_035_RuanGuan : MonoBehaviour
         // then renames it with a running number.
         gmeObjMain = GameObject.Find(this.name);
 
-        gmeParticleQiPaoTypeC1 = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "str_33350");
+        gmeParticleQiPaoTypeC1 = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(33350));
         psQiPaoTypeC1 = gmeParticleQiPaoTypeC1.GetComponent<ParticleSystem>();
         emQiPaoTypeC1 = psQiPaoTypeC1.emission;
-        gmeParticleQiPaoTypeC2 = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "str_33392");
+        gmeParticleQiPaoTypeC2 = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(33392));
         psQiPaoTypeC2 = gmeParticleQiPaoTypeC2.GetComponent<ParticleSystem>();
         emQiPaoTypeC2 = psQiPaoTypeC2.emission;
 
@@ -50,16 +50,16 @@ public class chm_gao_035_RuanGuan : MonoBehaviour
             shapeH = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "shapeH");
             isHV = true;
         }
-        else if (gmeObjMain.name.StartsWith("str_33510"))
+        else if (gmeObjMain.name.StartsWith(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(33510)))
         {
             mlType = "竖";
-            gmeObjMain.name = "str_33534" + Lab3D.ObjNameNO++;
+            gmeObjMain.name = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(33534) + Lab3D.ObjNameNO++;
             shapesH = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "shapesH");
             shapeH = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "shapeH");
         }
-        else if (gmeObjMain.name.StartsWith("str_33558"))
+        else if (gmeObjMain.name.StartsWith(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(33558)))
         {
-            Debug.LogError("str_33582");
+            Debug.LogError(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(33582));
         }
         else if (gmeObjMain.name.StartsWith("HengGuan"))
         {
@@ -69,7 +69,7 @@ public class chm_gao_035_RuanGuan : MonoBehaviour
             shapeH = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "shapeH");
             shapesV = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "shapesV");
             shapeV = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "shapeV");
-            sphereHalf = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "str_33688");
+            sphereHalf = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(33688));
         }
 
         linkToCenter1 = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "链接到1");
@@ -86,10 +86,10 @@ public class chm_gao_035_RuanGuan : MonoBehaviour
             linkToCenter2.transform.Rotate(0f, 0f, -90f);
         }
 
-        cylinder1 = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "str_20362");
-        cylinder2 = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "str_33772");
-        sphere1 = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "str_20384");
-        sphere2 = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "str_33794");
+        cylinder1 = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(20362));
+        cylinder2 = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(33772));
+        sphere1 = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(20384));
+        sphere2 = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(33794));
 
         // Each end gets a drag control on a line through the origin. End 1 of the L-shape moves
         // along x and end 2 along y.
@@ -104,9 +104,9 @@ public class chm_gao_035_RuanGuan : MonoBehaviour
             tranCtrl.lineEnd = new Vector3(0, 1, 0);
             tranCtrl.rotate = new Vector3(90, 0, 0);
         }
-        else if (mlType == "str_33812")
+        else if (mlType == vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(33812))
         {
-            Debug.LogError("str_33582");
+            Debug.LogError(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(33582));
         }
         else if (mlType == "横")
         {
@@ -127,9 +127,9 @@ public class chm_gao_035_RuanGuan : MonoBehaviour
             tranCtrl.lineEnd = new Vector3(0, 1, 0);
             tranCtrl.rotate = new Vector3(90, 0, 0);
         }
-        else if (mlType == "str_33812")
+        else if (mlType == vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(33812))
         {
-            Debug.LogError("str_33582");
+            Debug.LogError(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(33582));
         }
         else if (mlType == "横")
         {
@@ -153,12 +153,12 @@ public class chm_gao_035_RuanGuan : MonoBehaviour
             }
             else
             {
-                labObj.prefabName = "str_33894";
+                labObj.prefabName = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(33894);
             }
         }
         else if (mlType == "横")
         {
-            labObj.prefabName = "str_33968";
+            labObj.prefabName = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(33968);
         }
 
         labObj.type = "可格";
@@ -193,7 +193,7 @@ public class chm_gao_035_RuanGuan : MonoBehaviour
         labObj.limitMinVelocity = Vector3.zero;
 
         Lab3D.LinkByProperty linkByProperty = new Lab3D.LinkByProperty();
-        linkByProperty.linkType = "str_20524";
+        linkByProperty.linkType = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(20524);
         linkByProperty.linkNameSW = "链接到1";
         linkByProperty.maxLinkCount = 1;
         // An end accepts another fitting within ±0.01 in x and y but only ±0.0001 in z, so
@@ -207,7 +207,7 @@ public class chm_gao_035_RuanGuan : MonoBehaviour
         labObj.linkByPropertys.Add(linkByProperty);
 
         linkByProperty = new Lab3D.LinkByProperty();
-        linkByProperty.linkType = "str_20524";
+        linkByProperty.linkType = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(20524);
         linkByProperty.linkNameSW = "链接到2";
         linkByProperty.maxLinkCount = 1;
         linkByProperty.rangeMin.x = -0.01f;
@@ -220,7 +220,7 @@ public class chm_gao_035_RuanGuan : MonoBehaviour
 
         linkByProperty = new Lab3D.LinkByProperty();
         linkByProperty.linkType = "可格";
-        linkByProperty.linkNameSW = "str_84396";
+        linkByProperty.linkNameSW = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(84396);
         linkByProperty.maxLinkCount = 1;
         linkByProperty.rangeMin.x = -0.005f;
         linkByProperty.rangeMax.x = 0.005f;
@@ -252,7 +252,7 @@ public class chm_gao_035_RuanGuan : MonoBehaviour
         labObj.linkToPropertys.Add(linkToProperty);
 
         linkToProperty = new Lab3D.LinkToProperty();
-        linkToProperty.linkType = "str_20524";
+        linkToProperty.linkType = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(20524);
         linkToProperty.linkNameSW = "链接到1";
         linkToProperty.position = new Vector3(0, 0, 0);
         linkToProperty.xRevType = 1;
@@ -264,7 +264,7 @@ public class chm_gao_035_RuanGuan : MonoBehaviour
         labObj.linkToPropertys.Add(linkToProperty);
 
         linkToProperty = new Lab3D.LinkToProperty();
-        linkToProperty.linkType = "str_20524";
+        linkToProperty.linkType = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(20524);
         linkToProperty.linkNameSW = "链接到2";
         linkToProperty.position = new Vector3(0, 0, 0);
         linkToProperty.xRevType = 1;
@@ -906,7 +906,7 @@ public class chm_gao_035_RuanGuan : MonoBehaviour
                 linkToCenter1.GetComponent<Collider>().enabled = false;
                 // After the collider is disabled, the end is moved off the mouse layer so it can
                 // no longer be picked or dragged.
-                linkToCenter1.layer = LayerMask.NameToLayer("str_2870");
+                linkToCenter1.layer = LayerMask.NameToLayer(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(2870));
             }
             else if (item.linkToProperty.linkNameSW == "链接到2")
             {
@@ -937,7 +937,7 @@ public class chm_gao_035_RuanGuan : MonoBehaviour
                     Lab3D.isMouseCtrlButton = true;
                 }
                 linkToCenter2.GetComponent<Collider>().enabled = false;
-                linkToCenter2.layer = LayerMask.NameToLayer("str_2870");
+                linkToCenter2.layer = LayerMask.NameToLayer(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(2870));
             }
         }
     }

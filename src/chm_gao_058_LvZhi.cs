@@ -44,29 +44,29 @@ public class chm_gao_058_LvZhi : MonoBehaviour
     private void Awake()
     {
         rs_yinran = GetComponent<AudioSource>();
-        gmeBody = Lab3D.GetChildGameObjectStartsWith(gameObject, "str_41806");
+        gmeBody = Lab3D.GetChildGameObjectStartsWith(gameObject, vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(41806));
         linkToCenter = Lab3D.GetChildGameObjectStartsWith(gameObject, "LinkToCenter");
-        zheShaZhi = transform.Find("str_121640").gameObject;
+        zheShaZhi = transform.Find(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(121640)).gameObject;
         zheShaZhi.GetComponent<Animator>().speed = 0f;
-        gmeGasMesh = Lab3D.GetChildGameObjectStartsWith(gameObject, "str_31940");
+        gmeGasMesh = Lab3D.GetChildGameObjectStartsWith(gameObject, vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(31940));
         objMainMat = gmeBody.GetComponent<MeshRenderer>().material;
         initMeshScale = 1f;
-        gmeSolidMesh = Lab3D.GetChildGameObjectStartsWith(gameObject, "str_31958");
-        gmeSolidMeshFenMo = Lab3D.GetChildGameObjectStartsWith(gameObject, "str_31980");
+        gmeSolidMesh = Lab3D.GetChildGameObjectStartsWith(gameObject, vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(31958));
+        gmeSolidMeshFenMo = Lab3D.GetChildGameObjectStartsWith(gameObject, vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(31980));
         for (int i = 0; i < 10; i++)
         {
-            gmeSolidMeshKeLi[i] = Lab3D.GetChildGameObjectStartsWith(gameObject, "str_32012" + i);
+            gmeSolidMeshKeLi[i] = Lab3D.GetChildGameObjectStartsWith(gameObject, vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(32012) + i);
         }
 
         // The running counter gives every instance a unique name, which DeleteLabObject later
         // uses.
-        gameObject.name = "str_121662" + Lab3D.ObjNameNO++;
+        gameObject.name = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(121662) + Lab3D.ObjNameNO++;
         labObj = new LabObjectChem();
         labObj.gmeObj = gameObject;
         labObj.name = gameObject.name;
         labObj.parentName = "";
-        labObj.prefabName = "str_41882";
-        labObj.type = "str_41806";
+        labObj.prefabName = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(41882);
+        labObj.type = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(41806);
         labObj.position0 = transform.position;
         labObj.eulerAngles0 = transform.eulerAngles;
         labObj.scale0 = transform.localScale;
@@ -91,8 +91,8 @@ public class chm_gao_058_LvZhi : MonoBehaviour
         labObj.limitMinVelocity = Vector3.zero;
 
         Lab3D.LinkToProperty linkTo = new Lab3D.LinkToProperty();
-        linkTo.linkType = "str_30986";
-        linkTo.linkNameSW = "str_121682";
+        linkTo.linkType = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(30986);
+        linkTo.linkNameSW = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(121682);
         linkTo.position = new Vector3(0f, 0f, 0f);
         linkTo.xRevType = 1;
         linkTo.rangeMin.x = 0f;
@@ -103,8 +103,8 @@ public class chm_gao_058_LvZhi : MonoBehaviour
         labObj.linkToPropertys.Add(linkTo);
 
         linkTo = new Lab3D.LinkToProperty();
-        linkTo.linkType = "str_41806";
-        linkTo.linkNameSW = "str_121682";
+        linkTo.linkType = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(41806);
+        linkTo.linkNameSW = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(121682);
         linkTo.position = linkToCenter.transform.position;
         linkTo.xRevType = 1;
         linkTo.rangeMin.x = 0f;
@@ -115,8 +115,8 @@ public class chm_gao_058_LvZhi : MonoBehaviour
         labObj.linkToPropertys.Add(linkTo);
 
         linkTo = new Lab3D.LinkToProperty();
-        linkTo.linkType = "str_20812";
-        linkTo.linkNameSW = "str_121682";
+        linkTo.linkType = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(20812);
+        linkTo.linkNameSW = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(121682);
         linkTo.position = linkToCenter.transform.position;
         linkTo.xRevType = 1;
         linkTo.rangeMin.x = 0f;
@@ -127,7 +127,7 @@ public class chm_gao_058_LvZhi : MonoBehaviour
         linkTo.rangeMin.z = 0f;
         labObj.linkToPropertys.Add(linkTo);
 
-        Lab3D.AddTCBoxA(labObj, "str_41806");
+        Lab3D.AddTCBoxA(labObj, vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(41806));
 
         labObj.isMenuEnable = false;
         labObj.labMenu = new LabMenu();
@@ -135,15 +135,15 @@ public class chm_gao_058_LvZhi : MonoBehaviour
         labObj.labMenu.iCount = 5;
         labObj.labMenu.strMenu = new string[5];
         labObj.labMenu.iMenuState = new int[5];
-        labObj.labMenu.strMenu[0] = "str_32374";
+        labObj.labMenu.strMenu[0] = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(32374);
         labObj.labMenu.iMenuState[0] = -1;
-        labObj.labMenu.strMenu[1] = "str_32478";
+        labObj.labMenu.strMenu[1] = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(32478);
         labObj.labMenu.iMenuState[1] = 2;
-        labObj.labMenu.strMenu[2] = "str_19370";
+        labObj.labMenu.strMenu[2] = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(19370);
         labObj.labMenu.iMenuState[2] = -1;
-        labObj.labMenu.strMenu[3] = "str_21320";
+        labObj.labMenu.strMenu[3] = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(21320);
         labObj.labMenu.iMenuState[3] = -1;
-        labObj.labMenu.strMenu[4] = "str_32584";
+        labObj.labMenu.strMenu[4] = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(32584);
         labObj.labMenu.iMenuState[4] = 2;
 
         Lab3D.labObjs.Add(labObj);
@@ -302,18 +302,18 @@ public class chm_gao_058_LvZhi : MonoBehaviour
             // the matching containers in one call.
             if (isLinkedToLvZhi())
             {
-                LabRongQi.SendYaoPin("str_41820", labObj.chemContainer, labLvZhi_2.chemContainer, labObj.labRongQi.solidV);
-                LabRongQi.SendYaoPin("str_41820", labFenCeng.chemContainer, labLZ_2_s.chemContainer, labFenCeng.labRongQi.solidV);
+                LabRongQi.SendYaoPin(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(41820), labObj.chemContainer, labLvZhi_2.chemContainer, labObj.labRongQi.solidV);
+                LabRongQi.SendYaoPin(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(41820), labFenCeng.chemContainer, labLZ_2_s.chemContainer, labFenCeng.labRongQi.solidV);
             }
             else if (labObj.labRongQi.solidV > 0.5f)
             {
-                LabRongQi.SendYaoPin("str_41820", labObj.chemContainer, null, 0.1f);
-                LabRongQi.SendYaoPin("str_41820", labFenCeng.chemContainer, null, 0.1f);
+                LabRongQi.SendYaoPin(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(41820), labObj.chemContainer, null, 0.1f);
+                LabRongQi.SendYaoPin(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(41820), labFenCeng.chemContainer, null, 0.1f);
             }
             else
             {
-                LabRongQi.SendYaoPin("str_41820", labObj.chemContainer, null, labObj.labRongQi.solidV);
-                LabRongQi.SendYaoPin("str_41820", labFenCeng.chemContainer, null, labFenCeng.labRongQi.solidV);
+                LabRongQi.SendYaoPin(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(41820), labObj.chemContainer, null, labObj.labRongQi.solidV);
+                LabRongQi.SendYaoPin(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(41820), labFenCeng.chemContainer, null, labFenCeng.labRongQi.solidV);
             }
         }
 
@@ -332,12 +332,12 @@ public class chm_gao_058_LvZhi : MonoBehaviour
         {
             float molA = 0f;
             float molB = 0f;
-            int index = labObj.chemContainer.GetYPIndex("str_95964");
+            int index = labObj.chemContainer.GetYPIndex(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(95964));
             if (index != -1)
             {
                 molA = labObj.chemContainer.yp_mol[index];
             }
-            index = labObj.chemContainer.GetYPIndex("str_47412");
+            index = labObj.chemContainer.GetYPIndex(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(47412));
             if (index != -1)
             {
                 molB = labObj.chemContainer.yp_mol[index];
@@ -514,7 +514,7 @@ public class chm_gao_058_LvZhi : MonoBehaviour
                 if (RS_WUTI != null && elapsed - 5f <= Time.deltaTime)
                 {
                     GameObject rsWuTi = Instantiate(RS_WUTI, RS_WUTI.transform.position, Quaternion.identity);
-                    rsWuTi.name = "str_121700";
+                    rsWuTi.name = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(121700);
                     rsWuTi.transform.SetParent(null);
                     rsWuTi.SetActive(true);
                 }
@@ -596,7 +596,7 @@ public class chm_gao_058_LvZhi : MonoBehaviour
     {
         for (int i = 0; i < labObj.linkedTos.Count; i++)
         {
-            if (labObj.linkedTos[i].linkType == "str_41806")
+            if (labObj.linkedTos[i].linkType == vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(41806))
             {
                 return true;
             }
@@ -626,9 +626,9 @@ public class chm_gao_058_LvZhi : MonoBehaviour
 
         foreach (Lab3D.LinkedTo t in labObj.linkedTos)
         {
-            if (t.linkType != "str_2940")
+            if (t.linkType != vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(2940))
             {
-                if (t.linkType != "str_30986")
+                if (t.linkType != vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(30986))
                 {
                     // The object is not snapped to the link while both containers still hold
                     // solid.
