@@ -7,17 +7,16 @@ using Xunit;
 // symbols carry the hidden bracket strings) and the shipped reaction.
 public class LabPanelsTests
 {
+    // A 100 ml beaker laid out as its prefab on a bench whose chemistry is paused; it is the selected object.
     static LabObjectChem Bench()
     {
-        System.Threading.Thread.CurrentThread.CurrentCulture = System.Globalization.CultureInfo.InvariantCulture;
-        FrameLoop.Reset();
-        Lab3D.Init();
-        ChemCommon.Init();
+        ApparatusARTests.Bench().Stop();
+        Lab3D.LoadLanguages(UnityEngine.SceneManagement.SceneManager.GetActiveScene().name); // as each scene's start does
         new GameObject("CanvasForm").AddComponent<RectTransform>();
-        var v = new LabObjectChem { gmeObj = new GameObject("ShaoBei1"), name = "ShaoBei1", showName = "烧杯", parentName = "", prefabName = "", settingDialogName = "", type = "RongQi", guid = "", textString = "" };
-        v.chemContainer.labObj = v; v.labRongQi.labObj = v; v.chemContainer.fMaxV = 1e-3f;
-        Lab3D.labObjs.Add(v);
-        Lab3D.lastSelectedGmeObjName = "ShaoBei1";
+        GameObject beaker = ApparatusSZTests.LayShaoBei(Vector3.zero);
+        beaker.SetActive(true);
+        var v = (LabObjectChem)Lab3D.FindLabObjectByGameObject(beaker);
+        Lab3D.lastSelectedGmeObjName = v.name;
         return v;
     }
 
@@ -25,7 +24,6 @@ public class LabPanelsTests
     static Transform Rows(GameObject panel, string path) { return panel.transform.Find(path); }
     static void Type(GameObject panel, string field, string text) { Lab3D.GetChildGameObjectByName(panel, field).GetComponent<InputField>().text = text; }
     static float Mol(ChemContainer c, string symbol) { return c.yp_mol[ChemCommon.ypname_to_index_in_ChemContainer(c, symbol)]; }
-    static void Put(ChemContainer c, string symbol, float mol) { c.yp.Add(ChemCommon.all_yp[ChemCommon.allyp_symbol_to_index(symbol)]); c.yp_mol[c.yp.Count - 1] = mol; }
     static string Sym(string f, string state) { return f + StringTable.Get(25760) + state + StringTable.Get(29126); }
     static GameObject Kid(GameObject parent, string name, params System.Type[] comps)
     {
@@ -108,7 +106,7 @@ public class LabPanelsTests
     public void AddReactionPutsTheChosenReactionInTheContainerOnce()
     {
         ChemContainer c = Bench().chemContainer;
-        Put(c, Sym("Zn", "s"), 1f); Put(c, Sym("HCl", "aq"), 2f);
+        c.AddYP(Sym("Zn", "s"), 1f); c.AddYP(Sym("HCl", "aq"), 2f);
         var panel = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("PanelAddFCS"));
         var p = panel.GetComponent<_PanelAddFCS_S>();
         p.chemContainer = c; p.gmeParent = new GameObject("RongQiSetting"); // as _RongQiSetting_S.AddFCS does
@@ -127,9 +125,9 @@ public class LabPanelsTests
     public void ContainerViewersListTheContentsAndTheReactions()
     {
         LabObjectChem v = Bench();
-        Put(v.chemContainer, Sym("HCl", "aq"), 1f); Put(v.chemContainer, Sym("ZnCl2", "aq"), 2f);
-        foreach (string k in new[] { "化学名称", "化学式", "质量", "物质的量", "KeyWenDu", "KeyYaQiang", "fd_h2o", "fd_qgzs", "jqr", "fd_gw", "fd_dj", "fd_fd", "fd_dr", "fd_wd", "fd_nd", "fd_qt", "LookText_5" })
-            Lab3D.languagesDic[k] = "L:" + k;
+        v.chemContainer.AddYP(Sym("HCl", "aq"), 1f); v.chemContainer.AddYP(Sym("ZnCl2", "aq"), 2f); v.chemContainer.AddYP(Sym("Zn", "s"), 0.01f);
+        UnityEngine.Object.FindObjectOfType<RunChemLab_S>().Play(); // the kernel takes up and runs the reaction of what the beaker holds
+        FrameLoop.RunSeconds(0.5f);
 
         GameObject yp = Kid(null, "PanelChemContainerYP"); yp.SetActive(false);
         foreach (string n in new[] { "PanelForControlTable", "PanelForControlScroll", "ScrollBody" }) Kid(yp, n);
@@ -141,7 +139,6 @@ public class LabPanelsTests
         s.textTitleZhiLiang = Kid(yp, "ColC", typeof(Text)).GetComponent<Text>(); s.textTitleWuZhiDeLiang = Kid(yp, "ColD", typeof(Text)).GetComponent<Text>();
         yp.SetActive(true);
 
-        v.chemContainer.fcs.Add(ChemCommon.all_fcs[0]); v.chemContainer.fcs[0].canBeShow = true;
         GameObject fcs = Kid(null, "PanelChemContainerFCS"); fcs.SetActive(false);
         Kid(fcs, "Text_Title", typeof(Text)); Kid(fcs, "Scroll");
         GameObject body = Kid(Kid(fcs, "ScrollView"), "ScrollView_TableBody");
@@ -150,18 +147,22 @@ public class LabPanelsTests
         Kid(Kid(fcs, "PanelTable"), "PageSwitch");
         fcs.AddComponent<_PanelChemContainerFCS_S>();
         fcs.SetActive(true);
-        FrameLoop.Run(3);
+        FrameLoop.RunSeconds(1f);
 
-        // One row per substance, by amount, most first, with name and formula; the title and temperature follow the container.
-        Assert.Equal(2, content.transform.childCount);
+        // One row per substance present, once each, by amount, most first, with name and formula; the title and
+        // temperature follow the container.
+        var names = new System.Collections.Generic.List<string>();
+        foreach (Transform row in content.transform) names.Add(row.name);
+        Assert.Equal(new System.Collections.Generic.HashSet<string>(names).Count, names.Count);
+        Assert.Contains(Sym("H2", "g"), names); // made by the reaction
         Assert.Equal(Sym("ZnCl2", "aq"), content.transform.GetChild(0).name);
         Assert.Equal("氯化锌", content.transform.GetChild(0).Find("RowTextMingCheng").GetComponent<Text>().text);
         Assert.Equal("HCl", content.transform.GetChild(1).Find("RowTextHuaXueShi").GetComponent<Text>().text);
-        Assert.StartsWith("L:KeyWenDu", yp.transform.Find("TextWenDu").GetComponent<Text>().text);
+        Assert.StartsWith("KeyWenDu", yp.transform.Find("TextWenDu").GetComponent<Text>().text);
         Assert.Contains(v.chemContainer.wendu.ToString("0.0"), yp.transform.Find("TextWenDu").GetComponent<Text>().text);
-        Assert.Equal("L:化学名称", s.textTitleMingCheng.text);
+        Assert.Equal("化学名称", s.textTitleMingCheng.text);
         // The reaction viewer: empty before its first copy of the container, then one row per reaction.
-        Assert.Equal("L:LookText_5", placeholder.text);
+        Assert.Equal("LookText_5", placeholder.text);
         Assert.Equal(1, fcsContent.transform.childCount);
         Assert.Equal(ChemCommon.all_fcs[0].name, fcsContent.transform.GetChild(0).name);
         Assert.StartsWith("Zn", fcsContent.transform.GetChild(0).Find("Text").GetComponent<Text>().text);
