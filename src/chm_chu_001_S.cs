@@ -13,8 +13,8 @@ public partial class chm_chu_001_S : MonoBehaviour
     public LabObjectChem labShiGuan;
     public LabObject labTieJiaTaiV;
     public GameObject gmeJiuJingDengGai;
-    private List<GameObject> allgameobject;
-    private List<Quaternion> _Quaternion;
+    private List<GameObject> allgameobject = new List<GameObject>();
+    private List<Quaternion> _Quaternion = new List<Quaternion>();
     private List<Vector3> _V3 = new List<Vector3>();
     private int i;
     private GameObject gmeCanvas;

@@ -23,7 +23,7 @@ public partial class chm_chu_062_S : MonoBehaviour
     private LabObjectChem LabGuangKouPing;
     private LabObjectChem LabXiKouPingA;
     private LabObjectChem LabXiKouPingB;
-    private GameObject[] _gmeShaoBei;
+    private GameObject[] _gmeShaoBei = new GameObject[2];
     private int _ShaoBeii;
     private bool _CanBeQinDao;
     private bool isAdding;

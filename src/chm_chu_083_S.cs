@@ -29,9 +29,9 @@ public partial class chm_chu_083_S : MonoBehaviour
 
     private bool isHaveQiPao;
 
-    private List<GameObject> allgameobject;
+    private List<GameObject> allgameobject = new List<GameObject>();
 
-    private List<Quaternion> _Quaternion;
+    private List<Quaternion> _Quaternion = new List<Quaternion>();
     private List<Vector3> _V3 = new List<Vector3>();
 
     private int i;

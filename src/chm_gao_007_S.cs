@@ -26,8 +26,8 @@ public partial class chm_gao_007_S : MonoBehaviour
 	private LabObjectChem labLvZhi;
 	private LabObjectChem labLvZhi_2;
 	private LabObjectChem labShiJiPing;
-	private LabObjectChem[] labShaoBei;
-    private ParticleSystem[] psChenDian;
+	private LabObjectChem[] labShaoBei = new LabObjectChem[5];
+    private ParticleSystem[] psChenDian = new ParticleSystem[5];
     
 
 

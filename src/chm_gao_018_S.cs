@@ -44,7 +44,7 @@ public class chm_gao_018_S : MonoBehaviour
 
 	public GameObject buttonCXSY;
 
-	private bool[] isAddH2o;
+	private bool[] isAddH2o = new bool[4];
 
 	private float[] zhiLiang_Solid;
 

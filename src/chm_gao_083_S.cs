@@ -37,11 +37,11 @@ public class chm_gao_083_S : MonoBehaviour {
     private ParticleSystem ps_ShiGuan3;
     private int state;
 
-    private Color[] colors;
-    private bool[] isFirsts;
-    private Color[] color2s;
-    private bool[] isFeCl3s;
-    private bool[] isKSCNs;
+    private Color[] colors = new Color[3];
+    private bool[] isFirsts = new bool[3];
+    private Color[] color2s = new Color[3];
+    private bool[] isFeCl3s = new bool[3];
+    private bool[] isKSCNs = new bool[3];
 
     public GameObject buttonCXSY;
 
