@@ -236,13 +236,15 @@ public class LabToolsTests
     [Fact]
     public void ContainerSettingsOpenOnAFilledContainerAddByRowClickApplyAndRefuseAnEmptyOrTakenName()
     {
-        Lab();
+        RunChemLab_S run = Lab();
         LabObjectChem beaker = Vessel(), other = Vessel();
         string hcl = "HCl" + StringTable.Get(25760) + "aq" + StringTable.Get(29126), zn = "Zn" + StringTable.Get(25760) + "s" + StringTable.Get(29126);
         string nacl = "NaCl" + StringTable.Get(25760) + "s" + StringTable.Get(29126);
         beaker.chemContainer.AddYP(zn, 0.5f);
         beaker.chemContainer.AddYP(hcl, 1f);
-        beaker.chemContainer.fcs.Add(ChemCommon.all_fcs[0]);
+        run.Play(); // the kernel takes up the reaction of what the tube holds
+        FrameLoop.RunSeconds(0.15f);
+        run.Stop();
         Lab3D.lastSelectedGmeObjName = beaker.name;
         var dlg = Wire(Add<_RongQiSetting_S>("RongQiSetting"));
         dlg.sliderSpeed.maxValue = 5f;
@@ -265,9 +267,10 @@ public class LabToolsTests
         GameObject add = GameObject.Find("添加试剂");
         add.transform.Find("panel_scroll_vertical/table_content/" + nacl).GetComponent<PanelTableLine_S>().OnPointDown();
         Lab3D.GetChildGameObjectByName(add, "InputFieldTianJiaMol").GetComponent<InputField>().text = "0.1";
+        int rows = yp.childCount;
         add.GetComponent<_PanelAddChemical_S>().AddMol();
-        Assert.Equal(3, yp.childCount);
-        Assert.Equal(nacl, yp.GetChild(2).name);
+        Assert.Equal(rows + 1, yp.childCount);
+        Assert.Equal(nacl, yp.GetChild(rows).name);
         Lab3D.LabModel = "";
 
         dlg.ShowNameInputField.text = " Beaker ";
