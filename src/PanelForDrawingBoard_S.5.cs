@@ -90,21 +90,6 @@ public partial class PanelForDrawingBoard_S : MonoBehaviour
         }
     }
 
-    /// <summary>
-    /// Yields four frames in a row and then calls the action once. The number of yields sets the
-    /// delay.
-    /// </summary>
-    private System.Collections.IEnumerator TestInputField(Action action)
-    {
-        yield return 0; // 等待直到下一帧  
-        yield return 0;
-        yield return 0;
-        yield return 0;
-        // 在这里调用函数  
-        action();
-
-    }
-
     public void OnPanelForDrawingBoardMouseUp()
     {
         isPanelForDrawingBoardMouseDown = false;
