@@ -249,6 +249,7 @@ public class SellaViaHomeServer_S : MonoBehaviour
         if (isShowMessage)
         {
             isShowMessage = false;
+            Lab3D.ShowMessageBox(strTitle, strMessage, 0, null);
         }
 
         if (isQuit)

@@ -36,7 +36,7 @@ public class TcpClientForXWAndroid_S : MonoBehaviour
     /// 用于发送的指示    
     /// </summary>
     private byte[] sendData;
-    private string strPW;
+    public string strPW;
     private int recvLen;
 
     private Thread connectThread;

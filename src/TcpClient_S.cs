@@ -14,7 +14,7 @@ public class TcpClient_S : MonoBehaviour
     private string sendStr;
     private byte[] recvData = new byte[1024];
     private byte[] sendData = new byte[1024];
-    private string strPW;
+    public string strPW;
     private int recvLen = 0;
     private Thread connectThread;
     public string strIP = "203.0.113.10";

@@ -219,23 +219,24 @@ public class NetworkClientsTests
             FrameLoop.Reset();
             Lab3D.Init();
             Lab3D.isNetPassed = false;
-            var refused = new ManualResetEventSlim();
-            using (var server = new LoopbackServer("welcome", s => { s.Send(Lock("NO,refused:-10002", Pw)); refused.Set(); }))
+            var greeted = new ManualResetEventSlim();
+            // The server's answer: the client's refusal branch, locked with the key, after the greeting was read.
+            using (var server = new LoopbackServer("welcome", s => { greeted.Wait(3000); s.Send(Lock("NO,refused:-10002", Pw)); }))
             {
                 var client = new GameObject(type.Name).AddComponent(type);
+                // The scene sets the address and the key that opens the answers.
                 Set(client, "strIP", "127.0.0.1");
                 Set(client, "strPort", server.Port);
+                Set(client, "strPW", Pw);
                 try
                 {
                     type.GetMethod("InitSocket").Invoke(client, null);
                     Assert.True(Until(() => (bool)Get(client, "bSocketConnected"), false));
-                    // The scripts never set the password (strPW) that opens the answer: reading the
-                    // refusal throws on the client's thread, which ends alone, as in Unity (the test
-                    // host's own config keeps that rule, as player/App.config does for the program).
-                    Assert.True(refused.Wait(3000));
-                    Thread.Sleep(300);
-                    Assert.False(Lab3D.isNetPassed || Lab3D.isUnlocked);
-                    Assert.Equal(1, Get(client, "iState"));
+                    greeted.Set();
+                    // The refusal is read (the key opens it) and its branch taken; the client stays locked.
+                    Assert.True(Until(() => (int)Get(client, "iState") == 4));
+                    FrameLoop.RunSeconds(0.5f);
+                    Assert.False(Lab3D.isNetPassed || Lab3D.isUnlocked || (int)Get(client, "iState") != 4);
                 }
                 finally { FrameLoop.SendApplicationQuit(); }
                 Assert.True(server.Closed.Wait(3000));
@@ -333,7 +334,7 @@ public class NetworkClientsTests
     }
 
     [Fact]
-    public void AuthorisationClientAsksAfterServerReadyAndQuitsThreeSecondsAfterAStopAnswer()
+    public void AuthorisationClientAsksAfterServerReadyShowsAStopAnswerAndQuitsThreeSecondsLater()
     {
         FrameLoop.Reset();
         Lab3D.Init();
@@ -349,6 +350,7 @@ public class NetworkClientsTests
         }))
         {
             // Nothing in the code starts this client (see README); the scene sets its address.
+            Add<RectTransform>("CanvasForm");
             var client = Add<SellaViaHomeServer_S>("SellaViaHomeServer");
             client.strIP = "127.0.0.1";
             client.strPort = server.Port;
@@ -360,6 +362,8 @@ public class NetworkClientsTests
                 Assert.Contains("GetAuthorizationInfo0000000000000000" + "0000000000000000T1MAC", request);
                 Assert.EndsWith("fefdfededfdfabba" + "school-7", request);
                 Assert.InRange(Time.time - answeredAt, 3f, 3.5f);
+                var box = GameObject.Find("CanvasMessageBox(Clone)").GetComponent<_MessageBox_S>();
+                Assert.Equal("授权提示|licence withdrawn", box.gmeTitle.GetComponent<Text>().text + "|" + box.gmeMessage.GetComponent<Text>().text);
             }
             finally { FrameLoop.SendApplicationQuit(); }
             Assert.True(server.Closed.Wait(3000));
