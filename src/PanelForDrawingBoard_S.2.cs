@@ -128,8 +128,23 @@ public partial class PanelForDrawingBoard_S : MonoBehaviour
                                                     operateRecorders.Add(operateRecorder);
 
                                                     /*显示图片修改显示*/
-                                                    // The stroke's pieces are drawn again from its cut record.
-                                                    ReFresh(drawObjs[i]);
+                                                    gmeOverlappedPen = GameObject.Find(StrLabelObject + drawObjs[i].iNumber + StrImagePen);
+                                                    // Stroke pieces are found by name under the object
+                                                    // named StrLabelObject + iNumber + StrImagePen. The
+                                                    // piece index is k / 2, so k = 5 moves the
+                                                    // StrpSkPen2 piece onto the new dot k.
+                                                    gmeOverlappedPen.transform.Find(StrpSkPen + (k) / 2).transform.position = (Vector3)drawObjs[i].penDots[k];
+                                                    // The guard keeps the index at 0 or above. The
+                                                    // segment length is padded by one stroke width and
+                                                    // divided by the panel's lossy x scale to turn a
+                                                    // world length into a local scale.
+                                                    if ((k) / 2 - 1 >= 0)
+                                                        gmeOverlappedPen.transform.Find(StrpPenSeg + ((k) / 2 - 1)).transform.localScale = new Vector3((drawObjs[i].penLengths[(k) / 2 - 1] + fWidthNow) / gmePanelForDrawingBoard_Paint.transform.lossyScale.x, fWidthNow, 1);
+                                                    // The start and end pieces of the next index are
+                                                    // destroyed by their full path names. If no object
+                                                    // has that name, the lookup finds nothing.
+                                                    Destroy(GameObject.Find(StrLabelObject + drawObjs[i].iNumber + StrImagePen + StrpSkPen + ((k) / 2 + 1)));
+                                                    Destroy(GameObject.Find(StrLabelObject + drawObjs[i].iNumber + StrImagePen + StrpEnPen + ((k) / 2 + 1)));
 
                                                     break;
                                                 }
@@ -205,13 +220,14 @@ public partial class PanelForDrawingBoard_S : MonoBehaviour
             {
                 case strCreatTypePen:
                     {
-                        // The first drawing frame of a stroke only adds the start dot to the
-                        // object that the press made. Segments are added on later frames, once isCreated is
-                        // true.
+                        // The first drawing frame of a stroke only names the object that the
+                        // press made as the eraser looks for it and adds the start dot. Segments
+                        // are added on later frames, once isCreated is true.
                         if (isCreated == false)
                         {
                             //生成节点对应的线段组件
                             GameObject gmeInkPenFather = drawObjs[drawObjs.Count - 1].gmeParent;
+                            gmeInkPenFather.name = StrLabelObject + drawObjs[drawObjs.Count - 1].iNumber + StrImagePen;
                             vct3MousePosNow = new Vector3(Lab3D.mouseX, Lab3D.mouseY, 0);
                             //图片手写笔写同时生成笔尖图片
                             gmeImagePen.transform.position = vct3MousePosNow;
@@ -234,6 +250,9 @@ public partial class PanelForDrawingBoard_S : MonoBehaviour
                             GameObject gmeInkPenFather = drawObjs[drawObjs.Count - 1].gmeParent;
                             //添加线条组件
                             GameObject gmeInkPenSeg = Instantiate(gmeImageBaseFull);
+                            // A segment's pieces carry the index of its start dot: the eraser finds them
+                            // under the stroke by these names, the end piece by its full name.
+                            gmeInkPenSeg.name = StrpPenSeg + (drawObjs[drawObjs.Count - 1].penDots.Count - 2);
                             gmeInkPenSeg.transform.SetParent(gmeInkPenFather.transform);
                             // The new segment joins the last two recorded dots. This frame's
                             // cursor point is only appended at the end of the block, so the
@@ -268,6 +287,7 @@ public partial class PanelForDrawingBoard_S : MonoBehaviour
                                 //1!!! ,且空心lineType, skPen需要和enPen生成区别生图
                                 //添加线条首部节点图片，类比InkPen中的节点图片
                                 GameObject gmeInkPenSkPen = Instantiate(gmeImageBaseHalf);
+                                gmeInkPenSkPen.name = StrpSkPen + (drawObjs[drawObjs.Count - 1].penDots.Count - 2);
                                 gmeInkPenSkPen.transform.SetParent(gmeInkPenFather.transform);
                                 gmeInkPenSkPen.transform.position = vct2PS;
                                 //注意localScale的修改要求从InkPen批制曲线抓起
@@ -282,6 +302,7 @@ public partial class PanelForDrawingBoard_S : MonoBehaviour
                             if (fTempFLAll <= 2 * fBrokenWithWidth)
                             {
                                 gmeInkPenEnPen = Instantiate(gmeImageBaseFull);
+                                gmeInkPenEnPen.name = gmeInkPenFather.name + StrpEnPen + (drawObjs[drawObjs.Count - 1].penDots.Count - 2);
                                 gmeInkPenEnPen.transform.SetParent(gmeInkPenFather.transform);
                                 // The end piece is pulled back from the segment end along the
                                 // segment direction. It moves by fBrokenWithWidth * (0.5 - (total

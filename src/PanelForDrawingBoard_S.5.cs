@@ -9,11 +9,10 @@ public partial class PanelForDrawingBoard_S : MonoBehaviour
     {
         isPanelForDrawingBoardMouseDown = true;
         vct3MousePosDown = new Vector3(Lab3D.mouseX, Lab3D.mouseY, 0);
-        // A press on the paint surface closes a text box that is still open, as a control button does.
-        FinishTextInput(true);
 
         //创建新的drawObjs，或者创建新的tmpinputfield
-        if (strCreatType != "")
+        // An eraser press makes no record: the eraser only cuts the strokes it is held on.
+        if (strCreatType != "" && strCreatType != "Rubber")
         {
             if (strCreatType != "Text")
             {
@@ -88,6 +87,21 @@ public partial class PanelForDrawingBoard_S : MonoBehaviour
                 tmpInputField.name = "InputField";
             }
         }
+    }
+
+    /// <summary>
+    /// Yields four frames in a row and then calls the action once. The number of yields sets the
+    /// delay.
+    /// </summary>
+    private System.Collections.IEnumerator TestInputField(Action action)
+    {
+        yield return 0; // 等待直到下一帧  
+        yield return 0;
+        yield return 0;
+        yield return 0;
+        // 在这里调用函数  
+        action();
+
     }
 
     public void OnPanelForDrawingBoardMouseUp()

@@ -135,7 +135,7 @@ public partial class PanelForDrawingBoard_S : MonoBehaviour
     private const string strCreatTypeBrokenLine = "BrokenLine", strCreatTypeBrokenLineWithWidth = "BrokenLineWithWidth";
     private const string strEraserType = "Erase";
     //绘制对象的命名
-    private const string StrLabelObject = "LabelObject";
+    private const string StrLabelObject = "LabelObject", StrImagePen = "ImagePen", StrpSkPen = "pSkPen", StrpEnPen = "pEnPen", StrpPenSeg = "pPenSeg";
     private const string StrImageLine = "ImageLine", StrpSkLine = "pSkLine", StrpEnLine = "pEnLine";
     public GameObject gmeImageBrokenLine;
     public GameObject gmeImageBrokenLineWithWidth;

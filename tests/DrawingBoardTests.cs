@@ -116,13 +116,13 @@ public class DrawingBoardTests
 
         // Solid, middle size, third colour: the pen follows the pointer while it is held.
         b.OnButtonShiXianClick(); b.OnButtonSize2Click(); b.OnButtonColor3Click(); b.OnButtonPenClick();
-        Drag(b, 100, 100, 140, 100);
+        Drag(b, 100, 100, 200, 100);
         var pen = b.drawObjs[0];
         Assert.Equal("Curve", pen.strType);
         Assert.Equal(K(13454), pen.strLineType);
         Assert.Equal(2.5f, pen.fWidth);
         Assert.Equal(new Color(2 / 8f, 6 / 8f, 0.5f, 1f), pen.col);
-        Assert.Equal(new Vector2(140, 100), pen.penDots[pen.penDots.Count - 1]);
+        Assert.Equal(new Vector2(200, 100), pen.penDots[pen.penDots.Count - 1]);
         Transform penDrawn = Drawn(b, 0);
         int penPieces = penDrawn.childCount;
         FrameLoop.Run(5);
@@ -149,17 +149,20 @@ public class DrawingBoardTests
         Drawn(b, 4);
         Assert.Equal(new Vector2(520, 130), b.drawObjs[4].rect.center);
 
-        // A text box stays open to typing until the next press on the board.
+        // A text box stays open to typing until the next control-button press closes it with its text.
         b.OnButtonTextClick();
         Drag(b, 50, 50, 50, 50);
         var field = b.drawObjs[5].gmeParent.transform.Find("InputField").GetComponent<InputField>();
         FrameLoop.Run(10);
         Assert.True(field.interactable);
         field.text = "NaCl";
-        b.OnButtonPenClick();
-        Drag(b, 600, 300, 640, 300);
+        Input.SetMouseButton(0, true); b.OnButtonDown(); FrameLoop.Step();
+        Input.SetMouseButton(0, false); FrameLoop.Step(); b.OnButtonPenClick();
         Assert.False(field.interactable);
         Assert.Equal("NaCl", b.drawObjs[5].strText);
+        Assert.Equal("NaCl", field.transform.Find("Text").GetComponent<Text>().text);
+        Drag(b, 600, 300, 640, 300);
+        Assert.Equal("NaCl", field.transform.Find("Text").GetComponent<Text>().text);
         Assert.Equal(new[] { "Curve", "StraightLine", "LeftArrow", "RectFill", "Ellipse", "Text", "Curve" }, b.drawObjs.ConvertAll(d => d.strType).ToArray());
 
         // Undo takes the last stroke off the board.
@@ -168,15 +171,16 @@ public class DrawingBoardTests
         Assert.Equal(6, b.drawObjs.Count);
         Assert.True(last == null);
 
-        // The eraser held on the first stroke cuts it and takes its pieces off the board.
+        // The eraser held on the first stroke at (150,100) takes the dots it covers out of it and
+        // leaves the rest drawn on the board, its start piece moved onto the dot after the cut; the
+        // eraser's press makes no record.
         b.OnButtonRubberClick();
-        Input.mousePosition = new Vector3(118, 100, 0);
-        Input.SetMouseButton(0, true);
-        FrameLoop.Step();
-        Input.SetMouseButton(0, false);
-        FrameLoop.Step();
-        Assert.True(pen.penDots.Count < penPieces);
-        Assert.True(penDrawn == null || penDrawn.childCount < penPieces);
+        Drag(b, 150, 100, 150, 100);
+        Assert.Equal(new[] { new Vector2(100, 100), new Vector2(175, 100), new Vector2(200, 100) }, pen.penDots.ToArray());
+        Assert.Same(b.gmePanelForDrawingBoard_Paint.transform, penDrawn.parent);
+        Assert.Equal(penPieces, penDrawn.childCount);
+        Assert.Equal(new Vector3(175, 100, 0), penDrawn.Find("pSkPen0").position);
+        Assert.Equal(6, b.drawObjs.Count);
 
         // Delete all clears the board, and one undo brings back the records that keep their lengths (the ellipse's are cleared).
         b.OnButtonDeleteClick();
@@ -184,6 +188,17 @@ public class DrawingBoardTests
         Assert.Equal(2, b.gmePanelForDrawingBoard_Paint.transform.childCount);
         b.OnButtonUndoClick();
         Assert.Equal(5, b.drawObjs.Count);
+
+        // Undo then takes the strokes off again, newest first, until no record is left.
+        var taken = new System.Collections.Generic.List<string>();
+        for (int n = 0; n < 10; n++)
+        {
+            var was = new System.Collections.Generic.List<PanelForDrawingBoard_S.DrawObject>(b.drawObjs);
+            b.OnButtonUndoClick();
+            taken.AddRange(was.FindAll(d => !b.drawObjs.Contains(d)).ConvertAll(d => d.strType));
+        }
+        Assert.Equal(new[] { "Text", "RectFill", "LeftArrow", "StraightLine", "Curve" }, taken);
+        Assert.Empty(b.drawObjs);
 
         b.OnClick_CanvasMain();
         Assert.False(b.gameObject.activeSelf || b.gmePanelForDrawingBoard_Paint.activeSelf);
