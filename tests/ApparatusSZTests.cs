@@ -180,17 +180,20 @@ public class ApparatusSZTests
     {
         LabFrameworkTests.Begin();
         LabFrameworkTests.LabCamera();
-        var trough = new GameObject("ShuiCao");
+        // The trough under the pointer, where the camera looks.
+        var trough = new GameObject("ShuiCao") { tag = "Key_Player" };
+        trough.transform.position = Lab3D.labScene.lookAtPositionNow1;
+        trough.AddComponent<BoxCollider>().size = new Vector3(0.4f, 0.15f, 0.3f);
         Rigidbody body = trough.AddComponent<Rigidbody>();
         body.velocity = new Vector3(0f, -1f, 0f);
         trough.AddComponent<_ShuiCao_S>();
+        Lab3D.UpdatePlayerAndPlayerControl();
         FrameLoop.Step();
         Assert.Equal(-1f, body.velocity.y);
 
         Input.SetMouseButton(0, true);
         FrameLoop.Step();
-        // The pick under the pointer puts the trough on the selected layer (casts hit nothing here).
-        trough.layer = LayerMask.NameToLayer(EncryptedStrings.Get(2812));
+        Assert.Equal(trough.name, Lab3D.lastSelectedGmeObjName);
         FrameLoop.Step();
         Assert.False(body.useGravity);
         Assert.Equal(Vector3.zero, body.velocity);

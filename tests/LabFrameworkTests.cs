@@ -207,12 +207,14 @@ public class LabFrameworkTests
         var beaker = new GameObject("ShaoBei");
         beaker.tag = "Key_Player";
         beaker.transform.position = t.position + t.forward * 1.5f;
+        beaker.AddComponent<BoxCollider>().size = new Vector3(0.1f, 0.1f, 0.1f);
         Lab3D.UpdatePlayerAndPlayerControl();
         Input.SetMouseButton(0, true);
         FrameLoop.Step();
         Assert.Equal(1, Lab3D.mouseState);
-        // The pick under the pointer puts the object on the selected layer (casts hit nothing here).
-        beaker.layer = LayerMask.NameToLayer(EncryptedStrings.Get(2812));
+        // The click picks the object under the pointer.
+        Assert.Equal(beaker.name, Lab3D.lastSelectedGmeObjName);
+        Assert.True(Lab3D.isMouseSelected);
         Vector3 before = beaker.transform.position;
         Input.mousePosition = new Vector3(1160f, 540f, 0f);
         FrameLoop.Step();
