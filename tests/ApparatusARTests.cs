@@ -60,6 +60,18 @@ public class ApparatusARTests
         c.AddYP(Tag("HCl", "aq"), 0.02f);
         FrameLoop.RunSeconds(1f);
         Assert.InRange(Mol(c, Tag("H2", "g")), 0.0005f, 0.0012f);   // 0.001 mol/s at room temperature
+
+        // Set over a beaker, the funnel runs out through its stem into it, at 10 ml a second.
+        funnel.transform.position = new Vector3(0f, 0.2f, 0f);
+        GameObject shaoBei = ApparatusSZTests.LayShaoBei(new Vector3(0f, 0.05f, 0f));
+        shaoBei.SetActive(true);
+        ChemContainer beaker = Contents(shaoBei.transform);
+        float held = c.all_yeti_tiji;
+        FrameLoop.RunSeconds(0.5f);
+        Assert.InRange(held - c.all_yeti_tiji, 4f, 6f);
+        Assert.Equal(held - c.all_yeti_tiji, beaker.all_yeti_tiji, 2);
+        FrameLoop.RunSeconds(2f);
+        Assert.Equal(0f, c.all_yeti_tiji, 3);
     }
 
     [Fact]

@@ -57,7 +57,8 @@ public class ApparatusSZTests
         tube.SendMessage("OnTriggerExit", mesh.GetComponent<Collider>());
         Assert.Empty(labObj.gmeLinkByColliders);
     }
-    // A 100 mL beaker laid out as its prefab would be: the children _ShaoBei_S.Awake finds by name and the steam its field holds.
+    // A 100 mL beaker laid out as its prefab would be: the children _ShaoBei_S.Awake finds by name, the steam its field
+    // holds, and a box round its body on each layer that a pour or a funnel's stem casts down for.
     internal static GameObject LayShaoBei(Vector3 at)
     {
         var beaker = new GameObject("MineLab_ShaoBei_100");
@@ -75,6 +76,14 @@ public class ApparatusSZTests
             if (child.name.Contains("Mesh") || child.name == "Body") child.gameObject.AddComponent<MeshRenderer>();
         }
         beaker.transform.Find("Body").localScale = new Vector3(0.513f, 0.513f, 0.513f);
+        foreach (string layer in new[] { "labQDZJT", EncryptedStrings.Get(4508) })
+        {
+            var receiver = new GameObject(layer) { layer = LayerMask.NameToLayer(layer) };
+            receiver.transform.SetParent(beaker.transform, false);
+            BoxCollider box = receiver.AddComponent<BoxCollider>();
+            box.center = new Vector3(0f, 0.035f, 0f);
+            box.size = new Vector3(0.06f, 0.07f, 0.06f);
+        }
         beaker.AddComponent<_ShaoBei_S>().psParticleSteam = beaker.transform.Find("Steam").GetComponent<ParticleSystem>();
         return beaker;
     }
