@@ -117,6 +117,44 @@ public class ApparatusSZTests
         Assert.All(labObj.linkToPropertys, e => Assert.Equal(beaker.transform.position, e.position));
     }
 
+    // chm_gao_024 as its scene holds it (camera, tip panel, restart button, two tubes with their "Liquid3D"): its Start
+    // fills the second tube with 10 ml of water and gives it its pour speed, 3 ml a second. Poured from its menu over a
+    // beaker, the tube tilts and the beaker takes what the tube loses.
+    [Fact]
+    public void TubePouredFromItsMenuOverABeakerFillsIt()
+    {
+        ApparatusARTests.Bench();
+        new GameObject("Main Camera").AddComponent<Camera>();
+        Gao070136Tests.TipsPanel();
+        var scene = new GameObject("chm_gao_024_S");
+        scene.SetActive(false);
+        var s = scene.AddComponent<chm_gao_024_S>();
+        s.gmeShiGuan1 = LayShiGuan("ShiGuan_20ml");
+        s.gmeShiGuan1.transform.position = new Vector3(0.3f, 0f, 0f);
+        GameObject tube = s.gmeShiGuan2 = LayShiGuan("ShiGuan_20ml");
+        foreach (GameObject t in new[] { s.gmeShiGuan1, tube }) new GameObject("Liquid3D").transform.SetParent(t.transform, false);
+        s.buttonCXSY = new GameObject("ButtonCXSY", typeof(RectTransform));
+        new GameObject("Text", typeof(Text)).transform.SetParent(s.buttonCXSY.transform, false);
+        GameObject beaker = LayShaoBei(new Vector3(0f, 0.05f, 0f));
+        beaker.SetActive(true);
+        scene.SetActive(true);
+        FrameLoop.RunSeconds(0.5f);
+        ChemContainer from = ((LabObjectChem)Lab3D.FindLabObjectByGameObject(tube)).chemContainer;
+        ChemContainer to = ((LabObjectChem)Lab3D.FindLabObjectByGameObject(beaker)).chemContainer;
+        float held = from.all_yeti_tiji;
+        Assert.Equal(0f, to.all_yeti_tiji);
+
+        var menu = new GameObject("PMB");
+        var button = new GameObject("QingDao"); button.transform.SetParent(menu.transform);
+        new GameObject("Icon").AddComponent<Image>().transform.SetParent(button.transform);
+        Lab3D.lastSelectedGmeObjName = tube.name;
+        button.AddComponent<PMBTalmeRel_S>().OnPointDown();
+        FrameLoop.RunSeconds(1f);
+        Assert.InRange(held - from.all_yeti_tiji, 2.5f, 3.5f);
+        Assert.Equal(held - from.all_yeti_tiji, to.all_yeti_tiji, 3);
+        Assert.True(tube.transform.eulerAngles.z > 45f);
+    }
+
     // The pan balance as its prefab holds it: pointer, beam, nuts, pans with their capsules, rider, base, tweezers.
     static _TuoPanTianPing_S LayTuoPanTianPing()
     {

@@ -15,16 +15,9 @@ public class Gao070136Tests
             "实验20*9*4_气泡_站位粉末", "实验20*9*4_气泡_上浮水", "实验20*9*4_沉淀_粉末沉淀", "实验20*9*4_沉淀_沉淀_液体混合"));
     }
 
-    [Fact]
-    public void Chm126StartFillsTheBottlesAndTheFirstStepAdvancesWhenABeakerIsFilledToTheMark()
+    // The tip panel as a scene holds it: its texts and the scroll view whose content it sizes.
+    internal static _MessageTiShi_S TipsPanel()
     {
-        ApparatusARTests.Bench();
-        var cameraRoot = new GameObject("uuuu_` j]h _0");
-        var camera = new GameObject("действующий");
-        camera.transform.SetParent(cameraRoot.transform, false);
-        camera.AddComponent<Camera>();
-
-        // The tip panel: its texts and the scroll view whose content it sizes.
         var tips = new GameObject("MessageTiShi");
         tips.SetActive(false);
         tips.AddComponent<RectTransform>();
@@ -45,6 +38,19 @@ public class Gao070136Tests
         tiShi.buZhou = tips.transform.Find("BuZhou").GetComponent<Text>();
         tiShi.message_SV = tips.transform.Find("MessageSV").GetComponent<Text>();
         tips.SetActive(true);
+        return tiShi;
+    }
+
+    [Fact]
+    public void Chm126StartFillsTheBottlesAndTheFirstStepAdvancesWhenABeakerIsFilledToTheMark()
+    {
+        ApparatusARTests.Bench();
+        var cameraRoot = new GameObject("uuuu_` j]h _0");
+        var camera = new GameObject("действующий");
+        camera.transform.SetParent(cameraRoot.transform, false);
+        camera.AddComponent<Camera>();
+
+        _MessageTiShi_S tiShi = TipsPanel();
 
         // The apparatus laid out as their prefabs: two reagent bottles (the wide-mouth bottle's script cuts its new name
         // at a hidden-text separator that a placeholder name lacks and stops in Awake, so a 250 ml reagent bottle stands
