@@ -204,10 +204,13 @@ public class LabFrameworkTests
         FrameLoop.Run(30);
         Assert.Equal(1f, t.position.x, 4);
 
-        var beaker = new GameObject("ShaoBei");
+        // A beaker as its prefab holds it, with its pick box, under the pointer.
+        GameObject beaker = ApparatusSZTests.LayShaoBei(t.position + t.forward * 1.5f);
         beaker.tag = "Key_Player";
-        beaker.transform.position = t.position + t.forward * 1.5f;
-        beaker.AddComponent<BoxCollider>().size = new Vector3(0.1f, 0.1f, 0.1f);
+        BoxCollider pick = beaker.AddComponent<BoxCollider>();
+        pick.center = new Vector3(0f, 0.04f, 0f);
+        pick.size = new Vector3(0.08f, 0.08f, 0.08f);
+        beaker.SetActive(true);
         Lab3D.UpdatePlayerAndPlayerControl();
         Input.SetMouseButton(0, true);
         FrameLoop.Step();
