@@ -56,12 +56,12 @@ namespace UnityEngine
 
         /// <summary>The colliders the ray meets within maxDistance, nearest first: each enabled collider of an
         /// active object on the mask's layers whose world bounds the ray enters from outside.</summary>
-        static RaycastHit[] Cast(Ray ray, float maxDistance, int layerMask, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal)
+        static RaycastHit[] Cast(Ray ray, float maxDistance, int layerMask)
         {
             var hits = new List<RaycastHit>();
             foreach (Collider c in Object.FindObjectsOfType<Collider>())
             {
-                if (!c.enabled || (layerMask & (1 << c.gameObject.layer)) == 0 || (c.isTrigger && q == QueryTriggerInteraction.Ignore)) continue;
+                if (!c.enabled || (layerMask & (1 << c.gameObject.layer)) == 0) continue;
                 Bounds b = c.bounds;
                 if (!b.Contains(ray.origin) && b.IntersectRay(ray, out float d) && d <= maxDistance)
                     hits.Add(new RaycastHit { point = ray.GetPoint(d), distance = d, collider = c });
@@ -69,34 +69,16 @@ namespace UnityEngine
             hits.Sort((a, b) => a.distance.CompareTo(b.distance));
             return hits.ToArray();
         }
-        static bool First(Ray ray, out RaycastHit hitInfo, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal)
+        static bool First(Ray ray, out RaycastHit hitInfo, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
         {
-            RaycastHit[] hits = Cast(ray, maxDistance, layerMask, q);
+            RaycastHit[] hits = Cast(ray, maxDistance, layerMask);
             hitInfo = hits.Length > 0 ? hits[0] : default(RaycastHit);
             return hits.Length > 0;
         }
-        public static bool Raycast(Ray ray) { return First(ray, out _); }
-        public static bool Raycast(Ray ray, float maxDistance) { return First(ray, out _, maxDistance); }
-        public static bool Raycast(Ray ray, float maxDistance, int layerMask) { return First(ray, out _, maxDistance, layerMask); }
         public static bool Raycast(Ray ray, out RaycastHit hitInfo) { return First(ray, out hitInfo); }
         public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance) { return First(ray, out hitInfo, maxDistance); }
         public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance, int layerMask) { return First(ray, out hitInfo, maxDistance, layerMask); }
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance, int layerMask, QueryTriggerInteraction q) { return First(ray, out hitInfo, maxDistance, layerMask, q); }
-        public static bool Raycast(Vector3 origin, Vector3 direction) { return First(new Ray(origin, direction), out _); }
-        public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance) { return First(new Ray(origin, direction), out _, maxDistance); }
-        public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance, int layerMask) { return First(new Ray(origin, direction), out _, maxDistance, layerMask); }
-        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo) { return First(new Ray(origin, direction), out hitInfo); }
-        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance) { return First(new Ray(origin, direction), out hitInfo, maxDistance); }
-        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance, int layerMask) { return First(new Ray(origin, direction), out hitInfo, maxDistance, layerMask); }
-        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance, int layerMask, QueryTriggerInteraction q) { return First(new Ray(origin, direction), out hitInfo, maxDistance, layerMask, q); }
-        public static RaycastHit[] RaycastAll(Ray ray) { return Cast(ray, float.PositiveInfinity, DefaultRaycastLayers); }
         public static RaycastHit[] RaycastAll(Ray ray, float maxDistance) { return Cast(ray, maxDistance, DefaultRaycastLayers); }
-        public static RaycastHit[] RaycastAll(Ray ray, float maxDistance, int layerMask) { return Cast(ray, maxDistance, layerMask); }
-        public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float maxDistance) { return Cast(new Ray(origin, direction), maxDistance, DefaultRaycastLayers); }
-        public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float maxDistance, int layerMask) { return Cast(new Ray(origin, direction), maxDistance, layerMask); }
-        public static bool Linecast(Vector3 start, Vector3 end) { return First(new Ray(start, end - start), out _, Vector3.Distance(start, end)); }
-        public static bool Linecast(Vector3 start, Vector3 end, int layerMask) { return First(new Ray(start, end - start), out _, Vector3.Distance(start, end), layerMask); }
-        public static bool Linecast(Vector3 start, Vector3 end, out RaycastHit hitInfo) { return First(new Ray(start, end - start), out hitInfo, Vector3.Distance(start, end)); }
         public static bool Linecast(Vector3 start, Vector3 end, out RaycastHit hitInfo, int layerMask) { return First(new Ray(start, end - start), out hitInfo, Vector3.Distance(start, end), layerMask); }
         static bool Miss(out RaycastHit hit) { hit = default(RaycastHit); return false; }
         public static bool SphereCast(Ray ray, float radius, out RaycastHit hitInfo, float maxDistance) { return Miss(out hitInfo); }
