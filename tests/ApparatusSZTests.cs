@@ -57,7 +57,8 @@ public class ApparatusSZTests
         tube.SendMessage("OnTriggerExit", mesh.GetComponent<Collider>());
         Assert.Empty(labObj.gmeLinkByColliders);
     }
-    // A 100 mL beaker laid out as its prefab would be: the children _ShaoBei_S.Awake finds by name and the steam its field holds.
+    // A 100 mL beaker laid out as its prefab would be: the children _ShaoBei_S.Awake finds by name, the steam its field
+    // holds, and a box round its body on each layer that a pour or a funnel's stem casts down for.
     internal static GameObject LayShaoBei(Vector3 at)
     {
         var beaker = new GameObject("MineLab_ShaoBei_100");
@@ -75,6 +76,14 @@ public class ApparatusSZTests
             if (child.name.Contains("Mesh") || child.name == "Body") child.gameObject.AddComponent<MeshRenderer>();
         }
         beaker.transform.Find("Body").localScale = new Vector3(0.513f, 0.513f, 0.513f);
+        foreach (string layer in new[] { "labQDZJT", EncryptedStrings.Get(4508) })
+        {
+            var receiver = new GameObject(layer) { layer = LayerMask.NameToLayer(layer) };
+            receiver.transform.SetParent(beaker.transform, false);
+            BoxCollider box = receiver.AddComponent<BoxCollider>();
+            box.center = new Vector3(0f, 0.035f, 0f);
+            box.size = new Vector3(0.06f, 0.07f, 0.06f);
+        }
         beaker.AddComponent<_ShaoBei_S>().psParticleSteam = beaker.transform.Find("Steam").GetComponent<ParticleSystem>();
         return beaker;
     }
@@ -106,6 +115,44 @@ public class ApparatusSZTests
         script.UpdateLinkToPropertys();
         Assert.Equal(beaker.transform.position, labObj.linkByPropertys[0].position);
         Assert.All(labObj.linkToPropertys, e => Assert.Equal(beaker.transform.position, e.position));
+    }
+
+    // chm_gao_024 as its scene holds it (camera, tip panel, restart button, two tubes with their "Liquid3D"): its Start
+    // fills the second tube with 10 ml of water and gives it its pour speed, 3 ml a second. Poured from its menu over a
+    // beaker, the tube tilts and the beaker takes what the tube loses.
+    [Fact]
+    public void TubePouredFromItsMenuOverABeakerFillsIt()
+    {
+        ApparatusARTests.Bench();
+        new GameObject("Main Camera").AddComponent<Camera>();
+        Gao070136Tests.TipsPanel();
+        var scene = new GameObject("chm_gao_024_S");
+        scene.SetActive(false);
+        var s = scene.AddComponent<chm_gao_024_S>();
+        s.gmeShiGuan1 = LayShiGuan("ShiGuan_20ml");
+        s.gmeShiGuan1.transform.position = new Vector3(0.3f, 0f, 0f);
+        GameObject tube = s.gmeShiGuan2 = LayShiGuan("ShiGuan_20ml");
+        foreach (GameObject t in new[] { s.gmeShiGuan1, tube }) new GameObject("Liquid3D").transform.SetParent(t.transform, false);
+        s.buttonCXSY = new GameObject("ButtonCXSY", typeof(RectTransform));
+        new GameObject("Text", typeof(Text)).transform.SetParent(s.buttonCXSY.transform, false);
+        GameObject beaker = LayShaoBei(new Vector3(0f, 0.05f, 0f));
+        beaker.SetActive(true);
+        scene.SetActive(true);
+        FrameLoop.RunSeconds(0.5f);
+        ChemContainer from = ((LabObjectChem)Lab3D.FindLabObjectByGameObject(tube)).chemContainer;
+        ChemContainer to = ((LabObjectChem)Lab3D.FindLabObjectByGameObject(beaker)).chemContainer;
+        float held = from.all_yeti_tiji;
+        Assert.Equal(0f, to.all_yeti_tiji);
+
+        var menu = new GameObject("PMB");
+        var button = new GameObject("QingDao"); button.transform.SetParent(menu.transform);
+        new GameObject("Icon").AddComponent<Image>().transform.SetParent(button.transform);
+        Lab3D.lastSelectedGmeObjName = tube.name;
+        button.AddComponent<PMBTalmeRel_S>().OnPointDown();
+        FrameLoop.RunSeconds(1f);
+        Assert.InRange(held - from.all_yeti_tiji, 2.5f, 3.5f);
+        Assert.Equal(held - from.all_yeti_tiji, to.all_yeti_tiji, 3);
+        Assert.True(tube.transform.eulerAngles.z > 45f);
     }
 
     // The pan balance as its prefab holds it: pointer, beam, nuts, pans with their capsules, rider, base, tweezers.
@@ -180,17 +227,20 @@ public class ApparatusSZTests
     {
         LabFrameworkTests.Begin();
         LabFrameworkTests.LabCamera();
-        var trough = new GameObject("ShuiCao");
+        // The trough under the pointer, where the camera looks.
+        var trough = new GameObject("ShuiCao") { tag = "Key_Player" };
+        trough.transform.position = Lab3D.labScene.lookAtPositionNow1;
+        trough.AddComponent<BoxCollider>().size = new Vector3(0.4f, 0.15f, 0.3f);
         Rigidbody body = trough.AddComponent<Rigidbody>();
         body.velocity = new Vector3(0f, -1f, 0f);
         trough.AddComponent<_ShuiCao_S>();
+        Lab3D.UpdatePlayerAndPlayerControl();
         FrameLoop.Step();
         Assert.Equal(-1f, body.velocity.y);
 
         Input.SetMouseButton(0, true);
         FrameLoop.Step();
-        // The pick under the pointer puts the trough on the selected layer (casts hit nothing here).
-        trough.layer = LayerMask.NameToLayer(EncryptedStrings.Get(2812));
+        Assert.Equal(trough.name, Lab3D.lastSelectedGmeObjName);
         FrameLoop.Step();
         Assert.False(body.useGravity);
         Assert.Equal(Vector3.zero, body.velocity);

@@ -204,15 +204,20 @@ public class LabFrameworkTests
         FrameLoop.Run(30);
         Assert.Equal(1f, t.position.x, 4);
 
-        var beaker = new GameObject("ShaoBei");
+        // A beaker as its prefab holds it, with its pick box, under the pointer.
+        GameObject beaker = ApparatusSZTests.LayShaoBei(t.position + t.forward * 1.5f);
         beaker.tag = "Key_Player";
-        beaker.transform.position = t.position + t.forward * 1.5f;
+        BoxCollider pick = beaker.AddComponent<BoxCollider>();
+        pick.center = new Vector3(0f, 0.04f, 0f);
+        pick.size = new Vector3(0.08f, 0.08f, 0.08f);
+        beaker.SetActive(true);
         Lab3D.UpdatePlayerAndPlayerControl();
         Input.SetMouseButton(0, true);
         FrameLoop.Step();
         Assert.Equal(1, Lab3D.mouseState);
-        // The pick under the pointer puts the object on the selected layer (casts hit nothing here).
-        beaker.layer = LayerMask.NameToLayer(EncryptedStrings.Get(2812));
+        // The click picks the object under the pointer.
+        Assert.Equal(beaker.name, Lab3D.lastSelectedGmeObjName);
+        Assert.True(Lab3D.isMouseSelected);
         Vector3 before = beaker.transform.position;
         Input.mousePosition = new Vector3(1160f, 540f, 0f);
         FrameLoop.Step();
