@@ -5,7 +5,7 @@ using UnityEngine;
 
 public class RunChemLab_S : MonoBehaviour
 {
-    private bool isFirstUpdate;
+    private bool isFirstUpdate = true;
 
     private string strCurrentFileName = "";
     private float fStepTime;
@@ -224,8 +224,7 @@ public class RunChemLab_S : MonoBehaviour
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     private void Update()
     {
-        // isFirstUpdate is never set to true in this class, so this block runs only if something
-        // else sets it.
+        // On the scene's first frame the kernel starts playing.
         if (isFirstUpdate)
         {
             Lab3D.iPlayStation = 1;

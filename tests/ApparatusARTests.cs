@@ -30,7 +30,7 @@ public class ApparatusARTests
         return script;
     }
 
-    // The lab running as a lab scene holds it: a bench, RunChemLab_S playing.
+    // The lab as a lab scene holds it: a bench, RunChemLab_S, whose first frame starts the kernel.
     internal static RunChemLab_S Bench()
     {
         System.Threading.Thread.CurrentThread.CurrentCulture = System.Globalization.CultureInfo.InvariantCulture;
@@ -39,7 +39,7 @@ public class ApparatusARTests
         Lab3D.labScene = new LabScene { desktopMin = new Vector3(-1f, 0f, -1f), desktopMax = new Vector3(1f, 1f, 1f) };
         ChemCommon.fRunSpeed = ChemCommon.fRongJieSpeed = 1f;
         var run = new GameObject("RunChemLab").AddComponent<RunChemLab_S>();
-        run.Play();
+        FrameLoop.Step(); // its first frame starts the kernel
         return run;
     }
     static string Tag(string sign, string tag) { return sign + StringDecryptor.Decrypt(25760) + tag + StringDecryptor.Decrypt(29126); }

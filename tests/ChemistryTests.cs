@@ -21,8 +21,7 @@ public class ChemistryTests
         Lab3D.Init();
         ChemCommon.fRunSpeed = ChemCommon.fRongJieSpeed = 1f; // the lab settings dialog may have changed them
         RunChemLab_S run = new GameObject("RunChemLab").AddComponent<RunChemLab_S>();
-        run.Stop();
-        FrameLoop.Step();
+        FrameLoop.Step(); // its first frame starts the kernel
         return run;
     }
 
@@ -66,19 +65,21 @@ public class ChemistryTests
     }
 
     [Fact]
-    public void ZincAndHydrochloricAcidReactOverTimeByTheEquationAndPauseStopsIt()
+    public void ZincAndHydrochloricAcidReactFromTheScenesFirstFramesByTheEquationAndPauseStopsIt()
     {
-        RunChemLab_S run = Lab();
+        RunChemLab_S run = Lab(); // nothing presses Play
         ChemContainer c = Vessel();
         c.AddYP_By_ml("水", 50f);
         c.AddYP(Zn, 0.01f);
         c.AddYP(HCl, 0.05f);
-        ChemContainer b = Vessel();
+        GameObject beaker = ApparatusSZTests.LayShaoBei(Vector3.one);
+        beaker.SetActive(true);
+        FrameLoop.Step();
+        ChemContainer b = ((LabObjectChem)Lab3D.FindLabObjectByGameObject(beaker)).chemContainer;
         b.AddYP_By_ml("水", 50f);
         b.AddYP(BaCl2, 0.01f);
         b.AddYP(Na2SO4, 0.01f);
 
-        run.Play();
         FrameLoop.RunSeconds(2f);
 
         float x = 0.01f - Mol(c, Zn);
@@ -129,7 +130,7 @@ public class ChemistryTests
     [Fact]
     public void PouringMovesLiquidsByVolumeAndOneSubstanceBySymbol()
     {
-        Lab();
+        Lab().Stop();
         ChemContainer a = Vessel();
         ChemContainer b = Vessel();
         a.AddYP_By_ml("水", 40f);
@@ -158,7 +159,6 @@ public class ChemistryTests
         c.AddYP_By_ml("水", 50f);
         c.AddYP(Zn, 0.01f);
         c.AddYP(HCl, 0.05f);
-        run.Play();
         FrameLoop.RunSeconds(1f);
         run.Stop();
 

@@ -8,9 +8,9 @@ using Xunit;
 public class LabPanelsTests
 {
     // A 100 ml beaker laid out as its prefab on a bench whose chemistry is paused; it is the selected object.
-    static LabObjectChem Bench()
+    static LabObjectChem Bench(bool stop = true)
     {
-        ApparatusARTests.Bench().Stop();
+        if (stop) ApparatusARTests.Bench().Stop(); else ApparatusARTests.Bench();
         Lab3D.LoadLanguages(UnityEngine.SceneManagement.SceneManager.GetActiveScene().name); // as each scene's start does
         new GameObject("CanvasForm").AddComponent<RectTransform>();
         GameObject beaker = ApparatusSZTests.LayShaoBei(Vector3.zero);
@@ -124,9 +124,8 @@ public class LabPanelsTests
     [Fact]
     public void ContainerViewersListTheContentsAndTheReactions()
     {
-        LabObjectChem v = Bench();
+        LabObjectChem v = Bench(false); // the kernel, started on the scene's first frame, takes up and runs the reaction of what the beaker holds
         v.chemContainer.AddYP(Sym("HCl", "aq"), 1f); v.chemContainer.AddYP(Sym("ZnCl2", "aq"), 2f); v.chemContainer.AddYP(Sym("Zn", "s"), 0.01f);
-        UnityEngine.Object.FindObjectOfType<RunChemLab_S>().Play(); // the kernel takes up and runs the reaction of what the beaker holds
         FrameLoop.RunSeconds(0.5f);
 
         GameObject yp = Kid(null, "PanelChemContainerYP"); yp.SetActive(false);

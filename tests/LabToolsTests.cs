@@ -20,8 +20,7 @@ public class LabToolsTests
         var form = new GameObject("CanvasForm");
         form.AddComponent<RectTransform>();
         RunChemLab_S run = new GameObject("_LabScript_").AddComponent<RunChemLab_S>();
-        run.Stop();
-        FrameLoop.Step();
+        FrameLoop.Step(); // its first frame starts the kernel
         return run;
     }
 
@@ -242,7 +241,6 @@ public class LabToolsTests
         string nacl = "NaCl" + StringTable.Get(25760) + "s" + StringTable.Get(29126);
         beaker.chemContainer.AddYP(zn, 0.5f);
         beaker.chemContainer.AddYP(hcl, 1f);
-        run.Play(); // the kernel takes up the reaction of what the tube holds
         FrameLoop.RunSeconds(0.15f);
         run.Stop();
         Lab3D.lastSelectedGmeObjName = beaker.name;
