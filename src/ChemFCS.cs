@@ -13,7 +13,7 @@ public class ChemFCS
 
 	public bool isEnabled;
 
-	public bool canBeShow;
+	public bool canBeShow = true;
 
 	public string[] strReactant;
 

@@ -100,8 +100,6 @@ public static partial class ChemKernel
 				// fLastMol ends up holding the amount for the last reactant in the loop, not the
 				// sum over all reactants.
 				chemContainer.fcs[i].fLastMol = result;
-				// A reaction that has run is one the container's reaction viewer shows.
-				chemContainer.fcs[i].canBeShow = true;
 
 				float resultA = 0f;
 				float resultB = 0f;
@@ -269,8 +267,6 @@ public static partial class ChemKernel
 				// reactant drops by coefficient × jieGuo.
 				float result = chemContainer.fcs[i].iReactant[k] * jieGuo;
 				chemContainer.fcs[i].fLastMol = result;
-				// A reaction that has run is one the container's reaction viewer shows.
-				chemContainer.fcs[i].canBeShow = true;
 
 				float resultA = 0f;
 				float resultB = 0f;
