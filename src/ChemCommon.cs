@@ -115,7 +115,7 @@ public static class ChemCommon {
 
         //为水创建（复制）静态变量
         //为了在界面等其他文件中方便引用这个名字做的改动。
-        yp_shui = all_yp[allyp_symbol_to_index("水")];
+        yp_shui = all_yp[allyp_symbol_to_index(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(31698))];
         water_color_r = yp_shui.color_R;
         water_color_g = yp_shui.color_G;
         water_color_b = yp_shui.color_B;

@@ -88,9 +88,9 @@ public class ChemContainer
         float ohMol = 0f;
         for (int i = 0; i < yp.Count; i++)
         {
-            // Only entries whose wutai is one of these four values count toward the ions; every
-            // other entry is skipped.
-            if (yp[i].wutai == "气态" || yp[i].wutai == "固态" || yp[i].wutai == "wutai_3" || yp[i].wutai == "wutai_4")
+            // Only entries in the liquid (the yeti states that pouring moves) count toward the
+            // ions; every other entry is skipped.
+            if (yp[i].wutai.StartsWith("yeti"))
             {
                 // 只计算H离子和OH离子的浓度
                 if (yp[i].symbol == "H")
@@ -187,7 +187,7 @@ public class ChemContainer
         // other code remain valid and a later add reuses the same slot.
         for (int i = 0; i < yp.Count; i++)
         {
-            if (yp[i].wutai == "气态" || yp[i].wutai == "固态" || yp[i].wutai == "wutai_3" || yp[i].wutai == "wutai_4")
+            if (yp[i].wutai.StartsWith("yeti"))
             {
                 yp_zhiliang[i] = 0f;
                 yp_tiji[i] = 0f;
@@ -208,9 +208,8 @@ public class ChemContainer
     {
         for (int i = 0; i < yp.Count; i++)
         {
-            // The wutai values matched here differ from those in ClearLiquid. "固态" is matched by
-            // both methods, so such entries are emptied by either call.
-            if (yp[i].wutai == "固态" || yp[i].wutai == "wutai_5")
+            // Solids are the guti states, as pouring a solid reads them.
+            if (yp[i].wutai.StartsWith("guti"))
             {
                 yp_zhiliang[i] = 0f;
                 yp_tiji[i] = 0f;

@@ -113,7 +113,7 @@ public class HuoMiaoTest : MonoBehaviour
 
         //未连接、烧瓶中没有反应物、气压不足或放入水中时熄灭
         if (!isLinked
-            || labShaoPing.chemContainer.GetYPIndex("水") == -1
+            || labShaoPing.chemContainer.GetYPIndex(ChemCommon.yp_shui.symbol) == -1
             || !(labShaoPing.chemContainer.fPa > Lab3D.standardAP + 10)
             || isInWater)
         {
@@ -162,7 +162,7 @@ public class HuoMiaoTest : MonoBehaviour
             return;
         }
 
-        if (labShaoPing.chemContainer.GetYPIndex("水") != -1)
+        if (labShaoPing.chemContainer.GetYPIndex(ChemCommon.yp_shui.symbol) != -1)
         {
             //如果烧瓶气压足够
             if (labShaoPing.chemContainer.fPa > Lab3D.standardAP + 10)

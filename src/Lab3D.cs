@@ -309,7 +309,7 @@ public static partial class Lab3D
 	public static string UILayerName = "UI";
 	//导管滴液速度系数
 	public static float ZYPSpeed = 1f;
-	public static string strNumberRule = "xxxxxxxxx-xxxxxxxxx";
+	public static string strNumberRule = "0.######";
 
 	public static List<ParticleSystem> psWorlds = new List<ParticleSystem>();
 

@@ -13,6 +13,6 @@ public static class LabChemLib
     public static readonly string yaoPin_NaHCO3 = "NaHCO3" + KX0HrYNeb(25760) + "s" + KX0HrYNeb(29126);
     public static readonly string yaoPin_NaOH = "NaOH" + KX0HrYNeb(25760) + "s" + KX0HrYNeb(29126);
     public static readonly string yaoPin_NH3_H2O_NongAn25 = "NH3·H2O" + KX0HrYNeb(25760) + "aq" + KX0HrYNeb(29126);
-    public static readonly string yaoPin_H2O = "水";
-    public static readonly string yaoPin_IceWater = "水";
+    public static readonly string yaoPin_H2O = KX0HrYNeb(31698);
+    public static readonly string yaoPin_IceWater = KX0HrYNeb(31698);
 }

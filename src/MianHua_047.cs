@@ -134,7 +134,7 @@ public class MianHua_047 : MonoBehaviour
                 // less than 0.7. It moves 5 per frame, so it soaks up bit by bit.
                 if (tempLabObjectChem.chemContainer.all_yeti_tiji > 0.0000001f && labObj.chemContainer.all_yeti_tiji < 0.7f)
                 {
-                    LabRongQi.SendYaoPin("水", tempLabObjectChem.chemContainer, labObj.chemContainer, 5);//发送药品  
+                    LabRongQi.SendYaoPin(YanWuManage.inst.YP_CHEMICAL, tempLabObjectChem.chemContainer, labObj.chemContainer, 5);//发送药品  
                 }
             }
         }

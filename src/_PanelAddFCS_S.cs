@@ -173,10 +173,9 @@ public class _PanelAddFCS_S : MonoBehaviour
                 {
                     strChemicalEquation += ChemCommon.all_fcs[i].iReactant[j];
                 }
-                // The trailing state suffix is cut off at the bracket the kernel cuts at. Each
-                // species string must contain it, because LastIndexOf returns -1 otherwise and
-                // Substring throws.
-                strChemicalEquation += ChemCommon.NormalSymbol_To_UpDownSymbol(ChemCommon.all_fcs[i].strReactant[j].Substring(0, ChemCommon.all_fcs[i].strReactant[j].LastIndexOf(StringDecryptor.Decrypt(25760))));
+                // The trailing state suffix is cut off where the kernel cuts; a species string
+                // without it is shown whole.
+                strChemicalEquation += ChemCommon.NormalSymbol_To_UpDownSymbol(ChemKernel.yp_chem_sign(ChemCommon.all_fcs[i].strReactant[j]));
                 if (j < ChemCommon.all_fcs[i].reactantCount - 1)
                 {
                     strChemicalEquation += " + ";
@@ -190,7 +189,7 @@ public class _PanelAddFCS_S : MonoBehaviour
                 {
                     strChemicalEquation += ChemCommon.all_fcs[i].iProduct[j];
                 }
-                strChemicalEquation += ChemCommon.NormalSymbol_To_UpDownSymbol(ChemCommon.all_fcs[i].strProduct[j].Substring(0, ChemCommon.all_fcs[i].strProduct[j].LastIndexOf(StringDecryptor.Decrypt(25760))));
+                strChemicalEquation += ChemCommon.NormalSymbol_To_UpDownSymbol(ChemKernel.yp_chem_sign(ChemCommon.all_fcs[i].strProduct[j]));
                 // The gas arrow is added only when no reactant is a gas.
                 if (!isExsistG && ChemCommon.all_fcs[i].strProduct[j].EndsWith("(g)"))
                 {

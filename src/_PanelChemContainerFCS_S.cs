@@ -196,14 +196,13 @@ public class _PanelChemContainerFCS_S : MonoBehaviour
 
                     if (j < chemContainer.fcs[i].reactantCount - 1)
                     {
-                        // Every name except "H2" must contain the state bracket the kernel cuts at,
-                        // because the text from the last one onward is cut off. Without it,
-                        // Substring gets -1 and throws. Only the last reactant has no trailing space.
-                        str += chemContainer.fcs[i].strReactant[j] == "H2" ? ChemCommon.NormalSymbol_To_UpDownSymbol("H2") : ChemCommon.NormalSymbol_To_UpDownSymbol(chemContainer.fcs[i].strReactant[j].Substring(0, chemContainer.fcs[i].strReactant[j].LastIndexOf(StringDecryptor.Decrypt(25760)))) + " ";
+                        // Each name is cut where the kernel cuts (from its last state bracket on; a
+                        // name without one is shown whole). Only the last reactant has no trailing space.
+                        str += chemContainer.fcs[i].strReactant[j] == "H2" ? ChemCommon.NormalSymbol_To_UpDownSymbol("H2") : ChemCommon.NormalSymbol_To_UpDownSymbol(ChemKernel.yp_chem_sign(chemContainer.fcs[i].strReactant[j])) + " ";
                     }
                     else
                     {
-                        str += chemContainer.fcs[i].strReactant[j] == "H2" ? ChemCommon.NormalSymbol_To_UpDownSymbol("H2") : ChemCommon.NormalSymbol_To_UpDownSymbol(chemContainer.fcs[i].strReactant[j].Substring(0, chemContainer.fcs[i].strReactant[j].LastIndexOf(StringDecryptor.Decrypt(25760))));
+                        str += chemContainer.fcs[i].strReactant[j] == "H2" ? ChemCommon.NormalSymbol_To_UpDownSymbol("H2") : ChemCommon.NormalSymbol_To_UpDownSymbol(ChemKernel.yp_chem_sign(chemContainer.fcs[i].strReactant[j]));
                     }
 
                     // Once a "%" entry has been seen, later entries ending in "g" get no
@@ -265,12 +264,12 @@ public class _PanelChemContainerFCS_S : MonoBehaviour
 
                     if (j < chemContainer.fcs[i].productCount - 1)
                     {
-                        // Product names follow the same rule as reactants: each must contain the bracket.
-                        str += ChemCommon.NormalSymbol_To_UpDownSymbol(chemContainer.fcs[i].strProduct[j].Substring(0, chemContainer.fcs[i].strProduct[j].LastIndexOf(StringDecryptor.Decrypt(25760)))) + " ";
+                        // Product names are cut as reactants are.
+                        str += ChemCommon.NormalSymbol_To_UpDownSymbol(ChemKernel.yp_chem_sign(chemContainer.fcs[i].strProduct[j])) + " ";
                     }
                     else
                     {
-                        str += ChemCommon.NormalSymbol_To_UpDownSymbol(chemContainer.fcs[i].strProduct[j].Substring(0, chemContainer.fcs[i].strProduct[j].LastIndexOf(StringDecryptor.Decrypt(25760))));
+                        str += ChemCommon.NormalSymbol_To_UpDownSymbol(ChemKernel.yp_chem_sign(chemContainer.fcs[i].strProduct[j]));
                     }
 
                     if (chemContainer.fcs[i].strProduct[j].EndsWith("g"))

@@ -349,7 +349,7 @@ public class _PanelChemContainerYP_S : MonoBehaviour
 
                 // 化学式
                 int wuTaiIndex = chemContainer.yp[i].symbol.LastIndexOf(WuTaiOpen);
-                string huaXueShi = chemContainer.yp[i].symbol.Substring(0, wuTaiIndex);
+                string huaXueShi = wuTaiIndex < 0 ? chemContainer.yp[i].symbol : chemContainer.yp[i].symbol.Substring(0, wuTaiIndex);
                 // A formula that has a dictionary entry is shown by that entry. Otherwise it is
                 // converted to sub/superscript form for display.
                 if (Lab3D.languagesDic.ContainsKey(huaXueShi))

@@ -820,10 +820,9 @@ public class _RongQiSetting_S : MonoBehaviour
 			GameObject gameObject6 = Lab3D.GetChildGameObjectStartsWith(gameObject, "CHILD_YP_Value");
 			GameObject gameObject7 = Lab3D.GetChildGameObjectStartsWith(gameObject, "CHILD_YP_mol");
 			gameObject2.GetComponent<Text>().text = chemContainer.yp[i].name;
-			// Symbols carry a state suffix in brackets that is stripped for display, cut at the
-			// bracket the kernel cuts at. A symbol with no bracket makes LastIndexOf return -1 and
-			// Substring throw.
-			gameObject3.GetComponent<Text>().text = ChemCommon.NormalSymbol_To_UpDownSymbol(chemContainer.yp[i].symbol.Substring(0, chemContainer.yp[i].symbol.LastIndexOf(StringDecryptor.Decrypt(25760))));
+			// Symbols carry a state suffix in brackets that is stripped for display, cut where the
+			// kernel cuts; a symbol with no bracket is shown whole.
+			gameObject3.GetComponent<Text>().text = ChemCommon.NormalSymbol_To_UpDownSymbol(ChemKernel.yp_chem_sign(chemContainer.yp[i].symbol));
 			// The first character of wutai selects the category label. Codes outside the listed
 			// set leave the remark text as it is.
 			if (chemContainer.yp[i].wutai.StartsWith("0"))
@@ -937,7 +936,7 @@ public class _RongQiSetting_S : MonoBehaviour
 				{
 					text += chemContainer.fcs[i].iReactant[j];
 				}
-				text += ChemCommon.NormalSymbol_To_UpDownSymbol(chemContainer.fcs[i].strReactant[j].Substring(0, chemContainer.fcs[i].strReactant[j].LastIndexOf(StringDecryptor.Decrypt(25760))));
+				text += ChemCommon.NormalSymbol_To_UpDownSymbol(ChemKernel.yp_chem_sign(chemContainer.fcs[i].strReactant[j]));
 				text += " ";
 				if (j < chemContainer.fcs[i].reactantCount - 1)
 				{
@@ -951,7 +950,7 @@ public class _RongQiSetting_S : MonoBehaviour
 				{
 					text += chemContainer.fcs[i].iProduct[k];
 				}
-				text += ChemCommon.NormalSymbol_To_UpDownSymbol(chemContainer.fcs[i].strProduct[k].Substring(0, chemContainer.fcs[i].strProduct[k].LastIndexOf(StringDecryptor.Decrypt(25760))));
+				text += ChemCommon.NormalSymbol_To_UpDownSymbol(ChemKernel.yp_chem_sign(chemContainer.fcs[i].strProduct[k]));
 				if (!flag && chemContainer.fcs[i].strProduct[k].EndsWith("(气)"))
 				{
 					text += "↑";

@@ -34,7 +34,7 @@ public class chm_chu_006_S : MonoBehaviour
                 LabShaoBei = objlab as LabObjectChem;
                 // AddYP_By_ml is given 10 divided by 1,000,000, so the amount passed is 0.00001
                 // and not 10.
-                LabShaoBei.chemContainer.AddYP_By_ml("水", (10f / 1000000f));
+                LabShaoBei.chemContainer.AddYP_By_ml(ChemCommon.yp_shui.symbol, (10f / 1000000f));
                 for (m = 0; m < LabShaoBei.labMenu.iCount; m++)
                 {
                     LabShaoBei.labMenu.iMenuState[m] = 0;

@@ -64,7 +64,7 @@ public class chm_chu_042_S : MonoBehaviour {
                 // Set-up amounts are in grams; the bottle and tube start with their own loads
                 // before any transfer.
                 labXiLvPing.chemContainer.AddYP_By_g("药品", 64.5f);
-                labXiLvPing.chemContainer.AddYP_By_g("水", 300);
+                labXiLvPing.chemContainer.AddYP_By_g(ChemCommon.yp_shui.symbol, 300);
                 labXiLvPing.chemContainer.fanYingSpeed = 10;
                 gmeXLPPenShui = Lab3D.GetChildGameObjectByName(gmeXiLvPing, "气口");
                 // Setting a menu slot to -1 hides that menu entry for this object.
@@ -73,7 +73,7 @@ public class chm_chu_042_S : MonoBehaviour {
             } else if (labObj.gmeObj == gmeShiGuan) {
                 labShiGuan = labObj as LabObjectChem;
                 labShiGuan.chemContainer.AddYP_By_g("碳酸钙", 25.956f);
-                labShiGuan.chemContainer.AddYP_By_g("水", 36);
+                labShiGuan.chemContainer.AddYP_By_g(ChemCommon.yp_shui.symbol, 36);
                 labShiGuan.labMenu.iMenuState[0] = -1;
                 labShiGuan.labMenu.iMenuState[1] = -1;
                 labShiGuan.labMenu.iMenuState[2] = -1;
@@ -180,9 +180,9 @@ public class chm_chu_042_S : MonoBehaviour {
                 labXiLvPing.chemContainer.AddYP_By_g("碳酸钙", fStep);
                 // Water moves in a fixed ratio of 100 g per 72.1 g of carbonate, so 1 g of
                 // carbonate carries about 1.39 g of water; the same amounts leave the tube.
-                labXiLvPing.chemContainer.AddYP_By_g("水", fStep / 72.1f * 100);
+                labXiLvPing.chemContainer.AddYP_By_g(ChemCommon.yp_shui.symbol, fStep / 72.1f * 100);
                 labShiGuan.chemContainer.AddYP_By_g("碳酸钙", -fStep);
-                labShiGuan.chemContainer.AddYP_By_g("水", -fStep / 72.1f * 100);
+                labShiGuan.chemContainer.AddYP_By_g(ChemCommon.yp_shui.symbol, -fStep / 72.1f * 100);
             }
 
             // Reaching the target height, not the angle, ends state 1.

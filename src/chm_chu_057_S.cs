@@ -34,19 +34,19 @@ public class chm_chu_057_S : MonoBehaviour {
 			}
 			if (labobj.gmeObj == gmeShiGuan1) {
 				labShiGuan1 = labobj as LabObjectChem;
-				labShiGuan1.chemContainer.AddYP_By_ml ("水", 5);
+				labShiGuan1.chemContainer.AddYP_By_ml (ChemCommon.yp_shui.symbol, 5);
 				gmeShiGuan1.GetComponent<_ShiGuan_S057>().isNeedLayer = true;
 				continue;
 			}
 			if (labobj.gmeObj == gmeShiGuan2) {
 				labShiGuan2 = labobj as LabObjectChem;
-				labShiGuan2.chemContainer.AddYP_By_ml ("水", 5);
+				labShiGuan2.chemContainer.AddYP_By_ml (ChemCommon.yp_shui.symbol, 5);
 				gmeShiGuan2.GetComponent<_ShiGuan_S057>().isNeedLayer = true;
 				continue;
 			}
 			if (labobj.gmeObj == gmeShaoBei1) {
 				labShaoBei1 = labobj as LabObjectChem;
-				labShaoBei1.chemContainer.AddYP_By_ml ("水", 60);	
+				labShaoBei1.chemContainer.AddYP_By_ml (ChemCommon.yp_shui.symbol, 60);	
 				// Setting a menu state to -1 turns that entry off; beakers 1 and 2 lose entries 0
 				// to 2, and beaker 3 loses only entry 2.
 				labShaoBei1.labMenu.iMenuState [0] = -1;
@@ -64,7 +64,7 @@ public class chm_chu_057_S : MonoBehaviour {
 			}
 			if (labobj.gmeObj == gmeShaoBei3) {
 				labShaoBei3 = labobj as LabObjectChem;
-				labShaoBei3.chemContainer.AddYP_By_ml ("水", 60);
+				labShaoBei3.chemContainer.AddYP_By_ml (ChemCommon.yp_shui.symbol, 60);
 				labShaoBei3.labMenu.iMenuState [2] = -1;
 				continue;
 			}
@@ -85,11 +85,11 @@ public class chm_chu_057_S : MonoBehaviour {
 	void WaterFlush(LabObjectChem labobj){
 		// bCount latches after one increment, so a tube that stays empty across frames counts only
 		// once; refilling with water clears the latch.
-		if (labobj.chemContainer.yp_tiji[labobj.chemContainer.GetYPIndex ("水")] == 0 && !bCount) {
+		if (labobj.chemContainer.yp_tiji[labobj.chemContainer.GetYPIndex (ChemCommon.yp_shui.symbol)] == 0 && !bCount) {
 			bCount = true;
 			iWaterFlush += 1;
 		}
-		else if (labobj.chemContainer.yp_tiji [labobj.chemContainer.GetYPIndex ("水")] > 0)
+		else if (labobj.chemContainer.yp_tiji [labobj.chemContainer.GetYPIndex (ChemCommon.yp_shui.symbol)] > 0)
 			bCount = false;
 		// Alpha is the base 0.47058824 divided by the empty count, so the liquid gets fainter each
 		// time: 1 gives 0.47, 2 gives 0.235, 3 gives about 0.157.

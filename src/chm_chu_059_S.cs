@@ -43,7 +43,7 @@ public class chm_chu_059_S : MonoBehaviour
                     c.labMenu.iMenuState[i] = 0;
                 }
                 LabShaoBei = c as LabObjectChem;
-                LabShaoBei.chemContainer.AddYP_By_g("水",20);
+                LabShaoBei.chemContainer.AddYP_By_g(ChemCommon.yp_shui.symbol,20);
                 // The beaker starts with 20 g of water and dissolving enabled, so solute added
                 // later dissolves at a rate of 0.004 per step.
                 LabShaoBei.chemContainer.isDissolving = true;
@@ -62,7 +62,7 @@ public class chm_chu_059_S : MonoBehaviour
             else if (c.gmeObj == gmeKNO3)
             {
                 LabKNO3 = c as LabObjectChem;
-                LabKNO3.chemContainer.AddYP_By_g("水", 50);
+                LabKNO3.chemContainer.AddYP_By_g(ChemCommon.yp_shui.symbol, 50);
                 LabKNO3.isMenuEnable = false;
             }
             else if(c.gmeObj.name.StartsWith("酒精灯"))

@@ -61,19 +61,19 @@ public class chm_chu_078_S : MonoBehaviour
             else if (item.gmeObj == gmeShiGuanCaOH2)
             {
                 LabShiGuanCaOH2 = item as LabObjectChem;
-                LabShiGuanCaOH2.chemContainer.AddYP("水", 0.5f);
+                LabShiGuanCaOH2.chemContainer.AddYP(ChemCommon.yp_shui.symbol, 0.5f);
                 LabShiGuanCaOH2.chemContainer.AddYP("氢氧化钙溶液", 0.2f);
             }
             else if (item.gmeObj == gmeShiGuanCaOH2_2)
             {
                 LabShiGuanCaOH2_2 = item as LabObjectChem;
-                LabShiGuanCaOH2_2.chemContainer.AddYP("水", 0.5f);
+                LabShiGuanCaOH2_2.chemContainer.AddYP(ChemCommon.yp_shui.symbol, 0.5f);
                 LabShiGuanCaOH2_2.chemContainer.AddYP("氢氧化钙溶液", 0.2f);
             }
             else if (item.gmeObj == gmeShiJiPing)
             {
                 LabShiJiPing = item as LabObjectChem;
-                LabShiJiPing.chemContainer.AddYP("水", 2);
+                LabShiJiPing.chemContainer.AddYP(ChemCommon.yp_shui.symbol, 2);
                 LabShiJiPing.chemContainer.AddYP("盐酸", 0.4f);
                 // Only the reagent bottle and the cylinder set speedXiShuQD. The tubes keep
                 // whatever the container already had.

@@ -37,13 +37,13 @@ public class chm_chu_079_S : MonoBehaviour
                 LabShiGuan = item as LabObjectChem;
                 // This tube gets its powder through AddYP, not AddYP_By_g, so 0.3 here is on the
                 // liquid scale.
-                LabShiGuan.chemContainer.AddYP("水", 0.3f);
+                LabShiGuan.chemContainer.AddYP(ChemCommon.yp_shui.symbol, 0.3f);
                 LabShiGuan.chemContainer.AddYP("碳酸氢钠粉末", 0.3f);
             }
             else if (item.gmeObj == gmeShiJiPing)
             {
                 LabShiJiPing = item as LabObjectChem;
-                LabShiJiPing.chemContainer.AddYP("水", 2);
+                LabShiJiPing.chemContainer.AddYP(ChemCommon.yp_shui.symbol, 2);
                 LabShiJiPing.chemContainer.AddYP("氢氧化钙溶液", 0.3f);
             }
                 

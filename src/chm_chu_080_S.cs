@@ -42,7 +42,7 @@ public class chm_chu_080_S : MonoBehaviour
                 LabShiGuanA = item as LabObjectChem;
                 // Water goes in before the salt in tube A and after it in tube B. The same 0.4 and
                 // 0.05 amounts are used either way.
-                LabShiGuanA.chemContainer.AddYP("水", 0.4f);    //溶解氯化钡
+                LabShiGuanA.chemContainer.AddYP(ChemCommon.yp_shui.symbol, 0.4f);    //溶解氯化钡
                 LabShiGuanA.chemContainer.AddYP("氯化钡", 0.05f);
 
             }
@@ -50,12 +50,12 @@ public class chm_chu_080_S : MonoBehaviour
             {
                 LabShiGuanB = item as LabObjectChem;
                 LabShiGuanB.chemContainer.AddYP("碳酸钠", 0.05f);
-                LabShiGuanB.chemContainer.AddYP("水", 0.4f);         //溶解碳酸钠
+                LabShiGuanB.chemContainer.AddYP(ChemCommon.yp_shui.symbol, 0.4f);         //溶解碳酸钠
             }
             else if (item.gmeObj == gmeShiJiPin)
             {
                 LabShiJiPin = item as LabObjectChem;
-                LabShiJiPin.chemContainer.AddYP("水", 2);
+                LabShiJiPin.chemContainer.AddYP(ChemCommon.yp_shui.symbol, 2);
                 // The bottle's content is the generic "试剂" entry at 0.5, so what it reacts as
                 // depends on the container's definition of that name.
                 LabShiJiPin.chemContainer.AddYP("试剂", 0.5f);

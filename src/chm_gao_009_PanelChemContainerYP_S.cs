@@ -236,9 +236,8 @@ public class chm_gao_009_PanelChemContainerYP_S : MonoBehaviour
 				}
 				row.name = chemContainer.yp[t].symbol;
 				textName.text = chemContainer.yp[t].name + empty;
-				// Formula is the symbol before its last '-', e.g. "NaCl-c" shows "NaCl". A symbol
-				// with no '-' makes LastIndexOf return -1 and Substring throw.
-				textSymbol.text = ChemCommon.NormalSymbol_To_UpDownSymbol(chemContainer.yp[t].symbol.Substring(0, chemContainer.yp[t].symbol.LastIndexOf("-")));
+				// Formula is the symbol cut where the kernel cuts, before its state part.
+				textSymbol.text = ChemCommon.NormalSymbol_To_UpDownSymbol(ChemKernel.yp_chem_sign(chemContainer.yp[t].symbol));
 				textZhiliang.text = chemContainer.yp_zhiliang[t].ToString(Lab3D.strNumberRule);
 				textMol.text = chemContainer.yp_mol[t].ToString(Lab3D.strNumberRule);
 			}

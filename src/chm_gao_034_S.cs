@@ -47,7 +47,7 @@ public class chm_gao_034_S : MonoBehaviour
             if (labObj_.gmeObj == gmeShaoBei1)
             {
                 labShaoBei1 = labObj_ as LabObjectChem;
-                labShaoBei1.chemContainer.AddYP("水", 1);
+                labShaoBei1.chemContainer.AddYP(ChemCommon.yp_shui.symbol, 1);
                 labShaoBei1.chemContainer.AddYP_By_ml("加气体水溶液", 100);
                 // The menu is switched off so the user cannot change the prepared contents.
                 labShaoBei1.isMenuEnable = false;

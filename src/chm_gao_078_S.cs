@@ -72,7 +72,7 @@ public class chm_gao_078_S : MonoBehaviour
             if (labObj.gmeObj == gmeShiJiPing1)
             {
                 labShiJiPing1 = labObj as LabObjectChem;
-                labShiJiPing1.chemContainer.AddYP_By_ml("水", 50); //加入水
+                labShiJiPing1.chemContainer.AddYP_By_ml(ChemCommon.yp_shui.symbol, 50); //加入水
                 // Bottles hold 50 ml and their droppers 2 ml; dropper amounts are a twenty-fifth
                 // of the bottle's for BaCl2 and Na2CO3 (0.05 to 0.002) and a twenty-fifth for
                 // Na2SO4 (0.005 to 0.0002).
@@ -82,33 +82,33 @@ public class chm_gao_078_S : MonoBehaviour
             else if (labObj.gmeObj == gmeShiJiPingDiGuan1)
             {
                 labShiJiPingDiGuan1 = labObj as LabObjectChem;
-                labShiJiPingDiGuan1.chemContainer.AddYP_By_ml("水", 2); //加入水
+                labShiJiPingDiGuan1.chemContainer.AddYP_By_ml(ChemCommon.yp_shui.symbol, 2); //加入水
                 labShiJiPingDiGuan1.chemContainer.AddYP("BaCl2 aq", 0.002f); //加入BaCl2
             }
             else if (labObj.gmeObj == gmeShiJiPing2)
             {
                 labShiJiPing2 = labObj as LabObjectChem;
-                labShiJiPing2.chemContainer.AddYP_By_ml("水", 50); //加入水
+                labShiJiPing2.chemContainer.AddYP_By_ml(ChemCommon.yp_shui.symbol, 50); //加入水
                 labShiJiPing2.chemContainer.AddYP("Na2SO4 aq", 0.005f);
                 labShiJiPing2.labRongQi.speedXiShuQD = 1f;
             }
             else if (labObj.gmeObj == gmeShiJiPingDiGuan2)
             {
                 labShiJiPingDiGuan2 = labObj as LabObjectChem;
-                labShiJiPingDiGuan2.chemContainer.AddYP_By_ml("水", 2); //加入水
+                labShiJiPingDiGuan2.chemContainer.AddYP_By_ml(ChemCommon.yp_shui.symbol, 2); //加入水
                 labShiJiPingDiGuan2.chemContainer.AddYP("Na2SO4 aq", 0.0002f);
             }
             else if (labObj.gmeObj == gmeShiJiPing3)
             {
                 labShiJiPing3 = labObj as LabObjectChem;
-                labShiJiPing3.chemContainer.AddYP_By_ml("水", 50); //加入水
+                labShiJiPing3.chemContainer.AddYP_By_ml(ChemCommon.yp_shui.symbol, 50); //加入水
                 labShiJiPing3.chemContainer.AddYP("Na2CO3 aq", 0.05f);
                 labShiJiPing3.labRongQi.speedXiShuQD = 1f;
             }
             else if (labObj.gmeObj == gmeShiJiPingDiGuan3)
             {
                 labShiJiPingDiGuan3 = labObj as LabObjectChem;
-                labShiJiPingDiGuan3.chemContainer.AddYP_By_ml("水", 2); //加入水
+                labShiJiPingDiGuan3.chemContainer.AddYP_By_ml(ChemCommon.yp_shui.symbol, 2); //加入水
                 labShiJiPingDiGuan3.chemContainer.AddYP("Na2CO3 aq", 0.002f);
             }
             else if (labObj.gmeObj == gmeShiGuan)
@@ -170,14 +170,14 @@ public class chm_gao_078_S : MonoBehaviour
             else if (labObj.gmeObj == gmeShaoBei1)
             {
                 labShaoBei1 = labObj as LabObjectChem;
-                labShaoBei1.chemContainer.AddYP_By_ml("水", 200); //加入水
+                labShaoBei1.chemContainer.AddYP_By_ml(ChemCommon.yp_shui.symbol, 200); //加入水
                 // The water beakers take no menu actions; they serve only as baths.
                 labShaoBei1.isMenuEnable = false;
             }
             else if (labObj.gmeObj == gmeShaoBei2)
             {
                 labShaoBei2 = labObj as LabObjectChem;
-                labShaoBei2.chemContainer.AddYP_By_ml("水", 200); //加入水
+                labShaoBei2.chemContainer.AddYP_By_ml(ChemCommon.yp_shui.symbol, 200); //加入水
                 labShaoBei2.isMenuEnable = false;
             }
         }
@@ -237,10 +237,10 @@ public class chm_gao_078_S : MonoBehaviour
         // recorded; each step only moves forward.
         if (state == 0)
         {
-            if (labShiGuan.chemContainer.GetYPIndex("水") != -1
-                && labShiGuan2.chemContainer.GetYPIndex("水") != -1
-                && labShiGuan3.chemContainer.GetYPIndex("水") != -1
-                && labShiGuan4.chemContainer.GetYPIndex("水") != -1
+            if (labShiGuan.chemContainer.GetYPIndex(ChemCommon.yp_shui.symbol) != -1
+                && labShiGuan2.chemContainer.GetYPIndex(ChemCommon.yp_shui.symbol) != -1
+                && labShiGuan3.chemContainer.GetYPIndex(ChemCommon.yp_shui.symbol) != -1
+                && labShiGuan4.chemContainer.GetYPIndex(ChemCommon.yp_shui.symbol) != -1
                 && CheckDianFen(labShiGuan) + CheckDianFen(labShiGuan2) + CheckDianFen(labShiGuan3) + CheckDianFen(labShiGuan4) == 2)
             {
                 _MessageTiShi_S._instance.ShowMessage(strStep2, strBuZhou2);

@@ -76,14 +76,14 @@ public class chm_gao_091_S : MonoBehaviour
             {
                 //试剂瓶
                 labShiJiPing = labObj as LabObjectChem;
-                labShiJiPing.chemContainer.AddYP_By_g("水", 50f);
+                labShiJiPing.chemContainer.AddYP_By_g(ChemCommon.yp_shui.symbol, 50f);
                 labShiJiPing.chemContainer.AddYP("氢氧化钡", 0.1f);
             }
             else if (labObj.gmeObj == gmeShiJiPingDiGuan)
             {
                 //试剂瓶底盖
                 labShiJiPingDiGuan = labObj as LabObjectChem;
-                labShiJiPingDiGuan.chemContainer.AddYP_By_g("水", 2f);
+                labShiJiPingDiGuan.chemContainer.AddYP_By_g(ChemCommon.yp_shui.symbol, 2f);
                 labShiJiPingDiGuan.chemContainer.AddYP("氢氧化钡", 0.004f);
             }
             else if (labObj.gmeObj == gmeShiGuan1)
@@ -117,28 +117,28 @@ public class chm_gao_091_S : MonoBehaviour
             {
                 //试剂瓶2
                 labShiJiPing2 = labObj as LabObjectChem;
-                labShiJiPing2.chemContainer.AddYP_By_g("水", 50f);
+                labShiJiPing2.chemContainer.AddYP_By_g(ChemCommon.yp_shui.symbol, 50f);
                 labShiJiPing2.chemContainer.AddYP("硫酸镁", 0.005f);
             }
             else if (labObj.gmeObj == gmeShiJiPingDiGuan2)
             {
                 //试剂瓶底盖2
                 labShiJiPingDiGuan2 = labObj as LabObjectChem;
-                labShiJiPingDiGuan2.chemContainer.AddYP_By_g("水", 2f);
+                labShiJiPingDiGuan2.chemContainer.AddYP_By_g(ChemCommon.yp_shui.symbol, 2f);
                 labShiJiPingDiGuan2.chemContainer.AddYP("硫酸镁", 0.0002f);
             }
             else if (labObj.gmeObj == gmeShiJiPing3)
             {
                 //试剂瓶3
                 labShiJiPing3 = labObj as LabObjectChem;
-                labShiJiPing3.chemContainer.AddYP_By_g("水", 50f);
+                labShiJiPing3.chemContainer.AddYP_By_g(ChemCommon.yp_shui.symbol, 50f);
                 labShiJiPing3.chemContainer.AddYP("镁", 0.0025f);
             }
             else if (labObj.gmeObj == gmeShiJiPingDiGuan3)
             {
                 //试剂瓶底盖3
                 labShiJiPingDiGuan3 = labObj as LabObjectChem;
-                labShiJiPingDiGuan3.chemContainer.AddYP_By_g("水", 2f);
+                labShiJiPingDiGuan3.chemContainer.AddYP_By_g(ChemCommon.yp_shui.symbol, 2f);
                 labShiJiPingDiGuan3.chemContainer.AddYP("镁", 0.0001f);
             }
         }

@@ -100,14 +100,14 @@ public class chm_gao_092_S : MonoBehaviour {
         foreach (LabObject item in Lab3D.labObjs) {
             if (item.gmeObj == gmeShaoBei) {
                 labShaoBei = item as LabObjectChem;
-                labShaoBei.chemContainer.AddYP_By_ml("水", 190);
+                labShaoBei.chemContainer.AddYP_By_ml(ChemCommon.yp_shui.symbol, 190);
                 labShaoBei.chemContainer.AddYP("铁：粉末Ｂ", 0.3f);
                 labShaoBei.isMenuEnable = false;
                 labShaoBei.isKinematic = true;
             }
             else if(item.gmeObj == gmeShaoBei2) {
                 labShaoBei2 = item as LabObjectChem;
-                labShaoBei2.chemContainer.AddYP_By_ml("水", 190);
+                labShaoBei2.chemContainer.AddYP_By_ml(ChemCommon.yp_shui.symbol, 190);
                 labShaoBei2.chemContainer.AddYP("铁粉G", 0.3f);
                 labShaoBei2.isMenuEnable = false;
                 labShaoBei2.isKinematic = true;

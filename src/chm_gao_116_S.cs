@@ -117,22 +117,22 @@ public class chm_gao_116_S : MonoBehaviour{
 				labShiJiPing1 = labObject as LabObjectChem;
 				labShiJiPing1.chemContainer.AddYP("固体碳酸钙", 0.05f);
 				labShiJiPing1.chemContainer.AddYP("固体二氧化锰", 0.001f);
-				labShiJiPing1.chemContainer.AddYP_By_ml("水", 50);
+				labShiJiPing1.chemContainer.AddYP_By_ml(ChemCommon.yp_shui.symbol, 50);
 				labShiJiPing1.labRongQi.speedXiShuQD = 1;
 			} else if (labObject.gmeObj == gmeShiJiPingDiGuan1) {
 				labShiJiPingDiGuan1 = labObject as LabObjectChem;
 				labShiJiPingDiGuan1.chemContainer.AddYP("固体碳酸钙", 0.002f);
 				labShiJiPingDiGuan1.chemContainer.AddYP("固体二氧化锰", 0.00004f);
-				labShiJiPingDiGuan1.chemContainer.AddYP_By_ml("水", 2);
+				labShiJiPingDiGuan1.chemContainer.AddYP_By_ml(ChemCommon.yp_shui.symbol, 2);
 			} else if (labObject.gmeObj == gmeShiJiPing2) {
 				labShiJiPing2 = labObject as LabObjectChem;
 				labShiJiPing2.chemContainer.AddYP("气体二氧化碳", 0.1f);
-				labShiJiPing2.chemContainer.AddYP_By_ml("水", 50);
+				labShiJiPing2.chemContainer.AddYP_By_ml(ChemCommon.yp_shui.symbol, 50);
 				labShiJiPing2.labRongQi.speedXiShuQD = 1;
 			} else if (labObject.gmeObj == gmeShiJiPingDiGuan2) {
 				labShiJiPingDiGuan2 = labObject as LabObjectChem;
 				labShiJiPingDiGuan2.chemContainer.AddYP("气体二氧化碳", 0.004f);
-				labShiJiPingDiGuan2.chemContainer.AddYP_By_ml("水", 2);
+				labShiJiPingDiGuan2.chemContainer.AddYP_By_ml(ChemCommon.yp_shui.symbol, 2);
 			} else if (labObject.gmeObj == gmeJiaoTouDiGuan) {
 				labJiaoTouDiGuan = labObject as LabObjectChem;
 			}

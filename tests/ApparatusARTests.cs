@@ -55,7 +55,7 @@ public class ApparatusARTests
         FrameLoop.Step();
         ChemContainer c = Contents(funnel);
         Assert.Equal(55e-6f, c.fMaxV);
-        c.AddYP_By_ml("水", 10f);
+        c.AddYP_By_ml(ChemCommon.yp_shui.symbol, 10f);
         c.AddYP(Tag("Zn", "s"), 0.01f);
         c.AddYP(Tag("HCl", "aq"), 0.02f);
         FrameLoop.RunSeconds(1f);
@@ -95,7 +95,7 @@ public class ApparatusARTests
         GameObject tube = ApparatusSZTests.LayShiGuan("ShiGuan_99ml");
         FrameLoop.Step();
         ChemContainer water = Contents(tube.transform);
-        water.AddYP_By_ml("水", 30f);
+        water.AddYP_By_ml(ChemCommon.yp_shui.symbol, 30f);
         FrameLoop.RunSeconds(0.2f);
         // The scene's hint view, and the dropper's hints in the language table.
         var message = new GameObject("Message"); message.AddComponent<RectTransform>();

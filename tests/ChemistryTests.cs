@@ -41,12 +41,12 @@ public class ChemistryTests
         Lab();
         Assert.Equal(18.015f, ChemCommon.yp_shui.fenziliang);
         ChemContainer c = Vessel();
-        c.AddYP_By_ml("水", 18f);
+        c.AddYP_By_ml(ChemCommon.yp_shui.symbol, 18f);
         c.AddYP_By_g(NaCl, 5.844f);
         c.AddYP_By_ml(HCl, 1f);                               // 37 % hydrochloric acid, 1.18 g/cm3
         FrameLoop.RunSeconds(0.3f);
 
-        Assert.Equal(18f / 18.015f, Mol(c, "水"), 4);
+        Assert.Equal(18f / 18.015f, Mol(c, ChemCommon.yp_shui.symbol), 4);
         Assert.Equal(0.1f, Mol(c, NaCl), 4);
         Assert.Equal(1.18f * 0.37f / 36.46f, Mol(c, HCl), 4);
         Assert.Equal(18f, c.all_yeti_tiji, 2);
@@ -69,14 +69,14 @@ public class ChemistryTests
     {
         RunChemLab_S run = Lab(); // nothing presses Play
         ChemContainer c = Vessel();
-        c.AddYP_By_ml("水", 50f);
+        c.AddYP_By_ml(ChemCommon.yp_shui.symbol, 50f);
         c.AddYP(Zn, 0.01f);
         c.AddYP(HCl, 0.05f);
         GameObject beaker = ApparatusSZTests.LayShaoBei(Vector3.one);
         beaker.SetActive(true);
         FrameLoop.Step();
         ChemContainer b = ((LabObjectChem)Lab3D.FindLabObjectByGameObject(beaker)).chemContainer;
-        b.AddYP_By_ml("水", 50f);
+        b.AddYP_By_ml(ChemCommon.yp_shui.symbol, 50f);
         b.AddYP(BaCl2, 0.01f);
         b.AddYP(Na2SO4, 0.01f);
 
@@ -107,12 +107,12 @@ public class ChemistryTests
     {
         Lab();
         ChemContainer acid = Vessel();
-        acid.AddYP_By_ml("水", 50f);
+        acid.AddYP_By_ml(ChemCommon.yp_shui.symbol, 50f);
         acid.AddYP("H", 0.0005f);                            // 0.01 mol/L
         float n = 2f * 101325f * (acid.fMaxV - 50e-6f) / (Lab3D.standardR * 293.15f);
         acid.AddYP("N2", n);                                  // two atmospheres in the room left, at room temperature
         ChemContainer lye = Vessel();
-        lye.AddYP_By_ml("水", 50f);
+        lye.AddYP_By_ml(ChemCommon.yp_shui.symbol, 50f);
         lye.AddYP("OH", 0.0005f);
         FrameLoop.RunSeconds(0.3f);
 
@@ -133,7 +133,7 @@ public class ChemistryTests
         Lab().Stop();
         ChemContainer a = Vessel();
         ChemContainer b = Vessel();
-        a.AddYP_By_ml("水", 40f);
+        a.AddYP_By_ml(ChemCommon.yp_shui.symbol, 40f);
         a.AddYP(HCl, 0.004f);
         a.AddYP(Zn, 0.01f);
         FrameLoop.RunSeconds(0.3f);
@@ -156,7 +156,7 @@ public class ChemistryTests
     {
         RunChemLab_S run = Lab();
         ChemContainer c = Vessel();
-        c.AddYP_By_ml("水", 50f);
+        c.AddYP_By_ml(ChemCommon.yp_shui.symbol, 50f);
         c.AddYP(Zn, 0.01f);
         c.AddYP(HCl, 0.05f);
         FrameLoop.RunSeconds(1f);

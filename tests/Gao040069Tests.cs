@@ -28,7 +28,7 @@ public class Gao040069Tests
         Assert.Equal(0.5f, t1.chemContainer.fanYingSpeed);
 
         // Water in but no reaction yet: the rate stays; once a reaction has run, it picks the rate.
-        foreach (var t in new[] { t1, t2, t3 }) t.chemContainer.AddYP_By_ml("水", 2f);
+        foreach (var t in new[] { t1, t2, t3 }) t.chemContainer.AddYP_By_ml(ChemCommon.yp_shui.symbol, 2f);
         FrameLoop.RunSeconds(0.2f);
         Assert.Equal(0.5f, t1.chemContainer.fanYingSpeed);
 

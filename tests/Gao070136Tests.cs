@@ -81,7 +81,7 @@ public class Gao070136Tests
         FrameLoop.Run(5);
 
         // Start: the bottles are filled, the stand set, the first tip shown.
-        Assert.Equal(0.25f, guangKouPing.chemContainer.yp_mol[guangKouPing.chemContainer.GetYPIndex("水")], 5);
+        Assert.Equal(0.25f, guangKouPing.chemContainer.yp_mol[guangKouPing.chemContainer.GetYPIndex(ChemCommon.yp_shui.symbol)], 5);
         Assert.Equal(60f * 2.20f / 84.007f, shiJiPing.chemContainer.yp_mol[shiJiPing.chemContainer.GetYPIndex(ChemKernel.NAHCO3)], 4);
         Assert.Equal(5f, shiJiPing.labRongQi.speedXiShuQD);
         Assert.False(tieJiaTai.transform.Find("vShapeTieJia").gameObject.activeSelf);   // the stand's rod and clamp put away
@@ -89,14 +89,14 @@ public class Gao070136Tests
         Assert.Equal("Scenes_Chemistry_2/chm_gao_126_S", Lab3D.currentSceneName);
 
         // Water poured into beaker 1 but still below the mark (Core sits 0.02 above the initial height, about 30 ml).
-        shaoBei[0].chemContainer.AddYP_By_ml("水", 15f);
+        shaoBei[0].chemContainer.AddYP_By_ml(ChemCommon.yp_shui.symbol, 15f);
         FrameLoop.RunSeconds(0.3f);
         Assert.Equal("MTS_chm_gao_126_S", tiShi.buZhou.text);
         Assert.True(shaoBei[0].gmeObj.transform.Find("Core").gameObject.activeSelf);
         Assert.Equal(0.02f, shaoBei[0].gmeObj.transform.Find("Core").localPosition.y, 5);
 
         // Filled on to 50 ml, the level passes the mark: the step advances to dissolving the ash.
-        shaoBei[0].chemContainer.AddYP_By_ml("水", 35f);
+        shaoBei[0].chemContainer.AddYP_By_ml(ChemCommon.yp_shui.symbol, 35f);
         FrameLoop.RunSeconds(0.3f);
         Assert.Equal("MTS_6_chm_gao_126_S", tiShi.buZhou.text);
         Assert.False(shaoBei[0].gmeObj.transform.Find("Core").gameObject.activeSelf);

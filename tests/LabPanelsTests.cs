@@ -76,14 +76,14 @@ public class LabPanelsTests
         Type(panel, "InputFieldTianJiaChongZhuanYongFenShu", "10"); Type(panel, "InputFieldTianJiaRongYeZhiLiang", "200");
         p.AddRongYeZLFS();                                              // 200 g at 10 %: 20 g salt, 180 g water
         Assert.Equal(0.1f + 20f / 58.44f, Mol(c, nacl), 4);
-        Assert.Equal(180f / 18.015f, Mol(c, "水"), 3);
+        Assert.Equal(180f / 18.015f, Mol(c, ChemCommon.yp_shui.symbol), 3);
 
         p.currentLine = rows.Find(hcl).gameObject;
         p.currentLine.transform.Find("text").GetComponent<Text>().text = "渗(Sol)";
         Type(panel, "InputFieldTianJiaMolND", "2"); Type(panel, "InputFieldTianJiaRongYeTiJi", "500");
         p.AddRongYeMolND();                                             // 500 ml of 2 mol/L: 1 mol, 500 g water
         Assert.Equal(1f, Mol(c, hcl), 4);
-        Assert.Equal(680f / 18.015f, Mol(c, "水"), 3);
+        Assert.Equal(680f / 18.015f, Mol(c, ChemCommon.yp_shui.symbol), 3);
         Assert.Equal(4, c.yp.Count);
     }
 

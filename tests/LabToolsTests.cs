@@ -125,7 +125,7 @@ public class LabToolsTests
         LabObjectChem beaker = Vessel();
         beaker.prefabName = "RongQiTest";
         beaker.gmeObj.transform.position = new Vector3(0.1f, 0.8f, 0.2f);
-        beaker.chemContainer.AddYP_By_ml("水", 20f);
+        beaker.chemContainer.AddYP_By_ml(ChemCommon.yp_shui.symbol, 20f);
         beaker.labRongQi.isJiaoBan = true;
         var note = new LabObject { gmeObj = new GameObject("Note1"), name = "Note1", showName = "Note1", parentName = "", prefabName = "", settingDialogName = "", type = "Note", guid = "", textString = "" };
         Lab3D.labObjs.Add(note);
@@ -167,7 +167,7 @@ public class LabToolsTests
         GameObject gme = GameObject.Find(beaker.name);
         Assert.Same(gme, loaded.gmeObj);
         Assert.Equal(new Vector3(0.1f, 0.8f, 0.2f), gme.transform.position);
-        Assert.Equal(20f / 18.015f, loaded.chemContainer.yp_mol[loaded.chemContainer.GetYPIndex("水")], 4);
+        Assert.Equal(20f / 18.015f, loaded.chemContainer.yp_mol[loaded.chemContainer.GetYPIndex(ChemCommon.yp_shui.symbol)], 4);
         Assert.True(loaded.labRongQi.isJiaoBan);
         Assert.Same(loaded, loaded.chemContainer.labObj);
         Assert.Equal("Note1", Lab3D.labObjs[1].name);
