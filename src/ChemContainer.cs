@@ -71,7 +71,7 @@ public class ChemContainer
     public ChemContainer()
     {
         name = ""; yp = new List<ChemYP>(); fcs = new List<ChemFCS>();
-        isAutoFanYing = true; fanYingSpeed = 1f; wendu = Lab3D.environmentT - Lab3D.standardT;
+        isAutoFanYing = true; fanYingSpeed = 1f; rongJieSpeed = 1f; wendu = Lab3D.environmentT - Lab3D.standardT;
         yp_zhiliang = new float[300]; yp_tiji = new float[300]; yp_mol = new float[300]; yp_zhiliang_bl = new string[300]; yp_mol_bl = new string[300];
         iType = new int[300]; bUpdated = new bool[300]; strBL = new string[300];
         for (int i = 0; i < 300; i++) { yp_zhiliang_bl[i] = ""; yp_mol_bl[i] = ""; strBL[i] = ""; }

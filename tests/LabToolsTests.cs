@@ -233,16 +233,15 @@ public class LabToolsTests
     }
 
     [Fact]
-    public void ContainerSettingsOpenOnAFilledContainerAddByRowClickApplyAndRefuseAnEmptyOrTakenName()
+    public void ContainerSettingsOpenOnAFilledContainerAddByRowClickApplyDissolveAndRefuseAnEmptyOrTakenName()
     {
-        RunChemLab_S run = Lab();
+        Lab();
         LabObjectChem beaker = Vessel(), other = Vessel();
         string hcl = "HCl" + StringTable.Get(25760) + "aq" + StringTable.Get(29126), zn = "Zn" + StringTable.Get(25760) + "s" + StringTable.Get(29126);
         string nacl = "NaCl" + StringTable.Get(25760) + "s" + StringTable.Get(29126);
         beaker.chemContainer.AddYP(zn, 0.5f);
         beaker.chemContainer.AddYP(hcl, 1f);
         FrameLoop.RunSeconds(0.15f);
-        run.Stop();
         Lab3D.lastSelectedGmeObjName = beaker.name;
         var dlg = Wire(Add<_RongQiSetting_S>("RongQiSetting"));
         dlg.sliderSpeed.maxValue = 5f;
@@ -257,18 +256,23 @@ public class LabToolsTests
         Assert.Equal("HCl", yp.GetChild(0).Find("CHILD_YP_SearchSymbol").GetComponent<Text>().text);
         Assert.Equal(ChemCommon.all_fcs[0].name, dlg.gmeTableContentFCS.transform.GetChild(0).name);
 
-        // Adding salt by clicking its row in the add panel that the dialog opens: the dialog's table shows it.
+        // Adding salt solution by clicking the salt's row in the add panel that the dialog opens: the table shows
+        // the salt and the water, one row per substance, each with its amount.
         Lab3D.LabModel = "实验室";
         new GameObject("UIPanelBase").AddComponent<RectTransform>();
         dlg.AddYP();
         FrameLoop.Run(2);
         GameObject add = GameObject.Find("添加试剂");
         add.transform.Find("panel_scroll_vertical/table_content/" + nacl).GetComponent<PanelTableLine_S>().OnPointDown();
-        Lab3D.GetChildGameObjectByName(add, "InputFieldTianJiaMol").GetComponent<InputField>().text = "0.1";
+        add.GetComponent<_PanelAddChemical_S>().currentLine.transform.Find("text").GetComponent<Text>().text = "渗(Sol)"; // no code writes the unit column
+        Lab3D.GetChildGameObjectByName(add, "InputFieldTianJiaChongZhuanYongFenShu").GetComponent<InputField>().text = "50";
+        Lab3D.GetChildGameObjectByName(add, "InputFieldTianJiaRongYeZhiLiang").GetComponent<InputField>().text = "20";
         int rows = yp.childCount;
-        add.GetComponent<_PanelAddChemical_S>().AddMol();
-        Assert.Equal(rows + 1, yp.childCount);
-        Assert.Equal(nacl, yp.GetChild(rows).name);
+        add.GetComponent<_PanelAddChemical_S>().AddRongYeZLFS();                // 10 g of salt in 10 g of water
+        Assert.Equal(new[] { ChemCommon.yp_shui.symbol, nacl }, new[] { yp.GetChild(rows).name, yp.GetChild(rows + 1).name });
+        Assert.Equal(dlg.chemContainer.yp.Count, yp.childCount);
+        foreach (Transform row in yp)
+            Assert.Equal(dlg.chemContainer.yp_mol[dlg.chemContainer.GetYPIndex(row.name)], float.Parse(row.Find("CHILD_YP_mol").GetComponent<InputField>().text), 5);
         Lab3D.LabModel = "";
 
         dlg.ShowNameInputField.text = " Beaker ";
@@ -295,6 +299,11 @@ public class LabToolsTests
         Assert.False(dlg.OnApply());
         Assert.Equal("Beaker", beaker.showName);
         Assert.Equal("名称重复！", MessageBoxText("Message").text);
+        dlg.ShowNameInputField.text = "Beaker";
+        dlg.OnOK();                  // the dialog closes and the kernel plays on
+        FrameLoop.RunSeconds(0.5f); // the salt dissolves up to its solubility, 36 g in 100 g of water
+        Assert.Equal(3.6f / 58.44f, beaker.chemContainer.yp_mol[beaker.chemContainer.GetYPIndex("NaCl" + StringTable.Get(65238))], 4);
+        Assert.Equal(6.4f / 58.44f, beaker.chemContainer.yp_mol[beaker.chemContainer.GetYPIndex(nacl)], 4);
     }
 
     [Fact]
