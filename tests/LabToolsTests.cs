@@ -137,7 +137,7 @@ public class LabToolsTests
             notes.Save(w);
             foreach (string s in new[] { "scene1", "title1", "Notes_X", "Chem" }) w.Write(s);
             foreach (float f in new[] { 101325f, 273.15f, 22.4f, 8.31f, 293.15f }) w.Write(f);
-            w.Write("Air"); w.Write("rule"); w.Write(0); w.Write(1);
+            w.Write("Air"); w.Write(Lab3D.strNumberRule); w.Write(0); w.Write(1);
             Lab3D.labScene = new LabScene { name = "bench", instruction = "", sType = "", cameraType1 = "", cameraType2 = "", desktopName = "" };
             Lab3D.labScene.Save(w);
             w.Write(8.314f); w.Write("N2");
