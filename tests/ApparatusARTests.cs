@@ -72,7 +72,13 @@ public class ApparatusARTests
         ChemContainer c = Contents(jar);
         c.AddYP(Tag("Zn", "s"), 0.01f);
         c.AddYP(Tag("HCl", "aq"), 0.02f);
+        c.AddYP_By_ml(ChemCommon.yp_shui.symbol, 10f);
+        int thrown = 0;
+        Application.LogCallback count = (text, stack, type) => { if (type == LogType.Exception) thrown++; };
+        Application.logMessageReceived += count;
         FrameLoop.RunSeconds(1f);
+        Application.logMessageReceived -= count;
+        Assert.Equal(0, thrown); // water in the jar: its steps and the dissolving step read its unmarked symbol
         Assert.InRange(Mol(c, Tag("H2", "g")), 0.0005f, 0.0012f);
 
         // The glass plate slid off the mouth, then the jar turned upside down from its menu.

@@ -12,6 +12,7 @@ public class ChemistryTests
     static string Tag(string sign, string tag) { return sign + StringDecryptor.Decrypt(25760) + tag + StringDecryptor.Decrypt(29126); }
     static readonly string HCl = Tag("HCl", "aq"), Zn = Tag("Zn", "s"), ZnCl2 = Tag("ZnCl2", "aq"), H2 = Tag("H2", "g"), NaCl = Tag("NaCl", "s");
     static readonly string BaCl2 = Tag("BaCl2", "aq"), Na2SO4 = Tag("Na2SO4", "aq"), BaSO4 = Tag("BaSO4", "s"), NaClAq = Tag("NaCl", "aq");
+    static readonly string Na = Tag("Na+", "aq"), Cl = Tag("Cl-", "aq"), NaOH = Tag("NaOH", "aq");
 
     static RunChemLab_S Lab()
     {
@@ -128,7 +129,7 @@ public class ChemistryTests
     }
 
     [Fact]
-    public void PouringMovesLiquidsByVolumeAndOneSubstanceBySymbol()
+    public void PouringMovesLiquidsWithTheirIonsByVolumeAndOneSubstanceBySymbolAndClearingEmptiesLiquidsOrSolids()
     {
         Lab().Stop();
         ChemContainer a = Vessel();
@@ -136,12 +137,15 @@ public class ChemistryTests
         a.AddYP_By_ml(ChemCommon.yp_shui.symbol, 40f);
         a.AddYP(HCl, 0.004f);
         a.AddYP(Zn, 0.01f);
+        a.AddYP(Na, 0.002f); a.AddYP(Cl, 0.002f);           // a salt's dissolved ions
         FrameLoop.RunSeconds(0.3f);
 
-        LabRongQi.SendYaoPin(YanWuManage.inst.YP_CHEMICAL, a, b, 10f);
-        Assert.Equal(30f, a.all_yeti_tiji, 2);
-        Assert.Equal(10f, b.all_yeti_tiji, 2);
-        Assert.Equal(0.001f, Mol(b, HCl), 6);
+        LabRongQi.SendYaoPin(YanWuManage.inst.YP_CHEMICAL, a, b, 20f);
+        Assert.Equal(20f, a.all_yeti_tiji, 2);
+        Assert.Equal(20f, b.all_yeti_tiji, 2);
+        Assert.Equal(0.002f, Mol(b, HCl), 6);
+        Assert.Equal(0.001f, Mol(b, Na), 6);
+        Assert.Equal(0.001f, Mol(b, Cl), 6);
         Assert.Equal(-1, b.GetYPIndex(Zn));
 
         int j = LabRongQi.SendYPBySymbol(Zn, a, b, 0.004f);
@@ -149,6 +153,44 @@ public class ChemistryTests
         Assert.Equal(0.004f, b.yp_mol[j], 6);
         Assert.Equal(0.006f, Mol(a, Zn), 6);
         Assert.Equal(-1, LabRongQi.SendYPBySymbol("Xx", a, b, 1f));
+
+        a.ClearLiquid();
+        foreach (string s in new[] { ChemCommon.yp_shui.symbol, HCl, Cl }) Assert.Equal(0f, Mol(a, s));
+        Assert.Equal(0.006f, Mol(a, Zn), 6);
+        a.ClearSolid();
+        Assert.Equal(0f, Mol(a, Zn));
+    }
+
+    // A litmus paper laid out as its prefab: the two spot surfaces and the paper's collider.
+    static ChemContainer Litmus()
+    {
+        var paper = new GameObject("ShiRuiTestPaper_gao_042");
+        paper.SetActive(false);
+        paper.AddComponent<BoxCollider>();
+        var s = paper.AddComponent<ShiRuiTestPaper_gao_042>();
+        s.gmeTestPaper = paper;
+        s.gmeSurfaceTop = new GameObject("SurfaceTop"); s.gmeSurfaceBottom = new GameObject("SurfaceBottom");
+        foreach (GameObject g in new[] { s.gmeSurfaceTop, s.gmeSurfaceBottom }) { g.transform.SetParent(paper.transform); g.AddComponent<MeshRenderer>(); }
+        paper.SetActive(true);
+        FrameLoop.Step();
+        return ((LabObjectChem)Lab3D.FindLabObjectByGameObject(paper)).chemContainer;
+    }
+
+    [Fact]
+    public void LitmusPaperDippedInHydrochloricAcidReadsBelowSevenAndInLyeAboveSeven()
+    {
+        Lab();
+        ChemContainer acid = Vessel(), lye = Vessel();
+        acid.AddYP_By_ml(ChemCommon.yp_shui.symbol, 50f);
+        acid.AddYP_By_ml(HCl, 1f);
+        lye.AddYP_By_ml(ChemCommon.yp_shui.symbol, 50f);
+        lye.AddYP(NaOH, 0.005f);
+        ChemContainer red = Litmus(), blue = Litmus();
+        LabRongQi.SendYaoPin(YanWuManage.inst.YP_CHEMICAL, acid, red, 0.02f);
+        LabRongQi.SendYaoPin(YanWuManage.inst.YP_CHEMICAL, lye, blue, 0.02f);
+        FrameLoop.RunSeconds(0.5f);
+        Assert.Equal(-Mathf.Log10(1.18f * 0.37f / 36.46f / 0.05f), red.GetPH(), 2); // the acid fully ionised
+        Assert.Equal(13f, blue.GetPH(), 2);
     }
 
     [Fact]
