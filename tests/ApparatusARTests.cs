@@ -36,6 +36,7 @@ public class ApparatusARTests
         System.Threading.Thread.CurrentThread.CurrentCulture = System.Globalization.CultureInfo.InvariantCulture;
         FrameLoop.Reset();
         Lab3D.Init();
+        Lab3D.LoadLanguages(UnityEngine.SceneManagement.SceneManager.GetActiveScene().name); // as each scene's start does
         Lab3D.labScene = new LabScene { desktopMin = new Vector3(-1f, 0f, -1f), desktopMax = new Vector3(1f, 1f, 1f) };
         ChemCommon.fRunSpeed = ChemCommon.fRongJieSpeed = 1f;
         var run = new GameObject("RunChemLab").AddComponent<RunChemLab_S>();
@@ -103,13 +104,12 @@ public class ApparatusARTests
         ChemContainer water = Contents(tube.transform);
         water.AddYP_By_ml(ChemCommon.yp_shui.symbol, 30f);
         FrameLoop.RunSeconds(0.2f);
-        // The scene's hint view, and the dropper's hints in the language table.
+        // The scene's hint view.
         var message = new GameObject("Message"); message.AddComponent<RectTransform>();
         message.transform.SetParent(new GameObject("Canvas").transform);
         foreach (string n in new[] { "Img_JingGao", "Img_TiShi", "Img_TiShi/Text" })
             new GameObject(n.Substring(n.LastIndexOf('/') + 1)).AddComponent<Text>().transform.SetParent(n.Contains("/") ? message.transform.Find("Img_TiShi") : message.transform);
         message.AddComponent<_Message_S>();
-        for (int i = 1; i <= 5; i++) Lab3D.languagesDic["YaoChiTip" + i] = "tip";
 
         var dropper = new GameObject("JiaoTouDiGuan");
         dropper.SetActive(false);

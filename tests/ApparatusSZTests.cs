@@ -7,7 +7,6 @@ public class ApparatusSZTests
     // A test tube laid out as its prefab would be: the children that _ShiGuan_S.Awake finds by name.
     internal static GameObject LayShiGuan(string name)
     {
-        Lab3D.languagesDic["Y3"] = "tube"; // the shown name's entry in the lab's language table
         return ApparatusARTests.Lay<_ShiGuan_S>(name, new Vector3(0.024f, 0.02146f, 0.024f), "gmeSolidMeshKeLi",
             new[] { "gmeBody", "linkToCenter", "linkByCenterShiGuanKou", "hitPoint", "gmeLiquidMesh", "gmeGasMesh", "gmeSolidMesh", "gmeSolidMeshFenMo" },
             "gmePSQiPaoTypeA", "gmePSQiPaoTypeB", "gmePSChenDianTypeA", "gmePSChenDianTypeB", "psParticleSteam").gameObject;

@@ -20,6 +20,7 @@ public class ChemistryTests
         System.Threading.Thread.CurrentThread.CurrentCulture = System.Globalization.CultureInfo.InvariantCulture;
         FrameLoop.Reset();
         Lab3D.Init();
+        Lab3D.LoadLanguages(UnityEngine.SceneManagement.SceneManager.GetActiveScene().name); // as each scene's start does
         ChemCommon.fRunSpeed = ChemCommon.fRongJieSpeed = 1f; // the lab settings dialog may have changed them
         RunChemLab_S run = new GameObject("RunChemLab").AddComponent<RunChemLab_S>();
         FrameLoop.Step(); // its first frame starts the kernel

@@ -11,7 +11,6 @@ public class LabPanelsTests
     static LabObjectChem Bench(bool stop = true)
     {
         if (stop) ApparatusARTests.Bench().Stop(); else ApparatusARTests.Bench();
-        Lab3D.LoadLanguages(UnityEngine.SceneManagement.SceneManager.GetActiveScene().name); // as each scene's start does
         new GameObject("CanvasForm").AddComponent<RectTransform>();
         GameObject beaker = ApparatusSZTests.LayShaoBei(Vector3.zero);
         beaker.SetActive(true);

@@ -14,6 +14,7 @@ public class LabToolsTests
         System.Threading.Thread.CurrentThread.CurrentCulture = System.Globalization.CultureInfo.InvariantCulture;
         FrameLoop.Reset();
         Lab3D.Init();
+        Lab3D.LoadLanguages(UnityEngine.SceneManagement.SceneManager.GetActiveScene().name); // as each scene's start does
         Lab3D.iEditStation = 0;
         var cam = new GameObject("Main Camera_New");
         new GameObject("TubeBox_A").transform.SetParent(cam.transform);
