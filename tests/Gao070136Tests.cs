@@ -101,4 +101,31 @@ public class Gao070136Tests
         Assert.Equal("MTS_6_chm_gao_126_S", tiShi.buZhou.text);
         Assert.False(shaoBei[0].gmeObj.transform.Find("Core").gameObject.activeSelf);
     }
+
+    // chm_gao_108_S (the silver mirror) hides its last three reactions from the container's reaction viewer; they stay
+    // hidden once they run.
+    [Fact]
+    public void Chm108KeepsTheReactionsItHidesHiddenWhenTheyRun()
+    {
+        ApparatusARTests.Bench();
+        new GameObject("FirstPersonCharactor").AddComponent<Camera>();
+        var button = new GameObject("buttonCXSY");
+        button.AddComponent<RectTransform>();
+        new GameObject("Text").AddComponent<Text>().transform.SetParent(button.transform);
+        GameObject tube = ApparatusSZTests.LayShiGuan("ShiGuan_20ml");
+        new GameObject("LiqQD").AddComponent<MeshRenderer>().transform.SetParent(tube.transform);
+        new GameObject("psChenDian").AddComponent<ParticleSystem>().transform.SetParent(tube.transform);
+        var s = new GameObject("chm_gao_108").AddComponent<chm_gao_108_S>();
+        s.gmeShiGuan = tube; s.buttonCXSY = button;
+        FrameLoop.Step();
+
+        ChemContainer c = Lab(tube.transform).chemContainer; // glucose and silver-ammonia solution poured in
+        string Tag(string sign, string tag) { return sign + StringTable.Get(25760) + tag + StringTable.Get(29126); }
+        c.AddYP_By_ml(ChemCommon.yp_shui.symbol, 5f);
+        c.AddYP(Tag("C6H12O6", "aq"), 0.001f);
+        c.AddYP(Tag("Ag(NH3)2OH", "aq"), 0.002f);
+        FrameLoop.RunSeconds(0.5f);
+        Assert.True(c.yp_mol[c.GetYPIndex(Tag("Ag", "s"))] > 0f);
+        Assert.Equal(new[] { true, true, false, false, false }, c.fcs.ConvertAll(f => f.canBeShow));
+    }
 }
