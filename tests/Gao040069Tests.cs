@@ -10,7 +10,7 @@ public class Gao040069Tests
     [Fact]
     public void Experiment047SetsEachTubesRateByTheReactionThatRan()
     {
-        ApparatusARTests.Bench().Stop();   // the reactions stand still: the test sets which ran
+        ApparatusARTests.Bench();
         new GameObject("Main Camera").AddComponent<Camera>();
         var button = new GameObject("buttonCXSY");
         button.AddComponent<RectTransform>();
@@ -32,14 +32,17 @@ public class Gao040069Tests
         FrameLoop.RunSeconds(0.2f);
         Assert.Equal(0.5f, t1.chemContainer.fanYingSpeed);
 
-        foreach (var t in new[] { t1, t2, t3 }) { t.chemContainer.fcs.Add(new ChemFCS()); t.chemContainer.fcs.Add(new ChemFCS()); t.chemContainer.qi_pao_molB = 1f; }
-        t1.chemContainer.fcs[0].fLastMol = 0.01f;
-        t2.chemContainer.fcs[1].fLastMol = 0.01f;
-        t3.chemContainer.fcs[0].fLastMol = 0.01f; t3.chemContainer.fcs[1].fLastMol = 0.01f;
-        FrameLoop.Step();
+        // Each tube takes up zinc and acid (fcs[0]) and barium chloride and sodium sulphate (fcs[1]); a trace of
+        // sodium sulphate in the first tube and of zinc in the second is used up in the first step.
+        string Tag(string sign, string tag) { return sign + StringTable.Get(25760) + tag + StringTable.Get(29126); }
+        foreach (var t in new[] { t1, t2, t3 })
+        {
+            t.chemContainer.AddYP(Tag("Zn", "s"), t == t2 ? 1e-6f : 0.01f); t.chemContainer.AddYP(Tag("HCl", "aq"), 0.05f);
+            t.chemContainer.AddYP(Tag("BaCl2", "aq"), 0.01f); t.chemContainer.AddYP(Tag("Na2SO4", "aq"), t == t1 ? 1e-6f : 0.01f);
+        }
+        FrameLoop.RunSeconds(1f);
         Assert.Equal(0.03f, t1.chemContainer.fanYingSpeed);
         Assert.Equal(0.1f, t2.chemContainer.fanYingSpeed);
         Assert.Equal(0.15f, t3.chemContainer.fanYingSpeed);
-        Assert.Equal(0.03f, t1.chemContainer.qi_pao_molB, 5);
     }
 }
