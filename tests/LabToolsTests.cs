@@ -237,7 +237,9 @@ public class LabToolsTests
     public void ContainerSettingsOpenOnAFilledContainerAddByRowClickApplyDissolveAndRefuseAnEmptyOrTakenName()
     {
         Lab();
-        LabObjectChem beaker = Vessel(), other = Vessel();
+        GameObject shaoBei = ApparatusSZTests.LayShaoBei(Vector3.zero);
+        shaoBei.SetActive(true);
+        LabObjectChem beaker = (LabObjectChem)Lab3D.FindLabObjectByGameObject(shaoBei), other = Vessel();
         string hcl = "HCl" + StringTable.Get(25760) + "aq" + StringTable.Get(29126), zn = "Zn" + StringTable.Get(25760) + "s" + StringTable.Get(29126);
         string nacl = "NaCl" + StringTable.Get(25760) + "s" + StringTable.Get(29126);
         beaker.chemContainer.AddYP(zn, 0.5f);
