@@ -30,16 +30,17 @@ public class ApparatusARTests
         return script;
     }
 
-    // The lab running as a lab scene holds it: a bench, RunChemLab_S playing.
+    // The lab as a lab scene holds it: a bench, RunChemLab_S, whose first frame starts the kernel.
     internal static RunChemLab_S Bench()
     {
         System.Threading.Thread.CurrentThread.CurrentCulture = System.Globalization.CultureInfo.InvariantCulture;
         FrameLoop.Reset();
         Lab3D.Init();
+        Lab3D.LoadLanguages(UnityEngine.SceneManagement.SceneManager.GetActiveScene().name); // as each scene's start does
         Lab3D.labScene = new LabScene { desktopMin = new Vector3(-1f, 0f, -1f), desktopMax = new Vector3(1f, 1f, 1f) };
         ChemCommon.fRunSpeed = ChemCommon.fRongJieSpeed = 1f;
         var run = new GameObject("RunChemLab").AddComponent<RunChemLab_S>();
-        run.Play();
+        FrameLoop.Step(); // its first frame starts the kernel
         return run;
     }
     static string Tag(string sign, string tag) { return sign + StringDecryptor.Decrypt(25760) + tag + StringDecryptor.Decrypt(29126); }
@@ -55,7 +56,7 @@ public class ApparatusARTests
         FrameLoop.Step();
         ChemContainer c = Contents(funnel);
         Assert.Equal(55e-6f, c.fMaxV);
-        c.AddYP_By_ml("水", 10f);
+        c.AddYP_By_ml(ChemCommon.yp_shui.symbol, 10f);
         c.AddYP(Tag("Zn", "s"), 0.01f);
         c.AddYP(Tag("HCl", "aq"), 0.02f);
         FrameLoop.RunSeconds(1f);
@@ -84,7 +85,13 @@ public class ApparatusARTests
         ChemContainer c = Contents(jar);
         c.AddYP(Tag("Zn", "s"), 0.01f);
         c.AddYP(Tag("HCl", "aq"), 0.02f);
+        c.AddYP_By_ml(ChemCommon.yp_shui.symbol, 10f);
+        int thrown = 0;
+        Application.LogCallback count = (text, stack, type) => { if (type == LogType.Exception) thrown++; };
+        Application.logMessageReceived += count;
         FrameLoop.RunSeconds(1f);
+        Application.logMessageReceived -= count;
+        Assert.Equal(0, thrown); // water in the jar: its steps and the dissolving step read its unmarked symbol
         Assert.InRange(Mol(c, Tag("H2", "g")), 0.0005f, 0.0012f);
 
         // The glass plate slid off the mouth, then the jar turned upside down from its menu.
@@ -107,15 +114,14 @@ public class ApparatusARTests
         GameObject tube = ApparatusSZTests.LayShiGuan("ShiGuan_99ml");
         FrameLoop.Step();
         ChemContainer water = Contents(tube.transform);
-        water.AddYP_By_ml("水", 30f);
+        water.AddYP_By_ml(ChemCommon.yp_shui.symbol, 30f);
         FrameLoop.RunSeconds(0.2f);
-        // The scene's hint view, and the dropper's hints in the language table.
+        // The scene's hint view.
         var message = new GameObject("Message"); message.AddComponent<RectTransform>();
         message.transform.SetParent(new GameObject("Canvas").transform);
         foreach (string n in new[] { "Img_JingGao", "Img_TiShi", "Img_TiShi/Text" })
             new GameObject(n.Substring(n.LastIndexOf('/') + 1)).AddComponent<Text>().transform.SetParent(n.Contains("/") ? message.transform.Find("Img_TiShi") : message.transform);
         message.AddComponent<_Message_S>();
-        for (int i = 1; i <= 5; i++) Lab3D.languagesDic["YaoChiTip" + i] = "tip";
 
         var dropper = new GameObject("JiaoTouDiGuan");
         dropper.SetActive(false);

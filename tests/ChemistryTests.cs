@@ -12,6 +12,7 @@ public class ChemistryTests
     static string Tag(string sign, string tag) { return sign + StringDecryptor.Decrypt(25760) + tag + StringDecryptor.Decrypt(29126); }
     static readonly string HCl = Tag("HCl", "aq"), Zn = Tag("Zn", "s"), ZnCl2 = Tag("ZnCl2", "aq"), H2 = Tag("H2", "g"), NaCl = Tag("NaCl", "s");
     static readonly string BaCl2 = Tag("BaCl2", "aq"), Na2SO4 = Tag("Na2SO4", "aq"), BaSO4 = Tag("BaSO4", "s"), NaClAq = Tag("NaCl", "aq");
+    static readonly string Na = Tag("Na+", "aq"), Cl = Tag("Cl-", "aq"), NaOH = Tag("NaOH", "aq");
 
     static RunChemLab_S Lab()
     {
@@ -19,10 +20,10 @@ public class ChemistryTests
         System.Threading.Thread.CurrentThread.CurrentCulture = System.Globalization.CultureInfo.InvariantCulture;
         FrameLoop.Reset();
         Lab3D.Init();
+        Lab3D.LoadLanguages(UnityEngine.SceneManagement.SceneManager.GetActiveScene().name); // as each scene's start does
         ChemCommon.fRunSpeed = ChemCommon.fRongJieSpeed = 1f; // the lab settings dialog may have changed them
         RunChemLab_S run = new GameObject("RunChemLab").AddComponent<RunChemLab_S>();
-        run.Stop();
-        FrameLoop.Step();
+        FrameLoop.Step(); // its first frame starts the kernel
         return run;
     }
 
@@ -42,12 +43,12 @@ public class ChemistryTests
         Lab();
         Assert.Equal(18.015f, ChemCommon.yp_shui.fenziliang);
         ChemContainer c = Vessel();
-        c.AddYP_By_ml("水", 18f);
+        c.AddYP_By_ml(ChemCommon.yp_shui.symbol, 18f);
         c.AddYP_By_g(NaCl, 5.844f);
         c.AddYP_By_ml(HCl, 1f);                               // 37 % hydrochloric acid, 1.18 g/cm3
         FrameLoop.RunSeconds(0.3f);
 
-        Assert.Equal(18f / 18.015f, Mol(c, "水"), 4);
+        Assert.Equal(18f / 18.015f, Mol(c, ChemCommon.yp_shui.symbol), 4);
         Assert.Equal(0.1f, Mol(c, NaCl), 4);
         Assert.Equal(1.18f * 0.37f / 36.46f, Mol(c, HCl), 4);
         Assert.Equal(18f, c.all_yeti_tiji, 2);
@@ -66,19 +67,21 @@ public class ChemistryTests
     }
 
     [Fact]
-    public void ZincAndHydrochloricAcidReactOverTimeByTheEquationAndPauseStopsIt()
+    public void ZincAndHydrochloricAcidReactFromTheScenesFirstFramesByTheEquationAndPauseStopsIt()
     {
-        RunChemLab_S run = Lab();
+        RunChemLab_S run = Lab(); // nothing presses Play
         ChemContainer c = Vessel();
-        c.AddYP_By_ml("水", 50f);
+        c.AddYP_By_ml(ChemCommon.yp_shui.symbol, 50f);
         c.AddYP(Zn, 0.01f);
         c.AddYP(HCl, 0.05f);
-        ChemContainer b = Vessel();
-        b.AddYP_By_ml("水", 50f);
+        GameObject beaker = ApparatusSZTests.LayShaoBei(Vector3.one);
+        beaker.SetActive(true);
+        FrameLoop.Step();
+        ChemContainer b = ((LabObjectChem)Lab3D.FindLabObjectByGameObject(beaker)).chemContainer;
+        b.AddYP_By_ml(ChemCommon.yp_shui.symbol, 50f);
         b.AddYP(BaCl2, 0.01f);
         b.AddYP(Na2SO4, 0.01f);
 
-        run.Play();
         FrameLoop.RunSeconds(2f);
 
         float x = 0.01f - Mol(c, Zn);
@@ -106,12 +109,12 @@ public class ChemistryTests
     {
         Lab();
         ChemContainer acid = Vessel();
-        acid.AddYP_By_ml("水", 50f);
+        acid.AddYP_By_ml(ChemCommon.yp_shui.symbol, 50f);
         acid.AddYP("H", 0.0005f);                            // 0.01 mol/L
         float n = 2f * 101325f * (acid.fMaxV - 50e-6f) / (Lab3D.standardR * 293.15f);
         acid.AddYP("N2", n);                                  // two atmospheres in the room left, at room temperature
         ChemContainer lye = Vessel();
-        lye.AddYP_By_ml("水", 50f);
+        lye.AddYP_By_ml(ChemCommon.yp_shui.symbol, 50f);
         lye.AddYP("OH", 0.0005f);
         FrameLoop.RunSeconds(0.3f);
 
@@ -127,20 +130,23 @@ public class ChemistryTests
     }
 
     [Fact]
-    public void PouringMovesLiquidsByVolumeAndOneSubstanceBySymbol()
+    public void PouringMovesLiquidsWithTheirIonsByVolumeAndOneSubstanceBySymbolAndClearingEmptiesLiquidsOrSolids()
     {
-        Lab();
+        Lab().Stop();
         ChemContainer a = Vessel();
         ChemContainer b = Vessel();
-        a.AddYP_By_ml("水", 40f);
+        a.AddYP_By_ml(ChemCommon.yp_shui.symbol, 40f);
         a.AddYP(HCl, 0.004f);
         a.AddYP(Zn, 0.01f);
+        a.AddYP(Na, 0.002f); a.AddYP(Cl, 0.002f);           // a salt's dissolved ions
         FrameLoop.RunSeconds(0.3f);
 
-        LabRongQi.SendYaoPin(YanWuManage.inst.YP_CHEMICAL, a, b, 10f);
-        Assert.Equal(30f, a.all_yeti_tiji, 2);
-        Assert.Equal(10f, b.all_yeti_tiji, 2);
-        Assert.Equal(0.001f, Mol(b, HCl), 6);
+        LabRongQi.SendYaoPin(YanWuManage.inst.YP_CHEMICAL, a, b, 20f);
+        Assert.Equal(20f, a.all_yeti_tiji, 2);
+        Assert.Equal(20f, b.all_yeti_tiji, 2);
+        Assert.Equal(0.002f, Mol(b, HCl), 6);
+        Assert.Equal(0.001f, Mol(b, Na), 6);
+        Assert.Equal(0.001f, Mol(b, Cl), 6);
         Assert.Equal(-1, b.GetYPIndex(Zn));
 
         int j = LabRongQi.SendYPBySymbol(Zn, a, b, 0.004f);
@@ -148,6 +154,44 @@ public class ChemistryTests
         Assert.Equal(0.004f, b.yp_mol[j], 6);
         Assert.Equal(0.006f, Mol(a, Zn), 6);
         Assert.Equal(-1, LabRongQi.SendYPBySymbol("Xx", a, b, 1f));
+
+        a.ClearLiquid();
+        foreach (string s in new[] { ChemCommon.yp_shui.symbol, HCl, Cl }) Assert.Equal(0f, Mol(a, s));
+        Assert.Equal(0.006f, Mol(a, Zn), 6);
+        a.ClearSolid();
+        Assert.Equal(0f, Mol(a, Zn));
+    }
+
+    // A litmus paper laid out as its prefab: the two spot surfaces and the paper's collider.
+    static ChemContainer Litmus()
+    {
+        var paper = new GameObject("ShiRuiTestPaper_gao_042");
+        paper.SetActive(false);
+        paper.AddComponent<BoxCollider>();
+        var s = paper.AddComponent<ShiRuiTestPaper_gao_042>();
+        s.gmeTestPaper = paper;
+        s.gmeSurfaceTop = new GameObject("SurfaceTop"); s.gmeSurfaceBottom = new GameObject("SurfaceBottom");
+        foreach (GameObject g in new[] { s.gmeSurfaceTop, s.gmeSurfaceBottom }) { g.transform.SetParent(paper.transform); g.AddComponent<MeshRenderer>(); }
+        paper.SetActive(true);
+        FrameLoop.Step();
+        return ((LabObjectChem)Lab3D.FindLabObjectByGameObject(paper)).chemContainer;
+    }
+
+    [Fact]
+    public void LitmusPaperDippedInHydrochloricAcidReadsBelowSevenAndInLyeAboveSeven()
+    {
+        Lab();
+        ChemContainer acid = Vessel(), lye = Vessel();
+        acid.AddYP_By_ml(ChemCommon.yp_shui.symbol, 50f);
+        acid.AddYP_By_ml(HCl, 1f);
+        lye.AddYP_By_ml(ChemCommon.yp_shui.symbol, 50f);
+        lye.AddYP(NaOH, 0.005f);
+        ChemContainer red = Litmus(), blue = Litmus();
+        LabRongQi.SendYaoPin(YanWuManage.inst.YP_CHEMICAL, acid, red, 0.02f);
+        LabRongQi.SendYaoPin(YanWuManage.inst.YP_CHEMICAL, lye, blue, 0.02f);
+        FrameLoop.RunSeconds(0.5f);
+        Assert.Equal(-Mathf.Log10(1.18f * 0.37f / 36.46f / 0.05f), red.GetPH(), 2); // the acid fully ionised
+        Assert.Equal(13f, blue.GetPH(), 2);
     }
 
     [Fact]
@@ -155,10 +199,9 @@ public class ChemistryTests
     {
         RunChemLab_S run = Lab();
         ChemContainer c = Vessel();
-        c.AddYP_By_ml("水", 50f);
+        c.AddYP_By_ml(ChemCommon.yp_shui.symbol, 50f);
         c.AddYP(Zn, 0.01f);
         c.AddYP(HCl, 0.05f);
-        run.Play();
         FrameLoop.RunSeconds(1f);
         run.Stop();
 

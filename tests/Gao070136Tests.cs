@@ -87,7 +87,7 @@ public class Gao070136Tests
         FrameLoop.Run(5);
 
         // Start: the bottles are filled, the stand set, the first tip shown.
-        Assert.Equal(0.25f, guangKouPing.chemContainer.yp_mol[guangKouPing.chemContainer.GetYPIndex("水")], 5);
+        Assert.Equal(0.25f, guangKouPing.chemContainer.yp_mol[guangKouPing.chemContainer.GetYPIndex(ChemCommon.yp_shui.symbol)], 5);
         Assert.Equal(60f * 2.20f / 84.007f, shiJiPing.chemContainer.yp_mol[shiJiPing.chemContainer.GetYPIndex(ChemKernel.NAHCO3)], 4);
         Assert.Equal(5f, shiJiPing.labRongQi.speedXiShuQD);
         Assert.False(tieJiaTai.transform.Find("vShapeTieJia").gameObject.activeSelf);   // the stand's rod and clamp put away
@@ -95,16 +95,43 @@ public class Gao070136Tests
         Assert.Equal("Scenes_Chemistry_2/chm_gao_126_S", Lab3D.currentSceneName);
 
         // Water poured into beaker 1 but still below the mark (Core sits 0.02 above the initial height, about 30 ml).
-        shaoBei[0].chemContainer.AddYP_By_ml("水", 15f);
+        shaoBei[0].chemContainer.AddYP_By_ml(ChemCommon.yp_shui.symbol, 15f);
         FrameLoop.RunSeconds(0.3f);
         Assert.Equal("MTS_chm_gao_126_S", tiShi.buZhou.text);
         Assert.True(shaoBei[0].gmeObj.transform.Find("Core").gameObject.activeSelf);
         Assert.Equal(0.02f, shaoBei[0].gmeObj.transform.Find("Core").localPosition.y, 5);
 
         // Filled on to 50 ml, the level passes the mark: the step advances to dissolving the ash.
-        shaoBei[0].chemContainer.AddYP_By_ml("水", 35f);
+        shaoBei[0].chemContainer.AddYP_By_ml(ChemCommon.yp_shui.symbol, 35f);
         FrameLoop.RunSeconds(0.3f);
         Assert.Equal("MTS_6_chm_gao_126_S", tiShi.buZhou.text);
         Assert.False(shaoBei[0].gmeObj.transform.Find("Core").gameObject.activeSelf);
+    }
+
+    // chm_gao_108_S (the silver mirror) hides its last three reactions from the container's reaction viewer; they stay
+    // hidden once they run.
+    [Fact]
+    public void Chm108KeepsTheReactionsItHidesHiddenWhenTheyRun()
+    {
+        ApparatusARTests.Bench();
+        new GameObject("FirstPersonCharactor").AddComponent<Camera>();
+        var button = new GameObject("buttonCXSY");
+        button.AddComponent<RectTransform>();
+        new GameObject("Text").AddComponent<Text>().transform.SetParent(button.transform);
+        GameObject tube = ApparatusSZTests.LayShiGuan("ShiGuan_20ml");
+        new GameObject("LiqQD").AddComponent<MeshRenderer>().transform.SetParent(tube.transform);
+        new GameObject("psChenDian").AddComponent<ParticleSystem>().transform.SetParent(tube.transform);
+        var s = new GameObject("chm_gao_108").AddComponent<chm_gao_108_S>();
+        s.gmeShiGuan = tube; s.buttonCXSY = button;
+        FrameLoop.Step();
+
+        ChemContainer c = Lab(tube.transform).chemContainer; // glucose and silver-ammonia solution poured in
+        string Tag(string sign, string tag) { return sign + StringTable.Get(25760) + tag + StringTable.Get(29126); }
+        c.AddYP_By_ml(ChemCommon.yp_shui.symbol, 5f);
+        c.AddYP(Tag("C6H12O6", "aq"), 0.001f);
+        c.AddYP(Tag("Ag(NH3)2OH", "aq"), 0.002f);
+        FrameLoop.RunSeconds(0.5f);
+        Assert.True(c.yp_mol[c.GetYPIndex(Tag("Ag", "s"))] > 0f);
+        Assert.Equal(new[] { true, true, false, false, false }, c.fcs.ConvertAll(f => f.canBeShow));
     }
 }

@@ -8,10 +8,9 @@ using Xunit;
 public class LabPanelsTests
 {
     // A 100 ml beaker laid out as its prefab on a bench whose chemistry is paused; it is the selected object.
-    static LabObjectChem Bench()
+    static LabObjectChem Bench(bool stop = true)
     {
-        ApparatusARTests.Bench().Stop();
-        Lab3D.LoadLanguages(UnityEngine.SceneManagement.SceneManager.GetActiveScene().name); // as each scene's start does
+        if (stop) ApparatusARTests.Bench().Stop(); else ApparatusARTests.Bench();
         new GameObject("CanvasForm").AddComponent<RectTransform>();
         GameObject beaker = ApparatusSZTests.LayShaoBei(Vector3.zero);
         beaker.SetActive(true);
@@ -76,14 +75,14 @@ public class LabPanelsTests
         Type(panel, "InputFieldTianJiaChongZhuanYongFenShu", "10"); Type(panel, "InputFieldTianJiaRongYeZhiLiang", "200");
         p.AddRongYeZLFS();                                              // 200 g at 10 %: 20 g salt, 180 g water
         Assert.Equal(0.1f + 20f / 58.44f, Mol(c, nacl), 4);
-        Assert.Equal(180f / 18.015f, Mol(c, "水"), 3);
+        Assert.Equal(180f / 18.015f, Mol(c, ChemCommon.yp_shui.symbol), 3);
 
         p.currentLine = rows.Find(hcl).gameObject;
         p.currentLine.transform.Find("text").GetComponent<Text>().text = "渗(Sol)";
         Type(panel, "InputFieldTianJiaMolND", "2"); Type(panel, "InputFieldTianJiaRongYeTiJi", "500");
         p.AddRongYeMolND();                                             // 500 ml of 2 mol/L: 1 mol, 500 g water
         Assert.Equal(1f, Mol(c, hcl), 4);
-        Assert.Equal(680f / 18.015f, Mol(c, "水"), 3);
+        Assert.Equal(680f / 18.015f, Mol(c, ChemCommon.yp_shui.symbol), 3);
         Assert.Equal(4, c.yp.Count);
     }
 
@@ -124,9 +123,8 @@ public class LabPanelsTests
     [Fact]
     public void ContainerViewersListTheContentsAndTheReactions()
     {
-        LabObjectChem v = Bench();
+        LabObjectChem v = Bench(false); // the kernel, started on the scene's first frame, takes up and runs the reaction of what the beaker holds
         v.chemContainer.AddYP(Sym("HCl", "aq"), 1f); v.chemContainer.AddYP(Sym("ZnCl2", "aq"), 2f); v.chemContainer.AddYP(Sym("Zn", "s"), 0.01f);
-        UnityEngine.Object.FindObjectOfType<RunChemLab_S>().Play(); // the kernel takes up and runs the reaction of what the beaker holds
         FrameLoop.RunSeconds(0.5f);
 
         GameObject yp = Kid(null, "PanelChemContainerYP"); yp.SetActive(false);

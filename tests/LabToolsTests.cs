@@ -14,14 +14,14 @@ public class LabToolsTests
         System.Threading.Thread.CurrentThread.CurrentCulture = System.Globalization.CultureInfo.InvariantCulture;
         FrameLoop.Reset();
         Lab3D.Init();
+        Lab3D.LoadLanguages(UnityEngine.SceneManagement.SceneManager.GetActiveScene().name); // as each scene's start does
         Lab3D.iEditStation = 0;
         var cam = new GameObject("Main Camera_New");
         new GameObject("TubeBox_A").transform.SetParent(cam.transform);
         var form = new GameObject("CanvasForm");
         form.AddComponent<RectTransform>();
         RunChemLab_S run = new GameObject("_LabScript_").AddComponent<RunChemLab_S>();
-        run.Stop();
-        FrameLoop.Step();
+        FrameLoop.Step(); // its first frame starts the kernel
         return run;
     }
 
@@ -126,7 +126,7 @@ public class LabToolsTests
         LabObjectChem beaker = Vessel();
         beaker.prefabName = "RongQiTest";
         beaker.gmeObj.transform.position = new Vector3(0.1f, 0.8f, 0.2f);
-        beaker.chemContainer.AddYP_By_ml("水", 20f);
+        beaker.chemContainer.AddYP_By_ml(ChemCommon.yp_shui.symbol, 20f);
         beaker.labRongQi.isJiaoBan = true;
         var note = new LabObject { gmeObj = new GameObject("Note1"), name = "Note1", showName = "Note1", parentName = "", prefabName = "", settingDialogName = "", type = "Note", guid = "", textString = "" };
         Lab3D.labObjs.Add(note);
@@ -138,7 +138,7 @@ public class LabToolsTests
             notes.Save(w);
             foreach (string s in new[] { "scene1", "title1", "Notes_X", "Chem" }) w.Write(s);
             foreach (float f in new[] { 101325f, 273.15f, 22.4f, 8.31f, 293.15f }) w.Write(f);
-            w.Write("Air"); w.Write("rule"); w.Write(0); w.Write(1);
+            w.Write("Air"); w.Write(Lab3D.strNumberRule); w.Write(0); w.Write(1);
             Lab3D.labScene = new LabScene { name = "bench", instruction = "", sType = "", cameraType1 = "", cameraType2 = "", desktopName = "" };
             Lab3D.labScene.Save(w);
             w.Write(8.314f); w.Write("N2");
@@ -168,7 +168,7 @@ public class LabToolsTests
         GameObject gme = GameObject.Find(beaker.name);
         Assert.Same(gme, loaded.gmeObj);
         Assert.Equal(new Vector3(0.1f, 0.8f, 0.2f), gme.transform.position);
-        Assert.Equal(20f / 18.015f, loaded.chemContainer.yp_mol[loaded.chemContainer.GetYPIndex("水")], 4);
+        Assert.Equal(20f / 18.015f, loaded.chemContainer.yp_mol[loaded.chemContainer.GetYPIndex(ChemCommon.yp_shui.symbol)], 4);
         Assert.True(loaded.labRongQi.isJiaoBan);
         Assert.Same(loaded, loaded.chemContainer.labObj);
         Assert.Equal("Note1", Lab3D.labObjs[1].name);
@@ -234,17 +234,17 @@ public class LabToolsTests
     }
 
     [Fact]
-    public void ContainerSettingsOpenOnAFilledContainerAddByRowClickApplyAndRefuseAnEmptyOrTakenName()
+    public void ContainerSettingsOpenOnAFilledContainerAddByRowClickApplyDissolveAndRefuseAnEmptyOrTakenName()
     {
-        RunChemLab_S run = Lab();
-        LabObjectChem beaker = Vessel(), other = Vessel();
+        Lab();
+        GameObject shaoBei = ApparatusSZTests.LayShaoBei(Vector3.zero);
+        shaoBei.SetActive(true);
+        LabObjectChem beaker = (LabObjectChem)Lab3D.FindLabObjectByGameObject(shaoBei), other = Vessel();
         string hcl = "HCl" + StringTable.Get(25760) + "aq" + StringTable.Get(29126), zn = "Zn" + StringTable.Get(25760) + "s" + StringTable.Get(29126);
         string nacl = "NaCl" + StringTable.Get(25760) + "s" + StringTable.Get(29126);
         beaker.chemContainer.AddYP(zn, 0.5f);
         beaker.chemContainer.AddYP(hcl, 1f);
-        run.Play(); // the kernel takes up the reaction of what the tube holds
         FrameLoop.RunSeconds(0.15f);
-        run.Stop();
         Lab3D.lastSelectedGmeObjName = beaker.name;
         var dlg = Wire(Add<_RongQiSetting_S>("RongQiSetting"));
         dlg.sliderSpeed.maxValue = 5f;
@@ -259,18 +259,23 @@ public class LabToolsTests
         Assert.Equal("HCl", yp.GetChild(0).Find("CHILD_YP_SearchSymbol").GetComponent<Text>().text);
         Assert.Equal(ChemCommon.all_fcs[0].name, dlg.gmeTableContentFCS.transform.GetChild(0).name);
 
-        // Adding salt by clicking its row in the add panel that the dialog opens: the dialog's table shows it.
+        // Adding salt solution by clicking the salt's row in the add panel that the dialog opens: the table shows
+        // the salt and the water, one row per substance, each with its amount.
         Lab3D.LabModel = "实验室";
         new GameObject("UIPanelBase").AddComponent<RectTransform>();
         dlg.AddYP();
         FrameLoop.Run(2);
         GameObject add = GameObject.Find("添加试剂");
         add.transform.Find("panel_scroll_vertical/table_content/" + nacl).GetComponent<PanelTableLine_S>().OnPointDown();
-        Lab3D.GetChildGameObjectByName(add, "InputFieldTianJiaMol").GetComponent<InputField>().text = "0.1";
+        add.GetComponent<_PanelAddChemical_S>().currentLine.transform.Find("text").GetComponent<Text>().text = "渗(Sol)"; // no code writes the unit column
+        Lab3D.GetChildGameObjectByName(add, "InputFieldTianJiaChongZhuanYongFenShu").GetComponent<InputField>().text = "50";
+        Lab3D.GetChildGameObjectByName(add, "InputFieldTianJiaRongYeZhiLiang").GetComponent<InputField>().text = "20";
         int rows = yp.childCount;
-        add.GetComponent<_PanelAddChemical_S>().AddMol();
-        Assert.Equal(rows + 1, yp.childCount);
-        Assert.Equal(nacl, yp.GetChild(rows).name);
+        add.GetComponent<_PanelAddChemical_S>().AddRongYeZLFS();                // 10 g of salt in 10 g of water
+        Assert.Equal(new[] { ChemCommon.yp_shui.symbol, nacl }, new[] { yp.GetChild(rows).name, yp.GetChild(rows + 1).name });
+        Assert.Equal(dlg.chemContainer.yp.Count, yp.childCount);
+        foreach (Transform row in yp)
+            Assert.Equal(dlg.chemContainer.yp_mol[dlg.chemContainer.GetYPIndex(row.name)], float.Parse(row.Find("CHILD_YP_mol").GetComponent<InputField>().text), 5);
         Lab3D.LabModel = "";
 
         dlg.ShowNameInputField.text = " Beaker ";
@@ -297,6 +302,11 @@ public class LabToolsTests
         Assert.False(dlg.OnApply());
         Assert.Equal("Beaker", beaker.showName);
         Assert.Equal("名称重复！", MessageBoxText("Message").text);
+        dlg.ShowNameInputField.text = "Beaker";
+        dlg.OnOK();                  // the dialog closes and the kernel plays on
+        FrameLoop.RunSeconds(0.5f); // the salt dissolves up to its solubility, 36 g in 100 g of water
+        Assert.Equal(3.6f / 58.44f, beaker.chemContainer.yp_mol[beaker.chemContainer.GetYPIndex("NaCl" + StringTable.Get(65238))], 4);
+        Assert.Equal(6.4f / 58.44f, beaker.chemContainer.yp_mol[beaker.chemContainer.GetYPIndex(nacl)], 4);
     }
 
     [Fact]
