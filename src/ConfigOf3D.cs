@@ -11,8 +11,9 @@ public class ConfigOf3D : MonoBehaviour
     {
         url = Application.dataPath;
 
-        // Both files live in the data folder's StreamingAssets, as a player's install holds it.
-        End = url.Length;
+        // Trimming at the last slash moves from the data folder to its parent, so typeandEye.txt
+        // is looked up beside it.
+        End = url.LastIndexOf(@"/");
 
         // Reading is delayed half a second after Awake.
         Invoke(@"wwwGetText", 0.5f);
@@ -38,6 +39,7 @@ public class ConfigOf3D : MonoBehaviour
             // file now exists, so this recursion is one level deep.
             wwwGetText();
 
+            // This path keeps the full data path, unlike the settings file's trimmed parent path.
             FileInfo fi2 = new FileInfo(url + @"/StreamingAssets/DemoLabs.txt");
             StreamWriter sw2 = fi2.CreateText();
             while (i < Chm_Chu_Labs.isDemo.Length)

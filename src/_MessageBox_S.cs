@@ -37,4 +37,9 @@ public class _MessageBox_S : MonoBehaviour {
         }
     }
     #endregion
+
+	public void OnClose( )
+	{
+		Destroy(gameObject);
+	}
 }

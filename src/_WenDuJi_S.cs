@@ -264,28 +264,28 @@ public class _WenDuJi_S : MonoBehaviour {
 		}
 		Rigidbody rgb = labObj.gmeObj.GetComponent<Rigidbody> ();
 		bool bFree = false;
+		if (fWenDu <= 100f) {
+			// The column scale grows linearly with temperature. At 20 it is 4.25 + 20 × 5.958
+			// / 100 = 5.4416, and at 100 it is 10.208. Above 100 it is held at a fixed height.
+			gmeKeDu.transform.localScale = new Vector3 (1, 4.25f + (this.fWenDu) * 5.958f / 100f, 1);
+		} else {
+			gmeKeDu.transform.localScale = new Vector3 (1, 10.2028f, 1);
+		}
+		// The observation camera tracks the top of the column, moving its height in proportion
+		// to lossyScale.y / 10.208.
+		gmeCamera.transform.localPosition = new Vector3 (0f, 0.01116f + 0.20416f * (gmeKeDu.transform.lossyScale.y / 10.208f), -0.0247f);
+		if (gmeShow != null) {
+			gmeShow.transform.position = new Vector3 (gmeShow.transform.position.x, gmeCamera.transform.position.y, gameObject.transform.position.z);
+		}
+		if (gmeTextNoraml != null) {
+			gmeTextNoraml.transform.position = Camera.main.WorldToScreenPoint (gmePointText.transform.position);
+		}
 		if (chem != null && Lab3D.currentSceneName != "TianPingChengShi") {
 			// While dipped, the body is held still so it stays at the depth that sets the reading.
 			rgb.isKinematic = false;
 			rgb.Sleep ();
 			rgb.velocity = new Vector3 (0, 0, 0);
 		} else {
-			if (fWenDu <= 100f) {
-				// The column scale grows linearly with temperature. At 20 it is 4.25 + 20 × 5.958
-				// / 100 = 5.4416, and at 100 it is 10.208. Above 100 it is held at a fixed height.
-				gmeKeDu.transform.localScale = new Vector3 (1, 4.25f + (this.fWenDu) * 5.958f / 100f, 1);
-			} else {
-				gmeKeDu.transform.localScale = new Vector3 (1, 10.2028f, 1);
-			}
-			// The observation camera tracks the top of the column, moving its height in proportion
-			// to lossyScale.y / 10.208.
-			gmeCamera.transform.localPosition = new Vector3 (0f, 0.01116f + 0.20416f * (gmeKeDu.transform.lossyScale.y / 10.208f), -0.0247f);
-			if (gmeShow != null) {
-				gmeShow.transform.position = new Vector3 (gmeShow.transform.position.x, gmeCamera.transform.position.y, gameObject.transform.position.z);
-			}
-			if (gmeTextNoraml != null) {
-				gmeTextNoraml.transform.position = Camera.main.WorldToScreenPoint (gmePointText.transform.position);
-			}
 			//判断是否运动中
 			if (gameObject.layer == LayerMask.NameToLayer (MaterialConst.LAYERMASK_UI) && Lab3D.mouseState == 1) {
 				if (rgb != null) {

@@ -18,7 +18,7 @@ public class chm_gao_002_S : MonoBehaviour
     private ParticleSystem.MainModule main;
     private ParticleSystem psChenDianTypeB;    
 
-    private int index_BaSO4;
+    private int index_BaSO4 = -1;
 
     public GameObject buttonCXSY;
 

@@ -24,9 +24,9 @@ public class chm_gao_061_S : MonoBehaviour
     public GameObject buttonCXSY;
     string strStep2;
     string strBuZhou2;
-    int indexNa2SO4_ShiGuan1;
-    int indexNa2SO4_ShiGuan2;
-    int indexC12H22O11_ShiGuan2;
+    int indexNa2SO4_ShiGuan1 = -1;
+    int indexNa2SO4_ShiGuan2 = -1;
+    int indexC12H22O11_ShiGuan2 = -1;
 
     /// <summary>
     /// Runs before Start, so languagesDic is filled when Start reads it.

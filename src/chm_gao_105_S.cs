@@ -33,10 +33,10 @@ public class chm_gao_105_S : MonoBehaviour
         Lab3D.currentSceneName = DyyVDbaRvM1YfIq9il.KX0HrYNeb(72782);
         Lab3D.labScene.backGroundColor1 = new Color(0x50 / 255f, 0x50 / 255f, 0x50 / 255f);
 
-        Lab3D.labScene.initCamrea(GameObject.Find(DyyVDbaRvM1YfIq9il.KX0HrYNeb(2522)).GetComponent<Camera>(), 1);
         Lab3D.labScene.initCameraPosition1 = new Vector3(0.01f, 0.22f, -0.53f);
         Lab3D.labScene.initLookAtPosition1 = new Vector3(0.01f, 0.19f, 0);
         Lab3D.labScene.initfieldOfView1 = 60;
+        Lab3D.labScene.initCamrea(GameObject.Find(DyyVDbaRvM1YfIq9il.KX0HrYNeb(2522)).GetComponent<Camera>(), 1);
 
         Lab3D.currentSceneTitleName = DyyVDbaRvM1YfIq9il.KX0HrYNeb(131978);
         Lab3D.currentSceneNotesName = DyyVDbaRvM1YfIq9il.KX0HrYNeb(131992);

@@ -108,6 +108,36 @@ public class ApparatusSZTests
         Assert.All(labObj.linkToPropertys, e => Assert.Equal(beaker.transform.position, e.position));
     }
 
+    // A thermometer as its prefab holds it (link centre, column, window camera with its texture, window),
+    // dipped in a 100 mL beaker of 80 mL water at 80 °C: the column rises with the reading while dipped.
+    [Fact]
+    public void ThermometerDippedInHotWaterShowsItsColumnAtTheReading()
+    {
+        ApparatusARTests.Bench().Stop();
+        GameObject beaker = LayShaoBei(Vector3.zero);
+        beaker.SetActive(true);
+        FrameLoop.Step();
+        ChemContainer water = ((LabObjectChem)Lab3D.FindLabObjectByGameObject(beaker)).chemContainer;
+        water.AddYP_By_ml("水", 80f);
+        water.wendu = 80f;
+        var thermometer = new GameObject("WenDuJi");
+        thermometer.SetActive(false);
+        thermometer.transform.position = new Vector3(0f, 0.01f, 0f);
+        thermometer.AddComponent<Rigidbody>();
+        var s = thermometer.AddComponent<_WenDuJi_S>();
+        foreach (string child in new[] { "LinkToCenter", "KeDu", "Camera", "Show" }) new GameObject(child).transform.SetParent(thermometer.transform, false);
+        s.gmeKeDu = thermometer.transform.Find("KeDu").gameObject;
+        s.gmeCamera = thermometer.transform.Find("Camera").gameObject;
+        s.gmeCamera.AddComponent<Camera>().targetTexture = new RenderTexture(128, 128, 0);
+        s.gmeShow = thermometer.transform.Find("Show").gameObject;
+        var window = new GameObject("mGuanCeChuang"); window.AddComponent<RawImage>(); window.transform.SetParent(s.gmeShow.transform, false);
+        thermometer.SetActive(true);
+        FrameLoop.RunSeconds(15f);
+        Assert.InRange(s.fWenDu, 79f, 81f);
+        Assert.Equal(4.25f + s.fWenDu * 5.958f / 100f, s.gmeKeDu.transform.localScale.y, 3);
+        Assert.Equal(0.01116f + 0.20416f * s.gmeKeDu.transform.lossyScale.y / 10.208f, s.gmeCamera.transform.localPosition.y, 4);
+    }
+
     // The pan balance as its prefab holds it: pointer, beam, nuts, pans with their capsules, rider, base, tweezers.
     static _TuoPanTianPing_S LayTuoPanTianPing()
     {

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -15,6 +16,47 @@ public class Gao000039Tests
     }
 
     static float Mol(ChemContainer c, string symbol) { int i = c.GetYPIndex(symbol); return i < 0 ? 0f : c.yp_mol[i]; }
+
+    // chm_gao_002 (the sulfate test): the scene's start finds the common and lab language tables, and
+    // the tube's precipitate does not play before barium sulfate has formed in it.
+    [Fact]
+    public void Experiment002PlaysNoPrecipitateBeforeBariumSulfateForms()
+    {
+        ApparatusARTests.Bench();
+        new GameObject("Main Camera ").AddComponent<Camera>();
+        GameObject tubeObj = ApparatusSZTests.LayShiGuan("ShiGuan_20ml");
+        foreach (string effect in new[] { "特效_BaSO4沉淀", "特效_BaSO4沉淀_TypeB" })   // the tube's effects, still until played
+        {
+            var g = new GameObject(effect);
+            g.SetActive(false);
+            g.AddComponent<ParticleSystem>().playOnAwake = false;
+            g.transform.SetParent(tubeObj.transform, false);
+            g.SetActive(true);
+        }
+        var ctrlObj = new GameObject("chm_gao_002");
+        ctrlObj.SetActive(false);
+        var ctrl = ctrlObj.AddComponent<chm_gao_002_S>();
+        ctrl.gmeShiGuan = tubeObj;
+        ctrl.buttonCXSY = UI<RectTransform>("buttonCXSY", null).gameObject;
+        UI<Text>("Text", ctrl.buttonCXSY.transform);
+        var missing = new List<string>();
+        Application.LogCallback log = (text, stack, type) => { if (text.StartsWith("LANGUAGE_FILE_NOT_FOUND")) missing.Add(text); };
+        Application.logMessageReceived += log;
+        ctrlObj.SetActive(true);
+        Application.logMessageReceived -= log;
+        Assert.DoesNotContain(missing, m => m.Contains("LANGUAGE_PATH_COMMON") || m.Contains("LANGUAGE_PATH_LAB"));
+
+        // The tube holds barium and sodium sulfate, written plainly, so no barium sulfate forms here
+        // (see README): the precipitate stays still.
+        ChemContainer tube = ((LabObjectChem)Lab3D.FindLabObjectByGameObject(tubeObj)).chemContainer;
+        ParticleSystem precipitate = tubeObj.transform.Find("特效_BaSO4沉淀").GetComponent<ParticleSystem>();
+        for (int i = 0; i < 120; i++)
+        {
+            FrameLoop.Step();
+            Assert.Equal(-1, tube.GetYPIndex(Lab3D.YP_BaSO4));
+            Assert.False(precipitate.isPlaying);
+        }
+    }
 
     // chm_gao_033 (an inverted gas-filled test tube in the water trough): the step moves from 0 to 2
     // when the inverted tube's mouth is under water, and to 3 once the tube's gas reaches one atmosphere.

@@ -10,9 +10,12 @@ public class MiscTests
     {
         FrameLoop.Reset();
         Chm_Chu_Labs.init();
-        // A first run: the data folder as the install holds it, empty.
+        // A first run: the data folder and the StreamingAssets folder beside it as the install holds them, empty.
         Directory.Delete(Application.dataPath, true);
-        string settings = Application.streamingAssetsPath + "/typeandEye.txt";
+        string beside = Path.GetDirectoryName(Application.dataPath) + "/StreamingAssets";
+        if (Directory.Exists(beside)) Directory.Delete(beside, true);
+        Directory.CreateDirectory(beside);
+        string settings = beside + "/typeandEye.txt";
 
         new GameObject("Config3D").AddComponent<ConfigOf3D>();
         FrameLoop.RunSeconds(0.3f);

@@ -23,6 +23,13 @@ public class StartTests
         Assert.Equal(scene, SceneManager.GetActiveScene().name);
         Assert.False(GameObject.Find("panel_Background"));
 
+        // The box's own button closes it, and closed it leads to no scene; the quit stays.
+        box.transform.Find("Button").GetComponent<Button>().OnPointerClick(new PointerEventData(null));
+        FrameLoop.RunSeconds(1f);
+        Assert.False(box);
+        Assert.Equal(scene, SceneManager.GetActiveScene().name);
+        Assert.False(FrameLoop.QuitRequested);
+
         GameObject.Find("jiaMiPanel/quit").GetComponent<Button>().OnPointerClick(new PointerEventData(null));
         Assert.True(FrameLoop.QuitRequested);
     }

@@ -1,8 +1,10 @@
 // Stand-in for UnityEngine.Events (Unity engine): UnityAction delegates and UnityEvent, which
-// invokes its runtime listeners in the order they were added. Persistent (inspector) listeners
-// are not kept.
+// invokes its persistent (inspector) calls, then its runtime listeners in the order they were
+// added. A persistent call is a method without arguments on an object, set by a view file; it is
+// kept by Instantiate, pointed at the clone of its object, while runtime listeners are not.
 using System;
 using System.Collections.Generic;
+using System.Reflection;
 
 namespace UnityEngine.Events
 {
@@ -17,7 +19,15 @@ namespace UnityEngine.Events
         internal readonly List<Delegate> listeners = new List<Delegate>();
         internal void Add(Delegate d) { if (d != null) listeners.Add(d); }
         internal void Remove(Delegate d) { int i = listeners.LastIndexOf(d); if (i >= 0) listeners.RemoveAt(i); }
-        internal void InvokeAll(Action<Delegate> call) { foreach (Delegate d in listeners.ToArray()) call(d); }
+        internal readonly List<KeyValuePair<Object, string>> persistentCalls = new List<KeyValuePair<Object, string>>();
+        internal void InvokeAll(Action<Delegate> call)
+        {
+            foreach (var p in persistentCalls.ToArray())
+                if (p.Key)
+                    try { p.Key.GetType().GetMethod(p.Value, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null).Invoke(p.Key, null); }
+                    catch (TargetInvocationException e) { System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw(); }
+            foreach (Delegate d in listeners.ToArray()) call(d);
+        }
     }
 
     [Serializable]

@@ -152,8 +152,15 @@ namespace UnityEngine
 
         static object Remap(object value, Dictionary<Object, Object> map)
         {
-            // Runtime listeners of a UnityEvent are not serialized, so a clone starts with none.
-            if (value is Events.UnityEventBase) return Activator.CreateInstance(value.GetType());
+            // Runtime listeners of a UnityEvent are not serialized, so a clone starts with none; its
+            // persistent calls are kept, pointed at the clones of their objects.
+            if (value is Events.UnityEventBase ev)
+            {
+                var copy = (Events.UnityEventBase)Activator.CreateInstance(value.GetType());
+                foreach (var p in ev.persistentCalls)
+                    copy.persistentCalls.Add(new KeyValuePair<Object, string>(map != null && map.TryGetValue(p.Key, out Object c) ? c : p.Key, p.Value));
+                return copy;
+            }
             if (value == null || map == null) return value;
             if (value is Object o) return map.TryGetValue(o, out Object m) ? m : value;
             if (value is Array arr && !arr.GetType().GetElementType().IsPrimitive)

@@ -1,7 +1,8 @@
 // Stand-in for UnityEngine.ParticleSystem and ParticleSystemRenderer (Unity engine): nothing is
 // simulated or drawn. A system stores what its modules are set to (the module structs write
 // through to the system, as Unity's do), keeps the particles emitted or set on it, and tracks
-// playing/paused/stopped. Emitted particles stay until cleared or stopped with clearing.
+// playing/paused/stopped (from the start it plays if its playOnAwake is on). Emitted particles stay
+// until cleared or stopped with clearing.
 using System;
 using System.Collections.Generic;
 
@@ -22,7 +23,9 @@ namespace UnityEngine
         Dictionary<string, object> valuesTable; int valuesOwner;
         Dictionary<string, object> values { get { return InstanceTables.Own(this, ref valuesTable, ref valuesOwner); } }
         readonly List<Particle> alive = new List<Particle>();
-        bool playing = true, paused;
+        bool? played; bool paused;
+        // Until played or stopped, a system plays as its playOnAwake says.
+        bool playing { get { return played ?? playOnAwake; } set { played = value; } }
         internal T Get<T>(string key, T fallback) { return values.TryGetValue(key, out object v) && v is T t ? t : fallback; }
         internal void Set(string key, object value) { values[key] = value; }
 
