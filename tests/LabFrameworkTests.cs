@@ -260,6 +260,33 @@ public class LabFrameworkTests
         Assert.True(panel.activeSelf);
         Assert.Equal(0, panel.transform.childCount);
         Assert.Equal(Vector2.zero, panel.GetComponent<RectTransform>().sizeDelta);
+
+        // The alcohol burner (its match and flame) lights from its menu, and lit it offers its put-out entry (凹痕).
+        lamp.layer = 0;
+        var burnerObj = new GameObject("JiuJingPenDeng");
+        burnerObj.SetActive(false);
+        burnerObj.AddComponent<Rigidbody>();
+        var burner = burnerObj.AddComponent<_JiuJingPenDeng_S>();
+        burner.gmeHuoChai = new GameObject("HuoChai");
+        burner.gmeFire = new GameObject("Fire");
+        burnerObj.SetActive(true);
+        T Press<T>() where T : Component
+        {
+            burnerObj.layer = LayerMask.NameToLayer("Player");
+            Lab3D.lastSelectedGmeObjName = burnerObj.name;
+            Lab3D.isMouseSelected = true;
+            FrameLoop.Step();
+            Assert.Equal(1, panel.transform.childCount);
+            return panel.GetComponentInChildren<T>();
+        }
+        Press<PMBDianRan_S>().OnPointDown();
+        FrameLoop.Run(3);
+        Assert.True(burner.gmeFire.activeSelf);
+        Press<PMBXiMie_S>().OnPointDown();
+        Assert.False(panel.activeSelf);
+        FrameLoop.Step();
+        Assert.Equal(0, burner.iDianRanState);
+        Assert.False(burner.gmeFire.activeSelf);
     }
 
     // Each entry of the tube's menu is the view named after it (Y3 pour, Y4 set upright, Y5 shake) in the camera's panel.
@@ -294,5 +321,44 @@ public class LabFrameworkTests
         Select<PMBZhenDang_S>().OnPointDown();
         Assert.True(tubeObj.labRongQi.isZhenDang);
         Assert.False(panel.activeSelf);
+    }
+
+    // The 125 ml beaker as its prefab holds it, with its layer vessel (a beaker) inside: its click menu (right
+    // button) holds the shake entry (摇晃), which swings it for its shake time.
+    [Fact]
+    public void ClickMenuOfThe125mlBeakerShakesIt()
+    {
+        Begin();
+        GameObject panel = LabCamera().gmePanelPopMenu;
+        var beaker = ApparatusARTests.Lay<ShaoBei_125_S>("Shaobei_125_S", new Vector3(0.3f, 0.3f, 0.3f), "SolidKeLi",
+            new[] { "Body", "Screen2DCenter", "PointText", "Liquid", "Gas", "Solid", "SolidFenMo" },
+            "PS_Particle_QiPaoTypeA", "PS_Particle_QiPaoTypeB", "PS_Particle_ChenDianTypeA", "PS_Particle_ChenDianTypeB", "psParticleSteam").gameObject;
+        GameObject layer = ApparatusSZTests.LayShaoBei(Vector3.zero);
+        layer.transform.SetParent(beaker.transform, false);
+        layer.SetActive(true);
+        beaker.GetComponent<ShaoBei_125_S>().gmeFenCengShape = layer;
+        var beakerObj = (LabObjectChem)Lab3D.FindLabObjectByGameObject(beaker);
+        beaker.tag = "Key_Player";
+        Lab3D.UpdatePlayerAndPlayerControl();
+        FrameLoop.Step();
+
+        // Clicked with the right button; the press picks the beaker onto the layer the menu looks at (casts hit nothing here).
+        Input.SetMouseButton(1, true);
+        FrameLoop.Step();
+        beaker.layer = LayerMask.NameToLayer("Player");
+        Lab3D.lastSelectedGmeObjName = beaker.name;
+        Input.SetMouseButton(1, false);
+        FrameLoop.Step();
+        Assert.True(panel.activeSelf);
+        panel.GetComponentInChildren<PMBZhenDang_S>().OnPointDown();
+        Assert.False(panel.activeSelf);
+        FrameLoop.Step();
+        Assert.True(beakerObj.labRongQi.isZhenDang);
+        float swing = 0f;
+        for (int i = 0; i < 60; i++) { FrameLoop.Step(); float z = beaker.transform.eulerAngles.z; swing = Mathf.Max(swing, Mathf.Min(z, 360f - z)); }
+        Assert.True(swing > 2f);
+        FrameLoop.RunSeconds(beakerObj.labRongQi.lifeTimeZD);
+        Assert.False(beakerObj.labRongQi.isZhenDang);
+        Assert.Equal(Vector3.zero, beaker.transform.eulerAngles);
     }
 }
