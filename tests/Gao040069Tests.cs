@@ -42,4 +42,51 @@ public class Gao040069Tests
         Assert.Equal(0.15f, t3.chemContainer.fanYingSpeed);
         Assert.Equal(0.03f, t1.chemContainer.qi_pao_molB, 5);
     }
+
+    internal static T Kid<T>(string name, Transform parent) where T : Component
+    {
+        var go = new GameObject(name, typeof(RectTransform));
+        if (parent != null) go.transform.SetParent(parent);
+        return go.GetComponent<T>() ?? go.AddComponent<T>();
+    }
+
+    // A scene's step panel and restart button (with its caption) as the scene holds them.
+    internal static _MessageTiShi_S StepPanel(out GameObject button)
+    {
+        var tiShiObj = new GameObject("PanelTiShi", typeof(RectTransform));
+        tiShiObj.SetActive(false);
+        var tiShi = tiShiObj.AddComponent<_MessageTiShi_S>();
+        tiShi.message = Kid<Text>("Message", tiShi.transform);
+        tiShi.buZhou = Kid<Text>("BuZhou", tiShi.transform);
+        tiShi.gmeScrollView = Kid<RectTransform>("ScrollView", tiShi.transform).gameObject;
+        Kid<RectTransform>(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(141028), tiShi.gmeScrollView.transform);
+        tiShi.message_SV = Kid<Text>("MessageSV", tiShi.gmeScrollView.transform);
+        tiShiObj.SetActive(true);
+        button = Kid<RectTransform>("buttonCXSY", null).gameObject;
+        Kid<Text>("Text", button.transform);
+        return tiShi;
+    }
+
+    // chm_gao_061 (sodium sulfate in two tubes): its step panel shows step 2 only once sodium sulfate
+    // has reached the first tube, not at the start.
+    [Fact]
+    public void Experiment061ShowsStep2OnlyOnceTheSaltReachesTheFirstTube()
+    {
+        ApparatusARTests.Bench();
+        new GameObject("2Camera").AddComponent<Camera>();
+        _MessageTiShi_S tiShi = StepPanel(out GameObject button);
+        LabObjectChem t1 = Tube("ShiGuan_20ml"), t2 = Tube("ShiGuan_20ml");
+        foreach (var t in new[] { t1, t2 }) Kid<ParticleSystem>("粉末A", t.gmeObj.transform);   // each tube's powder effect
+
+        var s = new GameObject("chm_gao_061").AddComponent<chm_gao_061_S>();
+        s.gmeShiGuan = t1.gmeObj; s.gmeShiGuan2 = t2.gmeObj; s.buttonCXSY = button;
+        FrameLoop.RunSeconds(1f);
+        Assert.Equal("step2", tiShi.buZhou.text);   // the start's step (each table entry holds its key)
+
+        // The drops of sodium sulfate solution from the scene's dropper reach the first tube.
+        t1.chemContainer.AddYP_By_ml("H2O", 0.1f);
+        t1.chemContainer.AddYP("Na2SO4", 0.0002f);
+        FrameLoop.Step();
+        Assert.Equal("step2_tip", tiShi.buZhou.text);
+    }
 }

@@ -101,4 +101,20 @@ public class Gao070136Tests
         Assert.Equal("MTS_6_chm_gao_126_S", tiShi.buZhou.text);
         Assert.False(shaoBei[0].gmeObj.transform.Find("Core").gameObject.activeSelf);
     }
+
+    // chm_gao_105: the scene's camera starts at the scene's own view, not the one left from before.
+    [Fact]
+    public void Experiment105StartsItsCameraAtItsOwnView()
+    {
+        ApparatusARTests.Bench().Stop();   // the chemistry stands still: the tube's plainly written solid cannot dissolve (README)
+        Lab3D.labScene.initCameraPosition1 = new Vector3(1f, 1f, 1f);   // the view the previous scene left
+        Camera camera = new GameObject(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(2522)).AddComponent<Camera>();
+        Gao040069Tests.StepPanel(out GameObject button);
+        var tube = (LabObjectChem)Lab3D.FindLabObjectByGameObject(ApparatusSZTests.LayShiGuan("ShiGuan_20ml"));
+        Gao040069Tests.Kid<MeshRenderer>(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(31916), tube.gmeObj.transform);   // the tube's liquid
+        var s = new GameObject("chm_gao_105").AddComponent<chm_gao_105_S>();
+        s.gmeShiGuan = tube.gmeObj; s.buttonCXSY = button;
+        FrameLoop.Step();
+        Assert.Equal(new Vector3(0.01f, 0.22f, -0.53f), camera.transform.position);
+    }
 }
