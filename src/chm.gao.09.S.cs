@@ -70,13 +70,12 @@ public class chm_gao_129_S : MonoBehaviour
 
     #region 主要变量
     /// <summary>
-    /// These indices start at 0, not -1, so the lookups in Update run only once something sets a
-    /// field to -1. While a field is 0, the index-0 entry of the flask is used as that reagent.
+    /// These indices start at -1 (not looked up yet), so Update looks each up until it is found.
     /// </summary>
-    private int index_Na2CO3;//Na2CO3在瓶子中的索引
-    private int index_H2O;
-    private int index_Fe;
-    private int index_H2SO4;
+    private int index_Na2CO3 = -1;//Na2CO3在瓶子中的索引
+    private int index_H2O = -1;
+    private int index_Fe = -1;
+    private int index_H2SO4 = -1;
 
     private bool isHaveNa2CO3;//Na2CO3是否已反应完
     private bool isHaveH2O;

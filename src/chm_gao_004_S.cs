@@ -41,9 +41,9 @@ public partial class chm_gao_004_S : MonoBehaviour
 	private string strBuZhou1;
 	private string strBuZhou2;
 	private string strBuZhou3;
-	private int num_CCl4;
-	private int num_I2;
-	private int num_H2O;
+	private int num_CCl4 = -1;
+	private int num_I2 = -1;
+	private int num_H2O = -1;
 	private float old_LiquidV;
 	private GameObject newLiquidMesh;
 	private GameObject oldLiquidMesh;

@@ -60,7 +60,7 @@ public class chm_gao_015_S : MonoBehaviour
     /// <summary>
     /// _石灰水OH-分子数索引
     /// </summary>
-    private int index_H2OYT;
+    private int index_H2OYT = -1;
 
     /// <summary>
     /// 菲灶赅发生泡泡 Start————Stop=5s

@@ -32,7 +32,7 @@ public class chm_gao_017_S : MonoBehaviour
     string strHint, strStep2, strStep3, strStep4;
     string strBuZhou2, strBuZhou3, strBuZhou4;
 
-    int index_FenTai, index_H2O2;
+    int index_FenTai = -1, index_H2O2 = -1;
     float timer, currentFenTai;
 
     IEnumerator ChangeViewPos()

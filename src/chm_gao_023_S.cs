@@ -23,7 +23,7 @@ public class chm_gao_023_S : MonoBehaviour
     private int isTrue;
     private bool HaveSolid;
 
-    private int index_gt;
+    private int index_gt = -1;
     private float time_Lz;
     private float chenDian;
     private float changColorTimer;
@@ -138,8 +138,7 @@ public class chm_gao_023_S : MonoBehaviour
 
     private void LateUpdate()
     {
-        // index_gt starts at 0, so the fade runs from the first frame; it stops only while Update
-        // has set it to -1.
+        // The fade runs once Update has found the Ca(OH)2 index.
         if (index_gt == -1)
         {
             return;

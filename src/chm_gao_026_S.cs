@@ -35,15 +35,15 @@ public class chm_gao_026_S : MonoBehaviour
 
     int state;
 
-    int index_Na2SiO3;//硅酸钠
+    int index_Na2SiO3 = -1;//硅酸钠
     int index_H2O;//水
     float time_JiShi;
     Color lastColor;
 
     // 分析
-    int index_H2SiO3;
+    int index_H2SiO3 = -1;
     float nD_H2SiO3; //H2SiO3的浓度
-    int index_FenTai;
+    int index_FenTai = -1;
     float d_pH;//试管内溶液的ph值
 
     void Awake()

@@ -98,7 +98,7 @@ public class chm_gao_063_S : MonoBehaviour
 
         buttonCXSY.GetComponentInChildren<Text>().text = Lab3D.languagesDic[DyyVDbaRvM1YfIq9il.KX0HrYNeb(107036)];
     }
-    int index_DBZ;
+    int index_DBZ = -1;
 
     [MethodImpl(MethodImplOptions.NoInlining)]
     void LateUpdate()

@@ -44,8 +44,8 @@ public class chm_gao_075_S : MonoBehaviour
 
 	private GameObject gmeZn1;
 	private GameObject gmeZn2;
-	private int indexZn_1;
-	private int indexZn_2;
+	private int indexZn_1 = -1;
+	private int indexZn_2 = -1;
 
 	private GameObject gmeSlider;
 	private bool isStop1;
@@ -254,8 +254,7 @@ public class chm_gao_075_S : MonoBehaviour
 			}
 		}
 
-		// The zinc index starts at 0, so the first frame scales by slot 0; afterwards it is
-		// refreshed only while it is -1.
+		// The zinc index is looked up while it is -1 (not found yet).
 		if (indexZn_1 != -1)
 		{
 			// The zinc model scales with remaining mass over the starting 2 g. For example, 1 g

@@ -29,13 +29,13 @@ public class chm_gao_088_S : MonoBehaviour
     public chm_gao_088_PHJi pHJi_S;
 
     private Color startColor;
-    private int indexFeCl3_ShiGuan1;
-    private int indexFeCl3_ShiGuan2;
-    private int indexFeCl3_ShiGuan3;
-    private int indexHCl_ShiGuan;
-    private int indexHCl_ShiGuan2;
-    private int indexHCl_ShiGuan3;
-    private int indexFeCl3_ShaoBei;
+    private int indexFeCl3_ShiGuan1 = -1;
+    private int indexFeCl3_ShiGuan2 = -1;
+    private int indexFeCl3_ShiGuan3 = -1;
+    private int indexHCl_ShiGuan = -1;
+    private int indexHCl_ShiGuan2 = -1;
+    private int indexHCl_ShiGuan3 = -1;
+    private int indexFeCl3_ShaoBei = -1;
 
     public GameObject buttonCXSY;
     private int state = 0;

@@ -158,11 +158,11 @@ public class chm_gao_125_S : MonoBehaviour
 
 	private Mesh LiquidMesh_FC;
 
-	private int num_CCl4;
+	private int num_CCl4 = -1;
 
-	private int num_I2;
+	private int num_I2 = -1;
 
-	private int num_H2O;
+	private int num_H2O = -1;
 
 	private float old_LiquidV;
 

@@ -30,9 +30,9 @@
     float v_CCl4;
     float v_H2O;
     float v_C7H8;
-    int indexCCl4;
-    int indexH2O;
-    int indexC7H8;
+    int indexCCl4 = -1;
+    int indexH2O = -1;
+    int indexC7H8 = -1;
     MeshFilter mesh;
     GameObject gmeFenCeng1;
     GameObject gmeFenCeng2;
