@@ -155,20 +155,30 @@ public class ApparatusSZTests
     }
 
     // A thermometer as its prefab holds it (link centre, column, window camera with its texture, window),
-    // dipped in a 100 mL beaker of 80 mL water at 80 °C: the column rises with the reading while dipped.
+    // dipped in a 100 mL beaker of 20 mL water set over a spirit lamp lit from its menu: the beaker's heating
+    // script (CanBeFired_S) warms the water while the flame touches it, and the column follows the reading.
     [Fact]
     public void ThermometerDippedInHotWaterShowsItsColumnAtTheReading()
     {
-        ApparatusARTests.Bench().Stop();
-        GameObject beaker = LayShaoBei(Vector3.zero);
+        ApparatusARTests.Bench();
+        new GameObject("MyCanvas");
+        GameObject lamp = LabFrameworkTests.Lamp("JiuJingDeng", Vector3.zero);
+        // The flame's trigger, shown with the lamp's flare, reaches up to the beaker's bottom.
+        var flame = new GameObject("Surface").AddComponent<BoxCollider>();
+        flame.transform.SetParent(lamp.GetComponent<_JiuJingDeng_S>().gmeFlare_JJD.transform, false);
+        flame.center = new Vector3(0f, 0.14f, 0f); flame.size = new Vector3(0.02f, 0.06f, 0.02f); flame.isTrigger = true;
+        GameObject beaker = LayShaoBei(new Vector3(0f, 0.15f, 0f));
+        var heater = new GameObject("CanBeFired").AddComponent<BoxCollider>();
+        heater.transform.SetParent(beaker.transform, false);
+        heater.center = new Vector3(0f, 0.005f, 0f); heater.size = new Vector3(0.05f, 0.01f, 0.05f);
+        heater.gameObject.AddComponent<CanBeFired_S>();
         beaker.SetActive(true);
         FrameLoop.Step();
         ChemContainer water = ((LabObjectChem)Lab3D.FindLabObjectByGameObject(beaker)).chemContainer;
-        water.AddYP_By_ml(ChemCommon.yp_shui.symbol, 80f);
-        water.wendu = 80f;
+        water.AddYP_By_ml(ChemCommon.yp_shui.symbol, 20f);
         var thermometer = new GameObject("WenDuJi");
         thermometer.SetActive(false);
-        thermometer.transform.position = new Vector3(0f, 0.01f, 0f);
+        thermometer.transform.position = new Vector3(0f, 0.16f, 0f);
         thermometer.AddComponent<Rigidbody>();
         var s = thermometer.AddComponent<_WenDuJi_S>();
         foreach (string child in new[] { "LinkToCenter", "KeDu", "Camera", "Show" }) new GameObject(child).transform.SetParent(thermometer.transform, false);
@@ -178,8 +188,20 @@ public class ApparatusSZTests
         s.gmeShow = thermometer.transform.Find("Show").gameObject;
         var window = new GameObject("mGuanCeChuang"); window.AddComponent<RawImage>(); window.transform.SetParent(s.gmeShow.transform, false);
         thermometer.SetActive(true);
-        FrameLoop.RunSeconds(15f);
-        Assert.InRange(s.fWenDu, 79f, 81f);
+
+        var menu = new GameObject("PMB");
+        var button = new GameObject("DianRan"); button.transform.SetParent(menu.transform);
+        new GameObject("Icon").AddComponent<Image>().transform.SetParent(button.transform);
+        Lab3D.lastSelectedGmeObjName = lamp.name;
+        button.AddComponent<PMBDianRan_S>().OnPointDown();
+        // The engine's part: each step, a burning flame that touches the beaker's collider sends it OnTriggerStay.
+        for (int i = 0; i < 1200 && water.wendu <= 60f; i++)
+        {
+            if (flame.gameObject.activeInHierarchy && flame.bounds.Intersects(heater.bounds)) heater.SendMessage("OnTriggerStay", flame);
+            FrameLoop.Step();
+        }
+        // The water is well above room temperature; the reading has risen after it.
+        Assert.InRange(s.fWenDu, 30f, water.wendu);
         Assert.Equal(4.25f + s.fWenDu * 5.958f / 100f, s.gmeKeDu.transform.localScale.y, 3);
         Assert.Equal(0.01116f + 0.20416f * s.gmeKeDu.transform.lossyScale.y / 10.208f, s.gmeCamera.transform.localPosition.y, 4);
     }
