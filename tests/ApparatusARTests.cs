@@ -96,11 +96,7 @@ public class ApparatusARTests
 
         // The glass plate slid off the mouth, then the jar turned upside down from its menu.
         jar.transform.Find("gmeCubeBoLiPian").localPosition = new Vector3(0.05f, 0f, 0f);
-        var menu = new GameObject("PMB");
-        var button = new GameObject("DaoZhi"); button.transform.SetParent(menu.transform);
-        new GameObject("Icon").AddComponent<Image>().transform.SetParent(button.transform);
-        Lab3D.lastSelectedGmeObjName = jar.name;
-        button.AddComponent<PMBDaoZhi_S>().OnPointDown();
+        ApparatusSZTests.PressMenu<PMBDaoZhi_S>(jar.gameObject);
         FrameLoop.Step();
         Assert.Equal(0f, Mol(c, Tag("H2", "g")));
         Assert.Equal(0f, Mol(c, Tag("HCl", "aq")));

@@ -19,11 +19,7 @@ public class ApparatusSZTests
         GameObject tube = LayShiGuan("ShiGuan_20ml");
         FrameLoop.Step();
         LabObjectChem labObj = (LabObjectChem)Lab3D.FindLabObjectByGameObject(tube);
-        var menu = new GameObject("PMB");
-        var button = new GameObject("ZhenDang"); button.transform.SetParent(menu.transform);
-        new GameObject("Icon").AddComponent<Image>().transform.SetParent(button.transform);
-        Lab3D.lastSelectedGmeObjName = tube.name;
-        button.AddComponent<PMBZhenDang_S>().OnPointDown();
+        PressMenu<PMBZhenDang_S>(tube);
         float swing = 0f;
         for (int i = 0; i < 60; i++) { FrameLoop.Step(); float z = tube.transform.eulerAngles.z; swing = Mathf.Max(swing, Mathf.Min(z, 360f - z)); }
         Assert.True(labObj.labRongQi.isZhenDang);
@@ -55,6 +51,14 @@ public class ApparatusSZTests
         Assert.Equal(new[] { mesh }, labObj.gmeLinkByColliders);
         tube.SendMessage("OnTriggerExit", mesh.GetComponent<Collider>());
         Assert.Empty(labObj.gmeLinkByColliders);
+    }
+    // The pop-up menu's entry T pressed with the object selected, as a click on the entry in the menu panel "PMB" does.
+    internal static void PressMenu<T>(GameObject selected) where T : MonoBehaviour
+    {
+        var button = new GameObject(typeof(T).Name); button.transform.SetParent(new GameObject("PMB").transform);
+        new GameObject("Icon").AddComponent<Image>().transform.SetParent(button.transform);
+        Lab3D.lastSelectedGmeObjName = selected.name;
+        typeof(T).GetMethod("OnPointDown").Invoke(button.AddComponent<T>(), null);
     }
     // A 100 mL beaker laid out as its prefab would be: the children _ShaoBei_S.Awake finds by name, the steam its field
     // holds, and a box round its body on each layer that a pour or a funnel's stem casts down for.
@@ -143,11 +147,7 @@ public class ApparatusSZTests
         float held = from.all_yeti_tiji;
         Assert.Equal(0f, to.all_yeti_tiji);
 
-        var menu = new GameObject("PMB");
-        var button = new GameObject("QingDao"); button.transform.SetParent(menu.transform);
-        new GameObject("Icon").AddComponent<Image>().transform.SetParent(button.transform);
-        Lab3D.lastSelectedGmeObjName = tube.name;
-        button.AddComponent<PMBTalmeRel_S>().OnPointDown();
+        PressMenu<PMBTalmeRel_S>(tube);
         FrameLoop.RunSeconds(1f);
         Assert.InRange(held - from.all_yeti_tiji, 2.5f, 3.5f);
         Assert.Equal(held - from.all_yeti_tiji, to.all_yeti_tiji, 3);
@@ -189,11 +189,7 @@ public class ApparatusSZTests
         var window = new GameObject("mGuanCeChuang"); window.AddComponent<RawImage>(); window.transform.SetParent(s.gmeShow.transform, false);
         thermometer.SetActive(true);
 
-        var menu = new GameObject("PMB");
-        var button = new GameObject("DianRan"); button.transform.SetParent(menu.transform);
-        new GameObject("Icon").AddComponent<Image>().transform.SetParent(button.transform);
-        Lab3D.lastSelectedGmeObjName = lamp.name;
-        button.AddComponent<PMBDianRan_S>().OnPointDown();
+        PressMenu<PMBDianRan_S>(lamp);
         // The engine's part: each step, a burning flame that touches the beaker's collider sends it OnTriggerStay.
         for (int i = 0; i < 1200 && water.wendu <= 60f; i++)
         {
