@@ -26,6 +26,7 @@ public partial class CameraMain_S : MonoBehaviour {
             // Assumes the eye camera carries a StandaloneInputModule. It is switched off so that
             // only VRInputModule feeds the event system.
             gmeCameraVRPointer.GetComponent<StandaloneInputModule>().enabled = false;
+            EnveManger = gmeCameraVRPointer;
         }
 
         if (gmeCanvas.GetComponent<WorldCanvasRaycast>() == null)

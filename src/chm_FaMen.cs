@@ -2,8 +2,9 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Binds one slider to one of two valve fields on the enclosing lab object; strType must be exactly
-/// "fSwitch1" or "fSwitch2", otherwise nothing is read or written.
+/// Binds one slider to one of two valve fields on the enclosing lab object: strType "fSwitch1", or
+/// "fSwitch2" and the separating funnel's tap panels "ShuXiang" and "HengXiang"; any other type
+/// reads and writes nothing.
 /// </summary>
 public class chm_FaMen : MonoBehaviour
 {
@@ -24,6 +25,8 @@ public class chm_FaMen : MonoBehaviour
                     gmeSlider.GetComponent<Slider>().value = labObject.fSwitch1;
                     break;
                 case "fSwitch2":
+                case "ShuXiang":
+                case "HengXiang":
                     gmeSlider.GetComponent<Slider>().value = labObject.fSwitch2;
                     break;
             }
@@ -51,6 +54,8 @@ public class chm_FaMen : MonoBehaviour
                 labObject.fSwitch1 = ((Slider)gmeSlider.GetComponent("Slider")).value;
                 break;
             case "fSwitch2":
+            case "ShuXiang":
+            case "HengXiang":
                 labObject.fSwitch2 = ((Slider)gmeSlider.GetComponent("Slider")).value;
                 break;
         }

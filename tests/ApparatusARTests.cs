@@ -8,11 +8,16 @@ public class ApparatusARTests
 {
     // An apparatus laid out as its prefab: the mesh children its Awake finds by name (the first is the
     // body, at the given scale) with the ten granule meshes <keLi>0..9, the particle-system children,
-    // and its public ParticleSystem fields pointing at the children of their names.
+    // and its public ParticleSystem and GameObject fields pointing at the children of their names.
     internal static T Lay<T>(string name, Vector3 body, string keLi, string[] meshes, params string[] particles) where T : MonoBehaviour
     {
         var root = new GameObject(name);
         root.SetActive(false);
+        return Lay<T>(root, body, keLi, meshes, particles);
+    }
+    // The same on a root already holding the prefab's other parts, kept inactive until laid out.
+    internal static T Lay<T>(GameObject root, Vector3 body, string keLi, string[] meshes, params string[] particles) where T : MonoBehaviour
+    {
         root.AddComponent<Rigidbody>().mass = 0.05f;
         foreach (string m in meshes.Concat(Enumerable.Range(0, 10).Select(i => keLi + i)))
         {
@@ -26,6 +31,8 @@ public class ApparatusARTests
         T script = root.AddComponent<T>();
         foreach (FieldInfo f in typeof(T).GetFields(BindingFlags.Public | BindingFlags.Instance).Where(f => f.FieldType == typeof(ParticleSystem)))
             f.SetValue(script, root.transform.Find(f.Name).GetComponent<ParticleSystem>());
+        foreach (FieldInfo f in typeof(T).GetFields(BindingFlags.Public | BindingFlags.Instance).Where(f => f.FieldType == typeof(GameObject) && root.transform.Find(f.Name) != null))
+            f.SetValue(script, root.transform.Find(f.Name).gameObject);
         root.SetActive(true);
         return script;
     }
@@ -73,6 +80,68 @@ public class ApparatusARTests
         Assert.Equal(held - c.all_yeti_tiji, beaker.all_yeti_tiji, 2);
         FrameLoop.RunSeconds(2f);
         Assert.Equal(0f, c.all_yeti_tiji, 3);
+    }
+
+    [Fact]
+    public void SeparatingFunnelWithItsStopperOutAndItsTapOpenedFromItsValvePanelInTheVrViewRunsIntoTheBeakerBelow()
+    {
+        Bench();
+        CameraMain_S cam = LabFrameworkTests.LabCamera();
+        cam.gameObject.name = "_CameraMain_";
+        // The scene's UI canvas and pop-up panels, and the VR rig's eye camera with its event system.
+        cam.gmeCanvas = new GameObject("Canvas", typeof(RectTransform), typeof(Canvas), typeof(GraphicRaycaster));
+        cam.gmePanelPopMenu_VR = new GameObject("PMB_VR"); cam.gmePanelPopMenu_VR_2 = new GameObject("PMB_VR_2");
+        new GameObject("Camera (eye)", typeof(Camera), typeof(UnityEngine.EventSystems.EventSystem), typeof(UnityEngine.EventSystems.StandaloneInputModule));
+        var bar = LabToolsTests.Add<_CanvasMain_S>("CanvasMain");
+        bar.gmeTextS = new GameObject("TextS"); bar.gmeTextS.AddComponent<Text>().text = "1024";
+        bar.gmeTextFN = new GameObject("TextFN"); bar.gmeTextFN.AddComponent<Text>().text = "lab.dll";
+        LabToolsTests.Wire(bar).gameObject.SetActive(true);
+
+        // The separating funnel as its prefab holds it, with its valve panel, hidden, on its own canvas.
+        var root = new GameObject("FenYeLouDou");
+        root.SetActive(false);
+        root.transform.position = new Vector3(0f, 0.2f, 0f);
+        root.AddComponent<BoxCollider>().size = new Vector3(0.06f, 0.2f, 0.06f);
+        var faMen = new GameObject("$Utensil_fanmen", typeof(RectTransform));
+        faMen.transform.SetParent(new GameObject("FaMenCanvas", typeof(Canvas), typeof(GraphicRaycaster), typeof(WorldCanvasRaycast)).transform);
+        faMen.transform.parent.SetParent(root.transform, false);
+        faMen.SetActive(false);
+        var valve = faMen.AddComponent<chm_FaMen>();
+        valve.gmeSlider = new GameObject("Slider", typeof(Slider));
+        valve.textClose = new GameObject("Close").AddComponent<Text>();
+        valve.textOpen = new GameObject("Open").AddComponent<Text>();
+        foreach (Component part in new Component[] { valve.gmeSlider.transform, valve.textClose, valve.textOpen }) part.transform.SetParent(faMen.transform, false);
+        Slider slider = valve.gmeSlider.GetComponent<Slider>();
+        slider.onValueChanged.AddListener(v => valve.OnSliderValueChange());
+        var funnel = Lay<_FenYeLouDou_S>(root, Vector3.one, "$FenYeLouDou_yanghuatledi keli", new[] { "3_FenYeLouDou", "4_FenYeLouDou", "$FenYeLouDou_yeti monjin kuah$janhz", "$标记点$jalkz",
+            "$FenYeLouDou_yeti 3 stige", "$FenYeLouDou_quqi stige", "$FenYeLouDou_yanghuatledi", "$FenYeLouDou_yanghuatledi fenmo", "gmeShapeKaiGuan" },
+            "PSQiPaoTypeA", "PSQiPaoTypeB", "PSChenDianTypeA", "PSChenDianTypeB", "psQiPaoTypeC1");
+        root.tag = "Key_Player";
+        GameObject shaoBei = ApparatusSZTests.LayShaoBei(new Vector3(0f, 0.05f, 0f));
+        shaoBei.SetActive(true);
+        FrameLoop.Step();
+        ChemContainer c = Contents(funnel), beaker = Contents(shaoBei.transform);
+        c.AddYP_By_ml(ChemCommon.yp_shui.symbol, 20f);
+        Lab3D.UpdatePlayerAndPlayerControl();
+
+        // The VR view picked from the tool bar; a left click on the funnel shows its valve panel.
+        bar.SetShowModel_VR();
+        Input.mousePosition = cam.GetComponent<Camera>().WorldToScreenPoint(root.transform.position);
+        Input.SetMouseButton(0, true);
+        FrameLoop.Step();
+        Input.SetMouseButton(0, false);
+        FrameLoop.Step();
+        Assert.True(faMen.activeSelf);
+
+        // The slider drawn full open turns the tap; stoppered, the funnel holds its water.
+        slider.value = 1f;
+        Assert.Equal(1f, Lab3D.FindLabObjectByGameObject(root).fSwitch2);
+        FrameLoop.RunSeconds(0.5f);
+        Assert.Equal(20f, c.all_yeti_tiji, 3);
+        root.transform.Find("4_FenYeLouDou").localPosition = new Vector3(0f, 0.05f, 0f); // the stopper lifted out, as the VR hand lifts it
+        FrameLoop.RunSeconds(0.5f);
+        Assert.InRange(20f - c.all_yeti_tiji, 4f, 6f);   // 10 ml a second, full open
+        Assert.Equal(20f - c.all_yeti_tiji, beaker.all_yeti_tiji, 2);
     }
 
     [Fact]

@@ -347,7 +347,8 @@ public class LabFrameworkTests
         Lab3D.UpdatePlayerAndPlayerControl();
         FrameLoop.Step();
 
-        // Clicked with the right button; the press picks the beaker onto the layer the menu looks at (casts hit nothing here).
+        // Clicked with the right button; the beaker goes on the layer the menu looks at, "Player", as the pick
+        // would put it there if its hidden layer name (str#2812) could be read.
         Input.SetMouseButton(1, true);
         FrameLoop.Step();
         beaker.layer = LayerMask.NameToLayer("Player");

@@ -27,7 +27,7 @@ public class LabToolsTests
 
     // Lays out what a script's null public fields name, as its scene or prefab would: one child per
     // field, carrying the component the field's type asks for.
-    static T Wire<T>(T script) where T : MonoBehaviour
+    internal static T Wire<T>(T script) where T : MonoBehaviour
     {
         foreach (FieldInfo f in typeof(T).GetFields(BindingFlags.Public | BindingFlags.Instance))
         {
@@ -42,7 +42,7 @@ public class LabToolsTests
         return script;
     }
 
-    static T Add<T>(string name) where T : MonoBehaviour
+    internal static T Add<T>(string name) where T : MonoBehaviour
     {
         var gme = new GameObject(name);
         gme.AddComponent<RectTransform>();
