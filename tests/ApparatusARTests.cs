@@ -92,10 +92,8 @@ public class ApparatusARTests
         cam.gmeCanvas = new GameObject("Canvas", typeof(RectTransform), typeof(Canvas), typeof(GraphicRaycaster));
         cam.gmePanelPopMenu_VR = new GameObject("PMB_VR"); cam.gmePanelPopMenu_VR_2 = new GameObject("PMB_VR_2");
         new GameObject("Camera (eye)", typeof(Camera), typeof(UnityEngine.EventSystems.EventSystem), typeof(UnityEngine.EventSystems.StandaloneInputModule));
-        var bar = LabToolsTests.Add<_CanvasMain_S>("CanvasMain");
-        bar.gmeTextS = new GameObject("TextS"); bar.gmeTextS.AddComponent<Text>().text = "1024";
-        bar.gmeTextFN = new GameObject("TextFN"); bar.gmeTextFN.AddComponent<Text>().text = "lab.dll";
-        LabToolsTests.Wire(bar).gameObject.SetActive(true);
+        _CanvasMain_S bar = LabToolsTests.ToolBar();
+        bar.gameObject.SetActive(true);
 
         // The separating funnel as its prefab holds it, with its valve panel, hidden, on its own canvas.
         var root = new GameObject("FenYeLouDou");
@@ -108,9 +106,8 @@ public class ApparatusARTests
         faMen.SetActive(false);
         var valve = faMen.AddComponent<chm_FaMen>();
         valve.gmeSlider = new GameObject("Slider", typeof(Slider));
-        valve.textClose = new GameObject("Close").AddComponent<Text>();
-        valve.textOpen = new GameObject("Open").AddComponent<Text>();
-        foreach (Component part in new Component[] { valve.gmeSlider.transform, valve.textClose, valve.textOpen }) part.transform.SetParent(faMen.transform, false);
+        valve.gmeSlider.transform.SetParent(faMen.transform, false);
+        LabToolsTests.Wire(valve);   // its two texts
         Slider slider = valve.gmeSlider.GetComponent<Slider>();
         slider.onValueChanged.AddListener(v => valve.OnSliderValueChange());
         var funnel = Lay<_FenYeLouDou_S>(root, Vector3.one, "$FenYeLouDou_yanghuatledi keli", new[] { "3_FenYeLouDou", "4_FenYeLouDou", "$FenYeLouDou_yeti monjin kuah$janhz", "$标记点$jalkz",

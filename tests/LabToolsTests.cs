@@ -42,7 +42,16 @@ public class LabToolsTests
         return script;
     }
 
-    internal static T Add<T>(string name) where T : MonoBehaviour
+    // The lab's tool bar as its scene holds it, inactive, with the size and name texts its start reads.
+    internal static _CanvasMain_S ToolBar()
+    {
+        var bar = Add<_CanvasMain_S>("CanvasMain");
+        bar.gmeTextS = new GameObject("TextS"); bar.gmeTextS.AddComponent<Text>().text = "1024";
+        bar.gmeTextFN = new GameObject("TextFN"); bar.gmeTextFN.AddComponent<Text>().text = "lab.dll";
+        return Wire(bar);
+    }
+
+    static T Add<T>(string name) where T : MonoBehaviour
     {
         var gme = new GameObject(name);
         gme.AddComponent<RectTransform>();
@@ -67,14 +76,11 @@ public class LabToolsTests
         Lab();
         string vessel = Vessel().name;
         new GameObject("_CameraMain_").AddComponent<CameraMain_S>();
-        var bar = Add<_CanvasMain_S>("CanvasMain");
+        _CanvasMain_S bar = ToolBar();
         foreach (string n in new[] { "CameraLock", "CameraLockUnlocked", "CameraLockLocked", "CIFQJ" })
         {
             var b = new GameObject(n); b.transform.SetParent(bar.transform); b.AddComponent<Image>().sprite = new Sprite { name = n }; b.AddComponent<Button>();
         }
-        bar.gmeTextS = new GameObject("TextS"); bar.gmeTextS.AddComponent<Text>().text = "1024";
-        bar.gmeTextFN = new GameObject("TextFN"); bar.gmeTextFN.AddComponent<Text>().text = "lab.dll";
-        Wire(bar);
         bar.gameObject.SetActive(true);
         FrameLoop.Step();
         Assert.Equal("___RuntimeObj___", bar.name);
