@@ -123,22 +123,26 @@ public class ApparatusARTests
 
         // The VR view picked from the tool bar; a left click on the funnel shows its valve panel.
         bar.SetShowModel_VR();
-        Input.mousePosition = cam.GetComponent<Camera>().WorldToScreenPoint(root.transform.position);
-        Input.SetMouseButton(0, true);
-        FrameLoop.Step();
-        Input.SetMouseButton(0, false);
-        FrameLoop.Step();
-        Assert.True(faMen.activeSelf);
+        try
+        {
+            Input.mousePosition = cam.GetComponent<Camera>().WorldToScreenPoint(root.transform.position);
+            Input.SetMouseButton(0, true);
+            FrameLoop.Step();
+            Input.SetMouseButton(0, false);
+            FrameLoop.Step();
+            Assert.True(faMen.activeSelf);
 
-        // The slider drawn full open turns the tap; stoppered, the funnel holds its water.
-        slider.value = 1f;
-        Assert.Equal(1f, Lab3D.FindLabObjectByGameObject(root).fSwitch2);
-        FrameLoop.RunSeconds(0.5f);
-        Assert.Equal(20f, c.all_yeti_tiji, 3);
-        root.transform.Find("4_FenYeLouDou").localPosition = new Vector3(0f, 0.05f, 0f); // the stopper lifted out, as the VR hand lifts it
-        FrameLoop.RunSeconds(0.5f);
-        Assert.InRange(20f - c.all_yeti_tiji, 4f, 6f);   // 10 ml a second, full open
-        Assert.Equal(20f - c.all_yeti_tiji, beaker.all_yeti_tiji, 2);
+            // The slider drawn full open turns the tap; stoppered, the funnel holds its water.
+            slider.value = 1f;
+            Assert.Equal(1f, Lab3D.FindLabObjectByGameObject(root).fSwitch2);
+            FrameLoop.RunSeconds(0.5f);
+            Assert.Equal(20f, c.all_yeti_tiji, 3);
+            root.transform.Find("4_FenYeLouDou").localPosition = new Vector3(0f, 0.05f, 0f); // the stopper lifted out, as the VR hand lifts it
+            FrameLoop.RunSeconds(0.5f);
+            Assert.InRange(20f - c.all_yeti_tiji, 4f, 6f);   // 10 ml a second, full open
+            Assert.Equal(20f - c.all_yeti_tiji, beaker.all_yeti_tiji, 2);
+        }
+        finally { CameraMain_S.IsVR = false; } // a static: the next test's lab starts in the normal view
     }
 
     [Fact]

@@ -168,7 +168,6 @@ public class LabFrameworkTests
         var main = cam.AddComponent<CameraMain_S>();
         main.isFirstUpdate = true;
         main.gmePanelPopMenu = panel;
-        CameraMain_S.IsVR = false; // the normal view a lab starts in, whatever view an earlier test left
         Input.mousePosition = new Vector3(960f, 540f, 0f);
         FrameLoop.Run(90);
         return main;
