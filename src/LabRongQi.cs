@@ -128,11 +128,11 @@ public partial class LabRongQi : MonoBehaviour
     public float psChenDianTypeAXPianYi;
     public float psChenDianTypeBXPianYi;//颗粒类的气泡需要左右一点点的偏移，让效果更一些
 
-    private int[] psReducePSCountA;
-    private Color[] psReducePSColorA;
+    private int[] psReducePSCountA = new int[300];
+    private Color[] psReducePSColorA = new Color[300];
 
-    private int[] psReducePSCountB;
-    private Color[] psReducePSColorB;
+    private int[] psReducePSCountB = new int[300];
+    private Color[] psReducePSColorB = new Color[300];
 
     private int emitCountChenDianA;//足够发射的颗粒数量
     private int reduceCountChenDianA;//需要减少的颗粒数量

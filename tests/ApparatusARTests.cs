@@ -80,6 +80,26 @@ public class ApparatusARTests
         Assert.Equal(held - c.all_yeti_tiji, beaker.all_yeti_tiji, 2);
         FrameLoop.RunSeconds(2f);
         Assert.Equal(0f, c.all_yeti_tiji, 3);
+
+        // Water with silver iodide precipitated in it (from silver nitrate and potassium iodide) runs
+        // into the beaker, its precipitate last; filled past its 55 ml it keeps no more and runs on.
+        int thrown = 0;
+        Application.LogCallback count = (text, stack, type) => { if (type == LogType.Exception) thrown++; };
+        Application.logMessageReceived += count;
+        c.AddYP_By_ml(ChemCommon.yp_shui.symbol, 10f);
+        c.AddYP(Tag("AgNO3", "aq"), 0.0002f);
+        c.AddYP(Tag("KI", "aq"), 0.0002f);
+        FrameLoop.RunSeconds(1.5f);
+        float silverIodide = Mol(beaker, "AgI");
+        c.AddYP_By_ml(ChemCommon.yp_shui.symbol, 100f);
+        FrameLoop.Step();
+        held = c.all_yeti_tiji;
+        FrameLoop.RunSeconds(0.5f);
+        Application.logMessageReceived -= count;
+        Assert.Equal(0, thrown);
+        Assert.Equal(0.0002f, silverIodide, 6);
+        Assert.True(held <= 55f);
+        Assert.InRange(held - c.all_yeti_tiji, 4f, 6f);
     }
 
     [Fact]
