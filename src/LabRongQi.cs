@@ -200,7 +200,7 @@ public partial class LabRongQi : MonoBehaviour
     public float yBottomQD;//试管架上，试管的最低点的高度
     public float maxHeightQD;//最大高度：试管的高度
 
-    public float speedXiShuQD;//吸收倾倒的速度
+    public float speedXiShuQD = 1f;//吸收倾倒的速度
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public void CreatInitMesh(bool isAroud, bool isTop, bool isBottom)

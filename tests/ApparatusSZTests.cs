@@ -122,7 +122,8 @@ public class ApparatusSZTests
 
     // chm_gao_024 as its scene holds it (camera, tip panel, restart button, two tubes with their "Liquid3D"): its Start
     // fills the second tube with 10 ml of water and gives it its pour speed, 3 ml a second. Poured from its menu over a
-    // beaker, the tube tilts and the beaker takes what the tube loses.
+    // beaker, the tube tilts and the beaker takes what the tube loses. With no controller (the lab built from the
+    // equipment box), a tube holding 12 ml of water pours at the speed it starts with, 1 ml a second.
     [Fact]
     public void TubePouredFromItsMenuOverABeakerFillsIt()
     {
@@ -141,6 +142,19 @@ public class ApparatusSZTests
         GameObject beaker = LayShaoBei(new Vector3(0f, 0.05f, 0f));
         beaker.SetActive(true);
         scene.SetActive(true);
+        Pours(tube, beaker, 3f);
+
+        ApparatusARTests.Bench();
+        tube = LayShiGuan("ShiGuan_20ml");
+        beaker = LayShaoBei(new Vector3(0f, 0.05f, 0f));
+        beaker.SetActive(true);
+        ((LabObjectChem)Lab3D.FindLabObjectByGameObject(tube)).chemContainer.AddYP_By_ml(ChemCommon.yp_shui.symbol, 12f);
+        Pours(tube, beaker, 1f);
+    }
+
+    // The tube, poured from its menu over the beaker, tilts and gives it what it loses in a second, about so many ml.
+    static void Pours(GameObject tube, GameObject beaker, float mlPerSecond)
+    {
         FrameLoop.RunSeconds(0.5f);
         ChemContainer from = ((LabObjectChem)Lab3D.FindLabObjectByGameObject(tube)).chemContainer;
         ChemContainer to = ((LabObjectChem)Lab3D.FindLabObjectByGameObject(beaker)).chemContainer;
@@ -149,7 +163,7 @@ public class ApparatusSZTests
 
         PressMenu<PMBTalmeRel_S>(tube);
         FrameLoop.RunSeconds(1f);
-        Assert.InRange(held - from.all_yeti_tiji, 2.5f, 3.5f);
+        Assert.InRange(held - from.all_yeti_tiji, mlPerSecond - 0.5f, mlPerSecond + 0.5f);
         Assert.Equal(held - from.all_yeti_tiji, to.all_yeti_tiji, 3);
         Assert.True(tube.transform.eulerAngles.z > 45f);
     }
