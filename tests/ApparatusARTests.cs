@@ -67,7 +67,7 @@ public class ApparatusARTests
         c.AddYP(Tag("Zn", "s"), 0.01f);
         c.AddYP(Tag("HCl", "aq"), 0.02f);
         FrameLoop.RunSeconds(1f);
-        Assert.InRange(Mol(c, Tag("H2", "g")), 0.0005f, 0.0012f);   // 0.001 mol/s at room temperature
+        Assert.InRange(Mol(c, "H2"), 0.0005f, 0.0012f);   // 0.001 mol/s at room temperature
 
         // Set over a beaker, the funnel runs out through its stem into it, at 10 ml a second.
         funnel.transform.position = new Vector3(0f, 0.2f, 0f);
@@ -162,13 +162,13 @@ public class ApparatusARTests
         FrameLoop.RunSeconds(1f);
         Application.logMessageReceived -= count;
         Assert.Equal(0, thrown); // water in the jar: its steps and the dissolving step read its unmarked symbol
-        Assert.InRange(Mol(c, Tag("H2", "g")), 0.0005f, 0.0012f);
+        Assert.InRange(Mol(c, "H2"), 0.0005f, 0.0012f);
 
         // The glass plate slid off the mouth, then the jar turned upside down from its menu.
         jar.transform.Find("gmeCubeBoLiPian").localPosition = new Vector3(0.05f, 0f, 0f);
         ApparatusSZTests.PressMenu<PMBDaoZhi_S>(jar.gameObject);
         FrameLoop.Step();
-        Assert.Equal(0f, Mol(c, Tag("H2", "g")));
+        Assert.Equal(0f, Mol(c, "H2"));
         Assert.Equal(0f, Mol(c, Tag("HCl", "aq")));
         Assert.True(Mol(c, Tag("Zn", "s")) > 0.008f);
     }

@@ -10,9 +10,10 @@ public class ChemistryTests
 {
     // Symbols as the shipped tables write them: sign, then the tag between the kernel's two brackets.
     static string Tag(string sign, string tag) { return sign + StringDecryptor.Decrypt(25760) + tag + StringDecryptor.Decrypt(29126); }
-    static readonly string HCl = Tag("HCl", "aq"), Zn = Tag("Zn", "s"), ZnCl2 = Tag("ZnCl2", "aq"), H2 = Tag("H2", "g"), NaCl = Tag("NaCl", "s");
+    static readonly string HCl = Tag("HCl", "aq"), Zn = Tag("Zn", "s"), ZnCl2 = Tag("ZnCl2", "aq"), NaCl = Tag("NaCl", "s");
     static readonly string BaCl2 = Tag("BaCl2", "aq"), Na2SO4 = Tag("Na2SO4", "aq"), BaSO4 = Tag("BaSO4", "s"), NaClAq = Tag("NaCl", "aq");
     static readonly string Na = Tag("Na+", "aq"), Cl = Tag("Cl-", "aq"), NaOH = Tag("NaOH", "aq");
+    static readonly string H2 = "H2"; // the gas given off, written plain as the tube's gas cloud waits for it
 
     static RunChemLab_S Lab()
     {
@@ -82,13 +83,18 @@ public class ChemistryTests
         b.AddYP(BaCl2, 0.01f);
         b.AddYP(Na2SO4, 0.01f);
 
-        FrameLoop.RunSeconds(2f);
+        FrameLoop.RunSeconds(1f);
+        float pa = c.fPa;
+        FrameLoop.RunSeconds(1f);
 
         float x = 0.01f - Mol(c, Zn);
         Assert.InRange(x, 0.0015f, 0.0022f);                // fSpeed 0.001 mol/s for about 2 s
         Assert.Equal(0.05f - 2f * x, Mol(c, HCl), 5);     // Zn + 2HCl = ZnCl2 + H2
         Assert.Equal(x, Mol(c, ZnCl2), 5);
         Assert.Equal(x, Mol(c, H2), 5);
+        Assert.Equal(x, c.all_qiti_mol, 5);                 // the tube's gas, its pressure rising with it
+        Assert.InRange(pa, 1f, c.fPa - 1f);
+        Assert.True(c.labObj.gmeObj.transform.Find("psParticleSteam").GetComponent<ParticleSystem>().isPlaying); // the tube's gas cloud
         Assert.Equal("Zn + 2HCl = ZnCl2 + H2↑", Assert.Single(c.fcs).name);
         float y = Mol(b, BaSO4);                           // BaCl2 + Na2SO4 = BaSO4↓ + 2NaCl, settling as a precipitate
         Assert.InRange(y, 0.0015f, 0.0022f);

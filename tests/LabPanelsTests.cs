@@ -152,7 +152,7 @@ public class LabPanelsTests
         var names = new System.Collections.Generic.List<string>();
         foreach (Transform row in content.transform) names.Add(row.name);
         Assert.Equal(new System.Collections.Generic.HashSet<string>(names).Count, names.Count);
-        Assert.Contains(Sym("H2", "g"), names); // made by the reaction
+        Assert.Contains("H2", names); // made by the reaction, written plain
         Assert.Equal(Sym("ZnCl2", "aq"), content.transform.GetChild(0).name);
         Assert.Equal("氯化锌", content.transform.GetChild(0).Find("RowTextMingCheng").GetComponent<Text>().text);
         Assert.Equal("HCl", content.transform.GetChild(1).Find("RowTextHuaXueShi").GetComponent<Text>().text);
