@@ -74,7 +74,7 @@ public class ApparatusSZTests
         for (int i = 0; i < 10; i++) new GameObject("SolidMeshKeLi" + i).transform.SetParent(beaker.transform, false);
         foreach (Transform child in beaker.transform)
         {
-            if (child.name.StartsWith("PS") || child.name == "Steam") child.gameObject.AddComponent<ParticleSystem>();
+            if (child.name.StartsWith("PS") || child.name == "Steam") { child.gameObject.AddComponent<ParticleSystem>(); child.gameObject.AddComponent<ParticleSystemRenderer>(); }
             else if (child.name.Contains("Mesh")) child.gameObject.AddComponent<MeshFilter>();
             if (child.name.Contains("Mesh") || child.name == "Body") child.gameObject.AddComponent<MeshRenderer>();
         }
