@@ -70,24 +70,59 @@ public class Gao040069Tests
         return tiShi;
     }
 
-    // chm_gao_061 (sodium sulfate in two tubes): its step panel shows step 2 only once sodium sulfate
-    // has reached the first tube, not at the start.
+    // chm_gao_061 (sodium sulfate in two tubes): the reagent bottle's dropper, filled by the scene and squeezed over
+    // the first tube, drips into it; the step panel shows step 2 only once sodium sulfate has reached that tube.
     [Fact]
     public void Experiment061ShowsStep2OnlyOnceTheSaltReachesTheFirstTube()
     {
         ApparatusARTests.Bench();
         new GameObject("2Camera").AddComponent<Camera>();
+        new GameObject("Canvas_PanelAll_UI", typeof(RectTransform), typeof(Canvas));
         _MessageTiShi_S tiShi = StepPanel(out GameObject button);
         LabObjectChem t1 = Tube("ShiGuan_20ml"), t2 = Tube("ShiGuan_20ml");
         foreach (var t in new[] { t1, t2 }) Kid<ParticleSystem>("粉末A", t.gmeObj.transform);   // each tube's powder effect
+        var mouth = new GameObject("TC_Dao") { layer = LayerMask.NameToLayer("TC_Dao") };   // the first tube's box that a dropper casts down for
+        mouth.transform.SetParent(t1.gmeObj.transform, false);
+        BoxCollider box = mouth.AddComponent<BoxCollider>();
+        box.center = new Vector3(0f, 0.075f, 0f);
+        box.size = new Vector3(0.02f, 0.15f, 0.02f);
 
+        // The reagent bottle's dropper as its prefab holds it, with its pick box, above the first tube: the strip
+        // with the squeeze clip's Animator and the rubber bulb, the link point and its meshes.
+        var dropper = new GameObject("ChemObj2_DiGuan") { tag = "Key_Player" };
+        dropper.SetActive(false);
+        dropper.transform.position = t1.gmeObj.transform.position + new Vector3(0f, 0.2f, 0f);
+        dropper.AddComponent<BoxCollider>().size = new Vector3(0.02f, 0.08f, 0.02f);
+        var strip = new GameObject("Mesh_ShiTiao_HorLying", typeof(Animator));
+        strip.transform.SetParent(dropper.transform, false);
+        new GameObject("Mesh_JiaoTou", typeof(SkinnedMeshRenderer)).transform.SetParent(strip.transform, false);
+        ApparatusARTests.Lay<_ShiJiPingDiGuan_S>(dropper, Vector3.one, "Mesh_KeLi_", new[] { "LinktoCenter", "LiquidMesh", "GasMesh", "SolidMesh", "Mesh_FenMo" });
+        Lab3D.UpdatePlayerAndPlayerControl();
+
+        Camera main = LabFrameworkTests.LabCamera().GetComponent<Camera>();
         var s = new GameObject("chm_gao_061").AddComponent<chm_gao_061_S>();
-        s.gmeShiGuan = t1.gmeObj; s.gmeShiGuan2 = t2.gmeObj; s.buttonCXSY = button;
+        s.gmeShiGuan = t1.gmeObj; s.gmeShiGuan2 = t2.gmeObj; s.gmeShiJiPingDiGuan = dropper; s.buttonCXSY = button;
         FrameLoop.RunSeconds(1f);
         Assert.Equal("step2", tiShi.buZhou.text);   // the start's step (each table entry holds its key)
 
-        // The drops of sodium sulfate solution from the scene's dropper reach the first tube.
-        t1.chemContainer.AddYP_By_ml("H2O", 0.1f);
+        // Clicked and held, the dropper is picked and its strip goes on the held tool's layer, as the pick would put it
+        // there if its hidden layer name (str#2812) could be read; held, it drips every half second, and once on release.
+        Input.mousePosition = main.WorldToScreenPoint(dropper.transform.position);
+        Input.SetMouseButton(0, true);
+        FrameLoop.Step();
+        strip.layer = LayerMask.NameToLayer("TC_MuDaoShui");
+        FrameLoop.RunSeconds(1.25f);
+        Input.SetMouseButton(0, false);
+        FrameLoop.Run(2);
+        _ShuiDi_S[] drops = Object.FindObjectsOfType<_ShuiDi_S>();
+        Assert.Equal(3, drops.Length);
+        float held = t1.chemContainer.all_yeti_tiji;
+        foreach (_ShuiDi_S drop in drops) drop.transform.position += Vector3.down * 0.2f;   // the engine's gravity: they fall into the tube
+        FrameLoop.Step();
+        Assert.Empty(Object.FindObjectsOfType<_ShuiDi_S>());
+        Assert.Equal(held + 3 * 0.05f, t1.chemContainer.all_yeti_tiji, 4);
+
+        // The drops carry the solution's liquids only, and the chemistry data holds Na2SO4 as a solid: the salt is added.
         t1.chemContainer.AddYP("Na2SO4", 0.0002f);
         FrameLoop.Step();
         Assert.Equal("step2_tip", tiShi.buZhou.text);
