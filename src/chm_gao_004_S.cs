@@ -154,7 +154,6 @@ public partial class chm_gao_004_S : MonoBehaviour
 		}
 
 		Lab3D.mouseState = 0;
-		buttonYH.SetActive(false);
 
 		strHint1 = Lab3D.languagesDic["Hint1"];
 		strHint2 = Lab3D.languagesDic["Hint2"];
@@ -167,6 +166,7 @@ public partial class chm_gao_004_S : MonoBehaviour
 
 		buttonCXSY.GetComponentInChildren<Text>().text = Lab3D.languagesDic["Again"];
 		buttonYH.GetComponentInChildren<Text>().text = Lab3D.languagesDic["Again2"];
+		buttonYH.SetActive(false);
 
 		_MessageTiShi_S._instance.ShowMessage(strStep1, strBuZhou1);
 	}

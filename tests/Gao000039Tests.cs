@@ -152,4 +152,34 @@ public class Gao000039Tests
         FrameLoop.RunSeconds(1f);
         Assert.Equal(co2, Mol(tube.chemContainer, "YL_CO2"));
     }
+
+    // chm_gao_004 (iodine drawn out of its water by a separating funnel): its start captions the restart and shake
+    // buttons, hides the shake button and shows the first step. Laid out: what Start reads (the camera, the tip panel,
+    // the two buttons with their captions); the apparatus, which Start only looks for among the lab's objects and
+    // which its Update reads, are not, so only Start's exceptions are counted.
+    [Fact]
+    public void Experiment004StartsAndShowsItsFirstStep()
+    {
+        ApparatusARTests.Bench();
+        new GameObject("CameraTongYong_s1").AddComponent<Camera>();
+        _MessageTiShi_S tiShi = Gao070136Tests.TipsPanel();
+        var ctrlObj = new GameObject("chm_gao_004");
+        ctrlObj.SetActive(false);
+        var ctrl = ctrlObj.AddComponent<chm_gao_004_S>();
+        ctrl.buttonCXSY = UI<RectTransform>("buttonCXSY", null).gameObject;
+        UI<Text>("Text", ctrl.buttonCXSY.transform);
+        ctrl.buttonYH = UI<RectTransform>("buttonYH", null).gameObject;
+        Text shake = UI<Text>("Text", ctrl.buttonYH.transform);
+        int thrown = 0;
+        Application.LogCallback count = (text, stack, type) => { if (type == LogType.Exception && text.Contains("chm_gao_004_S.Start")) thrown++; };
+        Application.logMessageReceived += count;
+        ctrlObj.SetActive(true);
+        FrameLoop.Step();
+        Application.logMessageReceived -= count;
+        Assert.Equal(0, thrown);
+        Assert.Equal("Again2", shake.text);
+        Assert.False(ctrl.buttonYH.activeSelf);
+        Assert.Equal("Begin1", tiShi.buZhou.text);   // the first step (each caption holds its own key)
+        Assert.Equal("BuZhou1unit4_4_4", tiShi.message_SV.text);
+    }
 }
