@@ -121,9 +121,7 @@ public class Gao040069Tests
         FrameLoop.Step();
         Assert.Empty(Object.FindObjectsOfType<_ShuiDi_S>());
         Assert.Equal(held + 3 * 0.05f, t1.chemContainer.all_yeti_tiji, 4);
-
-        // The drops carry the solution's liquids only, and the chemistry data holds Na2SO4 as a solid: the salt is added.
-        t1.chemContainer.AddYP("Na2SO4", 0.0002f);
+        Assert.True(t1.chemContainer.GetYPIndex("Na2SO4") != -1);   // the drops carry the salt with them
         FrameLoop.Step();
         Assert.Equal("step2_tip", tiShi.buZhou.text);
     }

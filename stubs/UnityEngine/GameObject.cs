@@ -112,7 +112,9 @@ namespace UnityEngine
             if (destroyed) return;
             foreach (Transform child in transformValue.children.ToArray()) child.gameObject.DestroyNow();
             bool wasActive = activeInHierarchy;
-            foreach (Component c in components.ToArray()) c.DestroyComponent(wasActive);
+            Component[] all = components.ToArray();
+            foreach (Component c in all) if (c is Behaviour) c.DestroyComponent(wasActive);   // scripts' OnDestroy still finds the rest, as in Unity
+            foreach (Component c in all) c.DestroyComponent(wasActive);
             destroyed = true;
             transformValue.SetParentRaw(null);
             live.Remove(this);
