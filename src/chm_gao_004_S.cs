@@ -57,7 +57,7 @@ public partial class chm_gao_004_S : MonoBehaviour
 	public GameObject rotateAround;
 	private bool isYaoHuang;
 	private int isZheng;
-	private int num;
+	private int num = -1;
 
 	void Awake()
 	{

@@ -153,33 +153,62 @@ public class Gao000039Tests
         Assert.Equal(co2, Mol(tube.chemContainer, "YL_CO2"));
     }
 
-    // chm_gao_004 (iodine drawn out of its water by a separating funnel): its start captions the restart and shake
-    // buttons, hides the shake button and shows the first step. Laid out: what Start reads (the camera, the tip panel,
-    // the two buttons with their captions); the apparatus, which Start only looks for among the lab's objects and
-    // which its Update reads, are not, so only Start's exceptions are counted.
+    // chm_gao_004 (iodine drawn out of its water by a separating funnel) laid out as its scene holds it: the camera, the
+    // tip panel, the restart and shake buttons (the shake button's click calls YaoHuang), the point the funnel turns about
+    // and the apparatus that Start finds among the lab's objects and Update reads, each as its prefab holds it: the
+    // separating funnel (with its valve canvas and "YaoPin_Net", the liquid mesh that the shake moves away), two reagent
+    // bottles, two beakers with a layer beaker over each and the layer vessel (each with its layer mesh "YaoPin_Net"), and
+    // the iron stand. Start captions and hides the shake button and shows the first step, and the lab runs with no
+    // exception. The bottles poured into the stoppered funnel part into layers and show the shake button, whose press
+    // tilts the funnel about that point, still with no exception.
     [Fact]
     public void Experiment004StartsAndShowsItsFirstStep()
     {
         ApparatusARTests.Bench();
         new GameObject("CameraTongYong_s1").AddComponent<Camera>();
         _MessageTiShi_S tiShi = Gao070136Tests.TipsPanel();
-        var ctrlObj = new GameObject("chm_gao_004");
-        ctrlObj.SetActive(false);
+        GameObject Net(GameObject apparatus) { new GameObject("YaoPin_Net", typeof(MeshFilter), typeof(MeshRenderer)).transform.SetParent(apparatus.transform, false); return apparatus; }
+        ChemContainer Chem(GameObject apparatus) => ((LabObjectChem)Lab3D.FindLabObjectByGameObject(apparatus)).chemContainer;
+        var funnel = new GameObject("FenYeLouDou"); funnel.SetActive(false);
+        Transform valves = new GameObject("FaMenCanvas", typeof(Canvas), typeof(GraphicRaycaster), typeof(WorldCanvasRaycast)).transform; valves.SetParent(funnel.transform, false);
+        new GameObject("$Utensil_fanmen", typeof(RectTransform)).transform.SetParent(valves, false);
+        ApparatusARTests.Lay<_FenYeLouDou_S>(Net(funnel), Vector3.one, "$FenYeLouDou_yanghuatledi keli", new[] { "3_FenYeLouDou", "4_FenYeLouDou", "$FenYeLouDou_yeti monjin kuah$janhz",
+            "$标记点$jalkz", "$FenYeLouDou_yeti 3 stige", "$FenYeLouDou_quqi stige", "$FenYeLouDou_yanghuatledi", "$FenYeLouDou_yanghuatledi fenmo", "gmeShapeKaiGuan" },
+            "PSQiPaoTypeA", "PSQiPaoTypeB", "PSChenDianTypeA", "PSChenDianTypeB", "psQiPaoTypeC1");
+        GameObject Bottle() => ApparatusARTests.Lay<_ShiJiPing_S>("实验器材_试剂瓶125mL", new Vector3(1.3f, 1.3f, 1.3f), "固体20*9*4_粉末Mesh_可粒", new[] { "实验20*9*4_瓶身", "试剂瓶连接中心点",
+            "液体20*9*4_液体Mesh", "气体20*9*4_气体Mesh", "固体20*9*4_粉末Mesh", "固体20*9*4_粉末Mesh_粉末Mesh" }, "实验20*9*4_气泡_站位粉末", "实验20*9*4_气泡_上浮水", "实验20*9*4_沉淀_粉末沉淀", "实验20*9*4_沉淀_沉淀_液体混合").gameObject;
+        GameObject Beaker() => ApparatusARTests.Lay<chm_gao_004_ShaoBei>("chem_gao_0.100_A_ShaoBei_0.5L(Fixed)", new Vector3(0.513f, 0.513f, 0.513f), "Meshy_rongqi_QD", new[] { "Bottle",
+            "PointPosition_Infor", "Text3D", "Bottle_Water", "Meshy_qi", "Meshy_fen", "Meshy_rongqi_fen" }, "PS_Qipao_Filter", "PS_Qipao", "PS_Chendian1", "PS_Chendian2", "psParticleSteam").gameObject;
+        var ctrlObj = new GameObject("chm_gao_004"); ctrlObj.SetActive(false);
         var ctrl = ctrlObj.AddComponent<chm_gao_004_S>();
-        ctrl.buttonCXSY = UI<RectTransform>("buttonCXSY", null).gameObject;
-        UI<Text>("Text", ctrl.buttonCXSY.transform);
-        ctrl.buttonYH = UI<RectTransform>("buttonYH", null).gameObject;
-        Text shake = UI<Text>("Text", ctrl.buttonYH.transform);
+        ctrl.gmeFenYeLD = funnel; ctrl.gmeXikouPing_1 = Bottle(); ctrl.gmeXikouPing_2 = Bottle(); ctrl.gmeTieJiaTai = ApparatusSZTests.LayTieJiaTai();
+        ctrl.gmeShaoBei = Beaker(); ctrl.gmeShaoBeiFC = Net(Beaker()); ctrl.gmeShaoBei2 = Beaker(); ctrl.gmeShaoBeiFC2 = Net(Beaker());
+        ctrl.gmeFenCeng = Net(ApparatusARTests.Lay<chm_gao_004_FenCeng>("FenCeng", Vector3.one, "_ChengDaoLiuJiShuiPenWuGao__1__", new[] { "meshChemDaoLiuJiShuiPenWuGao__DiWei__",
+            "meshChemDaoLiuJiShuiPenWuGao__ShuangSe__", "meshChem64mm__500ml__", "meshChemDaoLiuJiShuiPenWuGao__GaoBiao__" }, "pjPfp_QiPao", "pjPfp_QiPao_02", "pjPfp_ChenDian", "pjPfp_ChenDian_02", "psQiPaoTypeC1").gameObject);
+        ctrl.rotateAround = new GameObject("rotateAround");
+        ctrl.buttonCXSY = UI<Text>("Text", UI<RectTransform>("buttonCXSY", null).transform).transform.parent.gameObject;
+        Text shake = UI<Text>("Text", UI<Button>("buttonYH", null).transform);
+        ctrl.buttonYH = shake.transform.parent.gameObject;
+        ctrl.buttonYH.GetComponent<Button>().onClick.AddListener(ctrl.YaoHuang);
         int thrown = 0;
-        Application.LogCallback count = (text, stack, type) => { if (type == LogType.Exception && text.Contains("chm_gao_004_S.Start")) thrown++; };
+        Application.LogCallback count = (text, stack, type) => { if (type == LogType.Exception) thrown++; };
         Application.logMessageReceived += count;
         ctrlObj.SetActive(true);
-        FrameLoop.Step();
-        Application.logMessageReceived -= count;
+        FrameLoop.RunSeconds(1f);
         Assert.Equal(0, thrown);
         Assert.Equal("Again2", shake.text);
         Assert.False(ctrl.buttonYH.activeSelf);
         Assert.Equal("Begin1", tiShi.buZhou.text);   // the first step (each caption holds its own key)
         Assert.Equal("BuZhou1unit4_4_4", tiShi.message_SV.text);
+        foreach (GameObject bottle in new[] { ctrl.gmeXikouPing_1, ctrl.gmeXikouPing_2 }) LabRongQi.SendYaoPin(YanWuManage.inst.YP_CHEMICAL, Chem(bottle), Chem(funnel), 10f);
+        FrameLoop.Step();
+        Assert.True(ctrl.buttonYH.activeSelf);
+        Assert.Equal("Begin2", tiShi.buZhou.text);
+        ctrl.buttonYH.GetComponent<Button>().onClick.Invoke();
+        FrameLoop.RunSeconds(0.5f);   // the funnel tilts at 180 degrees a second
+        Application.logMessageReceived -= count;
+        Assert.Equal(0, thrown);
+        Assert.Equal("Begin3", tiShi.buZhou.text);
+        Assert.InRange(funnel.transform.eulerAngles.z, 60f, 135f);
     }
 }
