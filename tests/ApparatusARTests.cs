@@ -37,6 +37,14 @@ public class ApparatusARTests
         return script;
     }
 
+    // The separating funnel as its prefab holds it, on a root already holding its valve canvas.
+    internal static _FenYeLouDou_S LayFenYeLouDou(GameObject root)
+    {
+        return Lay<_FenYeLouDou_S>(root, Vector3.one, "$FenYeLouDou_yanghuatledi keli", new[] { "3_FenYeLouDou", "4_FenYeLouDou", "$FenYeLouDou_yeti monjin kuah$janhz", "$标记点$jalkz",
+            "$FenYeLouDou_yeti 3 stige", "$FenYeLouDou_quqi stige", "$FenYeLouDou_yanghuatledi", "$FenYeLouDou_yanghuatledi fenmo", "gmeShapeKaiGuan" },
+            "PSQiPaoTypeA", "PSQiPaoTypeB", "PSChenDianTypeA", "PSChenDianTypeB", "psQiPaoTypeC1");
+    }
+
     // The lab as a lab scene holds it: a bench, RunChemLab_S, whose first frame starts the kernel.
     internal static RunChemLab_S Bench()
     {
@@ -52,7 +60,7 @@ public class ApparatusARTests
     }
     static string Tag(string sign, string tag) { return sign + StringDecryptor.Decrypt(25760) + tag + StringDecryptor.Decrypt(29126); }
     static float Mol(ChemContainer c, string symbol) { int i = c.GetYPIndex(symbol); return i < 0 ? 0f : c.yp_mol[i]; }
-    static ChemContainer Contents(Component apparatus) { return ((LabObjectChem)Lab3D.FindLabObjectByGameObject(apparatus.gameObject)).chemContainer; }
+    internal static ChemContainer Contents(Component apparatus) { return ((LabObjectChem)Lab3D.FindLabObjectByGameObject(apparatus.gameObject)).chemContainer; }
 
     [Fact]
     public void FunnelRegistersAndZincInItsAcidGivesHydrogen()
@@ -130,9 +138,7 @@ public class ApparatusARTests
         LabToolsTests.Wire(valve);   // its two texts
         Slider slider = valve.gmeSlider.GetComponent<Slider>();
         slider.onValueChanged.AddListener(v => valve.OnSliderValueChange());
-        var funnel = Lay<_FenYeLouDou_S>(root, Vector3.one, "$FenYeLouDou_yanghuatledi keli", new[] { "3_FenYeLouDou", "4_FenYeLouDou", "$FenYeLouDou_yeti monjin kuah$janhz", "$标记点$jalkz",
-            "$FenYeLouDou_yeti 3 stige", "$FenYeLouDou_quqi stige", "$FenYeLouDou_yanghuatledi", "$FenYeLouDou_yanghuatledi fenmo", "gmeShapeKaiGuan" },
-            "PSQiPaoTypeA", "PSQiPaoTypeB", "PSChenDianTypeA", "PSChenDianTypeB", "psQiPaoTypeC1");
+        var funnel = LayFenYeLouDou(root);
         root.tag = "Key_Player";
         GameObject shaoBei = ApparatusSZTests.LayShaoBei(new Vector3(0f, 0.05f, 0f));
         shaoBei.SetActive(true);

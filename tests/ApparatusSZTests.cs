@@ -148,7 +148,7 @@ public class ApparatusSZTests
         tube = LayShiGuan("ShiGuan_20ml");
         beaker = LayShaoBei(new Vector3(0f, 0.05f, 0f));
         beaker.SetActive(true);
-        ((LabObjectChem)Lab3D.FindLabObjectByGameObject(tube)).chemContainer.AddYP_By_ml(ChemCommon.yp_shui.symbol, 12f);
+        ApparatusARTests.Contents(tube.transform).AddYP_By_ml(ChemCommon.yp_shui.symbol, 12f);
         Pours(tube, beaker, 1f);
     }
 
@@ -156,8 +156,7 @@ public class ApparatusSZTests
     static void Pours(GameObject tube, GameObject beaker, float mlPerSecond)
     {
         FrameLoop.RunSeconds(0.5f);
-        ChemContainer from = ((LabObjectChem)Lab3D.FindLabObjectByGameObject(tube)).chemContainer;
-        ChemContainer to = ((LabObjectChem)Lab3D.FindLabObjectByGameObject(beaker)).chemContainer;
+        ChemContainer from = ApparatusARTests.Contents(tube.transform), to = ApparatusARTests.Contents(beaker.transform);
         float held = from.all_yeti_tiji;
         Assert.Equal(0f, to.all_yeti_tiji);
 

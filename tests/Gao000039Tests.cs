@@ -168,15 +168,11 @@ public class Gao000039Tests
         new GameObject("CameraTongYong_s1").AddComponent<Camera>();
         _MessageTiShi_S tiShi = Gao070136Tests.TipsPanel();
         GameObject Net(GameObject apparatus) { new GameObject("YaoPin_Net", typeof(MeshFilter), typeof(MeshRenderer)).transform.SetParent(apparatus.transform, false); return apparatus; }
-        ChemContainer Chem(GameObject apparatus) => ((LabObjectChem)Lab3D.FindLabObjectByGameObject(apparatus)).chemContainer;
         var funnel = new GameObject("FenYeLouDou"); funnel.SetActive(false);
         Transform valves = new GameObject("FaMenCanvas", typeof(Canvas), typeof(GraphicRaycaster), typeof(WorldCanvasRaycast)).transform; valves.SetParent(funnel.transform, false);
         new GameObject("$Utensil_fanmen", typeof(RectTransform)).transform.SetParent(valves, false);
-        ApparatusARTests.Lay<_FenYeLouDou_S>(Net(funnel), Vector3.one, "$FenYeLouDou_yanghuatledi keli", new[] { "3_FenYeLouDou", "4_FenYeLouDou", "$FenYeLouDou_yeti monjin kuah$janhz",
-            "$标记点$jalkz", "$FenYeLouDou_yeti 3 stige", "$FenYeLouDou_quqi stige", "$FenYeLouDou_yanghuatledi", "$FenYeLouDou_yanghuatledi fenmo", "gmeShapeKaiGuan" },
-            "PSQiPaoTypeA", "PSQiPaoTypeB", "PSChenDianTypeA", "PSChenDianTypeB", "psQiPaoTypeC1");
-        GameObject Bottle() => ApparatusARTests.Lay<_ShiJiPing_S>("实验器材_试剂瓶125mL", new Vector3(1.3f, 1.3f, 1.3f), "固体20*9*4_粉末Mesh_可粒", new[] { "实验20*9*4_瓶身", "试剂瓶连接中心点",
-            "液体20*9*4_液体Mesh", "气体20*9*4_气体Mesh", "固体20*9*4_粉末Mesh", "固体20*9*4_粉末Mesh_粉末Mesh" }, "实验20*9*4_气泡_站位粉末", "实验20*9*4_气泡_上浮水", "实验20*9*4_沉淀_粉末沉淀", "实验20*9*4_沉淀_沉淀_液体混合").gameObject;
+        ApparatusARTests.LayFenYeLouDou(Net(funnel));
+        GameObject Bottle() => Gao070136Tests.ShiJiPing("实验器材_试剂瓶125mL").gmeObj;
         GameObject Beaker() => ApparatusARTests.Lay<chm_gao_004_ShaoBei>("chem_gao_0.100_A_ShaoBei_0.5L(Fixed)", new Vector3(0.513f, 0.513f, 0.513f), "Meshy_rongqi_QD", new[] { "Bottle",
             "PointPosition_Infor", "Text3D", "Bottle_Water", "Meshy_qi", "Meshy_fen", "Meshy_rongqi_fen" }, "PS_Qipao_Filter", "PS_Qipao", "PS_Chendian1", "PS_Chendian2", "psParticleSteam").gameObject;
         var ctrlObj = new GameObject("chm_gao_004"); ctrlObj.SetActive(false);
@@ -200,7 +196,7 @@ public class Gao000039Tests
         Assert.False(ctrl.buttonYH.activeSelf);
         Assert.Equal("Begin1", tiShi.buZhou.text);   // the first step (each caption holds its own key)
         Assert.Equal("BuZhou1unit4_4_4", tiShi.message_SV.text);
-        foreach (GameObject bottle in new[] { ctrl.gmeXikouPing_1, ctrl.gmeXikouPing_2 }) LabRongQi.SendYaoPin(YanWuManage.inst.YP_CHEMICAL, Chem(bottle), Chem(funnel), 10f);
+        foreach (GameObject bottle in new[] { ctrl.gmeXikouPing_1, ctrl.gmeXikouPing_2 }) LabRongQi.SendYaoPin(YanWuManage.inst.YP_CHEMICAL, ApparatusARTests.Contents(bottle.transform), ApparatusARTests.Contents(funnel.transform), 10f);
         FrameLoop.Step();
         Assert.True(ctrl.buttonYH.activeSelf);
         Assert.Equal("Begin2", tiShi.buZhou.text);

@@ -8,7 +8,7 @@ using Xunit;
 public class Gao070136Tests
 {
     static LabObjectChem Lab(Component apparatus) { return (LabObjectChem)Lab3D.FindLabObjectByGameObject(apparatus.gameObject); }
-    static LabObjectChem ShiJiPing(string name)
+    internal static LabObjectChem ShiJiPing(string name)
     {
         return Lab(ApparatusARTests.Lay<_ShiJiPing_S>(name, new Vector3(1.3f, 1.3f, 1.3f), "固体20*9*4_粉末Mesh_可粒",
             new[] { "实验20*9*4_瓶身", "试剂瓶连接中心点", "液体20*9*4_液体Mesh", "气体20*9*4_气体Mesh", "固体20*9*4_粉末Mesh", "固体20*9*4_粉末Mesh_粉末Mesh" },
