@@ -989,6 +989,13 @@ public partial class CameraMain_S : MonoBehaviour {
 									}
 									RayCastPointToPosition = RayCastPoint - gmePlayerRoot.transform.position;
 									oldPositionUsedByMove = gmePlayerRoot.transform.position;
+									if (selectedRootGameObject != null && Lab3D.FindLabObjectByGameObject(selectedRootGameObject) == null &&
+										selectedRootGameObject.GetComponent<Rigidbody>() != null)
+									{
+										selectedRootGameObject.GetComponent<Rigidbody>().useGravity = isTmpUseGravity;
+										selectedRootGameObject.GetComponent<Rigidbody>().isKinematic = isTmpKinematic;
+										selectedRootGameObject.GetComponent<Rigidbody>().WakeUp();
+									}
 									selectedRootGameObject = gmePlayer;
 									// A dragged object that is not a LabObject and has a Rigidbody
 									// loses gravity and is stopped while held. Its gravity and
