@@ -146,7 +146,7 @@ public partial class CameraMain_S : MonoBehaviour {
         {
             bool isPlayerMenuAuto = false;
             // Non-player objects always lose their showing state here. isPlayerMenuAuto ends up
-            // reflecting only the last player object that has a menu, not any of them.
+            // true when any player object that has a menu is auto-controlled.
             foreach (LabObject lab3d in Lab3D.labObjs)
             {
                 if (lab3d.labMenu == null)
@@ -156,7 +156,7 @@ public partial class CameraMain_S : MonoBehaviour {
                     lab3d.labMenu.isShowing = false;
                     continue;
                 }
-                isPlayerMenuAuto = lab3d.isMenuEnable && lab3d.isMenuAutoControl;
+                isPlayerMenuAuto |= lab3d.isMenuEnable && lab3d.isMenuAutoControl;
             }
 
             if (!isPlayerMenuAuto && gmePanelPopMenu.activeSelf)
