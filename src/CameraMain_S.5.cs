@@ -48,7 +48,7 @@ public partial class CameraMain_S : MonoBehaviour
 			if (isFirstMove && !translateControl.isLocal)
 			{
 				Vector3 positionBefore = tmpGmeObj.transform.position;
-				tmpGmeObj.transform.position = Math3D.GetFootOfPlane3D(tmpGmeObj.transform.position, TCControlPlane.transform.TransformDirection(0f, 1f, 0f), TCControlPlane.transform.TransformPoint(translateControl.position));
+				tmpGmeObj.transform.position = Math3D.GetFootOfPlane3D(tmpGmeObj.transform.position, TCControlPlane.transform.TransformDirection(0f, 1f, 0f), TCControlPlane.transform.position);
 				RayCastPointToPosition -= tmpGmeObj.transform.position - positionBefore;
 			}
 			// The plane is moved to the grabbed point so the raycast hits it where the mouse
