@@ -623,6 +623,7 @@ public static partial class ChemKernel
         
             Lab3D.FindEnumerator = Lab3D.labObjs.GetEnumerator();
             LabObjectChem chemObj = null;
+            bool isFlowAdded = false;
             while (Lab3D.FindEnumerator.MoveNext())
             {
                 LabObjectChem labObj = Lab3D.FindEnumerator.Current as LabObjectChem;
@@ -689,6 +690,7 @@ public static partial class ChemKernel
                             dP_mol2 *= (fStepTime * 1f / 5f);
         
                             floatDates[1] += dP_mol2;
+                            isFlowAdded = true;
                         }
                         else
                         {
@@ -705,10 +707,10 @@ public static partial class ChemKernel
                 }
             }
             // Every tube that reaches this point ends the step with floatDates[1] at zero on its
-            // linked end.
+            // linked end, unless gas flow was just recorded on it.
             if (ChemCommon.logicDaoGuans[i].daoGuan1LinkNO == 1)
             {
-                ChemCommon.logicDaoGuans[i].daoGuan1.floatDates[1] = 0;
+                if (!isFlowAdded) ChemCommon.logicDaoGuans[i].daoGuan1.floatDates[1] = 0;
             }
             else
             {
