@@ -237,6 +237,8 @@ public static partial class ChemKernel
             {
                 H_wd_down = i - 2;							//存储
                 L_wd = i;
+                if (i == 1)
+                    return float.Parse(yrjd[0]);
                 break;
             }
             // Once the last temperature in the table is passed without a larger one, the last
