@@ -132,7 +132,7 @@ public static partial class ChemKernel
 						{
 							ChemCommon.logicDaoGuans[num].isUnderLiquid2 = false;
 						}
-						if (position.y < labObjectChem.gmeObj.transform.TransformPoint(labObjectChem.labRongQi.cutPlanePosition).y)
+						else if (position.y < labObjectChem.gmeObj.transform.TransformPoint(labObjectChem.labRongQi.cutPlanePosition).y)
 						{
 							if (ChemCommon.logicDaoGuans[num].daoGuan2LinkNO == 1)
 							{
