@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public class Chm_Discovery_S : MonoBehaviour
 {
-	private bool isFirstUpdate;
+	private bool isFirstUpdate = true;
 
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	private void Awake()
