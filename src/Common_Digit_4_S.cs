@@ -77,7 +77,7 @@ public class Common_Digit_4_S : MonoBehaviour
 		}
 		else if (Value < 0.001)
 		{
-			text = "0.001";
+			text = "0.000";
 		}
 		else if (Value < 10f)
 		{
