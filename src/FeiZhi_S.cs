@@ -166,7 +166,7 @@ public partial class FeiZhi_S : MonoBehaviour
 			if (labBeaker != null)
 			{
 				float amount = 0f;
-				int index = labBeaker.chemContainer.GetYPIndex("碳酸钠");
+				int index = labBeaker.chemContainer.GetYPIndex("O2");
 				if (index != -1)
 				{
 					amount = labBeaker.chemContainer.yp_mol[index];
