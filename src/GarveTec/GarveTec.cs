@@ -45,9 +45,15 @@ namespace GarveTec
         /// <param name="jsonString">JSON string.</param>
         public static List<T> CreateListFromJSON(string jsonString)
         {
-            // JsonUtility cannot take a top-level JSON array or a List root, so this gives back no
-            // items from a plain array string.
-            return JsonUtility.FromJson<List<T>>(jsonString);
+            // JsonUtility cannot take a top-level JSON array or a List root, so the array string
+            // is wrapped in an object before it is read.
+            return JsonUtility.FromJson<ListWrapper>("{\"items\":" + jsonString + "}").items;
+        }
+
+        [Serializable]
+        private class ListWrapper
+        {
+            public List<T> items;
         }
         #endregion
     }
