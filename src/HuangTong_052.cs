@@ -159,6 +159,7 @@ public partial class HuangTong_052 : MonoBehaviour
         // stays fixed while the sample moves. x is clamped to [-0.1, 0.1]; a carve point at x =
         // -0.3 starts the scratch at -0.1.
         oldPos = other.gameObject.transform.parent.InverseTransformPoint(gmeCarvePoint.transform.position);
+        tmpScratch = null;
         if (oldPos.x < -0.1f)
             oldPos.x = -0.1f;
         if (oldPos.x > 0.1f)
@@ -180,9 +181,12 @@ public partial class HuangTong_052 : MonoBehaviour
 
         newPos = other.gameObject.transform.parent.InverseTransformPoint(gmeCarvePoint.transform.position);
         float midXScratch = (newPos.x + oldPos.x) / 2f;
-        // A near-zero offset from the entry point (under 0.001) starts a new scratch instance at
-        // zero scale; each later pass back to the entry point creates another.
-        if (Mathf.Abs(newPos.x - oldPos.x) < 0.001f)
+        // A stroke with no scratch yet starts one at zero scale; so does a near-zero offset from
+        // the entry point (under 0.001) unless an unused one is already waiting on this sample, so
+        // each later pass back to the entry point creates another.
+        if (tmpScratch == null || (Mathf.Abs(newPos.x - oldPos.x) < 0.001f &&
+            (tmpScratch.transform.localScale != Vector3.zero ||
+             tmpScratch.transform.parent != other.gameObject.transform.parent)))
         {
             if (other.gameObject.name.StartsWith("zhuan_mz4"))
                 tmpScratch = Object.Instantiate(other.transform.parent.GetComponent<Tong_052>()
