@@ -29,7 +29,11 @@ public class JDDropdownHelper : MonoBehaviour
         {
             if (CameraMain_S.IsChange)
             {
-                canvas[i].GetComponent<WorldCanvasRaycast>().enabled = true;
+                WorldCanvasRaycast canvasWorld = canvas[i].GetComponent<WorldCanvasRaycast>();
+                if (canvasWorld != null)
+                {
+                    canvasWorld.enabled = true;
+                }
             }
         }
     }
@@ -54,14 +58,20 @@ public class JDDropdownHelper : MonoBehaviour
         if (target)
         {
             target.GetComponent<GraphicRaycaster>().enabled = false;
-            target.AddComponent<WorldCanvasRaycast>();
+            if (target.GetComponent<WorldCanvasRaycast>() == null)
+            {
+                target.AddComponent<WorldCanvasRaycast>();
+            }
         }
 
         // IsChange true selects the immersive-view pointer; false selects normal screen clicks, on
         // this object and the target alike.
         if (CameraMain_S.IsChange)
         {
-            graphic.enabled = false;
+            if (graphic != null)
+            {
+                graphic.enabled = false;
+            }
             world.enabled = true;
             if (target)
             {
@@ -71,7 +81,10 @@ public class JDDropdownHelper : MonoBehaviour
         }
         else
         {
-            graphic.enabled = true;
+            if (graphic != null)
+            {
+                graphic.enabled = true;
+            }
             world.enabled = false;
             if (target)
             {
