@@ -261,7 +261,7 @@ namespace ProxyRuntime
                 // Each public field's own metadata token plus a fixed offset selects the method
                 // that is bound into that field.
                 methodInfo = (MethodInfo)manifestModule.ResolveMethod(fieldInfo.MetadataToken + 100663296);
-                fieldInfo.SetValue(null, (MulticastDelegate)Delegate.CreateDelegate(type, methodInfo));
+                fieldInfo.SetValue(null, (MulticastDelegate)Delegate.CreateDelegate(fieldInfo.FieldType, methodInfo));
             }
         }
     }
