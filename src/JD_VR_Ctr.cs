@@ -756,7 +756,7 @@ public partial class JD_VR_Ctr : MonoBehaviour
                 {
                     // With the hand, the hand position is projected onto the plane along its local
                     // up axis.
-                    Vector3 footOfPlane = Math3D.GetFootOfPlane3D(ShowLine.VRcontroller_pos, TCControlPlane.transform.TransformDirection(0f, 1f, 0f), TCControlPlane.transform.TransformPoint(coordinateLimit.position));
+                    Vector3 footOfPlane = Math3D.GetFootOfPlane3D(ShowLine.VRcontroller_pos, TCControlPlane.transform.TransformDirection(0f, 1f, 0f), TCControlPlane.transform.position);
                     tmpGmeObj.transform.position = footOfPlane - ShowLine.relativeVector3;
                 }
 
