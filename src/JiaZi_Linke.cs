@@ -145,9 +145,11 @@ public class JiaZi_Linke : MonoBehaviour
             // With a single link, only z follows the linked object; x and y stay where they are.
             if (labObj.linkedTos.Count == 1)
             {
-                // Throws if the guid no longer finds an object, because gmeObj is read without a
-                // null check.
-                GameObject g = Lab3D.FindLabObjectByGuid(linkTo.guid).gmeObj;
+                // Skipped if the guid no longer finds an object.
+                var linkedObj = Lab3D.FindLabObjectByGuid(linkTo.guid);
+                if (linkedObj == null)
+                    continue;
+                GameObject g = linkedObj.gmeObj;
                 labObj.gmeObj.transform.position = new Vector3(labObj.gmeObj.transform.position.x, labObj.gmeObj.transform.position.y, g.transform.position.z);
             }
             else
