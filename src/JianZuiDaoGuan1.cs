@@ -132,6 +132,16 @@ public partial class JianZuiDaoGuan1 : MonoBehaviour
             lp.xRevType = 1;
             lp.yRevType = 1;
             lp.zRevType = 1;
+            // End 1 links out under the name and type of its own link-by entry.
+            lp.linkNameSW = labObj.linkByPropertys[0].linkNameSW;
+            lp.linkType = labObj.linkByPropertys[0].linkType;
+            labObj.linkToPropertys.Add(lp);
+            lp = new Lab3D.LinkToProperty();
+            lp.rangeMin = new Vector3(0, 0, 0);
+            lp.position = new Vector3(0, 0, 0);
+            lp.xRevType = 1;
+            lp.yRevType = 1;
+            lp.zRevType = 1;
             lp.linkNameSW = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(33742);
             lp.linkType = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(20524);
             labObj.linkToPropertys.Add(lp);
@@ -242,8 +252,9 @@ public partial class JianZuiDaoGuan1 : MonoBehaviour
                 }
             }
         }
-        // Rotate adds to the current rotation rather than setting it.
-        this.gameObject.transform.Rotate(0, 0, degRotate);
+        // Rotate adds to the current rotation rather than setting it, so only the snap correction
+        // is applied.
+        this.gameObject.transform.Rotate(0, 0, degRotate - radRotate * Mathf.Rad2Deg);
 
         // Once the drag ends, an end point is returned to its rest position. While mouseState is
         // 0, an end handle on that layer never keeps a dragged offset.
@@ -417,17 +428,20 @@ public partial class JianZuiDaoGuan1 : MonoBehaviour
                     {
                         ps.Pause();
                     }
-                    // A water trough has no container state, so only the room temperature over the
-                    // standard temperature scales the volume here.
-                    count = TakeQiPaoCount(index, labObj.floatDates[index] * (Lab3D.environmentT / Lab3D.standardT));
-                    if (count > 0)
+                    else
                     {
-                        Math3D.intVar1 += count;
-                        ps.Emit(count);
+                        // A water trough has no container state, so only the room temperature over
+                        // the standard temperature scales the volume here.
+                        count = TakeQiPaoCount(index, labObj.floatDates[index] * (Lab3D.environmentT / Lab3D.standardT));
+                        if (count > 0)
+                        {
+                            Math3D.intVar1 += count;
+                            ps.Emit(count);
+                        }
+                        em.rate = new ParticleSystem.MinMaxCurve(0f);
+                        ps.Play();
+                        QiPaoXiuZhengDGInShuiCao(ps, logic.labObj1);
                     }
-                    em.rate = new ParticleSystem.MinMaxCurve(0f);
-                    ps.Play();
-                    QiPaoXiuZhengDGInShuiCao(ps, logic.labObj1);
                 }
             }
 
@@ -493,14 +507,17 @@ public partial class JianZuiDaoGuan1 : MonoBehaviour
                 {
                     ps.Pause();
                 }
-                count = TakeQiPaoCount(index, labObj.floatDates[index] * (Lab3D.environmentT / Lab3D.standardT));
-                if (count > 0)
+                else
                 {
-                    ps.Emit(count);
+                    count = TakeQiPaoCount(index, labObj.floatDates[index] * (Lab3D.environmentT / Lab3D.standardT));
+                    if (count > 0)
+                    {
+                        ps.Emit(count);
+                    }
+                    em.rate = new ParticleSystem.MinMaxCurve(0f);
+                    ps.Play();
+                    QiPaoXiuZhengDGInShuiCao(ps, logic.labObj2);
                 }
-                em.rate = new ParticleSystem.MinMaxCurve(0f);
-                ps.Play();
-                QiPaoXiuZhengDGInShuiCao(ps, logic.labObj2);
             }
         }
     }
@@ -573,11 +590,13 @@ public partial class JianZuiDaoGuan1 : MonoBehaviour
     public void UpdateLinkToPropertys()
     {
         labObj.linkToPropertys[0].position = this.gameObject.transform.position;
-        // Index 1 is positioned at end 2 but is disabled when end 1 is linked by something, and
+        // Index 1 is positioned at end 1 and is disabled when end 1 is linked by something, and
         // index 2 when end 2 is. An end that receives a link cannot also link out.
-        labObj.linkToPropertys[1].position = linkToCenter2.transform.position;
-        labObj.linkToPropertys[2].position = this.gameObject.transform.position;
+        labObj.linkToPropertys[1].position = linkToCenter1.transform.position;
+        labObj.linkToPropertys[2].position = linkToCenter2.transform.position;
+        labObj.linkToPropertys[3].position = this.gameObject.transform.position;
         labObj.linkToPropertys[1].isEnable = true;
+        labObj.linkToPropertys[2].isEnable = true;
         foreach (var linkto1 in labObj.linkedBys)
         {
             if (linkto1.linkNameSW == DyyVDbaRvM1YfIq9il.KX0HrYNeb(33712))
