@@ -259,7 +259,7 @@ public partial class LabRongQi : MonoBehaviour
                 // The gas reuses the liquid's cut plane, raised by 0.000001 so the two surfaces do
                 // not overlap. A side of -1 keeps the part on the other side of the plane from the
                 // liquid.
-                LabMesh.CreatCutMesh(1, -deg, cutPlanePosition + new Vector3(0, 0.000001f, 0), initMesh, meshFilter.mesh);
+                LabMesh.CreatCutMesh(-1, -deg, cutPlanePosition + new Vector3(0, 0.000001f, 0), initMesh, meshFilter.mesh);
             }
             else if (isTalmeRel)
             {
@@ -345,7 +345,7 @@ public partial class LabRongQi : MonoBehaviour
         for (int i = 0; i < count; i++)
         {
             // If no coloured gas exists, count is 0 and the loop does not run, so the colour is
-            // black. With no gas at all, allSum is 0 and alpha becomes 0/0, which is NaN.
+            // black. With no gas at all, allSum is 0 and alpha is set to 0.
             float weight = ss[i] / vSum;
             r += rs[i] * weight;
             g += gs[i] * weight;
@@ -353,7 +353,7 @@ public partial class LabRongQi : MonoBehaviour
         }
         // Opacity scales with the coloured fraction of the gas, up to 0.23. For example, 1
         // coloured mol out of 4 gives 0.0575.
-        a = 0.23f * vSum / allSum;
+        a = allSum > 0 ? 0.23f * vSum / allSum : 0;
         gasColor = new Color(r, g, b, a);
     }
 
