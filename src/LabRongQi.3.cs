@@ -72,10 +72,10 @@ public partial class LabRongQi : MonoBehaviour
                             break;//退出循环
                         }
                     }
-                    // Compared against the already doubled value, so a later reagent must exceed
-                    // twice the current best to replace it. A solid with volume 0 is never picked,
+                    // Both sides of the comparison are doubled volumes, so the larger reagent
+                    // wins. A solid with volume 0 is never picked,
                     // which leaves solidKLCount below guTiCount.
-                    if (!hasIndex && chemContainer.yp_tiji[i] > solidKLTiJi[solidKLCount])
+                    if (!hasIndex && chemContainer.yp_tiji[i] * 2 > solidKLTiJi[solidKLCount])
                     {
                         solidKLTiJi[solidKLCount] = chemContainer.yp_tiji[i] * 2;
                         solidKLIndex[solidKLCount] = i;
@@ -88,9 +88,8 @@ public partial class LabRongQi : MonoBehaviour
                 solidKLCount++;
             }
         }
-        // Loops to guTiCount rather than solidKLCount, so slots past solidKLCount read
-        // solidKLIndex entries left from earlier calls.
-        for (int i = 0; i < guTiCount; i++)
+        // Loops to solidKLCount, so only the slots picked in this call are filled.
+        for (int i = 0; i < solidKLCount; i++)
         {
             solidKLSymbol[i] = chemContainer.yp[solidKLIndex[i]].symbol;
         }
