@@ -156,7 +156,7 @@ public partial class LabRongQi : MonoBehaviour
 
         LabObjectChem targetObj = Lab3D.FindLabObjectByGameObject(target) as LabObjectChem;
         // The receiving vessel must be upright (z tilt under 1 degree) and not being tipped.
-        if (targetObj == null || targetObj.labRongQi.isTalmeRel || !(Mathf.Abs(target.transform.eulerAngles.z) < 1f))
+        if (targetObj == null || targetObj.labRongQi.isTalmeRel || !(Mathf.Abs(Mathf.DeltaAngle(0f, target.transform.eulerAngles.z)) < 1f))
         {
             labObj.gmeLiuShui.SetActive(false);
             return 0;
@@ -171,7 +171,8 @@ public partial class LabRongQi : MonoBehaviour
             return 0;
         }
 
-        float columnHeight = outlet.y + labObj.labRongQi.yBottomQD;
+        float columnHeight = Mathf.Max(0f, labObj.labRongQi.liquidHeight + labObj.labRongQi.fRongQi_y
+            + labObj.gmeObj.transform.position.y - outlet.y);
         float targetSurface = targetObj.labRongQi.liquidHeight + targetObj.labRongQi.fRongQi_y
             + targetObj.gmeObj.transform.position.y;
 
