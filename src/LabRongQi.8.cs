@@ -45,7 +45,7 @@ public partial class LabRongQi : MonoBehaviour
 
                 // Pouring only into an upright receiver that is not itself tipped, within 1 degree
                 // about z.
-                if (testTubeLabObj.labRongQi.isTalmeRel || !(Mathf.Abs(otherObject.transform.eulerAngles.z) < 1f))
+                if (testTubeLabObj.labRongQi.isTalmeRel || !(Mathf.Abs(Mathf.DeltaAngle(0f, otherObject.transform.eulerAngles.z)) < 1f))
                 {
                     labObj.gmeLiuShui.SetActive(false);
                     return 0;
