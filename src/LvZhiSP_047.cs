@@ -71,6 +71,7 @@ public class LvZhiSP_047 : MonoBehaviour
 		gmeGanGuoQian = Lab3D.GetChildGameObjectStartsWith(base.gameObject, "ganguoqian");
 		gmeSmoke = Lab3D.GetChildGameObjectStartsWith(base.gameObject, "Smoke");
 		gmeSmoke.GetComponent<ParticleSystem>().Stop();
+		_KongQiStartSize = gmeFire.GetComponent<ParticleSystem>().startSize;
 	}
 
 	[MethodImpl(MethodImplOptions.NoInlining)]
