@@ -80,6 +80,7 @@ public class MianHua_047 : MonoBehaviour
         labObj.chemContainer.fMaxV = 0.000001f;//单位升
         //停止冒烟
         gmeSmoke.GetComponent<ParticleSystem>().Stop();
+        _KongQiStartSize = gmeFire.GetComponent<ParticleSystem>().startSize;
         labObj.chemContainer.AddYP("可烧性固体", 0.05f);
         // Marks the fuel entry with type 1. fOldC in Start must match the 0.05 added here, or the
         // first frame's shrink will be wrong.
@@ -156,7 +157,7 @@ public class MianHua_047 : MonoBehaviour
         if (tempLabObjectChem != null)//计算容器中该气体所占比例
         {
             temp_more = 0;
-            iYangQiIndex = tempLabObjectChem.chemContainer.GetYPIndex("未知药品");
+            iYangQiIndex = tempLabObjectChem.chemContainer.GetYPIndex("O2");
             if (iYangQiIndex != -1)
             {
                 temp_more = tempLabObjectChem.chemContainer.yp_mol[iYangQiIndex];
@@ -187,8 +188,7 @@ public class MianHua_047 : MonoBehaviour
             }
             else if (df > 0.03)
             {
-                // _KongQiStartSize is only ever 0 in the shown code, so this branch gives a start
-                // size of 0.
+                // _KongQiStartSize is the flame's start size from the prefab, read in Start.
                 gmeFire.GetComponent<ParticleSystem>().startSize = _KongQiStartSize * ((fNewC) / (0.05f));
             }
             else//熄灭
