@@ -210,6 +210,8 @@ public partial class MuTiao029_S : MonoBehaviour{
             else
             {
                 tgc = 0.21f;
+                labObj.parentName = "";
+                labObj.chemContainer.parentLabObj = null;
                 if(gmeFire.GetComponent<ParticleSystem>().startSize == 0 || !gmeFire.GetComponent<ParticleSystem>().isPlaying)
                 {
                     iHeatingType_HC = 0;
@@ -366,7 +368,7 @@ public partial class MuTiao029_S : MonoBehaviour{
     }
     float startTimeZD = 0;
     bool isShaking = false;
-    bool _zhenDang = false;
+    bool _zhenDang = true;
     void _ShakeGame(){
         if(!isShaking && _zhenDang){
             // A shake starts only when nothing is linked to the splint and it is either free or
