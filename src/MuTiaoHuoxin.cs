@@ -14,6 +14,8 @@ public class MuTiaoHuoxin : MonoBehaviour
 
     private LabObjectChem labObj;
 
+    private Vector3 v3HuoChaiTarget;//盒子移动目标
+
     // Use this for initialization
     void Awake()
     {
@@ -103,9 +105,10 @@ public class MuTiaoHuoxin : MonoBehaviour
                 {
                     gmeHuoChai.transform.localPosition = new Vector3(0.0148f, -0.1976f, 0);
                     gmeHuoChai.SetActive(true);
+                    v3HuoChaiTarget = this.gameObject.transform.position + new Vector3(-0.03f, -0.1971936f, 0);
                     iTween.MoveTo(
                         gmeHuoChai
-                        , this.gameObject.transform.position + new Vector3(-0.03f, -0.1971936f, 0)
+                        , v3HuoChaiTarget
                         , 1);
                     iDianRanState = 1;
                 }
@@ -114,7 +117,7 @@ public class MuTiaoHuoxin : MonoBehaviour
                 {
                     // Match box reaches the tip when it is within 1 mm of the iTween target that
                     // was used above.
-                    if (Vector3.Distance(gmeHuoChai.transform.position, this.gameObject.transform.position + new Vector3(-0.03f, -0.1971936f, 0)) < 0.001f)
+                    if (Vector3.Distance(gmeHuoChai.transform.position, v3HuoChaiTarget) < 0.001f)
                     {
                         labObj.isDianRaning = false;
                         gmeHuoChai.SetActive(false);
