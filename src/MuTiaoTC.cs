@@ -44,7 +44,7 @@ public partial class MuTiaoTC : MonoBehaviour
     this.gmeSmoke = Lab3D.GetChildGameObjectStartsWith(base.gameObject, "Smoke");
     this.gmeFire = Lab3D.GetChildGameObjectStartsWith(base.gameObject, "Fire1");
     Scene activeScene = SceneManager.GetActiveScene();
-    if (activeScene.name == "shiyan_2")
+    if (activeScene.name == "shiyan_2" || activeScene.name == "shiyan_3")
     {
       foreach (LabObject current in Lab3D.labObjs)
       {
@@ -77,8 +77,7 @@ public partial class MuTiaoTC : MonoBehaviour
         return;
       }
     }
-    // Only the "shiyan_2" scene assigns LabJiQiPing in Start, so in "shiyan_3" this line runs with
-    // it unset.
+    // Start assigns LabJiQiPing in both the "shiyan_2" and "shiyan_3" scenes.
     int num2 = this.LabJiQiPing.chemContainer.GetYPIndex("O2");
     if (num2 != -1)
     {
