@@ -21,7 +21,7 @@ public class NiSanJiao_S : MonoBehaviour
     void Awake()
     {
         //对象唯一编号
-        gmeObjMain = GameObject.Find(name);
+        gmeObjMain = gameObject;
         // The counter gives every instance a distinct name, so two copies of the prefab never
         // collide when looked up by name.
         gmeObjMain.name = "NiSanJiao_" + Lab3D.ObjNameNO++;
