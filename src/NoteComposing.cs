@@ -109,6 +109,7 @@ public class NoteComposing : MonoBehaviour
 
         mExpalinTextLine = _component.cachedTextGenerator.lines;
         int pos_left = -1;
+        int inserted = 0;
         mExpalinText = new StringBuilder(_component.text);
         // Lines are read from the generator captured before any insert; mExpalinText is edited
         // while _component.text stays unchanged until the end.
@@ -122,10 +123,10 @@ public class NoteComposing : MonoBehaviour
                 pos_left = mExpalinTextLine[i].startCharIdx - 1;//当前行的上一行的最后一个下标
                 if (pos_left >= 0)
                 {
-                    // Each insert shifts later characters, but startCharIdx values still come from
-                    // the unpadded text, so later inserts land slightly earlier than their
-                    // original line starts.
-                    mExpalinText.Insert(pos_left, "　");
+                    // Each insert shifts later characters, and startCharIdx values still come from
+                    // the unpadded text, so the count of characters already inserted is added.
+                    mExpalinText.Insert(pos_left + inserted, "　");
+                    inserted += 1;
                 }
             }
 
@@ -134,7 +135,8 @@ public class NoteComposing : MonoBehaviour
                 && Regex.IsMatch(_component.text[mExpalinTextLine[i - 1].startCharIdx + 1].ToString(), "UNREADABLE_PATTERN_A")
                 && Regex.IsMatch(_component.text[mExpalinTextLine[i - 1].startCharIdx].ToString(), "UNREADABLE_PATTERN_B"))
             {
-                mExpalinText.Insert(mExpalinTextLine[i].startCharIdx, "　　");
+                mExpalinText.Insert(mExpalinTextLine[i].startCharIdx + inserted, "　　");
+                inserted += 2;
             }
         }
         _component.text = mExpalinText.ToString();
