@@ -66,7 +66,6 @@ public class PMBAddYP_S : MonoBehaviour
             else
             {
                 GameObject.Find("PanelBtnLabLeftShell").SetActive(false);
-                GameObject.Find("PanelBtnLabLeftShell").SetActive(false);
             }
             // Dereferences labObj, so the last selected name must resolve to a LabObjectChem.
             labObj.labMenu.isShowing = false;
