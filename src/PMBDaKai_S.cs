@@ -49,7 +49,6 @@ public class PMBDaKai_S : MonoBehaviour
             else
             {
                 GameObject.Find("PanelBtnLabLeftShell").SetActive(false);
-                GameObject.Find("PanelBtnLabLeftShell").SetActive(false);
             }
 
             {
