@@ -48,7 +48,6 @@ public class PMBDaoZhi_S : MonoBehaviour
             else
             {
                 GameObject.Find("PanelBtnLabLeftShell").SetActive(false);
-                GameObject.Find("PanelBtnLabLeftShell").SetActive(false);
             }
             // Clearing the selection makes a later click on any object a fresh pick.
             Lab3D.lastSelectedGmeObjName = "";
