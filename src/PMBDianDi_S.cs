@@ -247,14 +247,14 @@ if (walkLabObjectChem!=null
 		Tishi.GetComponent<_Message_S>().ShowMessage(hint2,0);
 		}
 
-	if (hitName.Length > 9 && hitName.Substring(0,9) == "JvQuanTest")	{
+	if (hitName.StartsWith("JvQuanTest"))	{
 		time_TiShi = shiJian;
 		Tishi.GetComponent<_Message_S>().ShowMessage(hint3,0);
 		}
 
 	if (hitName.Length > 7)	{
 		string	hitName7 = hitName.Substring(0,7);
-		if (hitName7 == "ShiYan0RongQiChouQiQiu")	{
+		if (hitName.StartsWith("ShiYan0RongQiChouQiQiu"))	{
 			time_TiShi = shiJian;
 			Tishi.GetComponent<_Message_S>().ShowMessage(hint4,0);
 			return;
