@@ -40,7 +40,6 @@ public class PMBDianRan_S : MonoBehaviour
 		} else 
 		{
 			GameObject.Find ("PMBShiKuai").SetActive (false);
-			GameObject.Find ("PMBShiKuai").SetActive (false);
 		}
 		labObj.labMenu.isShowing = false;
 		Lab3D.isMouseSelected = false;
