@@ -40,7 +40,6 @@ public class PMBDouDong_S : MonoBehaviour
 			GameObject.Find ("PMB").SetActive (false);
 		} else 
 		{
-			GameObject.Find ("PMBShiKuai").SetActive (false);			
 			GameObject.Find ("PMBShiKuai").SetActive (false);
 		}
 		if (labObj != null) 
