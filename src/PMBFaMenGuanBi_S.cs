@@ -30,7 +30,6 @@ public class PMBFaMenGuanBi_S : MonoBehaviour {
 		} else 
 		{
 			GameObject.Find ("PMBShiKuai").SetActive (false);			
-			GameObject.Find ("PMBShiKuai").SetActive (false);
 		}
 		// Hide state is reset so the menu can be opened again later.
 		labObj.labMenu.isShowing = false;
