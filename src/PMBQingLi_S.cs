@@ -51,7 +51,6 @@ public class PMBQingLi_S : MonoBehaviour
         else
         {
             GameObject.Find("PMBInfosChmYp").SetActive(false);
-            GameObject.Find("PMBInfosChmYp").SetActive(false);
         }
 
         // Clearing these flags returns mouse control to the scene once the menu closes.
