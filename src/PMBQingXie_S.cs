@@ -38,7 +38,6 @@ public class PMBQingXie_S : MonoBehaviour
         else
         {
             GameObject.Find("PMBInfosChmYp").SetActive(false);
-            GameObject.Find("PMBInfosChmYp").SetActive(false);
         }
 
         // The selection name is cleared before the menu flags, so later lookups by name find
