@@ -61,7 +61,6 @@ public class PMBShowFCS_S : MonoBehaviour
         else
         {
             GameObject.Find("PMBInfosChmYp").SetActive(false);
-            GameObject.Find("PMBInfosChmYp").SetActive(false);
         }
 
         Lab3D.isMouseCtrlButton = true;
