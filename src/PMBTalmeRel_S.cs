@@ -11,8 +11,8 @@ public class PMBTalmeRel_S : MonoBehaviour
 	public Sprite buttonTalmeRel_Eng;
 	private Image image;
 	/// <summary>
-	/// Never reset after Start, so once a tube has been found in a holder, later clicks on this
-	/// button do nothing to any vessel.
+	/// Set on each click; true when the selected tube is found in a holder, so that click
+	/// leaves the vessel as it is.
 	/// </summary>
 	private bool isShiGuanInZhiJia;
     // Use this for initialization
@@ -38,6 +38,7 @@ public class PMBTalmeRel_S : MonoBehaviour
         {
             return;
         }
+        isShiGuanInZhiJia = false;
         // A test tube with a "yaoguan" link counts as held and is left as it is.
         if (Lab3D.lastSelectedGmeObjName.StartsWith("ShiGuan_") == true)
         {
@@ -94,7 +95,6 @@ public class PMBTalmeRel_S : MonoBehaviour
         }
         else
         {
-            GameObject.Find("PMBShiKuai").SetActive(false);
             GameObject.Find("PMBShiKuai").SetActive(false);
         }
         labObj.labMenu.isShowing = false;
