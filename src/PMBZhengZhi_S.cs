@@ -59,7 +59,6 @@ public class PMBZhengZhi_S : MonoBehaviour
         else
         {
             GameObject.Find("PanelPopMenuRotateCtrl").SetActive(false);
-            GameObject.Find("PanelPopMenuRotateCtrl").SetActive(false);
         }
         // Clearing the selected name means a later button press cannot find this object.
         Lab3D.lastSelectedGmeObjName = "";
