@@ -46,9 +46,11 @@ public class PanelButtonDelete_S : MonoBehaviour
             else
             {
                 GameObject.Find("实验仪器第二层").SetActive(false);
-                GameObject.Find("实验仪器第二层").SetActive(false);
             }
-            labObject.labMenu.isShowing = false;
+            if (labObject != null)
+            {
+                labObject.labMenu.isShowing = false;
+            }
             Lab3D.isMouseSelected = false;
             //清空
             CameraMain_S.hitObjByMouse = null;
