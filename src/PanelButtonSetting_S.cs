@@ -63,7 +63,6 @@ public class PanelButtonSetting_S : MonoBehaviour
             else
             {
                 GameObject.Find("实验仪器第二层").SetActive(false);
-                GameObject.Find("实验仪器第二层").SetActive(false);
             }
             lastLabObject.labMenu.isShowing = false;
             Lab3D.isMouseSelected = false;
