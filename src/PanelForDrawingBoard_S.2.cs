@@ -36,17 +36,17 @@ public partial class PanelForDrawingBoard_S : MonoBehaviour
                         //对齐inkPen线段后，橡皮头接触到记录对象图幅矩形，执行记录归档信息检查
                         if (drawObjs[i].strType == strCreatTypePen)
                         {//对象是Pen
-                            // j steps over odd indices and the j < 2 guard skips j = 1, so testing
-                            // starts at j = 3. Because of the break after the inner loop, only k =
-                            // j - 2 is tested each time: k = 1, 3, 5 for j = 3, 5, 7.
-                            for (int j = 1; j < drawObjs[i].penDots.Count; j += 2)
+                            // j steps over every index and the j < 3 guard skips j = 1 and 2, so
+                            // testing starts at j = 3. Because of the break after the inner loop,
+                            // only k = j - 2 is tested each time: k = 1, 2, 3 for j = 3, 4, 5.
+                            for (int j = 1; j < drawObjs[i].penDots.Count; j++)
                             {
                                 //对象归档数据中的Pen长度计数过短，执行下一个对象检测
                                 if (drawObjs[i].penDots.Count < 3)
                                     break;
 
                                 //不从线形投影的起止点发起橡皮擦检测
-                                if (j < 2)
+                                if (j < 3)
                                     continue;
 
                                 //以线段为单位发起橡皮擦检测
@@ -73,18 +73,17 @@ public partial class PanelForDrawingBoard_S : MonoBehaviour
                                                 {
                                                     gmeOverlappedPen = GameObject.Find(StrLabelObject + drawObjs[i].iNumber);
                                                     Destroy(gmeOverlappedPen);
-                                                    // The record is removed at index i while the outer
-                                                    // loop is still running over drawObjs. The next
-                                                    // record then moves into slot i.
+                                                    // The record is removed at index i, and the eraser
+                                                    // then returns for this frame.
                                                     drawObjs.RemoveAt(i);
-                                                    break;
+                                                    return;
                                                 }
                                             case 4:
                                                 {
                                                     gmeOverlappedPen = GameObject.Find(StrLabelObject + drawObjs[i].iNumber);
                                                     Destroy(gmeOverlappedPen);
                                                     drawObjs.RemoveAt(i);
-                                                    break;
+                                                    return;
                                                 }
 
                                             default:
@@ -351,7 +350,7 @@ public partial class PanelForDrawingBoard_S : MonoBehaviour
                                     drawObjs[drawObjs.Count - 1].rect.yMin = drawObjs[drawObjs.Count - 1].penDots[i].y;
                             }
 
-                            // Exactly one dot is added per frame here. The eraser's odd/even
+                            // Exactly one dot is added per frame here. The eraser's segment
                             // indexing depends on this layout.
                             drawObjs[drawObjs.Count - 1].penDots.Add(new Vector2(Lab3D.mouseX, Lab3D.mouseY));
                             vct3MousePosNow = new Vector3(Lab3D.mouseX, Lab3D.mouseY, 0);
@@ -754,8 +753,14 @@ public partial class PanelForDrawingBoard_S : MonoBehaviour
                             //生成节点对应的线段组件
                             GameObject gmeStraightLineFather = drawObjs[drawObjs.Count - 1].gmeParent;
                             //添加线条组件
-                            GameObject gmeStraightLineSeg = Instantiate(gmeImageBaseFull);
-                            gmeStraightLineSeg.transform.SetParent(gmeStraightLineFather.transform);
+                            GameObject gmeStraightLineSeg;
+                            if (gmeStraightLineFather.transform.childCount > 1)
+                                gmeStraightLineSeg = gmeStraightLineFather.transform.GetChild(1).gameObject;
+                            else
+                            {
+                                gmeStraightLineSeg = Instantiate(gmeImageBaseFull);
+                                gmeStraightLineSeg.transform.SetParent(gmeStraightLineFather.transform);
+                            }
                             Vector2 vct2PS = drawObjs[drawObjs.Count - 1].penDots[drawObjs[drawObjs.Count - 1].penDots.Count - 2];
                             Vector2 vct2PE = new Vector2(Lab3D.mouseX, Lab3D.mouseY);
                             gmeStraightLineSeg.transform.position = (vct2PS + vct2PE) / 2;
