@@ -350,9 +350,6 @@ public partial class PanelForDrawingBoard_S : MonoBehaviour
                 float width = Vector2.Distance(vct2Start, vct2End);
                 float radian = Math3D.XYToRad(vct2End.x - vct2Start.x, vct2End.y - vct2Start.y);
                 float angle = radian * 57.29578f;
-                // This adds the length a first time. It is added again below, so for ellipses
-                // penLengths gets two entries per segment.
-                drawObj.penLengths.Add(width);
                 if (drawObj.strLineType == DyyVDbaRvM1YfIq9il.KX0HrYNeb(13454))
                 {
                     GameObject gmeLine = UnityEngine.Object.Instantiate<GameObject>(gmeImageBaseFull, Vector3.zero, Quaternion.identity);
