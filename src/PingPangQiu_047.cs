@@ -62,6 +62,7 @@ public class PingPangQiu_047 : MonoBehaviour
         gmeSmoke = Lab3D.GetChildGameObjectStartsWith(gameObject, "Smoke");
         gmeSmokePingPang = Lab3D.GetChildGameObjectStartsWith(gameObject, "LanSeSmoke");
         gmeSmoke.GetComponent<ParticleSystem>().Stop();
+        _KongQiStartSize = gmeFire.GetComponent<ParticleSystem>().main.startSize.constant;
     }
 
     float smokeTime;
