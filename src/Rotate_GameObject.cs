@@ -440,9 +440,9 @@ public partial class Rotate_GameObject : MonoBehaviour
                 }
                 if (nywz > _max)
                 {
-                    // 89.9999 rather than 90 keeps the result just under the limit, so the later
-                    // equality check with maxRotation still works after the 90 degree offset.
-                    deg = _max + 89.9999f;
+                    // The 90 degree offset matches the one applied to the shape, so the later
+                    // equality check with maxRotation still works.
+                    deg = _max + 90;
                 }
                 if (nywz < _min)
                 {
