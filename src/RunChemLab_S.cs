@@ -376,6 +376,8 @@ public class RunChemLab_S : MonoBehaviour
             ClearAll(1);
             FileStream fileStream = new FileStream(openFileName, FileMode.Open);
             BinaryReader reader = new BinaryReader(fileStream);
+            try
+            {
             // Header string and version are read and ignored. The read order below must match
             // SaveToFileKernel field by field, including the second standardR and environmentQiTi,
             // which override the earlier values.
@@ -441,10 +443,11 @@ public class RunChemLab_S : MonoBehaviour
 
                     GameObject gml1 = UnityEngine.Object.Instantiate(Resources.Load(labObjChem.prefabName), labObjChem.position0,
                         Quaternion.identity) as GameObject;
-                    // If the prefab cannot be created, loading stops here with the reader still
-                    // open and isLoading still true.
+                    // If the prefab cannot be created, loading stops here; the reader is closed
+                    // and isLoading is cleared.
                     if (gml1 == null)
                     {
+                        Lab3D.isLoading = false;
                         return;
                     }
                     gml1.transform.Rotate(labObjChem.eulerAngles0);
@@ -462,9 +465,18 @@ public class RunChemLab_S : MonoBehaviour
                 }
             }
 
-            reader.Close();
-            fileStream.Close();
             Lab3D.ObjNameNO = objNameNO;
+            }
+            catch
+            {
+                Lab3D.isLoading = false;
+                throw;
+            }
+            finally
+            {
+                reader.Close();
+                fileStream.Close();
+            }
 
             GameObject gmeCamera = GameObject.Find("Main Camera_New");
             if (gmeCamera == null)
