@@ -689,8 +689,7 @@ public partial class ShaoBei_125_S : MonoBehaviour
         labObj.labRongQi.DrawAll(labObj, ref gmeLiquidMesh, ref gmeGasMesh, ref gmeSolidMeshFenMo, ref gmeSolidMeshKeLi);
 
         // The species indices are read again every frame, because reactions can add or remove
-        // species. -1 means the species is absent, and every use below is guarded against it,
-        // except the I2 lookup.
+        // species. -1 means the species is absent, and every use below is guarded against it.
         index_CCl4 = labObj.chemContainer.GetYPIndex("CCl4");
         index_H2O = labObj.chemContainer.GetYPIndex("H2O");
         index_KMnO4 = labObj.chemContainer.GetYPIndex("KMnO4");
@@ -761,10 +760,9 @@ public partial class ShaoBei_125_S : MonoBehaviour
                                 labObj.chemContainer.AddYP("KMnO4", labFenCengShape.chemContainer.yp_mol[index_KMnO4_FC]);
                             }
                         }
-                        if (index_KMnO4 != -1)
+                        if (index_KMnO4 != -1 && index_KMnO4_FC != -1)
                         {
-                            // This overwrite uses index_KMnO4_FC even when that index is -1. It is
-                            // guarded only by index_KMnO4.
+                            // This overwrite runs only when both KMnO4 indices are present.
                             labFenCengShape.chemContainer.yp_mol[index_KMnO4_FC] = labObj.chemContainer.yp_mol[index_KMnO4];
                         }
                     }
@@ -949,8 +947,11 @@ public partial class ShaoBei_125_S : MonoBehaviour
                     && labObj.chemContainer.yp_mol[index_H2O] > 0f
                     && labObj.chemContainer.yp_mol[index_CCl4] > 0f)
                 {
-                    // The I2 index is not checked against -1 here, unlike the Br2 index below.
-                    labObj.chemContainer.yp_mol[labObj.chemContainer.GetYPIndex("I2")] = 0f;
+                    // The I2 index is checked against -1 here, like the Br2 index below.
+                    if (labObj.chemContainer.GetYPIndex("I2") != -1)
+                    {
+                        labObj.chemContainer.yp_mol[labObj.chemContainer.GetYPIndex("I2")] = 0f;
+                    }
                     hasShak = true;
                     if (labObj.chemContainer.GetYPIndex("Br2") != -1)
                     {
@@ -967,7 +968,10 @@ public partial class ShaoBei_125_S : MonoBehaviour
                     && labObj.chemContainer.yp_mol[index_H2O] > 0f
                     && labObj.chemContainer.yp_mol[index_CCl4] > 0f)
                 {
-                    labObj.chemContainer.yp_mol[labObj.chemContainer.GetYPIndex("I2")] *= 0.9f;
+                    if (labObj.chemContainer.GetYPIndex("I2") != -1)
+                    {
+                        labObj.chemContainer.yp_mol[labObj.chemContainer.GetYPIndex("I2")] *= 0.9f;
+                    }
                     labFenCengShape.chemContainer.AddYP("KMnO4", 7f * Time.deltaTime);
                     if (labObj.chemContainer.GetYPIndex("Br2") != -1)
                     {
