@@ -334,7 +334,7 @@ public partial class ShiGuang_Link : MonoBehaviour {
 
         labObj.labRongQi.talmeRelPoint = new Vector2(-0.0111f * initMeshScaleX, 0.1991f * initMeshScaleY);
         labObj.labRongQi.yBottomQD = 0.002f * initMeshScaleY;
-        labObj.labRongQi.maxHeightQD = 0.25f * initMeshScaleX;
+        labObj.labRongQi.maxHeightQD = 0.25f * initMeshScaleY;
         labObj.labRongQi.SQXb2 = 0.2f;
         labObj.labRongQi.daoGuanAxisMin = new Vector3(0, 0.002f * initMeshScaleY, 0);
         labObj.labRongQi.daoGuanAxisMax = new Vector3(0, 0.1988f * initMeshScaleY, 0);
@@ -418,8 +418,8 @@ public partial class ShiGuang_Link : MonoBehaviour {
             }
         }
         if (labObj.intDates[0] != 0 && labObj.intDates[0] != 180) {
-            // Entry 0 is turned off whenever the forced angle is not 0 or 180, but the link toggle
-            // later in Update sets every entry's isEnable again in the same frame.
+            // Entry 0 is turned off whenever the forced angle is not 0 or 180; the link toggle
+            // later in Update turns it off again after enabling every entry.
             labObj.linkToPropertys[0].isEnable = false;
         }
 
@@ -611,6 +611,9 @@ public partial class ShiGuang_Link : MonoBehaviour {
             foreach (Lab3D.LinkToProperty linkToProperty in labObj.linkToPropertys) {
                 linkToProperty.isEnable = true;
             }
+            if (labObj.intDates[0] != 0 && labObj.intDates[0] != 180) {
+                labObj.linkToPropertys[0].isEnable = false;
+            }
         }
         // Link data is refreshed before the link pass, then again after FixPosition and
         // FixVelocity may have moved the tube, so other objects read this frame's final position.
@@ -639,13 +642,6 @@ public partial class ShiGuang_Link : MonoBehaviour {
         labObj.linkToPropertys[1].position = linkToCenter.transform.position;
         labObj.linkToPropertys[2].position = gameObject.transform.position;
         labObj.linkToPropertys[3].position = linkToCenter.transform.position;
-        // Only index 3 is written here and in the loop below, so the list must hold at least four
-        // link-to entries by the time this runs; Awake adds three.
-        foreach (Lab3D.LinkToProperty linkToProperty in labObj.linkToPropertys) {
-            // This loop runs after the indexed writes and overwrites every entry with the root
-            // position, so the per-entry anchors set just above never survive the call.
-            linkToProperty.position = labObj.gmeObj.transform.position;
-        }
     }
     /// <summary>
     /// 更新Link用自身数据
