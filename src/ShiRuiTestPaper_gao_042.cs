@@ -194,7 +194,8 @@ public class ShiRuiTestPaper_gao_042  :MonoBehaviour
         {
             if (lt.linkType != "血清板")
             {
-                labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
+                if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
+                    labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
                 labObj.gmeObj.transform.position = lt.linkByProperty.position + lt.relativePosition;
                 continue;
             }
