@@ -303,7 +303,7 @@ public partial class ShowLine : MonoBehaviour
         // df is zero when the line runs parallel to the plane.
         if (df == 0)
         {
-            return new Vector3(point[0], point[1], point[2]);
+            return Vector3.zero;
         }
 
         float s = ((d - m) * a + (e - n) * b + (f - o) * c) / df;
