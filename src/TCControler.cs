@@ -89,8 +89,8 @@ public partial class TCControler : MonoBehaviour
     {
         for (int i = 0; i < Lab3D.tranCtrls.Count; i++)
         {
-            // Matching is by name, so only the first entry whose object has this name is removed.
-            if (Lab3D.tranCtrls[i].gameObject.name == gameObject.name)
+            // Matching is by object, so only the entry registered for this object is removed.
+            if (Lab3D.tranCtrls[i].gameObject == gameObject)
             {
                 Lab3D.tranCtrls.Remove(Lab3D.tranCtrls[i]);
                 return;
