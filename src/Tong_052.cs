@@ -186,6 +186,8 @@ public partial class Tong_052: MonoBehaviour
             // space its child scratch uses.
             oldPos = other.gameObject.transform.parent.InverseTransformPoint(gmeCarvePoint.transform.position);
 
+            tmpScratch = null;
+
             if(oldPos.x > 0.1f)
             {
                 oldPos.x = 0.1f;
@@ -217,10 +219,10 @@ public partial class Tong_052: MonoBehaviour
             // newPos.x = 0.03, px = -0.01 and the length sx is 0.08.
             px = (newPos.x + oldPos.x) / 2;
 
-            // A new scratch starts only when the carve point is still at its entry x, within
-            // 0.001, but has changed since last frame. Any earlier scratch object stays on the
-            // plate as a finished mark.
-            if (Mathf.Abs(newPos.x - oldPos.x) < 0.001f && lastNewPos != newPos)
+            // A new scratch starts when this stroke has none yet, or when the carve point is
+            // still at its entry x, within 0.001, but has changed since last frame. Any earlier
+            // scratch object stays on the plate as a finished mark.
+            if (tmpScratch == null || (Mathf.Abs(newPos.x - oldPos.x) < 0.001f && lastNewPos != newPos))
             {
                 tmpScratch = (GameObject)Instantiate(other.transform.parent.GetComponent<Lv_052>().gmeScratch);
                 tmpScratch.transform.SetParent(other.gameObject.transform.parent);
