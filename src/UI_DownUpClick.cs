@@ -45,6 +45,7 @@ public class UI_DownUpClick : VRPointer.IWatcher
             {
                 // Held button stays eligible only while some hovered object sits under the pressed
                 // object.
+                pointerData.eligibleForClick = false;
                 foreach (var target in pointerData.hovered)
                 {
                    
