@@ -4,11 +4,11 @@ public class UXGTalmeRelMesh : MonoBehaviour
 {
 	private GameObject gmeLiquidMesh;
 
-	private float initMeshScaleX;
+	private float initMeshScaleX = 1f;
 
-	private float initMeshScaleY;
+	private float initMeshScaleY = 1f;
 
-	private float initmlScale;
+	private float initmlScale = 1f;
 
 	private GameObject gmeGasMesh;
 
