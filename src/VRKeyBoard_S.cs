@@ -39,11 +39,12 @@ public class VRKeyBoard_S : MonoBehaviour
     {
         if (input == null)
         {
-            // Hides the keyboard once its field is gone; the parent still turns to face the head
-            // this frame.
+            // Hides the keyboard once its field is gone.
             transform.parent.gameObject.SetActive(false);
+            return;
         }
-        transform.parent.LookAt(ShowLine.VR_Head.transform);
+        if (ShowLine.VR_Head != null)
+            transform.parent.LookAt(ShowLine.VR_Head.transform);
     }
 
     public void PointDown()
