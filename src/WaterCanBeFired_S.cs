@@ -171,7 +171,10 @@ public class WaterCanBeFired_S : MonoBehaviour
                 isHeart = false;
                 isShuiYu = false;
             }
-            labObjChem.chemContainer.parentLabObj = null;
+            if (labObjChem != null)
+            {
+                labObjChem.chemContainer.parentLabObj = null;
+            }
         }
 
         if (isLabObjectChem)
