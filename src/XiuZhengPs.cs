@@ -81,7 +81,7 @@ public class XiuZhengPs : MonoBehaviour
             float h = gmeRlp.transform.position.y - particles[i].position.y;
             if (h < 0.086f && h > 0)
             {
-                angle = Mathf.Acos((particles[i].position.y - (gmeRlp.transform.position.y - 0.039f))/0.039f);
+                angle = Mathf.Acos(Mathf.Clamp((particles[i].position.y - (gmeRlp.transform.position.y - 0.039f))/0.039f, -1f, 1f));
                 D = 0.039f * Mathf.Sin(angle);
                 // The radial direction ignores z because the centre's z is 0, so the flask is
                 // assumed to sit at z 0.
