@@ -14,9 +14,8 @@ public class ZhiShuiJia_014 : MonoBehaviour
     [MethodImpl(MethodImplOptions.NoInlining)]
     void Start()
     {
-        // Find runs before the rename below, so it looks up the name the object had in the scene.
-        // If another object has the same name, it may return that one instead.
-        gmeObjMain = GameObject.Find(name);
+        // The main object is this instance's own game object, taken before the rename below.
+        gmeObjMain = gameObject;
         // The shared counter goes up on every instance, so each clamp gets its own name suffix.
         gameObject.name = DyyVDbaRvM1YfIq9il.KX0HrYNeb(84420) + Lab3D.ObjNameNO++;
 
