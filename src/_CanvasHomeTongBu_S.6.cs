@@ -50,18 +50,18 @@ public partial class _CanvasHomeTongBu_S : MonoBehaviour
 
         //去掉文档中的多余字符
         index = 0;
-        // Each pass removes one character at the match position and searches again, so the loop
+        // Each pass removes the whole marker at the match position and searches again, so the loop
         // ends only when the text no longer contains the marker.
         index = strTemp.IndexOf("[STRIP_1]");
         while (index != -1)
         {
-            strTemp = strTemp.Substring(0, index) + strTemp.Substring(index + 1, strTemp.Length - index - 1);
+            strTemp = strTemp.Substring(0, index) + strTemp.Substring(index + "[STRIP_1]".Length, strTemp.Length - index - "[STRIP_1]".Length);
             index = strTemp.IndexOf("[STRIP_1]");
         }
         index = strTemp.IndexOf("[STRIP_2]");
         while (index != -1)
         {
-            strTemp = strTemp.Substring(0, index) + strTemp.Substring(index + 1, strTemp.Length - index - 1);
+            strTemp = strTemp.Substring(0, index) + strTemp.Substring(index + "[STRIP_2]".Length, strTemp.Length - index - "[STRIP_2]".Length);
             index = strTemp.IndexOf("[STRIP_2]");
         }
 
