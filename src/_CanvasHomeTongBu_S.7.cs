@@ -108,7 +108,7 @@ public partial class _CanvasHomeTongBu_S : MonoBehaviour
             ReplceStr(strSYMD);
             return;
         }
-        else if (strSYMD.Contains("ῶν"))
+        else if (strSYMD.Contains("ῶν") && !strSYMD.Contains("ρῶν"))
         {
             strSYMD = new Regex("ῶν").Replace(strSYMD, string.Empty, 1);
             GameObject fuHao_half_circle = Instantiate(Resources.Load<GameObject>("Prefabs/利家/_half_circle_new"));
