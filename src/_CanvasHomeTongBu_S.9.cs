@@ -89,14 +89,14 @@ public partial class _CanvasHomeTongBu_S : MonoBehaviour
         {
             return;
         }
-        Process[] byName = Process.GetProcessesByName(exeFile);
+        Process[] byName = Process.GetProcessesByName(Path.GetFileNameWithoutExtension(exeFile));
         for (int i = 0; i < byName.Length; i++)
         {
             // CloseMainWindow only asks each matching process to close. It does not wait for it to
             // exit before the new start below.
             byName[i].CloseMainWindow();
         }
-        Process.Start(path + exeFile + " isUpdate");
+        Process.Start(Path.Combine(path, exeFile), "isUpdate");
     }
 
     public void OnHomeDown()
@@ -243,6 +243,10 @@ public partial class _CanvasHomeTongBu_S : MonoBehaviour
                     state = -1;
                     return false;
 
+                case 4:
+                    state = -1;
+                    return LoadUntilReady(false);
+
                 default:
                     return false;
             }
@@ -251,7 +255,7 @@ public partial class _CanvasHomeTongBu_S : MonoBehaviour
         private bool LoadUntilReady(bool resuming)
         {
             // The display climbs at 100 percent per second. At 60 fps that is about 1.7 points per
-            // frame, and the routine yields only while the display lags the target.
+            // frame. Once it has caught up, the routine waits a frame for the load to move on.
             while (resuming || loadOperation.progress < 0.9f)
             {
                 if (!resuming)
@@ -268,6 +272,9 @@ public partial class _CanvasHomeTongBu_S : MonoBehaviour
                     state = 1;
                     return true;
                 }
+                current = new WaitForEndOfFrame();
+                state = 4;
+                return true;
             }
             // Past 0.9 the load is only waiting for activation, so the target jumps to 100.
             this.owner.toProgress = 100;
