@@ -688,37 +688,39 @@ public class _DaoGuan_S : MonoBehaviour
                     {
                         ps.Pause();
                     }
-
-                    volume = daoGuan.daoGuan1LinkNO == 1 ? labObj.floatDates[0] : labObj.floatDates[1];
-                    // The trough uses only the room temperature ratio; no pressure correction is
-                    // applied.
-                    volume *= Lab3D.environmentT / Lab3D.standardT;
-                    count = volume / 0.06544985f;
-                    emitCount = (int)count;
-
-                    if (count > 1f)
+                    else
                     {
-                        if (daoGuan.daoGuan1LinkNO == 1)
+                        volume = daoGuan.daoGuan1LinkNO == 1 ? labObj.floatDates[0] : labObj.floatDates[1];
+                        // The trough uses only the room temperature ratio; no pressure correction is
+                        // applied.
+                        volume *= Lab3D.environmentT / Lab3D.standardT;
+                        count = volume / 0.06544985f;
+                        emitCount = (int)count;
+
+                        if (count > 1f)
                         {
-                            labObj.floatDates[0] = labObj.floatDates[0] * (count - emitCount) / count;
-                        }
-                        else
-                        {
-                            labObj.floatDates[1] = labObj.floatDates[1] * (count - emitCount) / count;
+                            if (daoGuan.daoGuan1LinkNO == 1)
+                            {
+                                labObj.floatDates[0] = labObj.floatDates[0] * (count - emitCount) / count;
+                            }
+                            else
+                            {
+                                labObj.floatDates[1] = labObj.floatDates[1] * (count - emitCount) / count;
+                            }
+
+                            if (emitCount > 6)
+                            {
+                                emitCount = 6;
+                            }
+
+                            Math3D.intVar1 += emitCount;
+                            ps.Emit(emitCount);
                         }
 
-                        if (emitCount > 6)
-                        {
-                            emitCount = 6;
-                        }
-
-                        Math3D.intVar1 += emitCount;
-                        ps.Emit(emitCount);
+                        em.rate = new ParticleSystem.MinMaxCurve(0f);
+                        ps.Play();
+                        QiPaoXiuZhengDGInShuiCao(ps, daoGuan.labObj1);
                     }
-
-                    em.rate = new ParticleSystem.MinMaxCurve(0f);
-                    ps.Play();
-                    QiPaoXiuZhengDGInShuiCao(ps, daoGuan.labObj1);
                 }
             }
 
@@ -800,34 +802,36 @@ public class _DaoGuan_S : MonoBehaviour
                 {
                     ps.Pause();
                 }
-
-                volume = daoGuan.daoGuan2LinkNO == 1 ? labObj.floatDates[0] : labObj.floatDates[1];
-                volume *= Lab3D.environmentT / Lab3D.standardT;
-                count = volume / 0.06544985f;
-                emitCount = (int)count;
-
-                if (count > 1f)
+                else
                 {
-                    if (daoGuan.daoGuan2LinkNO == 1)
+                    volume = daoGuan.daoGuan2LinkNO == 1 ? labObj.floatDates[0] : labObj.floatDates[1];
+                    volume *= Lab3D.environmentT / Lab3D.standardT;
+                    count = volume / 0.06544985f;
+                    emitCount = (int)count;
+
+                    if (count > 1f)
                     {
-                        labObj.floatDates[0] = labObj.floatDates[0] * (count - emitCount) / count;
-                    }
-                    else
-                    {
-                        labObj.floatDates[1] = labObj.floatDates[1] * (count - emitCount) / count;
+                        if (daoGuan.daoGuan2LinkNO == 1)
+                        {
+                            labObj.floatDates[0] = labObj.floatDates[0] * (count - emitCount) / count;
+                        }
+                        else
+                        {
+                            labObj.floatDates[1] = labObj.floatDates[1] * (count - emitCount) / count;
+                        }
+
+                        if (emitCount > 6)
+                        {
+                            emitCount = 6;
+                        }
+
+                        ps.Emit(emitCount);
                     }
 
-                    if (emitCount > 6)
-                    {
-                        emitCount = 6;
-                    }
-
-                    ps.Emit(emitCount);
+                    em.rate = new ParticleSystem.MinMaxCurve(0f);
+                    ps.Play();
+                    QiPaoXiuZhengDGInShuiCao(ps, daoGuan.labObj2);
                 }
-
-                em.rate = new ParticleSystem.MinMaxCurve(0f);
-                ps.Play();
-                QiPaoXiuZhengDGInShuiCao(ps, daoGuan.labObj2);
             }
         }
     }
