@@ -194,13 +194,13 @@ public class _DiDingGuanZhiJia_S : MonoBehaviour
     public void UpdateLinkByPropertys()
     {
         // The list was filled in the order center-left, center-right, center in Awake, so index 0
-        // is the left point with range ±0.15 and up to 5 links, yet it is fed from the main
-        // anchor, and index 2 from the right anchor.
-        labObj.linkByPropertys[2].position = gmeLinkByCenterRight.transform.position;
+        // is the left point with range ±0.15 and up to 5 links, and each index is fed from the
+        // matching anchor.
+        labObj.linkByPropertys[2].position = gmeLinkByCenterMain.transform.position;
 
-        labObj.linkByPropertys[0].position = gmeLinkByCenterMain.transform.position;
+        labObj.linkByPropertys[0].position = gmeLinkByCenterLeft.transform.position;
 
-        labObj.linkByPropertys[1].position = gmeLinkByCenterLeft.transform.position;
+        labObj.linkByPropertys[1].position = gmeLinkByCenterRight.transform.position;
     }
 
     //更新连接点（LinkToProperty）属性
