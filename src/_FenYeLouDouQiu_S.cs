@@ -54,9 +54,7 @@ public partial class _FenYeLouDouQiu_S : MonoBehaviour {
         faMenParentW_Z = gmeFaMen.GetComponentInParent<WorldCanvasRaycast>();
         faMenParentG_Z = gmeFaMen.GetComponentInParent<GraphicRaycaster>();
 
-        // GameObject.Find matches the first object with this name, so this must run before the
-        // rename below, or it would no longer find this object.
-        gmeObjMain = GameObject.Find(name);
+        gmeObjMain = gameObject;
         gmeBody = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "orig_fenyeshaozhong");
         
         gmeGaiZi = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "chem_huoweiji");
@@ -558,7 +556,7 @@ public partial class _FenYeLouDouQiu_S : MonoBehaviour {
                 ShowLine.UsedByRay = false;
                 if (gmeFaMen != null) {
                     if (!gmeFaMen.activeSelf) {
-                        if (ShowLine.ShotObj.name.Contains("VRUIButton")) {
+                        if (ShowLine.ShotObj.name.Contains("VRUIButton") && !ShowLine.ShotObj.name.Contains("VRUIButtonB")) {
                             gmeFaMen.GetComponent<chm_FaMen>().strType = "chmGuanZhuZi_Guan";
                         }
                         else if (ShowLine.ShotObj.name.Contains("VRUIButtonB")) {
