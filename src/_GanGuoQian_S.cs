@@ -158,7 +158,8 @@ public class _GanGuoQian_S : MonoBehaviour
 			//to determine the link is Hook link to, or that is Joint link to.
 			if (linkedTo.linkType != "2")
 			{
-				labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
+				if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
+					labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
 				labObj.gmeObj.transform.position = linkedTo.linkByProperty.position + linkedTo.relativePosition;
 			}
 			else if (labObj.gmeObj.layer == LayerMask.NameToLayer("Default") || labObj.linkedTos.Count == 1)
