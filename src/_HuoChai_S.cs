@@ -23,9 +23,7 @@ public partial class _HuoChai_S : MonoBehaviour
 
     void Awake()
     {
-        // The object is looked up by its own name before Start renames it, so this must run in
-        // Awake while the scene name is still the one it was placed with.
-        gmeObjMain = GameObject.Find(this.name);
+        gmeObjMain = this.gameObject;
         labObj = new LabObjectChem();
         labObj.limitPXType = 2;
         labObj.limitPYType = 2;
@@ -82,8 +80,7 @@ public partial class _HuoChai_S : MonoBehaviour
         TheLabobj = new LabObject();
         TheLabobj.gmeObj = gmeObjMain;
         UpdateLinkByPropertys();
-        // The match head is optional. Every later use of gmeHuoChaiTou checks for null, except the
-        // distance test in Update.
+        // The match head is optional. Every later use of gmeHuoChaiTou checks for null.
         gmeHuoChaiTou = Lab3D.GetChildGameObjectStartsWith(this.gameObject, "HuoChaiTou");
         if (gmeHuoChaiTou != null)
         {
@@ -176,7 +173,7 @@ public partial class _HuoChai_S : MonoBehaviour
                             // This finds which container, if any, the "Level01" point lies in.
                             // hitDeep tells whether that point is above the liquid (greater than
                             // 0) or below it.
-                            hitParentLabObj = LabRongQi.WorldPositionInWitchRongQiByHRStep(labObj, gmeIn.transform.position, out hitDeep);
+                            hitParentLabObj = gmeIn != null ? LabRongQi.WorldPositionInWitchRongQiByHRStep(labObj, gmeIn.transform.position, out hitDeep) : null;
                             if (hitParentLabObj != null)
                             {
                                 labObj.parentName = hitParentLabObj.name;
@@ -296,8 +293,8 @@ public partial class _HuoChai_S : MonoBehaviour
                     {
                         // These two points lie 0.02 on either side of the head along x. A flame
                         // within 0.005 of either one is treated as sitting at the head.
-                        float d = Vector3.Distance(gmeFire.transform.position, gmeHuoChaiTou.transform.position + new Vector3(0.02f, 0, 0));
-                        float d2 = Vector3.Distance(gmeFire.transform.position, gmeHuoChaiTou.transform.position - new Vector3(0.02f, 0, 0));
+                        float d = gmeHuoChaiTou != null ? Vector3.Distance(gmeFire.transform.position, gmeHuoChaiTou.transform.position + new Vector3(0.02f, 0, 0)) : float.MaxValue;
+                        float d2 = gmeHuoChaiTou != null ? Vector3.Distance(gmeFire.transform.position, gmeHuoChaiTou.transform.position - new Vector3(0.02f, 0, 0)) : float.MaxValue;
 
                         if (d < 0.005f || d2 < 0.005f)
                         {
@@ -560,6 +557,8 @@ public partial class _HuoChai_S : MonoBehaviour
                 // units in 0.02 s gives 10, which is above the limit of 5, so the match is
                 // removed.
                 Speed = distance / (time - OldTime);
+                OldPos = NewPos;
+                OldTime = time;
                 if (Speed <= 5.0f)
                 {
                 }
