@@ -169,7 +169,7 @@ public class _JianDao_S : MonoBehaviour
                 arge.Add("ARG_C", "ARG_C_VALUE");
                 // Target is the start point shifted left by distance; MoveEnd moves right by the
                 // same distance to undo it.
-                arge.Add("amount", transform.position + new Vector3(-distance, 0f, 0f));
+                arge.Add("position", transform.position + new Vector3(-distance, 0f, 0f));
                 iTween.MoveTo(gameObject, arge);
                 iTween.RotateTo(transform.GetChild(0).gameObject, iTween.Hash(new object[]
                 {
