@@ -49,9 +49,8 @@ public class _JiaoTouDiGuan_S : MonoBehaviour
     [MethodImpl(MethodImplOptions.NoInlining)]
     private void Awake()
     {
-        // Finds the root by this object's current name, then renames it with a running counter so
-        // later lookups by the name stay unique.
-        gmeObjMain = GameObject.Find(base.name);
+        // Renames the root with a running counter so later lookups by the name stay unique.
+        gmeObjMain = base.gameObject;
         gmeObjMain.name = "DiGuan" + Lab3D.ObjNameNO++;
         jiaoTou = Lab3D.GetChildGameObjectByName(gmeObjMain, "JiaoTouBody");
         JiaoTouClip = this.GetComponentInChildren<Animator>();
@@ -609,7 +608,7 @@ public class _JiaoTouDiGuan_S : MonoBehaviour
                         run.GetComponent<MeshRenderer>().material.color = new Color(fromLab.labRongQi.liquidColor.r, fromLab.labRongQi.liquidColor.g, fromLab.labRongQi.liquidColor.b, 0.5f);
                         _ShuiDi_S js = run.GetComponent<_ShuiDi_S>();
                         js.startPosition = v;
-                        js.endPosition = new Vector3(hit.point.x, toLab.gmeObj.transform.TransformPoint(toLab.labRongQi.cutPlanePosition).y, hit.point.x);
+                        js.endPosition = new Vector3(hit.point.x, toLab.gmeObj.transform.TransformPoint(toLab.labRongQi.cutPlanePosition).y, hit.point.z);
                         js.from = fromLab;
                         js.to = toLab;
                     }
@@ -673,9 +672,8 @@ public class _JiaoTouDiGuan_S : MonoBehaviour
         drop.GetComponent<MeshRenderer>().material.color = new Color(fromLab.labRongQi.liquidColor.r, fromLab.labRongQi.liquidColor.g, fromLab.labRongQi.liquidColor.b, 0.5f);
         _ShuiDi_S shuiDi = drop.GetComponent<_ShuiDi_S>();
         shuiDi.startPosition = v;
-        // The drop aims at the target's cut plane height in world space. Note the z coordinate
-        // takes hit.point.x.
-        shuiDi.endPosition = new Vector3(hit.point.x, toLab.gmeObj.transform.TransformPoint(toLab.labRongQi.cutPlanePosition).y, hit.point.x);
+        // The drop aims at the target's cut plane height in world space, at the hit's x and z.
+        shuiDi.endPosition = new Vector3(hit.point.x, toLab.gmeObj.transform.TransformPoint(toLab.labRongQi.cutPlanePosition).y, hit.point.z);
         shuiDi.from = fromLab;
         shuiDi.to = toLab;
 
@@ -688,11 +686,11 @@ public class _JiaoTouDiGuan_S : MonoBehaviour
             if (a > 0)
             {
                 float height = 0.083f + a / 0.0413f * 0.063f;
-                shuiDi.endPosition = new Vector3(hit.point.x, toLab.gmeObj.transform.TransformPoint(new Vector3(toLab.labRongQi.cutPlanePosition.x, height, toLab.labRongQi.cutPlanePosition.z)).y, hit.point.x);
+                shuiDi.endPosition = new Vector3(hit.point.x, toLab.gmeObj.transform.TransformPoint(new Vector3(toLab.labRongQi.cutPlanePosition.x, height, toLab.labRongQi.cutPlanePosition.z)).y, hit.point.z);
             }
             else
             {
-                shuiDi.endPosition = new Vector3(hit.point.x, toLab.gmeObj.transform.TransformPoint(toLab.labRongQi.cutPlanePosition).y, hit.point.x);
+                shuiDi.endPosition = new Vector3(hit.point.x, toLab.gmeObj.transform.TransformPoint(toLab.labRongQi.cutPlanePosition).y, hit.point.z);
             }
         }
         else if (gme.name.StartsWith("PingE") && Lab3D.currentSceneName == "SceneB")
