@@ -11,11 +11,10 @@ public class _JiuJingDengZhao_S : MonoBehaviour
 {
 	private void Awake()
 	{
-		this.gmeObjMain = GameObject.Find(base.name);
+		this.gmeObjMain = base.gameObject;
 		this.labObj = new LabObject();
 		this.labObj.gmeObj = this.gmeObjMain;
-		// Renames the scene object with a counter suffix so each cap gets its own name; Awake
-		// looks the object up by its old name, so this must follow that lookup.
+		// Renames the scene object with a counter suffix so each cap gets its own name.
 		this.gmeObjMain.name = "JiuJingDengZhao" + Lab3D.ObjNameNO++;
 		this.labObj.name = this.gmeObjMain.name;
 		this.labObj.type = "JiuJingDengZhao";
