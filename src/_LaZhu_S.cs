@@ -260,6 +260,7 @@ public partial class _LaZhu_S : MonoBehaviour
             }
             labObj.chemContainer.iHeatingType = 0;
             gmeFire.GetComponent<ParticleSystem>().Stop();
+            gmeFire.SetActive(false);
             // Resetting the state lets the match animation run again on the next light request.
             iDianRanState = 0;
         }
