@@ -85,10 +85,10 @@ public partial class _LiangTong_S : MonoBehaviour
         // below is multiplied by this so a larger body keeps its contents aligned. Example: a body
         // scale of 0.8686 gives 2.
         initMeshScale = gmeBody.transform.localScale.x / 0.4343f;
-        // Throws a FormatException for any mlType that is not a numeric string, so Awake stops
-        // here and the rest of setup does not run. Capacity is expressed relative to 500 ml; for a
+        // Any mlType that is not a numeric string keeps the reference capacity, a factor of 1.
+        // Capacity is expressed relative to 500 ml; for a
         // value of "250" the factor is 0.5 and every ml figure below is halved.
-        initmlScale = float.Parse(mlType) / 500f;
+        initmlScale = float.TryParse(mlType, out float mlValue) ? mlValue / 500f : 1f;
 
         gmeLiquidMesh = Lab3D.GetChildGameObjectStartsWith(gameObject, "LiquidMesh");
         gmeGasMesh = Lab3D.GetChildGameObjectStartsWith(gameObject, "GasMesh");
