@@ -7,7 +7,7 @@ public class _NormalObj : MonoBehaviour
 
     private void Awake()
     {
-        gmeObjMain = GameObject.Find(gameObject.name);
+        gmeObjMain = gameObject;
         // Each instance gets a NormalObj_N name from the shared counter; BiaoQian finds its object
         // by this pattern.
         gmeObjMain.name = "NormalObj_" + Lab3D.ObjNameNO++;
