@@ -196,6 +196,12 @@ public class _PHTestPaper_S : MonoBehaviour
                 if (iYPIndex >= 0)
                 {
                     labObj.chemContainer.yp.RemoveAt(iYPIndex);
+                    for (int k = iYPIndex; k < labObj.chemContainer.yp.Count; k++)
+                    {
+                        labObj.chemContainer.yp_mol[k] = labObj.chemContainer.yp_mol[k + 1];
+                        labObj.chemContainer.yp_zhiliang[k] = labObj.chemContainer.yp_zhiliang[k + 1];
+                        labObj.chemContainer.yp_tiji[k] = labObj.chemContainer.yp_tiji[k + 1];
+                    }
                 }
             }
         }
