@@ -60,7 +60,7 @@ public class _PanelAddChemical_S : MonoBehaviour
 
             if (labObject.name.StartsWith("液体"))
             {
-                isLiquidEnable = false;
+                isLiquidEnable = true;
             }
         }
     }
@@ -250,7 +250,7 @@ public class _PanelAddChemical_S : MonoBehaviour
 
             if (fenlei == ("液体"))
             {
-                if (ChemCommon.all_yp[i].strFenLei != "溶液")
+                if (ChemCommon.all_yp[i].strFenLei != "液体")
                 {
                     continue;
                 }
@@ -654,6 +654,8 @@ public class _PanelAddChemical_S : MonoBehaviour
         // The flag marks the container for the automatic reaction update after its contents
         // change.
         tmpChemContainer.isAutoFanYingNeedUpdate = true;
+        LabRongQi.UpdateChemContainer(tmpChemContainer, 0);
+        SendMessageToParent();
     }
 
     public void AddZhiLiang()
