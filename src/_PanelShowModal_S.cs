@@ -16,6 +16,8 @@ public class _PanelShowModal_S : MonoBehaviour
 
     public GameObject gmePanelLayer;
 
+    private bool bStarted;
+
 	// Use this for initialization
 	[MethodImpl(MethodImplOptions.NoInlining)]
     void Start()
@@ -31,6 +33,20 @@ public class _PanelShowModal_S : MonoBehaviour
 		}
 		gmeParent = Lab3D.gmePanelControlDown;
 		Lab3D.gmePanelControlDown = gameObject;
+		bStarted = true;
+	}
+
+	[MethodImpl(MethodImplOptions.NoInlining)]
+    void OnEnable()
+	{
+		// Re-enabling after Start raises the depth again, matching the drop in OnDisable.
+		if (bStarted)
+		{
+			iShowModalLevel = Lab3D.iShowModalLevel + 1;
+			Lab3D.iShowModalLevel = iShowModalLevel;
+			gmeParent = Lab3D.gmePanelControlDown;
+			Lab3D.gmePanelControlDown = gameObject;
+		}
 	}
 
 	// Update is called once per frame
