@@ -512,7 +512,7 @@ public class _PeiYangMin_S : MonoBehaviour
             {
                 // Any other link makes the body kinematic and places it at the partner's link
                 // position plus the stored offset, so physics cannot pull it away.
-                labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
+                if (labObj.gmeObj.GetComponent<Rigidbody>() != null) labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
                 labObj.gmeObj.transform.position = linkedTo.linkByProperty.position +
                     linkedTo.relativePosition;
             }
