@@ -200,8 +200,8 @@ public class _PingDiShaoPing_S : MonoBehaviour
         }
         labObj.linkByPropertys.Add(lbPropertyCenter);
 
-        // The order of the Add calls matters. UpdateLinkToPropertys treats the first two list
-        // entries differently from the rest by index.
+        // The order of the Add calls matters. UpdateLinkToPropertys treats list entries 0 and 2
+        // differently from the rest by index.
         Lab3D.LinkToProperty linkToPropertySultTop = new Lab3D.LinkToProperty();
         linkToPropertySultTop.linkType = "10";
         linkToPropertySultTop.linkNameSW = "LinkToCenter";
@@ -714,7 +714,7 @@ public class _PingDiShaoPing_S : MonoBehaviour
 
         labObj.labRongQi.DrawAll(labObj, ref gmeLiquidMesh, ref gmeGasMesh, ref gmeSolidMeshFenMo, ref gmeSolidMeshKeLi);
         labObj.labRongQi.DrawQiPao(labObj, ref gmePSQiPaoTypeA, ref gmePSQiPaoTypeB);
-        labObj.labRongQi.DrawChenDian(labObj, ref gmePSChenDianTypeA, ref gmePSChenDianTypeA);
+        labObj.labRongQi.DrawChenDian(labObj, ref gmePSChenDianTypeA, ref gmePSChenDianTypeB);
         // Steam is drawn only when the flask is not sealed.
         if (labObj.chemContainer.isMiFeng)
         {
@@ -814,9 +814,9 @@ public class _PingDiShaoPing_S : MonoBehaviour
         int i = 0;
         foreach (Lab3D.LinkToProperty ltProperty in labObj.linkToPropertys)
         {
-            // Entries 0 and 1 follow the neck point. Every later entry uses the object's own
+            // Entries 0 and 2 follow the neck point. Every other entry uses the object's own
             // position.
-            if (i == 0 || i == 1)
+            if (i == 0 || i == 2)
             {
                 ltProperty.position = linkToCenter.transform.position;
             }
