@@ -134,12 +134,12 @@ public class _PlaneBlackboard_S : MonoBehaviour
                     strArticle = strArticle.Substring(0, pos) + strArticle.Substring(pos + 1, strArticle.Length - pos - 1);
                     pos = strArticle.IndexOf("[Page]");
                 }
-                // Same one-character drop as above: each "<br><br>" becomes "br><br>", so a later
-                // match of "<br><br>" needs a new pair in the text.
+                // Each "<br><br>" loses its first "<br>", so a run of breaks collapses to a single
+                // "<br>".
                 pos = strArticle.IndexOf("<br><br>");
                 while (pos != -1)
                 {
-                    strArticle = strArticle.Substring(0, pos) + strArticle.Substring(pos + 1, strArticle.Length - pos - 1);
+                    strArticle = strArticle.Substring(0, pos) + strArticle.Substring(pos + 4, strArticle.Length - pos - 4);
                     pos = strArticle.IndexOf("<br><br>");
                 }
                 // The section lies between "~StartStr~<key>~EndStr~" and
@@ -151,8 +151,8 @@ public class _PlaneBlackboard_S : MonoBehaviour
                 if (index_0 != -1)
                 {
                     // The tab heading and enterStr come first, then the section body. That body is
-                    // cut using fixed offsets of 9 and 10 plus the key length.
-                    strShow = Lab3D.languageSYMDStr + enterStr + strArticle.Substring(index_0 + 9 + Lab3D.languageSYMDJudgeStr.Length, index_1 - index_0 - 10 - Lab3D.languageSYMDJudgeStr.Length);
+                    // cut from the end of the start marker to the beginning of the over marker.
+                    strShow = Lab3D.languageSYMDStr + enterStr + strArticle.Substring(index_0 + 18 + Lab3D.languageSYMDJudgeStr.Length, index_1 - index_0 - 18 - Lab3D.languageSYMDJudgeStr.Length);
                 }
                 else
                 {
@@ -163,8 +163,8 @@ public class _PlaneBlackboard_S : MonoBehaviour
                 // ChangeSpace runs before icon placement, so "&lt;" placeholders added later by
                 // ReplceStr for space tags are left in the final text.
                 noteText.text = ChangeSpace(strShow);
-                // Only this tab uses ReplceSYMD. Its first "<br>" icon goes into fuHaos_SYMD and
-                // the rest go into fuHaos_SYYL through ReplceStr.
+                // Only this tab uses ReplceSYMD. Its icons, including those placed through
+                // ReplceStr, end up in fuHaos_SYMD.
                 ReplceSYMD(noteText.text);
             }
         }
@@ -190,14 +190,14 @@ public class _PlaneBlackboard_S : MonoBehaviour
                 pos = strArticle.IndexOf("<br><br>");
                 while (pos != -1)
                 {
-                    strArticle = strArticle.Substring(0, pos) + strArticle.Substring(pos + 1, strArticle.Length - pos - 1);
+                    strArticle = strArticle.Substring(0, pos) + strArticle.Substring(pos + 4, strArticle.Length - pos - 4);
                     pos = strArticle.IndexOf("<br><br>");
                 }
                 index_0 = strArticle.IndexOf("~StartStr~" + Lab3D.languageSYYLJudgeStr + "~EndStr~");
                 index_1 = strArticle.IndexOf("~StartStr~" + Lab3D.languageSYYLJudgeStr + "~OverStr~");
                 if (index_0 != -1)
                 {
-                    strShow = Lab3D.languageSYYLStr + enterStr + strArticle.Substring(index_0 + 9 + Lab3D.languageSYYLJudgeStr.Length, index_1 - index_0 - 10 - Lab3D.languageSYYLJudgeStr.Length);
+                    strShow = Lab3D.languageSYYLStr + enterStr + strArticle.Substring(index_0 + 18 + Lab3D.languageSYYLJudgeStr.Length, index_1 - index_0 - 18 - Lab3D.languageSYYLJudgeStr.Length);
                 }
                 else
                 {
@@ -229,14 +229,14 @@ public class _PlaneBlackboard_S : MonoBehaviour
                 pos = strArticle.IndexOf("<br><br>");
                 while (pos != -1)
                 {
-                    strArticle = strArticle.Substring(0, pos) + strArticle.Substring(pos + 1, strArticle.Length - pos - 1);
+                    strArticle = strArticle.Substring(0, pos) + strArticle.Substring(pos + 4, strArticle.Length - pos - 4);
                     pos = strArticle.IndexOf("<br><br>");
                 }
                 index_0 = strArticle.IndexOf("~StartStr~" + Lab3D.languageSYQCJudgeStr + "~EndStr~");
                 index_1 = strArticle.IndexOf("~StartStr~" + Lab3D.languageSYQCJudgeStr + "~OverStr~");
                 if (index_0 != -1)
                 {
-                    strShow = Lab3D.languageSYQCStr + enterStr + strArticle.Substring(index_0 + 9 + Lab3D.languageSYQCJudgeStr.Length, index_1 - index_0 - 10 - Lab3D.languageSYQCJudgeStr.Length);
+                    strShow = Lab3D.languageSYQCStr + enterStr + strArticle.Substring(index_0 + 18 + Lab3D.languageSYQCJudgeStr.Length, index_1 - index_0 - 18 - Lab3D.languageSYQCJudgeStr.Length);
                 }
                 else
                 {
@@ -267,14 +267,14 @@ public class _PlaneBlackboard_S : MonoBehaviour
                 pos = strArticle.IndexOf("<br><br>");
                 while (pos != -1)
                 {
-                    strArticle = strArticle.Substring(0, pos) + strArticle.Substring(pos + 1, strArticle.Length - pos - 1);
+                    strArticle = strArticle.Substring(0, pos) + strArticle.Substring(pos + 4, strArticle.Length - pos - 4);
                     pos = strArticle.IndexOf("<br><br>");
                 }
                 index_0 = strArticle.IndexOf("~StartStr~" + Lab3D.languageSYBZJudgeStr + "~EndStr~");
                 index_1 = strArticle.IndexOf("~StartStr~" + Lab3D.languageSYBZJudgeStr + "~OverStr~");
                 if (index_0 != -1)
                 {
-                    strShow = Lab3D.languageSYBZStr + enterStr + strArticle.Substring(index_0 + 9 + Lab3D.languageSYBZJudgeStr.Length, index_1 - index_0 - 10 - Lab3D.languageSYBZJudgeStr.Length);
+                    strShow = Lab3D.languageSYBZStr + enterStr + strArticle.Substring(index_0 + 18 + Lab3D.languageSYBZJudgeStr.Length, index_1 - index_0 - 18 - Lab3D.languageSYBZJudgeStr.Length);
                 }
                 else
                 {
@@ -305,14 +305,14 @@ public class _PlaneBlackboard_S : MonoBehaviour
                 pos = strArticle.IndexOf("<br><br>");
                 while (pos != -1)
                 {
-                    strArticle = strArticle.Substring(0, pos) + strArticle.Substring(pos + 1, strArticle.Length - pos - 1);
+                    strArticle = strArticle.Substring(0, pos) + strArticle.Substring(pos + 4, strArticle.Length - pos - 4);
                     pos = strArticle.IndexOf("<br><br>");
                 }
                 index_0 = strArticle.IndexOf("~StartStr~" + Lab3D.languageSYJLJudgeStr + "~EndStr~");
                 index_1 = strArticle.IndexOf("~StartStr~" + Lab3D.languageSYJLJudgeStr + "~OverStr~");
                 if (index_0 != -1)
                 {
-                    strShow = Lab3D.languageSYJLStr + enterStr + strArticle.Substring(index_0 + 9 + Lab3D.languageSYJLJudgeStr.Length, index_1 - index_0 - 10 - Lab3D.languageSYJLJudgeStr.Length);
+                    strShow = Lab3D.languageSYJLStr + enterStr + strArticle.Substring(index_0 + 18 + Lab3D.languageSYJLJudgeStr.Length, index_1 - index_0 - 18 - Lab3D.languageSYJLJudgeStr.Length);
                 }
                 else
                 {
@@ -592,7 +592,10 @@ public class _PlaneBlackboard_S : MonoBehaviour
         goHaoShow.transform.localPosition = TextMoveHelper.GetPosAtText(gmeCanvasNotesSub1.GetComponent<Canvas>(), gmeTextNote.GetComponent<Text>(), "<br>", 1) + new Vector3(0, 0, 0);
         fuHaos_SYMD.Add(goHaoShow);
         gmeTextNote.GetComponent<Text>().text = strSYMD;
+        int firstIcon = fuHaos_SYYL.Count;
         ReplceStr(strSYMD);
+        fuHaos_SYMD.AddRange(fuHaos_SYYL.GetRange(firstIcon, fuHaos_SYYL.Count - firstIcon));
+        fuHaos_SYYL.RemoveRange(firstIcon, fuHaos_SYYL.Count - firstIcon);
     }
 
     /// <summary>
