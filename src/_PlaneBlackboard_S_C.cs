@@ -31,8 +31,8 @@ public class _PlaneBlackboard_S_C : MonoBehaviour
     private bool isFirstUpdate;
     private string strCurrentShowModel;
     private GameObject gmeCanvasNotesSub1;
-    private List<GameObject> fuHaos_SYYL; //用于实验原理
-    private List<GameObject> fuHaos_SYMD; //用于实验目的
+    private List<GameObject> fuHaos_SYYL = new List<GameObject>(); //用于实验原理
+    private List<GameObject> fuHaos_SYMD = new List<GameObject>(); //用于实验目的
     void Start()
     {
         gmeCanvasNotesSub1 = Lab3D.GetChildGameObjectByName(gameObject, "CanvasNotesSub1");
@@ -101,7 +101,7 @@ public class _PlaneBlackboard_S_C : MonoBehaviour
                 int idxjs = strSYMD.IndexOf("#实验目的结束");
                 string strShowSYMD;
                 if (idxqs != -1)
-                    strShowSYMD = "实验目的：\n" + strSYMD.Substring(idxqs + 13, idxjs - idxqs - 14);
+                    strShowSYMD = "实验目的：\n" + (idxjs >= idxqs + "#实验目的".Length ? strSYMD.Substring(idxqs + "#实验目的".Length, idxjs - idxqs - "#实验目的".Length) : strSYMD.Substring(idxqs + "#实验目的".Length));
                 else
                     strShowSYMD = "实验目的：\n";
                 noteText.text = strShowSYMD;
@@ -133,7 +133,7 @@ public class _PlaneBlackboard_S_C : MonoBehaviour
                 int idxjs = strSYYL.IndexOf("#实验原理结束");
                 string strShowSYYL;
                 if (idxqs != -1)
-                    strShowSYYL = "实验原理：\n" + strSYYL.Substring(idxqs + 13, idxjs - idxqs - 14);
+                    strShowSYYL = "实验原理：\n" + (idxjs >= idxqs + "#实验原理".Length ? strSYYL.Substring(idxqs + "#实验原理".Length, idxjs - idxqs - "#实验原理".Length) : strSYYL.Substring(idxqs + "#实验原理".Length));
                 else
                     strShowSYYL = "实验原理：\n";
                 noteText.text = strShowSYYL;
@@ -163,7 +163,7 @@ public class _PlaneBlackboard_S_C : MonoBehaviour
                 int idxjs = strSYQC.IndexOf("#实验器材结束");
                 string strShowSYQC;
                 if (idxqs != -1)
-                    strShowSYQC = "实验器材：\n" + strSYQC.Substring(idxqs + 13, idxjs - idxqs - 14);
+                    strShowSYQC = "实验器材：\n" + (idxjs >= idxqs + "#实验器材".Length ? strSYQC.Substring(idxqs + "#实验器材".Length, idxjs - idxqs - "#实验器材".Length) : strSYQC.Substring(idxqs + "#实验器材".Length));
                 else
                     strShowSYQC = "实验器材：\n";
                 noteText.text = strShowSYQC;
@@ -192,7 +192,7 @@ public class _PlaneBlackboard_S_C : MonoBehaviour
                 int idxjs = strSYBZ.IndexOf("#实验步骤结束");
                 string strShowSYBZ;
                 if (idxqs != -1)
-                    strShowSYBZ = "实验步骤：\n" + strSYBZ.Substring(idxqs + 13, idxjs - idxqs - 14);
+                    strShowSYBZ = "实验步骤：\n" + (idxjs >= idxqs + "#实验步骤".Length ? strSYBZ.Substring(idxqs + "#实验步骤".Length, idxjs - idxqs - "#实验步骤".Length) : strSYBZ.Substring(idxqs + "#实验步骤".Length));
                 else
                     strShowSYBZ = "实验步骤：\n";
                 noteText.text = strShowSYBZ;
@@ -221,7 +221,7 @@ public class _PlaneBlackboard_S_C : MonoBehaviour
                 int idxjs = strSYJL.IndexOf("#实验记录结束");
                 string strShowSYJL;
                 if (idxqs != -1)
-                    strShowSYJL = "实验记录：\n" + strSYJL.Substring(idxqs + 13, idxjs - idxqs - 14);
+                    strShowSYJL = "实验记录：\n" + (idxjs >= idxqs + "#实验记录".Length ? strSYJL.Substring(idxqs + "#实验记录".Length, idxjs - idxqs - "#实验记录".Length) : strSYJL.Substring(idxqs + "#实验记录".Length));
                 else
                     strShowSYJL = "实验记录：\n";
                 noteText.text = strShowSYJL;
@@ -407,9 +407,9 @@ public class _PlaneBlackboard_S_C : MonoBehaviour
             // was.
             fuhaoSYMD.transform.localPosition = TextMoveHelper.GetPosAtText(gmeCanvasNotesSub1.GetComponent<Canvas>(),
             gmeTextNote.GetComponent<Text>(), "$起始R", 7) + new Vector3(-0.25f, 3f, 0);
-            // Every icon placed by ReplceStr goes into fuHaos_SYYL, including icons placed while
-            // the purpose tab is open. It is destroyed when strCurrent leaves "SYYL".
-            fuHaos_SYYL.Add(fuhaoSYMD);
+            // Icons placed while the purpose tab is open go into fuHaos_SYMD, all others into
+            // fuHaos_SYYL. Each list is destroyed when strCurrent leaves its tab.
+            (strCurrent == "SYMD" ? fuHaos_SYMD : fuHaos_SYYL).Add(fuhaoSYMD);
             gmeTextNote.GetComponent<Text>().text = strSYMD;
             ReplceStr(strSYMD);
         }
@@ -421,7 +421,7 @@ public class _PlaneBlackboard_S_C : MonoBehaviour
             fuhaoSYMD.transform.localScale = Vector3.one;
             fuhaoSYMD.transform.localPosition = TextMoveHelper.GetPosAtText(gmeCanvasNotesSub1.GetComponent<Canvas>(),
             gmeTextNote.GetComponent<Text>(), "$起始Q", 10) + new Vector3(-0.25f, 0, 0);
-            fuHaos_SYYL.Add(fuhaoSYMD);
+            (strCurrent == "SYMD" ? fuHaos_SYMD : fuHaos_SYYL).Add(fuhaoSYMD);
             gmeTextNote.GetComponent<Text>().text = strSYMD;
             ReplceStr(strSYMD);
         }
@@ -433,7 +433,7 @@ public class _PlaneBlackboard_S_C : MonoBehaviour
             fuhaoSYMD.transform.localScale = Vector3.one;
             fuhaoSYMD.transform.localPosition = TextMoveHelper.GetPosAtText(gmeCanvasNotesSub1.GetComponent<Canvas>(),
             gmeTextNote.GetComponent<Text>(), "$起始U", 7) + new Vector3(-0.25f, 3, 0);
-            fuHaos_SYYL.Add(fuhaoSYMD);
+            (strCurrent == "SYMD" ? fuHaos_SYMD : fuHaos_SYYL).Add(fuhaoSYMD);
             gmeTextNote.GetComponent<Text>().text = strSYMD;
             ReplceStr(strSYMD);
         }
@@ -445,7 +445,7 @@ public class _PlaneBlackboard_S_C : MonoBehaviour
             fuhaoSYMD.transform.localScale = Vector3.one;
             fuhaoSYMD.transform.localPosition = TextMoveHelper.GetPosAtText(gmeCanvasNotesSub1.GetComponent<Canvas>(),
             gmeTextNote.GetComponent<Text>(), "$起始V", 7) + new Vector3(-0.25f, 3, 0);
-            fuHaos_SYYL.Add(fuhaoSYMD);
+            (strCurrent == "SYMD" ? fuHaos_SYMD : fuHaos_SYYL).Add(fuhaoSYMD);
             gmeTextNote.GetComponent<Text>().text = strSYMD;
             ReplceStr(strSYMD);
         }
@@ -457,7 +457,7 @@ public class _PlaneBlackboard_S_C : MonoBehaviour
             fuhaoSYMD.transform.localScale = Vector3.one;
             fuhaoSYMD.transform.localPosition = TextMoveHelper.GetPosAtText(gmeCanvasNotesSub1.GetComponent<Canvas>(),
             gmeTextNote.GetComponent<Text>(), "$起始T", 5) + new Vector3(0, 0f, 0);
-            fuHaos_SYYL.Add(fuhaoSYMD);
+            (strCurrent == "SYMD" ? fuHaos_SYMD : fuHaos_SYYL).Add(fuhaoSYMD);
             gmeTextNote.GetComponent<Text>().text = strSYMD;
             ReplceStr(strSYMD);
         }
