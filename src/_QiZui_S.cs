@@ -221,9 +221,14 @@ public class _QiZui_S : MonoBehaviour
             {
                 if (labObj.gmeObj.layer != LayerMask.NameToLayer("Dragging"))
                 {
-                    // FindLabObjectByGuid is dereferenced directly here, so a 依靠 link needs its
-                    // target to be present.
-                    var gme = Lab3D.FindLabObjectByGuid(item.guid).gmeObj;
+                    // The target of a 依靠 link may have been removed from the scene; such a link
+                    // is skipped.
+                    var target = Lab3D.FindLabObjectByGuid(item.guid);
+                    if (target == null)
+                    {
+                        continue;
+                    }
+                    var gme = target.gmeObj;
 
                     // Resting on a part copies only that part's z, leaving x and y unchanged.
                     labObj.gmeObj.transform.position = new Vector3(labObj.gmeObj.transform.position.x, labObj.gmeObj.transform.position.y, gme.transform.position.z);
