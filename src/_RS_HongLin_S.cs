@@ -129,6 +129,7 @@ public class _RS_HongLin_S : MonoBehaviour
 		// Each HRStep row is a height and radius pair, scaled by initMeshScale. The heights rise
 		// row by row, and the last row (0.0083, 0.010331) matches the daoGuanAxisR and the top of
 		// the HVStep table.
+		initMeshScale = 1f;
 		labObj.labRongQi.HRStep = new float[labObj.labRongQi.HRCount, 2];
 		labObj.labRongQi.HRStep[0, 0] = 0.000371f * initMeshScale;
 		labObj.labRongQi.HRStep[0, 1] = 0.001398f * initMeshScale;
