@@ -18,7 +18,7 @@ public class _RS_LiuFen_S : MonoBehaviour
     GameObject gmeSolidMeshFenMo;
     GameObject[] gmeSolidMeshKeLi;
 
-    float initMeshScale;
+    float initMeshScale = 1f;
 
     public GameObject gmePointLight;
 
@@ -40,7 +40,7 @@ public class _RS_LiuFen_S : MonoBehaviour
         gmeLiquidMesh = Lab3D.GetChildGameObjectStartsWith(base.gameObject, "Mesh_Liquid");
         gmeGasMesh = Lab3D.GetChildGameObjectStartsWith(base.gameObject, "Mesh_Gas");
         gmeSolidMesh = Lab3D.GetChildGameObjectStartsWith(base.gameObject, "Mesh_FenMo");
-        gmeSolidMeshFenMo = Lab3D.GetChildGameObjectStartsWith(base.gameObject, "Mesh_KeLi");
+        gmeSolidMeshFenMo = Lab3D.GetChildGameObjectStartsWith(base.gameObject, "Mesh_FenMo");
         gmeSolidMeshKeLi = new GameObject[10];
         for (int num = 0; num < 10; num++)
         {
