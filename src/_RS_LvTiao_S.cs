@@ -250,6 +250,7 @@ public class _RS_LvTiao_S : MonoBehaviour
                     psFlare.gravityModifier = -0.21f;
                     psSparks.startSpeed = 0.15f;
                     isPSStarting = true;
+                    isPSStoping = false;
                     gmePointLight.GetComponent<Light>().enabled = true;
                 }
                 iHeatingType_Mg = 3;
