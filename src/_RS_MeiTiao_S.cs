@@ -200,7 +200,7 @@ public class _RS_MeiTiao_S : MonoBehaviour
         {
             float fMol0 = 0f;
             float fMol1 = 0f;
-            int keyIndex = backlob.chemContainer.GetYPIndex("H2");
+            int keyIndex = backlob.chemContainer.GetYPIndex("O2");
             if (keyIndex != -1)
             {
                 fMol0 = backlob.chemContainer.yp_mol[keyIndex];
@@ -266,6 +266,7 @@ public class _RS_MeiTiao_S : MonoBehaviour
                     psFlare.gravityModifier = -0.21f;
                     psSparks.startSpeed = 0.15f;       //火花扩散速度
                     isPSStarting = true;
+                    isPSStoping = false;
                     gmePointLight.GetComponent<Light>().enabled = true;
                 }
                 iHeatingType_Mg = 3;
