@@ -392,6 +392,7 @@ public partial class _RS_TieSi_HC_S : MonoBehaviour
                 gmeSmoke.GetComponent<ParticleSystem>().Play();
             }
             iHeatingType_HC = 0;
+            gmeFire.GetComponent<ParticleSystem>().Stop();
             ((Renderer)gmeHuoXin.GetComponent<MeshRenderer>()).material.color = new Color(0.1f, 0.1f, 0.1f);
         }
 
