@@ -11,7 +11,7 @@ public class _RanShaoChi_S : MonoBehaviour {
     private GameObject gmeSolidMesh;
     private GameObject gmeSolidMeshFenMo;
     private GameObject[] gmeSolidMeshKeLi;
-    private float initMeshScale;
+    private float initMeshScale = 1f;
 
     private ParticleSystem psParticleSteam;
 
@@ -122,8 +122,8 @@ public class _RanShaoChi_S : MonoBehaviour {
             switch (i)
             {
                 case 0:
-                    // initMeshScale is never assigned in this class, so every product here uses
-                    // its default value unless some other code sets the field.
+                    // initMeshScale is initialised to 1, so these products keep the listed profile
+                    // values unless some other code sets the field.
                     labObj.labRongQi.HRStep[i, 0] = 0.000371f * initMeshScale;
                     labObj.labRongQi.HRStep[i, 1] = 0.001398f * initMeshScale;
                     break;
