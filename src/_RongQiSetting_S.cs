@@ -673,13 +673,25 @@ public class _RongQiSetting_S : MonoBehaviour
 		string value = currentLineYP.name;
 		int num = 0;
 		// The loop keeps running after RemoveAt, so the element that shifts into index i is
-		// skipped. Only the parallel arrays' entries are left as they were, and only yp is
-		// shortened.
+		// skipped. The parallel arrays are shifted down with yp, so each index still describes
+		// the same substance.
 		for (int i = 0; i < chemContainer.yp.Count; i++)
 		{
 			if (value == chemContainer.yp[i].symbol)
 			{
 				chemContainer.yp.RemoveAt(i);
+				for (int k = i; k < chemContainer.yp.Count; k++)
+				{
+					chemContainer.yp_zhiliang[k] = chemContainer.yp_zhiliang[k + 1];
+					chemContainer.yp_tiji[k] = chemContainer.yp_tiji[k + 1];
+					chemContainer.yp_mol[k] = chemContainer.yp_mol[k + 1];
+					chemContainer.yp_zhiliang_bl[k] = chemContainer.yp_zhiliang_bl[k + 1];
+					chemContainer.yp_mol_bl[k] = chemContainer.yp_mol_bl[k + 1];
+					chemContainer.iType[k] = chemContainer.iType[k + 1];
+					chemContainer.chendian_mol[k] = chemContainer.chendian_mol[k + 1];
+					chemContainer.chendian_mol_add[k] = chemContainer.chendian_mol_add[k + 1];
+					chemContainer.chendian_mol_reduce[k] = chemContainer.chendian_mol_reduce[k + 1];
+				}
 				num = i;
 			}
 		}
