@@ -392,17 +392,19 @@ public class _ShaoBei_C : MonoBehaviour
         index = 0;
         labObj.labRongQi.QDStep[index, 0] = 90; labObj.labRongQi.QDStep[index, 1] = 0; labObj.labRongQi.QDStep[index, 2] = 0; index++;
         // Pour table rows are {tilt angle in degrees, amount, 0}, from upright 90 down to 15. The
-        // amount is a fixed per-mille figure times float.Parse(mlType) / 500, so it only parses
-        // for the numeric types "1", "2" and "3". "SCREW" and "NUT" throw a FormatException here,
-        // and the rest of Start, including fMaxV and the particle setup, never runs. With mlType
+        // amount is a fixed per-mille figure times the numeric value of mlType / 500, which exists
+        // only for the types "1", "2" and "3". "SCREW" and "NUT" have no numeric value, so their
+        // amounts stay 0 and the rest of Start still runs. With mlType
         // "2" the 70° row gives 20 * 2 / 500 = 0.08.
-        labObj.labRongQi.QDStep[index, 0] = 70; labObj.labRongQi.QDStep[index, 1] = 20f * float.Parse(mlType) / 500f; labObj.labRongQi.QDStep[index, 2] = 0; index++;
-        labObj.labRongQi.QDStep[index, 0] = 60; labObj.labRongQi.QDStep[index, 1] = 100f * float.Parse(mlType) / 500f; labObj.labRongQi.QDStep[index, 2] = 0; index++;
-        labObj.labRongQi.QDStep[index, 0] = 50; labObj.labRongQi.QDStep[index, 1] = 250f * float.Parse(mlType) / 500f; labObj.labRongQi.QDStep[index, 2] = 0; index++;
-        labObj.labRongQi.QDStep[index, 0] = 40; labObj.labRongQi.QDStep[index, 1] = 350f * float.Parse(mlType) / 500f; labObj.labRongQi.QDStep[index, 2] = 0; index++;
-        labObj.labRongQi.QDStep[index, 0] = 30; labObj.labRongQi.QDStep[index, 1] = 400f * float.Parse(mlType) / 500f; labObj.labRongQi.QDStep[index, 2] = 0; index++;
-        labObj.labRongQi.QDStep[index, 0] = 20; labObj.labRongQi.QDStep[index, 1] = 500f * float.Parse(mlType) / 500f; labObj.labRongQi.QDStep[index, 2] = 0; index++;
-        labObj.labRongQi.QDStep[index, 0] = 15; labObj.labRongQi.QDStep[index, 1] = 650f * float.Parse(mlType) / 500f; labObj.labRongQi.QDStep[index, 2] = 0;
+        float mlFactor;
+        float.TryParse(mlType, out mlFactor);
+        labObj.labRongQi.QDStep[index, 0] = 70; labObj.labRongQi.QDStep[index, 1] = 20f * mlFactor / 500f; labObj.labRongQi.QDStep[index, 2] = 0; index++;
+        labObj.labRongQi.QDStep[index, 0] = 60; labObj.labRongQi.QDStep[index, 1] = 100f * mlFactor / 500f; labObj.labRongQi.QDStep[index, 2] = 0; index++;
+        labObj.labRongQi.QDStep[index, 0] = 50; labObj.labRongQi.QDStep[index, 1] = 250f * mlFactor / 500f; labObj.labRongQi.QDStep[index, 2] = 0; index++;
+        labObj.labRongQi.QDStep[index, 0] = 40; labObj.labRongQi.QDStep[index, 1] = 350f * mlFactor / 500f; labObj.labRongQi.QDStep[index, 2] = 0; index++;
+        labObj.labRongQi.QDStep[index, 0] = 30; labObj.labRongQi.QDStep[index, 1] = 400f * mlFactor / 500f; labObj.labRongQi.QDStep[index, 2] = 0; index++;
+        labObj.labRongQi.QDStep[index, 0] = 20; labObj.labRongQi.QDStep[index, 1] = 500f * mlFactor / 500f; labObj.labRongQi.QDStep[index, 2] = 0; index++;
+        labObj.labRongQi.QDStep[index, 0] = 15; labObj.labRongQi.QDStep[index, 1] = 650f * mlFactor / 500f; labObj.labRongQi.QDStep[index, 2] = 0;
 
         // Capacity is the volume column of the last fill-level row, scaled by 1e-6. For mlType "3"
         // that is 650 * 1e-6 = 0.00065. Any branch that leaves HVStep unset makes this line throw.
