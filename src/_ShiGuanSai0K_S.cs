@@ -268,8 +268,8 @@ public class _ShiGuanSai0K_S : MonoBehaviour
                 // offset, and takes the partner's z rotation from its intDates[0].
                 labObj.gmeObj.transform.position = linkedTo.linkByProperty.position + linkedTo.relativePosition;
 
-                // This lookup has no null check, unlike the later one, so a link here must still
-                // resolve to a lab object.
+                // A link whose partner no longer resolves to a lab object keeps the current rotation.
+                if (Lab3D.FindLabObjectByGuid(linkedTo.guid) == null) continue;
                 labObj.intDates[0] = Lab3D.FindLabObjectByGuid(linkedTo.guid).intDates[0];
 
                 labObj.gmeObj.transform.rotation = Quaternion.identity;
