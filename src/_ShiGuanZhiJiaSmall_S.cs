@@ -184,7 +184,7 @@ public class _ShiGuanZhiJiaSmall_S : MonoBehaviour
                 // Only a link of type "RShiGuanZhiJiaSmall" changes the z limit. With no such link
                 // the limit goes back to the Awake value.
                 Lab3D.LinkedTo oLinkedTo = Lab3D.FindLinkedToByType(labObj, "RShiGuanZhiJiaSmall");
-                if (oLinkedTo == null)
+                if (oLinkedTo == null || Lab3D.FindLabObjectByGuid(oLinkedTo.guid) == null)
                 {
                     labObj.limitPZType = 2;
                     labObj.limitMinPosition = new Vector3(Lab3D.labScene.desktopMin.x + 0.15f, Lab3D.labScene.desktopMin.y, Lab3D.labScene.desktopMin.z + 0.04f);
