@@ -439,7 +439,7 @@ public partial class _ShiGuan_026 : MonoBehaviour
 		// Pouring lip at the mouth height, offset to the negative x side.
 		labObj.labRongQi.talmeRelPoint = new Vector3 (-0.0111f * initMeshScaleX, 0.1991f * initMeshScaleY, 0);
 		labObj.labRongQi.yBottomQD = 0.002f * initMeshScaleY;
-		labObj.labRongQi.maxHeightQD = 0.22f * initMeshScaleX;
+		labObj.labRongQi.maxHeightQD = 0.22f * initMeshScaleY;
 		labObj.labRongQi.SQXb2 = 0.2f;
 		
 		labObj.labRongQi.daoGuanAxisMin = new Vector3 (0, 0.002f * initMeshScaleY, 0);
@@ -998,6 +998,10 @@ public partial class _ShiGuan_026 : MonoBehaviour
 			foreach(Lab3D.LinkToProperty lsp in labObj.linkToPropertys)
 			{
 				lsp.isEnable = true;
+			}
+			if (labObj.intDates [0] != 0 && labObj.intDates [0] != 180)
+			{
+				labObj.linkToPropertys [0].isEnable = false;
 			}
 		}
 		
