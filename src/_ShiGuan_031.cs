@@ -382,7 +382,7 @@ public partial class _ShiGuan_031 : MonoBehaviour
 
 			labObj.labRongQi.talmeRelPoint = new Vector3(-0.0111f * initMeshScaleX, 0.1991f * initMeshScaleY, 0);
 			labObj.labRongQi.yBottomQD = 0.002f * initMeshScaleY;
-			labObj.labRongQi.maxHeightQD = 0.25f * initMeshScaleX;
+			labObj.labRongQi.maxHeightQD = 0.25f * initMeshScaleY;
 			labObj.labRongQi.SQXb2 = 0.20f;
 			labObj.labRongQi.daoGuanAxisMin = new Vector3(0, 0.002f * initMeshScaleY, 0);
 			labObj.labRongQi.daoGuanAxisMax = new Vector3(0, 0.1988f * initMeshScaleY, 0);
@@ -658,9 +658,8 @@ public partial class _ShiGuan_031 : MonoBehaviour
 				// exactly when the shake time runs out.
 				backupPosition = gameObject.transform.position;
 				backupeulerAngles = gameObject.transform.eulerAngles;
-				// The shake pivot height is taken from the first two characters of mlType parsed
-				// as a number, times 0.0075.
-				Vector3 shakePosition = gameObject.transform.position + new Vector3(0, float.Parse(mlType.Substring(0, 2)) * 0.0075f, 0);
+				// The shake pivot sits at the tube's mid-height, the same point used for tilting.
+				Vector3 shakePosition = gameObject.transform.position + new Vector3(0, labObj.labRongQi.talmeRelPoint.y / 2, 0);
 				gmeShake = Instantiate(Resources.Load("_3D/Prefabs/LabRongQi/shiguanShake"), shakePosition, Quaternion.identity) as GameObject;
 				// The tube is parented to the rig only while the rig's rotation is applied. It is
 				// unparented again at the end of each frame (see below), so links and physics see
@@ -743,7 +742,7 @@ public partial class _ShiGuan_031 : MonoBehaviour
 			foreach (Lab3D.LinkByProperty p in labObj.linkByPropertys)
 				p.isEnable = true;
 			foreach (Lab3D.LinkToProperty p in labObj.linkToPropertys)
-				p.isEnable = true;
+				p.isEnable = p != labObj.linkToPropertys[0] || labObj.intDates[0] == 0 || labObj.intDates[0] == 180;
 		}
 
 		// Link positions are refreshed before the links are resolved, because UpdateLinkTos reads
