@@ -451,7 +451,7 @@ public partial class _ShiGuan_052 : MonoBehaviour
 		labObj.labRongQi.QDSolidStep[2, 1] = -0.0115f * initMeshScaleX;
 		labObj.labRongQi.talmeRelPoint = new Vector2(-0.0111f * initMeshScaleX, 0.1991f * initMeshScaleY);
 		labObj.labRongQi.yBottomQD = 0.002f * initMeshScaleY;
-		labObj.labRongQi.maxHeightQD = 0.25f * initMeshScaleX;
+		labObj.labRongQi.maxHeightQD = 0.25f * initMeshScaleY;
 		labObj.labRongQi.SQXb2 = 0.2f;
 		labObj.labRongQi.daoGuanAxisMin = new Vector3(0f, 0.002f * initMeshScaleY, 0f);
 		labObj.labRongQi.daoGuanAxisMax = new Vector3(0f, 0.1988f * initMeshScaleY, 0f);
@@ -785,7 +785,7 @@ public partial class _ShiGuan_052 : MonoBehaviour
 			}
 			foreach (Lab3D.LinkToProperty linkToProperty in labObj.linkToPropertys)
 			{
-				linkToProperty.isEnable = true;
+				linkToProperty.isEnable = linkToProperty != labObj.linkToPropertys[0] || labObj.intDates[0] == 0 || labObj.intDates[0] == 180;
 			}
 		}
 		// The link positions are refreshed before and after the transform is fixed. That way
