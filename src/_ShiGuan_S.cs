@@ -475,7 +475,7 @@ public partial class _ShiGuan_S : MonoBehaviour
         //0---------------------------------
         labObj.labRongQi.talmeRelPoint = new Vector2(-0.0111F * initMeshScaleX, 0.1991F * initMeshScaleY);
         labObj.labRongQi.yBottomQD = 0.002F * initMeshScaleY;
-        labObj.labRongQi.maxHeightQD = 0.22F * initMeshScaleX;
+        labObj.labRongQi.maxHeightQD = 0.22F * initMeshScaleY;
         labObj.labRongQi.SQXb2 = 0.2F;
         //----------------------
         labObj.labRongQi.daoGuanAxisMin = new Vector3(0F, 0.002F * initMeshScaleY, 0F);
@@ -890,6 +890,10 @@ public partial class _ShiGuan_S : MonoBehaviour
             foreach (Lab3D.LinkToProperty it in labObj.linkToPropertys)
             {
                 it.isEnable = true;
+            }
+            if (labObj.intDates[0] != 0 && labObj.intDates[0] != 180)
+            {
+                labObj.linkToPropertys[0].isEnable = false;
             }
         }
         // The link points are refreshed before links are resolved and again after moving and
