@@ -476,7 +476,7 @@ public partial class _ShiGuan_S055 : MonoBehaviour
 		labObj.labRongQi.yBottomQD = 0.002f * initMeshScaleY;
 
 		//液体最大高度
-		labObj.labRongQi.maxHeightQD = 0.25f * initMeshScaleX;
+		labObj.labRongQi.maxHeightQD = 0.25f * initMeshScaleY;
 
 		labObj.labRongQi.SQXb2 = 0.2f;
 
@@ -614,7 +614,6 @@ public partial class _ShiGuan_S055 : MonoBehaviour
 		}
 
 		// The first link target stays usable only when the tube is upright (0) or inverted (180).
-		// Nothing in this method enables it again except the general re-enable block further down.
 		if (labObj.intDates[0] != 0 && labObj.intDates[0] != 180)
 		{
 			labObj.linkToPropertys[0].isEnable = false;
@@ -762,7 +761,8 @@ public partial class _ShiGuan_S055 : MonoBehaviour
 					{
 						LabRongQi.SendYPBySymbol(liquidYPs[0].symbol, labShiGuanLayer.chemContainer, labTiDaiShiGuan.chemContainer, labShiGuanLayer.chemContainer.yp_mol[labShiGuanLayer.chemContainer.GetYPIndex(liquidYPs[0].symbol)], true);
 					}
-					if (labTiDaiShiGuan.chemContainer.yp_tiji[labTiDaiShiGuan.chemContainer.GetYPIndex(liquidYPs[0].symbol)] > 0.001f)
+					index = labTiDaiShiGuan.chemContainer.GetYPIndex(liquidYPs[0].symbol);
+					if (index != -1 && labTiDaiShiGuan.chemContainer.yp_tiji[index] > 0.001f)
 					{
 						// The mesh is cut twice, once from each side, to leave a slice. The second
 						// plane is raised 0.00008 so the slice does not share a face with this
@@ -990,6 +990,10 @@ public partial class _ShiGuan_S055 : MonoBehaviour
 			foreach (Lab3D.LinkToProperty linkTo in labObj.linkToPropertys)
 			{
 				linkTo.isEnable = true;
+			}
+			if (labObj.intDates[0] != 0 && labObj.intDates[0] != 180)
+			{
+				labObj.linkToPropertys[0].isEnable = false;
 			}
 		}
 
