@@ -433,7 +433,7 @@ public partial class _ShiGuan_S057 : MonoBehaviour
 
         labObj.labRongQi.talmeRelPoint = new Vector2(-0.0111f * initMeshScaleX, 0.1991f * initMeshScaleY);
         labObj.labRongQi.yBottomQD = 0.002f * initMeshScaleY;
-        labObj.labRongQi.maxHeightQD = 0.25f * initMeshScaleX;
+        labObj.labRongQi.maxHeightQD = 0.25f * initMeshScaleY;
         labObj.labRongQi.SQXb2 = 0.2f;
 
         // 调整气口的位置
@@ -694,7 +694,7 @@ public partial class _ShiGuan_S057 : MonoBehaviour
                 // Shaking with more than 2 units of liquid returns the top layer to this tube and
                 // starts the droplet particles. isNeedLayer is then cleared, so layering stops
                 // until the droplets finish.
-                if (labObj.labRongQi.isZhenDang && labObj.chemContainer.all_yeti_tiji > 2f)
+                if (labObj.labRongQi.isZhenDang && labObj.chemContainer.all_yeti_tiji > 2f && tarYP != null && fakeShiGuan.chemContainer.GetYPIndex(tarYP.symbol) != -1)
                 {
                     LabRongQi.SendYPBySymbol(tarYP.symbol, fakeShiGuan.chemContainer, labObj.chemContainer, fakeShiGuan.chemContainer.yp_mol[fakeShiGuan.chemContainer.GetYPIndex(tarYP.symbol)], true);
                     if (gmeYouDi != null)
@@ -933,6 +933,10 @@ public partial class _ShiGuan_S057 : MonoBehaviour
             foreach (Lab3D.LinkToProperty thisLink in labObj.linkToPropertys)
             {
                 thisLink.isEnable = true;
+            }
+            if (labObj.intDates[0] != 0 && labObj.intDates[0] != 180)
+            {
+                labObj.linkToPropertys[0].isEnable = false;
             }
         }
 
