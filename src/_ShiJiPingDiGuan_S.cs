@@ -765,7 +765,7 @@ public class _ShiJiPingDiGuan_S : MonoBehaviour
                             new Color(labObjChem.labRongQi.liquidColor.r, labObjChem.labRongQi.liquidColor.g, labObjChem.labRongQi.liquidColor.b, 0.5f);
                         _ShuiDi_S shuiDi = gmeObj2Bullet.GetComponent<_ShuiDi_S>();
                         shuiDi.startPosition = worldPosition;
-                        shuiDi.endPosition = new Vector3(ret.point.x, labObj2XiYinQiDi.gmeObj.transform.TransformPoint(labObj2XiYinQiDi.labRongQi.cutPlanePosition).y, ret.point.x);
+                        shuiDi.endPosition = new Vector3(ret.point.x, labObj2XiYinQiDi.gmeObj.transform.TransformPoint(labObj2XiYinQiDi.labRongQi.cutPlanePosition).y, ret.point.z);
                         shuiDi.from = labObjChem;
                         shuiDi.to = labObj2XiYinQiDi;
                     }
@@ -830,7 +830,7 @@ public class _ShiJiPingDiGuan_S : MonoBehaviour
             new Color(labObjChem.labRongQi.liquidColor.r, labObjChem.labRongQi.liquidColor.g, labObjChem.labRongQi.liquidColor.b, 0.5f);
         _ShuiDi_S lab3DShuiDi = gmeObjBullet.GetComponent<_ShuiDi_S>();
         lab3DShuiDi.startPosition = worldPosition;
-        lab3DShuiDi.endPosition = new Vector3(ret.point.x, labObj2XiYinQiDi.gmeObj.transform.TransformPoint(labObj2XiYinQiDi.labRongQi.cutPlanePosition).y, ret.point.x);
+        lab3DShuiDi.endPosition = new Vector3(ret.point.x, labObj2XiYinQiDi.gmeObj.transform.TransformPoint(labObj2XiYinQiDi.labRongQi.cutPlanePosition).y, ret.point.z);
         lab3DShuiDi.from = labObjChem;
         lab3DShuiDi.to = labObj2XiYinQiDi;
 
@@ -845,7 +845,7 @@ public class _ShiJiPingDiGuan_S : MonoBehaviour
                 float gaoDu = 0.083f + pianYi / 0.0413f * 0.063f;
                 lab3DShuiDi.endPosition = new Vector3(ret.point.x,
                     labObj2XiYinQiDi.gmeObj.transform.TransformPoint(new Vector3(labObj2XiYinQiDi.labRongQi.cutPlanePosition.x, gaoDu, labObj2XiYinQiDi.labRongQi.cutPlanePosition.z)).y,
-                    ret.point.x);
+                    ret.point.z);
             }
         }
         else if (gmeT.name.StartsWith(Chem0XIDaTJ.D03_LuYuanShiYanTai_Shebei))
