@@ -39,9 +39,10 @@ public class _ShuiDianJieYanShiQi_S : MonoBehaviour
         for(int i=0;i<10;i++)
             gmeSolidMeshKeLi[i] = gmeObjMain.GetChildGameObjectStartsWith( $"{_ShuiDianJieYanShiQi.MESH_SOLIDKELI}{i}");
 
-        // initOtherScale is never assigned here, so it stays at the float default of 0 unless set
-        // elsewhere, which makes the pour point, guide tube maximum and radius in Start zero.
+        // initOtherScale is assigned here alongside initMeshScale, so the pour point, guide tube
+        // maximum and radius in Start use unit scale.
         initMeshScale = 1.0f;
+        initOtherScale = 1.0f;
         gmePSQiPaoTypeA = gameObject.GetChildGameObjectStartsWith(_ShuiDianJieYanShiQi.PARTICLESYSTEM_TYPEA);
         gmePSQiPaoTypeB = gameObject.GetChildGameObjectStartsWith(_ShuiDianJieYanShiQi.PARTICLESYSTEM_TYPEB);
 
