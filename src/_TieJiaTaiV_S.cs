@@ -275,12 +275,15 @@ public class _TieJiaTaiV_S : MonoBehaviour
                 // while the stand is dragged.
                 labObj.limitPZType = 1;
 
-                // This assumes FindLabObjectByGuid finds the pole; unlike the branch below, the
-                // result is not checked for null here.
-                labObj.limitMinPosition = new Vector3(Lab3D.labScene.desktopMin.x + 0.058f, Lab3D.labScene.desktopMin.y, Lab3D.FindLabObjectByGuid(linkTo.guid).gmeObj.transform.position.z);
+                // As in the branch below, the pole may have been removed while the link record
+                // remains, so the lookup result is checked before use.
+                if (Lab3D.FindLabObjectByGuid(linkTo.guid) != null)
+                {
+                    labObj.limitMinPosition = new Vector3(Lab3D.labScene.desktopMin.x + 0.058f, Lab3D.labScene.desktopMin.y, Lab3D.FindLabObjectByGuid(linkTo.guid).gmeObj.transform.position.z);
 
-                gameObject.transform.position = new Vector3(gameObject.transform.position.x,
-                    gameObject.transform.position.y, Lab3D.FindLabObjectByGuid(linkTo.guid).gmeObj.transform.position.z);
+                    gameObject.transform.position = new Vector3(gameObject.transform.position.x,
+                        gameObject.transform.position.y, Lab3D.FindLabObjectByGuid(linkTo.guid).gmeObj.transform.position.z);
+                }
             }
             else
             {
