@@ -61,6 +61,7 @@ public class _WaiZhao_S : MonoBehaviour
 		gmeLiquidMesh = Lab3D.GetChildGameObjectStartsWith(gmeObjMain,"LiquidMesh");
 		gmeGasMesh = Lab3D.GetChildGameObjectStartsWith(gmeObjMain,"GasMesh");
 		initMeshScale = 1f;
+		initOtherScale = 1f;
 
 		gmeSolidMesh = Lab3D.GetChildGameObjectStartsWith(gmeObjMain,"SolidMesh");
 		gmeSolidMeshFenMo = Lab3D.GetChildGameObjectStartsWith(gmeObjMain,"_SolidMeshFenMo");
@@ -374,7 +375,7 @@ public class _WaiZhao_S : MonoBehaviour
 
 		labObj.labRongQi.DrawAll(labObj,ref gmeLiquidMesh,ref gmeGasMesh,ref gmeSolidMeshFenMo,ref gmeSolidMeshKeLi);
 		labObj.labRongQi.DrawQiPao(labObj,ref gmePSQiPaoTypeA,ref gmePSQiPaoTypeB);
-		labObj.labRongQi.DrawChenDian(labObj,ref gmePSChenDianTypeA,ref gmePSChenDianTypeA);
+		labObj.labRongQi.DrawChenDian(labObj,ref gmePSChenDianTypeA,ref gmePSChenDianTypeB);
 		labObj.labRongQi.DealYiChu(labObj);
 
 		// Mass is rebuilt from zero every frame. It is the Rigidbody mass (or 0 without one), plus
