@@ -84,15 +84,15 @@ public class _XiLvPing_S : MonoBehaviour
 		labObj.name = gmeObjMain.name;
 		labObj.parentName = "";
 
-		// The "XU1"/"XU2"/"XU3" type must be recovered from mlType because the name was already
-		// overwritten above.
-		if (mlType == "500")
+		// The "XU1"/"XU2"/"XU3" type must be recovered from mlType and the new name prefix because
+		// the name was already overwritten above.
+		if (mlType == "500" && gmeObjMain.name.StartsWith("试管"))
 		{
 			labObj.prefabName = "XU1";
 			labObj.type = "XU1";
 			halfR = 0.034f;
 		}
-		else if (mlType == "500")
+		else if (mlType == "500" && gmeObjMain.name.StartsWith("烧杯"))
 		{
 			labObj.prefabName = "XU2";
 			labObj.type = "XU2";
@@ -541,7 +541,7 @@ public class _XiLvPing_S : MonoBehaviour
 		}
 
 		labObj.labRongQi.DrawQiPao(labObj, ref this.gmePSQiPaoTypeA, ref this.gmePSQiPaoTypeB);
-		labObj.labRongQi.DrawChenDian(labObj, ref this.gmePSChenDianTypeA, ref this.gmePSChenDianTypeA);
+		labObj.labRongQi.DrawChenDian(labObj, ref this.gmePSChenDianTypeA, ref this.gmePSChenDianTypeB);
 
 		// A sealed container shows no steam, whatever its contents.
 		if (labObj.chemContainer.isMiFeng == true)
