@@ -14,12 +14,12 @@ public class _XiangPiSai : MonoBehaviour
     void Awake()
     {
         gmeObjMain = gameObject;
-        // Renaming must happen before labObj.name is copied, so only a name starting "Cylinder" at
-        // this point gets a numbered name; later StartsWith checks then see the new name.
-        if (gmeObjMain.name.StartsWith("Cylinder")) gmeObjMain.name = "XiangPiSai" + Lab3D.ObjNameNO++;
-        gmeBody = Lab3D.GetChildGameObjectStartsWith(this.gmeObjMain, "Body");
         // mlType is fixed to "Lab3D", so only the Lab3D branch below runs.
         mlType = "Lab3D";
+        // For Bio3D, renaming must happen before labObj.name is copied, so only a name starting "Cylinder" at
+        // this point gets a numbered name; later StartsWith checks then see the new name.
+        if (mlType == "Bio3D" && gmeObjMain.name.StartsWith("Cylinder")) gmeObjMain.name = "XiangPiSai" + Lab3D.ObjNameNO++;
+        gmeBody = Lab3D.GetChildGameObjectStartsWith(this.gmeObjMain, "Body");
 
         labObj = new LabObject();
         labObj.gmeObj = gmeObjMain;
@@ -37,8 +37,8 @@ public class _XiangPiSai : MonoBehaviour
             labObj.prefabName = "XiangPiSai_Lab";
 
             labObj.eulerAngles0 = transform.eulerAngles;
-            // Reads labObj.name, which was set after the rename, so a "Cylinder" object has
-            // already become "XiangPiSai..." by here.
+            // Reads labObj.name, which still holds the original name in this branch, so a
+            // "Cylinder" object matches here.
             if (labObj.name.StartsWith("Cylinder"))
             {
                 labObj.type = 2;
