@@ -448,6 +448,10 @@ public class _XiangPiSai_S : MonoBehaviour {
         {
             labObj.linkByPropertys[0].position = linkByCenter1.transform.position;
         } 
+        else if (mlType == Lab3D.Lab1DLUOSiTongMLXiangPiSai3ZLabel)
+        {
+            labObj.linkByPropertys[0].position = linkByCenter1.transform.position;
+        }
     }
 
 	public void UpdateLinkToPropertys()
