@@ -348,6 +348,11 @@ public class _YanBo_S : MonoBehaviour
         labObj.labRongQi.shapeChenDianTypeA = labObj.labRongQi.psChenDianTypeA.shape;
         labObj.labRongQi.psChenDianTypeA.Stop();
 
+        labObj.labRongQi.psChenDianTypeB = gmePSChenDianTypeB.GetComponent<ParticleSystem>();
+        labObj.labRongQi.emChenDianTypeB = labObj.labRongQi.psChenDianTypeB.emission;
+        labObj.labRongQi.shapeChenDianTypeB = labObj.labRongQi.psChenDianTypeB.shape;
+        labObj.labRongQi.psChenDianTypeB.Stop();
+
         labObj.gmeObj.transform.position = labObj.position0;
         // Rotation is reset to identity before Rotate, so the stored Euler angles are applied once
         // from a clean pose instead of being added to the current one.
@@ -422,7 +427,7 @@ public class _YanBo_S : MonoBehaviour
 
         labObj.labRongQi.DrawAll(labObj,ref gmeLiquidMesh, ref gmeGasMesh, ref gmeSolidMeshFenMo, ref gmeSolidMeshKeLi);
         labObj.labRongQi.DrawQiPao(labObj, ref gmePSQiPaoTypeA, ref gmePSQiPaoTypeB);
-        labObj.labRongQi.DrawChenDian(labObj, ref gmePSChenDianTypeA, ref gmePSChenDianTypeA);
+        labObj.labRongQi.DrawChenDian(labObj, ref gmePSChenDianTypeA, ref gmePSChenDianTypeB);
         labObj.labRongQi.DealTalmeRel(labObj , 0);
         labObj.labRongQi.DealYiChu(labObj);
 
