@@ -398,18 +398,18 @@ public class _YaoChi_S : MonoBehaviour
 		iTween.MoveTo(gmeObjMain, new Vector3(base.transform.position.x, gmeRongQi.transform.Find("zuiBuZhong").position.y + 0.07f, 0f), 1f);
 		LabObjectChem labObjectChem = Lab3D.FindLabObjectByGameObject(gmeRongQi.gameObject) as LabObjectChem;
 		bool isGetYP = false;
-		// Only the first solid is considered. A scoop needs at least 1 g; the spoon then gains 1.5
-		// ml while the source loses 2 * midu / fenziliang mol.
+		// Only the first solid is considered. A scoop needs at least 1 g and enough for 3 ml; the
+		// spoon then gains 1.5 ml while the source loses 3 * midu / fenziliang mol.
 		for (int i = 0; i < labObjectChem.chemContainer.yp.Count; i++)
 		{
 			if (labObjectChem.chemContainer.yp[i].wutai == "S")
 			{
 				YPname = labObjectChem.chemContainer.yp[i].symbol;
-				if (labObjectChem.chemContainer.yp_zhiliang[i] >= 1f)
+				if (labObjectChem.chemContainer.yp_zhiliang[i] >= 1f && labObjectChem.chemContainer.yp_zhiliang[i] >= 3f * labObjectChem.chemContainer.yp[i].midu)
 				{
 					isGetYP = true;
 					labObj.chemContainer.AddYP_By_ml(YPname, 1.5f);
-					labObjectChem.chemContainer.yp_mol[i] -= 2f * labObjectChem.chemContainer.yp[i].midu / labObjectChem.chemContainer.yp[i].fenziliang;
+					labObjectChem.chemContainer.yp_mol[i] -= 3f * labObjectChem.chemContainer.yp[i].midu / labObjectChem.chemContainer.yp[i].fenziliang;
 					LabRongQi.UpdateChemContainer(labObjectChem.chemContainer, 0f);
 				}
 				break;
