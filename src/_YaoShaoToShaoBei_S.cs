@@ -129,9 +129,8 @@ public class _YaoShaoToShaoBei_S : MonoBehaviour
             {
                 _gmeYan.transform.Find("Ps").gameObject.SetActive(false);
                 _gmeYan.SetActive(false);
-                // Only returns the spoon to level if its angle matches one of these two exact
-                // values.
-                if (transform.localEulerAngles == new Vector3(45, 0, 0) || transform.localEulerAngles == new Vector3(315, 0, 0))
+                // Only returns the spoon to level if it is tipped about x.
+                if (Mathf.Abs(Mathf.DeltaAngle(transform.localEulerAngles.x, 0)) > 0.01f)
                 {
                     iTween.RotateTo(gameObject, new Vector3(0, 0, 0), 1.0f);
                 }
@@ -181,9 +180,9 @@ public class _YaoShaoToShaoBei_S : MonoBehaviour
     {
         if (other.transform.name == this.YaoPing.name)
         {
-            // Exact float equality, so this only fires once the iTween move started on entry has
-            // landed exactly on LinkByCenter2's height.
-            if (transform.position.y == _LinkByCenter2.transform.position.y)
+            // Fires once the iTween move started on entry has brought the spoon within 0.01 of
+            // LinkByCenter2's height.
+            if (Mathf.Abs(transform.position.y - _LinkByCenter2.transform.position.y) < 0.01f)
             {
                 _shangSheng = true;
                 _gmeYan.SetActive(true);
