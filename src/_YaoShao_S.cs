@@ -165,9 +165,9 @@ public class _YaoShao_S : MonoBehaviour
 
 	private void OnTriggerStay(Collider other)
 	{
-		// Exact float equality holds only when the iTween move has ended exactly on LinkByCenter2.
+		// The spoon counts as arrived once the iTween move has brought it within 0.01 of LinkByCenter2 height.
 		// That fills the spoon and begins the lift.
-		if (other.transform.name == YaoPing.name && base.transform.position.y == _LinkByCenter2.transform.position.y)
+		if (other.transform.name == YaoPing.name && Mathf.Abs(base.transform.position.y - _LinkByCenter2.transform.position.y) < 0.01f)
 		{
 			_shangSheng = true;
 			_gmeYan.SetActive(value: true);
