@@ -579,7 +579,7 @@ public class _YuanDiShaoPing_S : MonoBehaviour {
 
 		labObj.labRongQi.DrawAll(labObj, ref gmeLiquidMesh, ref gmeGasMesh, ref gmeSolidMeshFenMo, ref gmeSolidMeshKeLi);
 		labObj.labRongQi.DrawQiPao(labObj, ref gmePSQiPaoTypeA, ref gmePSQiPaoTypeB);
-		labObj.labRongQi.DrawChenDian(labObj, ref gmePSChenDianTypeA, ref gmePSChenDianTypeA);
+		labObj.labRongQi.DrawChenDian(labObj, ref gmePSChenDianTypeA, ref gmePSChenDianTypeB);
 		// A sealed flask shows no steam. Otherwise DrawZhengQi decides whether steam is emitted.
 		if (labObj.chemContainer.isMiFeng) {
 			psParticleSteam.Stop();
@@ -668,13 +668,13 @@ public class _YuanDiShaoPing_S : MonoBehaviour {
 		labObj.linkByPropertys[0].position = linkByCenter.transform.position;
 	}
 	/// <summary>
-	/// Relies on the insertion order in Awake: the first two entries track linkToCenter, and the
+	/// Relies on the insertion order in Awake: entries 1 and 2 track linkToCenter, and the
 	/// rest track the flask's own position.
 	/// </summary>
 	public void UpdateLinkToPropertys() {
 		int iCount = 0;
 		foreach (var linkToProperty in labObj.linkToPropertys) {
-			if (iCount >= 2) {
+			if (iCount != 1 && iCount != 2) {
 				linkToProperty.position = gameObject.transform.position;
 			} else {
 				linkToProperty.position = linkToCenter.transform.position;
