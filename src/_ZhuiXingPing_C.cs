@@ -600,8 +600,8 @@ public class _ZhuiXingPing_C : MonoBehaviour
         labObj.labRongQi.DrawAll(labObj, ref gmeLiquidMesh, ref gmeGasMesh, ref gmeSolidMeshFenMo, ref gmeSolidMeshKeLi);
         //绘制气泡
         labObj.labRongQi.DrawQiPao(labObj, ref gmePSQiPaoTypeA, ref gmePSQiPaoTypeB);
-        // Type A is passed for both precipitate arguments, so type B is never drawn here.
-        labObj.labRongQi.DrawChenDian(labObj, ref gmePSChenDianTypeA, ref gmePSChenDianTypeA);
+        // Type A and type B are passed as the two precipitate arguments, so both are drawn here.
+        labObj.labRongQi.DrawChenDian(labObj, ref gmePSChenDianTypeA, ref gmePSChenDianTypeB);
         //绘制蒸气
         if (labObj.chemContainer.isMiFeng)
             psParticleSteam.Stop();
