@@ -95,6 +95,7 @@ public class chm_chu_066_Paper : MonoBehaviour {
 		labObj.isKinematic = false;//松手后不掉落
 		labObj.isCastShadows = true;//投射影子
 		labObj.intDates.Add (0);
+		gmeSurface = new GameObject[21];
 		Lab3D.labObjs.Add(labObj);
 	}
 
@@ -210,13 +211,11 @@ public class chm_chu_066_Paper : MonoBehaviour {
 		// intDates[0] == 1 is read as a drop having landed. The flag is cleared at the end whether
 		// a spot was added or not.
 		if (labObj.intDates[0] == 1) {
-			if (DGOrBLB == 1) {
-				DGOrBLB = 0;
-				return;
-			}
 			// gmeSurface is indexed by DianDiCount, and the limit allows indexes up to 20, so the
 			// array must hold at least 21 slots.
-			if (DianDiCount <= 20) {
+			if (DGOrBLB == 1) {
+				DGOrBLB = 0;
+			} else if (DianDiCount <= 20) {
 				dropPosition = new Vector3(gmeDiGuan.transform.position.x, (base.transform.position.y + 0.001f), 0f);
 				hasSurface = false;
 				// The search stops at the first empty slot, because spots are stored densely from
