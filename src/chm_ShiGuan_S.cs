@@ -315,7 +315,7 @@ public partial class chm_ShiGuan_S : MonoBehaviour {
 
         this.labObj.labRongQi.talmeRelPoint = new Vector2(-0.0111f * this.initMeshScaleX, 0.1991f * this.initMeshScaleY);
         this.labObj.labRongQi.yBottomQD = 0.002f * this.initMeshScaleY;
-        this.labObj.labRongQi.maxHeightQD = 0.25f * this.initMeshScaleX;
+        this.labObj.labRongQi.maxHeightQD = 0.25f * this.initMeshScaleY;
         this.labObj.labRongQi.SQXb2 = 0.2f;
         this.labObj.labRongQi.daoGuanAxisMin = new Vector3(0, 0.002f * this.initMeshScaleY, 0);
         this.labObj.labRongQi.daoGuanAxisMax = new Vector3(0, 0.1988f * this.initMeshScaleY, 0);
@@ -602,6 +602,9 @@ public partial class chm_ShiGuan_S : MonoBehaviour {
             }
             foreach (Lab3D.LinkToProperty l in this.labObj.linkToPropertys) {
                 l.isEnable = true;
+            }
+            if (this.labObj.intDates[0] != 0 && this.labObj.intDates[0] != 180) {
+                this.labObj.linkToPropertys[0].isEnable = false;
             }
         }
 
