@@ -289,8 +289,9 @@ public class chm_chu_006_ShaoBei : MonoBehaviour
     private void Start()
     {
         psParticleSteam.Stop();
-        // Fills PaS with one entry per child of the PS object. PaS is never allocated in the shown
-        // code, and Index counts how many entries were filled; Update loops only up to Index.
+        // Fills PaS with one entry per child of the PS object. PaS is sized to the child count,
+        // and Index counts how many entries were filled; Update loops only up to Index.
+        PaS = new ParticleSystem[gmePS.transform.childCount];
         foreach (Transform child in gmePS.transform)
         {
             PaS[Index] = child.GetComponent<ParticleSystem>();
