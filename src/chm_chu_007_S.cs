@@ -151,8 +151,8 @@ public class chm_chu_007_S : MonoBehaviour
             Transform lnkTrans2;
             float rongQiDis;
             // Both tube ends are resolved every frame, including the out transforms. These can be
-            // null when neither end link is enabled, and the tip code below reads them without a
-            // null check.
+            // null when neither end link is enabled, and the tip code below checks for null before
+            // reading them.
             Vector3 posInShuiCao1 = gmeShuiCao.transform.InverseTransformPoint(DaoGuanDuanPos(labDaoGuan1, out targetTrans1, out lnkTrans1));
             Vector3 posInShuiCao2 = gmeShuiCao.transform.InverseTransformPoint(DaoGuanDuanPos(labDaoGuan2, out targetTrans2, out lnkTrans2));
 
@@ -169,7 +169,7 @@ public class chm_chu_007_S : MonoBehaviour
                     // The tip goes on the other tube's free end. Which side of the screen it
                     // appears on depends on whether that end lies left or right of the linked end
                     // in world x.
-                    if (targetTrans2.name == DyyVDbaRvM1YfIq9il.KX0HrYNeb(33712))
+                    if (targetTrans2 != null && targetTrans2.name == DyyVDbaRvM1YfIq9il.KX0HrYNeb(33712))
                     {
                         if (targetTrans2.position.x < lnkTrans2.position.x)
                         {
@@ -188,7 +188,7 @@ public class chm_chu_007_S : MonoBehaviour
                             if (rightTip.activeInHierarchy) rightTip.SetActive(false);
                         }
                     }
-                    else if (targetTrans2.name == DyyVDbaRvM1YfIq9il.KX0HrYNeb(33742))
+                    else if (targetTrans2 != null && targetTrans2.name == DyyVDbaRvM1YfIq9il.KX0HrYNeb(33742))
                     {
                         if (targetTrans2.position.x < lnkTrans2.position.x)
                         {
@@ -216,7 +216,7 @@ public class chm_chu_007_S : MonoBehaviour
                 {
                     JQPChuiQi(labJQP);
 
-                    if (targetTrans1.name == DyyVDbaRvM1YfIq9il.KX0HrYNeb(33712))
+                    if (targetTrans1 != null && targetTrans1.name == DyyVDbaRvM1YfIq9il.KX0HrYNeb(33712))
                     {
                         if (targetTrans1.position.x < lnkTrans1.position.x)
                         {
@@ -235,7 +235,7 @@ public class chm_chu_007_S : MonoBehaviour
                             if (rightTip.activeInHierarchy) rightTip.SetActive(false);
                         }
                     }
-                    else if (targetTrans1.name == DyyVDbaRvM1YfIq9il.KX0HrYNeb(33742))
+                    else if (targetTrans1 != null && targetTrans1.name == DyyVDbaRvM1YfIq9il.KX0HrYNeb(33742))
                     {
                         if (targetTrans1.position.x < lnkTrans1.position.x)
                         {
