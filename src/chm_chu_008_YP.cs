@@ -106,7 +106,7 @@ public class chm_chu_008_YP : MonoBehaviour
         }
         // This runs every frame while the lid stays below "watherform" and within 0.03 of the tube
         // on x. Each of those frames takes another 0.005 from the first "NZyp" entry, so the
-        // amount keeps dropping for as long as the lid rests there.
+        // amount keeps dropping while the lid rests there, stopping at zero.
         if (transform.position.y < GameObject.Find("watherform").transform.position.y)
         {
             if (Mathf.Abs(transform.position.x - gmeShiGuan.transform.position.x) <= 0.03f)
@@ -118,6 +118,8 @@ public class chm_chu_008_YP : MonoBehaviour
                     if (LabGuanKouPin.chemContainer.yp[i].symbol == "NZyp")
                     {
                         LabGuanKouPin.chemContainer.yp_mol[i] -= 0.005f;
+                        if (LabGuanKouPin.chemContainer.yp_mol[i] < 0)
+                            LabGuanKouPin.chemContainer.yp_mol[i] = 0;
                         _NZstate = 3;
                         break;
                     }
