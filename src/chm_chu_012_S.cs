@@ -41,7 +41,6 @@ public class chm_chu_012_S : MonoBehaviour
 			{
 				labObjShiJiPingNaOH = labObj as LabObjectChem;
 				labObjShiJiPingNaOH.chemContainer.AddYP("NaOH", 2);
-				labObjShiJiPingNaOH.chemContainer.AddYP("CuSO4", 2);
 				labObjShiJiPingNaOH.labRongQi.speedXiShuQD = 1;
 				labObjShiJiPingNaOH.chemContainer.isDissolving = false;
 			}
