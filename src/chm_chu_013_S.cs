@@ -17,7 +17,7 @@ public class chm_chu_013_S : MonoBehaviour
     private LabObjectChem LabShaoBeiH2O;
 
 
-    private List<float> _time;
+    private List<float> _time = new List<float>();
 
 
     void Start()
