@@ -62,7 +62,7 @@ public class chm_chu_014_S : MonoBehaviour
     /// <summary>
     /// 水面
     /// </summary>
-    GameObject[] JiQiPingXian;
+    GameObject[] JiQiPingXian = new GameObject[5];
 
     /// <summary>
     /// 导管shapeH
