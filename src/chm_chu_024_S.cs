@@ -153,6 +153,7 @@ public class chm_chu_024_S : MonoBehaviour
             Tishi.GetComponent<Text>().text = "";
         }
         isStartCount = false;
+        isFirstCount = true;
     }
 
     // Update is called once per frame
@@ -195,9 +196,9 @@ public class chm_chu_024_S : MonoBehaviour
                             && labFromShaoBei.labRongQi.isTalmeRel == true
                             && LabLvZhi.chemContainer.GetYPIndex("YP_aGa_h2o") == -1)
                         {
-                            // isFirstCount is never set to true in the shown code, so
-                            // fInitAlAmount keeps its default of 0 unless set elsewhere, and the
-                            // half-amount check below then compares against 0.
+                            // isFirstCount is set true in Start, so fInitAlAmount records the
+                            // source's starting amount on the first pouring frame, and the
+                            // half-amount check below compares against it.
                             if (isFirstCount == true)
                             {
                                 fInitAlAmount = labFromShaoBei.chemContainer.yp_mol[labFromShaoBei.chemContainer.GetYPIndex("YP_aa_MnO4")];
