@@ -269,4 +269,43 @@ public class ApparatusARTests
         Assert.True(fire.activeSelf);
         Assert.False(match.activeSelf);
     }
+
+    // The pointed tube prefab: its two end handles either side of the body, with their colliders,
+    // the bubble emitters, the shadow, and the joint cylinders and spheres, named as Awake finds them.
+    static GameObject LayJianZuiDaoGuan(Vector3 position, float angle)
+    {
+        var tube = new GameObject("JianZuiDaoGuan1");
+        tube.SetActive(false);
+        foreach (int id in new[] { 33712, 33742, 33350, 33392, 33492, 20402, 20362, 33772, 20384, 33794 })
+        {
+            var g = new GameObject(StringDecryptor.Decrypt(id));
+            g.transform.SetParent(tube.transform, false);
+            g.AddComponent<MeshRenderer>();
+            if (id == 33712 || id == 33742) g.AddComponent<BoxCollider>();
+            if (id == 33350 || id == 33392) g.AddComponent<ParticleSystem>();
+        }
+        tube.transform.GetChild(0).localPosition = new Vector3(0.05f, 0f, 0f);
+        tube.transform.GetChild(1).localPosition = new Vector3(-0.05f, 0f, 0f);
+        tube.AddComponent<JianZuiDaoGuan1>();
+        tube.transform.position = position;
+        tube.transform.Rotate(0f, 0f, angle);
+        tube.SetActive(true);
+        return tube;
+    }
+
+    [Fact]
+    public void JianZuiDaoGuanTurnedOnTheBenchKeepsItsAngleAndLinksByItsFirstEnd()
+    {
+        Bench();
+        // Set on the bench turned 30 degrees, it stays so.
+        GameObject tube = LayJianZuiDaoGuan(new Vector3(0f, 0.1f, 0f), 30f);
+        FrameLoop.Run(5);
+        Assert.Equal(30f, tube.transform.eulerAngles.z, 2);
+
+        // A second tube laid with its first end on the first one's second end links out by that end
+        // and shows its joint sphere there.
+        GameObject second = LayJianZuiDaoGuan(tube.transform.GetChild(1).position - new Vector3(0.05f, 0f, 0f), 0f);
+        FrameLoop.Run(3);
+        Assert.True(second.transform.Find(StringDecryptor.Decrypt(20384)).GetComponent<MeshRenderer>().enabled);
+    }
 }
