@@ -225,6 +225,24 @@ public class LabFrameworkTests
         Input.SetMouseButton(0, false);
         FrameLoop.Step();
         Assert.Equal(0, Lab3D.mouseState);
+
+        // A free block under the pointer, a body with gravity and no lab object: right-clicked, then
+        // clicked, it falls again once let go.
+        Input.mousePosition = new Vector3(960f, 540f, 0f);
+        var block = new GameObject("Block") { tag = "Key_Player" };
+        block.transform.position = t.position + t.forward * 1.5f;
+        block.AddComponent<BoxCollider>().size = new Vector3(0.08f, 0.08f, 0.08f);
+        Rigidbody body = block.AddComponent<Rigidbody>();
+        Lab3D.UpdatePlayerAndPlayerControl();
+        foreach (int button in new[] { 1, 0 })
+        {
+            Input.SetMouseButton(button, true);
+            FrameLoop.Step();
+            Input.SetMouseButton(button, false);
+            FrameLoop.Step();
+        }
+        Assert.True(body.useGravity);
+        Assert.False(body.isKinematic);
     }
 
     [Fact]
