@@ -62,7 +62,6 @@ public class PMBShowYP_S : MonoBehaviour
         else
         {
             GameObject.Find("PMBInfosChmYp").SetActive(false);
-            GameObject.Find("PMBInfosChmYp").SetActive(false);
         }
 
         Lab3D.isMouseCtrlButton = true;
