@@ -77,7 +77,6 @@ public class PMBXiQu_S : MonoBehaviour
         else
         {
             GameObject.Find("PanelPopMenuRotateCtrl").SetActive(false);
-            GameObject.Find("PanelPopMenuRotateCtrl").SetActive(false);
         }
         gmeObjInfo.labMenu.isShowing = false;
         CameraMain_S.hitObjByMouse = null;
