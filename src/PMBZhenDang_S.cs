@@ -55,7 +55,6 @@ public class PMBZhenDang_S : MonoBehaviour
         else
         {
             GameObject.Find("PanelPopMenuRotateCtrl").SetActive(false);
-            GameObject.Find("PanelPopMenuRotateCtrl").SetActive(false);
         }
         // Guarded because the lookup or cast may give null.
         if (gmeObjInfo != null)
