@@ -43,7 +43,6 @@ public class PMBXiMie_S : MonoBehaviour
         else
         {
             GameObject.Find("PanelPopMenuRotateCtrl").SetActive(false);
-            GameObject.Find("PanelPopMenuRotateCtrl").SetActive(false);
         }
         gmeObjInfo.labMenu.isShowing = false;
         CameraMain_S.hitObjByMouse = null;
