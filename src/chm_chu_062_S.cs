@@ -318,7 +318,7 @@ public partial class chm_chu_062_S : MonoBehaviour
                             {
                                 if (!lab.chemContainer.isMiFeng)
                                 {
-                                    if (Mathf.Abs(root.transform.eulerAngles.z) < 1)
+                                    if (Mathf.Abs(Mathf.DeltaAngle(0f, root.transform.eulerAngles.z)) < 1)
                                     {
                                         return lab;
                                     }
@@ -358,7 +358,7 @@ public partial class chm_chu_062_S : MonoBehaviour
                             {
                                 if (!lab.chemContainer.isMiFeng)
                                 {
-                                    if (Mathf.Abs(root.transform.eulerAngles.z) < 1)
+                                    if (Mathf.Abs(Mathf.DeltaAngle(0f, root.transform.eulerAngles.z)) < 1)
                                     {
                                         return root;
                                     }
