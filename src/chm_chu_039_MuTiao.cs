@@ -15,6 +15,8 @@ public class chm_chu_039_MuTiao : MonoBehaviour
 
     private LabObjectChem labObj;
 
+    private Vector3 v3HuoChaiTarget;//火柴移动目标
+
     public GameObject gmeJiQiPing;
 
     /// <summary>
@@ -133,13 +135,13 @@ public class chm_chu_039_MuTiao : MonoBehaviour
                     //火柴移向木条
                     gmeHuoChai.transform.localPosition = new Vector3(0.0148f, -0.1976f, 0);
                     gmeHuoChai.SetActive(true);
-                    iTween.MoveTo(gmeHuoChai, this.gameObject.transform.position + new Vector3(-0.03f, -0.1971936f, 0), 1f);
+                    v3HuoChaiTarget = this.gameObject.transform.position + new Vector3(-0.03f, -0.1971936f, 0);
+                    iTween.MoveTo(gmeHuoChai, v3HuoChaiTarget, 1f);
                     iDianRanState = 1;
                 }
 
-                // The match must arrive within 1 mm of the same target it was sent to, so both
-                // offsets need to change together.
-                if (iDianRanState == 1 && Vector3.Distance(gmeHuoChai.transform.position, this.gameObject.transform.position + new Vector3(-0.03f, -0.1971936f, 0)) < 0.001f)
+                // The match must arrive within 1 mm of the same target it was sent to.
+                if (iDianRanState == 1 && Vector3.Distance(gmeHuoChai.transform.position, v3HuoChaiTarget) < 0.001f)
                 {
                     //火柴到达，点燃木条
                     labObj.isDianRaning = false;
