@@ -21,6 +21,7 @@ public class chm_chu_QinQi : MonoBehaviour
 
     //火柴
     public GameObject gmeHuoChai;
+    Vector3 v3HuoChaiTarget;
     public GameObject gmeFire;
     GameObject PsShaoBeiBi;
 
@@ -198,15 +199,15 @@ public class chm_chu_QinQi : MonoBehaviour
                     gmeHuoChai.SetActive(true);
                     // iTween moves the match over 1 second to a point offset from this object;
                     // state 1 then waits for arrival.
-                    iTween.MoveTo(gmeHuoChai, gameObject.transform.position + new Vector3(0.07f, 0.045f, 0), 1);
+                    v3HuoChaiTarget = gameObject.transform.position + new Vector3(0.07f, 0.045f, 0);
+                    iTween.MoveTo(gmeHuoChai, v3HuoChaiTarget, 1);
                     iDianRanState = 1;
                 }
 
                 if (iDianRanState == 1)
                 {
-                    // Arrival is accepted within 0.001 units of the target; if the vessel moves
-                    // during the tween the match may never reach it and state stays 1.
-                    if (Vector3.Distance(gmeHuoChai.transform.position, gameObject.transform.position + new Vector3(0.07f, 0.045f, 0f)) < 0.001f)
+                    // Arrival is accepted within 0.001 units of the target the tween was sent to.
+                    if (Vector3.Distance(gmeHuoChai.transform.position, v3HuoChaiTarget) < 0.001f)
                     {
                         labObj.isDianRaning = false;
                         gmeHuoChai.SetActive(false);
