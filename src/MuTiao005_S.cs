@@ -227,6 +227,8 @@ public partial class MuTiao005_S : MonoBehaviour
             else
             {
                 flag_DianRan = 0.21f;
+                labObj.parentName = "";
+                labObj.chemContainer.parentLabObj = null;
                 // A zero-size or stopped flame is no longer heating, so no fuel is used.
                 if (gmeFire.GetComponent<ParticleSystem>().startSize == 0f || gmeFire.GetComponent<ParticleSystem>().isPlaying == false)
                 {
