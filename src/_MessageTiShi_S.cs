@@ -127,8 +127,8 @@ public class _MessageTiShi_S : MonoBehaviour {
             this.GetComponent<RectTransform>().anchoredPosition = new Vector2(0, 55);
         }//更改文本重定位位置
         int indexNext = -1;
-        // Inserts go into a copy while indexes are read from the unchanged component text, but
-        // each insert shifts later characters in the copy.
+        // Inserts go into a copy while indexes are read from the unchanged component text, so the
+        // length already added to the copy is added to each index.
         mExpalinText = new StringBuilder(_component.text);
         for (int i = 0; i < this.mExpalinTextLine.Count; ++i)
         {
@@ -137,7 +137,7 @@ public class _MessageTiShi_S : MonoBehaviour {
             {
                 // For the first line, startCharIdx - 1 is -1, which Insert rejects.
                 indexNext = this.mExpalinTextLine[i].startCharIdx - 1;
-                mExpalinText.Insert(indexNext, DyyVDbaRvM1YfIq9il.KX0HrYNeb(1916));
+                mExpalinText.Insert(indexNext + mExpalinText.Length - _component.text.Length, DyyVDbaRvM1YfIq9il.KX0HrYNeb(1916));
             }
             else if (i > 0)
             {
@@ -155,7 +155,7 @@ public class _MessageTiShi_S : MonoBehaviour {
                             charBefore = _component.text[index];
                             if (!Regex.IsMatch(charBefore.ToString(), this.strRegexFirst))
                             {
-                                mExpalinText.Insert(index + 1, DyyVDbaRvM1YfIq9il.KX0HrYNeb(1916));
+                                mExpalinText.Insert(index + 1 + mExpalinText.Length - _component.text.Length, DyyVDbaRvM1YfIq9il.KX0HrYNeb(1916));
                                 break;
                             }
                             index--;
