@@ -108,6 +108,12 @@ public class ApparatusARTests
         Assert.Equal(0.0002f, silverIodide, 6);
         Assert.True(held <= 55f);
         Assert.InRange(held - c.all_yeti_tiji, 4f, 6f);
+
+        // A beaker standing a hair off upright (turned -0.5 degrees about z, read as 359.5) still takes the stream.
+        shaoBei.transform.eulerAngles = new Vector3(0f, 0f, -0.5f);
+        held = c.all_yeti_tiji;
+        FrameLoop.RunSeconds(0.5f);
+        Assert.InRange(held - c.all_yeti_tiji, 4f, 6f);
     }
 
     [Fact]

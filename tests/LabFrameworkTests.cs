@@ -310,6 +310,19 @@ public class LabFrameworkTests
         FrameLoop.Step();
         Assert.Equal(0, burner.iDianRanState);
         Assert.False(burner.gmeFire.activeSelf);
+
+        // Lit again from the light entry in the second menu (PMBShiKuai), it closes that menu and frees the pointer.
+        var second = new GameObject("PMBShiKuai");
+        var entry = new GameObject("PMBDianRan");
+        entry.transform.SetParent(second.transform);
+        new GameObject("Icon").AddComponent<UnityEngine.UI.Image>().transform.SetParent(entry.transform);
+        Lab3D.lastSelectedGmeObjName = burnerObj.name;
+        Lab3D.isMouseSelected = true;
+        entry.AddComponent<PMBDianRan_S>().OnPointDown();
+        Assert.False(second.activeSelf);
+        Assert.False(Lab3D.isMouseSelected);
+        FrameLoop.Run(3);
+        Assert.True(burner.gmeFire.activeSelf);
     }
 
     // Each entry of the tube's menu is the view named after it (Y3 pour, Y4 set upright, Y5 shake) in the camera's panel.
