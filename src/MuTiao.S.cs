@@ -237,7 +237,7 @@ public partial class MuTiao_S : MonoBehaviour {
             // Otherwise, the oxygen fraction is read from the parent's gas. A missing oxygen
             // entry, or near-zero total gas, means no oxygen.
             if (useParentGas) {
-                int yangQiIndex = parentObj.chemContainer.GetYPIndex("氧气");
+                int yangQiIndex = parentObj.chemContainer.GetYPIndex("O2");
                 float fYangQiMol = (yangQiIndex == -1) ? 0f : parentObj.chemContainer.yp_mol[yangQiIndex];
                 if (parentObj.chemContainer.all_qiti_mol < 1e-10) {
                     fYangQi = 0f;
