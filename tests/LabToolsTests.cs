@@ -138,7 +138,9 @@ public class LabToolsTests
         Lab3D.labObjs.Add(note);
         var notes = new ChemDiscoveryNotes(); notes.Init(); notes.strTitle = "Zinc and acid";
         string path = Path.Combine(Path.GetTempPath(), "labtools.chemgn");
-        using (var w = new BinaryWriter(File.Create(path)))
+        string lacking = Path.Combine(Path.GetTempPath(), "labtools_lacking.chemgn");
+        Action<string> write = file => {
+        using (var w = new BinaryWriter(File.Create(file)))
         {
             w.Write("FILE_HEADER"); w.Write(1);
             notes.Save(w);
@@ -153,6 +155,11 @@ public class LabToolsTests
             w.Write(beaker.ToString()); beaker.Save(w);
             w.Write(note.ToString()); note.Save(w);
         }
+        };
+        write(path);
+        // The same lab with an apparatus whose prefab this build does not have.
+        beaker.prefabName = "NoSuchPrefab";
+        write(lacking);
 
         // Cancelled: the bench stays.
         run.LoadFromFile();
@@ -189,6 +196,12 @@ public class LabToolsTests
         run.SaveAsToFile();
         Assert.Equal("保存", MessageBoxText("Title").text);
         File.Delete(path);
+
+        // A load stopped by that apparatus leaves the lab out of its loading state.
+        WinDll.ChooseFile(lacking);
+        Assert.ThrowsAny<Exception>(() => run.LoadFromFile());
+        Assert.False(Lab3D.isLoading);
+        File.Delete(lacking);
     }
 
     [Fact]
