@@ -16,9 +16,8 @@ public class chm_gao_035_ZhiShuiJia : MonoBehaviour
     void Awake()
     {
         //这些是实验物体的必要的初始值设置。
-        _gmeObjMain = GameObject.Find(name);
-        // The counter suffix keeps every clamp's name unique, and the name must be read by
-        // GameObject.Find before it is renamed.
+        _gmeObjMain = gameObject;
+        // The counter suffix keeps every clamp's name unique.
         gameObject.name = "chm_gao_035_ZhiShuiJia_" + Lab3D.ObjNameNO++;
 
         _labObj = new LabObject();
