@@ -12,9 +12,8 @@ public class chm_gao_086_ZhiShuiJia : MonoBehaviour {
 
 	// Use this for initialization
 	void Awake () {
-		// Captured before the rename below, so gmeObjMain is the object found under the name it
-		// had in the scene.
-		gmeObjMain = GameObject.Find( this.name );
+		// The main object is this instance's own game object, taken before the rename below.
+		gmeObjMain = gameObject;
 		// ObjNameNO is post-incremented, so each clamp instance gets its own numbered name.
 		gameObject.name = "DQBXZJ" + Lab3D.ObjNameNO++;
 		labObj = new LabObject ();
