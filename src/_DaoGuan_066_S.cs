@@ -399,40 +399,41 @@ public class _DaoGuan_066_S : MonoBehaviour
                 {
                     if (daoGuanChem.labObj1.name.StartsWith("ShuiCao"))
                     {
-                        // Unlike the container branch, pausing here does not skip the rest. Emit
-                        // and Play below still run in the same frame.
                         if (Lab3D.iEditStation != 1)
                         {
                             ps.Pause();
                         }
-                        float volume = daoGuanChem.daoGuan1LinkNO == 1 ? labObj.floatDates[0] : labObj.floatDates[1];
-                        // Water troughs carry no pressure of their own, so only environment
-                        // temperature over standard temperature scales the gas here. The
-                        // whole-bubble and remainder rules are the same as for containers.
-                        volume *= Lab3D.environmentT / Lab3D.standardT;
-                        float bubbleVolume = 0.06544985f;
-                        float bubbles = volume / bubbleVolume;
-                        int bubbleCount = (int)bubbles;
-                        if (bubbles > 1f)
+                        else
                         {
-                            if (daoGuanChem.daoGuan1LinkNO == 1)
+                            float volume = daoGuanChem.daoGuan1LinkNO == 1 ? labObj.floatDates[0] : labObj.floatDates[1];
+                            // Water troughs carry no pressure of their own, so only environment
+                            // temperature over standard temperature scales the gas here. The
+                            // whole-bubble and remainder rules are the same as for containers.
+                            volume *= Lab3D.environmentT / Lab3D.standardT;
+                            float bubbleVolume = 0.06544985f;
+                            float bubbles = volume / bubbleVolume;
+                            int bubbleCount = (int)bubbles;
+                            if (bubbles > 1f)
                             {
-                                labObj.floatDates[0] = labObj.floatDates[0] * (bubbles - bubbleCount) / bubbles;
+                                if (daoGuanChem.daoGuan1LinkNO == 1)
+                                {
+                                    labObj.floatDates[0] = labObj.floatDates[0] * (bubbles - bubbleCount) / bubbles;
+                                }
+                                else
+                                {
+                                    labObj.floatDates[1] = labObj.floatDates[1] * (bubbles - bubbleCount) / bubbles;
+                                }
+                                if (bubbleCount > 6)
+                                {
+                                    bubbleCount = 6;
+                                }
+                                Math3D.intVar1 += bubbleCount;
+                                ps.Emit(bubbleCount);
                             }
-                            else
-                            {
-                                labObj.floatDates[1] = labObj.floatDates[1] * (bubbles - bubbleCount) / bubbles;
-                            }
-                            if (bubbleCount > 6)
-                            {
-                                bubbleCount = 6;
-                            }
-                            Math3D.intVar1 += bubbleCount;
-                            ps.Emit(bubbleCount);
+                            emission.rate = new ParticleSystem.MinMaxCurve(0f);
+                            ps.Play();
+                            QiPaoXiuZhengDGInShuiCao(ps, daoGuanChem.labObj1);
                         }
-                        emission.rate = new ParticleSystem.MinMaxCurve(0f);
-                        ps.Play();
-                        QiPaoXiuZhengDGInShuiCao(ps, daoGuanChem.labObj1);
                     }
                 }
                 else
@@ -519,30 +520,33 @@ public class _DaoGuan_066_S : MonoBehaviour
                     {
                         ps2.Pause();
                     }
-                    float volume = daoGuanChem.daoGuan2LinkNO == 1 ? labObj.floatDates[0] : labObj.floatDates[1];
-                    volume *= Lab3D.environmentT / Lab3D.standardT;
-                    float bubbleVolume = 0.06544985f;
-                    float bubbles = volume / bubbleVolume;
-                    int bubbleCount = (int)bubbles;
-                    if (bubbles > 1f)
+                    else
                     {
-                        if (daoGuanChem.daoGuan2LinkNO == 1)
+                        float volume = daoGuanChem.daoGuan2LinkNO == 1 ? labObj.floatDates[0] : labObj.floatDates[1];
+                        volume *= Lab3D.environmentT / Lab3D.standardT;
+                        float bubbleVolume = 0.06544985f;
+                        float bubbles = volume / bubbleVolume;
+                        int bubbleCount = (int)bubbles;
+                        if (bubbles > 1f)
                         {
-                            labObj.floatDates[0] = labObj.floatDates[0] * (bubbles - bubbleCount) / bubbles;
+                            if (daoGuanChem.daoGuan2LinkNO == 1)
+                            {
+                                labObj.floatDates[0] = labObj.floatDates[0] * (bubbles - bubbleCount) / bubbles;
+                            }
+                            else
+                            {
+                                labObj.floatDates[1] = labObj.floatDates[1] * (bubbles - bubbleCount) / bubbles;
+                            }
+                            if (bubbleCount > 6)
+                            {
+                                bubbleCount = 6;
+                            }
+                            ps2.Emit(bubbleCount);
                         }
-                        else
-                        {
-                            labObj.floatDates[1] = labObj.floatDates[1] * (bubbles - bubbleCount) / bubbles;
-                        }
-                        if (bubbleCount > 6)
-                        {
-                            bubbleCount = 6;
-                        }
-                        ps2.Emit(bubbleCount);
+                        emission2.rate = new ParticleSystem.MinMaxCurve(0f);
+                        ps2.Play();
+                        QiPaoXiuZhengDGInShuiCao(ps2, daoGuanChem.labObj2);
                     }
-                    emission2.rate = new ParticleSystem.MinMaxCurve(0f);
-                    ps2.Play();
-                    QiPaoXiuZhengDGInShuiCao(ps2, daoGuanChem.labObj2);
                 }
             }
             else
