@@ -533,20 +533,23 @@ public class chm_gao_035_DaoGuan : MonoBehaviour
         {
           // The trough uses only the temperature correction, with no pressure term.
           if (Lab3D.iEditStation != 1) ps.Pause();
-          qiTi = labObj.floatDates[dateNo];
-          qiTi *= Lab3D.environmentT / Lab3D.standardT;
-          qiPaoCount = qiTi / 0.06544985f;
-          emitCount = (int)qiPaoCount;
-          if (qiPaoCount > 1f)
+          else
           {
-            labObj.floatDates[dateNo] = labObj.floatDates[dateNo] * (qiPaoCount - emitCount) / qiPaoCount;
-            if (emitCount > 6) emitCount = 6;
-            Math3D.intVar1 += emitCount;
-            ps.Emit(emitCount);
+            qiTi = labObj.floatDates[dateNo];
+            qiTi *= Lab3D.environmentT / Lab3D.standardT;
+            qiPaoCount = qiTi / 0.06544985f;
+            emitCount = (int)qiPaoCount;
+            if (qiPaoCount > 1f)
+            {
+              labObj.floatDates[dateNo] = labObj.floatDates[dateNo] * (qiPaoCount - emitCount) / qiPaoCount;
+              if (emitCount > 6) emitCount = 6;
+              Math3D.intVar1 += emitCount;
+              ps.Emit(emitCount);
+            }
+            em.rate = new ParticleSystem.MinMaxCurve(0);
+            ps.Play();
+            QiPaoXiuZhengDGInShuiCao(ps, logicDaoGuan.labObj1);
           }
-          em.rate = new ParticleSystem.MinMaxCurve(0);
-          ps.Play();
-          QiPaoXiuZhengDGInShuiCao(ps, logicDaoGuan.labObj1);
         }
       }
 
@@ -605,19 +608,22 @@ public class chm_gao_035_DaoGuan : MonoBehaviour
       else if (logicDaoGuan.labObj2.name.StartsWith("ShuiCao"))
       {
         if (Lab3D.iEditStation != 1) ps.Pause();
-        qiTi = labObj.floatDates[dateNo];
-        qiTi *= Lab3D.environmentT / Lab3D.standardT;
-        qiPaoCount = qiTi / 0.06544985f;
-        emitCount = (int)qiPaoCount;
-        if (qiPaoCount > 1f)
+        else
         {
-          labObj.floatDates[dateNo] = labObj.floatDates[dateNo] * (qiPaoCount - emitCount) / qiPaoCount;
-          if (emitCount > 6) emitCount = 6;
-          ps.Emit(emitCount);
+          qiTi = labObj.floatDates[dateNo];
+          qiTi *= Lab3D.environmentT / Lab3D.standardT;
+          qiPaoCount = qiTi / 0.06544985f;
+          emitCount = (int)qiPaoCount;
+          if (qiPaoCount > 1f)
+          {
+            labObj.floatDates[dateNo] = labObj.floatDates[dateNo] * (qiPaoCount - emitCount) / qiPaoCount;
+            if (emitCount > 6) emitCount = 6;
+            ps.Emit(emitCount);
+          }
+          em.rate = new ParticleSystem.MinMaxCurve(0);
+          ps.Play();
+          QiPaoXiuZhengDGInShuiCao(ps, logicDaoGuan.labObj2);
         }
-        em.rate = new ParticleSystem.MinMaxCurve(0);
-        ps.Play();
-        QiPaoXiuZhengDGInShuiCao(ps, logicDaoGuan.labObj2);
       }
     }
   }
