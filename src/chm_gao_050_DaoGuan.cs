@@ -666,34 +666,34 @@ public class chm_gao_050_DaoGuan : MonoBehaviour {
                 } else if (daoGuan.labObj1.name.StartsWith("ShuiCao")) {
                     if (Lab3D.iEditStation != 1) {
                         psP.Pause();
-                    }
+                    } else {
+                        //管道-》水草
+                        float flow = labObj.floatDates[index];
+                        // The trough uses the environment temperature with no pressure term, unlike
+                        // the container branch above.
+                        flow *= Lab3D.environmentT / Lab3D.standardT;
 
-                    //管道-》水草
-                    float flow = labObj.floatDates[index];
-                    // The trough uses the environment temperature with no pressure term, unlike
-                    // the container branch above.
-                    flow *= Lab3D.environmentT / Lab3D.standardT;
+                        float flowFT = flow / 0.06544985f;
+                        int emNum = (int)flowFT;
 
-                    float flowFT = flow / 0.06544985f;
-                    int emNum = (int)flowFT;
+                        if (flowFT > 1f) {
+                            labObj.floatDates[index] = labObj.floatDates[index] * (flowFT - emNum) / flowFT;
 
-                    if (flowFT > 1f) {
-                        labObj.floatDates[index] = labObj.floatDates[index] * (flowFT - emNum) / flowFT;
+                            //超界
+                            if (emNum > 6) {
+                                emNum = 6;
+                            }
 
-                        //超界
-                        if (emNum > 6) {
-                            emNum = 6;
+                            Math3D.intVar1 += emNum;
+
+                            psP.Emit(emNum);
                         }
 
-                        Math3D.intVar1 += emNum;
+                        em.rate = new ParticleSystem.MinMaxCurve(0);
+                        psP.Play();
 
-                        psP.Emit(emNum);
+                        QiPaoXiuZhengDGInShuiCao(psP, daoGuan.labObj1);
                     }
-
-                    em.rate = new ParticleSystem.MinMaxCurve(0);
-                    psP.Play();
-
-                    QiPaoXiuZhengDGInShuiCao(psP, daoGuan.labObj1);
                 }
             }
 
@@ -756,30 +756,30 @@ public class chm_gao_050_DaoGuan : MonoBehaviour {
                 } else if (daoGuan.labObj2.name.StartsWith("ShuiCao")) {
                     if (Lab3D.iEditStation != 1) {
                         psP.Pause();
-                    }
+                    } else {
+                        //管道-》水草
+                        float flow = labObj.floatDates[index];
+                        flow *= Lab3D.environmentT / Lab3D.standardT;
 
-                    //管道-》水草
-                    float flow = labObj.floatDates[index];
-                    flow *= Lab3D.environmentT / Lab3D.standardT;
+                        float flowFT = flow / 0.06544985f;
+                        int emNum = (int)flowFT;
 
-                    float flowFT = flow / 0.06544985f;
-                    int emNum = (int)flowFT;
+                        if (flowFT > 1f) {
+                            labObj.floatDates[index] = labObj.floatDates[index] * (flowFT - emNum) / flowFT;
 
-                    if (flowFT > 1f) {
-                        labObj.floatDates[index] = labObj.floatDates[index] * (flowFT - emNum) / flowFT;
+                            //超界
+                            if (emNum > 6) {
+                                emNum = 6;
+                            }
 
-                        //超界
-                        if (emNum > 6) {
-                            emNum = 6;
+                            psP.Emit(emNum);
                         }
 
-                        psP.Emit(emNum);
+                        em.rate = new ParticleSystem.MinMaxCurve(0);
+                        psP.Play();
+
+                        QiPaoXiuZhengDGInShuiCao(psP, daoGuan.labObj2);
                     }
-
-                    em.rate = new ParticleSystem.MinMaxCurve(0);
-                    psP.Play();
-
-                    QiPaoXiuZhengDGInShuiCao(psP, daoGuan.labObj2);
                 }
             }
         }
