@@ -1346,40 +1346,43 @@ public class chm_gao_035_RuanGuan : MonoBehaviour
                     {
                         ps.Pause();
                     }
-                    float volume;
-                    if (item.daoGuan1LinkNO == 1)
-                    {
-                        volume = labObj.floatDates[0];
-                    }
                     else
                     {
-                        volume = labObj.floatDates[1];
-                    }
-                    // A trough has no container temperature or pressure of its own, so only the
-                    // environment temperature ratio is applied.
-                    volume *= Lab3D.environmentT / Lab3D.standardT;
-                    float count = volume / 0.06544985f;
-                    int emitCount = (int)count;
-                    if (count > 1f)
-                    {
+                        float volume;
                         if (item.daoGuan1LinkNO == 1)
                         {
-                            labObj.floatDates[0] = labObj.floatDates[0] * (count - emitCount) / count;
+                            volume = labObj.floatDates[0];
                         }
                         else
                         {
-                            labObj.floatDates[1] = labObj.floatDates[1] * (count - emitCount) / count;
+                            volume = labObj.floatDates[1];
                         }
-                        if (emitCount > 6)
+                        // A trough has no container temperature or pressure of its own, so only the
+                        // environment temperature ratio is applied.
+                        volume *= Lab3D.environmentT / Lab3D.standardT;
+                        float count = volume / 0.06544985f;
+                        int emitCount = (int)count;
+                        if (count > 1f)
                         {
-                            emitCount = 6;
+                            if (item.daoGuan1LinkNO == 1)
+                            {
+                                labObj.floatDates[0] = labObj.floatDates[0] * (count - emitCount) / count;
+                            }
+                            else
+                            {
+                                labObj.floatDates[1] = labObj.floatDates[1] * (count - emitCount) / count;
+                            }
+                            if (emitCount > 6)
+                            {
+                                emitCount = 6;
+                            }
+                            Math3D.intVar1 += emitCount;
+                            ps.Emit(emitCount);
                         }
-                        Math3D.intVar1 += emitCount;
-                        ps.Emit(emitCount);
+                        em.rate = new ParticleSystem.MinMaxCurve(0f);
+                        ps.Play();
+                        QiPaoXiuZhengDGInShuiCao(ps, item.labObj1);
                     }
-                    em.rate = new ParticleSystem.MinMaxCurve(0f);
-                    ps.Play();
-                    QiPaoXiuZhengDGInShuiCao(ps, item.labObj1);
                 }
             }
 
@@ -1470,37 +1473,40 @@ public class chm_gao_035_RuanGuan : MonoBehaviour
                 {
                     ps.Pause();
                 }
-                float volume;
-                if (item.daoGuan2LinkNO == 1)
-                {
-                    volume = labObj.floatDates[0];
-                }
                 else
                 {
-                    volume = labObj.floatDates[1];
-                }
-                volume *= Lab3D.environmentT / Lab3D.standardT;
-                float count = volume / 0.06544985f;
-                int emitCount = (int)count;
-                if (count > 1f)
-                {
+                    float volume;
                     if (item.daoGuan2LinkNO == 1)
                     {
-                        labObj.floatDates[0] = labObj.floatDates[0] * (count - emitCount) / count;
+                        volume = labObj.floatDates[0];
                     }
                     else
                     {
-                        labObj.floatDates[1] = labObj.floatDates[1] * (count - emitCount) / count;
+                        volume = labObj.floatDates[1];
                     }
-                    if (emitCount > 6)
+                    volume *= Lab3D.environmentT / Lab3D.standardT;
+                    float count = volume / 0.06544985f;
+                    int emitCount = (int)count;
+                    if (count > 1f)
                     {
-                        emitCount = 6;
+                        if (item.daoGuan2LinkNO == 1)
+                        {
+                            labObj.floatDates[0] = labObj.floatDates[0] * (count - emitCount) / count;
+                        }
+                        else
+                        {
+                            labObj.floatDates[1] = labObj.floatDates[1] * (count - emitCount) / count;
+                        }
+                        if (emitCount > 6)
+                        {
+                            emitCount = 6;
+                        }
+                        ps.Emit(emitCount);
                     }
-                    ps.Emit(emitCount);
+                    em.rate = new ParticleSystem.MinMaxCurve(0f);
+                    ps.Play();
+                    QiPaoXiuZhengDGInShuiCao(ps, item.labObj2);
                 }
-                em.rate = new ParticleSystem.MinMaxCurve(0f);
-                ps.Play();
-                QiPaoXiuZhengDGInShuiCao(ps, item.labObj2);
             }
         }
     }
