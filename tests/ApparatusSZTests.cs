@@ -282,6 +282,20 @@ public class ApparatusSZTests
         Assert.True(lamp.GetComponent<Rigidbody>().isKinematic);
     }
 
+    // Two pinch clamps that the scene holds under one name: each registers and drives its own object.
+    [Fact]
+    public void ClampsOfOneNameEachRegisterTheirOwnObject()
+    {
+        LabFrameworkTests.Begin();
+        GameObject[] clamps = { new GameObject("ZhiShuiJia"), new GameObject("ZhiShuiJia") };
+        // A scene starts its objects in no set order; here the later one starts first.
+        clamps[1].AddComponent<ZhiShuiJia_014>();
+        clamps[0].AddComponent<ZhiShuiJia_014>();
+        FrameLoop.Step();
+        foreach (GameObject clamp in clamps)
+            Assert.Same(clamp, Lab3D.FindLabObjectByGameObject(clamp)?.gmeObj);
+    }
+
     [Fact]
     public void AHeldShuiCaoStopsFalling()
     {
