@@ -234,6 +234,7 @@ public class chm_gao_092_WeiGuan : MonoBehaviour
                 displayProgress += Time.deltaTime * 100f;
                 yield return new WaitForEndOfFrame();
             }
+            yield return new WaitForEndOfFrame();
         }
         // The last stretch up to 100 runs 20 times faster than the loading phase, so it finishes
         // in a few frames.
