@@ -243,6 +243,7 @@ public class chm_gao_092_S : MonoBehaviour {
                 displayProgress += Time.deltaTime * 100;
                 yield return new WaitForEndOfFrame();
             }
+            yield return new WaitForEndOfFrame();
         }
 
         toProgress = 100;
