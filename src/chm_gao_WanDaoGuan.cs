@@ -500,46 +500,48 @@ public class chm_gao_WanDaoGuan : MonoBehaviour
                     {
                         tPs.Pause();
                     }
-
-                    #region 处理水槽中气泡的发射
-                    tQiPaoCount = labObj.floatDates[0];
-                    if (logicDaoGuan.daoGuan1LinkNO != 1)
+                    else
                     {
-                        tQiPaoCount = labObj.floatDates[1];
+                        #region 处理水槽中气泡的发射
+                        tQiPaoCount = labObj.floatDates[0];
+                        if (logicDaoGuan.daoGuan1LinkNO != 1)
+                        {
+                            tQiPaoCount = labObj.floatDates[1];
+                        }
+
+                        // A water trough has no container pressure or temperature, so only the room
+                        // temperature ratio is used here.
+                        tQiPaoCount *= Lab3D.environmentT / Lab3D.standardT;
+
+                        tQiPaoMinSpeed = 0.06544985f;
+
+                        tQiPaoCount2 = tQiPaoCount / tQiPaoMinSpeed;
+                        iEmisstionRate = (int)tQiPaoCount2;
+
+                        if (tQiPaoCount2 > 1)
+                        {
+                            if (logicDaoGuan.daoGuan1LinkNO == 1)
+                            {
+                                labObj.floatDates[0] = labObj.floatDates[0] * (tQiPaoCount2 - iEmisstionRate) / tQiPaoCount2;
+                            }
+                            else
+                            {
+                                labObj.floatDates[1] = labObj.floatDates[1] * (tQiPaoCount2 - iEmisstionRate) / tQiPaoCount2;
+                            }
+
+                            if (iEmisstionRate > 6)
+                            {
+                                iEmisstionRate = 6;
+                            }
+                            Math3D.intVar1 += iEmisstionRate;
+                            tPs.Emit(iEmisstionRate);
+                        }
+
+                        tEm.rate = new ParticleSystem.MinMaxCurve(0);
+                        tPs.Play();
+                        QiPaoXiuZhengDGInShuiCao(tPs, logicDaoGuan.labObj1);
+                        #endregion
                     }
-
-                    // A water trough has no container pressure or temperature, so only the room
-                    // temperature ratio is used here.
-                    tQiPaoCount *= Lab3D.environmentT / Lab3D.standardT;
-
-                    tQiPaoMinSpeed = 0.06544985f;
-
-                    tQiPaoCount2 = tQiPaoCount / tQiPaoMinSpeed;
-                    iEmisstionRate = (int)tQiPaoCount2;
-
-                    if (tQiPaoCount2 > 1)
-                    {
-                        if (logicDaoGuan.daoGuan1LinkNO == 1)
-                        {
-                            labObj.floatDates[0] = labObj.floatDates[0] * (tQiPaoCount2 - iEmisstionRate) / tQiPaoCount2;
-                        }
-                        else
-                        {
-                            labObj.floatDates[1] = labObj.floatDates[1] * (tQiPaoCount2 - iEmisstionRate) / tQiPaoCount2;
-                        }
-
-                        if (iEmisstionRate > 6)
-                        {
-                            iEmisstionRate = 6;
-                        }
-                        Math3D.intVar1 += iEmisstionRate;
-                        tPs.Emit(iEmisstionRate);
-                    }
-
-                    tEm.rate = new ParticleSystem.MinMaxCurve(0);
-                    tPs.Play();
-                    QiPaoXiuZhengDGInShuiCao(tPs, logicDaoGuan.labObj1);
-                    #endregion
                 }
             }
 
@@ -624,43 +626,45 @@ public class chm_gao_WanDaoGuan : MonoBehaviour
                     {
                         tPs.Pause();
                     }
-
-                    #region 处理水槽中气泡的发射
-                    tQiPaoCount = labObj.floatDates[0];
-                    if (logicDaoGuan.daoGuan2LinkNO != 1)
+                    else
                     {
-                        tQiPaoCount = labObj.floatDates[1];
+                        #region 处理水槽中气泡的发射
+                        tQiPaoCount = labObj.floatDates[0];
+                        if (logicDaoGuan.daoGuan2LinkNO != 1)
+                        {
+                            tQiPaoCount = labObj.floatDates[1];
+                        }
+
+                        tQiPaoCount *= Lab3D.environmentT / Lab3D.standardT;
+
+                        tQiPaoMinSpeed = 0.06544985f;
+
+                        tQiPaoCount2 = tQiPaoCount / tQiPaoMinSpeed;
+                        iEmisstionRate = (int)tQiPaoCount2;
+
+                        if (tQiPaoCount2 > 1)
+                        {
+                            if (logicDaoGuan.daoGuan2LinkNO == 1)
+                            {
+                                labObj.floatDates[0] = labObj.floatDates[0] * (tQiPaoCount2 - iEmisstionRate) / tQiPaoCount2;
+                            }
+                            else
+                            {
+                                labObj.floatDates[1] = labObj.floatDates[1] * (tQiPaoCount2 - iEmisstionRate) / tQiPaoCount2;
+                            }
+
+                            if (iEmisstionRate > 6)
+                            {
+                                iEmisstionRate = 6;
+                            }
+                            tPs.Emit(iEmisstionRate);
+                        }
+
+                        tEm.rate = new ParticleSystem.MinMaxCurve(0);
+                        tPs.Play();
+                        QiPaoXiuZhengDGInShuiCao(tPs, logicDaoGuan.labObj2);
+                        #endregion
                     }
-
-                    tQiPaoCount *= Lab3D.environmentT / Lab3D.standardT;
-
-                    tQiPaoMinSpeed = 0.06544985f;
-
-                    tQiPaoCount2 = tQiPaoCount / tQiPaoMinSpeed;
-                    iEmisstionRate = (int)tQiPaoCount2;
-
-                    if (tQiPaoCount2 > 1)
-                    {
-                        if (logicDaoGuan.daoGuan2LinkNO == 1)
-                        {
-                            labObj.floatDates[0] = labObj.floatDates[0] * (tQiPaoCount2 - iEmisstionRate) / tQiPaoCount2;
-                        }
-                        else
-                        {
-                            labObj.floatDates[1] = labObj.floatDates[1] * (tQiPaoCount2 - iEmisstionRate) / tQiPaoCount2;
-                        }
-
-                        if (iEmisstionRate > 6)
-                        {
-                            iEmisstionRate = 6;
-                        }
-                        tPs.Emit(iEmisstionRate);
-                    }
-
-                    tEm.rate = new ParticleSystem.MinMaxCurve(0);
-                    tPs.Play();
-                    QiPaoXiuZhengDGInShuiCao(tPs, logicDaoGuan.labObj2);
-                    #endregion
                 }
             }
         }
