@@ -696,33 +696,36 @@ public class RuanGuan_ : MonoBehaviour
                 }
                 else if (daoGuan.labObj1.name.StartsWith("ShuiCao"))
                 {
-                    // Outside edit station 1 the system is paused, but the bubble count and the
-                    // store update below still run every frame.
+                    // Outside edit station 1 the system is paused, and no bubbles are counted or
+                    // taken from the store.
                     if (Lab3D.iEditStation != 1)
                     {
                         ps.Pause();
                     }
-                    float gas = labObj.floatDates[dataIndex];
-                    // In a trough only the environment temperature ratio is applied, with no
-                    // pressure term. The emission, store update and cap work as in the vessel
-                    // branch.
-                    gas *= Lab3D.environmentT / Lab3D.standardT;
-                    float bubbleVolume = 0.06544985f;
-                    float bubbles = gas / bubbleVolume;
-                    int bubbleCount = (int)bubbles;
-                    if (bubbles > 1f)
+                    else
                     {
-                        labObj.floatDates[dataIndex] = labObj.floatDates[dataIndex] * (bubbles - bubbleCount) / bubbles;
-                        if (bubbleCount > 6)
+                        float gas = labObj.floatDates[dataIndex];
+                        // In a trough only the environment temperature ratio is applied, with no
+                        // pressure term. The emission, store update and cap work as in the vessel
+                        // branch.
+                        gas *= Lab3D.environmentT / Lab3D.standardT;
+                        float bubbleVolume = 0.06544985f;
+                        float bubbles = gas / bubbleVolume;
+                        int bubbleCount = (int)bubbles;
+                        if (bubbles > 1f)
                         {
-                            bubbleCount = 6;
+                            labObj.floatDates[dataIndex] = labObj.floatDates[dataIndex] * (bubbles - bubbleCount) / bubbles;
+                            if (bubbleCount > 6)
+                            {
+                                bubbleCount = 6;
+                            }
+                            Math3D.intVar1 += bubbleCount;
+                            ps.Emit(bubbleCount);
                         }
-                        Math3D.intVar1 += bubbleCount;
-                        ps.Emit(bubbleCount);
+                        emission.rate = new ParticleSystem.MinMaxCurve(0f);
+                        ps.Play();
+                        QiPaoXiuZhengDGInShuiCao(ps, daoGuan.labObj1);
                     }
-                    emission.rate = new ParticleSystem.MinMaxCurve(0f);
-                    ps.Play();
-                    QiPaoXiuZhengDGInShuiCao(ps, daoGuan.labObj1);
                 }
             }
 
@@ -799,23 +802,26 @@ public class RuanGuan_ : MonoBehaviour
                 {
                     ps.Pause();
                 }
-                float gas = labObj.floatDates[dataIndex];
-                gas *= Lab3D.environmentT / Lab3D.standardT;
-                float bubbleVolume = 0.06544985f;
-                float bubbles = gas / bubbleVolume;
-                int bubbleCount = (int)bubbles;
-                if (bubbles > 1f)
+                else
                 {
-                    labObj.floatDates[dataIndex] = labObj.floatDates[dataIndex] * (bubbles - bubbleCount) / bubbles;
-                    if (bubbleCount > 6)
+                    float gas = labObj.floatDates[dataIndex];
+                    gas *= Lab3D.environmentT / Lab3D.standardT;
+                    float bubbleVolume = 0.06544985f;
+                    float bubbles = gas / bubbleVolume;
+                    int bubbleCount = (int)bubbles;
+                    if (bubbles > 1f)
                     {
-                        bubbleCount = 6;
+                        labObj.floatDates[dataIndex] = labObj.floatDates[dataIndex] * (bubbles - bubbleCount) / bubbles;
+                        if (bubbleCount > 6)
+                        {
+                            bubbleCount = 6;
+                        }
+                        ps.Emit(bubbleCount);
                     }
-                    ps.Emit(bubbleCount);
+                    emission.rate = new ParticleSystem.MinMaxCurve(0f);
+                    ps.Play();
+                    QiPaoXiuZhengDGInShuiCao(ps, daoGuan.labObj2);
                 }
-                emission.rate = new ParticleSystem.MinMaxCurve(0f);
-                ps.Play();
-                QiPaoXiuZhengDGInShuiCao(ps, daoGuan.labObj2);
             }
         }
     }
