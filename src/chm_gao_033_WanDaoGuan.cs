@@ -325,25 +325,28 @@ public class chm_gao_033_WanDaoGuan : MonoBehaviour
 					{
 						particleSystem.Pause();
 					}
-					float num5 = this.labObj.floatDates[dateIndex];
-					// In a water trough only the room temperature is applied. No pressure
-					// correction is made here.
-					num5 *= Lab3D.environmentT / Lab3D.standardT;
-					float num6 = num5 / 0.06544985f;
-					int num7 = (int)num6;
-					if (num6 > 1f)
+					else
 					{
-						this.labObj.floatDates[dateIndex] = this.labObj.floatDates[dateIndex] * (num6 - (float)num7) / num6;
-						if (num7 > 6)
+						float num5 = this.labObj.floatDates[dateIndex];
+						// In a water trough only the room temperature is applied. No pressure
+						// correction is made here.
+						num5 *= Lab3D.environmentT / Lab3D.standardT;
+						float num6 = num5 / 0.06544985f;
+						int num7 = (int)num6;
+						if (num6 > 1f)
 						{
-							num7 = 6;
+							this.labObj.floatDates[dateIndex] = this.labObj.floatDates[dateIndex] * (num6 - (float)num7) / num6;
+							if (num7 > 6)
+							{
+								num7 = 6;
+							}
+							Math3D.intVar1 += num7;
+							particleSystem.Emit(num7);
 						}
-						Math3D.intVar1 += num7;
-						particleSystem.Emit(num7);
+						emissionModule.rate = new global::UnityEngine.ParticleSystem.MinMaxCurve(0f);
+						particleSystem.Play();
+						this.QiPaoXiuZhengDGInShuiCao(particleSystem, logicDaoGuan.labObj1);
 					}
-					emissionModule.rate = new global::UnityEngine.ParticleSystem.MinMaxCurve(0f);
-					particleSystem.Play();
-					this.QiPaoXiuZhengDGInShuiCao(particleSystem, logicDaoGuan.labObj1);
 				}
 			}
 			if (logicDaoGuan.daoGuan2 == this.labObj)
@@ -399,22 +402,25 @@ public class chm_gao_033_WanDaoGuan : MonoBehaviour
 					{
 						particleSystem2.Pause();
 					}
-					float num11 = this.labObj.floatDates[dateIndex2];
-					num11 *= Lab3D.environmentT / Lab3D.standardT;
-					float num12 = num11 / 0.06544985f;
-					int num13 = (int)num12;
-					if (num12 > 1f)
+					else
 					{
-						this.labObj.floatDates[dateIndex2] = this.labObj.floatDates[dateIndex2] * (num12 - (float)num13) / num12;
-						if (num13 > 6)
+						float num11 = this.labObj.floatDates[dateIndex2];
+						num11 *= Lab3D.environmentT / Lab3D.standardT;
+						float num12 = num11 / 0.06544985f;
+						int num13 = (int)num12;
+						if (num12 > 1f)
 						{
-							num13 = 6;
+							this.labObj.floatDates[dateIndex2] = this.labObj.floatDates[dateIndex2] * (num12 - (float)num13) / num12;
+							if (num13 > 6)
+							{
+								num13 = 6;
+							}
+							particleSystem2.Emit(num13);
 						}
-						particleSystem2.Emit(num13);
+						emissionModule2.rate = new global::UnityEngine.ParticleSystem.MinMaxCurve(0f);
+						particleSystem2.Play();
+						this.QiPaoXiuZhengDGInShuiCao(particleSystem2, logicDaoGuan.labObj2);
 					}
-					emissionModule2.rate = new global::UnityEngine.ParticleSystem.MinMaxCurve(0f);
-					particleSystem2.Play();
-					this.QiPaoXiuZhengDGInShuiCao(particleSystem2, logicDaoGuan.labObj2);
 				}
 			}
 		}
