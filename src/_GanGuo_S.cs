@@ -44,9 +44,9 @@ public class _GanGuo_S : MonoBehaviour
 
     private void Awake()
     {
-        // Looks the object up by this object's current name, so it must run before line 69 renames
-        // it.
-        gmeObjMain = GameObject.Find(name);
+        // The script sits on the crucible's root, which line 69 renames; the root is taken
+        // directly, since a lookup by name can return another object of the same name.
+        gmeObjMain = gameObject;
 
         #region ==设置 Lgc3d cs==
 
