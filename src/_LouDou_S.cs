@@ -41,7 +41,7 @@ public class _LouDou_S : MonoBehaviour
 
 	private void Awake()
 	{
-		gmeObjMain = GameObject.Find(base.name);
+		gmeObjMain = base.gameObject;
 		gmeBody = Lab3D.GetChildGameObjectStartsWith(base.gameObject, StringTable.Get(41456));
 		gmePSQiPaoTypeA = Lab3D.GetChildGameObjectStartsWith(base.gameObject, StringTable.Get(31716));
 		gmePSQiPaoTypeB = Lab3D.GetChildGameObjectStartsWith(base.gameObject, StringTable.Get(31756));
