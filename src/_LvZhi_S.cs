@@ -32,9 +32,7 @@ public class _LvZhi_S : MonoBehaviour {
     [MethodImpl(MethodImplOptions.NoInlining)]
     void Awake() {
         LinkToProperty linkP;
-        // Look up the main object by its current name before it is renamed below. Otherwise the
-        // lookup would search for the new prefixed name instead.
-        gmeObjMain = GameObject.Find(name);
+        gmeObjMain = base.gameObject;
         gmeBody = GetChildGameObjectStartsWith(base.gameObject, "Body02");
         objMainMat = gmeBody.GetComponent<MeshRenderer>().material;
         //获取液体
