@@ -117,6 +117,20 @@ public class ApparatusARTests
     }
 
     [Fact]
+    public void LiangTongRegistersAndHoldsWhatIsPouredIn()
+    {
+        Bench();
+        var cylinder = Lay<_LiangTong_S>("GAQP_Gmb", new Vector3(0.4343f, 0.4343f, 0.4343f), "SolidMeshKeLi", new[] { "LiangTong", "LiquidMesh", "GasMesh", "SolidMesh", "SolidMeshFenMo" },
+            "PSQiPaoTypeA", "PSQiPaoTypeB", "PSChenDianTypeA", "PSChenDianTypeB");
+        FrameLoop.Step();
+        ChemContainer c = Contents(cylinder);
+        Assert.Equal(550e-6f, c.fMaxV);   // its brim, at the 500 ml reference size
+        c.AddYP_By_ml(ChemCommon.yp_shui.symbol, 100f);
+        FrameLoop.RunSeconds(0.5f);
+        Assert.Equal(100f, c.all_yeti_tiji, 2);
+    }
+
+    [Fact]
     public void SeparatingFunnelWithItsStopperOutAndItsTapOpenedFromItsValvePanelInTheVrViewRunsIntoTheBeakerBelow()
     {
         Bench();
