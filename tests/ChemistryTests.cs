@@ -201,6 +201,31 @@ public class ChemistryTests
     }
 
     [Fact]
+    public void PhPaperDippedInALiquidHoldingHydrogenIonsDropsThemAndKeepsTheOtherAmounts()
+    {
+        Lab();
+        ChemContainer tube = Vessel();
+        tube.AddYP_By_ml(ChemCommon.yp_shui.symbol, 50f);
+        tube.AddYP("H+", 0.0001f);   // as chm_gao_010 fills its third tube
+        tube.AddYP(Na, 0.002f);
+        // The pH paper laid out as its prefab: the paper with its collider and its two spot surfaces.
+        var paper = new GameObject("uPHTestPaper_S");
+        paper.SetActive(false);
+        paper.AddComponent<BoxCollider>();
+        var s = paper.AddComponent<_PHTestPaper_S>();
+        s.gmeTestPaper = paper;
+        s.gmeSurfaceTop = new GameObject("SurfaceTop"); s.gmeSurfaceBottom = new GameObject("SurfaceBottom");
+        foreach (GameObject g in new[] { s.gmeSurfaceTop, s.gmeSurfaceBottom }) { g.transform.SetParent(paper.transform); g.AddComponent<MeshRenderer>(); }
+        paper.SetActive(true);
+        FrameLoop.Step();
+        ChemContainer c = ((LabObjectChem)Lab3D.FindLabObjectByGameObject(paper)).chemContainer;
+        LabRongQi.SendYaoPin(YanWuManage.inst.YP_CHEMICAL, tube, c, 0.5f);
+        FrameLoop.RunSeconds(0.5f);
+        Assert.Equal(-1, c.GetYPIndex("H+"));
+        Assert.Equal(0.002f / 50f, Mol(c, Na) / c.all_yeti_tiji, 6);
+    }
+
+    [Fact]
     public void ContainerContentsSaveAndLoadBack()
     {
         RunChemLab_S run = Lab();
