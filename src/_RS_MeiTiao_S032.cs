@@ -290,6 +290,7 @@ public class _RS_MeiTiao_S032 : MonoBehaviour
 					psFlare.gravityModifier = -0.21000001f;
 					psSparks.startSpeed = 0.15f;
 					isPSStarting = true;
+					isPSStoping = false;
 					gmePointLight.GetComponent<Light>().enabled = true;
 				}
 				iHeatingType_Mg = 3;
