@@ -328,4 +328,26 @@ public class ApparatusARTests
         FrameLoop.Run(3);
         Assert.True(second.transform.Find(StringDecryptor.Decrypt(20384)).GetComponent<MeshRenderer>().enabled);
     }
+
+    [Fact]
+    public void CombustionSpoonsDrawTheWaterPutInTheirBowls()
+    {
+        Bench();
+        // The plain spoon, and the sulfur spoon with its light and the point its flame follows.
+        var plain = Lay<_RanShaoChi_S>("swatI0010_RanShaoChi_S", Vector3.one, "Solid", new[] { "Mesh", "Gas" }, "SteamParticle");
+        var root = new GameObject("LFEP0_"); root.SetActive(false);
+        new GameObject("gmeIn").transform.SetParent(root.transform, false);
+        new GameObject("gmePointLight").AddComponent<Light>().transform.SetParent(root.transform, false);
+        var sulfur = Lay<_RS_LiuFen_S>(root, Vector3.one, "Mesh_KeLi_", new[] { "Mesh_Liquid", "Mesh_Gas", "Mesh_FenMo" }, "ParticleSystem_Steam", "gmeFire", "gmeFlare");
+        FrameLoop.Step();
+        foreach (var (spoon, mesh) in new[] { ((Component)plain, "Mesh"), (sulfur, "Mesh_Liquid") })
+        {
+            Contents(spoon).AddYP_By_ml(ChemCommon.yp_shui.symbol, 0.5f); // half the bowl
+            FrameLoop.RunSeconds(0.5f);
+            Vector3[] water = spoon.transform.Find(mesh).GetComponent<MeshFilter>().mesh.vertices;
+            Assert.NotEmpty(water);
+            Assert.InRange(water.Max(v => v.y), 0.003f, 0.0084f);    // up to about the 0.0043 mark, below the rim
+            Assert.InRange(water.Max(v => Mathf.Abs(v.x)), 0.005f, 0.0104f);
+        }
+    }
 }
