@@ -295,6 +295,14 @@ public class LabToolsTests
         Assert.Equal(dlg.chemContainer.yp.Count, yp.childCount);
         foreach (Transform row in yp)
             Assert.Equal(dlg.chemContainer.yp_mol[dlg.chemContainer.GetYPIndex(row.name)], float.Parse(row.Find("CHILD_YP_mol").GetComponent<InputField>().text), 5);
+        // Deleting the zinc's row, not the last one: the rows after it keep their own amounts.
+        FrameLoop.Step();
+        yp.Find(zn).GetComponent<_PanelTableLineInRongQiSetting_S>().OnPointDown();
+        dlg.DeleteYP();
+        Assert.Equal(-1, dlg.chemContainer.GetYPIndex(zn));
+        Assert.Equal(dlg.chemContainer.yp.Count, yp.childCount);
+        foreach (Transform row in yp)
+            Assert.Equal(dlg.chemContainer.yp_mol[dlg.chemContainer.GetYPIndex(row.name)], float.Parse(row.Find("CHILD_YP_mol").GetComponent<InputField>().text), 5);
         Lab3D.LabModel = "";
 
         dlg.ShowNameInputField.text = " Beaker ";
