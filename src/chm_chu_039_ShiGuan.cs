@@ -520,7 +520,7 @@ public partial class chm_chu_039_ShiGuan : MonoBehaviour
 		labObj.labRongQi.QDSolidStep[num, 1] = -0.0115f * initMeshScaleX;
 		labObj.labRongQi.talmeRelPoint = new Vector2(-0.0111f * initMeshScaleX, 0.1991f * initMeshScaleY);
 		labObj.labRongQi.yBottomQD = 0.002f * initMeshScaleY;
-		labObj.labRongQi.maxHeightQD = 0.25f * initMeshScaleX;
+		labObj.labRongQi.maxHeightQD = 0.25f * initMeshScaleY;
 		labObj.labRongQi.SQXb2 = 0.2f;
 		labObj.labRongQi.daoGuanAxisMin = new Vector3(0f, 0.002f * initMeshScaleY, 0f);
 		labObj.labRongQi.daoGuanAxisMax = new Vector3(0f, 0.1988f * initMeshScaleY, 0f);
