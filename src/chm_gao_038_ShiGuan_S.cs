@@ -490,7 +490,7 @@ public partial class chm_gao_038_ShiGuan_S : MonoBehaviour
 
         labObj.labRongQi.yBottomQD = 0.002f * initMeshScaleY;
 
-        labObj.labRongQi.maxHeightQD = 0.25f* initMeshScaleX;
+        labObj.labRongQi.maxHeightQD = 0.25f* initMeshScaleY;
 
         labObj.labRongQi.SQXb2 = 0.2f;
 
