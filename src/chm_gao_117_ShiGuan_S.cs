@@ -458,7 +458,7 @@ public partial class chm_gao_117_ShiGuan_S : MonoBehaviour
 
 		labObj.labRongQi.talmeRelPoint = new Vector2(-0.0111f * initMeshScaleX, 0.1991f * initMeshScaleY);
 		labObj.labRongQi.yBottomQD = 0.002f * initMeshScaleY;
-		labObj.labRongQi.maxHeightQD = 0.25f * initMeshScaleX;
+		labObj.labRongQi.maxHeightQD = 0.25f * initMeshScaleY;
 		labObj.labRongQi.SQXb2 = 0.2f;
 		labObj.labRongQi.daoGuanAxisMin = new Vector3(0, 0.002f * initMeshScaleY, 0);
 		labObj.labRongQi.daoGuanAxisMax = new Vector3(0, 0.1988f * initMeshScaleY, 0);
