@@ -365,7 +365,7 @@
       labObj.labRongQi.QDSolidStep[2, 1] = -0.0115f * initMeshScaleX;
       labObj.labRongQi.talmeRelPoint = new Vector2(-0.0111f * initMeshScaleX, 0.1991f * initMeshScaleY);
       labObj.labRongQi.yBottomQD = 0.002f * initMeshScaleY;
-      labObj.labRongQi.maxHeightQD = 0.25f * initMeshScaleX;
+      labObj.labRongQi.maxHeightQD = 0.25f * initMeshScaleY;
       labObj.labRongQi.SQXb2 = 0.2f;
       labObj.labRongQi.daoGuanAxisMin = new Vector3(0, 0.002f * initMeshScaleY, 0);
       labObj.labRongQi.daoGuanAxisMax = new Vector3(0, 0.1988f * initMeshScaleY, 0);
