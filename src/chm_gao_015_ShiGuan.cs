@@ -791,7 +791,7 @@ public partial class chm_gao_015_ShiGuan : MonoBehaviour
                 // The pose is saved so it can be restored exactly when shaking ends.
                 backupPosition = gameObject.transform.position;
                 backupeulerAngles = gameObject.transform.eulerAngles;
-                Vector3 shakePosition = gameObject.transform.position + new Vector3(0, float.Parse(mlType.Substring(0, 2)) * 0.0075f, 0);
+                Vector3 shakePosition = gameObject.transform.position + new Vector3(0, labObj.labRongQi.talmeRelPoint.y / 2, 0);
                 gmeShake = Instantiate(Resources.Load("Shake"), shakePosition, Quaternion.identity) as GameObject;
                 // The tube hangs under the Shake object so that rotating the parent swings the
                 // tube.
