@@ -770,10 +770,8 @@ public partial class chm_gao_032_ShiGuan_S : MonoBehaviour
                 // shaking ends.
                 backupPosition = gameObject.transform.position;
                 backupeulerAngles = gameObject.transform.eulerAngles;
-                // The first two characters of mlType are parsed as a number for the shake-pivot
-                // height, so every mlType value must start with two digits; "JiaRe" and
-                // "TypeB".."TypeF" do not, and float.Parse on them throws.
-                Vector3 shakeCenter = gameObject.transform.position + new Vector3(0, float.Parse(mlType.Substring(0, 2)) * 0.0075f, 0);
+                // The shake pivot sits at the tube's mid-height, the same point used for tilting.
+                Vector3 shakeCenter = gameObject.transform.position + new Vector3(0, labObj.labRongQi.talmeRelPoint.y / 2, 0);
                 gmeShake = Instantiate(Resources.Load("Prefabs/gmeShake"), shakeCenter, Quaternion.identity) as GameObject;
                 gameObject.transform.parent = gmeShake.transform;
                 isShaking = true;
