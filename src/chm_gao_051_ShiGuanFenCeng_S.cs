@@ -572,10 +572,8 @@ public partial class chm_gao_051_ShiGuanFenCeng_S : MonoBehaviour
             {
                 backupPosition = gameObject.transform.position;
                 backupeulerAngles = gameObject.transform.eulerAngles;
-                // The first two characters of mlType are parsed as a number to lift the shake
-                // pivot, so every mlType must begin with two letters that float.Parse accepts;
-                // with the prefixes set in Awake this throws a FormatException unless that holds.
-                Vector3 shakePosition = gameObject.transform.position + new Vector3(0f, float.Parse(mlType.Substring(0, 2)) * 0.0075f, 0f);
+                // The shake pivot sits at the tube's mid-height, the same point used for tilting.
+                Vector3 shakePosition = gameObject.transform.position + new Vector3(0f, labObj.labRongQi.talmeRelPoint.y / 2, 0f);
                 gmeShake = Instantiate(Resources.Load("GME-Shake"), shakePosition, Quaternion.identity) as GameObject;
                 // The tube is reparented to the shake pivot only long enough to apply its rotation
                 // and is detached again each frame, and its pose is restored from the backup when
