@@ -442,36 +442,38 @@ public class chm_chu_067_FenCeng : MonoBehaviour
 
 		// Each QDStep row is a tilt angle, a volume threshold and a third value held at 0. Angles
 		// fall from 90 to 15 while volumes rise, and volumes are scaled against a 500 base.
+		float mlFactor;
+		float.TryParse(mlType, out mlFactor);
 		labObj.labRongQi.QDStep[0, 0] = 90f;
 		labObj.labRongQi.QDStep[0, 1] = 0.0f;
 		labObj.labRongQi.QDStep[0, 2] = 0.0f;
 
 		labObj.labRongQi.QDStep[1, 0] = 70f;
-		labObj.labRongQi.QDStep[1, 1] = 20f * float.Parse(mlType)/ 500;
+		labObj.labRongQi.QDStep[1, 1] = 20f * mlFactor/ 500;
 		labObj.labRongQi.QDStep[1, 2] = 0.0f;
 
 		labObj.labRongQi.QDStep[2, 0] = 60f;
-		labObj.labRongQi.QDStep[2, 1] = 100f * float.Parse(mlType)/ 500;
+		labObj.labRongQi.QDStep[2, 1] = 100f * mlFactor/ 500;
 		labObj.labRongQi.QDStep[2, 2] = 0.0f;
 
 		labObj.labRongQi.QDStep[3, 0] = 50f;
-		labObj.labRongQi.QDStep[3, 1] = 250f * float.Parse(mlType)/ 500;
+		labObj.labRongQi.QDStep[3, 1] = 250f * mlFactor/ 500;
 		labObj.labRongQi.QDStep[3, 2] = 0.0f;
 
 		labObj.labRongQi.QDStep[4, 0] = 40f;
-		labObj.labRongQi.QDStep[4, 1] = 350f * float.Parse(mlType)/ 500;
+		labObj.labRongQi.QDStep[4, 1] = 350f * mlFactor/ 500;
 		labObj.labRongQi.QDStep[4, 2] = 0.0f;
 
 		labObj.labRongQi.QDStep[5, 0] = 30f;
-		labObj.labRongQi.QDStep[5, 1] = 400f * float.Parse(mlType)/ 500;
+		labObj.labRongQi.QDStep[5, 1] = 400f * mlFactor/ 500;
 		labObj.labRongQi.QDStep[5, 2] = 0.0f;
 
 		labObj.labRongQi.QDStep[6, 0] = 20f;
-		labObj.labRongQi.QDStep[6, 1] = 500f * float.Parse(mlType)/ 500;
+		labObj.labRongQi.QDStep[6, 1] = 500f * mlFactor/ 500;
 		labObj.labRongQi.QDStep[6, 2] = 0.0f;
 
 		labObj.labRongQi.QDStep[7, 0] = 15f;
-		labObj.labRongQi.QDStep[7, 1] = 650f * float.Parse(mlType) / 500;
+		labObj.labRongQi.QDStep[7, 1] = 650f * mlFactor / 500;
 		labObj.labRongQi.QDStep[7, 2] = 0.0f;
 
 		// The capacity comes from the last HVStep row, converted from millilitres by 1e-6. For
