@@ -233,8 +233,11 @@ public class _TieJiaTai_S : MonoBehaviour
                 // When linked, Z is pinned to the linked object's Z: the minimum Z is set to that
                 // value and the position is snapped to it, so the stand slides only along X.
                 labObj.limitPZType = 1;
-                labObj.limitMinPosition = new Vector3(Lab3D.labScene.desktopMin.x + 0.058f, Lab3D.labScene.desktopMin.y, Lab3D.FindLabObjectByGuid(lt.guid).gmeObj.transform.position.z);
-                gameObject.transform.position = new Vector3(gameObject.transform.position.x, gameObject.transform.position.y, Lab3D.FindLabObjectByGuid(lt.guid).gmeObj.transform.position.z);
+                if (Lab3D.FindLabObjectByGuid(lt.guid) != null)
+                {
+                    labObj.limitMinPosition = new Vector3(Lab3D.labScene.desktopMin.x + 0.058f, Lab3D.labScene.desktopMin.y, Lab3D.FindLabObjectByGuid(lt.guid).gmeObj.transform.position.z);
+                    gameObject.transform.position = new Vector3(gameObject.transform.position.x, gameObject.transform.position.y, Lab3D.FindLabObjectByGuid(lt.guid).gmeObj.transform.position.z);
+                }
             }
             else
             {
