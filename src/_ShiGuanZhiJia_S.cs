@@ -155,7 +155,7 @@ public class _ShiGuanZhiJia_S:MonoBehaviour {
     // returns early, so the velocity handling below is skipped.
     if(this.gameObject.layer==LayerMask.NameToLayer("ObjectHard")&&Lab3D.mouseState==1) {
       Lab3D.LinkedTo l=Lab3D.FindLinkedToByType(labObj,"LinkByPoly");
-      if(l==null) {
+      if(l==null||Lab3D.FindLabObjectByGuid(l.guid)==null) {
         labObj.limitPZType=2;
         labObj.limitMinPosition=new Vector3(Lab3D.labScene.desktopMin.x+0.15f,Lab3D.labScene.desktopMin.y,Lab3D.labScene.desktopMin.z+0.04f);
       } else {
