@@ -256,10 +256,10 @@ using UnityEngine;
                if (linkedTo.linkType != "LinkType1")
                {
                    // Position comes from the partner's port plus the stored offset, and
-                   // intDates[0] is copied from the partner as the rotation angle. If the partner
-                   // is gone, FindLabObjectByGuid returns null and this line throws, unlike the
-                   // checked branch below.
+                   // intDates[0] is copied from the partner as the rotation angle. A link whose
+                   // partner no longer resolves to a lab object keeps the current rotation.
                    labObj.gmeObj.transform.position = linkedTo.linkByProperty.position + linkedTo.relativePosition;
+                   if (Lab3D.FindLabObjectByGuid(linkedTo.guid) == null) continue;
                    labObj.intDates[0] = Lab3D.FindLabObjectByGuid(linkedTo.guid).intDates[0];
                    labObj.gmeObj.transform.rotation = Quaternion.identity;
                    if (linkedTo.linkByProperty.linkNameSW == "OuterBloomRemark")
