@@ -336,8 +336,8 @@ public class _ShiGuanSaiAndDaoGuan_S : MonoBehaviour
                 // offset, and copies the partner's Z angle, which the next frame then writes into
                 // limitMinEulerAngles.
                 labObj.gmeObj.transform.position = linkedTo.linkByProperty.position + linkedTo.relativePosition;
-                // The partner is looked up by guid with no null check here, unlike the branch
-                // above.
+                // A link whose partner no longer resolves to a lab object keeps the current rotation.
+                if (Lab3D.FindLabObjectByGuid(linkedTo.guid) == null) continue;
                 labObj.intDates[0] = Lab3D.FindLabObjectByGuid(linkedTo.guid).intDates[0];
                 labObj.gmeObj.transform.rotation = Quaternion.identity;
                 labObj.gmeObj.transform.Rotate(0, 0, labObj.intDates[0]);
