@@ -176,9 +176,9 @@ public class chm_chu_009_YaoShao : MonoBehaviour
     }
     private void OnTriggerStay(Collider other)
     {
-        // Exact float equality with the scoop point holds only once the iTween move has fully
-        // finished.
-        if (other.transform.name == YaoPing.name && transform.position.y == _LinkByCenter2.transform.position.y)
+        // The spoon counts as at the scoop point once the iTween move has brought it within 0.01
+        // of its height.
+        if (other.transform.name == YaoPing.name && Mathf.Abs(transform.position.y - _LinkByCenter2.transform.position.y) < 0.01f)
         {
             _shangSheng = true;
             _gmeYan.SetActive(true);
