@@ -157,9 +157,9 @@ public class YaoShao_021_S : MonoBehaviour
 
 	private void OnTriggerStay(Collider other)
 	{
-		// Exact float equality: only fires once the iTween move has landed exactly on the lower
-		// link point, then the powder appears and rising begins.
-		if (other.transform.name == YaoPing.name && base.transform.position.y == _LinkByCenter2.transform.position.y)
+		// Fires once the iTween move has brought the spoon within 0.01 of the lower link point,
+		// then the powder appears and rising begins.
+		if (other.transform.name == YaoPing.name && Mathf.Abs(base.transform.position.y - _LinkByCenter2.transform.position.y) < 0.01f)
 		{
 			_shangSheng = true;
 			_gmeYan.SetActive(true);
