@@ -519,16 +519,16 @@ public class chm_chu_040_YaoChi : MonoBehaviour
             if (labObjOther.chemContainer.yp[i].wutai == "固态")
             {
                 YPname = labObjOther.chemContainer.yp[i].symbol;
-                // Below 1 g in the source, nothing is taken, but YPname is still set to the first
-                // solid found.
-                if (labObjOther.chemContainer.yp_zhiliang[i] >= 1f)
+                // Below 1 g in the source, or less than the spoon's 0.5 ml of it, nothing is taken,
+                // but YPname is still set to the first solid found.
+                if (labObjOther.chemContainer.yp_zhiliang[i] >= 1f && labObjOther.chemContainer.yp_zhiliang[i] >= 0.5f * labObjOther.chemContainer.yp[i].midu)
                 {
                     isGetYP = true;
                     labObj.chemContainer.AddYP_By_ml(YPname, 0.5f);
-                    // 2 × density / molar mass converts 2 ml of the solid into moles; that amount
-                    // is removed from the source while 0.5 ml is added to the spoon.
+                    // 0.5 × density / molar mass converts 0.5 ml of the solid into moles; that
+                    // amount is removed from the source while 0.5 ml is added to the spoon.
                     labObjOther.chemContainer.yp_mol[i] -=
-                        2f * labObjOther.chemContainer.yp[i].midu / labObjOther.chemContainer.yp[i].fenziliang;
+                        0.5f * labObjOther.chemContainer.yp[i].midu / labObjOther.chemContainer.yp[i].fenziliang;
                     LabRongQi.UpdateChemContainer(labObjOther.chemContainer, 0.0f);
                 }
                 // Only the first solid in the source is considered, whether or not it had enough
