@@ -59,4 +59,37 @@ public class ChuTests
         Assert.Equal("chm_chu_027_S", SceneManager.GetActiveScene().name);
         Assert.Empty(Lab3D.labObjs);
     }
+
+    // chm_chu_012 (copper sulphate and sodium hydroxide): the scene's camera, the two reagent bottles
+    // with their labels, the measuring cylinder and the tube, each registered as a lab object.
+    [Fact]
+    public void TheTwoReagentsStartInTheirOwnBottles()
+    {
+        ApparatusARTests.Bench();
+        var matrix = new GameObject("matrix");
+        matrix.transform.SetParent(new GameObject("CameraController").transform);
+        var eye = new GameObject("Main Camera");
+        eye.transform.SetParent(matrix.transform);
+        eye.AddComponent<Camera>();
+        System.Func<string, GameObject> lay = name =>
+        {
+            var g = new GameObject(name);
+            new GameObject("BiaoQian").transform.SetParent(g.transform);
+            Lab3D.labObjs.Add(new LabObjectChem { gmeObj = g });
+            return g;
+        };
+        var ctrl = new GameObject("chm_chu_012").AddComponent<chm_chu_012_S>();
+        ctrl.gmeShiJiPingNaOH = lay("ShiJiPingNaOH");
+        ctrl.gmeShiJiPingCuSO4 = lay("ShiJiPingCuSO4");
+        ctrl.gmeLiangTong = lay("LiangTong");
+        ctrl.gmeShiGuan = lay("ShiGuan");
+        FrameLoop.Step();
+
+        // The lye bottle holds its sodium hydroxide alone: no copper sulphate to turn it blue before the lesson.
+        ChemContainer lye = ApparatusARTests.Contents(ctrl.gmeShiJiPingNaOH.transform);
+        Assert.Equal(2f, lye.yp_mol[lye.GetYPIndex("NaOH")], 4);
+        Assert.Equal(-1, lye.GetYPIndex("CuSO4"));
+        ChemContainer blue = ApparatusARTests.Contents(ctrl.gmeShiJiPingCuSO4.transform);
+        Assert.Equal(3f, blue.yp_mol[blue.GetYPIndex("CuSO4")], 4);
+    }
 }
