@@ -868,6 +868,10 @@ public partial class chm_chu_039_ShiGuan : MonoBehaviour
 			{
 				linkToProperty.isEnable = true;
 			}
+			if (labObj.intDates[0] != 0 && labObj.intDates[0] != 180)
+			{
+				labObj.linkToPropertys[0].isEnable = false;
+			}
 		}
 		// Link points are refreshed before and after links are resolved and the position clamped,
 		// so other objects read the final positions for this frame.
