@@ -619,6 +619,8 @@ public partial class chm_chu_040_NeiDan : MonoBehaviour
             {
                 item.isEnable = true;
             }
+            if (labObj.intDates[0] != 0 && labObj.intDates[0] != 180)
+                labObj.linkToPropertys[0].isEnable = false;
         }
         // Link points are refreshed before the links are resolved. After the move and the fixes
         // they are refreshed again, because the body has moved.
