@@ -822,6 +822,10 @@ public partial class chm_chu_050_ShiGuan : MonoBehaviour
 			{
 				ltp.isEnable = true;
 			}
+			if (labObj.intDates[0] != 0 && labObj.intDates[0] != 180)
+			{
+				labObj.linkToPropertys[0].isEnable = false;
+			}
 		}
 
 		// Marker positions are refreshed, links are resolved, and the tube is moved to its link.
