@@ -828,6 +828,10 @@ public partial class chm_chu_051_ShiGuan : MonoBehaviour
 			{
 				lj.isEnable = true;
 			}
+			if (labObj.intDates[0] != 0 && labObj.intDates[0] != 180)
+			{
+				labObj.linkToPropertys[0].isEnable = false;
+			}
 		}
 
 		// Link anchors are refreshed before and after the position and velocity clamps, so they
