@@ -538,8 +538,8 @@ public partial class chm_chu_070_NeiDan : MonoBehaviour
 			}
 		}
 
-		// Any tilt other than 0 or 180 disables the first link-to property. This happens before
-		// the enable loops at the end of Update run.
+		// Any tilt other than 0 or 180 disables the first link-to property. The enable loops at
+		// the end of Update disable it again after turning the others on.
 		if (labObj.intDates[0] != 0 && labObj.intDates[0] != 180)
 		{
 			labObj.linkToPropertys[0].isEnable = false;
@@ -767,6 +767,10 @@ public partial class chm_chu_070_NeiDan : MonoBehaviour
 			foreach (Lab3D.LinkToProperty linkToProperty in labObj.linkToPropertys)
 			{
 				linkToProperty.isEnable = true;
+			}
+			if (labObj.intDates[0] != 0 && labObj.intDates[0] != 180)
+			{
+				labObj.linkToPropertys[0].isEnable = false;
 			}
 		}
 
