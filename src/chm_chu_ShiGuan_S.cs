@@ -610,8 +610,8 @@ public partial class chm_chu_ShiGuan_S : MonoBehaviour
             }
         }
 
-        // Any tilt other than 0 or 180 disables the first centre link. It is turned back on
-        // further down unless the tube is pouring or shaking.
+        // Any tilt other than 0 or 180 disables the first centre link. It stays off further down,
+        // where the other links are turned back on.
         if (labObj.intDates[0] != 0 && labObj.intDates[0] != 180)
         {
             labObj.linkToPropertys[0].isEnable = false;
@@ -844,8 +844,8 @@ public partial class chm_chu_ShiGuan_S : MonoBehaviour
         }
 
         // While pouring or shaking, every link point is turned off except the exempt link type.
-        // Once neither is active, all are turned back on, which also reverses the intDates
-        // disabling above.
+        // Once neither is active, all are turned back on, except the first centre link while the
+        // tube is tilted.
         if (labObj.labRongQi.isTalmeRel || labObj.labRongQi.isZhenDang)
         {
             for (int n = 0; n < labObj.linkByPropertys.Count; n++)
@@ -869,6 +869,10 @@ public partial class chm_chu_ShiGuan_S : MonoBehaviour
             foreach (Lab3D.LinkToProperty linkToProperty in labObj.linkToPropertys)
             {
                 linkToProperty.isEnable = true;
+            }
+            if (labObj.intDates[0] != 0 && labObj.intDates[0] != 180)
+            {
+                labObj.linkToPropertys[0].isEnable = false;
             }
         }
 
