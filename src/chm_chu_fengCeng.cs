@@ -751,6 +751,10 @@ public partial class chm_chu_fengCeng : MonoBehaviour
             {
                 item.isEnable = true;
             }
+            if (labObj.intDates[0] != 0 && labObj.intDates[0] != 180)
+            {
+                labObj.linkToPropertys[0].isEnable = false;
+            }
         }
     }
 
