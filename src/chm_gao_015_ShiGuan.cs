@@ -612,7 +612,7 @@ public partial class chm_gao_015_ShiGuan : MonoBehaviour
             labObj.chemContainer.isMiFeng = false;
         }
         // Any tilt other than 0 or 180 disables the first mouth link. The enable loop further down
-        // sets it back to on in the same frame.
+        // keeps it off while tilted.
         if (labObj.intDates[0] != 0 && labObj.intDates[0] != 180)
         {
             labObj.linkToPropertys[0].isEnable = false;
@@ -881,6 +881,10 @@ public partial class chm_gao_015_ShiGuan : MonoBehaviour
             foreach (LinkToProperty l in labObj.linkToPropertys)
             {
                 l.isEnable = true;
+            }
+            if (labObj.intDates[0] != 0 && labObj.intDates[0] != 180)
+            {
+                labObj.linkToPropertys[0].isEnable = false;
             }
         }
 
