@@ -863,6 +863,8 @@ public partial class chm_gao_032_ShiGuan_S : MonoBehaviour
                 {
                     item.isEnable = true;
                 }
+                if (labObj.intDates[0] != 0 && labObj.intDates[0] != 180)
+                    labObj.linkToPropertys[0].isEnable = false;
             }
         }
 
