@@ -793,6 +793,10 @@ public partial class chm_gao_033_ShiGuan_S : MonoBehaviour
                 {
                     lls.isEnable = true;
                 }
+                if (labObj.intDates[0] != 0 && labObj.intDates[0] != 180)
+                {
+                    labObj.linkToPropertys[0].isEnable = false;
+                }
             }
         }
         // Link anchors are refreshed before links are resolved, and refreshed again after the
