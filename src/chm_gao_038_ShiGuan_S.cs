@@ -849,8 +849,8 @@ public partial class chm_gao_038_ShiGuan_S : MonoBehaviour
             }
         }
 
-        // The first link-to entry is disabled at any tilt other than upright or inverted. Nothing
-        // here enables it again; that happens in the link-enable block further down.
+        // The first link-to entry is disabled at any tilt other than upright or inverted. The
+        // link-enable block further down keeps it off while tilted.
         if (labObj.intDates[0] != 0 && labObj.intDates[0] != 180)
         {
             labObj.linkToPropertys[0].isEnable = false;
@@ -1220,6 +1220,10 @@ public partial class chm_gao_038_ShiGuan_S : MonoBehaviour
             foreach (Lab3D.LinkToProperty linkToProperty in labObj.linkToPropertys)
             {
                 linkToProperty.isEnable = true;
+            }
+            if (labObj.intDates[0] != 0 && labObj.intDates[0] != 180)
+            {
+                labObj.linkToPropertys[0].isEnable = false;
             }
         }
 
