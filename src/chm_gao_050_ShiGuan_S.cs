@@ -825,6 +825,10 @@ public partial class chm_gao_050_ShiGuan_S : MonoBehaviour
 				{
 					lp.isEnable = true;
 				}
+				if (labObj.intDates[0] != 0 && labObj.intDates[0] != 180)
+				{
+					labObj.linkToPropertys[0].isEnable = false;
+				}
 			}
 		}
 
