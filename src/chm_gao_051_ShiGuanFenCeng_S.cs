@@ -664,6 +664,10 @@ public partial class chm_gao_051_ShiGuanFenCeng_S : MonoBehaviour
             {
                 i.isEnable = true;
             }
+            if (labObj.intDates[0] != 0 && labObj.intDates[0] != 180)
+            {
+                labObj.linkToPropertys[0].isEnable = false;
+            }
         }
 
         // Links are updated before the position and velocity limits are applied, so the final
