@@ -882,6 +882,10 @@ public partial class chm_gao_051_ShiGuan_S : MonoBehaviour
             {
                 ltp.isEnable = true;
             }
+            if (labObj.intDates[0] != 0 && labObj.intDates[0] != 180)
+            {
+                labObj.linkToPropertys[0].isEnable = false;
+            }
         }
 
         // Link points are refreshed both before and after the transform is moved for links and
