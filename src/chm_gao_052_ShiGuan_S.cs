@@ -712,7 +712,7 @@ public partial class chm_gao_052_ShiGuan_S : MonoBehaviour
         }
 
         // Once intDates[0] holds anything other than 0 or 180, the first rack link is disabled.
-        // This is not re-enabled here except by the later loops.
+        // The later loops keep it off while tilted.
         if (labObj.intDates[0] != 0 && labObj.intDates[0] != 180)
         {
             labObj.linkToPropertys[0].isEnable = false;
@@ -993,6 +993,10 @@ public partial class chm_gao_052_ShiGuan_S : MonoBehaviour
                 foreach (Lab3D.LinkToProperty linkTo in labObj.linkToPropertys)
                 {
                     linkTo.isEnable = true;
+                }
+                if (labObj.intDates[0] != 0 && labObj.intDates[0] != 180)
+                {
+                    labObj.linkToPropertys[0].isEnable = false;
                 }
             }
         }
