@@ -707,8 +707,8 @@ public partial class chm_gao_057_ShiGuan_S : MonoBehaviour
             }
         }
 
-        // Any tilt other than upright or 180 turns off the 旋转 link. Only the enable/disable pass
-        // later in this method turns it back on.
+        // Any tilt other than upright or 180 turns off the 旋转 link. The enable/disable pass
+        // later in this method keeps it off while tilted.
         if (labObj.intDates[0] != 0 && labObj.intDates[0] != 180)
         {
             labObj.linkToPropertys[0].isEnable = false;
@@ -956,6 +956,10 @@ public partial class chm_gao_057_ShiGuan_S : MonoBehaviour
             foreach (Lab3D.LinkToProperty ltp in labObj.linkToPropertys)
             {
                 ltp.isEnable = true;
+            }
+            if (labObj.intDates[0] != 0 && labObj.intDates[0] != 180)
+            {
+                labObj.linkToPropertys[0].isEnable = false;
             }
         }
 
