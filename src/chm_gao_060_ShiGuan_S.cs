@@ -879,6 +879,10 @@ public partial class chm_gao_060_ShiGuan_S : MonoBehaviour
             {
                 linkToProperty.isEnable = true;
             }
+            if (labObj.intDates[0] != 0 && labObj.intDates[0] != 180)
+            {
+                labObj.linkToPropertys[0].isEnable = false;
+            }
         }
 
         // Points are updated before and after the tube is moved, so link positions match the
