@@ -831,6 +831,10 @@ public partial class chm_gao_092_ShiGuan_S : MonoBehaviour
             {
                 linkToProperty.isEnable = true;
             }
+            if (labObj.intDates[0] != 0 && labObj.intDates[0] != 180)
+            {
+                labObj.linkToPropertys[0].isEnable = false;
+            }
         }
 
         // Link anchors are refreshed both before and after the tube is moved to follow its links
