@@ -589,9 +589,8 @@ public partial class chm_gao_093_ShiGuan_S : MonoBehaviour
         }
         #endregion
 
-        // Any stored tilt other than 0 or 180 disables the first link-to slot; it is not
-        // re-enabled here, only by the later pass over all link-to properties when none of the
-        // disabling conditions hold.
+        // Any stored tilt other than 0 or 180 disables the first link-to slot; the later pass
+        // over all link-to properties keeps it off while tilted.
         if (labObj.intDates[0] != 0 && labObj.intDates[0] != 180)
         {
             labObj.linkToPropertys[0].isEnable = false;
@@ -839,6 +838,8 @@ public partial class chm_gao_093_ShiGuan_S : MonoBehaviour
                 linkBy.isEnable = true;
             foreach (Lab3D.LinkToProperty linkTo in labObj.linkToPropertys)
                 linkTo.isEnable = true;
+            if (labObj.intDates[0] != 0 && labObj.intDates[0] != 180)
+                labObj.linkToPropertys[0].isEnable = false;
         }
         // Link points are refreshed before applying links so UpdateLinkTos reads current
         // positions, and refreshed again after FixPosition may have moved the tube.
