@@ -890,6 +890,10 @@ public partial class chm_gao_110_ShiGuan_S : MonoBehaviour
             {
                 a.isEnable = true;
             }
+            if (labObj.intDates[0] != 0 && labObj.intDates[0] != 180)
+            {
+                labObj.linkToPropertys[0].isEnable = false;
+            }
         }
 
         // UpdatelinkByPropertys Update() 中必须有
