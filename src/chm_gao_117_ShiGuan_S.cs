@@ -1036,6 +1036,10 @@ public partial class chm_gao_117_ShiGuan_S : MonoBehaviour
 			{
 				linkToProperty.isEnable = true;
 			}
+			if (labObj.intDates[0] != 0 && labObj.intDates[0] != 180)
+			{
+				labObj.linkToPropertys[0].isEnable = false;
+			}
 		}
 
 		// Link points are refreshed before and after the link solve and the position clamps. This
