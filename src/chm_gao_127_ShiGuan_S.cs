@@ -716,6 +716,9 @@
         foreach (Lab3D.LinkToProperty i in labObj.linkToPropertys) {
           i.isEnable = true;
         }
+        if (labObj.intDates[0] != 0 && labObj.intDates[0] != 180) {
+          labObj.linkToPropertys[0].isEnable = false;
+        }
       }
       // The link positions are refreshed both before and after the transform is moved and clamped.
       // That way the next frame, and other objects, see points that match the final pose.
