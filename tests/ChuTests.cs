@@ -92,4 +92,27 @@ public class ChuTests
         ChemContainer blue = ApparatusARTests.Contents(ctrl.gmeShiJiPingCuSO4.transform);
         Assert.Equal(3f, blue.yp_mol[blue.GetYPIndex("CuSO4")], 4);
     }
+
+    // chm_chu_006's reagent vessel laid out as its prefab: the body first, the children Awake finds
+    // by name, its particle systems, and the PS group whose smoke it slows while dissolving.
+    [Fact]
+    public void TheReagentVesselSetsItselfUpWithItsSmokeGroup()
+    {
+        ApparatusARTests.Bench();
+        var root = new GameObject("coni10_fenmo");
+        root.SetActive(false);
+        var body = new GameObject("body");
+        body.transform.SetParent(root.transform, false); body.AddComponent<MeshFilter>(); body.AddComponent<MeshRenderer>();
+        var ps = new GameObject("PS");
+        ps.transform.SetParent(root.transform, false);
+        foreach (string smoke in new[] { "smoke1", "smoke2" })
+        {
+            var g = new GameObject(smoke); g.transform.SetParent(ps.transform, false); g.AddComponent<ParticleSystem>(); g.AddComponent<ParticleSystemRenderer>();
+        }
+        var vessel = ApparatusARTests.Lay<chm_chu_006_ShaoBei>(root, new Vector3(0.3f, 0.3f, 0.3f), "kl",
+            new[] { "node_xy_point", "text_lingqujuewedge", "node_li_mesh", "node_gu_mesh", "fenmo" },
+            "par_liu", "chm_ps_qipao", "PS_CD", "par_guo", "psParticleSteam");
+        FrameLoop.Step();
+        Assert.True(ApparatusARTests.Contents(vessel).fMaxV > 0f);
+    }
 }
