@@ -36,7 +36,7 @@ public class chm_chu_051_ShaoBeiFengCeng : MonoBehaviour
   void Awake()
   {
     {
-      gmeObjMain = GameObject.Find(name);
+      gmeObjMain = gameObject;
       gmeBody = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "少杯封三层");
       gmeScreen2DCenter = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "屏幕2DCenter");
       gmePSQiPaoTypeA = Lab3D.GetChildGameObjectStartsWith(gameObject, "PS_QiPao_TypeA");
