@@ -30,7 +30,7 @@ public class Chm_014_JiQiPing_S : MonoBehaviour
         Lab3D.LinkToProperty ltp;
         int i;
 
-        gmeObjMain = GameObject.Find(this.name);
+        gmeObjMain = this.gameObject;
         gmeBody = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "0002_3热能转换器2(01)");
         gmePSQiPaoTypeA = Lab3D.GetChildGameObjectStartsWith(gameObject, "0011PSQiPaoTypeB");
         gmePSQiPaoTypeB = Lab3D.GetChildGameObjectStartsWith(gameObject, "0012PSQiPaoTypeB");
