@@ -17,9 +17,7 @@ public class DianChuiFeng_S : MonoBehaviour
     // Use this for initialization
     void Awake()
     {
-        // The lookup by name must run before name is overwritten below, or "dd" would be searched
-        // under the renamed object.
-        gmeMain = GameObject.Find(name);
+        gmeMain = gameObject;
         gmeBody = Lab3D.GetChildGameObjectByName(gmeMain, "dd");
         name = "Graduate" + Lab3D.ObjNameNO++;
         labObj = new LabObject();
