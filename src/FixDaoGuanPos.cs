@@ -18,7 +18,7 @@ public class FixDaoGuanPos :MonoBehaviour
     void Start()
     {
         pos = transform.Find(DyyVDbaRvM1YfIq9il.KX0HrYNeb(33742)).gameObject;
-        gmeObjMain = GameObject.Find(name);
+        gmeObjMain = gameObject;
         // Start finds these links once. Update reads them every frame with no null check, so a
         // missing child stops it.
         linkToCenter1 = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, DyyVDbaRvM1YfIq9il.KX0HrYNeb(33712));
