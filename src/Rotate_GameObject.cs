@@ -44,7 +44,7 @@ public partial class Rotate_GameObject : MonoBehaviour
     void Start()
     {
         Lab3D.FindLabObjectByGameObject(linkToCenter1);
-        gmeObjMain = GameObject.Find(name);
+        gmeObjMain = gameObject;
             LocalLinkToCenter1 = linkToCenter1.transform.localPosition;
             LocalLinkToCenter2 = linkToCenter2.transform.localPosition;
         labObj = new LabObjectChem();
