@@ -86,7 +86,7 @@ public class RuanGuan_ : MonoBehaviour
     {
         isHV = false;
         isFirstUpdate = true;
-        gmeObjMain = GameObject.Find(name);
+        gmeObjMain = gameObject;
         gmeParticleQiPaoTypeC1 = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, ParticleC1Name);
         psQiPaoTypeC1 = gmeParticleQiPaoTypeC1.GetComponent<ParticleSystem>();
         emQiPaoTypeC1 = psQiPaoTypeC1.emission;
