@@ -41,9 +41,7 @@ public class RuanGuan_084 : MonoBehaviour
 
         isHV = false;
         isFirstUpdate = true;
-        // Finds the object by its own name, so the result depends on that name being unique in the
-        // scene at Awake time. The object is renamed just below with a running number.
-        gmeObjMain = GameObject.Find(this.name);
+        gmeObjMain = this.gameObject;
 
         gmeParticleQiPaoTypeC1 = GetChildGameObjectStartsWith(gmeObjMain, KX0HrYNeb(33350));
         psQiPaoTypeC1 = gmeParticleQiPaoTypeC1.GetComponent<ParticleSystem>();
