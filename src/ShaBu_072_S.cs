@@ -37,7 +37,7 @@ public class ShaBu_072_S : MonoBehaviour
     {
         //物体特有的属性
         {
-            gmeObjMain = GameObject.Find(this.name);
+            gmeObjMain = this.gameObject;
             gmeBody = Lab3D.GetChildGameObjectStartsWith(this.gameObject, "Sha_lab_72_B");
             objMainMat = gmeBody.GetComponent<MeshRenderer>().material;
             gmeLiquidMesh = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "Sha_lab_72_C");
