@@ -23,7 +23,7 @@ public partial class ShuiCao : MonoBehaviour
     LabObjectChem labObj;
     void Awake()
     {
-            gmeObjMain = GameObject.Find(name);
+            gmeObjMain = gameObject;
 
             labObj = new LabObjectChem();
             labObj.gmeObj = gmeObjMain;
