@@ -5,7 +5,7 @@ public class ZhiHua_S : MonoBehaviour
 {
 	private void Awake()
 	{
-		this.gmeMain = GameObject.Find(base.name);
+		this.gmeMain = base.gameObject;
 		this.gmeBody = Lab3D.GetChildGameObjectByName(this.gmeMain, vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(103254));
 		base.gameObject.name = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(30522) + Lab3D.ObjNameNO++;
 		this.labObj = new LabObjectChem();
