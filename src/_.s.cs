@@ -23,7 +23,7 @@ public class chm_gao_038_ShiJiPingFenCeng_S : MonoBehaviour
     float halfR;
     private void Awake()
     {
-        gmeObjMain = GameObject.Find(base.name);
+        gmeObjMain = base.gameObject;
         gmeBody = Lab3D.GetChildGameObjectStartsWith(base.gameObject, "mainInvert/mainInvertHuiBody");
         gmePSQiPaoTypeA = Lab3D.GetChildGameObjectStartsWith(base.gameObject, "GusaiBallPSQiPaoTypeA");
         gmePSQiPaoTypeB = Lab3D.GetChildGameObjectStartsWith(base.gameObject, "GusaiBallPSQiPaoTypeB");
