@@ -42,10 +42,7 @@ public partial class _Bottle_S : MonoBehaviour
 				}
 			}
 		}
-		// This lookup runs before the rename a few lines down, so it must find the object by its
-		// prefab name; moving the rename earlier would break every child lookup below that uses
-		// gmeObjMain.
-		gmeObjMain = GameObject.Find(base.name);
+		gmeObjMain = base.gameObject;
 		gmeBody = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "Body");
 		gmeLinkByCenter = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "LinkByCenter");
 		gmePSQiPaoTypeA = Lab3D.GetChildGameObjectStartsWith(base.gameObject, "PSQiPao-A");
