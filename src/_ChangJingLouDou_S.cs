@@ -37,10 +37,9 @@ public class _ChangJingLouDou_S : MonoBehaviour
 
 	private void Awake()
 	{
-		// gmeObjMain is found by this object's current name, and it is renamed right after.
-		// ObjNameNO is incremented by the rename, which is why showName below uses ObjNameNO - 1
-		// to get the same number.
-		gmeObjMain = GameObject.Find(base.name);
+		// ObjNameNO is incremented by the rename just after, which is why showName below uses
+		// ObjNameNO - 1 to get the same number.
+		gmeObjMain = base.gameObject;
 		gmeBody = Lab3D.GetChildGameObjectStartsWith(base.gameObject, "Body");
 		gmeObjMain.name = "LouDou" + Lab3D.ObjNameNO++;
 		gmePSQiPaoTypeA = Lab3D.GetChildGameObjectStartsWith(base.gameObject, "PSQiPaoTypeA");
