@@ -41,9 +41,7 @@ public class _DaoGuan_066_S : MonoBehaviour
 
         isHV = false;
         isFirstUpdate = true;
-        // The object is looked up by its own name, which is taken before the rename below. Another
-        // object with the same name in the scene would be found instead.
-        gmeObjMain = GameObject.Find(name);
+        gmeObjMain = gameObject;
 
         gmeParticleQiPaoTypeC1 = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "qipao1");
         psQiPaoTypeC1 = gmeParticleQiPaoTypeC1.GetComponent<ParticleSystem>();
