@@ -44,9 +44,8 @@ public class _DaoGuan_S : MonoBehaviour
         isHV = false;
         isFirstUpdate = true;
 
-        // Must run before the rename below. The counter suffix then makes each instance's name
-        // unique.
-        gmeObjMain = GameObject.Find(name);
+        // The counter suffix in the rename below makes each instance's name unique.
+        gmeObjMain = gameObject;
 
         gmeParticleQiPaoTypeC1 = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "ParticleQiPaoTypeC1");
         psQiPaoTypeC1 = gmeParticleQiPaoTypeC1.GetComponent<ParticleSystem>();
