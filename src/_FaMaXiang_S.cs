@@ -15,9 +15,9 @@ public class _FaMaXiang_S : MonoBehaviour
     // ~
     void Awake()
     {
-        // Looks itself up by its current name and then renames it with a running counter, so each
-        // box gets a unique name for the lab object list.
-        gmeObjMain = GameObject.Find(name);
+        // Renames itself with a running counter, so each box gets a unique name for the lab object
+        // list.
+        gmeObjMain = gameObject;
         gmeObjMain.name = "_FaMaXiang_S" + Lab3D.ObjNameNO++;
 
         Lab3D.TranslateControl tranCtrl = new Lab3D.TranslateControl();
