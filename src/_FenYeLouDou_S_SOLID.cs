@@ -39,9 +39,7 @@ public partial class _FenYeLouDou_S : MonoBehaviour
         faMenParentW_Z = gmeFaMen.GetComponentInParent<WorldCanvasRaycast>();
         faMenParentG_Z = gmeFaMen.GetComponentInParent<GraphicRaycaster>();
 
-        // The lookup uses the name the object had when spawned. It must run before the rename
-        // below, otherwise a second funnel could be found instead of this one.
-        gmeObjMain = GameObject.Find(name);
+        gmeObjMain = gameObject;
 
         gmeBody = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "3_FenYeLouDou");
         gmeGaiZi = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "4_FenYeLouDou");
