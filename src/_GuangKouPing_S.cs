@@ -64,9 +64,7 @@ public class _GuangKouPing_S : MonoBehaviour
                 }
             }
         }
-        // Lookup is by this object's own name, so the name must be unique in the scene when Awake
-        // runs.
-        gmeObjMain = GameObject.Find(name);
+        gmeObjMain = gameObject;
         gmeBody = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, DyyVDbaRvM1YfIq9il.KX0HrYNeb(33102));
         gmeLinkByCenter = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, DyyVDbaRvM1YfIq9il.KX0HrYNeb(19042));
         gmePSQiPaoTypeA = Lab3D.GetChildGameObjectStartsWith(base.gameObject, DyyVDbaRvM1YfIq9il.KX0HrYNeb(31716));
