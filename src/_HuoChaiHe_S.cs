@@ -11,7 +11,7 @@ public class _HuoChaiHe_S : MonoBehaviour
 
     private void Awake()
     {
-        gmeObjMain = GameObject.Find(this.name);
+        gmeObjMain = this.gameObject;
         // The object is renamed with a running counter so each instance gets a unique scene name.
         gmeObjMain.name = _Default_Definition_Obj_Name.sceneType + Lab3D.ObjNameNO++;
 
