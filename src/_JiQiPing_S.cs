@@ -31,9 +31,7 @@ public class _JiQiPing_S : MonoBehaviour
   [MethodImpl(MethodImplOptions.NoInlining)]
   private void Awake()
   {
-    // This looks up the root object by this object's own name, so it depends on that name being
-    // unique in the scene at the time Awake runs.
-    this.gmeObjMain = GameObject.Find(this.name);
+    this.gmeObjMain = this.gameObject;
     this.gmeBody = Lab3D.GetChildGameObjectStartsWith(this.gmeObjMain, "gmeBody");
     this.gmePSQiPaoTypeA = Lab3D.GetChildGameObjectStartsWith(this.gameObject, "_PS_QiPao_A");
     this.gmePSQiPaoTypeB = Lab3D.GetChildGameObjectStartsWith(this.gameObject, "_PS_QiPao_B");
