@@ -11,9 +11,9 @@ public class _JiuJingDengGai_S : MonoBehaviour
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	private void Awake()
 	{
-		// Finds the scene object by this component's name, then renames it with an increasing
-		// counter, so each cap gets a unique name even when duplicated.
-		gmeObjMain = GameObject.Find(base.name);
+		// Renames the object with an increasing counter, so each cap gets a unique name even when
+		// duplicated.
+		gmeObjMain = base.gameObject;
 		gmeObjMain.name = "酒精灯盖_" + Lab3D.ObjNameNO++;
 		labObj = new LabObject();
 		labObj.gmeObj = gmeObjMain;
