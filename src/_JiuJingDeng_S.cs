@@ -37,9 +37,7 @@ public class _JiuJingDeng_S : MonoBehaviour
                 }
             }
         }
-        // This looks the object up by name, so another object with the same name could be returned
-        // instead of this one.
-        gmeObjMain = GameObject.Find(name);
+        gmeObjMain = gameObject;
 
         labObj = new LabObject();
         labObj.gmeObj = gmeObjMain;
