@@ -13,9 +13,7 @@ public class _JiuJingPenDeng_S : MonoBehaviour
 	{
 		Lab3D.LinkToProperty linkToProperty;
 
-		// Found by its own name before the rename below, so two clones with the same name would
-		// resolve to whichever Find returns first.
-		gmeObjMain = GameObject.Find(name);
+		gmeObjMain = gameObject;
 
 		// The counter makes each registered name distinct, which keeps lookups by name
 		// unambiguous.
