@@ -14,9 +14,7 @@ public class _LengNingGuan_S : MonoBehaviour
     GameObject Bottom;
     private void Awake()
     {
-        // The lookup runs before the rename below, so it finds this object by its scene name. The
-        // children are fetched first so they stay reachable after the name changes.
-        gmeObjMain = GameObject.Find(this.name);
+        gmeObjMain = this.gameObject;
         linkToCenter = GetChildGameObjectStartsWith(gmeObjMain, "ChangeCenter_Ty");
         Top = GetChildGameObjectStartsWith(gmeObjMain, "_Mian_T");
         Bottom = GetChildGameObjectStartsWith(gmeObjMain, "_Mian_D");
