@@ -19,7 +19,7 @@ public class _LvZhi024_S : MonoBehaviour
 
     void Awake ()
     {
-        gmeObjMain = GameObject.Find (name);
+        gmeObjMain = gameObject;
         gmeBody = Lab3D.GetChildGameObjectStartsWith( gameObject, TString.strings[287] );
         gmeLiquidMesh = Lab3D.GetChildGameObjectStartsWith( gmeObjMain, TString.strings[288] );
         gmeGasMesh = Lab3D.GetChildGameObjectStartsWith( gmeObjMain, TString.strings[289] );
