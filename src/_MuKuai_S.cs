@@ -22,9 +22,7 @@ public class _MuKuai_S : MonoBehaviour
     {
         #region 控制模块
 
-        // The lookup runs on the prefab name before the rename below; two objects with the same
-        // name can make Find return the other one.
-        gmeObjMain = GameObject.Find(this.name);
+        gmeObjMain = this.gameObject;
 
         //给积木一个唯一的名字。
         gmeObjMain.name = "_MuKuai_S" + Lab3D.ObjNameNO++;
