@@ -28,9 +28,7 @@ public class _PingDiShaoPing_S : MonoBehaviour
 
     void Awake()
     {
-        // Resolves this object by its own name before the rename below, so the name must still be
-        // unique in the scene when Awake runs.
-        gmeObjMain = GameObject.Find(this.name);
+        gmeObjMain = this.gameObject;
         gmeBody = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "body");
         gmePSQiPaoTypeA = Lab3D.GetChildGameObjectStartsWith(this.gameObject, "PSQiPaoTypeA");
         gmePSQiPaoTypeB = Lab3D.GetChildGameObjectStartsWith(this.gameObject, "PSQiPaoTypeB");
