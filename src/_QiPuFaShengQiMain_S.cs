@@ -27,7 +27,7 @@ public class _QiPuFaShengQiMain_S : MonoBehaviour
 	void Awake()
 	{
 		//Script必须绑定在一个Perfab上,这样name才能统一变化
-		gmeObjMain = GameObject.Find(gameObject.name);
+		gmeObjMain = gameObject;
 
 		gmeBody = Lab3D.GetChildGameObjectStartsWith(gameObject,"Body");
 		gmeLinkByCenterDaoGuan = Lab3D.GetChildGameObjectStartsWith(gameObject,"LinkByCenterDaoGuan");
