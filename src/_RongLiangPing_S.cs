@@ -4,8 +4,7 @@ using UnityEngine.Rendering;
 
 public partial class _RongLiangPing_S : MonoBehaviour {
     /// <summary>
-    /// Root of this flask. Awake looks it up by this component's own name before renaming it, so
-    /// the lookup must come first.
+    /// Root of this flask: this component's own object, set in Awake.
     /// </summary>
     private GameObject gmeObjMain;
     private GameObject gmeBody;
@@ -34,7 +33,7 @@ public partial class _RongLiangPing_S : MonoBehaviour {
     private float halfR;
 
     private void Awake() {
-        gmeObjMain = GameObject.Find(name);
+        gmeObjMain = gameObject;
         gmeBody = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "Body");
         gmeGaiZi = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "GaiZi");
         gmeTop = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "白色发泡塑料");
