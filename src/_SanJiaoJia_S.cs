@@ -11,7 +11,7 @@ public class _SanJiaoJia_S : MonoBehaviour
 	void Awake()
     {
         //获取场景对象
-        gmeObjMain = GameObject.Find(name);
+        gmeObjMain = gameObject;
 
 		// 获取【连接于】对象
 		linkByCenter = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "连接于");
