@@ -38,7 +38,7 @@ public class _ShaoBei_50ml : MonoBehaviour {
 	#region 更新一些东西
 	void Awake()
 	{
-		gmeObjMain = GameObject.Find (name);
+		gmeObjMain = gameObject;
 		gmeBody = Lab3D.GetChildGameObjectStartsWith (gmeObjMain, "Body");
 		gmeScreen2DCenter = Lab3D.GetChildGameObjectStartsWith (gmeObjMain, "ScreenCenter");
 		gmePSQiPaoTypeA = Lab3D.GetChildGameObjectStartsWith (this.gameObject, "PSQiPaoA");
