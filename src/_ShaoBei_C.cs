@@ -29,9 +29,7 @@ public class _ShaoBei_C : MonoBehaviour
 
     private void Awake()
     {
-        // This finds the first scene object with this name, so two objects with the same name make
-        // gmeObjMain refer to the wrong one. It runs before the rename below.
-        gmeObjMain = GameObject.Find(name);
+        gmeObjMain = gameObject;
 
         gmeBody = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "body");
         gmeScreen2DCenter = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "capacity_");
