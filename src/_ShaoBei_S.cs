@@ -47,9 +47,7 @@ public class _ShaoBei_S : MonoBehaviour
     void Awake()
     {
         #region child
-        // Looks the object up by its prefab name, so this must run before the rename below changes
-        // that name.
-        gmeObjMain = GameObject.Find(name);
+        gmeObjMain = gameObject;
         gmeBody = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "Body");
 
         gmeScreen2DCenter = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "Screen2DCenter");
