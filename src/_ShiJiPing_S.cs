@@ -62,7 +62,7 @@ public class _ShiJiPing_S : MonoBehaviour
 		}
 
 		//对象赋初值
-		gmeObjMain = GameObject.Find(this.name);
+		gmeObjMain = this.gameObject;
 
 		gmeBody = Lab3D.GetChildGameObjectStartsWith(this.gameObject, "实验20*9*4_瓶身");
 		//三种物态气泡物体
