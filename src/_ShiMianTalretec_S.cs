@@ -34,9 +34,7 @@ public class _ShiMianTalretec_S : MonoBehaviour
         // it.
         labObj.limitMinEulerAngles = new Vector3(0, 0, 0);
 
-        // Found by its own name, so another scene object sharing that name could be picked up
-        // instead.
-        gmeObjMain = GameObject.Find(this.name);
+        gmeObjMain = this.gameObject;
         // The counter is read and then incremented, so each plate gets the next number, e.g. 玻璃薄板5
         // followed by 玻璃薄板6.
         gmeObjMain.name = "玻璃薄板"+Lab3D.ObjNameNO++;
