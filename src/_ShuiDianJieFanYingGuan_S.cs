@@ -25,7 +25,7 @@ public class _ShuiDianJieFanYingGuan_S : MonoBehaviour {
     GameObject gmeLink1,gmeRuanGuan,gmeRuanGuan_Bie;
 
     void Awake() {
-        gmeObjMain = GameObject.Find(name);
+        gmeObjMain = gameObject;
         gmeBody = Lab3D.GetChildGameObjectStartsWith(gameObject, "水电解管");
         // Each instance takes a unique suffix from the shared counter, and the counter advances
         // once per tube.
