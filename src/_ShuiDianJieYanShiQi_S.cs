@@ -21,7 +21,7 @@ public class _ShuiDianJieYanShiQi_S : MonoBehaviour
     [MethodImpl(MethodImplOptions.NoInlining)]
     void Awake()
     {
-        gmeObjMain = GameObject.Find(this.name);
+        gmeObjMain = this.gameObject;
         // The shared counter is incremented after use, so the show name below uses ObjNameNO - 1
         // to get the same number as this object's name.
         gmeObjMain.name = $"{_ShuiDianJieYanShiQi.NAME}{ ObjNameNO++}";
