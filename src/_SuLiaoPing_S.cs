@@ -37,7 +37,7 @@ public class _SuLiaoPing_S : MonoBehaviour
     {
 
         //本体
-        gmeObjMain = GameObject.Find(name);
+        gmeObjMain = gameObject;
 
         gmeBody = GetChildGameObjectStartsWith(gmeObjMain, "body");
         gmeLinkByCenter = GetChildGameObjectStartsWith(gmeObjMain, "LinkByCenter");
