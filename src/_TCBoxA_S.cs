@@ -17,7 +17,7 @@ public class _TCBoxA_S : MonoBehaviour
         while (true)
         {
 
-            gmeObjMain = GameObject.Find(this.name);
+            gmeObjMain = this.gameObject;
             // The name gets a running number so every pole in the scene has a unique name, and the
             // LabObject copies it.
             gmeObjMain.name = "全站仪标杆" + Lab3D.ObjNameNO++;
