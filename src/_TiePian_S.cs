@@ -44,9 +44,7 @@ public class _TiePian_S : MonoBehaviour
 
     private void Awake()
     {
-        // Runs while the object still has its prefab name. It is renamed on the next line, so a
-        // later instance's Find will not match this one.
-        gmeObjMain = GameObject.Find(base.name);
+        gmeObjMain = base.gameObject;
         // Post-increment. This object gets the current counter value, and showName below uses
         // ObjNameNO - 1 so that both carry the same number.
         gmeObjMain.name = "ChemObj." + Lab3D.ObjNameNO++;
