@@ -42,7 +42,7 @@ public class _XiKouPingZ_019 : MonoBehaviour {
 			}
 		}
 		// 
-		gmeObjMain=GameObject.Find(name);
+		gmeObjMain=gameObject;
 		gmeBody=Lab3D.GetChildGameObjectStartsWith(gameObject,"dGDic11024");
 		gmePSQiPaoTypeA=Lab3D.GetChildGameObjectStartsWith(gameObject,"ps_guanqipaoA");
 		gmePSQiPaoTypeB=Lab3D.GetChildGameObjectStartsWith(gameObject,"ps_guanqipaoB");
