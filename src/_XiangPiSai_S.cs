@@ -16,8 +16,7 @@ public class _XiangPiSai_S : MonoBehaviour {
 
     void Awake()
     {
-		// Looks the root up by its current name, before the rename below changes it.
-		gmeObjMain = GameObject.Find(gameObject.name);
+		gmeObjMain = gameObject;
 
 		gmeShape = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, Lab3D.LabShape);
 		meshRenderShapeXiangPiSai = gmeShape.GetComponent<MeshRenderer>();
