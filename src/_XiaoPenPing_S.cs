@@ -39,9 +39,7 @@ public partial class _XiaoPenPing_S : MonoBehaviour
 
 	private void Awake()
 	{
-		// Looked up by name, so this finds the first scene object with this name; the renamed copy
-		// below keeps later instances from matching it.
-		gmeObjMain = GameObject.Find(base.name);
+		gmeObjMain = base.gameObject;
 		gmeBody = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "Tt_Body");
 		gmePSQiPaoTypeA = Lab3D.GetChildGameObjectStartsWith(base.gameObject, "PSQiPaoTypeA");
 		gmePSQiPaoTypeB = Lab3D.GetChildGameObjectStartsWith(base.gameObject, "PSQiPaoTypeB");
