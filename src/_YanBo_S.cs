@@ -28,9 +28,7 @@ public class _YanBo_S : MonoBehaviour
     LabObjectChem labObj;
     void Awake()
     {
-        // Find by this object's own name runs before the rename below; if another scene object
-        // shares the name, the first match is taken instead of this one.
-        gmeObjMain = GameObject.Find(name);
+        gmeObjMain = gameObject;
 
         gmeBody = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "Body");
         gmePSQiPaoTypeA = Lab3D.GetChildGameObjectStartsWith(gameObject, "PSQiPaoTypeA");
