@@ -54,9 +54,8 @@ public class _YaoChi_C : MonoBehaviour
     GameObject gmeChild;
     private void Awake()
     {
-        // Finds the object by its prefab name before renaming it, so the numbered rename keeps
-        // each spoon's name distinct for later lookups.
-        gmeObjMain = GameObject.Find(this.name);
+        // The numbered rename keeps each spoon's name distinct for later lookups.
+        gmeObjMain = this.gameObject;
         gmeObjMain.name = "药匙" + (Lab3D.ObjNameNO++);
 
         CanAddYPByYC[0] = "液体";
