@@ -30,9 +30,7 @@ public class _YaoChi_S : MonoBehaviour
 	private void Awake()
 	{
 		int i = 0;
-		// GameObject.Find looks the object up by its own name before renaming it, so the instance
-		// that matches that name is the one that is registered.
-		gmeObjMain = GameObject.Find(base.name);
+		gmeObjMain = base.gameObject;
 		// The incremented counter keeps object names unique, since later lookups go by name.
 		gmeObjMain.name = "_YaoChi_S" + Lab3D.ObjNameNO++;
 		labObj = new LabObjectChem();
