@@ -21,7 +21,7 @@ public class _ZhengLiuShaoPing_S : MonoBehaviour
     void Awake()
     {
         //查找主对象
-        gmeObjMain = GameObject.Find(name);
+        gmeObjMain = gameObject;
         gmeBody = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "身体"); //身体
         linkToCenter = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "中心Empty");
         gmeShadowCylinder = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "阴影Cylinder"); //阴影Cylinder
