@@ -12,9 +12,7 @@ public class _ZhiChi1m_S : MonoBehaviour
     // Use this for initialization
     void Awake()
     {
-        // Looked up by its own name before the rename below, so the name must be unique in the
-        // scene when Awake runs.
-        gmeObjMain = GameObject.Find(this.name);
+        gmeObjMain = this.gameObject;
         // Renaming gives each prop a unique numbered name from the shared counter; labObj.name
         // must match it.
         gmeObjMain.name = "Prop" + Lab3D.ObjNameNO++;
