@@ -24,7 +24,7 @@ public class chm_003_XingPiSai : MonoBehaviour
 
     private void Awake()
     {
-        gmeObjMain = GameObject.Find(this.name);
+        gmeObjMain = this.gameObject;
         gmeShape = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "S_XingPiSai");
 
         linkByCenter1 = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "LinkByCenter1");
