@@ -39,7 +39,7 @@ public partial class chm_FenCeng_FenYeLouDou_S : MonoBehaviour {
     [MethodImpl(MethodImplOptions.NoInlining)]
     void Awake()
     {
-        gmeObjMain = GameObject.Find(name);
+        gmeObjMain = gameObject;
         gmeBody = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "Body");
         gmeGaiZi = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "GaiZi");
         v3GaiZiInitLocalPosition = gmeGaiZi.transform.localPosition;
@@ -47,8 +47,7 @@ public partial class chm_FenCeng_FenYeLouDou_S : MonoBehaviour {
         linkToCenter = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "linkTo_center");
 
         // The counter is read again below as ObjNameNO - 1 for showName, so the post-increment
-        // must stay here. gmeObjMain was found by its old name above, so any Find by name has to
-        // happen before this rename.
+        // must stay here.
         gmeObjMain.name = "" + Lab3D.ObjNameNO++;
 
         gmePSChenDianTypeA = Lab3D.GetChildGameObjectStartsWith(gameObject, "psChenDian_B");
