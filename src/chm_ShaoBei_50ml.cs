@@ -55,7 +55,7 @@ public class chm_ShaoBei_50ml : MonoBehaviour
     void Awake()
     {
         //创建主物体引用
-        gmeObjMain = GameObject.Find(this.name);
+        gmeObjMain = this.gameObject;
 
         //获得身体，为了缩放变大
         gmeBody = GetChildGameObjectStartsWith(gmeObjMain, FontName.RZw);
