@@ -47,10 +47,8 @@ public class chm_YaoChi_S : MonoBehaviour
     /// </summary>
     private void Awake()
     {
-        // The object is looked up by its current name before renaming, so the name must still be
-        // the prefab instance's name at this point. After renaming it gets a unique numbered name
-        // that other lab code finds it by.
-        gmeObjMain = GameObject.Find(name);
+        // After renaming it gets a unique numbered name that other lab code finds it by.
+        gmeObjMain = gameObject;
         gmeObjMain.name = Lab3D.names.objName + Lab3D.ObjNameNO++;//重命名物体
 
         //可以添加的药品
