@@ -38,9 +38,8 @@ public class chm_YaoChi_S_082 : MonoBehaviour
 
     void Awake()
     {
-        // Finds the object by its own name before renaming, so a second spoon with the same name
-        // in the scene could be the one found; the counter makes every renamed spoon unique.
-        gmeObjMain = GameObject.Find(name);
+        // The counter makes every renamed spoon unique.
+        gmeObjMain = gameObject;
         gmeObjMain.name = "YaoChi_" + Lab3D.ObjNameNO++;
 
         // Name prefixes of the objects the spoon reacts to; a collided object counts only if its
