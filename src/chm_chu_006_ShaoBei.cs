@@ -39,9 +39,7 @@ public class chm_chu_006_ShaoBei : MonoBehaviour
     [MethodImpl(MethodImplOptions.NoInlining)]
     private void Awake()
     {
-        // Looks the object up by its own name, so this binds to whichever scene object first has
-        // that name; the rename below runs after this lookup.
-        gmeObjMain = GameObject.Find(this.name);
+        gmeObjMain = this.gameObject;
         gmeBody = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "");
         gmeScreen2DCenter = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "node_xy_point");
         gmePSQiPaoTypeA = Lab3D.GetChildGameObjectStartsWith(gameObject, "par_liu");
