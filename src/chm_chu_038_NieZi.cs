@@ -22,7 +22,7 @@ public partial class chm_chu_038_NieZi : MonoBehaviour
     /// </summary>
     private void Awake()
     {
-        this.gmeObjMain = GameObject.Find(this.name);
+        this.gmeObjMain = this.gameObject;
         // The scene-wide counter is post-incremented here, so each instance gets a distinct name
         // and the next instance sees the bumped value.
         this.gmeObjMain.name = (vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(97810) + Lab3D.ObjNameNO++);
