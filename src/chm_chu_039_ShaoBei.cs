@@ -33,7 +33,7 @@ public class chm_chu_039_ShaoBei : MonoBehaviour {
 	// Use this for initialization
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	void Awake () {
-		gmeObjMain = GameObject.Find (name);
+		gmeObjMain = gameObject;
 
 		gmeBody = Lab3D.GetChildGameObjectStartsWith (gmeObjMain, KX0HrYNeb (31132));
 		gmeScreen2DCenter = Lab3D.GetChildGameObjectStartsWith (gmeObjMain, KX0HrYNeb (48400));
