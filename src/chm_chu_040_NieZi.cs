@@ -29,7 +29,7 @@ public class chm_chu_040_NieZi : MonoBehaviour
 	
 	private void Awake()
 	{
-		this.gmeObjMain = GameObject.Find(base.name);
+		this.gmeObjMain = base.gameObject;
 		this.gmeObjMain.name = "chm_chu_040_NieZi_instance" + Lab3D.ObjNameNO++;
 		this.labObj = new LabObjectChem();
 		this.labObj.gmeObj = this.gmeObjMain;
