@@ -45,9 +45,7 @@ public class chm_chu_040_ShaoBei : MonoBehaviour
         Lab3D.LinkByProperty linkByProperty;
         Lab3D.LinkToProperty linkToProperty;
 
-        // Looks the object up by its own name, so this must run before the name is rewritten
-        // further down.
-        gmeObjMain = GameObject.Find(name);
+        gmeObjMain = gameObject;
 
         gmeBody = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(31132));
         gmeScreen2DCenter = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(48400));
