@@ -15,7 +15,7 @@ public class chm_chu_040_YPKL : MonoBehaviour
     void Awake()
     {
 
-        gmeObjMain = GameObject.Find(name);
+        gmeObjMain = gameObject;
 
         // The shared counter is read and then incremented, so each Awake uses a different number.
         gmeObjMain.name = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(98124) + Lab3D.ObjNameNO++;
