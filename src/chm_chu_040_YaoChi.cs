@@ -61,10 +61,8 @@ public class chm_chu_040_YaoChi : MonoBehaviour
     /// </summary>
     void Awake()
     {
-        // GameObject.Find returns the first object with this name, so the lookup runs before the
-        // rename; the counter suffix gives each spoon a unique name so the next clone's lookup
-        // cannot land on this one.
-        gmeObjMain = GameObject.Find(name);
+        // The counter suffix gives each spoon a unique name.
+        gmeObjMain = gameObject;
         gmeObjMain.name = "YaoChi_" + Lab3D.ObjNameNO++;
 
         CanAddYPByYC[0] = GChem3D.YINGDANGYAOPIN03_02;
