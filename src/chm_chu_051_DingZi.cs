@@ -55,7 +55,7 @@ public class chm_chu_051_DingZi : MonoBehaviour
 
 	private void Start()
 	{
-		gmeObjMain = GameObject.Find(base.name);
+		gmeObjMain = base.gameObject;
 		base.gameObject.name = "CHM_ZhengFaJiXiChuZhiDingZi" + Lab3D.ObjNameNO++;
 		labObj = new LabObject();
 		labObj.gmeObj = gmeObjMain;
