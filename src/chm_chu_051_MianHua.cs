@@ -12,9 +12,7 @@ public class chm_chu_051_MianHua : MonoBehaviour
 	// Use this for initialization
 	void Start()
 	{
-		// Look up by this object's own name; must run before the rename below, which would make
-		// the lookup miss.
-		gmeObjMain = GameObject.Find(this.name);
+		gmeObjMain = this.gameObject;
 
 		labObj = new LabObject();
 		labObj.gmeObj = gmeObjMain;
