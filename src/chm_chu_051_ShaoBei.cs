@@ -27,7 +27,7 @@ public class chm_chu_051_ShaoBei : MonoBehaviour
     float halfR;
 
     private void Awake() {
-        gmeObjMain = GameObject.Find(this.name);
+        gmeObjMain = this.gameObject;
 
         gmeBody = Lab3D.GetChildGameObjectStartsWith(
             gmeObjMain, vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(31132)); //反应容器或其他带有透明层的模型
