@@ -33,9 +33,8 @@ public class chm_chu_059_YaoShao : MonoBehaviour {
 
     void Awake()
     {
-        gmeObjMain = GameObject.Find(name);
-        // The scene object is looked up by its current name before it is renamed. The counter
-        // suffix gives every spoon a unique name.
+        gmeObjMain = gameObject;
+        // The counter suffix gives every spoon a unique name.
         gmeObjMain.name = "YaoShao" + Lab3D.ObjNameNO++;
 
         CanAddYPByYC[0] = "049_jingzhengmianchi";
