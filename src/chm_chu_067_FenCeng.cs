@@ -29,7 +29,7 @@ public class chm_chu_067_FenCeng : MonoBehaviour
 	void Awake()
 	{
 		// 在这里就要初始化相关值
-		gmeObjMain = GameObject.Find (name);
+		gmeObjMain = gameObject;
 		gmeBody = Lab3D.GetChildGameObjectStartsWith (gmeObjMain, "容器身体");
 		gmeScreen2DCenter = Lab3D.GetChildGameObjectStartsWith (gmeObjMain, "屏幕2D中心");
 
