@@ -40,7 +40,7 @@ public class chm_chu_ShaoBei_S : MonoBehaviour
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	void Awake ()
 	{
-		gmeObjMain = GameObject.Find(name);
+		gmeObjMain = gameObject;
 
 		gmeBody = Lab3D.GetChildGameObjectStartsWith(gmeObjMain,"body");
 
