@@ -42,7 +42,7 @@ public class chm_ga0_007_LouDou : MonoBehaviour
     #region Unity回调函数
     void Awake()
     {
-        gmeObjMain=GameObject.Find(name);
+        gmeObjMain=gameObject;
         gmeBody=Lab3D.GetChildGameObjectStartsWith(this.gameObject,"body");
         gmePSQiPaoTypeA=Lab3D.GetChildGameObjectStartsWith(this.gameObject,"qiPaoTypeA");
         gmePSQiPaoTypeB=Lab3D.GetChildGameObjectStartsWith(this.gameObject,"qiPaoTypeB");
