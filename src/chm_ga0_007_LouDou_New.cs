@@ -44,9 +44,7 @@ public class chm_ga0_007_LouDou_New : MonoBehaviour
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     void Awake()
     {
-        // This finds the scene object by this component's own name before it is renamed below. If
-        // two objects share that name, the first match is used, which may not be this one.
-        gmeObjMain = GameObject.Find(this.name);
+        gmeObjMain = this.gameObject;
 
         gmeShuiZhu = Lab3D.GetChildGameObjectStartsWith(this.gameObject, "shuizhu");
         materialShuiZhu = gmeShuiZhu.GetComponentInChildren<MeshRenderer>().material;
@@ -73,8 +71,8 @@ public class chm_ga0_007_LouDou_New : MonoBehaviour
         linkToCenter = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "linkToCenter");
         linkByCenter = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "linkByCenter");
 
-        // The scene object is renamed here, after the GameObject.Find call above. Any lookup by
-        // the prefab name made later in this method would no longer find it.
+        // The scene object is renamed here. Any lookup by the prefab name made later in this method
+        // would no longer find it.
         gmeObjMain.name = "Bottle" + Lab3D.ObjNameNO++;
 
         gmePSQiPaoTypeA = Lab3D.GetChildGameObjectStartsWith(this.gameObject, "PSQiPaoTypeA");
