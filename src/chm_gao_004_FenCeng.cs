@@ -31,8 +31,7 @@ public class chm_gao_004_FenCeng : MonoBehaviour
 	
 	void Awake()
 	{
-		// Find by the prefab name before renaming. After the rename, the name no longer matches.
-		gmeObjMain = GameObject.Find (this.name);
+		gmeObjMain = this.gameObject;
 		((Object)gmeObjMain).name = "FenCeng" + Lab3D.ObjNameNO ++;
 
 		gmePSQiPaoTypeA = Lab3D.GetChildGameObjectStartsWith(this.gameObject, "pjPfp_QiPao");
