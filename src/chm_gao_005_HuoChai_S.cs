@@ -31,7 +31,7 @@ public partial class chm_gao_005_HuoChai_S : MonoBehaviour
         #region LabObject
 
         // 对象的Name
-        gmeObjMain = GameObject.Find(this.name);
+        gmeObjMain = this.gameObject;
 
         // 声明一个LabObect对象
         labObj = new LabObjectChem();
