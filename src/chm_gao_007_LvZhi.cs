@@ -28,7 +28,7 @@ public class chm_gao_007_LvZhi : MonoBehaviour
 	void Awake()
 	{
 		//-----拆分子gmeObjChild的关联
-		gmeObjMain = GameObject.Find(name);
+		gmeObjMain = gameObject;
 		gmeBody = Lab3D.GetChildGameObjectStartsWith(gameObject, "body"); //找到下面的body
         objMainMat = gmeBody.GetComponent<MeshRenderer>().material;
 
