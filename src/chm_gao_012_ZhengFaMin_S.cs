@@ -10,7 +10,7 @@ public class chm_gao_012_ZhengFaMin_S : MonoBehaviour {
     LabObjectChem labObj;
 
     void Awake() {
-        gmeObjMain = GameObject.Find(name);
+        gmeObjMain = gameObject;
         // Renamed with a shared counter so several copies get distinct names; the name is copied
         // into labObj.name below.
         gmeObjMain.name = "ZhengFaMin" + Lab3D.ObjNameNO++;
