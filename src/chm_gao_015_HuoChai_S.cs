@@ -42,7 +42,7 @@ public partial class chm_gao_015_HuoChai_S : MonoBehaviour {
 	// Use this for initialization
 	void Awake () {
 		audio = ps_FeiZaoPao.gameObject.GetComponent <AudioSource> ();
-		gmeObjMain = GameObject.Find (name);
+		gmeObjMain = gameObject;
 		labObj = new LabObjectChem ();
 		labObj.name = gmeObjMain.name;
 		labObj.type = Lab3D.type_Object;
