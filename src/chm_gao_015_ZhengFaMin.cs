@@ -100,7 +100,7 @@ public class chm_gao_015_ZhengFaMin : MonoBehaviour
     void Awake()
     {
         //主对象
-        gmeObjMain = GameObject.Find(gameObject.name);
+        gmeObjMain = gameObject;
 
         //物体
         gmeBody = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "模型_2__组_26-2-1");
