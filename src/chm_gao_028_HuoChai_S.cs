@@ -24,9 +24,7 @@ public partial class chm_gao_028_HuoChai_S : MonoBehaviour
 
     void Awake()
     {
-        // Look up by this object's own name; it must still be unique here, because Start renames
-        // it with a running counter.
-        gmeObjMain = GameObject.Find(this.name);
+        gmeObjMain = this.gameObject;
         labObj = new LabObjectChem();
         labObj.name = gmeObjMain.name;
         labObj.gmeObj = gmeObjMain;
