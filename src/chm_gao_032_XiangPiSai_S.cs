@@ -16,7 +16,7 @@ public class chm_gao_032_XiangPiSai_S : MonoBehaviour
     void Awake()
     {
         // 2019.12.03，创建交互角色对象
-        gmeObjMain = GameObject.Find(name);
+        gmeObjMain = gameObject;
 
         gmeShape = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, Prefix.XiangPiBody);
         meshRenderShapeXiangPiSai = gmeShape.GetComponent<MeshRenderer>();
