@@ -41,7 +41,7 @@ public class chm_gao_035_DaoGuan : MonoBehaviour
   {
     isHV = false;
     isFirstUpdate = true;
-    gmeObjMain = GameObject.Find(this.name);
+    gmeObjMain = this.gameObject;
 
     // 管口1
     gmeParticleQiPaoTypeC1 = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "gmeParticleQiPaoMultiDaoGuan_1");
