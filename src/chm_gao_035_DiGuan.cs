@@ -21,9 +21,8 @@ public class chm_gao_035_DiGuan : MonoBehaviour
     void Awake()
         {
             int id = 0;
-            // Find must run before the rename below, while the object still carries its scene
-            // name. The shared counter then gives each instance a distinct name.
-            gmeObjMain = GameObject.Find(this.name);
+            // The shared counter in the rename below gives each instance a distinct name.
+            gmeObjMain = this.gameObject;
             gmeObjMain.name = "chm_gao_035_DiGuan" + Lab3D.ObjNameNO++;
             meshRenderJiaoTou = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "jiaotou").GetComponent<MeshRenderer>();
             LinkToCenter = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "LabLinkTo");
