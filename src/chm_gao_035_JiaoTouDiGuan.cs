@@ -55,7 +55,7 @@ public class chm_gao_035_JiaoTouDiGuan : MonoBehaviour
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	private void Awake()
 	{
-		gmeObjMain = GameObject.Find(base.name);
+		gmeObjMain = base.gameObject;
 		// A global counter makes each instance's name unique, and the lab looks the object up by
 		// that name.
 		gmeObjMain.name = DyyVDbaRvM1YfIq9il.KX0HrYNeb(38626) + Lab3D.ObjNameNO++;
