@@ -27,7 +27,7 @@ public class chm_gao_035_MaoJin : MonoBehaviour
         // The temperature is kept as an offset, environmentT minus standardT; the same expression
         // is the room-temperature value used throughout.
         maoJinWenDu = Lab3D.environmentT - Lab3D.standardT;
-        gmeObjMain = GameObject.Find(name);
+        gmeObjMain = gameObject;
         labObj = new LabObject();
         labObj.name = gmeObjMain.name;
         labObj.type = "chm_gld_二氧化碳_固态";
