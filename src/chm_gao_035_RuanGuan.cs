@@ -31,9 +31,8 @@ public class chm_gao_035_RuanGuan : MonoBehaviour
         isHV = false;
         isFirstUpdate = true;
 
-        // The root is found by this object's name before the name is changed below. Each branch
-        // then renames it with a running number.
-        gmeObjMain = GameObject.Find(this.name);
+        // Each branch below renames the root with a running number.
+        gmeObjMain = this.gameObject;
 
         gmeParticleQiPaoTypeC1 = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(33350));
         psQiPaoTypeC1 = gmeParticleQiPaoTypeC1.GetComponent<ParticleSystem>();
