@@ -17,9 +17,7 @@ public class chm_gao_035_XiangPiSai : MonoBehaviour
     [MethodImpl(MethodImplOptions.NoInlining)]
     void Awake()
     {
-        // The main object is found by this object's own name before the rename below, so that name
-        // must be unique in the scene when Awake runs.
-        gmeObjMain = GameObject.Find(this.name);
+        gmeObjMain = this.gameObject;
         gmeShape= Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "橡皮塞");
         meshRenderShapeXiangPiSai = gmeShape.GetComponent<MeshRenderer>();
 
