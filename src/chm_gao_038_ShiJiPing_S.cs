@@ -66,9 +66,7 @@ public class chm_gao_038_ShiJiPing_S : MonoBehaviour {
 			}
 		}
 
-        // The object is found by name in the scene, so it is not always this GameObject if another
-        // object shares the name.
-        gmeObjMain = UnityEngine.GameObject.Find(base.name);
+        gmeObjMain = base.gameObject;
 		gmeBody = Lab3D.GetChildGameObjectStartsWith (base.gameObject, vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(33102));
 		gmePSQiPaoTypeA = Lab3D.GetChildGameObjectStartsWith (base.gameObject, vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(31716));
 		gmePSQiPaoTypeB = Lab3D.GetChildGameObjectStartsWith (base.gameObject, vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(31756));
