@@ -57,7 +57,7 @@ public class chm_gao_040_JiQiPing : MonoBehaviour
 			}
 		}
 
-		gmeObjMain = GameObject.Find (base.name);
+		gmeObjMain = base.gameObject;
 		gmeBody = Lab3D.GetChildGameObjectStartsWith (gmeObjMain, "body");
 		
 		gmePSQiPaoTypeA = Lab3D.GetChildGameObjectStartsWith (base.gameObject, "PSQiPaoTypeA");
