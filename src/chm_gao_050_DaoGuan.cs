@@ -54,7 +54,7 @@ public class chm_gao_050_DaoGuan : MonoBehaviour {
 
         // Each branch renames the object with an incrementing suffix. The variant prefix is kept,
         // so the StartsWith checks still match later.
-        gmeObjMain = GameObject.Find(gameObject.name);
+        gmeObjMain = gameObject;
 
         dot1 = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "Dot1");
         dot2 = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "Dot2");
