@@ -16,7 +16,7 @@ public partial class chm_gao_050_HuoChai_S : MonoBehaviour
     string hint;
     void Awake()
     {
-        gmeObjMain = GameObject.Find(name);
+        gmeObjMain = gameObject;
         labObj = new LabObjectChem();
         labObj.gmeObj = gmeObjMain;
         labObj.name = gmeObjMain.name;
