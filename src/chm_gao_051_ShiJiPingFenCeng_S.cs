@@ -30,9 +30,8 @@ public class chm_gao_051_ShiJiPingFenCeng_S : MonoBehaviour
 
     void Awake()
     {
-        // Finds this bottle by its own name before the renaming below gives it a unique name.
         // Everything else is looked up under this object.
-        gmeObjMain = GameObject.Find(name);
+        gmeObjMain = gameObject;
 
         gmeBody = Lab3D.GetChildGameObjectStartsWith(base.gameObject, "Body");
         gmePSQiPaoTypeA = Lab3D.GetChildGameObjectStartsWith(base.gameObject, "PS_QiPaoTypeA");  //固体冒泡
