@@ -76,9 +76,7 @@ public class chm_gao_051_ShiJiPing_S : MonoBehaviour {
             }
         }
 
-        // The object is looked up by its own name, so gmeObjMain is whatever GameObject.Find
-        // returns first for that name, and the renames below apply to it.
-        gmeObjMain = GameObject.Find(name);
+        gmeObjMain = gameObject;
 
         gmeBody = Lab3D.GetChildGameObjectStartsWith(gameObject, "(球)");
         gmePSQiPaoTypeA = Lab3D.GetChildGameObjectStartsWith(gameObject, "ps_qipao_a");
