@@ -32,7 +32,7 @@ public partial class chm_gao_052_HuoChai_S : MonoBehaviour {
 	private string strHint;
 	
 	void Awake(){
-		gmeObjMain = GameObject.Find (this.name);
+		gmeObjMain = this.gameObject;
 		
 		labObj = new LabObjectChem ();
 		
