@@ -36,7 +36,7 @@ public class chm_gao_052_ShaoBei_S : MonoBehaviour
     void Awake()
     {
         //查找出<<器皿_主物体>>
-        gmeObjMain = GameObject.Find(base.gameObject.name);
+        gmeObjMain = base.gameObject;
         //查找出<<器皿_主物体>>的<<器皿_Body物体>>的Mesh信息
         gmeBody = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "器皿_Body物体");
         //查找出<<器皿_主物体>>的<<器皿_Screen2D物体>>的Mesh信息
