@@ -50,7 +50,7 @@ public class chm_gao_058_GKP : MonoBehaviour {
 				break;
 			}
 		}
-		gmeObjMain = GameObject.Find(this.name);
+		gmeObjMain = this.gameObject;
 
         gmeBody = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "TC_body_Liang");
         gmeLinkByCenter = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "LinkByCenter");
