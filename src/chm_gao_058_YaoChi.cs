@@ -37,9 +37,8 @@ public class chm_gao_058_YaoChi : MonoBehaviour
 
     void Awake()
     {
-        // Takes the scene object by its prefab name, then renames it uniquely so later instances
-        // do not collide.
-        gmeObjMain = GameObject.Find(name);
+        // Renames the object uniquely so later instances do not collide.
+        gmeObjMain = gameObject;
         gmeObjMain.name = "chm_gao_058_YaoChi" + Lab3D.ObjNameNO++;
         CanAddYPByYC[0] = "chm_gao_032_LvZhi_1";
         CanAddYPByYC[1] = "chm_gao_032_LvZhi_2";
