@@ -21,7 +21,7 @@ public class chm_gao_066_LouDou_S : MonoBehaviour {
 	void Awake () {
 		Lab3D.LinkByProperty linkByProperty;
 		Lab3D.LinkToProperty linkToProperty;
-		gmeObjMain=GameObject.Find(this.name);
+		gmeObjMain=this.gameObject;
 		gmeBody=Lab3D.GetChildGameObjectStartsWith(this.gameObject,vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(41456));
 		gmePSQiPaoTypeA=Lab3D.GetChildGameObjectStartsWith(this.gameObject,vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(31716));
 		gmePSQiPaoTypeB=Lab3D.GetChildGameObjectStartsWith(this.gameObject,vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(31756));
