@@ -14,7 +14,7 @@ public class chm_gao_NiuJiaoGuan : MonoBehaviour
 	void Awake ()
 	{
 		// 找到自己
-		gmeObjMain = GameObject.Find (name);
+		gmeObjMain = gameObject;
 		
 		// 取得中心物体
 		linkToCenter = Lab3D.GetChildGameObjectStartsWith (gmeObjMain, "Cube");
