@@ -52,9 +52,8 @@ public class chm_gao_YaoChi_S : MonoBehaviour
     {
         ypInYC = new Dictionary<int, KeyValuePair<string, float>>();
 
-        // Find by the prefab's own name has to run before the rename below. The counter then gives
-        // every spatula a unique name, so the next instance's Find cannot hit this one.
-        gmeObjMain = UnityEngine.GameObject.Find(base.name);
+        // The counter in the rename below gives every spatula a unique name.
+        gmeObjMain = this.gameObject;
         gmeObjMain.name = "YaoChi" + Lab3D.ObjNameNO++;
 
         // Name prefixes the spatula may interact with. A collided object whose name starts with
