@@ -1056,30 +1056,33 @@ public class RuanGuan_084 : MonoBehaviour
                     {
                         if (Lab3D.iEditStation != 1)
                             ps.Pause();
-                        if (ldg.daoGuan1LinkNO == 1)
-                            n = labObj.floatDates[0];
                         else
-                            n = labObj.floatDates[1];
-                        // A water trough has no container temperature or pressure. Only the
-                        // room-to-standard temperature ratio scales the gas here.
-                        n *= Lab3D.environmentT / Lab3D.standardT;
-                        r = 0.06544985f;
-                        m = n / r;
-                        o = (int)m;
-                        if (m > 1)
                         {
                             if (ldg.daoGuan1LinkNO == 1)
-                                labObj.floatDates[0] = labObj.floatDates[0] * (m - o) / m;
+                                n = labObj.floatDates[0];
                             else
-                                labObj.floatDates[1] = labObj.floatDates[1] * (m - o) / m;
-                            if (o > 6)
-                                o = 6;
-                            Math3D.intVar1 += o;
-                            ps.Emit(o);
+                                n = labObj.floatDates[1];
+                            // A water trough has no container temperature or pressure. Only the
+                            // room-to-standard temperature ratio scales the gas here.
+                            n *= Lab3D.environmentT / Lab3D.standardT;
+                            r = 0.06544985f;
+                            m = n / r;
+                            o = (int)m;
+                            if (m > 1)
+                            {
+                                if (ldg.daoGuan1LinkNO == 1)
+                                    labObj.floatDates[0] = labObj.floatDates[0] * (m - o) / m;
+                                else
+                                    labObj.floatDates[1] = labObj.floatDates[1] * (m - o) / m;
+                                if (o > 6)
+                                    o = 6;
+                                Math3D.intVar1 += o;
+                                ps.Emit(o);
+                            }
+                            em.rate = new ParticleSystem.MinMaxCurve(0f);
+                            ps.Play();
+                            QiPaoXiuZhengDGInShuiCao(ps, ldg.labObj1);
                         }
-                        em.rate = new ParticleSystem.MinMaxCurve(0f);
-                        ps.Play();
-                        QiPaoXiuZhengDGInShuiCao(ps, ldg.labObj1);
                     }
                 }
                 else
@@ -1159,27 +1162,30 @@ public class RuanGuan_084 : MonoBehaviour
                 {
                     if (Lab3D.iEditStation != 1)
                         ps.Pause();
-                    if (ldg.daoGuan2LinkNO == 1)
-                        n = labObj.floatDates[0];
                     else
-                        n = labObj.floatDates[1];
-                    n *= Lab3D.environmentT / Lab3D.standardT;
-                    r = 0.06544985f;
-                    m = n / r;
-                    o = (int)m;
-                    if (m > 1)
                     {
                         if (ldg.daoGuan2LinkNO == 1)
-                            labObj.floatDates[0] = labObj.floatDates[0] * (m - o) / m;
+                            n = labObj.floatDates[0];
                         else
-                            labObj.floatDates[1] = labObj.floatDates[1] * (m - o) / m;
-                        if (o > 6)
-                            o = 6;
-                        ps.Emit(o);
+                            n = labObj.floatDates[1];
+                        n *= Lab3D.environmentT / Lab3D.standardT;
+                        r = 0.06544985f;
+                        m = n / r;
+                        o = (int)m;
+                        if (m > 1)
+                        {
+                            if (ldg.daoGuan2LinkNO == 1)
+                                labObj.floatDates[0] = labObj.floatDates[0] * (m - o) / m;
+                            else
+                                labObj.floatDates[1] = labObj.floatDates[1] * (m - o) / m;
+                            if (o > 6)
+                                o = 6;
+                            ps.Emit(o);
+                        }
+                        em.rate = new ParticleSystem.MinMaxCurve(0f);
+                        ps.Play();
+                        QiPaoXiuZhengDGInShuiCao(ps, ldg.labObj2);
                     }
-                    em.rate = new ParticleSystem.MinMaxCurve(0f);
-                    ps.Play();
-                    QiPaoXiuZhengDGInShuiCao(ps, ldg.labObj2);
                 }
             }
             else
