@@ -293,7 +293,7 @@ public partial class JuZhiShiGuan : MonoBehaviour
 			labObj.labRongQi.talmeRelPoint = new Vector2 (-0.0111f * initMeshScaleX, 0.1991f * initMeshScaleY);
 			labObj.labRongQi.yBottomQD = 0.002f * initMeshScaleY;
 
-			labObj.labRongQi.maxHeightQD = 0.25f * initMeshScaleX;
+			labObj.labRongQi.maxHeightQD = 0.25f * initMeshScaleY;
 
 			labObj.labRongQi.SQXb2 = 0.2f;
 
@@ -437,8 +437,8 @@ public partial class JuZhiShiGuan : MonoBehaviour
 				}
 			}
 
-			// At any tilt other than 0 or 180, the first link-to point (JuZhi) is disabled. Its
-			// re-enabling is left to the loop further down.
+			// At any tilt other than 0 or 180, the first link-to point (JuZhi) is disabled. The
+			// loop further down that re-enables every point disables it again.
 			if (labObj.intDates [0] != 0 && labObj.intDates [0] != 180)
 				labObj.linkToPropertys [0].isEnable = false;
 
@@ -660,6 +660,8 @@ public partial class JuZhiShiGuan : MonoBehaviour
 
 				foreach (Lab3D.LinkToProperty ltp in labObj.linkToPropertys)
 					ltp.isEnable = true;
+				if (labObj.intDates [0] != 0 && labObj.intDates [0] != 180)
+					labObj.linkToPropertys [0].isEnable = false;
 			}
 
 			// The link positions are refreshed before and after the transform is moved by its
