@@ -331,38 +331,41 @@ public partial class _RongLiangPing_S : MonoBehaviour {
         labObj.labRongQi.HRStep[36, 1] = 0.01329f * initMeshScale;
         // Builds the mesh from HRStep, so the table must be complete before this call.
         labObj.labRongQi.CreatInitMesh(true, true, true);
+        // Capacity is relative to 1000 ml; any mlType that is not a numeric string keeps the
+        // reference capacity, a factor of 1.
+        float mlScale = float.TryParse(mlType, out float mlValue) ? mlValue / 1000f : 1f;
         // Height-to-volume table. The last row is the largest volume, and fMaxV reads it.
         labObj.labRongQi.HVCount = 6;
         labObj.labRongQi.HVStep = new float[labObj.labRongQi.HVCount, 2];
         labObj.labRongQi.HVStep[0, 0] = 0.002f * initMeshScale;
         labObj.labRongQi.HVStep[0, 1] = 0f;
         labObj.labRongQi.HVStep[1, 0] = 0.056f * initMeshScale;
-        labObj.labRongQi.HVStep[1, 1] = 500f * float.Parse(mlType) / 1000f;
+        labObj.labRongQi.HVStep[1, 1] = 500f * mlScale;
         labObj.labRongQi.HVStep[2, 0] = 0.09f * initMeshScale;
-        labObj.labRongQi.HVStep[2, 1] = 900f * float.Parse(mlType) / 1000f;
+        labObj.labRongQi.HVStep[2, 1] = 900f * mlScale;
         labObj.labRongQi.HVStep[3, 0] = 0.1332f * initMeshScale;
-        labObj.labRongQi.HVStep[3, 1] = 975f * float.Parse(mlType) / 1000f;
+        labObj.labRongQi.HVStep[3, 1] = 975f * mlScale;
         labObj.labRongQi.HVStep[4, 0] = 0.1809f * initMeshScale;
-        labObj.labRongQi.HVStep[4, 1] = 1000f * float.Parse(mlType) / 1000f;
+        labObj.labRongQi.HVStep[4, 1] = 1000f * mlScale;
         labObj.labRongQi.HVStep[5, 0] = 0.321f * initMeshScale;
-        labObj.labRongQi.HVStep[5, 1] = 1100f * float.Parse(mlType) / 1000f;
+        labObj.labRongQi.HVStep[5, 1] = 1100f * mlScale;
         // The first column steps down by 10, from 100 to 60.
         labObj.labRongQi.QDCount = 5;
         labObj.labRongQi.QDStep = new float[labObj.labRongQi.QDCount, 3];
         labObj.labRongQi.QDStep[0, 0] = 100f;
-        labObj.labRongQi.QDStep[0, 1] = 0f * float.Parse(mlType) / 1000f;
+        labObj.labRongQi.QDStep[0, 1] = 0f * mlScale;
         labObj.labRongQi.QDStep[0, 2] = 0f;
         labObj.labRongQi.QDStep[1, 0] = 90f;
-        labObj.labRongQi.QDStep[1, 1] = 250f * float.Parse(mlType) / 1000f;
+        labObj.labRongQi.QDStep[1, 1] = 250f * mlScale;
         labObj.labRongQi.QDStep[1, 2] = 0f;
         labObj.labRongQi.QDStep[2, 0] = 80f;
-        labObj.labRongQi.QDStep[2, 1] = 1050f * float.Parse(mlType) / 1000f;
+        labObj.labRongQi.QDStep[2, 1] = 1050f * mlScale;
         labObj.labRongQi.QDStep[2, 2] = 0f;
         labObj.labRongQi.QDStep[3, 0] = 70f;
-        labObj.labRongQi.QDStep[3, 1] = 1080f * float.Parse(mlType) / 1000f;
+        labObj.labRongQi.QDStep[3, 1] = 1080f * mlScale;
         labObj.labRongQi.QDStep[3, 2] = 0f;
         labObj.labRongQi.QDStep[4, 0] = 60f;
-        labObj.labRongQi.QDStep[4, 1] = 1100f * float.Parse(mlType) / 1000f;
+        labObj.labRongQi.QDStep[4, 1] = 1100f * mlScale;
         labObj.labRongQi.QDStep[4, 2] = 0f;
         labObj.labRongQi.QDSolidCount = 3;
         labObj.labRongQi.QDSolidStep = new float[labObj.labRongQi.QDSolidCount, 2];
