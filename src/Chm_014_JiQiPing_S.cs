@@ -143,8 +143,8 @@ public class Chm_014_JiQiPing_S : MonoBehaviour
                 labObj.type = "<objType4>";
                 halfR = 0.04f;
                 break;
-            // An unknown prefix leaves mlType null and halfR at 0. float.Parse(mlType) in Start
-            // then throws.
+            // An unknown prefix leaves mlType null and halfR at 0. Start then keeps the reference
+            // volume of 60.
             default:
                 Debug.LogError("<unknownTypeError>");
                 break;
@@ -309,12 +309,13 @@ public class Chm_014_JiQiPing_S : MonoBehaviour
         labObj.labRongQi.HVStep[0, 0] = 0.002f * initMeshScale;
         labObj.labRongQi.HVStep[0, 1] = 0;
         labObj.labRongQi.HVStep[1, 0] = 0.06f * initOtherScale;
-        // mlType must parse as a number, and it is used as the nominal volume. The 0.06 height
-        // maps to exactly that volume, and the 0.0775 height maps to 70/60 of it; for 60, that is
-        // 70.
-        labObj.labRongQi.HVStep[1, 1] = 60 * float.Parse(mlType) / 60f;
+        // mlType is used as the nominal volume; one that is not a numeric string keeps the
+        // reference 60. The 0.06 height maps to exactly that volume, and the 0.0775 height maps
+        // to 70/60 of it; for 60, that is 70.
+        float mlVolume = float.TryParse(mlType, out float mlValue) ? mlValue : 60f;
+        labObj.labRongQi.HVStep[1, 1] = 60 * mlVolume / 60f;
         labObj.labRongQi.HVStep[2, 0] = 0.0775f * initOtherScale;
-        labObj.labRongQi.HVStep[2, 1] = 70 * float.Parse(mlType) / 60f;
+        labObj.labRongQi.HVStep[2, 1] = 70 * mlVolume / 60f;
 
         labObj.labRongQi.QDCount = 2;
         labObj.labRongQi.QDStep = new float[labObj.labRongQi.QDCount, 3];
@@ -322,7 +323,7 @@ public class Chm_014_JiQiPing_S : MonoBehaviour
         labObj.labRongQi.QDStep[0, 1] = 0;
         labObj.labRongQi.QDStep[0, 2] = 0;
         labObj.labRongQi.QDStep[1, 0] = 28;
-        labObj.labRongQi.QDStep[1, 1] = 70 * float.Parse(mlType) / 60f;
+        labObj.labRongQi.QDStep[1, 1] = 70 * mlVolume / 60f;
         labObj.labRongQi.QDStep[1, 2] = 0;
 
         labObj.labRongQi.QDSolidCount = 3;
