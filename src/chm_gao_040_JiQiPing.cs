@@ -322,11 +322,12 @@ public class chm_gao_040_JiQiPing : MonoBehaviour
 		labObj.labRongQi.HVStep [0, 0] = 0.002f * initMeshScale;
 		labObj.labRongQi.HVStep [0, 1] = 0;
 		labObj.labRongQi.HVStep [1, 0] = 0.06f * initOtherScale;
-		// The level-to-volume table is scaled by the number parsed from mlType, so mlType must
-		// parse as a number here.
-		labObj.labRongQi.HVStep [1, 1] = (60 * float.Parse(mlType)) / 60.0f;
+		// The level-to-volume table is scaled by the number parsed from mlType; one that is not a
+		// number keeps the reference 60.
+		float mlVolume = float.TryParse (mlType, out float mlValue) ? mlValue : 60.0f;
+		labObj.labRongQi.HVStep [1, 1] = (60 * mlVolume) / 60.0f;
 		labObj.labRongQi.HVStep [2, 0] = 0.0775f * initOtherScale;
-		labObj.labRongQi.HVStep [2, 1] = (70 * float.Parse(mlType)) / 60.0f;
+		labObj.labRongQi.HVStep [2, 1] = (70 * mlVolume) / 60.0f;
 
 		labObj.labRongQi.QDCount = 2;
 		labObj.labRongQi.QDStep = new float[labObj.labRongQi.QDCount, 3];
@@ -334,7 +335,7 @@ public class chm_gao_040_JiQiPing : MonoBehaviour
 		labObj.labRongQi.QDStep [0, 1] = 0;
 		labObj.labRongQi.QDStep [0, 2] = 0;
 		labObj.labRongQi.QDStep [1, 0] = 28;
-		labObj.labRongQi.QDStep [1, 1] = (70 * float.Parse(mlType)) / 60.0f;
+		labObj.labRongQi.QDStep [1, 1] = (70 * mlVolume) / 60.0f;
 		labObj.labRongQi.QDStep [1, 2] = 0;
 
 		labObj.labRongQi.QDSolidCount = 3;
