@@ -131,6 +131,20 @@ public class ApparatusARTests
     }
 
     [Fact]
+    public void RongLiangPingRegistersAndHoldsWhatIsPouredIn()
+    {
+        Bench();
+        var flask = Lay<_RongLiangPing_S>("NAME_PREFIX_1", new Vector3(1.077f, 1.077f, 1.077f), "keLiMesh", new[] { "Body", "GaiZi", "白色发泡塑料", "LiquidMesh", "GasMesh", "SolidMesh", "PowderMesh" },
+            "PSQiPaoTypeA", "PSQiPaoTypeB", "PSChenDianTypeA", "PSChenDianTypeB");
+        FrameLoop.Step();
+        ChemContainer c = Contents(flask);
+        Assert.Equal(1100e-6f, c.fMaxV);   // its brim, at the 1000 ml reference size
+        c.AddYP_By_ml(ChemCommon.yp_shui.symbol, 100f);
+        FrameLoop.RunSeconds(0.5f);
+        Assert.Equal(100f, c.all_yeti_tiji, 2);
+    }
+
+    [Fact]
     public void SeparatingFunnelWithItsStopperOutAndItsTapOpenedFromItsValvePanelInTheVrViewRunsIntoTheBeakerBelow()
     {
         Bench();
