@@ -39,13 +39,11 @@ public class _PanelShowModal_S : MonoBehaviour
 	[MethodImpl(MethodImplOptions.NoInlining)]
     void OnEnable()
 	{
-		// Re-enabling after Start raises the depth again, matching the drop in OnDisable.
+		// Re-enabling after Start opens the panel again as Start did, raising the depth that
+		// OnDisable dropped.
 		if (bStarted)
 		{
-			iShowModalLevel = Lab3D.iShowModalLevel + 1;
-			Lab3D.iShowModalLevel = iShowModalLevel;
-			gmeParent = Lab3D.gmePanelControlDown;
-			Lab3D.gmePanelControlDown = gameObject;
+			Start();
 		}
 	}
 

@@ -101,7 +101,7 @@ public class _PlaneBlackboard_S_C : MonoBehaviour
                 int idxjs = strSYMD.IndexOf("#实验目的结束");
                 string strShowSYMD;
                 if (idxqs != -1)
-                    strShowSYMD = "实验目的：\n" + (idxjs >= idxqs + "#实验目的".Length ? strSYMD.Substring(idxqs + "#实验目的".Length, idxjs - idxqs - "#实验目的".Length) : strSYMD.Substring(idxqs + "#实验目的".Length));
+                    strShowSYMD = "实验目的：\n" + SectionBody(strSYMD, "#实验目的", idxqs, idxjs);
                 else
                     strShowSYMD = "实验目的：\n";
                 noteText.text = strShowSYMD;
@@ -133,7 +133,7 @@ public class _PlaneBlackboard_S_C : MonoBehaviour
                 int idxjs = strSYYL.IndexOf("#实验原理结束");
                 string strShowSYYL;
                 if (idxqs != -1)
-                    strShowSYYL = "实验原理：\n" + (idxjs >= idxqs + "#实验原理".Length ? strSYYL.Substring(idxqs + "#实验原理".Length, idxjs - idxqs - "#实验原理".Length) : strSYYL.Substring(idxqs + "#实验原理".Length));
+                    strShowSYYL = "实验原理：\n" + SectionBody(strSYYL, "#实验原理", idxqs, idxjs);
                 else
                     strShowSYYL = "实验原理：\n";
                 noteText.text = strShowSYYL;
@@ -163,7 +163,7 @@ public class _PlaneBlackboard_S_C : MonoBehaviour
                 int idxjs = strSYQC.IndexOf("#实验器材结束");
                 string strShowSYQC;
                 if (idxqs != -1)
-                    strShowSYQC = "实验器材：\n" + (idxjs >= idxqs + "#实验器材".Length ? strSYQC.Substring(idxqs + "#实验器材".Length, idxjs - idxqs - "#实验器材".Length) : strSYQC.Substring(idxqs + "#实验器材".Length));
+                    strShowSYQC = "实验器材：\n" + SectionBody(strSYQC, "#实验器材", idxqs, idxjs);
                 else
                     strShowSYQC = "实验器材：\n";
                 noteText.text = strShowSYQC;
@@ -192,7 +192,7 @@ public class _PlaneBlackboard_S_C : MonoBehaviour
                 int idxjs = strSYBZ.IndexOf("#实验步骤结束");
                 string strShowSYBZ;
                 if (idxqs != -1)
-                    strShowSYBZ = "实验步骤：\n" + (idxjs >= idxqs + "#实验步骤".Length ? strSYBZ.Substring(idxqs + "#实验步骤".Length, idxjs - idxqs - "#实验步骤".Length) : strSYBZ.Substring(idxqs + "#实验步骤".Length));
+                    strShowSYBZ = "实验步骤：\n" + SectionBody(strSYBZ, "#实验步骤", idxqs, idxjs);
                 else
                     strShowSYBZ = "实验步骤：\n";
                 noteText.text = strShowSYBZ;
@@ -221,7 +221,7 @@ public class _PlaneBlackboard_S_C : MonoBehaviour
                 int idxjs = strSYJL.IndexOf("#实验记录结束");
                 string strShowSYJL;
                 if (idxqs != -1)
-                    strShowSYJL = "实验记录：\n" + (idxjs >= idxqs + "#实验记录".Length ? strSYJL.Substring(idxqs + "#实验记录".Length, idxjs - idxqs - "#实验记录".Length) : strSYJL.Substring(idxqs + "#实验记录".Length));
+                    strShowSYJL = "实验记录：\n" + SectionBody(strSYJL, "#实验记录", idxqs, idxjs);
                 else
                     strShowSYJL = "实验记录：\n";
                 noteText.text = strShowSYJL;
@@ -367,6 +367,16 @@ public class _PlaneBlackboard_S_C : MonoBehaviour
             }
             fuHaos_SYMD.Clear();
         }
+    }
+
+    /// <summary>
+    /// The section text from the end of its start marker to its end marker, or to the end of the
+    /// text when the end marker is missing.
+    /// </summary>
+    static string SectionBody(string text, string startMarker, int idxqs, int idxjs)
+    {
+        int start = idxqs + startMarker.Length;
+        return idxjs >= start ? text.Substring(start, idxjs - start) : text.Substring(start);
     }
 
     /// <summary>
