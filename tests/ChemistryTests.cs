@@ -168,19 +168,29 @@ public class ChemistryTests
         Assert.Equal(0f, Mol(a, Zn));
     }
 
-    // A litmus paper laid out as its prefab: the two spot surfaces and the paper's collider.
-    static ChemContainer Litmus()
+    // A test paper laid out as its prefab: the paper's collider and its two spot surfaces, which
+    // wire hands to the paper's script (paper, top, bottom) before it wakes.
+    static ChemContainer Paper(string name, System.Action<GameObject, GameObject, GameObject> wire)
     {
-        var paper = new GameObject("ShiRuiTestPaper_gao_042");
+        var paper = new GameObject(name);
         paper.SetActive(false);
         paper.AddComponent<BoxCollider>();
-        var s = paper.AddComponent<ShiRuiTestPaper_gao_042>();
-        s.gmeTestPaper = paper;
-        s.gmeSurfaceTop = new GameObject("SurfaceTop"); s.gmeSurfaceBottom = new GameObject("SurfaceBottom");
-        foreach (GameObject g in new[] { s.gmeSurfaceTop, s.gmeSurfaceBottom }) { g.transform.SetParent(paper.transform); g.AddComponent<MeshRenderer>(); }
+        GameObject top = new GameObject("SurfaceTop"), bottom = new GameObject("SurfaceBottom");
+        foreach (GameObject g in new[] { top, bottom }) { g.transform.SetParent(paper.transform); g.AddComponent<MeshRenderer>(); }
+        wire(paper, top, bottom);
         paper.SetActive(true);
         FrameLoop.Step();
         return ((LabObjectChem)Lab3D.FindLabObjectByGameObject(paper)).chemContainer;
+    }
+
+    // A litmus paper laid out as its prefab.
+    static ChemContainer Litmus()
+    {
+        return Paper("ShiRuiTestPaper_gao_042", (paper, top, bottom) =>
+        {
+            var s = paper.AddComponent<ShiRuiTestPaper_gao_042>();
+            s.gmeTestPaper = paper; s.gmeSurfaceTop = top; s.gmeSurfaceBottom = bottom;
+        });
     }
 
     [Fact]
@@ -208,17 +218,12 @@ public class ChemistryTests
         tube.AddYP_By_ml(ChemCommon.yp_shui.symbol, 50f);
         tube.AddYP("H+", 0.0001f);   // as chm_gao_010 fills its third tube
         tube.AddYP(Na, 0.002f);
-        // The pH paper laid out as its prefab: the paper with its collider and its two spot surfaces.
-        var paper = new GameObject("uPHTestPaper_S");
-        paper.SetActive(false);
-        paper.AddComponent<BoxCollider>();
-        var s = paper.AddComponent<_PHTestPaper_S>();
-        s.gmeTestPaper = paper;
-        s.gmeSurfaceTop = new GameObject("SurfaceTop"); s.gmeSurfaceBottom = new GameObject("SurfaceBottom");
-        foreach (GameObject g in new[] { s.gmeSurfaceTop, s.gmeSurfaceBottom }) { g.transform.SetParent(paper.transform); g.AddComponent<MeshRenderer>(); }
-        paper.SetActive(true);
-        FrameLoop.Step();
-        ChemContainer c = ((LabObjectChem)Lab3D.FindLabObjectByGameObject(paper)).chemContainer;
+        // The pH paper laid out as its prefab.
+        ChemContainer c = Paper("uPHTestPaper_S", (paper, top, bottom) =>
+        {
+            var s = paper.AddComponent<_PHTestPaper_S>();
+            s.gmeTestPaper = paper; s.gmeSurfaceTop = top; s.gmeSurfaceBottom = bottom;
+        });
         LabRongQi.SendYaoPin(YanWuManage.inst.YP_CHEMICAL, tube, c, 0.5f);
         FrameLoop.RunSeconds(0.5f);
         Assert.Equal(-1, c.GetYPIndex("H+"));

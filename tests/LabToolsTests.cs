@@ -139,22 +139,23 @@ public class LabToolsTests
         var notes = new ChemDiscoveryNotes(); notes.Init(); notes.strTitle = "Zinc and acid";
         string path = Path.Combine(Path.GetTempPath(), "labtools.chemgn");
         string lacking = Path.Combine(Path.GetTempPath(), "labtools_lacking.chemgn");
-        Action<string> write = file => {
-        using (var w = new BinaryWriter(File.Create(file)))
+        Action<string> write = file =>
         {
-            w.Write("FILE_HEADER"); w.Write(1);
-            notes.Save(w);
-            foreach (string s in new[] { "scene1", "title1", "Notes_X", "Chem" }) w.Write(s);
-            foreach (float f in new[] { 101325f, 273.15f, 22.4f, 8.31f, 293.15f }) w.Write(f);
-            w.Write("Air"); w.Write(Lab3D.strNumberRule); w.Write(0); w.Write(1);
-            Lab3D.labScene = new LabScene { name = "bench", instruction = "", sType = "", cameraType1 = "", cameraType2 = "", desktopName = "" };
-            Lab3D.labScene.Save(w);
-            w.Write(8.314f); w.Write("N2");
-            w.Write(8);
-            w.Write(2);
-            w.Write(beaker.ToString()); beaker.Save(w);
-            w.Write(note.ToString()); note.Save(w);
-        }
+            using (var w = new BinaryWriter(File.Create(file)))
+            {
+                w.Write("FILE_HEADER"); w.Write(1);
+                notes.Save(w);
+                foreach (string s in new[] { "scene1", "title1", "Notes_X", "Chem" }) w.Write(s);
+                foreach (float f in new[] { 101325f, 273.15f, 22.4f, 8.31f, 293.15f }) w.Write(f);
+                w.Write("Air"); w.Write(Lab3D.strNumberRule); w.Write(0); w.Write(1);
+                Lab3D.labScene = new LabScene { name = "bench", instruction = "", sType = "", cameraType1 = "", cameraType2 = "", desktopName = "" };
+                Lab3D.labScene.Save(w);
+                w.Write(8.314f); w.Write("N2");
+                w.Write(8);
+                w.Write(2);
+                w.Write(beaker.ToString()); beaker.Save(w);
+                w.Write(note.ToString()); note.Save(w);
+            }
         };
         write(path);
         // The same lab with an apparatus whose prefab this build does not have.
@@ -292,17 +293,20 @@ public class LabToolsTests
         int rows = yp.childCount;
         add.GetComponent<_PanelAddChemical_S>().AddRongYeZLFS();                // 10 g of salt in 10 g of water
         Assert.Equal(new[] { ChemCommon.yp_shui.symbol, nacl }, new[] { yp.GetChild(rows).name, yp.GetChild(rows + 1).name });
-        Assert.Equal(dlg.chemContainer.yp.Count, yp.childCount);
-        foreach (Transform row in yp)
-            Assert.Equal(dlg.chemContainer.yp_mol[dlg.chemContainer.GetYPIndex(row.name)], float.Parse(row.Find("CHILD_YP_mol").GetComponent<InputField>().text), 5);
+        // Each row of the list shows the amount of its substance in the container.
+        Action rowsShowTheirAmounts = () =>
+        {
+            Assert.Equal(dlg.chemContainer.yp.Count, yp.childCount);
+            foreach (Transform row in yp)
+                Assert.Equal(dlg.chemContainer.yp_mol[dlg.chemContainer.GetYPIndex(row.name)], float.Parse(row.Find("CHILD_YP_mol").GetComponent<InputField>().text), 5);
+        };
+        rowsShowTheirAmounts();
         // Deleting the zinc's row, not the last one: the rows after it keep their own amounts.
         FrameLoop.Step();
         yp.Find(zn).GetComponent<_PanelTableLineInRongQiSetting_S>().OnPointDown();
         dlg.DeleteYP();
         Assert.Equal(-1, dlg.chemContainer.GetYPIndex(zn));
-        Assert.Equal(dlg.chemContainer.yp.Count, yp.childCount);
-        foreach (Transform row in yp)
-            Assert.Equal(dlg.chemContainer.yp_mol[dlg.chemContainer.GetYPIndex(row.name)], float.Parse(row.Find("CHILD_YP_mol").GetComponent<InputField>().text), 5);
+        rowsShowTheirAmounts();
         Lab3D.LabModel = "";
 
         dlg.ShowNameInputField.text = " Beaker ";
