@@ -171,8 +171,8 @@ public class chm_chu_025_S : MonoBehaviour
             PsRuan.transform.position = new Vector3(gmeShiGuanRuanShui.transform.position.x,
                 LabShiGuanRuan.labRongQi.liquidHeight + gmeShiGuanRuanShui.transform.position.y - .00075141f,
                 gmeShiGuanRuanShui.transform.position.z);
-            // This slows the hard-water emitter, not the soft one.
-            PsY.playbackSpeed = 0.1f;
+            // This slows the soft-water emitter.
+            PsR.playbackSpeed = 0.1f;
         }
 
         if (LabShiGuanYing.labRongQi.isZhenDang)
