@@ -310,7 +310,7 @@ public class chm_chu_026_S : MonoBehaviour
         else if (!_RuanCount)
         {
             PsRuan.transform.position = Rposition.transform.position;
-            PsY.playbackSpeed = 0.1f;
+            PsR.playbackSpeed = 0.1f;
         }
         if (LabShiGuanYing.labRongQi.isZhenDang)
         {
