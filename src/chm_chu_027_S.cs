@@ -118,8 +118,8 @@ public class chm_chu_027_S : MonoBehaviour
                 _state = true;
             }
         }
-        // _state is set even outside the flame, so after the first call the flame effect can no
-        // longer start.
-        _state = true;
+        // _state is set only once the tube has been in the flame, so the flame effect runs on the
+        // first entry into the flame.
+        if (gmeShiGuan.GetComponent<_ShiGuanJC>().InFire) _state = true;
     }
 }
