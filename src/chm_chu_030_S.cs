@@ -35,7 +35,7 @@ public class chm_chu_030_S : MonoBehaviour
     private float fAllYPZL1, fAllYPZL2;
     private float wenDuChiXuTimeCount;
     private float fP4ActTime;
-    private bool isFirstFire;
+    private bool isFirstFire = true;
     public GameObject gmePSSmoke;
     private ParticleSystem psSmoke;
     private GameObject gmeCuSO4Body;
