@@ -108,7 +108,7 @@ public partial class chm_chu_031_S : MonoBehaviour
                     Lab3D.RemoveLinkTos(labShaoBei100, false);
                     gmeShaoBei100.transform.position = overPos;
                     labShaoBei100.isKinematic = true;
-                    LabRongQi.SendYaoPin("makexiong", labShiGuan.chemContainer, labShaoBei100.chemContainer, 0.1f);
+                    LabRongQi.SendYaoPin(LabRongQi.YaoPinChengFenClassName, labShiGuan.chemContainer, labShaoBei100.chemContainer, 0.1f);
 
                     gmeLiuShui.SetActive(true);
                     // For example, liquidHeight 0 gives a y scale of 1.31 and liquidHeight
