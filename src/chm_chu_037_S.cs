@@ -69,7 +69,8 @@ public class chm_chu_037_S : MonoBehaviour {
 		// Only after the beaker's water falls below 50 does shaking matter; the bottle must also
 		// already hold water.
 		if (LabBottle.chemContainer.GetYPIndex ("H2O") != -1
-		    && LabShaoBei.chemContainer.yp_tiji [LabShaoBei.chemContainer.GetYPIndex ("H2O")] < 50f) {
+		    && (LabShaoBei.chemContainer.GetYPIndex ("H2O") == -1
+		    || LabShaoBei.chemContainer.yp_tiji [LabShaoBei.chemContainer.GetYPIndex ("H2O")] < 50f)) {
 			for (int i = 0; i < LabBottle.linkedBys.Count; i++) {
 				if (LabBottle.linkedBys [i].linkType != "moveTogether")
 					continue;
@@ -102,7 +103,8 @@ public class chm_chu_037_S : MonoBehaviour {
 		// While the beaker still holds more than 50 of water, the hint stays blank as long as its
 		// liquid volume changed since the last frame, and shows the result text once it holds
 		// steady.
-		if (LabShaoBei.chemContainer.yp_tiji [LabShaoBei.chemContainer.GetYPIndex ("H2O")] > 50f) {
+		if (LabShaoBei.chemContainer.GetYPIndex ("H2O") != -1
+		    && LabShaoBei.chemContainer.yp_tiji [LabShaoBei.chemContainer.GetYPIndex ("H2O")] > 50f) {
 			fLiquidVNew = LabShaoBei.chemContainer.all_yeti_tiji;
 			if (fLiquidVNew != fLiquidVOld) {
 				fLiquidVOld = fLiquidVNew;
