@@ -247,9 +247,12 @@ public partial class chm_chu_039_LaZhu_S : MonoBehaviour
 			int o2Index = ccon.GetYPIndex("O2");
 			if (o2Index != -1)
 			{
-				// fO2mol is a field and is only overwritten when the vessel lists O2, so a vessel
-				// without O2 reuses the last value read.
+				// fO2mol is a field; a vessel without O2 sets it to zero.
 				fO2mol = ccon.yp_mol[o2Index];
+			}
+			else
+			{
+				fO2mol = 0f;
 			}
 
 			// 如果消耗完了
