@@ -225,6 +225,8 @@ public class chm_chu_039_MuTiao : MonoBehaviour
                     labObj.parentName = _lo.name;
                     break;
                 }
+                labObj.parentName = "";
+                _lo = null;
             }
             else
             {
