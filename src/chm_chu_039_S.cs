@@ -252,7 +252,8 @@ public class chm_chu_039_S : MonoBehaviour
                 // The container is tinted only when its CO2GAS is more than 1e-8 mol above the
                 // baseline from CO2_mol. Gas that fills the free space on its own does not count
                 // as delivered.
-                if (labRongQi.chemContainer.yp_mol[labRongQi.chemContainer.GetYPIndex("CO2GAS")] - CO2_mol(labRongQi.chemContainer) > 1e-8f)
+                int iCO2 = labRongQi.chemContainer.GetYPIndex("CO2GAS");
+                if (iCO2 != -1 && labRongQi.chemContainer.yp_mol[iCO2] - CO2_mol(labRongQi.chemContainer) > 1e-8f)
                 {
                     iTween.ColorTo(Lab3D.GetChildGameObjectByName(labRongQi.gmeObj, "HBGameObject"), color, duration);
                 }
@@ -387,6 +388,10 @@ public class chm_chu_039_S : MonoBehaviour
                 {
                     gmeGai.transform.localPosition = new Vector3(fGaiX + 0.03f * Time.deltaTime, gmeGai.transform.localPosition.y, gmeGai.transform.localPosition.z);
                 }
+                else if (State == 3)
+                {
+                    isXuanZhuan = true;
+                }
                 if (isXuanZhuan)
                 {
                     int iJiQiPing = labJiQiPing.chemContainer.GetYPIndex("CO2GAS");
@@ -403,6 +408,7 @@ public class chm_chu_039_S : MonoBehaviour
                         labJiQiPing.chemContainer.yp_mol[iJiQiPing] = 3.7587e-6f;
                     }
                     labShaoBei.chemContainer.AddYP("CO2GAS", 2e-5f);
+                    iShaoBei = labShaoBei.chemContainer.GetYPIndex("CO2GAS");
                     // CO2's share of the beaker's gas volume is scaled by the beaker's top HVStep
                     // height. When this reaches 0.02, the candle particles switch and State
                     // becomes 4. For example, a 0.1 share of a 0.2 height gives exactly 0.02.
