@@ -134,7 +134,7 @@ public class chm_chu_039_ShiGuanJia : MonoBehaviour
 		foreach (var item in Lab3D.labObjs)
 		{
 			// Keeps the last matching burner; jiuJingDeng stays null if none exists, and the
-			// heating branch then fails when it reads its position.
+			// heating branch then skips sliding toward it.
 			if(item.gmeObj.name.StartsWith("chu039JiuJingDeng"))
 			{
 				jiuJingDeng = item.gmeObj;
@@ -165,10 +165,11 @@ public class chm_chu_039_ShiGuanJia : MonoBehaviour
 
 			s = Lab3D.FindLabObjectByGuid(labObj.linkedBys[0].linkByGuid) as LabObjectChem;             //获取链接的那个对象的信息
 
-			// A reading of exactly 20 skips the old/new shift, so oldWenDu is not updated on that
+			// A reading of exactly 20 also shifts the old value, so oldWenDu is updated on that
 			// frame.
 			if (newWenDu == 20)
 			{
+				oldWenDu = newWenDu;
 				newWenDu = s.chemContainer.wendu;
 			}
 			else
@@ -196,7 +197,7 @@ public class chm_chu_039_ShiGuanJia : MonoBehaviour
 
 			if (isFired == true)
 			{
-				if (gameObject.transform.position.x < jiuJingDeng.transform.position.x)
+				if (jiuJingDeng != null && gameObject.transform.position.x < jiuJingDeng.transform.position.x)
 				{
 					// Steps 0.05 along X per frame until past the burner, and forces Z to 0.
 					gameObject.transform.position = new Vector3(transform.position.x+0.05f, transform.position.y, 0);
