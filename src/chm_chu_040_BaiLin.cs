@@ -164,7 +164,7 @@ public class chm_chu_040_BaiLin : MonoBehaviour {
 			labObj.gmeObj.GetComponent<Rigidbody>().WakeUp();
 			labObj.gmeObj.GetComponent<Rigidbody>().velocity = new Vector3( 0, labObj.gmeObj.GetComponent<Rigidbody>().velocity.y, 0 );
 		}
-		else
+		else if ( labObj.gmeObj.GetComponent<Rigidbody>() != null )
 		{
 			labObj.gmeObj.GetComponent<Rigidbody>().useGravity = false;
 			labObj.gmeObj.GetComponent<Rigidbody>().Sleep();
