@@ -39,6 +39,7 @@ public partial class chm_chu_040_NeiDan : MonoBehaviour
 
     void Awake()
     {
+        string originalName = gameObject.name;
         gmeBody = Lab3D.GetChildGameObjectStartsWith(gameObject, "BottleBody");
 
         gmePSQiPaoTypeA = Lab3D.GetChildGameObjectStartsWith(gameObject, "PSEffect1");
@@ -115,8 +116,8 @@ public partial class chm_chu_040_NeiDan : MonoBehaviour
         labObj.parentName = "";
         labObj.chemContainer.labObj = labObj;
 
-        // The prefab, type and halfR are chosen from the captured mlType, not from the name, which
-        // has changed by now.
+        // The prefab, type and halfR are chosen from the captured mlType and original name, not
+        // from the current name, which has changed by now.
         string backupType = mlType;
         if (backupType == "10")
         {
@@ -124,13 +125,13 @@ public partial class chm_chu_040_NeiDan : MonoBehaviour
             labObj.type = "AlcoholLamp";
             halfR = 0.03f;
         }
-        else if (backupType == "NaOH")
+        else if (backupType == "NaOH" && originalName.StartsWith("Beaker"))
         {
             labObj.prefabName = "Prefabs/LabObject3D/常用/CCL/Beaker";
             labObj.type = "Beaker";
             halfR = 0.03f;
         }
-        else if (backupType == "NaOH")
+        else if (backupType == "NaOH" && originalName.StartsWith("ErlenmeyerFlask"))
         {
             labObj.prefabName = "Prefabs/LabObject3D/常用/CCL/ErlenmeyerFlask";
             labObj.type = "ErlenmeyerFlask";
@@ -142,7 +143,7 @@ public partial class chm_chu_040_NeiDan : MonoBehaviour
             labObj.type = "ChristmasTree";
             halfR = 0.03f;
         }
-        else if (backupType == "NaOH")
+        else if (backupType == "NaOH" && originalName.StartsWith("CylindricalFlask"))
         {
             labObj.prefabName = "Prefabs/LabObject3D/常用/CCL/CylindricalFlask";
             labObj.type = "CylindricalFlask";
@@ -522,8 +523,11 @@ public partial class chm_chu_040_NeiDan : MonoBehaviour
                 backupeulerAngles = gameObject.transform.eulerAngles;
 
                 // Lifts the shaker pivot above the vessel by the first two characters of mlType
-                // times 0.0075; for the "10" type that is 10 × 0.0075 = 0.075 units up.
-                Vector3 pos = gameObject.transform.position + new Vector3(0, float.Parse(mlType.Substring(0, 2)) * 0.0075f, 0);
+                // times 0.0075; for the "10" type that is 10 × 0.0075 = 0.075 units up. A type whose
+                // first two characters are not digits uses its capacity fml instead.
+                float liftMl;
+                if (!float.TryParse(mlType.Substring(0, 2), out liftMl)) liftMl = fml;
+                Vector3 pos = gameObject.transform.position + new Vector3(0, liftMl * 0.0075f, 0);
 
                 gmeShake = GameObject.Instantiate(Resources.Load("Prefabs/LabObject3D/常用/chm_chu_050_YiChu"), pos, Quaternion.identity) as GameObject;
                 // The vessel hangs under a temporary parent. Rotating that parent swings it about
