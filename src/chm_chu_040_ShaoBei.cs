@@ -833,6 +833,16 @@ public class chm_chu_040_ShaoBei : MonoBehaviour
                                 }
                             }
                         }
+                        else
+                        {
+                            labObj.chemContainer.fanYingSpeed = 0;
+                            if (Lab3D.GetChildGameObjectByName(gameObject, vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(97720)).GetComponent<ParticleSystem>()
+                                .isPlaying)
+                            {
+                                Lab3D.GetChildGameObjectByName(gameObject, vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(97720)).GetComponent<ParticleSystem>()
+                                    .Stop();
+                            }
+                        }
                     }
                     else if (Lab3D.GetChildGameObjectByName(gameObject, vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(97720)).GetComponent<ParticleSystem>()
                         .isPlaying)
