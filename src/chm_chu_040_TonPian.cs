@@ -461,6 +461,7 @@ public class chm_chu_040_TonPian : MonoBehaviour
                     else
                     {
                         labObj.chemContainer.iHeatingType = 0;
+                        labObj.chemContainer.wendu = 40;
                         gmePointLight.GetComponent<Light>().enabled = false;
                         psFire_P.Stop();
                         psSmoke_P2O5.Stop();
