@@ -89,8 +89,12 @@ public class chm_chu_040_canbefired : MonoBehaviour
         // above equals room temperature.
         labObjChem.chemContainer.wenduK = labObjChem.chemContainer.wendu + Lab3D.standardT;
 
-        // Trigger callbacks run before Update, so OnTriggerStay sets this again each frame while
-        // the contact lasts; once the contact ends, cooling starts on the next frame.
+        // OnTriggerStay sets isHeart again after each physics step while the contact lasts; once
+        // the contact ends, cooling starts on the next frame.
+    }
+    void FixedUpdate()
+    {
+        // Cleared before the physics step, so the trigger callbacks of that step set it again.
         isHeart = false;
     }
     private void OnTriggerStay(Collider other)
@@ -114,7 +118,7 @@ public class chm_chu_040_canbefired : MonoBehaviour
         else if (name.StartsWith("chm_chu_044_tanci"))
         {
             // The hot plate reaches the lamp level only for heating type 3.
-            if (labObjChem.chemContainer.iHeatingType == 3) fHeart = 500;
+            if (labObjChem != null && labObjChem.chemContainer.iHeatingType == 3) fHeart = 500;
             else fHeart = 80;
             isHeart = true;
         }
