@@ -180,9 +180,9 @@ public class chm_chu_044_S : MonoBehaviour
             {
                 if (labShiGuan.chemContainer.wendu > 20f)
                 {
-                    // The step grows as the tube cools, e.g. at 80 degrees and deltaTime 0.02 it
-                    // drops 0.4, at 30 it drops 1.4; the clamp below holds the floor at 20.
-                    labShiGuan.chemContainer.wendu -= (100f - labShiGuan.chemContainer.wendu) * Time.deltaTime;
+                    // Closes a deltaTime share of the gap to 20 each frame, e.g. at 80 degrees and
+                    // deltaTime 0.02 it drops 1.2, at 30 it drops 0.2; the clamp below holds the floor at 20.
+                    labShiGuan.chemContainer.wendu -= (labShiGuan.chemContainer.wendu - 20f) * Time.deltaTime;
                 }
                 else
                 {
