@@ -30,8 +30,8 @@ public class chm_chu_048_HuaHeng : MonoBehaviour
             }
             // The line is only updated while both dots lie within 0.1 on x of the parent's x, with
             // that band multiplied by the parent's x scale.
-            if (Dot1.transform.position.x <= (gmePatent.transform.position.x + 0.1f)*transform.parent.localScale.x && Dot1.transform.position.x >= (gmePatent.transform.position.x - 0.1f)*transform.parent.localScale.x
-                && Dot2.transform.position.x <= (gmePatent.transform.position.x + 0.1f)*transform.parent.localScale.x && Dot2.transform.position.x >= (gmePatent.transform.position.x - 0.1f)*transform.parent.localScale.x)
+            if (Dot1.transform.position.x <= gmePatent.transform.position.x + 0.1f*transform.parent.localScale.x && Dot1.transform.position.x >= gmePatent.transform.position.x - 0.1f*transform.parent.localScale.x
+                && Dot2.transform.position.x <= gmePatent.transform.position.x + 0.1f*transform.parent.localScale.x && Dot2.transform.position.x >= gmePatent.transform.position.x - 0.1f*transform.parent.localScale.x)
             {
 
                 // Height is kept, only x and z move to the midpoint of the two dots.
