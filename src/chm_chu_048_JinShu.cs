@@ -134,6 +134,10 @@ public partial class chm_chu_048_JinShu : MonoBehaviour {
 					}
 				}
 			}
+			else
+			{
+				_CanBeHuaheng = false;
+			}
 
 			// Scratching needs both a valid target and a tilt within 1 degree of the 148 z-angle
 			// set while held; hit is only assigned when the raycast succeeded, so this relies on
