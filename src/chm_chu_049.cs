@@ -35,7 +35,7 @@ public class chm_chu_049 : MonoBehaviour
             {
 
                 LabShiGuanMg = obj as LabObjectChem;
-                LabShiGuanMg.chemContainer.AddYP("h2so4", 0.2f);
+                LabShiGuanMg.chemContainer.AddYP("Mg", 0.2f);
                 // Speeds run Mg 1, Zn 0.6, Fe 0.1, and Cu keeps its default. Their order matches
                 // the ranking in the conclusion text.
                 LabShiGuanMg.chemContainer.fanYingSpeed = 1f;
