@@ -17,9 +17,9 @@ public class chm_chu_050_Al : MonoBehaviour
 
     private void Update()
     {
-        // Returning here also keeps the y difference nonzero below, so Angle never divides by a
+        // Returning here also keeps the x-y difference nonzero below, so Angle never divides by a
         // zero length.
-        if (Dot1.transform.position.y == Dot2.transform.position.y)
+        if (Dot1.transform.position.x == Dot2.transform.position.x && Dot1.transform.position.y == Dot2.transform.position.y)
         {
             return;
         }
