@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Runtime.CompilerServices;
+using System.Collections.Generic;
 
 public class chm_chu_056_S : MonoBehaviour
 {
@@ -17,10 +18,12 @@ public class chm_chu_056_S : MonoBehaviour
     public LabObjectChem LabGuanKouPingC;
 
     /// <summary>
-    /// Last seen mole amounts of NaOH and NH4NO3, used to spot dissolving between frames; all three
-    /// beakers share them.
+    /// Last seen mole amounts of NaOH and NH4NO3, used to spot dissolving between frames; they are
+    /// loaded from and saved to per-beaker records for the beaker being processed.
     /// </summary>
     private float OldNaOH,OldNH4NO3;
+    private readonly Dictionary<LabObjectChem, float> oldNaOHByBeaker = new Dictionary<LabObjectChem, float>();
+    private readonly Dictionary<LabObjectChem, float> oldNH4NO3ByBeaker = new Dictionary<LabObjectChem, float>();
     // Start is called before the first frame update
     [MethodImpl(MethodImplOptions.NoInlining)]
     void Start()
@@ -108,6 +111,7 @@ public class chm_chu_056_S : MonoBehaviour
         {
             NH4NO3 = labobj.chemContainer.yp_mol[labobj.chemContainer.GetYPIndex("NH4NO3")];
             float danValue = 0;
+            OldNH4NO3 = oldNH4NO3ByBeaker.TryGetValue(labobj, out float oldDan) ? oldDan : 0;
             // The first reading only sets the baseline, so there is no temperature change on that
             // frame.
             if (OldNH4NO3 != 0)
@@ -115,6 +119,7 @@ public class chm_chu_056_S : MonoBehaviour
                 danValue = NH4NO3 - OldNH4NO3;
             }
             OldNH4NO3 = NH4NO3;
+            oldNH4NO3ByBeaker[labobj] = NH4NO3;
             if (danValue != 0)
             {
                 // Dissolving NH4NO3 cools: by 20 degrees a second while stirring, 6 above 15
@@ -137,11 +142,13 @@ public class chm_chu_056_S : MonoBehaviour
         {
             NaOH = labobj.chemContainer.yp_mol[labobj.chemContainer.GetYPIndex("NaOH")];
             float pingValue = 0;
+            OldNaOH = oldNaOHByBeaker.TryGetValue(labobj, out float oldPing) ? oldPing : 0;
             if (OldNaOH != 0)
             {
                 pingValue = NaOH - OldNaOH;
             }
             OldNaOH = NaOH;
+            oldNaOHByBeaker[labobj] = NaOH;
             if (pingValue != 0)
             {
                 // Dissolving NaOH warms: by 12 degrees a second while stirring, 4 below 25 degrees
