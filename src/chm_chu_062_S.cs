@@ -136,7 +136,7 @@ public partial class chm_chu_062_S : MonoBehaviour
                     float b = LabLiangTong.chemContainer.yp_tiji[a] - 47;
                     LabRongQi.SendYaoPin($"NaCl", LabLiangTong.chemContainer, LabShaoBeiH2O.chemContainer, b);
                 }
-                else if (LabLiangTong.chemContainer.yp_tiji[a] == 47)
+                else if (Mathf.Abs(LabLiangTong.chemContainer.yp_tiji[a] - 47) <= 0.001f)
                 {
                     state = 2;
                 }
@@ -182,7 +182,7 @@ public partial class chm_chu_062_S : MonoBehaviour
                     float f = LabLiangTong.chemContainer.yp_tiji[d] - 25;
                     LabRongQi.SendYaoPin($"NaCl", LabLiangTong.chemContainer, LabShaoBeiH2O.chemContainer, f);
                 }
-                else if (LabLiangTong.chemContainer.yp_tiji[d] == 25)
+                else if (Mathf.Abs(LabLiangTong.chemContainer.yp_tiji[d] - 25) <= 0.001f)
                 {
                     state = 4;
                 }
