@@ -415,6 +415,7 @@ public class chm_chu_062_YaoChi_3g : MonoBehaviour
         iTween.MoveTo(gmeObjMain, new Vector3(transform.position.x, gmeRongQi.transform.Find(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(19042)).position.y + 0.07f, 0f), 1f);
         LabObjectChem oo = Lab3D.FindLabObjectByGameObject(gmeRongQi.gameObject) as LabObjectChem;
         bool isGot = false;
+        float fGot = 3f;
         int j = 0;
         while (j < oo.chemContainer.yp.Count)
         {
@@ -422,12 +423,14 @@ public class chm_chu_062_YaoChi_3g : MonoBehaviour
             {
                 YPname = oo.chemContainer.yp[j].symbol;
                 // Only the first solid found is considered, and it must weigh at least 1 g; the
-                // spoon takes a fixed 3 g, and the bottle loses 3 ÷ fenziliang mol.
+                // spoon takes up to 3 g (no more than the bottle holds), and the bottle loses
+                // that mass ÷ fenziliang mol.
                 if (oo.chemContainer.yp_zhiliang[j] >= 1)
                 {
                     isGot = true;
-                    labObj.chemContainer.AddYP_By_g(YPname, 3f);
-                    oo.chemContainer.yp_mol[j] -= 3f / oo.chemContainer.yp[j].fenziliang;
+                    fGot = Mathf.Min(3f, oo.chemContainer.yp_zhiliang[j]);
+                    labObj.chemContainer.AddYP_By_g(YPname, fGot);
+                    oo.chemContainer.yp_mol[j] -= fGot / oo.chemContainer.yp[j].fenziliang;
                     LabRongQi.UpdateChemContainer(oo.chemContainer, 0);
                 }
                 break;
@@ -437,12 +440,12 @@ public class chm_chu_062_YaoChi_3g : MonoBehaviour
         yield return new WaitForSeconds(0.5f);
         iTween.RotateTo(gmeObjMain, new Vector3(0f, 0f, 13f), 0.5f);
         yield return new WaitForSeconds(0.5f);
-        // The spoon is cleared and given exactly 3 g again, so it never holds more than a single
-        // scoop of a single solid.
+        // The spoon is cleared and given the scooped amount again, so it never holds more than a
+        // single scoop of a single solid.
         if (isGot)
         {
             labObj.chemContainer.ClearYP();
-            labObj.chemContainer.AddYP_By_g(YPname, 3f);
+            labObj.chemContainer.AddYP_By_g(YPname, fGot);
         }
     }
 
