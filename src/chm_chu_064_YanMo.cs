@@ -99,7 +99,10 @@ public class chm_chu_064_YanMo : MonoBehaviour
 			}
 			for (int i = 0; i < ani_2.Length; i++)
 			{
-				ani_2[i].speed = 0;
+				if (ani_2[i] != null)
+				{
+					ani_2[i].speed = 0;
+				}
 			}
 		}
 
