@@ -256,9 +256,8 @@ public class chm_chu_070_S : MonoBehaviour
             GmeXuanZhuan_2.SetActive(false);
             GmeKuoSan_2.SetActive(false);
             labShaoBei.chemContainer.AddYP_By_g("CO2", 3);
-            // This sets addTime, not addTime_2, so the settling countdown below draws on the same
-            // counter as the first beaker.
-            addTime = 54;
+            // This rearms addTime_2, the counter the second beaker's stirring and settling draw on.
+            addTime_2 = 54;
         }
         // This keeps _CurrentTime pinned to now while neither beaker shows both effects, so the
         // 2-second wait above counts from the moment both effects are active, not from scene
@@ -281,9 +280,9 @@ public class chm_chu_070_S : MonoBehaviour
         if (GmePsChengDian_2.activeSelf && GmeTime.activeSelf == false)
         {
             int CaOH2INdex = labShaoBei.chemContainer.GetYPIndex("CaOH2");
-            if (CaOH2INdex >= 0 && addTime >= 0)
+            if (CaOH2INdex >= 0 && addTime_2 >= 0)
             {
-                addTime--;
+                addTime_2--;
                 labShaoBei.chemContainer.chendian_mol_reduce[CaOH2INdex] = 0.00004f;
             }
         }
