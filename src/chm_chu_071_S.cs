@@ -114,13 +114,14 @@ public class chm_chu_071_S : MonoBehaviour
     public void IsDaoDian()
     {
         float dis = 0f;
+        float dis_1 = 0f;
 
-        LabObjectChem rongQi_1 = LabRongQi.WorldPositionInWitchRongQiByHRStep(null, endPos_1.transform.position, out dis);
+        LabObjectChem rongQi_1 = LabRongQi.WorldPositionInWitchRongQiByHRStep(null, endPos_1.transform.position, out dis_1);
         LabObjectChem rongQi_2 = LabRongQi.WorldPositionInWitchRongQiByHRStep(null, endPos_2.transform.position, out dis);
 
-        // Both probe ends must sit in the same container, and dis must be negative; dis holds the
-        // value from the second lookup, which overwrites the first.
-        if (rongQi_1 == null || rongQi_1 != rongQi_2 || !(dis < 0f))
+        // Both probe ends must sit in the same container, and the depth value from each lookup
+        // must be negative.
+        if (rongQi_1 == null || rongQi_1 != rongQi_2 || !(dis_1 < 0f) || !(dis < 0f))
         {
             pointLight_1.enabled = false;
             pointLight_2.enabled = false;
