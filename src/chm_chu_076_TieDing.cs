@@ -255,7 +255,7 @@ public partial class chm_chu_076_TieDing : MonoBehaviour
                     {
                         if (timeForFuShi < 8)
                         {
-                            tieDing_4.color += new Color(0.03f, 0.03f, 0.03f);
+                            tieDing_4.color += new Color(0.03f, 0.03f, 0.03f, 0);
 
                             // Alpha starts at 1 and this addition does not change it, so this
                             // clamp depends only on alpha.
@@ -329,7 +329,7 @@ public partial class chm_chu_076_TieDing : MonoBehaviour
                         if (timeForFuShi > 2 && timeForFuShi < 3.5f)
                         {
                             gmeIn.GetComponent<MeshRenderer>().material = tieDing_1;
-                            tieDing_1.color += new Color(0.3f, 0.3f, 0.3f) * Time.deltaTime;
+                            tieDing_1.color += new Color(0.3f, 0.3f, 0.3f, 0) * Time.deltaTime;
 
                             if (tieDing_1.color.a > 1)
                             {
@@ -350,7 +350,7 @@ public partial class chm_chu_076_TieDing : MonoBehaviour
                         else if (timeForFuShi >= 3.5f)
                         {
                             gmeIn.GetComponent<MeshRenderer>().material = tieDing_2;
-                            tieDing_2.color += new Color(0.3f, 0.3f, 0.3f) * Time.deltaTime;
+                            tieDing_2.color += new Color(0.3f, 0.3f, 0.3f, 0) * Time.deltaTime;
                             if (tieDing_2.color.a > 1)
                             {
                                 tieDing_2.color = new Color(1, 1, 1, 1);
