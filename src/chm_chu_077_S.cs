@@ -38,6 +38,8 @@ public class chm_chu_077_S :MonoBehaviour
 
     private float zhiLiang_tuRan;
 
+    private float yiChuH;
+
     void Start()
     {
         Lab3D.labScene.initCameraPosition1 = new Vector3(0f, 0.13f, -0.65f);
@@ -192,6 +194,7 @@ public class chm_chu_077_S :MonoBehaviour
                         // below from firing.
                         timeForJiaoBan = 0;
                         labObj.chemContainer.yp_mol[pxHighIndex] -= 0.00002f;
+                        yiChuH += 0.00002f;
                     }
                 }
                 else if (isJiaoBan)
@@ -217,17 +220,19 @@ public class chm_chu_077_S :MonoBehaviour
         if (!isJiaoBan && timeForJiaoBan != 0 && (Time.time - timeForJiaoBan) > 3)
         {
             int ypIndex = labShaoBei.chemContainer.GetYPIndex("物分_H");
-            if (ypIndex >= 0)
+            if (ypIndex >= 0 && yiChuH > 0)
             {
                 // This runs every frame once the pause has passed, so settling continues at
-                // 0.00002 per frame until stirring resumes.
+                // 0.00002 per frame until the removed amount has returned or stirring resumes.
                 labShaoBei.chemContainer.chendian_mol_reduce[ypIndex] = 0.00002f;
 
                 // Hydrogen returns to the solution only while the solid volume has not grown past
                 // the largest value seen during stirring.
                 if (zhiLiang_tuRan >= labShaoBei.chemContainer.all_guti_tiji)
                 {
-                    labShaoBei.chemContainer.yp_mol[ypIndex] += 0.00002f;
+                    float huiGui = Mathf.Min(0.00002f, yiChuH);
+                    labShaoBei.chemContainer.yp_mol[ypIndex] += huiGui;
+                    yiChuH -= huiGui;
                 }
             }
         }
