@@ -148,13 +148,13 @@ public class chm_chu_081_S : MonoBehaviour
         if (labTiePian.chemContainer.GetYPIndex("KOH") != -1)
         {
             float mol_zj = 0;
-            // The mol is read and the index looked up again after the KOH check; if "NH3" is
-            // absent, GetYPIndex gives -1 and the NH3 lookup on line 150 indexes yp_mol with -1.
+            // The mol is read and the index looked up again after the KOH check; the NH3 lookup
+            // below checks that "NH3" is present before indexing yp_mol.
             mol_zj = labTiePian.chemContainer.yp_mol[labTiePian.chemContainer.GetYPIndex("KOH")];
             // Each frame adds a third of the current KOH mol as "baqi_spe", so with 0.3 mol KOH,
             // 0.1 mol is added every frame while KOH stays in the container.
             labTiePian.chemContainer.AddYP("baqi_spe", mol_zj / 3);
-            if (labTiePian.chemContainer.yp_mol[labTiePian.chemContainer.GetYPIndex("NH3")] > 0)
+            if (labTiePian.chemContainer.GetYPIndex("NH3") != -1 && labTiePian.chemContainer.yp_mol[labTiePian.chemContainer.GetYPIndex("NH3")] > 0)
             {
                 haveAnChou = true;
             }
@@ -165,7 +165,7 @@ public class chm_chu_081_S : MonoBehaviour
         {
             float mol_zj_percent = 0;
             mol_zj_percent = labTiePian.chemContainer.yp_mol[labTiePian.chemContainer.GetYPIndex("NH3")];
-            if (labTiePian.chemContainer.yp_mol[labTiePian.chemContainer.GetYPIndex("NH4Cl")] > 0)
+            if (labTiePian.chemContainer.GetYPIndex("NH4Cl") != -1 && labTiePian.chemContainer.yp_mol[labTiePian.chemContainer.GetYPIndex("NH4Cl")] > 0)
             {
                 smokeNH4Cl.SetActive(true);
                 // The other effect under the tie pian is stopped while the NH4Cl smoke is shown so
@@ -189,10 +189,11 @@ public class chm_chu_081_S : MonoBehaviour
         }
 
         // These calls run after the KOH check above and overwrite haveAnChou every frame that
-        // either container has reactions, so the flag reflects the yan bo state whenever it has
-        // reactions.
+        // either container has reactions; the yan bo is checked unless the tie pian's own reactions
+        // found ammonia this frame.
         ChemHaveNH3(labTiePian);
-        ChemHaveNH3(labYanBo);
+        if (!haveAnChou || labTiePian.chemContainer.fcs.Count == 0)
+            ChemHaveNH3(labYanBo);
 
         // 有柳絮飞起提示
         if (haveAnChou == false)
