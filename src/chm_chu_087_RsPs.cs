@@ -27,6 +27,7 @@ public class chm_chu_087_RsPs : MonoBehaviour {
                 {
                     ps.Play();
                     fTimeToStop = 0;
+                    isPlay = false;
                 }
             }
         }
