@@ -203,7 +203,7 @@ public class chm_chu_087_S : MonoBehaviour
     float LCO;
 
     bool isLinkedToShiGuan;
-    bool isCheckBoom;
+    bool isCheckBoom = true;
 
     bool isFirstDianRan;
 
@@ -334,8 +334,9 @@ public class chm_chu_087_S : MonoBehaviour
         if (indexO != -1 && labJiQiPing3.chemContainer.yp_mol[indexO] > 0)
         {
             // All "O" in this bottle is swapped for the same number of moles of "玻璃珠".
-            labJiQiPing3.chemContainer.AddYP("O", -labJiQiPing3.chemContainer.yp_mol[indexO]);
-            labJiQiPing3.chemContainer.AddYP("玻璃珠", labJiQiPing3.chemContainer.yp_mol[indexO]);
+            float molO = labJiQiPing3.chemContainer.yp_mol[indexO];
+            labJiQiPing3.chemContainer.AddYP("O", -molO);
+            labJiQiPing3.chemContainer.AddYP("玻璃珠", molO);
         }
 
         int indexH2O = labJiQiPing1.chemContainer.GetYPIndex("Gas_JQP1");
@@ -343,8 +344,9 @@ public class chm_chu_087_S : MonoBehaviour
             && labJiQiPing1.chemContainer.yp_mol[labJiQiPing1.chemContainer.GetYPIndex("O")] > 0)
         {
             // The whole amount moves to "Gas_JQP1_Product", but only while "O" is also present.
-            labJiQiPing1.chemContainer.AddYP("Gas_JQP1", -labJiQiPing1.chemContainer.yp_mol[indexH2O]);
-            labJiQiPing1.chemContainer.AddYP("Gas_JQP1_Product", labJiQiPing1.chemContainer.yp_mol[indexH2O]);
+            float molGas = labJiQiPing1.chemContainer.yp_mol[indexH2O];
+            labJiQiPing1.chemContainer.AddYP("Gas_JQP1", -molGas);
+            labJiQiPing1.chemContainer.AddYP("Gas_JQP1_Product", molGas);
         }
 
         int indexH2OJiQiPing2 = labJiQiPing2.chemContainer.GetYPIndex("Gas_JQP1");
@@ -361,8 +363,9 @@ public class chm_chu_087_S : MonoBehaviour
             int indexOBoLiGuan = labBoLiGuan.chemContainer.GetYPIndex("O");
             if (indexOBoLiGuan != -1 && labBoLiGuan.chemContainer.yp_mol[indexOBoLiGuan] > 0)
             {
-                labBoLiGuan.chemContainer.AddYP("O", -labBoLiGuan.chemContainer.yp_mol[indexOBoLiGuan]);
-                labBoLiGuan.chemContainer.AddYP("玻璃珠", labBoLiGuan.chemContainer.yp_mol[indexOBoLiGuan]);
+                float molOBoLiGuan = labBoLiGuan.chemContainer.yp_mol[indexOBoLiGuan];
+                labBoLiGuan.chemContainer.AddYP("O", -molOBoLiGuan);
+                labBoLiGuan.chemContainer.AddYP("玻璃珠", molOBoLiGuan);
             }
 
             int indexH2OBoLiGuan = labBoLiGuan.chemContainer.GetYPIndex("H2O");
