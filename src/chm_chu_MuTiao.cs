@@ -211,10 +211,10 @@ public partial class chm_chu_MuTiao : MonoBehaviour
         if (loc != null)
         {
             int iO2 = loc.chemContainer.GetYPIndex("\u6C27\u6C14");
+            fO2mol = 0f;
             if (iO2 != -1)
             {
-                // fO2mol keeps its last value when the vessel has no oxygen entry, so a stale
-                // figure can carry over between vessels.
+                // A vessel with no oxygen entry counts as holding no oxygen.
                 fO2mol = loc.chemContainer.yp_mol[iO2];
             }
             // Guards against dividing by a near-zero gas total.
