@@ -282,7 +282,7 @@ public partial class chm_chu_SGTC : MonoBehaviour {
         if (GameObject.Find(transform.name + "ModelPoint") == null) {
             _Text = Instantiate(Resources.Load("TEXT_PREFAB_PATH"), Vector3.zero, Quaternion.identity) as GameObject;
             _Text.name = transform.name + "ModelPoint";
-            _Text.transform.parent = GameObject.Find("Canvas_srv3(Clone)\\BG_setUI\\Img_Background").transform;
+            _Text.transform.parent = GameObject.Find("Canvas_srv3(Clone)/BG_setUI/Img_Background").transform;
         }
 
         hit = _hitPoint.transform.position;
