@@ -35,6 +35,7 @@ public class chm_chu_ShaoBei_S : MonoBehaviour
 	private LabObjectChem labObj;
 	private string mlType;
 	private float halfR;
+	private float linkedMassSub; //已扣除的链接物体质量
 	
 	//初始化
 	[MethodImpl(MethodImplOptions.NoInlining)]
@@ -929,6 +930,8 @@ public class chm_chu_ShaoBei_S : MonoBehaviour
 		}
 		// Linked items whose guid no longer resolves are skipped. The mass of the others is
 		// subtracted from this beaker except while mouseState is 1.
+		labObj.mass += linkedMassSub;
+		linkedMassSub = 0;
 		foreach (Lab3D.LinkedBy linkedBy in labObj.linkedBys)
 		{
 			
@@ -940,6 +943,7 @@ public class chm_chu_ShaoBei_S : MonoBehaviour
 					LabObject labObjSheet = Lab3D.FindLabObjectByGuid(linkedBy.linkByGuid) as LabObject;
 
 					labObj.mass -= labObjSheet.mass;
+					linkedMassSub += labObjSheet.mass;
 
 				}
 			}
@@ -993,7 +997,8 @@ public class chm_chu_ShaoBei_S : MonoBehaviour
 					// The beaker becomes kinematic so physics doesn't pull it away.
 					labObj.gmeObj.transform.position = linkedTo.linkByProperty.position+linkedTo.relativePosition;
 					
-					labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
+					if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
+						labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
 					
 					gmeObj = Lab3D.FindLabObjectByGuid(linkedTo.guid).gmeObj;
 					
