@@ -261,7 +261,7 @@ public class chm_gao_001_S : MonoBehaviour {
                 LabShaoBei100.chemContainer.chendian_mol_reduce[LabShaoBei100.chemContainer.GetYPIndex("盐(NaCl)")] = 2E-06f;
             }
         }
-        else if (psShaoBeiChenDianTypeB.particleCount > 0)
+        else if (psShaoBeiChenDianTypeB.particleCount > 0 && LabShaoBei100.chemContainer.GetYPIndex("盐(NaCl)") != -1)
         {
             LabShaoBei100.chemContainer.chendian_mol_reduce[LabShaoBei100.chemContainer.GetYPIndex("盐(NaCl)")] = 2E-06f;
         }
