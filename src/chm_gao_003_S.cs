@@ -181,9 +181,8 @@ public class chm_gao_003_S : MonoBehaviour
             labLengNingGuan.linkedBys.Count >= 2)
         {
             // Each tube link that joins an object named "chm_gao_001_shiguans" to one named
-            // "chm_gao_001_shaoping", in either order, adds one to the counter, and each link that
-            // does not subtracts one. The count stays within 0 to 5, so the result depends on how
-            // the links are ordered in the list.
+            // "chm_gao_001_shaoping", in either order, adds one to the counter. If no link in the
+            // list does, one is subtracted once for the tick. The count stays within 0 to 5.
             for (int i = 0; i < ChemCommon.logicDaoGuans.Count; i++)
             {
                 ChemCommon.LogicDaoGuan ldg = ChemCommon.logicDaoGuans[i];
@@ -212,7 +211,7 @@ public class chm_gao_003_S : MonoBehaviour
                         timeForToLink = 5;
                     }
                 }
-                else
+                else if (!isLinkedTo && i == ChemCommon.logicDaoGuans.Count - 1)
                 {
                     timeForToLink--;
                     if (timeForToLink <= 0)
@@ -404,7 +403,7 @@ public class chm_gao_003_S : MonoBehaviour
         else if (!_RuanCount)
         {
             PsRuan.transform.position = new Vector3(gmeShiGuanZhengLiu.transform.position.x, labShiGuanZhengLiu.labRongQi.liquidHeight + gmeShiGuanZhengLiu.transform.position.y - 0.00075141F, gmeShiGuanZhengLiu.transform.position.z);
-            PsY.playbackSpeed = 0.1f;
+            PsR.playbackSpeed = 0.1f;
         }
 
         if (labShiGuanWeiZhengLiu.labRongQi.isZhenDang)
