@@ -263,9 +263,8 @@ public partial class chm_gao_005_HuoChai_S : MonoBehaviour
             if (Physics.Raycast(new Ray(gmeFire.transform.position, Vector3.down), out hit))
             {
                 GameObject hitObj = hit.transform.gameObject;
-                // This LabObject is created fresh, so its linkedBys count is whatever a new
-                // instance holds and does not come from the object that was hit.
-                LabObject labObject = new LabObject();
+                // The linkedBys check runs on the hit object's registered entry.
+                LabObject labObject = Lab3D.FindLabObjectByGameObject(hitObj) ?? new LabObject();
                 labObject.gmeObj = hitObj;
                 labObject.name = hitObj.name;
                 // Names of 12 to 14 characters hold an 11-character type prefix plus a short
@@ -368,7 +367,7 @@ public partial class chm_gao_005_HuoChai_S : MonoBehaviour
                 labObj.parentName = parentLabObjChem.name;
                 labObj.chemContainer.parentLabObj = parentLabObjChem;
                 float num2 = 0f;
-                int h2Index = parentLabObjChem.chemContainer.GetYPIndex("H2");
+                int h2Index = parentLabObjChem.chemContainer.GetYPIndex("O2");
                 if (h2Index != -1)
                 {
                     num2 = parentLabObjChem.chemContainer.yp_mol[h2Index];
@@ -383,7 +382,7 @@ public partial class chm_gao_005_HuoChai_S : MonoBehaviour
                 else
                 {
                     num4 = num2 / parentLabObjChem.chemContainer.all_qiti_mol;
-                    // Any measurable hydrogen share below 0.03 is raised to 0.031, which still
+                    // Any measurable oxygen share below 0.03 is raised to 0.031, which still
                     // lands below the 0.15 cutoff further down and so puts the match out.
                     if (num4 < 0.03f)
                     {
