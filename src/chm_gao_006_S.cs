@@ -47,7 +47,7 @@ public class chm_gao_006_S : MonoBehaviour
     private string strBuZhou4;
     int iState;
     int isZheng; //0为初始化 - 1为正转 - 2为反转 
-    int num; //次数 - 每次过2w转一次数
+    int num = -1; //次数 - 每次过2w转一次数
     bool isShake; //摇晃 - 故障摇晃
     float time_Shake; //摇晃时间 - 故障摇晃
     int xiDi_num;
@@ -255,9 +255,10 @@ public class chm_gao_006_S : MonoBehaviour
             // exists, the value stays 0 and the too-low warning shows. The accepted range is 5.5
             // to 6.1.
             float debug_float = 0;
-            if (labRLP.labRongQi.solidV > 0)
+            if (labRLP.labRongQi.solidV > 0 && labRLP.chemContainer.GetYPIndex("O2") != -1 &&
+                labRLP.chemContainer.GetYPIndex("n(NaCl)") != -1)
             {
-                // GetYPIndex may return -1 here, because only the else branch checks for it.
+                // Both entries are present here.
                 debug_float = labRLP.chemContainer.yp_zhiliang[labRLP.chemContainer.GetYPIndex("O2")] +
                               labRLP.chemContainer.yp_zhiliang[labRLP.chemContainer.GetYPIndex("n(NaCl)")];
             }
@@ -340,8 +341,8 @@ public class chm_gao_006_S : MonoBehaviour
             labRLP.chemContainer.AddYP_By_ml("H2O", -0.3f);
         }
 
-        // Shaking only starts at num -1, which is the default for num at 0 only if something else
-        // sets it. Step -1 raises the flask and sets the pivot the same way inversion does, then
+        // Shaking only starts at num -1, which is the default for num. Step -1 raises the flask
+        // and sets the pivot the same way inversion does, then
         // moves num to -2 so the setup runs once.
         if (isShake && num > -3 && num < 0)
         {
