@@ -152,12 +152,12 @@ public class chm_gao_008_S : MonoBehaviour
     //重新实验
     public void CXSY()
     {
-        // Global lab state is cleared before the scene changes, so the menu scene starts from the
-        // reset values.
+        // Global lab state is cleared before the scene changes, so the reloaded scene starts from
+        // the reset values.
         Lab3D.Init1();
 
         Lab3D.RemoveAllLinkeds();
 
-        SceneManager.LoadScene("Scene_Menu(Experiment)");
+        SceneManager.LoadScene(SceneManager.GetActiveScene().name);
     }
 }
