@@ -165,7 +165,7 @@ public class chm_gao_009_PanelChemContainerYP_S : MonoBehaviour
 			}
 			if (validCount < YPCount)
 			{
-				int removeCount = YPCount - chemContainer.yp.Count;
+				int removeCount = YPCount - validCount;
 				for (int o = 0; o < removeCount; o++)
 				{
 					Object.Destroy(gmeTableContent.transform.GetChild(o).gameObject);
@@ -173,7 +173,7 @@ public class chm_gao_009_PanelChemContainerYP_S : MonoBehaviour
 			}
 			else if (validCount > YPCount)
 			{
-				int addCount = chemContainer.yp.Count - YPCount;
+				int addCount = validCount - YPCount;
 				for (int r = 0; r < addCount; r++)
 				{
 					// Each new row comes from the "ChemContainerYP" resource and is parented under
