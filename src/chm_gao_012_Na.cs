@@ -365,6 +365,8 @@ public class chm_gao_012_Na : MonoBehaviour {
 
 		fire.GetComponent<Light>().range = 0.03f;
 		
+		canCreatNa2O2 = true;
+		
 		// The caller sets startFire to true after this returns. That keeps the flag true, so
 		// ignition happens only once.
 		startFire = false;
