@@ -89,7 +89,7 @@ public class chm_gao_014_NieZi : MonoBehaviour {
 
 	void Update() {
 		if (isMove) {
-			gameObject.layer = LayerMask.NameToLayer ("default");
+			gameObject.layer = LayerMask.NameToLayer ("Default");
 		}
 		// Everything except the "Na" layer is hit, so the held item itself does not block the
 		// downward probe.
@@ -105,9 +105,9 @@ public class chm_gao_014_NieZi : MonoBehaviour {
 			if (gameObject.layer == LayerMask.NameToLayer ("QuanJingJingTu") && Lab3D.mouseState == 0) {
 				if (GradNaParent.name.StartsWith ("teSuJian")) {
 					// isMove is set before the path starts and stays true until MoveNieZi clears
-					// it two seconds later. During that time isHaveNa is still true, so a later
-					// frame or trigger can start the path and coroutine again.
-					if (isHaveNa) {
+					// it two seconds later. During that time isHaveNa is still true, so isMove is
+					// checked to keep a later frame from starting the path and coroutine again.
+					if (isHaveNa && !isMove) {
 						isMove = true;
 						ShowLine.IsResUse = true;
 						gameObject.tag = "duang";
