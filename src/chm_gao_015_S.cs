@@ -365,7 +365,7 @@ public class chm_gao_015_S : MonoBehaviour
                     labZhengFaMin.labRongQi.HRStep[j, 0])
                 {
                     if (ps_FeiZaoPao.transform.localPosition.y <
-                        labFeiZaoShui.labRongQi.HRStep[j + 1, 0])
+                        labZhengFaMin.labRongQi.HRStep[j + 1, 0])
                     {
                         H2O = labZhengFaMin.labRongQi.HRStep[j, 1] + (
                             ps_FeiZaoPao.transform.localPosition.y -
@@ -431,7 +431,7 @@ public class chm_gao_015_S : MonoBehaviour
                     labZhengFaMin.labRongQi.HRStep[i, 0])
                 {
                     if (ps_FeiZaoPao.transform.localPosition.y <
-                        labFeiZaoShui.labRongQi.HRStep[i + 1, 0])
+                        labZhengFaMin.labRongQi.HRStep[i + 1, 0])
                     {
                         r_max = labZhengFaMin.labRongQi.HRStep[i, 1] + (
                             ps_FeiZaoPao.transform.localPosition.y -
