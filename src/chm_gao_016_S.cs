@@ -161,6 +161,8 @@ public class chm_gao_016_S : MonoBehaviour
     [MethodImpl(MethodImplOptions.NoInlining)]
     void Update()
     {
+        FanYinTest(labAl);
+        FanYinTest(labAl2);
         // The hint is shown only when both test tubes hold H2O, which FanYinTest produces; it is
         // re-sent on every frame while that holds.
         if (labShiGuan.chemContainer.GetYPIndex("H2O") != -1 && labShiGuan2.chemContainer.GetYPIndex("H2O") != -1)
