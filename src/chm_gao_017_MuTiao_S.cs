@@ -67,7 +67,6 @@ public partial class chm_gao_017_MuTiao_S : MonoBehaviour
         labObj.labMenu.iMenuState = new int[2];
         labObj.labMenu.iMenuState[0] = 2;
         Lab3D.labObjs.Add(labObj);
-        Lab3D.labObjs.Add(labObj);
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
@@ -282,6 +281,7 @@ public partial class chm_gao_017_MuTiao_S : MonoBehaviour
         {
             iDianRanState = -1;
             iHeatingType_HC = 0;
+            labObj.chemContainer.iHeatingType = 0;
             gmeHuoXin.GetComponent<MeshRenderer>().material.color = new Color(0.1f, 0.1f, 0.1f);
             gmeFire.GetComponent<ParticleSystem>().Stop();
         }
@@ -366,7 +366,7 @@ public partial class chm_gao_017_MuTiao_S : MonoBehaviour
 
     private Vector3 backupPosition, backupeulerAngles;
     private float startTimeZD = 0;
-    private bool _zhenDang = false;
+    private bool _zhenDang = true;
     private bool isShaking = false;//是否正在摇晃 
 
     [MethodImpl(MethodImplOptions.NoInlining)]
