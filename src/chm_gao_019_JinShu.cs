@@ -8,6 +8,7 @@ public class chm_gao_019_JinShu : MonoBehaviour
     public GameObject gmeBody;
     public ParticleSystem pS_HongSe;
     private float time_Start;
+    private bool isBurnDone;
 
     void Awake()
     {
@@ -143,7 +144,7 @@ public class chm_gao_019_JinShu : MonoBehaviour
     {
         if(labObj.chemContainer.wendu > 300.0f)
         {
-            if (ps.isPlaying == false)
+            if (ps.isPlaying == false && isBurnDone == false)
             {
                 ps.Play();
                 // Set only when playback begins, so the 10-second burn is measured from ignition,
@@ -154,6 +155,7 @@ public class chm_gao_019_JinShu : MonoBehaviour
             if (Time.time - time_Start >= 10)
             {
                 ps.Stop();
+                isBurnDone = true;
             }
         }
 
@@ -170,6 +172,7 @@ public class chm_gao_019_JinShu : MonoBehaviour
                     // colour updates for good.
                     UnityEngine.Object.DestroyImmediate(gmeBody);
                     ps.Stop();
+                    isBurnDone = true;
                     ps.GetComponentInChildren<ParticleSystem>().Stop();
                 }
 
