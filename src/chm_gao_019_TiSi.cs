@@ -697,6 +697,13 @@ public partial class chm_gao_019_TiSi : MonoBehaviour
             Ca = 0;
             Ba = 0;
             Cu = 0;
+            colors.Clear();
+            zhiLiang.Clear();
+            isHaveNa = false;
+            isHaveK = false;
+            isHaveCa = false;
+            isHaveBa = false;
+            isHaveCu = false;
         }
         if (psFireNaK_1.isPlaying && K <= 0 && Na <= 0)
         {
