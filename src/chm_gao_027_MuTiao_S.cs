@@ -28,7 +28,7 @@ public partial class chm_gao_027_MuTiao_S : MonoBehaviour
     string strHint2;
     string strHint3;
     string strHint4;
-    bool _zhenDang;
+    bool _zhenDang = true;
     Vector3 backupPosition, backupeulerAngles;
     float startTimeZD;
     bool isShaking;//抖动状态
@@ -400,6 +400,7 @@ public partial class chm_gao_027_MuTiao_S : MonoBehaviour
         {//燃烧的木条浸入液体中，火焰熄灭
             iDianRanState = -1;
             iHeatingType_HC = 0;
+            labObj.chemContainer.iHeatingType = 0;
             gmeHuoXin.GetComponent<MeshRenderer>().material.color = new Color(0.1f, 0.1f, 0.1f);
             gmeFire.GetComponent<ParticleSystem>().Stop();
         }
