@@ -594,7 +594,7 @@ public partial class chm_gao_028_HuoChai_S : MonoBehaviour
 
         hh = Lab3D.GetRootGameObjectFormChild(other.gameObject, 1);
 
-        if (hh.name.Length > 6 && hh.name.Substring(0, 6) == ("chm_chu_043_MuTiao_02")
+        if (hh.name.Length > 6 && hh.name.StartsWith("chm_chu_043_MuTiao_02")
             && gmeFire.GetComponent<ParticleSystem>().isPlaying)
         {
             if (hh.transform.GetComponent<MuTiao_S>() != null)
@@ -676,7 +676,7 @@ public partial class chm_gao_028_HuoChai_S : MonoBehaviour
             }
         }
 
-        if (hh.name.Length >= 5 && hh.name.Substring(0, 5) == ("chm_gao_002")
+        if (hh.name.Length >= 5 && hh.name.StartsWith("chm_gao_002")
             && gmeFire.GetComponent<ParticleSystem>().isPlaying
             && Lab3D.currentSceneName == ("chm_chu_QinQi"))
         {
