@@ -42,7 +42,7 @@ public class chm_gao_028_S : MonoBehaviour
         Lab3D.labScene.backGroundColor1 = new Color(0.3137255f,0.3137255f, 0.3137255f,1);
         Lab3D.labScene.initCamrea(GameObject.Find("Main Camera").GetComponent<Camera>(), 1);
 
-        Lab3D.currentSceneName = "chm_gao_010";
+        Lab3D.currentSceneName = SceneManager.GetActiveScene().name;
         Lab3D.currentSceneTitleName = "讷容载电辞LabChem赋谅拆锌厌厥诵样凸-6402640264026402壹多肆加伍-6402";
         Lab3D.currentSceneNotesName ="高中化学\n\n实验：转化为电能 ";
         Lab3D.titleNamePY = "HUOXINGTIANRANQI";
