@@ -237,11 +237,10 @@ public class chm_gao_029_NieZi : MonoBehaviour
 		{
 			this.isMove = true;
 			Vector3[] array = new Vector3[3];
-			// The z component is omitted, so every path point has z = 0 whatever the tweezers'
-			// current depth.
-			array[0] = new Vector3(base.transform.position.x, this.go.transform.position.y + 0.1f);
-			array[1] = new Vector3(this.go.transform.position.x, this.go.transform.position.y + 0.1f);
-			array[2] = new Vector3(this.go.transform.position.x, this.go.transform.position.y + 0.04f);
+			// The first point keeps the tweezers' current depth; the rest take the target's depth.
+			array[0] = new Vector3(base.transform.position.x, this.go.transform.position.y + 0.1f, base.transform.position.z);
+			array[1] = new Vector3(this.go.transform.position.x, this.go.transform.position.y + 0.1f, this.go.transform.position.z);
+			array[2] = new Vector3(this.go.transform.position.x, this.go.transform.position.y + 0.04f, this.go.transform.position.z);
 			// The path runs in three fixed legs: level at 0.1 above the target, across to above
 			// its centre, then down to 0.04 above it; PutDownZhiTiao releases the strip only after
 			// the last leg, so isMove stays true for the whole 1.5 s plus the 0.5 s lift.
