@@ -221,7 +221,7 @@ public class chm_gao_032_S : MonoBehaviour
                     // its capacity. fMaxV is scaled by 1e6 to compare with all_yeti_tiji.
                     if (labShiGuan.linkedBys.Count == 0)
                     {
-                        if (labShiGuan.chemContainer.yp_tiji[labShiGuan.chemContainer.GetYPIndex("KMnO4")] > 0f)
+                        if (labShiGuan.chemContainer.GetYPIndex("KMnO4") != -1 && labShiGuan.chemContainer.yp_tiji[labShiGuan.chemContainer.GetYPIndex("KMnO4")] > 0f)
                         {
                             // Example: with fMaxV = 0.00003 the limit is 0.00003 * 2 / 3 * 1e6 =
                             // 20.
@@ -278,7 +278,7 @@ public class chm_gao_032_S : MonoBehaviour
                         // from starting the step.
                         if (labShiGuan.chemContainer.all_yeti_tiji < 0.001f)
                         {
-                            if (labShiGuan.chemContainer.yp_tiji[labShiGuan.chemContainer.GetYPIndex("KMnO4")] > 0f && heiHongDistance <= -0.01f)
+                            if (labShiGuan.chemContainer.GetYPIndex("KMnO4") != -1 && labShiGuan.chemContainer.yp_tiji[labShiGuan.chemContainer.GetYPIndex("KMnO4")] > 0f && heiHongDistance <= -0.01f)
                             {
                                 //标题步骤1--在左侧试管继续滴加浓盐酸
                                 _MessageTiShi_S._instance.ShowMessage(strStep2, strBuZhou2);
