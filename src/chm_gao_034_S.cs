@@ -33,7 +33,7 @@ public class chm_gao_034_S : MonoBehaviour
         Lab3D.labScene.backGroundColor1 = new Color(0.3137255f, 0.3137255f, 0.3137255f, 1f);
         Lab3D.labScene.initCamrea(GameObject.Find("CameraForShow 1").GetComponent<Camera>(), 1);
 
-        Lab3D.currentSceneName = "chm_gao_015_1";
+        Lab3D.currentSceneName = SceneManager.GetActiveScene().name;
         Lab3D.currentSceneTitleName = "《应化纪实:气体的测定》4";
         Lab3D.currentSceneNotesName = "20190614_气体的测定_4";
         Lab3D.titleNamePY = "2019_气体的测定";
@@ -82,8 +82,8 @@ public class chm_gao_034_S : MonoBehaviour
         // starts without state carried over from this run.
         Lab3D.RemoveAllLinkeds();
         Lab3D.Init1();
-        // Reloads by Lab3D.currentSceneName, which Start sets to "chm_gao_015_1", so restarting
-        // loads that scene rather than necessarily the active one.
+        // Reloads by Lab3D.currentSceneName, which Start sets to the active scene's name, so restarting
+        // reloads the current scene.
         SceneManager.LoadScene(Lab3D.currentSceneName);
     }
 
