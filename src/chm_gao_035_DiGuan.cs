@@ -73,7 +73,7 @@ public class chm_gao_035_DiGuan : MonoBehaviour
             labObj.limitVZType = 2; //合于Z轴
 
             labObj.limitMinVelocity = new Vector3(0, 0, 0);
-            labObj.limitMaxEulerAngles = new Vector3(0, 0, 180);
+            labObj.limitMaxVelocity = new Vector3(0, 0, 180);
 
             Lab3D.LinkToProperty linkToProperty = new Lab3D.LinkToProperty();
             linkToProperty.linkType = "WuLianjie1";
