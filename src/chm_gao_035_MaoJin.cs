@@ -109,7 +109,9 @@ public class chm_gao_035_MaoJin : MonoBehaviour
             {
                 if (labObj.linkedTos[i].linkNameSW == "chm_gld_二氧化碳_固态")
                 {
-                    Lab3D.FindLabObjectByGuid(labObj.linkedTos[i].guid);
+                    LabObjectChem labObjectChem = Lab3D.FindLabObjectByGuid(labObj.linkedTos[i].guid) as LabObjectChem;
+                    if (labObjectChem != null)
+                        ChangeWenDu(labObjectChem);
                     pingPuMaoJin.SetActive(false);
                     baoGuoMaoJin.SetActive(true);
                 }
