@@ -146,7 +146,7 @@ public class chm_gao_035_RuanGuan : MonoBehaviour
 
         if (mlType == "竖")
         {
-            if (gmeObjMain.name.StartsWith("ShuGuan"))
+            if (isHV)
             {
                 labObj.prefabName = "LsRuanGuan3DModelA02";
             }
