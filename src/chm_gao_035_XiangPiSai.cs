@@ -376,6 +376,10 @@ public class chm_gao_035_XiangPiSai : MonoBehaviour
         {           
             labObj.linkByPropertys[0].position = linkByCenter1.transform.position;                      
         }
+        else if (mlType == "ModeD")
+        {
+            labObj.linkByPropertys[0].position = linkByCenter1.transform.position;
+        }
     }
     [MethodImpl(MethodImplOptions.NoInlining)]
     public void UpdateLinkToPropertys()
