@@ -92,11 +92,11 @@ public class chm_gao_039_ShaZhi : MonoBehaviour
 			// rubbed and the state resets for another rub.
 			if (timeToMoCa > 4f)
 			{
-				if (meiTiao.name.StartsWith("聚丙烯酰胺"))
+				if (meiTiao.GetComponent<chm_gao_044_LvTiao>() != null)
 				{
 					meiTiao.GetComponent<chm_gao_044_LvTiao>().hasMoCa = true;
 				}
-				else if (meiTiao.name.StartsWith("次氯酸钠"))
+				else if (meiTiao.GetComponent<chm_gao_044_MgTiao>() != null)
 				{
 					meiTiao.GetComponent<chm_gao_044_MgTiao>().hasMoCa = true;
 				}
@@ -160,11 +160,11 @@ public class chm_gao_039_ShaZhi : MonoBehaviour
 			return;
 		}
 		meiTiao = other.gameObject;
-		if (meiTiao.name.StartsWith("聚丙烯酰胺") && meiTiao.GetComponent<chm_gao_044_LvTiao>().hasMoCa)
+		if (meiTiao.GetComponent<chm_gao_044_LvTiao>() != null && meiTiao.GetComponent<chm_gao_044_LvTiao>().hasMoCa)
 		{
 			return;
 		}
-		if (meiTiao.name.StartsWith("次氯酸钠") && meiTiao.GetComponent<chm_gao_044_MgTiao>().hasMoCa)
+		if (meiTiao.GetComponent<chm_gao_044_MgTiao>() != null && meiTiao.GetComponent<chm_gao_044_MgTiao>().hasMoCa)
 		{
 			return;
 		}
