@@ -481,6 +481,7 @@ public class chm_gao_040_NieZi : MonoBehaviour
         transform.position = new Vector3(0, 1000, 0);
         gmeKnife.transform.position = new Vector3(0, 1000, 0);
         gmeNaAnima.SetActive(true);
+        gmeNaAnima.GetComponent<Animator>().Update(0f);
         // The wait length is read from the clip playing on layer 0 when the cutting animation is
         // enabled, so it follows that clip's length and requires a clip to be playing.
         yield return new WaitForSeconds(gmeNaAnima.GetComponent<Animator>().GetCurrentAnimatorClipInfo(0)[0].clip.length);
