@@ -97,11 +97,11 @@ public class chm_gao_042_YanBoBang : MonoBehaviour
             labYanBo.isMenuEnable = true;
         }
 
-        // Only a rise in solid volume starts grinding; the time uses the previous volume, so the
-        // first addition from zero gives zero time. Example: previous 5, new 7 gives 2 seconds.
+        // Only a rise in solid volume starts grinding; the time uses the new volume, so the
+        // first addition from zero also grinds. Example: previous 5, new 7 gives 2.8 seconds.
         if (solidTiJi < labYanBo.labRongQi.solidV)
         {
-            yanMoTime = solidTiJi / 2.5f;
+            yanMoTime = labYanBo.labRongQi.solidV / 2.5f;
         }
         solidTiJi = labYanBo.labRongQi.solidV;
 
