@@ -108,8 +108,9 @@ public class chm_gao_043_WenDuJi_S : MonoBehaviour
 		linkToProperty.rangeMin.z = 0;
 		labObj.linkToPropertys.Add (linkToProperty);
 
-		// The same LinkToProperty instance is reused for the second entry, so if it is a class
-		// both list slots share these later values.
+		// A separate LinkToProperty instance is used for the second entry, so the two list
+		// slots keep their own values.
+		linkToProperty = new Lab3D.LinkToProperty ();
 		linkToProperty.linkType = "";
 		linkToProperty.linkNameSW = "";
 		linkToProperty.position =  gameObject.transform.position;
