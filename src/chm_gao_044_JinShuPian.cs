@@ -318,7 +318,7 @@ public class chm_gao_044_JinShuPian : MonoBehaviour
                 }
                 else
                 {
-                    array[i].position = labObjectChem.gmeObj.transform.TransformPoint(new Vector3(num3, labObjectChem.labRongQi.HRStep[0, 0] + num2, num4));
+                    array[i].position = ps.transform.InverseTransformPoint(labObjectChem.gmeObj.transform.TransformPoint(new Vector3(num3, labObjectChem.labRongQi.HRStep[0, 0] + num2, num4)));
                 }
                 array[i].velocity = new Vector3(array[i].velocity.x, 0f, array[i].velocity.z);
                 continue;
