@@ -442,7 +442,7 @@ public class chm_gao_044_LvTiao : MonoBehaviour
                 else
                 {
                     tempPos = new Vector3(tempX, parentLabObj.labRongQi.HRStep[0, 0] + particle2KMZJ, tempZ);
-                    particleList[i].position = parentLabObj.gmeObj.transform.TransformPoint(tempPos);
+                    particleList[i].position = ps.transform.InverseTransformPoint(parentLabObj.gmeObj.transform.TransformPoint(tempPos));
                 }
                 particleList[i].velocity = new Vector3(particleList[i].velocity.x, 0, particleList[i].velocity.z);
                 continue;
