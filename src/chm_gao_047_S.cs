@@ -32,7 +32,7 @@ void Start()
         Lab3D.labScene.backGroundColor1 = new Color(80f / 255, 80f / 255, 80f / 255, 255f / 255);
         Lab3D.labScene.initCamrea(GameObject.Find("Main Camera").GetComponent<Camera>(), 1);
         // CXSY reloads the scene by this name, so it has to match the scene to restart into.
-        Lab3D.currentSceneName = "begin";
+        Lab3D.currentSceneName = SceneManager.GetActiveScene().name;
         Lab3D.currentSceneTitleName = "GAO_S_52";
         Lab3D.currentSceneNotesName = "GAO_S_Notes_52";
         Lab3D.titleNamePY = "HX_NOTES_TITLENAME_005";
