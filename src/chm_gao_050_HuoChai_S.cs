@@ -226,14 +226,14 @@ public partial class chm_gao_050_HuoChai_S : MonoBehaviour
             if (Physics.Raycast(new Ray(gmeFire.transform.position, Vector3.down), out RaycastHit hit))
             {
                 GameObject hidenObj = hit.transform.gameObject;
-                LabObject theLabObjParent = new LabObject();
+                LabObject theLabObjParent = Lab3D.FindLabObjectByGameObject(hidenObj) ?? new LabObject();
                 theLabObjParent.gmeObj = hidenObj;
                 theLabObjParent.name = hidenObj.name;
                 // Names 12 to 14 characters long are checked against a 12-character prefix. Only a
                 // lamp whose flame point is within 0.01 of this flame is lit.
                 if (hidenObj.name.Length > 11 && hidenObj.name.Length <= 14)
                 {
-                    if (hidenObj.name.Substring(0, 11) == "HuoChaiHe019"
+                    if (hidenObj.name.Substring(0, 12) == "HuoChaiHe019"
                         && theLabObjParent.linkedBys.Count != 1)
                     {
                         GameObject hidenFire = Lab3D.GetChildGameObjectStartsWith(hidenObj, "HuoYan");
@@ -589,7 +589,7 @@ public partial class chm_gao_050_HuoChai_S : MonoBehaviour
     {
         GameObject addGasObj = Lab3D.GetRootGameObjectFormChild(other.gameObject, 1);
         if (addGasObj.transform.name.Length > 6
-            && addGasObj.transform.name.Substring(0, 6) == "JiuBei031"
+            && addGasObj.transform.name.StartsWith("JiuBei031")
             && gmeFire.GetComponent<ParticleSystem>().isPlaying)
         {
             if (addGasObj.transform.GetComponent<MuTiao_S>() != null)
@@ -698,7 +698,7 @@ public partial class chm_gao_050_HuoChai_S : MonoBehaviour
         }
 
         if (addGasObj.transform.name.Length >= 5
-            && addGasObj.transform.name.Substring(0, 5) == "FaTiao"
+            && addGasObj.transform.name.StartsWith("FaTiao")
             && gmeFire.GetComponent<ParticleSystem>().isPlaying
             && Lab3D.currentSceneName == "Scene_QinQi")
         {
