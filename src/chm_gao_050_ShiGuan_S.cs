@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine;
 
 public partial class chm_gao_050_ShiGuan_S : MonoBehaviour
@@ -718,9 +719,9 @@ public partial class chm_gao_050_ShiGuan_S : MonoBehaviour
 				// The pose is saved so it can be restored exactly when the shake ends.
 				backupPosition = base.gameObject.transform.position;
 				backupeulerAngles = base.gameObject.transform.eulerAngles;
-				// The pivot height is the first two characters of mlType times 0.0075. For "60Ml"
+				// The pivot height is the first two characters of mlType ("3" for "3Ml") times 0.0075. For "60Ml"
 				// that gives 60 × 0.0075 = 0.45 above the tube.
-				Vector3 shakePosition = base.gameObject.transform.position + new Vector3(0, float.Parse(mlType.Substring(0, 2)) * 0.0075f, 0);
+				Vector3 shakePosition = base.gameObject.transform.position + new Vector3(0, float.Parse(mlType.Substring(0, Mathf.Min(2, mlType.Length - 2)), CultureInfo.InvariantCulture) * 0.0075f, 0);
 				gmeShake = Instantiate(Resources.Load("Prefabs/Shake"), shakePosition, Quaternion.identity) as GameObject;
 				base.gameObject.transform.parent = gmeShake.transform;
 				isShaking = true;
