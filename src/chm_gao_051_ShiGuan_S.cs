@@ -571,11 +571,13 @@ public partial class chm_gao_051_ShiGuan_S : MonoBehaviour
             labFenCengShape.chemContainer.AddYP_By_ml("分层1", labObj.chemContainer.yp_tiji[labObj.chemContainer.GetYPIndex("分层1")] - vFenCeng);
             if (labObj.chemContainer.GetYPIndex("川底1") != -1)
             {
-                labFenCengShape.chemContainer.AddYP("川底1", labObj.chemContainer.yp_mol[labObj.chemContainer.GetYPIndex("川底1")]);
+                int iChuanDi = labFenCengShape.chemContainer.GetYPIndex("川底1");
+                labFenCengShape.chemContainer.AddYP("川底1", labObj.chemContainer.yp_mol[labObj.chemContainer.GetYPIndex("川底1")] - (iChuanDi != -1 ? labFenCengShape.chemContainer.yp_mol[iChuanDi] : 0));
             }
             if (labObj.chemContainer.GetYPIndex("水1") != -1)
             {
-                labFenCengShape.chemContainer.AddYP("水1", labObj.chemContainer.yp_mol[labObj.chemContainer.GetYPIndex("水1")]);
+                int iShui = labFenCengShape.chemContainer.GetYPIndex("水1");
+                labFenCengShape.chemContainer.AddYP("水1", labObj.chemContainer.yp_mol[labObj.chemContainer.GetYPIndex("水1")] - (iShui != -1 ? labFenCengShape.chemContainer.yp_mol[iShui] : 0));
             }
             // Stores the synced volume so the block above runs again only after the layer volume
             // changes.
