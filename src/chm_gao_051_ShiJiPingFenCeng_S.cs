@@ -311,8 +311,8 @@ public class chm_gao_051_ShiJiPingFenCeng_S : MonoBehaviour
             if (a == 2) labObj.labRongQi.HVStep[a, 0] = 0.07719f * initOtherScale;
 
             if (a == 0) labObj.labRongQi.HVStep[a, 1] = 0f;
-            if (a == 1) labObj.labRongQi.HVStep[a, 1] = 60f * float.Parse(mlType.Substring(0, mlType.Length - 1)) / 60f;
-            if (a == 2) labObj.labRongQi.HVStep[a, 1] = 62f * float.Parse(mlType.Substring(0, mlType.Length - 1)) / 60f;
+            if (a == 1) labObj.labRongQi.HVStep[a, 1] = 60f;
+            if (a == 2) labObj.labRongQi.HVStep[a, 1] = 62f;
         }
 
         labObj.labRongQi.QDCount = 2;
@@ -325,7 +325,7 @@ public class chm_gao_051_ShiJiPingFenCeng_S : MonoBehaviour
             if (a == 1) labObj.labRongQi.QDStep[a, 0] = 30f;
 
             if (a == 0) labObj.labRongQi.QDStep[a, 1] = 0f;
-            if (a == 1) labObj.labRongQi.QDStep[a, 1] = 62f * float.Parse(mlType.Substring(0, mlType.Length - 1)) / 60f;
+            if (a == 1) labObj.labRongQi.QDStep[a, 1] = 62f;
 
             labObj.labRongQi.QDStep[a, 2] = 0;
         }
