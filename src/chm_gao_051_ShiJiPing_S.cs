@@ -50,6 +50,8 @@ public class chm_gao_051_ShiJiPing_S : MonoBehaviour {
 
     private float vFenCeng;
 
+    private float molCaCO3FenCeng;
+
     private MeshFilter mesh;
 
     private Material liquidMaterial;
@@ -564,12 +566,8 @@ public class chm_gao_051_ShiJiPing_S : MonoBehaviour {
 
             if (labObj.chemContainer.GetYPIndex("CaCO3") != -1)
             {
-                labFenCengShape.chemContainer.AddYP(   "CaCO3", labObj.chemContainer.yp_mol[labObj.chemContainer.GetYPIndex("CaCO3")]);
-            }
-
-            if (labObj.chemContainer.GetYPIndex("H2O") != -1)
-            {
-                labFenCengShape.chemContainer.AddYP("H2O", labObj.chemContainer.yp_mol[labObj.chemContainer.GetYPIndex("H2O")]);
+                labFenCengShape.chemContainer.AddYP(   "CaCO3", labObj.chemContainer.yp_mol[labObj.chemContainer.GetYPIndex("CaCO3")] - molCaCO3FenCeng);
+                molCaCO3FenCeng = labObj.chemContainer.yp_mol[labObj.chemContainer.GetYPIndex("CaCO3")];
             }
 
             vFenCeng = labObj.chemContainer.yp_tiji[labObj.chemContainer.GetYPIndex("H2O")];
