@@ -515,7 +515,7 @@ public partial class chm_gao_052_HuoChai_S : MonoBehaviour {
 					    && localPosition.z > -0.063f && localPosition.z < 0.063f) {
 						labObj.chemContainer.isInParentLiquid = true;
 					} else {
-						labObj.chemContainer.isInParentLiquid = false;
+						labObj.chemContainer.isInParentLiquid = parentLabObj != null && !(fHeight > 0f);
 					}
 
 					break;
