@@ -250,7 +250,7 @@ public class chm_gao_052_S : MonoBehaviour
         {
             gmeShou.SetActive(true);
             Vector3 vector = new Vector3(0, labShiGuan2.labRongQi.talmeRelPoint.y / 2f - 0.0006f, 0);
-            Vector3 pos = gameObject.transform.TransformPoint(vector);
+            Vector3 pos = labShiGuan2.gmeObj.transform.TransformPoint(vector);
             labShiGuan2.gmeObj.transform.RotateAround(pos, Vector3.forward, -45);
         }
 
