@@ -624,9 +624,6 @@ public class chm_gao_052_ShaoBei_S : MonoBehaviour
             labObj.limitMinPosition = new Vector3(Lab3D.labScene.desktopMin.x + halfR, Lab3D.labScene.desktopMin.y, Lab3D.labScene.desktopMin.z + halfR);
         }
 
-        //密封标志复位
-        labObj.chemContainer.isMiFeng = false;
-
         //菜单
         if (labObj.isMenuEnable && labObj.isMenuAutoControl)
         {
@@ -716,7 +713,7 @@ public class chm_gao_052_ShaoBei_S : MonoBehaviour
             {
                 // While inverted every link except this display layer is turned off; in the
                 // upright branch all links are turned back on.
-                if (linkTo.linkType != "可塑器皿显示层")
+                if (linkTo.linkType != "器皿可塑性体显示层")
                 {
                     linkTo.isEnable = false;
                 }
@@ -826,6 +823,9 @@ public class chm_gao_052_ShaoBei_S : MonoBehaviour
 
         //控制小数点位置
         labObj.labMenu.screen2DCenterPosition = gmeScreen2DCenter.transform.position;
+
+        //密封标志复位
+        labObj.chemContainer.isMiFeng = false;
     }
 
     //进入下一帧前执行
