@@ -97,7 +97,7 @@ public class chm_gao_053_S : MonoBehaviour
                 }
                 else
                 {
-                    labTongSi.chemContainer.wendu -= Time.deltaTime * 20;
+                    labTongSi.chemContainer.wendu = Mathf.Max(20f, labTongSi.chemContainer.wendu - Time.deltaTime * 20);
                 }
             }
             else
