@@ -222,9 +222,11 @@ public class chm_gao_055_S : MonoBehaviour
             }
         }
 
-        // Unlike tube 1, tube 2 has no positive-amount check, so its reagent amounts keep falling
-        // below zero while it stays hot.
-        if (indexLiuSuan2 != -1 && indexYiChun2 != -1 && indexYiSuan2 != -1)
+        // Like tube 1, tube 2 reacts only while all three reagent amounts are positive.
+        if (indexLiuSuan2 != -1 && indexYiChun2 != -1 && indexYiSuan2 != -1
+            && labShiGuan_2.chemContainer.yp_mol[indexLiuSuan2] > 0
+            && labShiGuan_2.chemContainer.yp_mol[indexYiChun2] > 0
+            && labShiGuan_2.chemContainer.yp_mol[indexYiSuan2] > 0)
         {
             labShiGuan_2.chemContainer.yp_mol[indexYiChun2] -= Time.deltaTime * 0.001f;
             labShiGuan_2.chemContainer.yp_mol[indexYiSuan2] -= Time.deltaTime * 0.001f;
@@ -244,7 +246,7 @@ public class chm_gao_055_S : MonoBehaviour
                     }
                 }
                 else if (Mathf.Abs(LinkToCenter_2.transform.position.x - gmeShiGuan_1.transform.position.x) < 0.02f
-                    && LinkToCenter_2.transform.position.y - gmeShiGuan_2.transform.position.y - labShiGuan_2.labRongQi.liquidHeight < 0.04f)
+                    && LinkToCenter_2.transform.position.y - gmeShiGuan_1.transform.position.y - labShiGuan_1.labRongQi.liquidHeight < 0.04f)
                 {
                     labShiGuan_1.chemContainer.AddYP("zhuangTai_fanJiLiangFanYing", 0.0004f * Time.deltaTime);
                     if (!textTiShi.activeSelf && canShowTiShi)
