@@ -6,7 +6,7 @@ public class chm_gao_056_JiPi : MonoBehaviour
 {
     private LabObjectChem labObj;
     private Material jiPiMaterial;
-    private bool changeColor;
+    private bool changeColor = true;
     private string strHint;
     [MethodImpl(MethodImplOptions.NoInlining)]
     void Awake()
