@@ -762,7 +762,7 @@ public partial class chm_gao_057_ShiGuan_S : MonoBehaviour
             if (labObj.labMenu.iMenuState[1] != -1)
             {
                 labObj.labMenu.iMenuState[1] = 1;
-                if (labObj.labRongQi.isDaoZhi == false && labObj.labRongQi.isTalmeRel == false)
+                if (labObj.labRongQi.isDaoZhi || labObj.labRongQi.isTalmeRel)
                     labObj.labMenu.iMenuState[1] = 0;
             }
 
