@@ -17,7 +17,7 @@ public partial class chm_gao_058_MuTiao : MonoBehaviour
     float _addiTween;
     public LabObjectChem labObj;
     float _KongQiStartSize;
-    bool _zhenDang;
+    bool _zhenDang = true;
     float startTimeZD;
     bool isShaking;
     Vector3 backupPosition, backupeulerAngles;
@@ -170,6 +170,9 @@ public partial class chm_gao_058_MuTiao : MonoBehaviour
                     // A tip inside the container's liquid sets state -1. This leaves the burning
                     // block, so the stick stays unlit until something sets its state again.
                     iDianRanState = -1;
+                    iHeatingType_HC = 0;
+                    gmeFire.GetComponent<ParticleSystem>().Stop();
+                    gmeHuoXin.GetComponent<MeshRenderer>().material.color = new Color(0.1f, 0.1f, 0.1f);
                 }
             }
             else
