@@ -185,8 +185,8 @@ public class chm_gao_058_QianZi : MonoBehaviour
             if (obj.linkType != "face")
             {
                 // For a non-face link, the tongs ride rigidly at a fixed offset from the linked
-                // object. This assumes a Rigidbody is present.
-                labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
+                // object. Any Rigidbody present is made kinematic.
+                if (labObj.gmeObj.GetComponent<Rigidbody>() != null) labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
                 labObj.gmeObj.transform.position = obj.linkByProperty.position + obj.relativePosition;
                 continue;
             }
