@@ -72,8 +72,8 @@ public class chm_gao_058_YCcollider  : MonoBehaviour {
         {
             return;
         }
-        // Written as a negated greater-than so that zero, negative or NaN volume all return here.
-        if(!(labYaoChi.chemContainer.all_guti_tiji > 0))
+        // Any positive solid volume returns here; zero, negative or NaN volume goes on to the warning.
+        if(labYaoChi.chemContainer.all_guti_tiji > 0)
         {
             return;
         }
