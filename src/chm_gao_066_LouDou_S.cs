@@ -416,7 +416,8 @@ public class chm_gao_066_LouDou_S : MonoBehaviour {
 
 		if (labObj.labRongQi.isTalmeRel) {
 			if (otherLab!=null)TalmeRel();
-		}else if (labObj.linkedBys.Count>0 && otherLab==null) {
+		}else {
+			otherLab=null;
 			foreach (Lab3D.LinkedBy linkedBy in labObj.linkedBys) {
 				if (linkedBy.linkByNameSW==vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(41806)) {
 					otherLab=Lab3D.FindLabObjectByGuid(linkedBy.linkByGuid) as LabObjectChem;
