@@ -48,9 +48,9 @@ public class chm_gao_067_S : MonoBehaviour
 
 	float preTime_ZhenDang;
 	//静水状态判断
-	int[] isZhenDang;
+	int[] isZhenDang = new int[3];
 	//静水计时器
-	float[] timers;
+	float[] timers = new float[3];
 
 	/// <summary>
 	/// Languages are loaded in Awake so that languagesDic is filled before Start reads it.
