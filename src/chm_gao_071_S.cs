@@ -110,7 +110,7 @@ public class chm_gao_071_S : MonoBehaviour {
 			} else {
 				if (gmePVC.transform.localScale.z > 0) {
 					gmePVC.transform.localScale -= new Vector3 (0, 0, 1) * Time.deltaTime * 0.005f;
-					labShiGuan.chemContainer.AddYP ("NH3", 0.0005f * Time.deltaTime);
+					labShiGuan.chemContainer.AddYP ("HCl", 0.0005f * Time.deltaTime);
 				} else {
 					// Once z reaches zero or below, the sample is hidden and adds no more gas.
 					gmePVC.SetActive (false);
