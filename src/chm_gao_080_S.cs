@@ -190,7 +190,7 @@ public class chm_gao_080_S : MonoBehaviour
         Lab3D.mouseState = 0;
         buttonCXSY.GetComponentInChildren<Text>().text = Lab3D.languagesDic["CXSY"];
         textTable1.text = Lab3D.languagesDic["SYYD_S33"];
-        textTable2.text = Lab3D.languagesDic["SYYD_S31"] + "SYYD_S30";
+        textTable2.text = Lab3D.languagesDic["SYYD_S31"] + Lab3D.languagesDic["SYYD_S30"];
         textTable3.text = Lab3D.languagesDic["SYYD_S34"];
         textTable4.text = Lab3D.languagesDic["SYYD_S31"];
         textTable5.text = Lab3D.languagesDic["SYYD_S36"];
@@ -267,9 +267,9 @@ public class chm_gao_080_S : MonoBehaviour
         }
 
         Material mat = Lab3D.GetChildGameObjectByName(lab.gmeObj, "mnZhuoHuaK").GetComponent<MeshRenderer>().material;
-        // Until the thiocyanate is added nothing is coloured or timed, and the tube only reports
-        // its FeCl3 index.
-        if (index2 == -1)
+        // Until the mercury chloride and the thiocyanate are both added nothing is coloured or
+        // timed, and the tube only reports its FeCl3 index.
+        if (index1 == -1 || index2 == -1)
         {
             return index;
         }
