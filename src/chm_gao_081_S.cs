@@ -45,7 +45,7 @@ public class chm_gao_081_S : MonoBehaviour
     public _Message_S message;
     private float[] timers;
     private int state;
-    private bool isFirstTiShi;
+    private bool isFirstTiShi = true;
     private Material material1;
     private Material material2;
     public GameObject buttonCXSY;
