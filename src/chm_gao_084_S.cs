@@ -36,9 +36,9 @@ public class chm_gao_084_S : MonoBehaviour {
      *********************/
 
     //四氧化二氮容器
-    private List<GameObject> gameN2O4_1, gameN2O4_2;
+    private List<GameObject> gameN2O4_1 = new List<GameObject>(), gameN2O4_2 = new List<GameObject>();
     //二氧化氮容器
-    private List<GameObject> gameNO2_1, gameNO2_2;
+    private List<GameObject> gameNO2_1 = new List<GameObject>(), gameNO2_2 = new List<GameObject>();
     //微观N2O4个数
     private int countN2O4_1, countN2O4_2;
     //两个圆底烧瓶的平均分子运动速度
