@@ -76,7 +76,7 @@ public class chm_gao_085_S : MonoBehaviour
 
         // CXSY reloads whatever scene name is stored here, so this string decides which scene a
         // restart opens.
-        Lab3D.currentSceneName = "chm_gao_086_S";
+        Lab3D.currentSceneName = SceneManager.GetActiveScene().name;
         Lab3D.currentSceneTitleName = "Th\u00ed  nghi\u1ec7m:  \nmagiie  ph\u1ea3n  \u1ee9ng  v\u1edbi  oxi ";
         Lab3D.currentSceneNotesName = "chm_gao_086_NOTES";
         Lab3D.titleNamePY = "Thí nghiệm:  \nmagiie  phản  ứng  với  oxi";
