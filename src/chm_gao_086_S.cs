@@ -54,9 +54,8 @@ public class chm_gao_086_S : MonoBehaviour
         Lab3D.labScene.backGroundColor1 = new Color(0.3137255f, 0.3137255f, 0.3137255f, 1);
         Lab3D.labScene.initCamrea(GameObject.Find("CameraCenter").GetComponent<Camera>(), 1);
 
-        // CXSY reloads the scene named here, so a restart opens this name rather than the scene
-        // this script sits in.
-        Lab3D.currentSceneName = "chm_gao_087_S";
+        // CXSY reloads the scene named here, so a restart opens the scene this script sits in.
+        Lab3D.currentSceneName = SceneManager.GetActiveScene().name;
         Lab3D.currentSceneTitleName = "Th\u00ed  nghi\u1ec7m:  m\u1eb9o  qu\u1ef3  qu\u1ef3  t\u00ecm  nt\u1edf  khi  tr\u1ed9n  h\u00e0i \u0300\n\n";
         Lab3D.currentSceneNotesName = "chm_gao_087_NOTES";
         Lab3D.titleNamePY = "Thí nghiệm:  mẹo  quỳ  quỳ  tìm  nở  khi  trộn   hài \u0300\n\n";
