@@ -314,19 +314,19 @@ public class chm_gao_090_S : MonoBehaviour
 		// two silver atoms per formula unit; e.g. 0.0001 mol Ag2S plus 0.00005 mol AgCl gives 200
 		// + 50 = 250 particles.
 		main.maxParticles = (int)((Ag2S * 2 + AgCl + AgI) / 0.000001f);
-		// These checks are cumulative, not additive: each one tops the count up only to that
-		// single product's own target, so the largest target wins rather than the sum.
+		// These checks are cumulative: each one tops the count up to the running total of the
+		// products checked so far, so the final count is the sum of all targets.
 		if (psChenDian_Add.particleCount < Ag2S * 2 / 0.000001f)
 		{
 			psChenDian_Add.Emit((int)((Ag2S * 2) / 0.000001f) - psChenDian_Add.particleCount);
 		}
-		if (psChenDian_Add.particleCount < AgI / 0.000001f)
+		if (psChenDian_Add.particleCount < (Ag2S * 2 + AgI) / 0.000001f)
 		{
-			psChenDian_Add.Emit((int)(AgI / 0.000001f) - psChenDian_Add.particleCount);
+			psChenDian_Add.Emit((int)((Ag2S * 2 + AgI) / 0.000001f) - psChenDian_Add.particleCount);
 		}
-		if (psChenDian_Add.particleCount < AgCl / 0.000001f)
+		if (psChenDian_Add.particleCount < (Ag2S * 2 + AgI + AgCl) / 0.000001f)
 		{
-			psChenDian_Add.Emit((int)(AgCl / 0.000001f) - psChenDian_Add.particleCount);
+			psChenDian_Add.Emit((int)((Ag2S * 2 + AgI + AgCl) / 0.000001f) - psChenDian_Add.particleCount);
 		}
 	}
     void ChangeColor(ParticleSystem ps) 
