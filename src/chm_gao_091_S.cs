@@ -219,7 +219,7 @@ public class chm_gao_091_S : MonoBehaviour
                 // live particles the limit is 10, and because of <= indices 0 to 10 are coloured,
                 // which is 11 particles. Convert.ToInt16 rounds to the nearest value and throws
                 // above 32767.
-                if (i <= System.Convert.ToInt16(FeOH/(FeOH+MgOH) * liveCount))
+                if (FeOH + MgOH > 0 && i <= System.Convert.ToInt16(FeOH/(FeOH+MgOH) * liveCount))
                 {
                     // Only the FeOH share is recoloured; the remaining particles keep the start
                     // colour the system gave them.
