@@ -806,7 +806,8 @@ public partial class chm_gao_092_ShiGuan_S : MonoBehaviour
         }
 
         // Pouring, shaking or a -45 degree tilt turns off every link-by entry and every link-to
-        // entry except "LD". Otherwise all of them are turned back on.
+        // entry except "LD". Otherwise all of them are turned back on, except the "default" box
+        // link while the tube is tilted.
         if (labObj.labRongQi.isTalmeRel || labObj.labRongQi.isZhenDang || labObj.intDates[0] == -45)
         {
             foreach (Lab3D.LinkByProperty linkByProperty in labObj.linkByPropertys)
