@@ -143,7 +143,7 @@ public class chm_gao_093_S : MonoBehaviour {
 
             // The two electrodes must hold different metals, and both metals must be in the
             // liquid. Otherwise nothing reacts and no current is shown.
-            if (linkedToFu != linkedToZheng && linkedToFu.chemContainer.isInParentLiquid && linkedToZheng.chemContainer.isInParentLiquid) {
+            if (linkedToFu != null && linkedToZheng != null && linkedToFu != linkedToZheng && linkedToFu.chemContainer.isInParentLiquid && linkedToZheng.chemContainer.isInParentLiquid) {
                 canShow = true;
 
                 if (linkedToFu.gmeObj.name.StartsWith(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(129380))) {
