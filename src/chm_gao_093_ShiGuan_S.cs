@@ -744,9 +744,11 @@ public partial class chm_gao_093_ShiGuan_S : MonoBehaviour
                 backupeulerAngles = this.gameObject.transform.eulerAngles;
                 // The lift above the current position is read from the first two characters of
                 // mlType, parsed as a number; this only parses for the "50" type (giving 50 *
-                // 0.0075 = 0.375), and float.Parse throws for any mlType whose first two
-                // characters are not digits.
-                Vector3 shakePosition = this.gameObject.transform.position + new Vector3(0, float.Parse(mlType.Substring(0, 2)) * 0.0075f, 0);
+                // 0.0075 = 0.375), and any mlType whose first two characters are not digits
+                // uses its capacity fml instead.
+                float liftMl;
+                if (!float.TryParse(mlType.Substring(0, 2), out liftMl)) liftMl = fml;
+                Vector3 shakePosition = this.gameObject.transform.position + new Vector3(0, liftMl * 0.0075f, 0);
                 gmeShake = Instantiate(Resources.Load("ShakeParent"), shakePosition, Quaternion.identity) as GameObject;
                 // The tube is parented to the shake pivot only while its angle is driven, then
                 // detached again each frame, so the rest of Update works in world space.
