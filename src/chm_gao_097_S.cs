@@ -218,30 +218,32 @@ public class chm_gao_097_S : MonoBehaviour
 		// has at least two, and liquid is left; otherwise the link counter decays by one per tick.
 		if (labShaoPing.chemContainer.wendu >= 64.7f && labShaoPing.linkedBys.Count >= 1 && labLengNingGuan.linkedBys.Count >= 2 && labShaoPing.labRongQi.liquidV > 0f)
 		{
-			// Each tube that does not join the two named ends lowers the counter, so with several
-			// tubes the result depends on list order: a matching tube followed by a non-matching
-			// one leaves a net change of zero.
+			// The tick counts as linked when any tube joins the two named ends, whatever the
+			// list order.
 			for (int i = 0; i < ChemCommon.logicDaoGuans.Count; i++)
 			{
 				if (ChemCommon.logicDaoGuans[i].labObj1 != null && ChemCommon.logicDaoGuans[i].labObj2 != null && ((ChemCommon.logicDaoGuans[i].labObj1.gmeObj.name.StartsWith(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(56592)) && ChemCommon.logicDaoGuans[i].labObj2.gmeObj.name.StartsWith(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(85474))) || (ChemCommon.logicDaoGuans[i].labObj2.gmeObj.name.StartsWith(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(56592)) && ChemCommon.logicDaoGuans[i].labObj1.gmeObj.name.StartsWith(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(85474)))))
 				{
 					isLinkedTo = true;
-					// Clamped to 0..5; five consecutive matching ticks (about 2 seconds) are
-					// needed before drops start, and a broken link takes as many ticks to fall
-					// back.
-					timeForToLink += 1f;
-					if (timeForToLink >= 5f)
-					{
-						timeForToLink = 5f;
-					}
 				}
-				else
+			}
+			if (isLinkedTo)
+			{
+				// Clamped to 0..5; five consecutive matching ticks (about 2 seconds) are
+				// needed before drops start, and a broken link takes as many ticks to fall
+				// back.
+				timeForToLink += 1f;
+				if (timeForToLink >= 5f)
 				{
-					timeForToLink -= 1f;
-					if (timeForToLink <= 0f)
-					{
-						timeForToLink = 0f;
-					}
+					timeForToLink = 5f;
+				}
+			}
+			else
+			{
+				timeForToLink -= 1f;
+				if (timeForToLink <= 0f)
+				{
+					timeForToLink = 0f;
 				}
 			}
 		}
@@ -342,8 +344,8 @@ public class chm_gao_097_S : MonoBehaviour
 		else if (state == 1)
 		{
 			// The previous stage's vessel is accepted again only once it holds under 5, and is
-			// then forgotten; temp2 is never assigned here, so this check in stage 2 is reached
-			// only if set elsewhere.
+			// then forgotten; this stage's vessel is remembered in temp2 for the same check in
+			// stage 2.
 			if (labObjectChem == temp1)
 			{
 				if (!(labObjectChem.chemContainer.all_yeti_tiji < 5f))
@@ -352,6 +354,7 @@ public class chm_gao_097_S : MonoBehaviour
 				}
 				temp1 = null;
 			}
+			temp2 = labObjectChem;
 			if (labObjectChem.chemContainer.all_yeti_tiji > 1f && labObjectChem.chemContainer.all_yeti_tiji < 59f && !labObjectChem.labRongQi.isTalmeRel && labShaoPing.chemContainer.all_yeti_tiji > 0f)
 			{
 				LabRongQi.SendYaoPin(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(31242), labShaoPing.chemContainer, labObjectChem.chemContainer, 0.5f);
