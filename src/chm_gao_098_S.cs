@@ -24,7 +24,7 @@ public class chm_gao_098_S : MonoBehaviour
     /// <summary>
     /// One entry per beaker, indexed 0..2 in Update; CheckShaoBei accumulates into it through ref.
     /// </summary>
-    float[] timer;
+    float[] timer = new float[3];
     /// <summary>
     /// Advances only forward, 0 to 1 to 2, so each step hint is shown once even though all three
     /// beakers are checked every frame.
