@@ -210,7 +210,7 @@ public class chm_gao_099_S : MonoBehaviour {
                 gmeTimePanel.SetActive(true);
                 hasShow = true;
             }
-            if (offsetY > 1)
+            if (offsetY > 0)
             {
                 offsetY -= 0.1f * Time.deltaTime;
             }
