@@ -41,7 +41,7 @@ public class chm_gao_100_S : MonoBehaviour
     private LabObjectChem labShiGuan4;
     private LabObject labShuiCao;
 
-    private bool isFirstUpdate;
+    private bool isFirstUpdate = true;
 
     private float timer = 0;
     private int state;
