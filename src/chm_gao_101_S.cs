@@ -75,7 +75,7 @@ public class chm_gao_101_S : MonoBehaviour {
                 // reagents here use it.
                 labShiJiPing2.chemContainer.AddYP("Fe", 0.1f);
                 labShiJiPing2.chemContainer.AddYP("V2O5", 0.1f);
-                labShiJiPing2.chemContainer.AddYP("K2CO3", 2f);
+                labShiJiPing2.chemContainer.AddYP_By_ml("K2CO3", 50f);
                 labShiJiPing2.labRongQi.speedXiShuQD = 1f;
             } else if (lab.gmeObj == gmeShiJiPingDiGuan2) {
                 labShiJiPingDiGuan2 = lab as LabObjectChem;
