@@ -169,7 +169,7 @@ public class chm_gao_103_S : MonoBehaviour
             }
             else if (!psJJD.isPlaying)
             {
-                DG.Tweening.DOTween.Kill(gmeJiuJingDeng.transform);
+                DG.Tweening.DOTween.Kill(gmeJiuJingDeng.transform, true);
             }
         }
     }
