@@ -195,7 +195,7 @@ public class chm_gao_110_S : MonoBehaviour
             // At a pH of exactly 7 neither branch runs, so nothing reacts.
             if (labShiGuan.chemContainer.GetPH() > 7)
             {
-                if (labShiGuan.chemContainer.yp_mol[labShiGuan.chemContainer.GetYPIndex("HCl")] > 0)
+                if (labShiGuan.chemContainer.GetYPIndex("HCl") != -1 && labShiGuan.chemContainer.yp_mol[labShiGuan.chemContainer.GetYPIndex("HCl")] > 0)
                 {
                     // ZiRanShui is reduced first, so each later line reads the already reduced
                     // yp_mol[j]. For example, with 1 mol and deltaTime 0.02, the first line
@@ -209,7 +209,7 @@ public class chm_gao_110_S : MonoBehaviour
             }
             else if (labShiGuan.chemContainer.GetPH() < 7)
             {
-                if (labShiGuan.chemContainer.yp_mol[labShiGuan.chemContainer.GetYPIndex("NaCl")] > 0)
+                if (labShiGuan.chemContainer.GetYPIndex("NaCl") != -1 && labShiGuan.chemContainer.yp_mol[labShiGuan.chemContainer.GetYPIndex("NaCl")] > 0)
                 {
                     // This mirrors the branch above, except that on the acidic side NaCl is
                     // consumed in place of HCl.
