@@ -569,6 +569,11 @@ public class chm_gao_112_S : MonoBehaviour
 					p[i].startColor = color_2;
 				else
 					p[i].startColor = new Color (0f, 0.49411765f, 1f);
+			} else if (indexCuO_2 != -1 && labObj.chemContainer.yp_mol[indexCuO_2] > 0) {
+				if (i < (int)(labObj.chemContainer.yp_mol[indexCuO_2] / size_2 * 2))
+					p[i].startColor = color_2;
+				else
+					p[i].startColor = new Color (0f, 0.49411765f, 1f);
 			}
 
 			cutPlane = labObj.labRongQi.cutPlanePosition.y * Mathf.Cos(forcedeg) + labObj.labRongQi.cutPlanePosition.x * Mathf.Sin(forcedeg);
