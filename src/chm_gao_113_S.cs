@@ -402,7 +402,7 @@ public class chm_gao_113_S : MonoBehaviour
         }
         else if (labShiGuan.chemContainer.wendu > 100 || (Cl_2 != -1 && labShiGuan.chemContainer.yp_zhiliang[Cl_2] > 0))
         {
-            if (yinJingBi.activeSelf == false)
+            if (jilFX.isPlaying == false)
             {
                 iTween.Stop(yinJingBi);
                 iTween.Stop(yinJingZhi);
