@@ -376,9 +376,9 @@ public class chm_gao_114_S : MonoBehaviour {
 				return; 
 			} 
 		} 
-		// This return runs whenever the vapour object is active. The particles can therefore only
-		// start if that object has never been shown.
-		if (gmeLantiWuJY.activeSelf) { 
+		// This return runs once the particles are playing, so the fades are stopped and the
+		// particles started only once.
+		if (ps.isPlaying) { 
 			return; 
 		} 
 		iTween.Stop (gmeLantiWuJY); 
