@@ -258,6 +258,8 @@ public class chm_gao_116_S : MonoBehaviour{
 		if (molChenDian < 0.001f || labShiGuan.chemContainer.yp_mol [ypIndex] - molChenDian > 0.0004f) {
 			if (isHaveO2 || gmeJiaoTouDiGuan.transform.position.y > labShiGuan.gmeObj.transform.TransformPoint(labShiGuan.labRongQi.cutPlanePosition).y) {
 				isUnderWater = false;
+			} else {
+				isUnderWater = true;
 			}
 			molChenDian = labShiGuan.chemContainer.yp_mol [ypIndex];
 		}
@@ -289,17 +291,17 @@ public class chm_gao_116_S : MonoBehaviour{
 			} else if (timer - nowTime < 40) {
 				ChangeColor (psChenDian, Color.Lerp(Color.white, new Color(41/255f, 58/255f, 54/255f), (timer - nowTime - 10)/ (40- 10)));
 			} else if (timer - nowTime < 180) {
-				ChangeColor (psChenDian, Color.Lerp(new Color(41/255f, 58/255f, 54/255f), new Color(56/255f, 1/255f, 0), (timer - nowTime - 180)/ (240 - 180)));
+				ChangeColor (psChenDian, Color.Lerp(new Color(41/255f, 58/255f, 54/255f), new Color(56/255f, 1/255f, 0), (timer - nowTime - 40)/ (180 - 40)));
 			}
 		} else if (nowTime < 720) {
 			if (timer - nowTime < 30) {
 				ChangeColor (psChenDian, Color.Lerp(nowColor, new Color(41/255f, 58/255f, 54/255f), (timer - nowTime) / 30));
 			} else if (timer - nowTime < 180) {
-				ChangeColor (psChenDian, Color.Lerp(new Color(41/255f, 58/255f, 54/255f), new Color(56/255f, 1/255f, 0), (timer - nowTime - 180)/ (240 - 180)));
+				ChangeColor (psChenDian, Color.Lerp(new Color(41/255f, 58/255f, 54/255f), new Color(56/255f, 1/255f, 0), (timer - nowTime - 30)/ (180 - 30)));
 			}
 		} else if (nowTime < 1200) {
 			if (timer - nowTime < 180) {
-				ChangeColor (psChenDian, Color.Lerp(nowColor, new Color(56f/255f, 1f/255f, 0), (timer - nowTime - 180) / (240 - 180)));
+				ChangeColor (psChenDian, Color.Lerp(nowColor, new Color(56f/255f, 1f/255f, 0), (timer - nowTime) / 180));
 			}
 		}
 	}
