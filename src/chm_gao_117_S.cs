@@ -78,7 +78,7 @@ public class chm_gao_117_S : MonoBehaviour
 
 	private float timer;
 
-	private int changeColorTime;
+	private int changeColorTime = 119;
 
 	private int indexC6H5OH;
 
@@ -303,9 +303,8 @@ public class chm_gao_117_S : MonoBehaviour
 			else
 			{
 				// While shaken with the third reagent present the timer resets to zero; once
-				// shaking stops it counts up and fades the colour back toward the start colour.
-				// With changeColorTime at 0 the ratio divides by zero, and Color.Lerp clamps the
-				// result.
+				// shaking stops it counts up and fades the colour back toward the start colour
+				// over changeColorTime seconds.
 				timer += Time.deltaTime * speed;
 				liq_ZXP.color = Color.Lerp(color, colorStart, timer / changeColorTime);
 				if (timer >= changeColorTime)
