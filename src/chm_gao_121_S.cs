@@ -20,6 +20,7 @@ public class chm_gao_121_S : MonoBehaviour
     //催化劑層析
     GameObject gmeCengXi, gmeFeCl3, gmeCuCl2;
     bool isNeedCXSY = false;
+    bool isTipCatalyst = false, isTipWaiting = false;
     int index_FeCl3 = -1, index_CuCl2 = -1, index_CH3COCH3 = -1, index_HCl = -1;
 
     private void Awake()
@@ -161,7 +162,7 @@ public class chm_gao_121_S : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // Once a failure or waiting warning is shown, all per-frame checks stop until the scene is
+        // Once a failure warning is shown, all per-frame checks stop until the scene is
         // reloaded by CXSY.
         if (isNeedCXSY)
         {
@@ -201,9 +202,8 @@ public class chm_gao_121_S : MonoBehaviour
             if (index_CuCl2 != -1 && index_FeCl3 != -1)
             {
                 // Accept the total only when it is (almost) an exact multiple of 0.0347, i.e.
-                // whole doses; a float remainder just below 0.0347 also fails this test and ends
-                // the run.
-                if (labLvZhiTiao.chemContainer.all_yeti_tiji % 0.0347f < 0.00001f)
+                // whole doses; a float remainder just below 0.0347 also counts as whole doses.
+                if (labLvZhiTiao.chemContainer.all_yeti_tiji % 0.0347f < 0.00001f || 0.0347f - labLvZhiTiao.chemContainer.all_yeti_tiji % 0.0347f < 0.00001f)
                 {
                     // CuCl2/FeCl3 mole ratio must lie strictly between 0.47 and 0.5; FeCl3 moles
                     // are assumed nonzero because its index was found.
@@ -213,13 +213,13 @@ public class chm_gao_121_S : MonoBehaviour
                         // Three doses pass (3 × 0.0347 = 0.1041); four or more end the run. Fewer
                         // than three match neither branch, so state stays 0 and the check repeats
                         // as more is added.
-                        if (labLvZhiTiao.chemContainer.all_yeti_tiji / 0.0347f >= 3f && labLvZhiTiao.chemContainer.all_yeti_tiji / 0.0347f < 4f)
+                        if (Mathf.Round(labLvZhiTiao.chemContainer.all_yeti_tiji / 0.0347f) >= 3f && Mathf.Round(labLvZhiTiao.chemContainer.all_yeti_tiji / 0.0347f) < 4f)
                         {
                             state = 1;
                             _MessageTiShi_S._instance.ShowMessage("溫馨提示", "移動錐形瓶到水浴鍋，等待一段時間");
                             labLvZhiTiao.gmeObj.GetComponent<CengXiZhiTiao>().canStand = true;
                         }
-                        else if (labLvZhiTiao.chemContainer.all_yeti_tiji / 0.0347f >= 4f)
+                        else if (Mathf.Round(labLvZhiTiao.chemContainer.all_yeti_tiji / 0.0347f) >= 4f)
                         {
                             isNeedCXSY = true;
                             WaringMessage._instance.ShowWarningMesssage("反應失敗，請重新開始實驗", 0, 4);
@@ -254,8 +254,11 @@ public class chm_gao_121_S : MonoBehaviour
                     gmeRongZhi.SetActive(false);
                     gmeShuiBan.SetActive(true);
                 }
-                isNeedCXSY = true;
-                WaringMessage._instance.ShowWarningMesssage("請加入催化劑（按鈕①，按鈕②）", 0, 4);
+                if (!isTipCatalyst)
+                {
+                    isTipCatalyst = true;
+                    WaringMessage._instance.ShowWarningMesssage("請加入催化劑（按鈕①，按鈕②）", 0, 4);
+                }
             }
         }
         else if (state == 1)
@@ -282,12 +285,15 @@ public class chm_gao_121_S : MonoBehaviour
                     parentLabObjectChem = LabRongQi.WorldPositionInWitchRongQi(gmeYeBan.transform.position, out fWater);
                     if (parentLabObjectChem == labShiGuan2)
                     {
-                        // fWater < 0 here is treated as too little reaction time and stops the
-                        // checks with a warning.
+                        // fWater < 0 here is treated as too little reaction time and shows a
+                        // waiting warning.
                         if (fWater < 0)
                         {
-                            isNeedCXSY = true;
-                            WaringMessage._instance.ShowWarningMesssage("反应时间较短，请继续等待", 0, 4);
+                            if (!isTipWaiting)
+                            {
+                                isTipWaiting = true;
+                                WaringMessage._instance.ShowWarningMesssage("反应时间较短，请继续等待", 0, 4);
+                            }
                         }
                         else
                         {
@@ -311,8 +317,11 @@ public class chm_gao_121_S : MonoBehaviour
                 {
                     if (fWater < 0)
                     {
-                        isNeedCXSY = true;
-                        WaringMessage._instance.ShowWarningMesssage("反应时间较短，请继续等待", 0, 4);
+                        if (!isTipWaiting)
+                        {
+                            isTipWaiting = true;
+                            WaringMessage._instance.ShowWarningMesssage("反应时间较短，请继续等待", 0, 4);
+                        }
                     }
                     else
                     {
