@@ -268,10 +268,9 @@ public class chm_gao_126_S : MonoBehaviour
                 labShaoBei.chemContainer.chendian_mol_add[labShaoBei.chemContainer.GetYPIndex(ChemKernel.水)] = 0.0002f;
             }
         }
-        else if (componentInChildren.particleCount > 0)
+        else if (componentInChildren.particleCount > 0 && labShaoBei.chemContainer.GetYPIndex(ChemKernel.水) != -1)
         {
-            // Here the water index may be -1 when the beaker is dry, so this indexing relies on
-            // the container handling that case.
+            // Only reached while the beaker still holds a water entry, so the index is valid.
             labShaoBei.chemContainer.chendian_mol_reduce[labShaoBei.chemContainer.GetYPIndex(ChemKernel.水)] = 0.0008f;
         }
     }
