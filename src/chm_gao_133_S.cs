@@ -149,8 +149,8 @@ public class chm_gao_133_S : MonoBehaviour
 
 
             }
-            // Invoked by string name, so renaming CXSY leaves this call with nothing to run.
-            Invoke("CXSY", 1);
+            // Invoked by string name, so renaming TianChongYP leaves this call with nothing to run.
+            Invoke("TianChongYP", 1);
 
         }
 
