@@ -279,7 +279,7 @@ public class chm_gao_136_S : MonoBehaviour
 
         // Links are cut before the burette is moved, so it does not leave still attached to other
         // apparatus.
-        if (labSuanShiDiDingGuan.linkedTos.Count > 1)
+        if (labSuanShiDiDingGuan.linkedTos.Count > 0)
         {
             Lab3D.RemoveLinkTos(labSuanShiDiDingGuan, true);
         }
@@ -323,7 +323,7 @@ public class chm_gao_136_S : MonoBehaviour
             return;
         }
 
-        if (labJianShiDiDingGuan.linkedTos.Count > 1)
+        if (labJianShiDiDingGuan.linkedTos.Count > 0)
         {
             Lab3D.RemoveLinkTos(labJianShiDiDingGuan, true);
         }
