@@ -105,7 +105,8 @@ public class chm_gao_JCH2 : MonoBehaviour
 
         // The flame is nudged only when total gas volume exceeds the A.CaCo3 entry by no more than
         // 0.00001.
-        if (labShiGuan.chemContainer.all_qiti_tiji - labShiGuan.chemContainer.yp_tiji[labShiGuan.chemContainer.GetYPIndex("A.CaCo3")] > 0.00001f)
+        int caIndex = labShiGuan.chemContainer.GetYPIndex("A.CaCo3");
+        if (labShiGuan.chemContainer.all_qiti_tiji - (caIndex == -1 ? 0f : labShiGuan.chemContainer.yp_tiji[caIndex]) > 0.00001f)
         {
             return;
         }
