@@ -146,7 +146,7 @@ public class chm_gao_JiGuangBi : MonoBehaviour
                             GuangLuList.Add(gm);
                             labGuangLu.Add(lab);
                         }
-                        else if (lab.chemContainer.GetYPIndex("jt") != -1 && lab.chemContainer.GetYPIndex("As") == -1)
+                        else if (lab.chemContainer.GetYPIndex("jt") != -1 && lab.chemContainer.GetYPIndex("As") == -1 && lab.chemContainer.GetYPIndex("Ag") == -1)
                         {
                             GameObject gm = Instantiate(gmeGuangLu);
                             gm.name = "光路";
