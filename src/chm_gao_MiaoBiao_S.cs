@@ -57,6 +57,12 @@ public class chm_gao_MiaoBiao_S : MonoBehaviour
 
         if (needHide)
         {
+            if (isReSet)
+            {
+                timer = 0;
+                isReSet = false;
+                TimeShow.SetActive(true);
+            }
             HideMiaoBiao();
         }else
         {
