@@ -64,8 +64,8 @@ public class chm_gao_QinQi : UnityEngine.MonoBehaviour
         Vector3 vec4 = Vector3.zero;
         if (_InShaoBei)
         {
-            // _CurrentTime is set in OnTriggerStay only while i is 0, so this measures time since
-            // the first stay contact.
+            // _CurrentTime is set in OnTriggerEnter and OnTriggerStay only while i is 0, so this
+            // measures time since the first contact.
             if (Time.time - _CurrentTime > 7f)
             {
                 //烧杯壁的
@@ -173,6 +173,10 @@ public class chm_gao_QinQi : UnityEngine.MonoBehaviour
                 {
                     if (gmeFire.activeSelf)
                     {
+                        if (i == 0)
+                        {
+                            _CurrentTime = Time.time;
+                        }
                         _InShaoBei = true;
                         ShuiDi.SetActive(true);
                         PsShuiDi.Play();
