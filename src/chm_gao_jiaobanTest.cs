@@ -20,9 +20,9 @@ public class chm_gao_JiaoBanTest : MonoBehaviour {
             if (timer > 4 && gmeBoLiBangJiaoBan != null)
             {
                 gmeBoLiBangJiaoBan.SetActive(false);
-                // Puts the rod back 0.05 to the side of the beaker's x position, with y and z
-                // reset to zero.
-                transform.position = new Vector3(labShaoBei.gmeObj.transform.position.x + 0.05f,0,0);
+                // Puts the rod back 0.05 to the side of the beaker's x position, at the beaker's
+                // y and z.
+                transform.position = new Vector3(labShaoBei.gmeObj.transform.position.x + 0.05f, labShaoBei.gmeObj.transform.position.y, labShaoBei.gmeObj.transform.position.z);
                 timer=0;
                 startJiaoBan = false;
             }
