@@ -71,19 +71,19 @@ public partial class testParticle : MonoBehaviour
             {
                 for (_p = 0; _p < Part; _p++)
                 {
-                    if (index <= particleNum * (_p / Part))
+                    if (index <= particleNum * ((float)_p / Part))
                     {
                         // The step scales with index % Part + 1. Part must be non-zero, and
                         // particles cycle through Part speed bands.
                         particleAttr[index].angle += (index % Part + 1) * speed * 0.8f * 0.1f;
                     }
-                    else if (index >= particleNum * ((_p + 1) / Part))
+                    else if (index >= particleNum * ((float)(_p + 1) / Part))
                     {
                         particleAttr[index].angle += (index % Part + 1) * speed * 0.8f * 0.1f;
                     }
                     else
                     {
-                        particleAttr[index].angle += (index % Part + 1) * speed * 0.8f * ((_p + 1) / Part);
+                        particleAttr[index].angle += (index % Part + 1) * speed * 0.8f * ((float)(_p + 1) / Part);
                     }
                 }
             }
