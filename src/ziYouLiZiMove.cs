@@ -9,7 +9,7 @@ public class ZiYouLiZiMove : MonoBehaviour
 
 	private float timer;
 
-	private int[] zf;
+	private int[] zf = new int[] { -1, 1 };
 
 	private int x;
 
