@@ -42,6 +42,10 @@ public class ChuTests
         Assert.True(holder.activeSelf);
         Lab3D.mouseState = 0;
 
+        // Let go outside the flame first: nothing happens, and the flame may still be used later.
+        ctrl.MoveMZ();
+        Assert.True(tubeCollider.isTrigger);
+
         // In the flame (the engine's trigger message) heating starts; after 0.2 s the step ends.
         tube.SendMessage("OnTriggerEnter", fireCollider);
         Assert.True(jc.InFire);
