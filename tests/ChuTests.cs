@@ -119,4 +119,21 @@ public class ChuTests
         FrameLoop.Step();
         Assert.True(ApparatusARTests.Contents(vessel).fMaxV > 0f);
     }
+
+    // chm_chu_040's white phosphorus as its prefab holds it: no Rigidbody (its lab object says so),
+    // its fire child; laid on the bench, it still follows its own links each frame.
+    [Fact]
+    public void ThePhosphorusWithoutARigidbodyKeepsItsLinkPoint()
+    {
+        ApparatusARTests.Bench();
+        var p4 = new GameObject("BaiLin");
+        p4.transform.position = new Vector3(0.2f, 0.1f, 0f);
+        var fire = new GameObject(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(97720));
+        fire.transform.SetParent(p4.transform, false);
+        fire.AddComponent<ParticleSystem>();
+        p4.AddComponent<chm_chu_040_BaiLin>();
+        FrameLoop.Step();
+        FrameLoop.Step();
+        Assert.Equal(p4.transform.position, Lab3D.FindLabObjectByGameObject(p4).linkToPropertys[0].position);
+    }
 }
