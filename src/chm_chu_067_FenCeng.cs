@@ -44,12 +44,12 @@ public class chm_chu_067_FenCeng : MonoBehaviour
 		// The size is chosen only from the spawn-time name prefix, and the object is then renamed
 		// with a running number. If no prefix matches, mlType stays null and both size switches
 		// fall through to their error logs.
-		if (gmeObjMain.name.StartsWith ("chm_chu_002_DaFang_")) {
+		if (gmeObjMain.name.StartsWith ("chm_chu_002_DaFang_") || gmeObjMain.name.StartsWith ("chm_chu_067_FenCeng_A_")) {
 			mlType = "small";
 			// The "small" size names the object DaFang_, but it still registers as FenCeng_A
 			// below.
 			gmeObjMain.name = "DaFang_" + Lab3D.ObjNameNO++;
-		} else if (gmeObjMain.name.StartsWith ("chm_chu_003_XiaoFang_")) {
+		} else if (gmeObjMain.name.StartsWith ("chm_chu_003_XiaoFang_") || gmeObjMain.name.StartsWith ("chm_chu_067_FenCeng_B_")) {
 			mlType = "medium";
 			gmeObjMain.name = "XiaoFang_" + Lab3D.ObjNameNO++;
 		} else if (gmeObjMain.name.StartsWith ("chm_chu_067_FenCeng_C_")) {
