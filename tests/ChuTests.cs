@@ -136,4 +136,53 @@ public class ChuTests
         FrameLoop.Step();
         Assert.Equal(p4.transform.position, Lab3D.FindLabObjectByGameObject(p4).linkToPropertys[0].position);
     }
+
+    // chm_chu_049 (order of metal activity): the scene's camera, the four metal tubes, the two acid
+    // bottles and the cylinder, each with its label and registered as a lab object.
+    [Fact]
+    public void EachMetalTubeStartsWithItsOwnMetal()
+    {
+        ApparatusARTests.Bench();
+        new GameObject("Camera").AddComponent<Camera>();
+        System.Func<string, GameObject> lay = name =>
+        {
+            var g = new GameObject(name);
+            new GameObject("BiaoQian").transform.SetParent(g.transform);
+            Lab3D.labObjs.Add(new LabObjectChem { gmeObj = g });
+            return g;
+        };
+        var ctrl = new GameObject("chm_chu_049").AddComponent<chm_chu_049>();
+        ctrl.gmeShiGuanMg = lay("ShiGuanMg");
+        ctrl.gmeShiGuanZn = lay("ShiGuanZn");
+        ctrl.gmeShiGuanFe = lay("ShiGuanFe");
+        ctrl.gmeShiGuanCu = lay("ShiGuanCu");
+        ctrl.gmeShiJipingHcl = lay("ShiJiPingHCl");
+        ctrl.gmeShiJiPingH2SO4 = lay("ShiJiPingH2SO4");
+        ctrl.gmeLiantong = lay("LiangTong");
+        FrameLoop.Step();
+
+        // The magnesium tube holds magnesium, ready for the acid, like the zinc tube holds zinc.
+        ChemContainer mg = ApparatusARTests.Contents(ctrl.gmeShiGuanMg.transform);
+        Assert.Equal(0.2f, mg.yp_mol[mg.GetYPIndex("Mg")], 4);
+        ChemContainer zn = ApparatusARTests.Contents(ctrl.gmeShiGuanZn.transform);
+        Assert.Equal(0.2f, zn.yp_mol[zn.GetYPIndex("Zn")], 4);
+    }
+
+    // chm_chu_064's grinder as its scene sets it: the first set's animator and a second set whose
+    // slot holds no animator, with no grinding contact yet.
+    [Fact]
+    public void GrinderWithAnEmptyAnimatorSlotRunsWithoutErrors()
+    {
+        ApparatusARTests.Bench();
+        var yanMo = new GameObject("YanMo").AddComponent<chm_chu_064_YanMo>();
+        yanMo.ani = new[] { new GameObject("ZiCai").AddComponent<Animator>() };
+        yanMo.ani_2 = new Animator[] { null };
+        int thrown = 0;
+        Application.LogCallback count = (text, stack, type) => { if (type == LogType.Exception) thrown++; };
+        Application.logMessageReceived += count;
+        FrameLoop.Run(3);
+        Application.logMessageReceived -= count;
+        Assert.Equal(0, thrown);
+        Assert.Equal(0f, yanMo.ani[0].speed);
+    }
 }
