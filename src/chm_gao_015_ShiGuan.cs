@@ -84,8 +84,9 @@ public partial class chm_gao_015_ShiGuan : MonoBehaviour
             fml = 98.125f;
             this.name = "ShiGuan_KMnO4_" + ObjNameNO++;
         }
-        // This reads the counter without incrementing it.
-        this.name = "ShiGuan_" + ObjNameNO;
+        // For an unknown type, this reads the counter without incrementing it.
+        if (mlType == null)
+            this.name = "ShiGuan_" + ObjNameNO;
 
         gmeLiquidMesh = GetChildGameObjectStartsWith(this.gameObject, "MeshLiquid");
         gmeGasMesh = GetChildGameObjectStartsWith(this.gameObject, "MeshGas");
