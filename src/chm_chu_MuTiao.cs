@@ -18,7 +18,7 @@ public partial class chm_chu_MuTiao : MonoBehaviour
 
     float fpersent;
     float fO2mol;
-    bool _zhenDang;
+    bool _zhenDang = true;
     float startTimeZD;
     bool isShaking;
     Vector3 OldPos;
