@@ -32,7 +32,7 @@ public partial class MuTiao_S : MonoBehaviour {
 
     private float fKongQiConstant;
 
-    private bool _zhenDang;
+    private bool _zhenDang = true;
 
     private float startTimeZD;
 
