@@ -24,7 +24,7 @@ public partial class MuTiao005_S : MonoBehaviour
     GameObject parentObj;//被点燃物体的父节点物体
     LabObjectChem parentLabObjChem;//被点燃物体的父节点
 
-    bool _zhenDang;
+    bool _zhenDang = true;
     float startTimeZD;
     bool isShaking;
     Vector3 backupPosition;
