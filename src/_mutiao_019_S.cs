@@ -429,7 +429,7 @@ public partial class _mutiao_019_S : MonoBehaviour
         }
     }
 
-    private bool _zhenDang;
+    private bool _zhenDang = true;
 
 
     float startTimeZD;
@@ -437,8 +437,8 @@ public partial class _mutiao_019_S : MonoBehaviour
     bool isShaking = false;
     void _ShakeGame()
     {
-        // _zhenDang is never set to true before the first shake ends, so a shake can only start
-        // once this flag has been set.
+        // _zhenDang starts true and is cleared while a shake runs, so a new shake starts only
+        // after the last one ended.
         if (isShaking == false && _zhenDang)
         {
             //未被链接，或只链接在关闭的震荡器上时才能震荡
