@@ -224,10 +224,10 @@ public partial class _LaZhu_S : MonoBehaviour
         if (httRQ != null)
         {
             int index = httRQ.chemContainer.GetYPIndex("GetCO2");
+            fO2mol = 0f;
             if (index != -1)
             {
-                // fO2mol is only overwritten when the index is found; otherwise the value from an
-                // earlier frame is reused.
+                // A container with no entry for the tracked gas counts as holding none of it.
                 fO2mol = httRQ.chemContainer.yp_mol[index];
             }
 
