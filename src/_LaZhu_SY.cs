@@ -154,10 +154,10 @@ public class _LaZhu_SY : MonoBehaviour
             else
             {
                 int yppOH_ind = lo.chemContainer.GetYPIndex("yppOH_");
+                fO2mol = 0f;
                 if (yppOH_ind != -1)
                 {
-                    // fO2mol keeps its last value when the container has no "yppOH_" entry, so a
-                    // previous container's amount can carry over.
+                    // A container with no "yppOH_" entry counts as holding none of it.
                     fO2mol = (float)lo.chemContainer.yp_mol[yppOH_ind];
                 }
                 // Guards the division: with almost no gas the share is 0 and the flame dies.
