@@ -207,4 +207,18 @@ public class Gao000039Tests
         Assert.Equal("Begin3", tiShi.buZhou.text);
         Assert.InRange(funnel.transform.eulerAngles.z, 60f, 135f);
     }
+
+    // chm_gao_017's splint: a shake asked for from its menu swings it and ends after two seconds.
+    [Fact]
+    public void Experiment017SplintShakesWhenFirstAsked()
+    {
+        ApparatusARTests.Bench();
+        GameObject splint = ApparatusARTests.Lay<chm_gao_017_MuTiao_S>("MuTiao", Vector3.one, "keli",
+            new[] { "gmeBodyCube", "gmeHuoXin", "cubeXin" }, "gmeFire", "fire_smoke").gameObject;
+        FrameLoop.Step();
+        LabObjectChem labObj = (LabObjectChem)Lab3D.FindLabObjectByGameObject(splint);
+        ApparatusSZTests.PressMenu<PMBZhenDang_S>(splint);
+        FrameLoop.RunSeconds(2.5f);
+        Assert.False(labObj.labRongQi.isZhenDang);
+    }
 }
