@@ -752,12 +752,12 @@ public class chm_gao_035_ShaoPing : MonoBehaviour
         int counter;
 
         counter = 0;
-        // The first three link-to entries follow linkToCenter and the rest follow the object
+        // The second and third link-to entries follow linkToCenter and the rest follow the object
         // origin. This depends on the order entries were added in Awake.
         foreach (var item in labObj.linkToPropertys)
         {
             counter++;
-            if (counter > 3)
+            if (counter > 3 || counter == 1)
             {
                 item.position = gameObject.transform.position;
             }
