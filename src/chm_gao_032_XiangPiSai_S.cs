@@ -419,8 +419,7 @@ public class chm_gao_032_XiangPiSai_S : MonoBehaviour
         {
             // These indexes depend on the order of the Add calls in Awake. linkToPartObj registers
             // three attach points, linkByCenterObjPartObj registers two, and linkByCenterObjPart
-            // registers one. linkByCenterObjPartHead is not listed here, so its point is never
-            // moved.
+            // and linkByCenterObjPartHead register one.
             labObj.linkByPropertys[0].position = linkByCenter1.transform.position;
             labObj.linkByPropertys[1].position = linkByCenter2.transform.position;
             labObj.linkByPropertys[2].position = linkByCenter3.transform.position;
@@ -430,7 +429,7 @@ public class chm_gao_032_XiangPiSai_S : MonoBehaviour
             labObj.linkByPropertys[0].position = linkByCenter2.transform.position;
             labObj.linkByPropertys[1].position = linkByCenter3.transform.position;
         }
-        else if (type == Prefix.linkByCenterObjPart)
+        else if (type == Prefix.linkByCenterObjPart || type == Prefix.linkByCenterObjPartHead)
         {
             labObj.linkByPropertys[0].position = linkByCenter1.transform.position;
         }
