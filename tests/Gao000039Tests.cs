@@ -153,6 +153,29 @@ public class Gao000039Tests
         Assert.Equal(co2, Mol(tube.chemContainer, "YL_CO2"));
     }
 
+    // chm_gao_027's wooden splint laid out as its prefab holds it (its body, tip, core, flame, smoke, label and the wet
+    // part, hidden until soaked), free on the bench: a shake asked from the pop-up menu swings it for two seconds and
+    // lays it back as it was.
+    [Fact]
+    public void SplintShakenFromItsMenuSwingsAndLiesBack()
+    {
+        ApparatusARTests.Bench();
+        var root = new GameObject("MuTiao");
+        root.SetActive(false);
+        new GameObject("Text", typeof(TextMesh)).transform.SetParent(root.transform, false);
+        var splint = ApparatusARTests.Lay<chm_gao_027_MuTiao_S>(root, Vector3.one, "KeLi", new[] { "gmeBodyCube", "gmeHuoXin", "cubeXin", "gmeShiCube" }, "gmeFire", "Smoke");
+        splint.gmeShiCube.SetActive(false);
+        FrameLoop.Step();
+        ApparatusSZTests.PressMenu<PMBZhenDang_S>(root);
+        float swing = 0f;
+        for (int i = 0; i < 60; i++) { FrameLoop.Step(); float z = root.transform.eulerAngles.z; swing = Mathf.Max(swing, Mathf.Min(z, 360f - z)); }
+        Assert.True(splint.labObj.labRongQi.isZhenDang);
+        Assert.InRange(swing, 5f, 15f);
+        FrameLoop.RunSeconds(1.2f);
+        Assert.False(splint.labObj.labRongQi.isZhenDang);
+        Assert.Equal(Vector3.zero, root.transform.eulerAngles);
+    }
+
     // chm_gao_004 (iodine drawn out of its water by a separating funnel) laid out as its scene holds it: the camera, the
     // tip panel, the restart and shake buttons (the shake button's click calls YaoHuang), the point the funnel turns about
     // and the apparatus that Start finds among the lab's objects and Update reads, each as its prefab holds it: the
