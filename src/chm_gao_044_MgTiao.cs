@@ -432,7 +432,7 @@ public class chm_gao_044_MgTiao: MonoBehaviour
                 else
                 {
                     torXYZ = new Vector3(x, labRongQi.labRongQi.HRStep[0, 0] + dyy, y);
-                    _Particles[i].position = labRongQi.gmeObj.transform.TransformPoint(torXYZ);
+                    _Particles[i].position = ps.transform.InverseTransformPoint(labRongQi.gmeObj.transform.TransformPoint(torXYZ));
                 }
                 _Particles[i].velocity = new Vector3(_Particles[i].velocity.x, 0, _Particles[i].velocity.z);//强制其y轴不动
                 continue;
