@@ -298,7 +298,7 @@ public class chm_gao_045_JinShuPian : MonoBehaviour {
                     particles[i].remainingLifetime = 0f;
                 } else {
                     Vector3 newPPos = new Vector3(x, labObjNeiHeight, z);
-                    particles[i].position = parentLabObj.gmeObj.transform.TransformPoint(newPPos);
+                    particles[i].position = ps.transform.InverseTransformPoint(parentLabObj.gmeObj.transform.TransformPoint(newPPos));
                 }
                 particles[i].velocity = new Vector3(particles[i].velocity.x, 0f, particles[i].velocity.z);
             } else {
