@@ -336,7 +336,7 @@ public class chm_gao_120_JinShuPian: MonoBehaviour
                     particles[i].remainingLifetime = 0;
                 }
                 else {
-                    particles[i].position = objLabRQ.gmeObj.transform.TransformPoint(new Vector3(x1, objLabRQ.labRongQi.HRStep[0, 0] + addY, z1));
+                    particles[i].position = ps.transform.InverseTransformPoint(objLabRQ.gmeObj.transform.TransformPoint(new Vector3(x1, objLabRQ.labRongQi.HRStep[0, 0] + addY, z1)));
                 }
                 particles[i].velocity = new Vector3(particles[i].velocity.x, 0, particles[i].velocity.z);
                 continue;
