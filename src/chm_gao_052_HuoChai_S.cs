@@ -326,15 +326,14 @@ public partial class chm_gao_052_HuoChai_S : MonoBehaviour {
 
 				GameObject hitGameObject = hit.transform.gameObject;
 
-				LabObject hitLabObj = new LabObject();
+				LabObject hitLabObj = Lab3D.FindLabObjectByGameObject(hitGameObject) ?? new LabObject();
 
 				hitLabObj.gmeObj = hitGameObject;
 
 				hitLabObj.name = hitGameObject.name;
 
 				// Lamp names are matched by an 11-character prefix with total lengths of 12 to 14.
-				// The linkedBys check runs on a fresh LabObject rather than the hit object's
-				// registered entry.
+				// The linkedBys check runs on the hit object's registered entry.
 				if (hitGameObject.name.Length > 11 && hitGameObject.name.Length <= 14) {
 
 					//点燃酒精灯
