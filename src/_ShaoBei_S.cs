@@ -735,7 +735,6 @@ public class _ShaoBei_S : MonoBehaviour
                 needMove = true;
             }
         }
-        labObj.chemContainer.isMiFeng = false;
         #endregion
 
         #region  菜单
@@ -901,6 +900,8 @@ public class _ShaoBei_S : MonoBehaviour
         UpdateLinkToPropertys();
 
         labObj.labMenu.screen2DCenterPosition = gmeScreen2DCenter.transform.position;
+
+        labObj.chemContainer.isMiFeng = false;
     }
     #region mylink
     public void UpdateLinkByPropertys()
