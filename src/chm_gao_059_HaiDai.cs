@@ -3,7 +3,7 @@ using UnityEngine;
 public class chm_gao_059_HaiDai : MonoBehaviour {
     [HideInInspector] public bool isRunShi = false;
     ParticleSystem fire;
-    bool changeColor = false;
+    bool changeColor = true;
     void Awake()
     {
         fire = Lab3D.GetChildGameObjectByName(gameObject, "Fire").GetComponent<ParticleSystem>();
@@ -39,8 +39,7 @@ public class chm_gao_059_HaiDai : MonoBehaviour {
             }
             if (transform.localScale.y > 0.01f)
             {
-                // changeColor starts false and is never set true here, so this fade only runs if
-                // another script sets it.
+                // changeColor starts true, so the fade runs once, on the first burning frame.
                 if (changeColor)
                 {
                     iTween.ColorTo(Lab3D.GetChildGameObjectByName(gameObject, "Solid"), Color.black, 5f);
