@@ -46,6 +46,20 @@ public class Gao040069Tests
         Assert.Equal(0.15f, t3.chemContainer.fanYingSpeed);
     }
 
+    // chm_gao_050's 3 mL test tube, laid out as its prefab, shaken from its menu: it swings about its pivot.
+    [Fact]
+    public void Experiment050SmallTubeShakenFromItsMenuSwings()
+    {
+        ApparatusARTests.Bench();
+        GameObject tube = ApparatusARTests.Lay<chm_gao_050_ShiGuan_S>("zl_ShiGuan30", new Vector3(0.024f, 0.02146f, 0.024f), "zl_ShiGuanZhangKuai0",
+            new[] { "zl_ShiGuanS_body", "LinkToCenter", "LinkByCenterShiGuanKou", "hitPoint", "zl_ShiGuanLiquid", "zl_ShiGuanGas", "zl_ShiGuanSolid", "zl_ShiGuanSolidFenMo" },
+            "zl_ShiGuanParticleQiPaoTypeA", "zl_ShiGuanParticleQiPaoTypeB", "zl_ShiGuanParticleChenDianTypeA", "zl_ShiGuanParticleChenDianTypeB", "psParticleSteam").gameObject;
+        FrameLoop.Step();
+        ApparatusSZTests.PressMenu<PMBZhenDang_S>(tube);
+        FrameLoop.Run(10);
+        Assert.NotEqual(Vector3.zero, tube.transform.eulerAngles);
+    }
+
     internal static T Kid<T>(string name, Transform parent) where T : Component
     {
         var go = new GameObject(name, typeof(RectTransform));
