@@ -44,6 +44,14 @@ public class Gao040069Tests
         Assert.Equal(0.03f, t1.chemContainer.fanYingSpeed);
         Assert.Equal(0.1f, t2.chemContainer.fanYingSpeed);
         Assert.Equal(0.15f, t3.chemContainer.fanYingSpeed);
+
+        // The restart button, wired to CXSY as in the scene, reloads this experiment's own scene.
+        string scene = UnityEngine.SceneManagement.SceneManager.GetActiveScene().name;
+        Button restart = button.AddComponent<Button>();
+        restart.onClick.AddListener(s.CXSY);
+        restart.onClick.Invoke();
+        FrameLoop.Step();
+        Assert.Equal(scene, UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
     }
 
     // chm_gao_050's 3 mL test tube, laid out as its prefab, shaken from its menu: it swings about its pivot.
