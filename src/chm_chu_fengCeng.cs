@@ -549,7 +549,7 @@ public partial class chm_chu_fengCeng : MonoBehaviour
             if (labObj.labMenu.iMenuState[1] != -1)
             {
                 labObj.labMenu.iMenuState[1] = 1;
-                if (!labObj.labRongQi.isDaoZhi && !labObj.labRongQi.isTalmeRel) labObj.labMenu.iMenuState[1] = 0;
+                if (labObj.labRongQi.isDaoZhi || labObj.labRongQi.isTalmeRel) labObj.labMenu.iMenuState[1] = 0;
             }
             if (labObj.labMenu.iMenuState[2] != -1)
             {
