@@ -147,4 +147,31 @@ public class Gao040069Tests
         FrameLoop.Step();
         Assert.Equal("step2_tip", tiShi.buZhou.text);
     }
+
+    // chm_gao_067 (chloride and sulfate tests in three tubes of acid): once solid shows in a tube, its stirrer
+    // (JiaoHeW) switches on and dissolving starts.
+    [Fact]
+    public void Experiment067StirsATubeOnceSolidShowsInIt()
+    {
+        ApparatusARTests.Bench();
+        new GameObject("Main Camera").AddComponent<Camera>();
+        StepPanel(out GameObject button);
+        LabObjectChem t1 = Tube("ShiGuan_20ml"), t2 = Tube("ShiGuan_20ml"), t3 = Tube("ShiGuan_20ml");
+        foreach (var t in new[] { t1, t2, t3 })   // each tube's stirrer (off) and precipitate particles
+        {
+            Kid<RectTransform>("JiaoHeW", t.gmeObj.transform).gameObject.SetActive(false);
+            Kid<ParticleSystem>("CPTP", t.gmeObj.transform);
+        }
+        var s = new GameObject("chm_gao_067").AddComponent<chm_gao_067_S>();
+        s.gmeShiGuan_1 = t1.gmeObj; s.gmeShiGuan_2 = t2.gmeObj; s.gmeShiGuan_3 = t3.gmeObj; s.buttonCXSY = button;
+        GameObject Stirrer(LabObjectChem t) { return t.gmeObj.transform.Find("JiaoHeW").gameObject; }
+        FrameLoop.RunSeconds(0.5f);
+        Assert.False(Stirrer(t1).activeSelf);
+
+        t1.chemContainer.AddYP(ChemCalc.formulaAgCl, 0.001f);
+        FrameLoop.RunSeconds(0.5f);
+        Assert.True(Stirrer(t1).activeSelf);
+        Assert.Equal(1f, t1.chemContainer.rongJieSpeed);
+        Assert.False(Stirrer(t2).activeSelf);
+    }
 }
