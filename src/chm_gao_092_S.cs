@@ -62,7 +62,7 @@ public class chm_gao_092_S : MonoBehaviour {
     bool isLoop;  //循环
     bool isPlay;
     bool isRePlay;
-    float nowSpeed;
+    float nowSpeed = 1;
     Transform gmeBlocker;
 
     bool needChangDropColor;
