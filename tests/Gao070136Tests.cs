@@ -135,6 +135,31 @@ public class Gao070136Tests
         Assert.Equal(new[] { true, true, false, false, false }, c.fcs.ConvertAll(f => f.canBeShow));
     }
 
+    // chm_gao_098: its three beakers are checked from the first frame on, with no exception.
+    [Fact]
+    public void Chm098ChecksItsBeakersEveryFrameWithoutAnException()
+    {
+        ApparatusARTests.Bench();
+        new GameObject("ExperimentCamera").AddComponent<Camera>();
+        _MessageTiShi_S tiShi = Gao040069Tests.StepPanel(out GameObject button);
+        var scene = new GameObject("chm_gao_098");
+        scene.SetActive(false);
+        var s = scene.AddComponent<chm_gao_098_S>();
+        s.buttonCXSY = button;
+        s.gmeShaoBei1 = ApparatusSZTests.LayShaoBei(new Vector3(0f, 0f, 0.2f));
+        s.gmeShaoBei2 = ApparatusSZTests.LayShaoBei(new Vector3(0.2f, 0f, 0.2f));
+        s.gmeShaoBei3 = ApparatusSZTests.LayShaoBei(new Vector3(0.4f, 0f, 0.2f));
+        foreach (GameObject beaker in new[] { s.gmeShaoBei1, s.gmeShaoBei2, s.gmeShaoBei3 }) beaker.SetActive(true);
+        int thrown = 0;
+        Application.LogCallback count = (text, stack, type) => { if (type == LogType.Exception) thrown++; };
+        Application.logMessageReceived += count;
+        scene.SetActive(true);
+        FrameLoop.RunSeconds(0.5f);
+        Application.logMessageReceived -= count;
+        Assert.Equal(0, thrown);
+        Assert.Equal("xiaoku", tiShi.buZhou.text);   // the welcome step its Start shows
+    }
+
     // chm_gao_105: the scene's camera starts at the scene's own view, not the one left from before.
     [Fact]
     public void Experiment105StartsItsCameraAtItsOwnView()
