@@ -734,10 +734,10 @@ public class chm_gao_ZhengLiuShaoPing_S : MonoBehaviour
         int iCount = 0;
         foreach (Lab3D.LinkToProperty ltp in labObj.linkToPropertys)
         {
-            // The first two entries in the order they were added, "xiaobo" and
-            // "ChangFangKuaiHeYou", follow the "minxingbo" point. All the later entries follow the
-            // flask's own origin.
-            if (iCount < 2)
+            // The first three entries in the order they were added, "xiaobo",
+            // "ChangFangKuaiHeYou" and "ChangFangKuaiHeZuo", follow the "minxingbo" point. All the
+            // later entries follow the flask's own origin.
+            if (iCount < 3)
             {
                 ltp.position = linkToCenter.transform.position;
             }
