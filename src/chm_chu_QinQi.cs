@@ -75,7 +75,8 @@ public class chm_chu_QinQi : MonoBehaviour
         if (_InShaoBei)
         {
             // Mist appears only after the vessel has been in the beaker more than 7 seconds;
-            // _CurrentTime is set once, by the first OnTriggerStay with the fire lit.
+            // _CurrentTime is set on entry and by OnTriggerStay until the first stay with the fire
+            // lit.
             if (Time.time - _CurrentTime > 7)
             {
                 PsShaoBeiBi.SetActive(true);
@@ -263,6 +264,10 @@ public class chm_chu_QinQi : MonoBehaviour
         // Droplets start only when the beaker is entered while the fire is lit.
         if (other.name == ShaoBei.name && gmeFire.activeSelf)
         {
+            if (i == 0)
+            {
+                _CurrentTime = Time.time;
+            }
             _InShaoBei = true;
             ShuiDi.SetActive(true);
             PsShuiDi.Play();
