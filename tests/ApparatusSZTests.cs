@@ -322,4 +322,22 @@ public class ApparatusSZTests
         FrameLoop.Step();
         Assert.True(body.useGravity);
     }
+
+    // A free ion of chm_gao_070's micro view (ZiYouLiZiMove), moving while the circuit is off, runs on at its speed.
+    [Fact]
+    public void AFreeIonRunsOnAtItsSpeed()
+    {
+        LabFrameworkTests.Begin();
+        var ion = new GameObject("ZiYouLiZi");
+        Rigidbody body = ion.AddComponent<Rigidbody>();
+        body.velocity = new Vector3(0f, 0.5f, 0f);   // as the engine moves it after its first push
+        ion.AddComponent<ZiYouLiZiMove>().speed = 2f;
+        int thrown = 0;
+        Application.LogCallback count = (text, stack, type) => { if (type == LogType.Exception) thrown++; };
+        Application.logMessageReceived += count;
+        FrameLoop.RunSeconds(1f);
+        Application.logMessageReceived -= count;
+        Assert.Equal(0, thrown);
+        Assert.Equal(new Vector3(0f, 2f, 0f), body.velocity);
+    }
 }

@@ -108,6 +108,22 @@ public class Gao070136Tests
         Assert.False(shaoBei[0].gmeObj.transform.Find("Core").gameObject.activeSelf);
     }
 
+    // chm_gao_133_S (city sewage treatment): a second after Start its compressed gas bottle (a reagent bottle stands in for
+    // it) holds 1 mol of KMnO4 alone, and the scene stays loaded.
+    [Fact]
+    public void Chm133FillsItsGasBottleASecondAfterStart()
+    {
+        ApparatusARTests.Bench();
+        new GameObject("CamPos_Main").AddComponent<Camera>();
+        LabObjectChem bottle = ShiJiPing("实验器材_试剂瓶125mL");
+        var s = new GameObject("chm_gao_133_S").AddComponent<chm_gao_133_S>();
+        s.gmeYaSuoQiPing = bottle.gmeObj;
+        FrameLoop.RunSeconds(1.5f);
+        Assert.True(s != null);
+        Assert.Equal(1, bottle.chemContainer.yp.Count);
+        Assert.Equal(1f, bottle.chemContainer.yp_mol[0]);
+    }
+
     // chm_gao_108_S (the silver mirror) hides its last three reactions from the container's reaction viewer; they stay
     // hidden once they run.
     [Fact]
