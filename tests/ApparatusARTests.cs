@@ -61,6 +61,16 @@ public class ApparatusARTests
     static string Tag(string sign, string tag) { return sign + StringDecryptor.Decrypt(25760) + tag + StringDecryptor.Decrypt(29126); }
     static float Mol(ChemContainer c, string symbol) { int i = c.GetYPIndex(symbol); return i < 0 ? 0f : c.yp_mol[i]; }
     internal static ChemContainer Contents(Component apparatus) { return ((LabObjectChem)Lab3D.FindLabObjectByGameObject(apparatus.gameObject)).chemContainer; }
+    // The exceptions that the scripts' messages log, as Unity's console shows them, while run runs.
+    internal static int Thrown(System.Action run)
+    {
+        int thrown = 0;
+        Application.LogCallback count = (text, stack, type) => { if (type == LogType.Exception) thrown++; };
+        Application.logMessageReceived += count;
+        run();
+        Application.logMessageReceived -= count;
+        return thrown;
+    }
 
     [Fact]
     public void FunnelRegistersAndZincInItsAcidGivesHydrogen()
@@ -216,12 +226,7 @@ public class ApparatusARTests
         c.AddYP(Tag("Zn", "s"), 0.01f);
         c.AddYP(Tag("HCl", "aq"), 0.02f);
         c.AddYP_By_ml(ChemCommon.yp_shui.symbol, 10f);
-        int thrown = 0;
-        Application.LogCallback count = (text, stack, type) => { if (type == LogType.Exception) thrown++; };
-        Application.logMessageReceived += count;
-        FrameLoop.RunSeconds(1f);
-        Application.logMessageReceived -= count;
-        Assert.Equal(0, thrown); // water in the jar: its steps and the dissolving step read its unmarked symbol
+        Assert.Equal(0, Thrown(() => FrameLoop.RunSeconds(1f))); // water in the jar: its steps and the dissolving step read its unmarked symbol
         Assert.InRange(Mol(c, "H2"), 0.0005f, 0.0012f);
 
         // The glass plate slid off the mouth, then the jar turned upside down from its menu.

@@ -332,12 +332,7 @@ public class ApparatusSZTests
         Rigidbody body = ion.AddComponent<Rigidbody>();
         body.velocity = new Vector3(0f, 0.5f, 0f);   // as the engine moves it after its first push
         ion.AddComponent<ZiYouLiZiMove>().speed = 2f;
-        int thrown = 0;
-        Application.LogCallback count = (text, stack, type) => { if (type == LogType.Exception) thrown++; };
-        Application.logMessageReceived += count;
-        FrameLoop.RunSeconds(1f);
-        Application.logMessageReceived -= count;
-        Assert.Equal(0, thrown);
+        Assert.Equal(0, ApparatusARTests.Thrown(() => FrameLoop.RunSeconds(1f)));
         Assert.Equal(new Vector3(0f, 2f, 0f), body.velocity);
     }
 }

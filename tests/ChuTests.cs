@@ -64,6 +64,15 @@ public class ChuTests
         Assert.Empty(Lab3D.labObjs);
     }
 
+    // A reagent vessel as its scene holds it: its label child, registered as a lab object.
+    static GameObject Labelled(string name)
+    {
+        var g = new GameObject(name);
+        new GameObject("BiaoQian").transform.SetParent(g.transform);
+        Lab3D.labObjs.Add(new LabObjectChem { gmeObj = g });
+        return g;
+    }
+
     // chm_chu_012 (copper sulphate and sodium hydroxide): the scene's camera, the two reagent bottles
     // with their labels, the measuring cylinder and the tube, each registered as a lab object.
     [Fact]
@@ -75,18 +84,11 @@ public class ChuTests
         var eye = new GameObject("Main Camera");
         eye.transform.SetParent(matrix.transform);
         eye.AddComponent<Camera>();
-        System.Func<string, GameObject> lay = name =>
-        {
-            var g = new GameObject(name);
-            new GameObject("BiaoQian").transform.SetParent(g.transform);
-            Lab3D.labObjs.Add(new LabObjectChem { gmeObj = g });
-            return g;
-        };
         var ctrl = new GameObject("chm_chu_012").AddComponent<chm_chu_012_S>();
-        ctrl.gmeShiJiPingNaOH = lay("ShiJiPingNaOH");
-        ctrl.gmeShiJiPingCuSO4 = lay("ShiJiPingCuSO4");
-        ctrl.gmeLiangTong = lay("LiangTong");
-        ctrl.gmeShiGuan = lay("ShiGuan");
+        ctrl.gmeShiJiPingNaOH = Labelled("ShiJiPingNaOH");
+        ctrl.gmeShiJiPingCuSO4 = Labelled("ShiJiPingCuSO4");
+        ctrl.gmeLiangTong = Labelled("LiangTong");
+        ctrl.gmeShiGuan = Labelled("ShiGuan");
         FrameLoop.Step();
 
         // The lye bottle holds its sodium hydroxide alone: no copper sulphate to turn it blue before the lesson.
@@ -144,21 +146,14 @@ public class ChuTests
     {
         ApparatusARTests.Bench();
         new GameObject("Camera").AddComponent<Camera>();
-        System.Func<string, GameObject> lay = name =>
-        {
-            var g = new GameObject(name);
-            new GameObject("BiaoQian").transform.SetParent(g.transform);
-            Lab3D.labObjs.Add(new LabObjectChem { gmeObj = g });
-            return g;
-        };
         var ctrl = new GameObject("chm_chu_049").AddComponent<chm_chu_049>();
-        ctrl.gmeShiGuanMg = lay("ShiGuanMg");
-        ctrl.gmeShiGuanZn = lay("ShiGuanZn");
-        ctrl.gmeShiGuanFe = lay("ShiGuanFe");
-        ctrl.gmeShiGuanCu = lay("ShiGuanCu");
-        ctrl.gmeShiJipingHcl = lay("ShiJiPingHCl");
-        ctrl.gmeShiJiPingH2SO4 = lay("ShiJiPingH2SO4");
-        ctrl.gmeLiantong = lay("LiangTong");
+        ctrl.gmeShiGuanMg = Labelled("ShiGuanMg");
+        ctrl.gmeShiGuanZn = Labelled("ShiGuanZn");
+        ctrl.gmeShiGuanFe = Labelled("ShiGuanFe");
+        ctrl.gmeShiGuanCu = Labelled("ShiGuanCu");
+        ctrl.gmeShiJipingHcl = Labelled("ShiJiPingHCl");
+        ctrl.gmeShiJiPingH2SO4 = Labelled("ShiJiPingH2SO4");
+        ctrl.gmeLiantong = Labelled("LiangTong");
         FrameLoop.Step();
 
         // The magnesium tube holds magnesium, ready for the acid, like the zinc tube holds zinc.
@@ -177,12 +172,7 @@ public class ChuTests
         var yanMo = new GameObject("YanMo").AddComponent<chm_chu_064_YanMo>();
         yanMo.ani = new[] { new GameObject("ZiCai").AddComponent<Animator>() };
         yanMo.ani_2 = new Animator[] { null };
-        int thrown = 0;
-        Application.LogCallback count = (text, stack, type) => { if (type == LogType.Exception) thrown++; };
-        Application.logMessageReceived += count;
-        FrameLoop.Run(3);
-        Application.logMessageReceived -= count;
-        Assert.Equal(0, thrown);
+        Assert.Equal(0, ApparatusARTests.Thrown(() => FrameLoop.Run(3)));
         Assert.Equal(0f, yanMo.ani[0].speed);
     }
 }

@@ -166,13 +166,7 @@ public class Gao070136Tests
         s.gmeShaoBei2 = ApparatusSZTests.LayShaoBei(new Vector3(0.2f, 0f, 0.2f));
         s.gmeShaoBei3 = ApparatusSZTests.LayShaoBei(new Vector3(0.4f, 0f, 0.2f));
         foreach (GameObject beaker in new[] { s.gmeShaoBei1, s.gmeShaoBei2, s.gmeShaoBei3 }) beaker.SetActive(true);
-        int thrown = 0;
-        Application.LogCallback count = (text, stack, type) => { if (type == LogType.Exception) thrown++; };
-        Application.logMessageReceived += count;
-        scene.SetActive(true);
-        FrameLoop.RunSeconds(0.5f);
-        Application.logMessageReceived -= count;
-        Assert.Equal(0, thrown);
+        Assert.Equal(0, ApparatusARTests.Thrown(() => { scene.SetActive(true); FrameLoop.RunSeconds(0.5f); }));
         Assert.Equal("xiaoku", tiShi.buZhou.text);   // the welcome step its Start shows
     }
 
