@@ -254,8 +254,7 @@ public partial class LabRongQi : MonoBehaviour
                         gasAmount *= targetObj.fSwitch2;
                     }
 
-                    List<float> floatDates = labObj.floatDates;
-                    floatDates[0] = floatDates[0] + gasAmount;
+                    labObj.floatDates[0] += gasAmount;
                     SendYaoPin(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(64850), labObj.chemContainer, targetObj.chemContainer, gasAmount);
                 }
                 return 1;

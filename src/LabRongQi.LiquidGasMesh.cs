@@ -399,9 +399,8 @@ public partial class LabRongQi : MonoBehaviour
             gg += g[i] * weight;
             bb += b[i] * weight;
         }
-        /*混合颜色*/Color mixColor = new Color(rr, gg, bb, 0.5f);
+        /*混合颜色*/return new Color(rr, gg, bb, 0.5f);
 
-        return mixColor;
         #endregion
     }
 }

@@ -188,7 +188,7 @@ public partial class LabRongQi : MonoBehaviour
                 // Gas moles are turned into volume at standard conditions in units of 1e-6, scaled
                 // by fQiPaoRate, then divided by deltaTime. The amount for this frame becomes a
                 // per-second rate for the emission module.
-                float rateA = (float)labObj.chemContainer.qi_pao_molA * Lab3D.standardV / 1E-06f * ChemCommon.fQiPaoRate / Time.deltaTime;
+                float rateA = labObj.chemContainer.qi_pao_molA * Lab3D.standardV / 1E-06f * ChemCommon.fQiPaoRate / Time.deltaTime;
                 float sizeA = 0.0012407f;
                 // Above 500 per second the count is capped. Size grows by the cube root of the
                 // excess so that total bubble volume stays about the same. For example, a rate of
@@ -242,7 +242,7 @@ public partial class LabRongQi : MonoBehaviour
             }
             if (labObj.chemContainer.qi_pao_molB > 1E-08 && labObj.labRongQi.liquidV > 0.1f)
             {
-                float rateB = (float)labObj.chemContainer.qi_pao_molB * Lab3D.standardV / 1E-06f * ChemCommon.fQiPaoRate / Time.deltaTime;
+                float rateB = labObj.chemContainer.qi_pao_molB * Lab3D.standardV / 1E-06f * ChemCommon.fQiPaoRate / Time.deltaTime;
                 float sizeB = 0.0012407f;
                 if (rateB > 500f)
                 {
