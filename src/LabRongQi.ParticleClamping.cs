@@ -140,7 +140,7 @@ public partial class LabRongQi : MonoBehaviour
             {
                 particles[i].startSize *= 0.8f;
             }
-            if (iType == 0)
+            if (iType == XiuZhengType.xieShou)
             {
                 if (y - size < 0)
                 {
@@ -170,7 +170,7 @@ public partial class LabRongQi : MonoBehaviour
                     }
                 }
             }
-            else if (iType == 1)
+            else if (iType == XiuZhengType.chenDian)
             {
                 // While precipitate is still being emitted, particles spread outward in random
                 // directions, slower when emission is heavier or the particle sits further from z
@@ -309,7 +309,7 @@ public partial class LabRongQi : MonoBehaviour
         ps.SetParticles(particles, count);
         // psLeftTime is reset after every precipitate or pH pass, so any longer fade time has to
         // be set again before each call that needs it.
-        if (iType == 1 || iType == 2)
+        if (iType == XiuZhengType.chenDian || iType == 2)
         {
             labObj.chemContainer.psLeftTime = 0.78f;
         }
