@@ -319,7 +319,7 @@ public static partial class ChemKernel
             Lab3D.FindEnumerator = Lab3D.labObjs.GetEnumerator();
             while (Lab3D.FindEnumerator.MoveNext())
             {
-                LabObject labObjss = Lab3D.FindEnumerator.Current as LabObject;
+                LabObject labObjss = Lab3D.FindEnumerator.Current;
                 LabObjectChem labObj = labObjss as LabObjectChem;
                 // Free objects and non-chemistry objects are skipped entirely.
                 if (labObj != null && !labObj.isFreeObject)//空闲的溶质，不会进行处理。
@@ -648,7 +648,7 @@ public static partial class ChemKernel
                         // above.
                         floatDates = ChemCommon.logicDaoGuans[i].daoGuan1.floatDates;;
         
-                        chemObj = labObj as LabObjectChem;
+                        chemObj = labObj;
         
                         // Pressure is recomputed from the reactTankControl container before fPa is
                         // read below.
