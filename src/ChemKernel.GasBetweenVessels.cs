@@ -48,9 +48,7 @@ public static partial class ChemKernel
             // The excess share of the moles is then scaled by standardR·standardT/standardAP and
             // by 1e6.
             var deltaPp1 = labObj1.chemContainer.all_qiti_mol * f1 * Lab3D.standardR * Lab3D.standardT / Lab3D.standardAP * 1e6f;
-            float deltaPa1 = 0;
-            deltaPa1 = deltaPp1;
-            LabRongQi.SendYaoPin("yp_qiti", labObj1.chemContainer, labObj2.chemContainer, deltaPa1);
+            LabRongQi.SendYaoPin("yp_qiti", labObj1.chemContainer, labObj2.chemContainer, deltaPp1);
             return;
         }
         else if (pa2 > pa1)
@@ -59,9 +57,7 @@ public static partial class ChemKernel
             var guoliang2 = labObj2.chemContainer.all_qiti_mol * Lab3D.standardR * labObj2.chemContainer.wenduK / (pa1 + pa2) * 2;
             var f2 = (guoliang2 - v2) / guoliang2;
             var deltaPp2 = labObj2.chemContainer.all_qiti_mol * f2 * Lab3D.standardR * Lab3D.standardT / Lab3D.standardAP * 1e6f;
-            float deltaPa2 = 0;
-            deltaPa2 = deltaPp2;
-            LabRongQi.SendYaoPin("yp_qiti", labObj2.chemContainer, labObj1.chemContainer, deltaPa2);
+            LabRongQi.SendYaoPin("yp_qiti", labObj2.chemContainer, labObj1.chemContainer, deltaPp2);
         }
     }
 }

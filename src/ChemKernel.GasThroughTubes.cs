@@ -319,8 +319,7 @@ public static partial class ChemKernel
             Lab3D.FindEnumerator = Lab3D.labObjs.GetEnumerator();
             while (Lab3D.FindEnumerator.MoveNext())
             {
-                LabObject labObjss = Lab3D.FindEnumerator.Current;
-                LabObjectChem labObj = labObjss as LabObjectChem;
+                LabObjectChem labObj = Lab3D.FindEnumerator.Current as LabObjectChem;
                 // Free objects and non-chemistry objects are skipped entirely.
                 if (labObj != null && !labObj.isFreeObject)//空闲的溶质，不会进行处理。
                 {
@@ -665,11 +664,9 @@ public static partial class ChemKernel
         
                         float mP = chemObj.chemContainer.fPa;
         
-                        float ret_P = Lab3D.standardAP;
-        
                         // v2 uses the mean of the vessel pressure and room pressure: nRT divided
                         // by (mP + P_std)/2.
-                        float v2 = (chemObj.chemContainer.all_qiti_mol * Lab3D.standardR * chemObj.chemContainer.wenduK / (mP + ret_P) * 2);
+                        float v2 = (chemObj.chemContainer.all_qiti_mol * Lab3D.standardR * chemObj.chemContainer.wenduK / (mP + Lab3D.standardAP) * 2);
         
                         // If the gas still fits at that mean pressure, this object adds no flow.
                         // The search moves on to the next object, not the next tube.

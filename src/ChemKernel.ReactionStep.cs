@@ -9,22 +9,18 @@ public static partial class ChemKernel
     [MethodImpl(MethodImplOptions.NoInlining)]
     public static string yp_chem_sign(object yp_symbol)
     {
-        string s;
         // Returns the text before the last occurrence of the marker; a symbol without the marker
         // is its formula with no state part, so it is returned whole.
-        s = ((string)yp_symbol).LastIndexOf(StringDecryptor.Decrypt(25760)) < 0 ? (string)yp_symbol : ((string)yp_symbol).Substring(0, ((string)yp_symbol).LastIndexOf(StringDecryptor.Decrypt(25760)));
-        return s;
+        return ((string)yp_symbol).LastIndexOf(StringDecryptor.Decrypt(25760)) < 0 ? (string)yp_symbol : ((string)yp_symbol).Substring(0, ((string)yp_symbol).LastIndexOf(StringDecryptor.Decrypt(25760)));
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
     private static string yp_biao_shi(object yp_symbol)
     {
-        string s;
         // Takes the span from the last first marker through the last second marker, both markers
         // included; a symbol without the first marker has no state part. If the second marker
         // comes before the first, the computed length is zero or negative and Substring throws.
-        s = ((string)yp_symbol).LastIndexOf(StringDecryptor.Decrypt(25760)) < 0 ? "" : ((string)yp_symbol).Substring(((string)yp_symbol).LastIndexOf(StringDecryptor.Decrypt(25760)), ((string)yp_symbol).LastIndexOf(StringDecryptor.Decrypt(29126)) - ((string)yp_symbol).LastIndexOf(StringDecryptor.Decrypt(25760)) + 1);
-        return s;
+        return ((string)yp_symbol).LastIndexOf(StringDecryptor.Decrypt(25760)) < 0 ? "" : ((string)yp_symbol).Substring(((string)yp_symbol).LastIndexOf(StringDecryptor.Decrypt(25760)), ((string)yp_symbol).LastIndexOf(StringDecryptor.Decrypt(29126)) - ((string)yp_symbol).LastIndexOf(StringDecryptor.Decrypt(25760)) + 1);
     }
 
 

@@ -6,7 +6,6 @@ public static partial class ChemKernel
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	public static void UpdateLogicDaoGuans()
 	{
-		ChemCommon.LogicDaoGuan logicDaoGuan = null;
 		// The list is rebuilt from scratch on every call, so links from the previous frame never
 		// carry over.
 		ChemCommon.logicDaoGuans.Clear();
@@ -28,7 +27,7 @@ public static partial class ChemKernel
 				// CreatLogicDaoGuan only while its mark is not 1.
 				if (item.intDates[0] != 1)
 				{
-					CreatLogicDaoGuan(item, logicDaoGuan, 0);
+					CreatLogicDaoGuan(item, null, 0);
 				}
 			}
 		}
