@@ -106,7 +106,7 @@ public static partial class ChemKernel
 						else if (text3 == vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(27954))
 						{
 							// Sealed heating requires both a sealed container and heating type 3.
-							if (!chemContainer.isMiFeng || chemContainer.iHeatingType != 3)
+							if (!chemContainer.isMiFeng || chemContainer.iHeatingType != LabChem.HEATING_TYPE_HOT)
 							{
 								return false;
 							}
