@@ -102,7 +102,7 @@ public partial class chm_gao_094_S : MonoBehaviour
         Lab3D.currentSceneTitleName = "chm_gao_094_Title";
 
         Lab3D.titleNamePY = "lvlin";
-        Lab3D.mouseState = 0;
+        Lab3D.mouseState = MouseState.None;
 
         buttonShowWeiGuan.SetActive(false);
         gmeWeiGuan.SetActive(false);
