@@ -94,8 +94,8 @@ public partial class CameraMain_S : MonoBehaviour {
         // overlays never block an object underneath. If a layer name does not exist, NameToLayer
         // gives -1. Shifting 1 left by -1 in C# uses only the low 5 bits of the count, which gives
         // bit 31.
-        LayerMask TutorialGuideLayer = (LayerMask)(1 << LayerMask.NameToLayer("TutorialGuide"));
-        LayerMask ParticleLayer = (LayerMask)(1 << LayerMask.NameToLayer("ParticleEffect"));
+        LayerMask TutorialGuideLayer = 1 << LayerMask.NameToLayer("TutorialGuide");
+        LayerMask ParticleLayer = 1 << LayerMask.NameToLayer("ParticleEffect");
         int mask = ~((int)TutorialGuideLayer | (int)ParticleLayer);
         if (Physics.Raycast(ray, out hit, 100, mask))//射线检测场景中的物体
         {

@@ -777,7 +777,7 @@ public partial class CameraMain_S : MonoBehaviour {
 							Mathf.Pow(Input.GetTouch(touchIndex).position.y - Input.GetTouch(touchIndex - 1).position.y, 2f));
 					}
 				}
-				vctFingersPosition_Old /= (float)iTouchCount_Old;
+				vctFingersPosition_Old /= iTouchCount_Old;
 				vctFingersPosition_Now = vctFingersPosition_Old;
 				fTouchDistanceALL_Now = fTouchDistanceAll_Old;
 				fTouchDistanceAll_Oldest = fTouchDistanceAll_Old;
@@ -803,7 +803,7 @@ public partial class CameraMain_S : MonoBehaviour {
 						Mathf.Pow(Input.GetTouch(touchIndex).position.y - Input.GetTouch(touchIndex - 1).position.y, 2f));
 				}
 			}
-			vctFingersPosition_Now /= (float)iTouchCount_Old;
+			vctFingersPosition_Now /= iTouchCount_Old;
 			// The centroid is smoothed 1:2 toward the previous value and the spread 1:9. For
 			// example, if the spread jumps from 100 to 200, only 110 is counted in this frame.
 			vctFingersPosition_Now = (1f * vctFingersPosition_Now + 2f * vctFingersPosition_Old) / 3f;
