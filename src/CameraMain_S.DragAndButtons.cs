@@ -101,9 +101,7 @@ public partial class CameraMain_S : MonoBehaviour
 			// last argument is false only for type 2 and true for type 3.
 			if (translateControl.type == 2 || translateControl.type == 3)
 			{
-				Vector3 lineBegin = translateControl.lineBegin;
-				Vector3 lineEnd = translateControl.lineEnd;
-				tmpGmeObj.transform.localPosition = Math3D.GetFootOfLine3D(tmpGmeObj.transform.localPosition, lineBegin, lineEnd, translateControl.type != 2);
+				tmpGmeObj.transform.localPosition = Math3D.GetFootOfLine3D(tmpGmeObj.transform.localPosition, translateControl.lineBegin, translateControl.lineEnd, translateControl.type != 2);
 			}
 		}
 		// Only the first translate control matching the object is used.

@@ -63,9 +63,8 @@ public partial class CameraMain_S : MonoBehaviour
                 }
             }
         }
-        Scene currentScene = SceneManager.GetActiveScene();
         // The pop-up menu is shown in every scene except this one.
-        if (currentScene.name != "04PratironInteractive")
+        if (SceneManager.GetActiveScene().name != "04PratironInteractive")
         {
             ShowPopMenu();
         }

@@ -178,9 +178,8 @@ public partial class CameraMain_S : MonoBehaviour {
     // 生成3D文字
     public GameObject Instantiate3DText()
     {
-        GameObject gme1 = Instantiate(Resources.Load("Prefabs/LabGirl/Emotion/3DText/" + Lab3D.str3DText)
+        return Instantiate(Resources.Load("Prefabs/LabGirl/Emotion/3DText/" + Lab3D.str3DText)
             , new Vector3(0, 0.1f, 0), transform.rotation) as GameObject;
-        return gme1;
     }
 
     // 显示模式相关变化

@@ -71,9 +71,7 @@ public partial class CameraMain_S : MonoBehaviour {
                 }
             }
 
-            Vector2 pos1 = vctTouchPosition;
-            Vector2 pos2 = Input.GetTouch(0).position;
-            float posDis = Vector2.Distance(pos1, pos2);
+            float posDis = Vector2.Distance(vctTouchPosition, Input.GetTouch(0).position);
             // Drifting more than 10 pixels from the down point marks the touch as moved for the
             // rest of this touch. isTouchMoved is only reset on a frame without exactly one touch.
             if (posDis > 10.0f)
@@ -112,8 +110,7 @@ public partial class CameraMain_S : MonoBehaviour {
                     continue;
                 if (Input.GetMouseButtonDown(0) || Input.GetMouseButtonDown(1))
                 {
-                    Vector3 hitPoint = hit.point;
-                    hitoffset = hitPoint - go.transform.position;
+                    hitoffset = hit.point - go.transform.position;
                 }
             }
         }
