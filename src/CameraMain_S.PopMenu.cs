@@ -404,7 +404,7 @@ public partial class CameraMain_S : MonoBehaviour {
                     int numMenu = 0;
                     for (int i = 0; i < lab3d.labMenu.iCount; i++)
                     {
-                        if (lab3d.labMenu.iMenuState[i] == 1)
+                        if (lab3d.labMenu.iMenuState[i] == LabMenu.MENU_STATE_ENABLE)
                             numMenu++;
                     }
                     isMenuOverflow = numMenu > gmePanelPopMenu.transform.childCount;

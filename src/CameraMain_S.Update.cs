@@ -1240,13 +1240,13 @@ public partial class CameraMain_S : MonoBehaviour {
 						ys = -ys;
 					}
 					ys += speed_FY;
-					if (ys < Lab3D.labScene.fMinFY1 * 0.017453292f)
+					if (ys < Lab3D.labScene.fMinFY1 * Mathf.Deg2Rad)
 					{
-						ys = Lab3D.labScene.fMinFY1 * 0.017453292f;
+						ys = Lab3D.labScene.fMinFY1 * Mathf.Deg2Rad;
 					}
-					else if (ys > Lab3D.labScene.fMaxFY1 * 0.017453292f)
+					else if (ys > Lab3D.labScene.fMaxFY1 * Mathf.Deg2Rad)
 					{
-						ys = Lab3D.labScene.fMaxFY1 * 0.017453292f;
+						ys = Lab3D.labScene.fMaxFY1 * Mathf.Deg2Rad;
 					}
 
 					// zf divides by yp, which is 0 when the camera is directly above or below the
