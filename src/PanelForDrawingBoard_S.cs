@@ -78,7 +78,7 @@ public partial class PanelForDrawingBoard_S : MonoBehaviour
         }
     }
     bool isFirstUpdate;
-    //DrawObject (earlier form; the drawing code uses DrawObject in PanelForDrawingBoard_S.8.cs)
+    //DrawObject (earlier form; the drawing code uses DrawObject in PanelForDrawingBoard_S.TextInputAndRecords.cs)
     [System.Serializable]
     public class DrawObjectMag
     {
@@ -99,7 +99,7 @@ public partial class PanelForDrawingBoard_S : MonoBehaviour
     }
     public List<DrawObject> drawObjs = new List<DrawObject>();
 
-    //【撤销、恢复】(earlier form; the undo code uses OperateRecorder in PanelForDrawingBoard_S.8.cs)
+    //【撤销、恢复】(earlier form; the undo code uses OperateRecorder in PanelForDrawingBoard_S.TextInputAndRecords.cs)
     class ImageOperateRecorder
     {
         public ImageInfo imageInfo;
