@@ -55,12 +55,12 @@ public partial class PanelForDrawingBoard_S : MonoBehaviour
                                     // This finds the foot of the perpendicular from the cursor to
                                     // the segment penDots[k] to penDots[k + 1]. z is 0 because the
                                     // board works in screen x/y only.
-                                    vct3FootOfLine = Math3D.GetFootOfLine3D(new Vector3(Lab3D.mouseX, Lab3D.mouseY, 0), (Vector3)drawObjs[i].penDots[k], (Vector3)drawObjs[i].penDots[k + 1], true);
+                                    vct3FootOfLine = Math3D.GetFootOfLine3D(new Vector3(Lab3D.mouseX, Lab3D.mouseY, 0), drawObjs[i].penDots[k], drawObjs[i].penDots[k + 1], true);
 
                                     // The eraser hits when the cursor is less than 7.5 units from
                                     // that foot point. The value is in the same screen units as
                                     // Lab3D.mouseX/Y, so it does not follow the stroke width.
-                                    if (Vector2.Distance((Vector2)new Vector3(Lab3D.mouseX, Lab3D.mouseY, 0), (Vector2)vct3FootOfLine) < 7.5f)
+                                    if (Vector2.Distance(new Vector3(Lab3D.mouseX, Lab3D.mouseY, 0), vct3FootOfLine) < 7.5f)
                                     {   //Pen线段片段记录数据中第k+1个坐标的组图节点序号，等于投影垂线交点对应相对位置的下一个节点序号，此前为在操作过程中添加的其他元件节点
                                         //每组合组件包括0是线条按钮，1是线条，2是擦除按钮，上述排除投影起止点处线段，从0开始顺延2+1=3，1=2
                                         switch (k)
@@ -132,7 +132,7 @@ public partial class PanelForDrawingBoard_S : MonoBehaviour
                                                     // named StrLabelObject + iNumber + StrImagePen. The
                                                     // piece index is k / 2, so k = 5 moves the
                                                     // StrpSkPen2 piece onto the new dot k.
-                                                    gmeOverlappedPen.transform.Find(StrpSkPen + (k) / 2).transform.position = (Vector3)drawObjs[i].penDots[k];
+                                                    gmeOverlappedPen.transform.Find(StrpSkPen + (k) / 2).transform.position = drawObjs[i].penDots[k];
                                                     // The guard keeps the index at 0 or above. The
                                                     // segment length is padded by one stroke width and
                                                     // divided by the panel's lossy x scale to turn a
@@ -719,7 +719,7 @@ public partial class PanelForDrawingBoard_S : MonoBehaviour
                             drawObjs[drawObjs.Count - 1].vct2Start = drawObjs[drawObjs.Count - 1].penDots[0];
                             // vct2End is the dot halfway through the generated list. With 40 dots
                             // that is dot 20.
-                            drawObjs[drawObjs.Count - 1].vct2End = drawObjs[drawObjs.Count - 1].penDots[(int)(drawObjs[drawObjs.Count - 1].penDots.Count / 2)];
+                            drawObjs[drawObjs.Count - 1].vct2End = drawObjs[drawObjs.Count - 1].penDots[drawObjs[drawObjs.Count - 1].penDots.Count / 2];
 
                         }
                         break;
