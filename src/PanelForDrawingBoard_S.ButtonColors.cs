@@ -96,7 +96,6 @@ public partial class PanelForDrawingBoard_S : MonoBehaviour
             blocks[i].normalColor = new Color(0.5f, 0.5f, 0.5f, 1f);
         }
 
-        string strMainButton = this.strMainButton;
         for (int i = 0; i < mainButtonKeys.Length; i++)
         {
             // strMainButton is compared with the button names themselves, so it must hold the

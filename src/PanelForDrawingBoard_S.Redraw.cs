@@ -336,11 +336,10 @@ public partial class PanelForDrawingBoard_S : MonoBehaviour
             gmeEllipse.transform.localPosition = Vector3.zero;
             gmeEllipse.transform.localScale = new Vector3(1f, 1f, 1f);
             drawObj.gmeParent = gmeEllipse;
-            Rect rect = drawObj.rect;
             // The ellipse's outline is regenerated from its stored rect as 120 points, using the
             // rect centre and half-extents as radii, before the segments are drawn. penLengths is
             // not cleared here.
-            CreatEllipsePoints(drawObj, 120, rect.center, rect.width / 2f, rect.height / 2f);
+            CreatEllipsePoints(drawObj, 120, drawObj.rect.center, drawObj.rect.width / 2f, drawObj.rect.height / 2f);
             drawObj.fLengthAll = 0f;
             for (int i = 0; i < drawObj.penDots.Count; i++)
             {
