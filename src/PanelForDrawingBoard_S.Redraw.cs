@@ -49,9 +49,9 @@ public partial class PanelForDrawingBoard_S : MonoBehaviour
                 Vector2 vct2End = drawObj.penDots[i];
                 float width = Vector2.Distance(vct2Start, vct2End);
                 float radian = Math3D.XYToRad(vct2End.x - vct2Start.x, vct2End.y - vct2Start.y);
-                // 57.29578 is 180/π, which turns the radians from XYToRad into the degrees that
+                // Mathf.Rad2Deg is 180/π, which turns the radians from XYToRad into the degrees that
                 // eulerAngles expects.
-                float angle = radian * 57.29578f;
+                float angle = radian * Mathf.Rad2Deg;
                 if (drawObj.strLineType == DyyVDbaRvM1YfIq9il.KX0HrYNeb(13454))
                 {
                     GameObject gmeLine = UnityEngine.Object.Instantiate<GameObject>(gmeImageBaseFull, Vector3.zero, Quaternion.identity);
@@ -179,7 +179,7 @@ public partial class PanelForDrawingBoard_S : MonoBehaviour
                 float width = Vector2.Distance(vct2Start, vct2End);
                 // Straight segments have no joint dots and no short-segment handling. Dashes
                 // always use the tiled half texture, with the phase carried on through fLengthAll.
-                float angle = Math3D.XYToRad(vct2End.x - vct2Start.x, vct2End.y - vct2Start.y) * 57.29578f;
+                float angle = Math3D.XYToRad(vct2End.x - vct2Start.x, vct2End.y - vct2Start.y) * Mathf.Rad2Deg;
                 if (drawObj.strLineType == DyyVDbaRvM1YfIq9il.KX0HrYNeb(13454))
                 {
                     GameObject gmeLine = UnityEngine.Object.Instantiate<GameObject>(gmeImageBaseFull, Vector3.zero, Quaternion.identity);
@@ -233,7 +233,7 @@ public partial class PanelForDrawingBoard_S : MonoBehaviour
                     width = 1f;
                 }
                 Vector2 vct2End = vct2Start + (vct2Tip - vct2Start).normalized * width;
-                float angle = Math3D.XYToRad(vct2End.x - vct2Start.x, vct2End.y - vct2Start.y) * 57.29578f;
+                float angle = Math3D.XYToRad(vct2End.x - vct2Start.x, vct2End.y - vct2Start.y) * Mathf.Rad2Deg;
                 if (drawObj.strLineType == DyyVDbaRvM1YfIq9il.KX0HrYNeb(13454))
                 {
                     GameObject gmeLine = UnityEngine.Object.Instantiate<GameObject>(gmeImageBaseFull, Vector3.zero, Quaternion.identity);
@@ -290,7 +290,7 @@ public partial class PanelForDrawingBoard_S : MonoBehaviour
                 Vector2 vct2Start = drawObj.penDots[i];
                 Vector2 vct2End = (i == 3) ? drawObj.penDots[0] : drawObj.penDots[i + 1];
                 float width = Vector2.Distance(vct2Start, vct2End);
-                float angle = Math3D.XYToRad(vct2End.x - vct2Start.x, vct2End.y - vct2Start.y) * 57.29578f;
+                float angle = Math3D.XYToRad(vct2End.x - vct2Start.x, vct2End.y - vct2Start.y) * Mathf.Rad2Deg;
                 if (drawObj.strLineType == DyyVDbaRvM1YfIq9il.KX0HrYNeb(13454))
                 {
                     GameObject gmeLine = UnityEngine.Object.Instantiate<GameObject>(gmeImageBaseFull, Vector3.zero, Quaternion.identity);
@@ -348,7 +348,7 @@ public partial class PanelForDrawingBoard_S : MonoBehaviour
                 Vector2 vct2End = (i == drawObj.penDots.Count - 1) ? drawObj.penDots[0] : drawObj.penDots[i + 1];
                 float width = Vector2.Distance(vct2Start, vct2End);
                 float radian = Math3D.XYToRad(vct2End.x - vct2Start.x, vct2End.y - vct2Start.y);
-                float angle = radian * 57.29578f;
+                float angle = radian * Mathf.Rad2Deg;
                 if (drawObj.strLineType == DyyVDbaRvM1YfIq9il.KX0HrYNeb(13454))
                 {
                     GameObject gmeLine = UnityEngine.Object.Instantiate<GameObject>(gmeImageBaseFull, Vector3.zero, Quaternion.identity);
