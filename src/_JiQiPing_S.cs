@@ -259,7 +259,7 @@ public class _JiQiPing_S : MonoBehaviour
 
     Lab3D.labObjs.Add((LabObject) this.labObj);
     // This hands the owning lab object to the plate, so the plate can refer back to this bottle.
-    if ((UnityEngine.Object) this.script_BoLiPianInJiQiPing_S != (UnityEngine.Object) null)
+    if (this.script_BoLiPianInJiQiPing_S != null)
       this.script_BoLiPianInJiQiPing_S.labObjParent = this.labObj;
     // floatDates[0] holds the plate's local X offset, and it starts at 0, which is the closed
     // position.
@@ -447,7 +447,7 @@ public class _JiQiPing_S : MonoBehaviour
     if (this.labObj.chemContainer.GetYPIndex("Fe3O4") == -1)
     {
       for (int index = 0; index < this.gmeFe3O4s.Count; ++index)
-        UnityEngine.Object.Destroy((UnityEngine.Object) this.gmeFe3O4s[index]);
+        UnityEngine.Object.Destroy(this.gmeFe3O4s[index]);
       this.gmeFe3O4s.Clear();
     }
     else
@@ -472,7 +472,7 @@ public class _JiQiPing_S : MonoBehaviour
         {
           if (this.gmeFe3O4s.Count > 0)
           {
-            UnityEngine.Object.Destroy((UnityEngine.Object) this.gmeFe3O4s[this.gmeFe3O4s.Count - 1]);
+            UnityEngine.Object.Destroy(this.gmeFe3O4s[this.gmeFe3O4s.Count - 1]);
             this.gmeFe3O4s.RemoveAt(this.gmeFe3O4s.Count - 1);
           }
           this.fFe3O4 = fe3o4Mol;
@@ -483,7 +483,7 @@ public class _JiQiPing_S : MonoBehaviour
       if (fe3o4Mol < 1E-05f)
       {
         for (int index = 0; index < this.gmeFe3O4s.Count; ++index)
-          UnityEngine.Object.Destroy((UnityEngine.Object) this.gmeFe3O4s[index]);
+          UnityEngine.Object.Destroy(this.gmeFe3O4s[index]);
         this.gmeFe3O4s.Clear();
       }
     }
@@ -623,7 +623,7 @@ public class _JiQiPing_S : MonoBehaviour
 
     this.labObj.mass = 0.0f;
     Rigidbody rigidbody = this.labObj.gmeObj.GetComponent<Rigidbody>();
-    if ((UnityEngine.Object) rigidbody != (UnityEngine.Object) null)
+    if (rigidbody != null)
       this.labObj.mass = rigidbody.mass;
     // The total mass is the body mass, plus the contents (the stored mass times 0.001), minus the
     // buoyancy term, plus the linked objects. Linked objects being dragged on the Default layer
@@ -641,7 +641,7 @@ public class _JiQiPing_S : MonoBehaviour
     // velocity is cleared. Otherwise it falls freely, and its horizontal velocity is cleared each
     // frame.
     bool isHeld = (this.gmeObjMain.layer == LayerMask.NameToLayer("Default") && Lab3D.mouseState == 1) || this.labObj.labRongQi.isTalmeRel || this.labObj.labRongQi.isDaoZhi;
-    if ((UnityEngine.Object) this.labObj.gmeObj.GetComponent<Rigidbody>() != (UnityEngine.Object) null)
+    if (this.labObj.gmeObj.GetComponent<Rigidbody>() != null)
     {
       if (isHeld)
       {
@@ -696,7 +696,7 @@ public class _JiQiPing_S : MonoBehaviour
   [MethodImpl(MethodImplOptions.NoInlining)]
   public void UpdateLinkByPropertys()
   {
-    if ((UnityEngine.Object) this.linkByCenter != (UnityEngine.Object) null)
+    if (this.linkByCenter != null)
       this.labObj.linkByPropertys[0].position = this.linkByCenter.transform.position;
   }
 

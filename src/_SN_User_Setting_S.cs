@@ -132,11 +132,11 @@ public class _SN_User_Setting_S : MonoBehaviour
       return;
     // With nothing selected, Tab does nothing, so focus can't be pulled into the form from
     // elsewhere.
-    if ((UnityEngine.Object) this.system.currentSelectedGameObject == (UnityEngine.Object) null)
+    if (this.system.currentSelectedGameObject == null)
       return;
     foreach (KeyValuePair<int, GameObject> current in this.dicobj)
     {
-      if ((UnityEngine.Object) current.Value == (UnityEngine.Object) this.system.currentSelectedGameObject)
+      if (current.Value == this.system.currentSelectedGameObject)
       {
         // Tab wraps from the last field (key 3) back to key 0. If the selected object isn't one of
         // the four fields, index keeps its previous value and focus jumps there.

@@ -25,7 +25,7 @@ public class chm_gao_056_MianBao : MonoBehaviour
 		labObj.isUseGravity = false;
 		labObj.isKinematic = false;
 		Rigidbody component = labObj.gmeObj.GetComponent<Rigidbody>();
-		if ((UnityEngine.Object)component != (UnityEngine.Object)null)
+		if (component != null)
 		{
 			labObj.mass = component.mass;
 		}
@@ -92,7 +92,7 @@ public class chm_gao_056_MianBao : MonoBehaviour
 		// and zero velocity stop any drift, and the return skips the resting-state physics below.
 		if (base.gameObject.layer == LayerMask.NameToLayer("enable") && Lab3D.mouseState == 1)
 		{
-			if ((UnityEngine.Object)labObj.gmeObj.GetComponent<Rigidbody>() != (UnityEngine.Object)null)
+			if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
 			{
 				labObj.gmeObj.GetComponent<Rigidbody>().useGravity = false;
 				labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = false;
@@ -101,7 +101,7 @@ public class chm_gao_056_MianBao : MonoBehaviour
 			}
 			return;
 		}
-		if ((UnityEngine.Object)labObj.gmeObj.GetComponent<Rigidbody>() != (UnityEngine.Object)null)
+		if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
 		{
 			labObj.gmeObj.GetComponent<Rigidbody>().useGravity = labObj.isUseGravity;
 			labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = labObj.isKinematic;
