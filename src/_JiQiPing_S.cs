@@ -144,7 +144,7 @@ public class _JiQiPing_S : MonoBehaviour
     }
     else
     {
-      Debug.LogError((object) "读取错误，请以后再试，助手会子自动纠正[一千二百九十四]，请放心！");
+      Debug.LogError("读取错误，请以后再试，助手会子自动纠正[一千二百九十四]，请放心！");
     }
 
     this.labObj.position0 = this.transform.position;
