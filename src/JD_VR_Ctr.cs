@@ -747,7 +747,7 @@ public partial class JD_VR_Ctr : MonoBehaviour
                     // With the ray, the object goes where the ray meets the "Controller" layer
                     // plane, minus the grab offset; if the ray misses the plane the object stays
                     // put this frame.
-                    if (Physics.Raycast(new Ray(ShowLine.RayOrigin.transform.position, ShowLine.VRcontroller_dir), out controllerHit, 100f, (int)(1 << LayerMask.NameToLayer("Controller"))))
+                    if (Physics.Raycast(new Ray(ShowLine.RayOrigin.transform.position, ShowLine.VRcontroller_dir), out controllerHit, 100f, 1 << LayerMask.NameToLayer("Controller")))
                     {
                         tmpGmeObj.transform.position = controllerHit.point - ShowLine.relativeVector3;
                     }
@@ -809,7 +809,7 @@ public partial class JD_VR_Ctr : MonoBehaviour
                     TCControlPlane.transform.position = ShowLine.RayCastPoint;
 
                     RaycastHit pointHit;
-                    if (Physics.Raycast(new Ray(ShowLine.RayOrigin.transform.position, ShowLine.VRcontroller_dir), out pointHit, 100f, (int)(1 << LayerMask.NameToLayer("Controller"))))
+                    if (Physics.Raycast(new Ray(ShowLine.RayOrigin.transform.position, ShowLine.VRcontroller_dir), out pointHit, 100f, 1 << LayerMask.NameToLayer("Controller")))
                     {
                         if (ShowLine.UsedByRay)
                         {

@@ -341,6 +341,6 @@ public partial class QuGTKLYaoPin: MonoBehaviour
     [MethodImpl(MethodImplOptions.NoInlining)] float Juli(UnityEngine.Vector3 start, UnityEngine.Vector3 end)
     {
         UnityEngine.Vector3 vector = start-end;
-        return (float)Mathf.Sqrt((float)Mathf.Pow(vector.x, 2f)+Mathf.Pow(vector.y, 2f)+Mathf.Pow(vector.z, 2f));
+        return Mathf.Sqrt(Mathf.Pow(vector.x, 2f)+Mathf.Pow(vector.y, 2f)+Mathf.Pow(vector.z, 2f));
     }
 }

@@ -158,13 +158,13 @@ public class _LaZhu_SY : MonoBehaviour
                 if (yppOH_ind != -1)
                 {
                     // A container with no "yppOH_" entry counts as holding none of it.
-                    fO2mol = (float)lo.chemContainer.yp_mol[yppOH_ind];
+                    fO2mol = lo.chemContainer.yp_mol[yppOH_ind];
                 }
                 // Guards the division: with almost no gas the share is 0 and the flame dies.
                 if (lo.chemContainer.all_qiti_mol < 0.0000000001)
                     fpersent = 0.0f;
                 else
-                    fpersent = (float)(fO2mol / lo.chemContainer.all_qiti_mol);
+                    fpersent = fO2mol / lo.chemContainer.all_qiti_mol;
             }
             if (fpersent < 0.06f)
             {

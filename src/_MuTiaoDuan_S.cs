@@ -54,7 +54,7 @@ public class _MuTiaoDuan_S : MonoBehaviour
     {
         labObj.chemContainer.isMiFeng = true;
         labObj.chemContainer.AddYP("钠(或钾)", 0.02f);
-        labObj.chemContainer.iType[(int)labObj.chemContainer.GetYPIndex("钠(或钾)")] = 1;
+        labObj.chemContainer.iType[labObj.chemContainer.GetYPIndex("钠(或钾)")] = 1;
         labObj.chemContainer.iHeatingType = 0;
 
         gmeHuoXin.SetActive(false);

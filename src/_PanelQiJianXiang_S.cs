@@ -110,7 +110,7 @@ public class _PanelQiJianXiang_S : MonoBehaviour
 		Scrollbar sb = gmeScrollbarQJX.GetComponent<Scrollbar>();
 		// Handle size is the visible fraction of the content, kept at least 0.07 so it stays
 		// grabbable.
-		sb.size = (float)PanelWidth/Lab3D.labQJX.width;
+		sb.size = PanelWidth/Lab3D.labQJX.width;
 		if(sb.size < 0.07f) {
 			sb.size = 0.07f;
 			}

@@ -300,7 +300,7 @@ public class _RS_LiuFen_S : MonoBehaviour
             int gasIndex = parentObj.chemContainer.GetYPIndex("O2");
             if (gasIndex != -1)
             {
-                gasMol = (float)parentObj.chemContainer.yp_mol[gasIndex];
+                gasMol = parentObj.chemContainer.yp_mol[gasIndex];
             }
             // An almost empty gas phase counts as no oxygen rather than dividing by a near-zero
             // total, so the flame goes out in a vessel with no gas.
@@ -310,7 +310,7 @@ public class _RS_LiuFen_S : MonoBehaviour
             }
             else
             {
-                gasRatio = (float)(gasMol / parentObj.chemContainer.all_qiti_mol);
+                gasRatio = gasMol / parentObj.chemContainer.all_qiti_mol;
             }
         }
         else

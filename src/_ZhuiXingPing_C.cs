@@ -692,14 +692,14 @@ public class _ZhuiXingPing_C : MonoBehaviour
             int index = labObj.chemContainer.GetYPIndex(StringUtil.GetString(38238));
             if (index != -1)
             {
-                fMol = (float)labObj.chemContainer.yp_mol[index];
+                fMol = labObj.chemContainer.yp_mol[index];
             }
             // The share of one gas in all gas moles is taken; near-zero total gas gives 0 rather
             // than dividing by a tiny number.
             if (labObj.chemContainer.all_qiti_mol < 1e-10)
                 sma = 0f;
             else
-                sma = (float)(fMol / labObj.chemContainer.all_qiti_mol);
+                sma = fMol / labObj.chemContainer.all_qiti_mol;
 
             // Burning has three levels by that share: above 0.22 light, flare and smoke at rate
             // 75; above 0.1 no light or flare and smoke at rate 30; at or below 0.1 everything

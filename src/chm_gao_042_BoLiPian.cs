@@ -103,14 +103,14 @@ public class chm_gao_042_BoLiPian : MonoBehaviour
         // CreatInitMesh reads the table.
         labObj.labRongQi.HRStep = new float[labObj.labRongQi.HRCount, 2];
         //最下
-        labObj.labRongQi.HRStep[0, 0] = (float)0.002f * scaleSC;
-        labObj.labRongQi.HRStep[0, 1] = (float)0.010f * scaleSC;
+        labObj.labRongQi.HRStep[0, 0] = 0.002f * scaleSC;
+        labObj.labRongQi.HRStep[0, 1] = 0.010f * scaleSC;
         //中间
-        labObj.labRongQi.HRStep[1, 0] = (float)0.0021f * scaleSC;
-        labObj.labRongQi.HRStep[1, 1] = (float)0.015f * scaleSC;
+        labObj.labRongQi.HRStep[1, 0] = 0.0021f * scaleSC;
+        labObj.labRongQi.HRStep[1, 1] = 0.015f * scaleSC;
         //顶部
-        labObj.labRongQi.HRStep[2, 0] = (float)0.0022f * scaleSC;
-        labObj.labRongQi.HRStep[2, 1] = (float)0.040f * scaleSC;
+        labObj.labRongQi.HRStep[2, 0] = 0.0022f * scaleSC;
+        labObj.labRongQi.HRStep[2, 1] = 0.040f * scaleSC;
 
         //具体化数据，并且创建好渲染物体Mesh的样子       
         labObj.labRongQi.CreatInitMesh(true, true, true);
@@ -118,14 +118,14 @@ public class chm_gao_042_BoLiPian : MonoBehaviour
         //气体相
         labObj.labRongQi.HVCount = 2;
         labObj.labRongQi.HVStep = new float[labObj.labRongQi.HVCount, 2];
-        labObj.labRongQi.HVStep[0, 0] = (float)0.002f;
-        labObj.labRongQi.HVStep[0, 1] = (float)0.000f;
-        labObj.labRongQi.HVStep[1, 0] = (float)0.0022f;
-        labObj.labRongQi.HVStep[1, 1] = (float)2.000f;
+        labObj.labRongQi.HVStep[0, 0] = 0.002f;
+        labObj.labRongQi.HVStep[0, 1] = 0.000f;
+        labObj.labRongQi.HVStep[1, 0] = 0.0022f;
+        labObj.labRongQi.HVStep[1, 1] = 2.000f;
                 
         // Maximum volume comes from the last gas step's second column scaled by 1e-6; with
         // HVStep[1,1] = 2.000 this gives 2.0e-6.
-        labObj.chemContainer.fMaxV = labObj.labRongQi.HVStep[labObj.labRongQi.HVCount - 1, 1] * (float)1e-6f;
+        labObj.chemContainer.fMaxV = labObj.labRongQi.HVStep[labObj.labRongQi.HVCount - 1, 1] * 1e-6f;
 
         LabRongQi.initGasDX(labObj.chemContainer);
 

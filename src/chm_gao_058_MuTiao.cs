@@ -206,7 +206,7 @@ public partial class chm_gao_058_MuTiao : MonoBehaviour
                 {
                     // t is the mole fraction of AJ_WEI_099_Jiu among all gas in the container. An
                     // empty gas space gives t = 0 so the division is never by a near-zero total.
-                    t = (float)fYPRate / (float)_beatingLO.chemContainer.all_qiti_mol;
+                    t = fYPRate / _beatingLO.chemContainer.all_qiti_mol;
                 }
             }
             else

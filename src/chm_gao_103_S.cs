@@ -131,7 +131,7 @@ public class chm_gao_103_S : MonoBehaviour
         {
             // Blend factor is (ethanol volume - 10) / 10. Lerp clamps it, so 20 ml or more gives
             // the second colour, 10 ml or less the first, and 15 ml gives the midpoint.
-            materialLiq.color = Color.Lerp(new Color(50.0f / 255.0f, 50.0f / 255.0f, 50.0f / 255.0f, 150.0f / 255.0f), new Color(143.0f / 255.0f, 157.0f / 255.0f, 166.0f / 255.0f, 80.0f / 255.0f), ((float)labShaoPing.chemContainer.yp_tiji[indexC2H5OH] - 10) / 10);
+            materialLiq.color = Color.Lerp(new Color(50.0f / 255.0f, 50.0f / 255.0f, 50.0f / 255.0f, 150.0f / 255.0f), new Color(143.0f / 255.0f, 157.0f / 255.0f, 166.0f / 255.0f, 80.0f / 255.0f), (labShaoPing.chemContainer.yp_tiji[indexC2H5OH] - 10) / 10);
         }
 
         // Runs after Update, so it sees the temperature already capped at 170.
