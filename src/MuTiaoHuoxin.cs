@@ -122,7 +122,7 @@ public class MuTiaoHuoxin : MonoBehaviour
                         labObj.isDianRaning = false;
                         gmeHuoChai.SetActive(false);
                         gmeFire.SetActive(true);
-                        ((MeshRenderer)gmeHuoXin.GetComponent<MeshRenderer>()).material = Huox;
+                        gmeHuoXin.GetComponent<MeshRenderer>().material = Huox;
                         gmeFire.GetComponent<ParticleSystem>().startSize = 0.04f;
                         iDianRanState = 2;
 
@@ -190,7 +190,7 @@ public class MuTiaoHuoxin : MonoBehaviour
                 if (!isOverCut && isInAxis)
                 {
                     labObj.chemContainer.iHeatingType = 0;
-                    ((MeshRenderer)gmeHuoXin.GetComponent<MeshRenderer>()).material.color = new Color(0.1f, 0.1f, 0.1f);
+                    gmeHuoXin.GetComponent<MeshRenderer>().material.color = new Color(0.1f, 0.1f, 0.1f);
                     gmeFire.GetComponent<ParticleSystem>().Stop();
                     labObj.parentName = "";
                     _chem = null;
@@ -288,7 +288,7 @@ public class MuTiaoHuoxin : MonoBehaviour
                 gmeSmoke.GetComponent<ParticleSystem>().Play();
             }
             labObj.chemContainer.iHeatingType = 0;
-            ((MeshRenderer)gmeHuoXin.GetComponent<MeshRenderer>()).material.color = new Color(0.1f, 0.1f, 0.1f);
+            gmeHuoXin.GetComponent<MeshRenderer>().material.color = new Color(0.1f, 0.1f, 0.1f);
             gmeFire.GetComponent<ParticleSystem>().Stop();
         }
 

@@ -36,12 +36,12 @@ public class TextTongBuShiYanName_S : MonoBehaviour, IBeginDragHandler, IEndDrag
                     // A lab counts as enabled when its isDemo flag is set.
                     isLabEnable = Chm_Chu_Labs.isDemo[i];
                     if (isLabEnable) {
-                        ((Text)Lab3D.GetChildGameObjectStartsWith(this.gameObject, ("Text_NameNO")).
-                            GetComponent<Text>()).color = new Color(148.0f / 255.0f, 148.0f / 255.0f, 148.0f / 255.0f);
+                        Lab3D.GetChildGameObjectStartsWith(this.gameObject, ("Text_NameNO")).
+                            GetComponent<Text>().color = new Color(148.0f / 255.0f, 148.0f / 255.0f, 148.0f / 255.0f);
                     } else {
-                        ((Text)Lab3D.GetChildGameObjectStartsWith(this.gameObject, ("Text_NameNO")).
-                            GetComponent<Text>()).color = new Color(80.0f / 255.0f, 80.0f / 255.0f, 80.0f / 255.0f);
-                        ((Image)transform.GetComponent<Image>()).raycastTarget = false;
+                        Lab3D.GetChildGameObjectStartsWith(this.gameObject, ("Text_NameNO")).
+                            GetComponent<Text>().color = new Color(80.0f / 255.0f, 80.0f / 255.0f, 80.0f / 255.0f);
+                        transform.GetComponent<Image>().raycastTarget = false;
                     }
                     // Stops at the first matching name, so a duplicate name later in the table is
                     // never read.
@@ -57,15 +57,15 @@ public class TextTongBuShiYanName_S : MonoBehaviour, IBeginDragHandler, IEndDrag
                     if (isLabEnable) {
                         return;
                     }
-                    ((Image)Lab3D.GetChildGameObjectStartsWith(this.gameObject, ("ImgLab")).
-                        GetComponent<Image>()).overrideSprite = Resources.Load("Image/strecthRoundCorners", (typeof(Sprite))) as Sprite;
-                    ((Image)Lab3D.GetChildGameObjectStartsWith(this.gameObject, ("ImgLab")).
-                        GetComponent<Image>()).color = new Color(1.0f, 1.0f, 1.0f, 1.0f);
-                    ((RawImage)Lab3D.GetChildGameObjectStartsWith(this.gameObject, ("RawImage")).
-                        GetComponent<RawImage>()).color = new Color(0.6f, 0.6f, 0.6f);
-                    ((Text)Lab3D.GetChildGameObjectStartsWith(this.gameObject, ("Text_NameNO")).
-                        GetComponent<Text>()).color = new Color(0.6f, 0.6f, 0.6f);
-                    ((Image)this.gameObject.GetComponent<Image>()).raycastTarget = false;
+                    Lab3D.GetChildGameObjectStartsWith(this.gameObject, ("ImgLab")).
+                        GetComponent<Image>().overrideSprite = Resources.Load("Image/strecthRoundCorners", (typeof(Sprite))) as Sprite;
+                    Lab3D.GetChildGameObjectStartsWith(this.gameObject, ("ImgLab")).
+                        GetComponent<Image>().color = new Color(1.0f, 1.0f, 1.0f, 1.0f);
+                    Lab3D.GetChildGameObjectStartsWith(this.gameObject, ("RawImage")).
+                        GetComponent<RawImage>().color = new Color(0.6f, 0.6f, 0.6f);
+                    Lab3D.GetChildGameObjectStartsWith(this.gameObject, ("Text_NameNO")).
+                        GetComponent<Text>().color = new Color(0.6f, 0.6f, 0.6f);
+                    this.gameObject.GetComponent<Image>().raycastTarget = false;
                     return;
                 }
             }
@@ -82,12 +82,12 @@ public class TextTongBuShiYanName_S : MonoBehaviour, IBeginDragHandler, IEndDrag
 
         if (_CanvasHomeTongBu_S._style == 1) {
 
-            ((Text)Lab3D.GetChildGameObjectStartsWith(this.gameObject,("Text_NameNO")).GetComponent<Text>()).color = Lab3D.colorOrange;
+            Lab3D.GetChildGameObjectStartsWith(this.gameObject,("Text_NameNO")).GetComponent<Text>().color = Lab3D.colorOrange;
         } else if (_CanvasHomeTongBu_S._style == 0)
         {
             // Enlarged by 5% on hover; OnExit resets the scale to one.
             this.gameObject.transform.localScale = new Vector3(1.05f, 1.05f, 1.05f);
-            ((Outline)transform.GetComponent<Outline>()).enabled = true;
+            transform.GetComponent<Outline>().enabled = true;
         }
     }
 
@@ -98,11 +98,11 @@ public class TextTongBuShiYanName_S : MonoBehaviour, IBeginDragHandler, IEndDrag
         }
 
         if (_CanvasHomeTongBu_S._style == 1) {
-            ((Text)Lab3D.GetChildGameObjectStartsWith(this.gameObject, ("Text_NameNO")).GetComponent<Text>()).color = new Color(148.0f / 255.0f, 148.0f / 255.0f, 148.0f / 255.0f);
+            Lab3D.GetChildGameObjectStartsWith(this.gameObject, ("Text_NameNO")).GetComponent<Text>().color = new Color(148.0f / 255.0f, 148.0f / 255.0f, 148.0f / 255.0f);
         } else if (_CanvasHomeTongBu_S._style == 0)
         {
             this.gameObject.transform.localScale = Vector3.one;
-            ((Outline)transform.GetComponent<Outline>()).enabled = false;
+            transform.GetComponent<Outline>().enabled = false;
         }
     }
 

@@ -537,7 +537,7 @@ public class _JiQiPing_S : MonoBehaviour
       Lab3D.UpdatePlayerAndPlayerControl();
     }
 
-    if (this.gmeCubeBoLiPian.activeSelf && this.gmeCubeBoLiPian.transform.localPosition.x >= -0.01f && this.gmeCubeBoLiPian.transform.localPosition.x <= 0.01f && ((Renderer) this.gmeCubeBoLiPian.GetComponent<MeshRenderer>()).enabled)
+    if (this.gmeCubeBoLiPian.activeSelf && this.gmeCubeBoLiPian.transform.localPosition.x >= -0.01f && this.gmeCubeBoLiPian.transform.localPosition.x <= 0.01f && this.gmeCubeBoLiPian.GetComponent<MeshRenderer>().enabled)
       this.labObj.chemContainer.isMiFeng = true;
 
     if (this.labObj.isMenuEnable && this.labObj.isMenuAutoControl)

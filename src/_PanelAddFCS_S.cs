@@ -220,11 +220,11 @@ public class _PanelAddFCS_S : MonoBehaviour
             {
                 // The first row is preselected, which gives AddFCS a target without a click.
                 currentLineFCS = obj;
-                ((Graphic)Lab3D.GetChildGameObjectStartsWith(obj, "imgColor").GetComponent<Image>()).color = Lab3D.colorOrangeHighLight;
-                ((Graphic)gmeConditionTextInputField.GetComponent<Image>()).color = Lab3D.colorOrangeHighLight;
-                ((Graphic)gmeSpeedTextInputField.GetComponent<Image>()).color = Lab3D.colorOrangeHighLight;
-                ((Graphic)gmeBTextInputField.GetComponent<Image>()).color = Lab3D.colorOrangeHighLight;
-                ((Graphic)gmeHTextInputField.GetComponent<Image>()).color = Lab3D.colorOrangeHighLight;
+                Lab3D.GetChildGameObjectStartsWith(obj, "imgColor").GetComponent<Image>().color = Lab3D.colorOrangeHighLight;
+                gmeConditionTextInputField.GetComponent<Image>().color = Lab3D.colorOrangeHighLight;
+                gmeSpeedTextInputField.GetComponent<Image>().color = Lab3D.colorOrangeHighLight;
+                gmeBTextInputField.GetComponent<Image>().color = Lab3D.colorOrangeHighLight;
+                gmeHTextInputField.GetComponent<Image>().color = Lab3D.colorOrangeHighLight;
             }
         }
         // Content height follows the row count, so 5 rows give 95.

@@ -186,7 +186,7 @@ public class _RS_LiuFen_S : MonoBehaviour
         labObj.chemContainer.fMaxV = 1f;
         labObj.chemContainer.fMaxSolidV = 1.4E-06f;
         LabRongQi.initGasDX(labObj.chemContainer);
-        ((UnityEngine.Behaviour)gmePointLight.GetComponent<UnityEngine.Light>()).enabled = false;
+        gmePointLight.GetComponent<UnityEngine.Light>().enabled = false;
         psFireS = gmeFire.GetComponent<UnityEngine.ParticleSystem>();
         psFlare = gmeFlare.GetComponent<UnityEngine.ParticleSystem>();
         psFireS.Stop();
@@ -329,7 +329,7 @@ public class _RS_LiuFen_S : MonoBehaviour
                 psFireS.startSize = 0.03f + 0.02f * gasRatio;
                 psFireS.startColor = new UnityEngine.Color(0f, 0.18039216f * gasRatio, 0.5372549f * gasRatio, 0.6392157f * gasRatio);
                 psFlare.startSize = 0.03f + 0.02f * gasRatio;
-                ((UnityEngine.Behaviour)gmePointLight.GetComponent<UnityEngine.Light>()).enabled = true;
+                gmePointLight.GetComponent<UnityEngine.Light>().enabled = true;
                 if (!psFlare.isPlaying)
                 {
                     psFlare.Play();
@@ -339,13 +339,13 @@ public class _RS_LiuFen_S : MonoBehaviour
             {
                 psFireS.startSize = 0.03f;
                 psFireS.startColor = new UnityEngine.Color(0f, 0.02745098f, 0.5372549f, 0.0627451f);
-                ((UnityEngine.Behaviour)gmePointLight.GetComponent<UnityEngine.Light>()).enabled = false;
+                gmePointLight.GetComponent<UnityEngine.Light>().enabled = false;
                 psFlare.Stop();
             }
             else
             {
                 labObj.chemContainer.iHeatingType = 0;
-                ((UnityEngine.Behaviour)gmePointLight.GetComponent<UnityEngine.Light>()).enabled = false;
+                gmePointLight.GetComponent<UnityEngine.Light>().enabled = false;
                 psFireS.Stop();
                 psFlare.Stop();
             }
@@ -356,7 +356,7 @@ public class _RS_LiuFen_S : MonoBehaviour
         if (!(labObj.chemContainer.yp_mol[labObj.chemContainer.GetYPIndex("H2O")] + labObj.chemContainer.yp_mol[labObj.chemContainer.GetYPIndex("H2")] > 0d))
         {
             labObj.chemContainer.iHeatingType = 0;
-            ((UnityEngine.Behaviour)gmePointLight.GetComponent<UnityEngine.Light>()).enabled = false;
+            gmePointLight.GetComponent<UnityEngine.Light>().enabled = false;
             psFireS.Stop();
         }
         // Sinking below the parent's liquid surface puts out the flame and flare, whatever the
@@ -364,7 +364,7 @@ public class _RS_LiuFen_S : MonoBehaviour
         if (labObj.chemContainer.isInParentLiquid)
         {
             labObj.chemContainer.iHeatingType = 0;
-            ((UnityEngine.Behaviour)gmePointLight.GetComponent<UnityEngine.Light>()).enabled = false;
+            gmePointLight.GetComponent<UnityEngine.Light>().enabled = false;
             psFireS.Stop();
             psFlare.Stop();
         }
@@ -374,7 +374,7 @@ public class _RS_LiuFen_S : MonoBehaviour
         {
             labObj.chemContainer.wendu = 400f;
         }
-        if (((UnityEngine.Behaviour)gmePointLight.GetComponent<UnityEngine.Light>()).enabled)
+        if (gmePointLight.GetComponent<UnityEngine.Light>().enabled)
         {
             gmePointLight.GetComponent<UnityEngine.Light>().intensity = UnityEngine.Random.Range(0.5f, 1f);
         }

@@ -268,7 +268,7 @@ public partial class _RS_TieSi_HC_S : MonoBehaviour
         {
             iHeatingType_HC = 3;
             gmeHuoXin.SetActive(true);
-            ((Renderer)gmeHuoXin.GetComponent<MeshRenderer>()).material.color = new Color(1f, 0.15294118f, 0.09411765f, 1f);
+            gmeHuoXin.GetComponent<MeshRenderer>().material.color = new Color(1f, 0.15294118f, 0.09411765f, 1f);
             gmeFire.GetComponent<ParticleSystem>().Play();
             if (gmeHuoChaiTou != null)
             {
@@ -363,7 +363,7 @@ public partial class _RS_TieSi_HC_S : MonoBehaviour
                 }
                 iHeatingType_HC = 0;
                 gmeFire.SetActive(false);
-                ((Renderer)gmeHuoXin.GetComponent<MeshRenderer>()).material.color = new Color(0.1f, 0.1f, 0.1f);
+                gmeHuoXin.GetComponent<MeshRenderer>().material.color = new Color(0.1f, 0.1f, 0.1f);
             }
 
             // The wire's remaining amount, against its starting 0.01, sets how far down the wire
@@ -393,7 +393,7 @@ public partial class _RS_TieSi_HC_S : MonoBehaviour
             }
             iHeatingType_HC = 0;
             gmeFire.GetComponent<ParticleSystem>().Stop();
-            ((Renderer)gmeHuoXin.GetComponent<MeshRenderer>()).material.color = new Color(0.1f, 0.1f, 0.1f);
+            gmeHuoXin.GetComponent<MeshRenderer>().material.color = new Color(0.1f, 0.1f, 0.1f);
         }
 
         if (labObj.chemContainer.wendu > 300)
@@ -406,11 +406,11 @@ public partial class _RS_TieSi_HC_S : MonoBehaviour
                 fRed = 1;
             }
             fRed /= 2;
-            ((Renderer)gmeShapeTieSi.GetComponent<MeshRenderer>()).material.color = new Color(fRed + 0.5f, 0.5f, 0.5f);
+            gmeShapeTieSi.GetComponent<MeshRenderer>().material.color = new Color(fRed + 0.5f, 0.5f, 0.5f);
         }
         else
         {
-            ((Renderer)gmeShapeTieSi.GetComponent<MeshRenderer>()).material.color = new Color(0.5f, 0.5f, 0.5f);
+            gmeShapeTieSi.GetComponent<MeshRenderer>().material.color = new Color(0.5f, 0.5f, 0.5f);
         }
 
         // Without the match holder the wire's own burning, heating flag and link handling below

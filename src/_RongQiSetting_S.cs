@@ -179,7 +179,7 @@ public class _RongQiSetting_S : MonoBehaviour
 		ShowNameInputField.text = this.labObj.showName;
 		textInputField.text = this.labObj.textString;
 		toggleIsTextShadow.isOn = this.labObj.isTextShadow;
-		((Graphic)gmePanelTextColor.GetComponent<Image>()).color = this.labObj.textColor;
+		gmePanelTextColor.GetComponent<Image>().color = this.labObj.textColor;
 		// The slider holds the font size divided by 100, and OnApply multiplies by 100. A text
 		// size of 40 shows as 0.4.
 		sliderTextFontSize.value = this.labObj.textSize / 100f;
@@ -262,12 +262,12 @@ public class _RongQiSetting_S : MonoBehaviour
 		gmePanelChemReactant.SetActive(false);
 		// The active tab's button gets the orange normal color and the other two get white. The
 		// same ColorBlock is reused with only normalColor changed.
-		ColorBlock colors = ((Selectable)gmeBaseButton.GetComponent<Button>()).colors;
+		ColorBlock colors = gmeBaseButton.GetComponent<Button>().colors;
 		colors.normalColor = Lab3D.colorOrangeButton;
-		((Selectable)gmeBaseButton.GetComponent<Button>()).colors = colors;
+		gmeBaseButton.GetComponent<Button>().colors = colors;
 		colors.normalColor = Color.white;
-		((Selectable)gmeChemContainerButton.GetComponent<Button>()).colors = colors;
-		((Selectable)gmeChemReactantButton.GetComponent<Button>()).colors = colors;
+		gmeChemContainerButton.GetComponent<Button>().colors = colors;
+		gmeChemReactantButton.GetComponent<Button>().colors = colors;
 	}
 
 	public void ShowPanelChemContainer()
@@ -275,13 +275,13 @@ public class _RongQiSetting_S : MonoBehaviour
 		gmePanelBase.SetActive(false);
 		gmePanelChemContainer.SetActive(true);
 		gmePanelChemReactant.SetActive(false);
-		ColorBlock colors = ((Selectable)gmeChemContainerButton.GetComponent<Button>()).colors;
+		ColorBlock colors = gmeChemContainerButton.GetComponent<Button>().colors;
 		colors.normalColor = Color.white;
-		((Selectable)gmeBaseButton.GetComponent<Button>()).colors = colors;
+		gmeBaseButton.GetComponent<Button>().colors = colors;
 		colors.normalColor = Lab3D.colorOrangeButton;
-		((Selectable)gmeChemContainerButton.GetComponent<Button>()).colors = colors;
+		gmeChemContainerButton.GetComponent<Button>().colors = colors;
 		colors.normalColor = Color.white;
-		((Selectable)gmeChemReactantButton.GetComponent<Button>()).colors = colors;
+		gmeChemReactantButton.GetComponent<Button>().colors = colors;
 	}
 
 	public void ShowPanelChemReactant()
@@ -289,13 +289,13 @@ public class _RongQiSetting_S : MonoBehaviour
 		gmePanelBase.SetActive(false);
 		gmePanelChemContainer.SetActive(false);
 		gmePanelChemReactant.SetActive(true);
-		ColorBlock colors = ((Selectable)gmeChemReactantButton.GetComponent<Button>()).colors;
+		ColorBlock colors = gmeChemReactantButton.GetComponent<Button>().colors;
 		colors.normalColor = Color.white;
-		((Selectable)gmeBaseButton.GetComponent<Button>()).colors = colors;
+		gmeBaseButton.GetComponent<Button>().colors = colors;
 		colors.normalColor = Color.white;
-		((Selectable)gmeChemContainerButton.GetComponent<Button>()).colors = colors;
+		gmeChemContainerButton.GetComponent<Button>().colors = colors;
 		colors.normalColor = Lab3D.colorOrangeButton;
-		((Selectable)gmeChemReactantButton.GetComponent<Button>()).colors = colors;
+		gmeChemReactantButton.GetComponent<Button>().colors = colors;
 	}
 
 	public void SetTextColor()
@@ -325,7 +325,7 @@ public class _RongQiSetting_S : MonoBehaviour
 		GameObject value = Object.Instantiate(Resources.Load("PanelColorSetting"), position, Quaternion.identity) as GameObject;
 		value.transform.SetParent(gameObject.transform);
 		value.transform.localScale = new Vector3(1f, 1f, 1f);
-		value.GetComponent<_ColorSetting_S>().color = ((Graphic)gmePanelTextColor.GetComponent<Image>()).color;
+		value.GetComponent<_ColorSetting_S>().color = gmePanelTextColor.GetComponent<Image>().color;
 		// The picker writes its result back to gmePanelTextColor's Image. OnApply reads the color
 		// from there.
 		value.GetComponent<_ColorSetting_S>().gmeReturn = gmePanelTextColor;
@@ -532,7 +532,7 @@ public class _RongQiSetting_S : MonoBehaviour
 		{
 			labObj.isTextShadow = toggleIsTextShadow.isOn;
 		}
-		labObj.textColor = ((Graphic)gmePanelTextColor.GetComponent<Image>()).color;
+		labObj.textColor = gmePanelTextColor.GetComponent<Image>().color;
 		if (labObj.textSize != sliderTextFontSize.value * 100f)
 		{
 			labObj.textSize = sliderTextFontSize.value * 100f;
@@ -873,12 +873,12 @@ public class _RongQiSetting_S : MonoBehaviour
 			if ((i == 0 && sType != "添加") || (i == chemContainer.yp.Count - 1 && sType == "添加"))
 			{
 				currentLineYP = gameObject;
-				((Graphic)Lab3D.GetChildGameObjectStartsWith(gameObject, "Transferring0").GetComponent<Image>()).color = Lab3D.colorOrangeHighLight;
-				((Graphic)Lab3D.GetChildGameObjectStartsWith(gameObject, "Transferring1").GetComponent<Image>()).color = Lab3D.colorOrangeHighLight;
-				((Graphic)Lab3D.GetChildGameObjectStartsWith(gameObject, "Transferring2").GetComponent<Image>()).color = Lab3D.colorOrangeHighLight;
-				((Graphic)Lab3D.GetChildGameObjectStartsWith(gameObject, "Color").GetComponent<Image>()).color = Lab3D.colorOrangeHighLight;
-				((Graphic)gameObject6.GetComponent<Image>()).color = Lab3D.colorOrangeHighLight;
-				((Graphic)gameObject7.GetComponent<Image>()).color = Lab3D.colorOrangeHighLight;
+				Lab3D.GetChildGameObjectStartsWith(gameObject, "Transferring0").GetComponent<Image>().color = Lab3D.colorOrangeHighLight;
+				Lab3D.GetChildGameObjectStartsWith(gameObject, "Transferring1").GetComponent<Image>().color = Lab3D.colorOrangeHighLight;
+				Lab3D.GetChildGameObjectStartsWith(gameObject, "Transferring2").GetComponent<Image>().color = Lab3D.colorOrangeHighLight;
+				Lab3D.GetChildGameObjectStartsWith(gameObject, "Color").GetComponent<Image>().color = Lab3D.colorOrangeHighLight;
+				gameObject6.GetComponent<Image>().color = Lab3D.colorOrangeHighLight;
+				gameObject7.GetComponent<Image>().color = Lab3D.colorOrangeHighLight;
 			}
 		}
 		gmeTableContentYP.GetComponent<RectTransform>().sizeDelta = new Vector2(465f, 19f * (float)chemContainer.yp.Count);
@@ -1011,11 +1011,11 @@ public class _RongQiSetting_S : MonoBehaviour
 			if ((i == 0 && sType != "添加") || (i == chemContainer.fcs.Count - 1 && sType == "添加"))
 			{
 				currentLineFCS = gameObject;
-				((Graphic)Lab3D.GetChildGameObjectStartsWith(gameObject, "Transferring0").GetComponent<Image>()).color = Lab3D.colorOrangeHighLight;
-				((Graphic)gameObject4.GetComponent<Image>()).color = Lab3D.colorOrangeHighLight;
-				((Graphic)gameObject5.GetComponent<Image>()).color = Lab3D.colorOrangeHighLight;
-				((Graphic)gameObject6.GetComponent<Image>()).color = Lab3D.colorOrangeHighLight;
-				((Graphic)gameObject7.GetComponent<Image>()).color = Lab3D.colorOrangeHighLight;
+				Lab3D.GetChildGameObjectStartsWith(gameObject, "Transferring0").GetComponent<Image>().color = Lab3D.colorOrangeHighLight;
+				gameObject4.GetComponent<Image>().color = Lab3D.colorOrangeHighLight;
+				gameObject5.GetComponent<Image>().color = Lab3D.colorOrangeHighLight;
+				gameObject6.GetComponent<Image>().color = Lab3D.colorOrangeHighLight;
+				gameObject7.GetComponent<Image>().color = Lab3D.colorOrangeHighLight;
 			}
 		}
 		gmeTableContentFCS.GetComponent<RectTransform>().sizeDelta = new Vector2(467.1f, 19f * (float)chemContainer.fcs.Count);

@@ -176,8 +176,8 @@ public class _YaSuoQiPing_S : MonoBehaviour {
             }
         }
 
-        ((Behaviour)faMenParentG_Z).enabled = !CameraMain_S.IsChange;
-        ((Behaviour)faMenParentW_Z).enabled = CameraMain_S.IsChange;
+        faMenParentG_Z.enabled = !CameraMain_S.IsChange;
+        faMenParentW_Z.enabled = CameraMain_S.IsChange;
 
         // While dragged on the ignore-raycast layer with mouseState 1, gravity is off and velocity
         // is zeroed so the body follows the pointer without falling. Otherwise the stored physics

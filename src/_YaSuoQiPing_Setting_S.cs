@@ -290,16 +290,16 @@ public class _YaSuoQiPing_Setting_S : MonoBehaviour
             if (iRowCount == 1)
             {
                 currentLine = gmeNew;
-                ((Image)Lab3D.GetChildGameObjectStartsWith(gmeNew, "Background1").GetComponent<Image>()).color = Lab3D.colorOrangeHighLight;
-                ((Image)Lab3D.GetChildGameObjectStartsWith(gmeNew, "Background5").GetComponent<Image>()).color = Lab3D.colorOrangeHighLight;
-                ((Image)Lab3D.GetChildGameObjectStartsWith(gmeNew, "Background6").GetComponent<Image>()).color = Lab3D.colorOrangeHighLight;
-                ((Image)Lab3D.GetChildGameObjectStartsWith(gmeNew, "Background7").GetComponent<Image>()).color = Lab3D.colorOrangeHighLight;
+                Lab3D.GetChildGameObjectStartsWith(gmeNew, "Background1").GetComponent<Image>().color = Lab3D.colorOrangeHighLight;
+                Lab3D.GetChildGameObjectStartsWith(gmeNew, "Background5").GetComponent<Image>().color = Lab3D.colorOrangeHighLight;
+                Lab3D.GetChildGameObjectStartsWith(gmeNew, "Background6").GetComponent<Image>().color = Lab3D.colorOrangeHighLight;
+                Lab3D.GetChildGameObjectStartsWith(gmeNew, "Background7").GetComponent<Image>().color = Lab3D.colorOrangeHighLight;
                 gmeTextToAdd.GetComponent<Text>().text = gmeName.GetComponent<Text>().text + Lab3D.GetLangText(150) + gmeTitle.GetComponent<Text>().text;
             }
         }
         // 高度缩放
         gmeTableContent.GetComponent<RectTransform>().sizeDelta = new Vector2(336, 19.5f * iRowCount);
-        ((Transform)gmeTableContent.GetComponent<RectTransform>()).localPosition = new Vector3(0, 0, 0);
+        gmeTableContent.GetComponent<RectTransform>().localPosition = new Vector3(0, 0, 0);
         gmeScrollVertical.GetComponent<Scrollbar>().value = 1;
 
     }

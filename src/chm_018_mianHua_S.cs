@@ -12,7 +12,7 @@ public partial class chm_018_mianHua_S : MonoBehaviour
         _mianhua = ShiGuan.transform.Find("mianhua1").gameObject;
         foreach (LabObject loObj in Lab3D.labObjs)
         {
-            if (loObj.gmeObj == (GameObject)ShiGuan)
+            if (loObj.gmeObj == ShiGuan)
             {
                 labObjShiGuan = loObj as LabObjectChem;
             }

@@ -33,21 +33,21 @@ public class chm_chu_018_S : MonoBehaviour
         {
             // Each field is matched by GameObject reference; an unmatched object leaves its field
             // null and the setup lines below throw.
-            if (loObj.gmeObj == (GameObject)gmeJiQiPing)
+            if (loObj.gmeObj == gmeJiQiPing)
             {
                 labJiQiPing = loObj as LabObjectChem;
             }
                 
-            if (loObj.gmeObj == (GameObject)gmeShiGuan)
+            if (loObj.gmeObj == gmeShiGuan)
             {
                 labShiGuan = loObj as LabObjectChem;
             }
 
-            if (loObj.gmeObj == (GameObject)gmeTieJiaTaiV)
+            if (loObj.gmeObj == gmeTieJiaTaiV)
             {
                 labTieJiaTaiV = loObj;
             }
-            if (loObj.gmeObj == (GameObject)gmeGuanKouPing)
+            if (loObj.gmeObj == gmeGuanKouPing)
             {
                 labGuanKouPing = loObj as LabObjectChem;
             }

@@ -147,7 +147,7 @@ public class chm_chu_039_MuTiao : MonoBehaviour
                     labObj.isDianRaning = false;
                     gmeHuoChai.SetActive(false);
                     gmeFire.SetActive(true);
-                    ((MeshRenderer)gmeHuoXin.GetComponent<MeshRenderer>()).material = Huox;//烧到了木条
+                    gmeHuoXin.GetComponent<MeshRenderer>().material = Huox;//烧到了木条
                     gmeFire.GetComponent<ParticleSystem>().startSize = 0.1f;
                     iDianRanState = 2;
                     // The tween is stopped after arrival so it cannot keep moving the hidden
@@ -206,7 +206,7 @@ public class chm_chu_039_MuTiao : MonoBehaviour
                 {
                     //火焰伸入容器液面以下，熄灭
                     labObj.chemContainer.iHeatingType = 0;
-                    ((MeshRenderer)gmeHuoXin.GetComponent<MeshRenderer>()).material.color = new Color(0.1f, 0.1f, 0.1f);
+                    gmeHuoXin.GetComponent<MeshRenderer>().material.color = new Color(0.1f, 0.1f, 0.1f);
                     gmeFire.GetComponent<ParticleSystem>().Stop();
                     labObj.parentName = "";
                     _lo = null;
@@ -284,7 +284,7 @@ public class chm_chu_039_MuTiao : MonoBehaviour
                 gmeSmoke.GetComponent<ParticleSystem>().Play();
             }
             labObj.chemContainer.iHeatingType = 0;
-            ((MeshRenderer)gmeHuoXin.GetComponent<MeshRenderer>()).material.color = new Color(0.1f, 0.1f, 0.1f);
+            gmeHuoXin.GetComponent<MeshRenderer>().material.color = new Color(0.1f, 0.1f, 0.1f);
             gmeFire.GetComponent<ParticleSystem>().Stop();
             iDianRanState = 3;
         }

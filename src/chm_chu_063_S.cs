@@ -79,11 +79,11 @@ public class chm_chu_063_S : MonoBehaviour
         // on every frame.
         if(labShiGuanPGZ_1.chemContainer.GetYPIndex("hp") == -1)
         {
-            ((Renderer)pgz_1).material.color = new Color(0.859f, 0.576f, 0.08f, 0.44f);
+            pgz_1.material.color = new Color(0.859f, 0.576f, 0.08f, 0.44f);
         }
         if (labShiGuanPGZ_2.chemContainer.GetYPIndex("hp") == -1)
         {
-            ((Renderer)pgz_2).material.color = new Color(0.859f, 0.576f, 0.08f, 0.44f);
+            pgz_2.material.color = new Color(0.859f, 0.576f, 0.08f, 0.44f);
         }
     }
     public void CXSY()

@@ -119,7 +119,7 @@ public partial class chm_chu_MuTiao : MonoBehaviour
                         {
                             gmeFire.GetComponent<ParticleSystem>().Play();
                         }
-                        ((Renderer)gmeHuoXin.GetComponent<MeshRenderer>()).material = Huox;
+                        gmeHuoXin.GetComponent<MeshRenderer>().material = Huox;
                         _KongQiStartSize = 0.03f;
                         gmeFire.GetComponent<ParticleSystem>().startSize = _KongQiStartSize;
                         iDianRanState = 2;
@@ -195,7 +195,7 @@ public partial class chm_chu_MuTiao : MonoBehaviour
             if (inAxis)
             {
                 labObj.chemContainer.iHeatingType = 0;
-                ((Renderer)gmeHuoXin.GetComponent<MeshRenderer>()).material.color = new Color(0.1f, 0.1f, 0.1f);//\u706B\u5FC3\u4F1A\u53D8\u6697
+                gmeHuoXin.GetComponent<MeshRenderer>().material.color = new Color(0.1f, 0.1f, 0.1f);//\u706B\u5FC3\u4F1A\u53D8\u6697
                 gmeFire.GetComponent<ParticleSystem>().Stop();
                 labObj.parentName = "";
                 loc = null;
@@ -263,7 +263,7 @@ public partial class chm_chu_MuTiao : MonoBehaviour
             }
             iDianRanState = -1;
             labObj.chemContainer.iHeatingType = 0;
-            ((Renderer)gmeHuoXin.GetComponent<MeshRenderer>()).material.color = new Color(0.1f, 0.1f, 0.1f);//\u706B\u5FC3\u4F1A\u53D8\u6697
+            gmeHuoXin.GetComponent<MeshRenderer>().material.color = new Color(0.1f, 0.1f, 0.1f);//\u706B\u5FC3\u4F1A\u53D8\u6697
             gmeFire.GetComponent<ParticleSystem>().Stop();
         }
 

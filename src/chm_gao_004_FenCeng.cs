@@ -32,7 +32,7 @@ public class chm_gao_004_FenCeng : MonoBehaviour
 	void Awake()
 	{
 		gmeObjMain = this.gameObject;
-		((Object)gmeObjMain).name = "FenCeng" + Lab3D.ObjNameNO ++;
+		gmeObjMain.name = "FenCeng" + Lab3D.ObjNameNO ++;
 
 		gmePSQiPaoTypeA = Lab3D.GetChildGameObjectStartsWith(this.gameObject, "pjPfp_QiPao");
 		gmePSQiPaoTypeB = Lab3D.GetChildGameObjectStartsWith(this.gameObject, "pjPfp_QiPao_02");

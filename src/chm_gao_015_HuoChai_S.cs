@@ -71,7 +71,7 @@ public partial class chm_gao_015_HuoChai_S : MonoBehaviour {
 		Lab3D.AddTCBoxA (labObj, Lab3D.type_Object);
 		Lab3D.labObjs.Add (labObj);
 
-		((MeshRenderer)gmeHuoXin.transform.GetChild (0).GetComponent <MeshRenderer> ()).material.SetColor (Lab3D.propertyColor,
+		gmeHuoXin.transform.GetChild (0).GetComponent <MeshRenderer> ().material.SetColor (Lab3D.propertyColor,
 			new Color (255 / 255f, 39 / 255f, 24 / 255f, 255 / 255f));
 		if (gameObject.GetComponent <AudioSource> ().isPlaying) {
 			gameObject.GetComponent <AudioSource> ().Stop ();
@@ -435,7 +435,7 @@ public partial class chm_gao_015_HuoChai_S : MonoBehaviour {
 	void OnDestroy () {	
 		// Materials reached through .material are per-renderer copies, so they are destroyed here
 		// to avoid leaking them.
-		UnityEngine.Object.DestroyImmediate (((MeshRenderer)gmeHuoXin.transform.GetChild (0).GetComponent <MeshRenderer> ()).material);
+		UnityEngine.Object.DestroyImmediate (gmeHuoXin.transform.GetChild (0).GetComponent <MeshRenderer> ().material);
 
 		UnityEngine.Object.DestroyImmediate (gmeHuoChaiTou.GetComponent <MeshRenderer> ().material);
 	}

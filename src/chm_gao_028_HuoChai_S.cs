@@ -56,7 +56,7 @@ public partial class chm_gao_028_HuoChai_S : MonoBehaviour
 
         Lab3D.labObjs.Add(labObj);
 
-        ((MeshRenderer)gmeHuoXin.transform.GetChild(0).GetComponent<MeshRenderer>()).material.SetColor("_Color", new Color(1f, 0.15294118f, 0.09411765f, 1f));
+        gmeHuoXin.transform.GetChild(0).GetComponent<MeshRenderer>().material.SetColor("_Color", new Color(1f, 0.15294118f, 0.09411765f, 1f));
         gmeIn = Lab3D.GetChildGameObjectStartsWith(this.gameObject, "gmeGuanKou_0");
 
         // Stop any sound started on load, so the strike sound plays only when the match leaves its
@@ -295,7 +295,7 @@ public partial class chm_gao_028_HuoChai_S : MonoBehaviour
                     // once.
                     iDianRanState = -1;
                     labObj.chemContainer.iHeatingType = 0;
-                    ((MeshRenderer)gmeHuoXin.transform.GetChild(0).GetComponent<MeshRenderer>()).material.SetColor("_Color", new Color(0f, 0f, 0f, 1f));
+                    gmeHuoXin.transform.GetChild(0).GetComponent<MeshRenderer>().material.SetColor("_Color", new Color(0f, 0f, 0f, 1f));
                     gmeSmoke.GetComponent<ParticleSystem>().Play();
                 }
             }
@@ -407,7 +407,7 @@ public partial class chm_gao_028_HuoChai_S : MonoBehaviour
                 if (kkk2 == null || gmeFire.GetComponent<ParticleSystem>().isPlaying)
                 {
                     gmeFire.GetComponent<ParticleSystem>().Stop();
-                    ((MeshRenderer)gmeHuoXin.transform.GetChild(0).GetComponent<MeshRenderer>()).material.SetColor("_Color", new Color(0f, 0f, 0f, 1f));
+                    gmeHuoXin.transform.GetChild(0).GetComponent<MeshRenderer>().material.SetColor("_Color", new Color(0f, 0f, 0f, 1f));
                 }
             }
 
@@ -426,7 +426,7 @@ public partial class chm_gao_028_HuoChai_S : MonoBehaviour
             {
                 gmeSmoke.SetActive(true);
                 labObj.chemContainer.iHeatingType = 0;
-                ((MeshRenderer)gmeHuoXin.transform.GetChild(0).GetComponent<MeshRenderer>()).material.SetColor("_Color", new Color(0f, 0f, 0f, 1f));
+                gmeHuoXin.transform.GetChild(0).GetComponent<MeshRenderer>().material.SetColor("_Color", new Color(0f, 0f, 0f, 1f));
                 gmeFire.GetComponent<ParticleSystem>().Stop();
                 if (gmeSmoke.GetComponent<ParticleSystem>().isPlaying == false)
                 {
@@ -454,7 +454,7 @@ public partial class chm_gao_028_HuoChai_S : MonoBehaviour
                         gmeSmoke.GetComponent<ParticleSystem>().Play();
                     }
                 }
-                ((MeshRenderer)gmeHuoXin.transform.GetChild(0).GetComponent<MeshRenderer>()).material.SetColor("_Color", new Color(0f, 0f, 0f, 1f));
+                gmeHuoXin.transform.GetChild(0).GetComponent<MeshRenderer>().material.SetColor("_Color", new Color(0f, 0f, 0f, 1f));
             }
         }
 

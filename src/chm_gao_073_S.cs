@@ -319,7 +319,7 @@ public class chm_gao_073_S : MonoBehaviour {
             // The particle system is moved to the liquid surface height each frame while the tube
             // is shaken, so the fog comes out of the liquid and not from the tube's origin.
             ParticleSystem prt = Lab3D.GetChildGameObjectByName(labShiGuan.gmeObj, ChemParam_YP63.烟雾颗粒系统1).GetComponent<ParticleSystem>();
-            ((Component)prt).gameObject.transform.localPosition = new Vector3(((Component)prt).gameObject.transform.localPosition.x, (labShiGuan.labRongQi.cutPlanePosition).y, ((Component)prt).gameObject.transform.localPosition.z);
+            prt.gameObject.transform.localPosition = new Vector3(prt.gameObject.transform.localPosition.x, (labShiGuan.labRongQi.cutPlanePosition).y, prt.gameObject.transform.localPosition.z);
             // Every tube is frozen in Start, so the reaction only runs once calcium oxide is
             // present and the tube is shaken.
             labShiGuan.chemContainer.fanYingSpeed = 1;

@@ -147,13 +147,13 @@ public class chm_gao_121_S : MonoBehaviour
         // Child order under WatherBath and CengXi_ is relied on: index 0 and 1 must stay as laid
         // out in the prefab.
         gmeYeBan = Lab3D.GetChildGameObjectByName(gmeLvZhiTiao, "WatherBath");
-        gmeRongZhi = ((Transform)gmeYeBan.transform.GetChild(0)).gameObject;
-        materialRongZhi = ((MeshRenderer)gmeRongZhi.GetComponent<MeshRenderer>()).material;
-        gmeShuiBan = ((Transform)gmeYeBan.transform.GetChild(1)).gameObject;
+        gmeRongZhi = gmeYeBan.transform.GetChild(0).gameObject;
+        materialRongZhi = gmeRongZhi.GetComponent<MeshRenderer>().material;
+        gmeShuiBan = gmeYeBan.transform.GetChild(1).gameObject;
         gmeShuiBan.SetActive(false);
         gmeCengXi = Lab3D.GetChildGameObjectByName(gmeLvZhiTiao, "CengXi_");
-        gmeFeCl3 = ((Transform)gmeCengXi.transform.GetChild(0)).gameObject;
-        gmeCuCl2 = ((Transform)gmeCengXi.transform.GetChild(1)).gameObject;
+        gmeFeCl3 = gmeCengXi.transform.GetChild(0).gameObject;
+        gmeCuCl2 = gmeCengXi.transform.GetChild(1).gameObject;
         gmeCengXi.SetActive(false);
         gmeYeBan.SetActive(false);
         gmeDot = Lab3D.GetChildGameObjectByName(gmeLvZhiTiao, "Dot");

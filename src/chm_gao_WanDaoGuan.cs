@@ -173,7 +173,7 @@ public class chm_gao_WanDaoGuan : MonoBehaviour
         bool isXiuZheng;
 
         //计算转换点1的位置
-        tPositionA = otherLabobj.gmeObj.transform.InverseTransformPoint(((Component)ps).transform.position);
+        tPositionA = otherLabobj.gmeObj.transform.InverseTransformPoint(ps.transform.position);
 
         // Sized to the current count; GetParticles returns how many were filled, and only that
         // many are written back.
@@ -308,7 +308,7 @@ public class chm_gao_WanDaoGuan : MonoBehaviour
         float tMoveR, tMoveAngle;
 
         //计算转换点1的位置
-        tPositionA = otherLabObj.gmeObj.transform.InverseTransformPoint(((Component)ps).transform.position);
+        tPositionA = otherLabObj.gmeObj.transform.InverseTransformPoint(ps.transform.position);
 
         ps1 = new ParticleSystem.Particle[ps.particleCount];
 
