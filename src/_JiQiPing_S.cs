@@ -257,7 +257,7 @@ public class _JiQiPing_S : MonoBehaviour
     this.labObj.labMenu.iMenuState[8] = 2;
     this.labObj.settingDialogName = "_JiQiPing_Setting";
 
-    Lab3D.labObjs.Add((LabObject) this.labObj);
+    Lab3D.labObjs.Add(this.labObj);
     // This hands the owning lab object to the plate, so the plate can refer back to this bottle.
     if (this.script_BoLiPianInJiQiPing_S != null)
       this.script_BoLiPianInJiQiPing_S.labObjParent = this.labObj;

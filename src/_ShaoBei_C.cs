@@ -531,7 +531,7 @@ public class _ShaoBei_C : MonoBehaviour
             // Only lab objects whose GameObject is a child of this beaker add their contents' mass
             // here.
             if (Lab3D.GetChildGameObjectByName(base.gameObject, lo.gmeObj.name) == null) continue;
-            LabObjectChem rs = ((System.Object)lo) as LabObjectChem;
+            LabObjectChem rs = lo as LabObjectChem;
             if (rs == null) continue;
             labObj.mass += rs.chemContainer.all_zhi_liang * 0.001f - rs.chemContainer.all_fuli;
         }

@@ -212,7 +212,7 @@ public class chm_gao_100_S : MonoBehaviour
         // The flask reaction runs at 0.2 only while three things hold: the tip sits inside tube 4,
         // the delivery tube has more than two links, and tube 4 holds above 0.05 liquidV.
         // Otherwise the rate goes back to 1 at once.
-        if ((LabObject)LabRongQi.WorldPositionInWitchRongQi(gmeJianKou.transform.position, out _) == labShiGuan4
+        if (LabRongQi.WorldPositionInWitchRongQi(gmeJianKou.transform.position, out _) == labShiGuan4
             && labDaoGuan.linkedTos.Count > 2
             && labShiGuan4.labRongQi.liquidV > 50f/1000)
         {
