@@ -49,9 +49,7 @@ public class TestPS : MonoBehaviour
 			this.ps[i].Play(false);
 			ParticleSystem.MainModule main = this.ps[i].main;
 			float num = main.useUnscaledTime ? Time.unscaledDeltaTime : Time.deltaTime;
-			float[] array = this.simulationTimes;
-			int num2 = i;
-			array[num2] -= num * this.ps[i].main.simulationSpeed * this.simulationSpeedScale;
+			this.simulationTimes[i] -= num * this.ps[i].main.simulationSpeed * this.simulationSpeedScale;
 			this.ps[i].Simulate(currentSimulationTime, false, false, true);
 			this.ps[i].useAutoRandomSeed = useAutoRandomSeed;
 			// A negative time shows nothing.

@@ -39,8 +39,7 @@ public partial class chm_chu_038_NieZi : MonoBehaviour
         this.labObj.isRigidbody = false;
         this.labObj.isUseGravity = false;
         this.labObj.isKinematic = false;
-        float num = 0f;
-        this.labObj.mass = num;
+        this.labObj.mass = 0f;
         this.labObj.limitPXType = 2;
         this.labObj.limitPYType = 2;
         this.labObj.limitPZType = 2;

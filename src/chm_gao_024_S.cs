@@ -158,8 +158,7 @@ public class chm_gao_024_S : MonoBehaviour
         {
             // The threshold ignores trace amounts up to 1E-05; anything above it shows the warning
             // again on every frame while it stays.
-            bool flag = this.labShiGuan1.chemContainer.yp_zhiliang[this.labShiGuan1.chemContainer.GetYPIndex("----------")] > 1E-05f;
-            if (flag)
+            if (this.labShiGuan1.chemContainer.yp_zhiliang[this.labShiGuan1.chemContainer.GetYPIndex("----------")] > 1E-05f)
             {
                 WaringMessage._instance.ShowWarningMesssage(this.strHint, 0, 3f);
             }
