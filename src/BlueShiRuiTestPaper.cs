@@ -49,20 +49,20 @@ public class BlueShiRuiTestPaper : MonoBehaviour
 		this.labObj.isRigidbody = false;
 		this.labObj.isUseGravity = false;
 		this.labObj.isKinematic = false;
-		this.labObj.limitPXType = 2;
-		this.labObj.limitPYType = 2;
-		this.labObj.limitPZType = 2;
+		this.labObj.limitPXType = ConstLimit.LIMIT_INTERVAL;
+		this.labObj.limitPYType = ConstLimit.LIMIT_INTERVAL;
+		this.labObj.limitPZType = ConstLimit.LIMIT_INTERVAL;
 		// Inset by 0.005 on x and z only, keeping the paper just inside the desk edges. The y
 		// bounds are the desk's own.
 		this.labObj.limitMinPosition = new Vector3(Lab3D.labScene.desktopMin.x + 0.005f, Lab3D.labScene.desktopMin.y, Lab3D.labScene.desktopMin.z + 0.005f);
 		this.labObj.limitMaxPosition = new Vector3(Lab3D.labScene.desktopMax.x - 0.005f, Lab3D.labScene.desktopMax.y, Lab3D.labScene.desktopMax.z - 0.005f);
-		this.labObj.limitEXType = 0;
-		this.labObj.limitEYType = 0;
-		this.labObj.limitEZType = 0;
+		this.labObj.limitEXType = ConstLimit.LIMIT_NONE;
+		this.labObj.limitEYType = ConstLimit.LIMIT_NONE;
+		this.labObj.limitEZType = ConstLimit.LIMIT_NONE;
 		this.labObj.limitMinEulerAngles = new Vector3(90f, 0f, 0f);
-		this.labObj.limitVXType = 1;
-		this.labObj.limitVYType = 1;
-		this.labObj.limitVZType = 1;
+		this.labObj.limitVXType = ConstLimit.LIMIT_FIXED;
+		this.labObj.limitVYType = ConstLimit.LIMIT_FIXED;
+		this.labObj.limitVZType = ConstLimit.LIMIT_FIXED;
 		this.labObj.limitMinVelocity = Vector3.zero;
 		Lab3D.AddTCBoxA(this.labObj, "KITestPaper");
 		Lab3D.labObjs.Add(this.labObj);
@@ -94,9 +94,9 @@ public class BlueShiRuiTestPaper : MonoBehaviour
 	{
 		// One-shot switch: it needs limitEXType 0 and sets it to 1, so it runs once, the first
 		// time the paper is seen on this layer. It also raises the minimum y by 0.005.
-		if (this.labObj.limitEXType == 0 && base.gameObject.layer == LayerMask.NameToLayer(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(2812)))
+		if (this.labObj.limitEXType == ConstLimit.LIMIT_NONE && base.gameObject.layer == LayerMask.NameToLayer(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(2812)))
 		{
-			this.labObj.limitEXType = 1;
+			this.labObj.limitEXType = ConstLimit.LIMIT_FIXED;
 			this.labObj.limitMinPosition = new Vector3(Lab3D.labScene.desktopMin.x + 0.005f, Lab3D.labScene.desktopMin.y + 0.005f, Lab3D.labScene.desktopMin.z + 0.005f);
 		}
 		// While the paper is on this layer and mouseState is 1 it is treated as held: gravity is

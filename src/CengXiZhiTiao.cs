@@ -30,15 +30,15 @@ public class CengXiZhiTiao : MonoBehaviour
 		labObj.isUseGravity = false;
 		labObj.isKinematic = false;
 		labObj.mass = 0.001f;
-		labObj.limitPXType = 2;
-		labObj.limitPYType = 2;
-		labObj.limitPZType = 2;
+		labObj.limitPXType = ConstLimit.LIMIT_INTERVAL;
+		labObj.limitPYType = ConstLimit.LIMIT_INTERVAL;
+		labObj.limitPZType = ConstLimit.LIMIT_INTERVAL;
 		// The strip keeps a 0.005 margin in x and z inside the desktop bounds.
 		labObj.limitMinPosition = new Vector3(Lab3D.labScene.desktopMin.x + 0.005f, Lab3D.labScene.desktopMin.y + 0f, Lab3D.labScene.desktopMin.z + 0.005f);
 		labObj.limitMaxPosition = new Vector3(Lab3D.labScene.desktopMax.x - 0.005f, Lab3D.labScene.desktopMax.y - 0f, Lab3D.labScene.desktopMax.z - 0.005f);
-		labObj.limitEXType = 0;
-		labObj.limitEYType = 1;
-		labObj.limitEZType = 0;
+		labObj.limitEXType = ConstLimit.LIMIT_NONE;
+		labObj.limitEYType = ConstLimit.LIMIT_FIXED;
+		labObj.limitEZType = ConstLimit.LIMIT_NONE;
 		labObj.limitMinEulerAngles = new Vector3(0f, 0f, 90f);
 		Lab3D.LinkToProperty linkToProperty = new Lab3D.LinkToProperty();
 		linkToProperty.linkType = "XOSYXNLiSN4=";
@@ -82,13 +82,13 @@ public class CengXiZhiTiao : MonoBehaviour
 	{
 		// Standing is only enabled while in rotate mode, and once limitEXType is 1 this path never
 		// sets it back to 0.
-		if (canStand && labObj.limitEXType == 0 && base.gameObject.layer == LayerMask.NameToLayer("ModeRotating"))
+		if (canStand && labObj.limitEXType == ConstLimit.LIMIT_NONE && base.gameObject.layer == LayerMask.NameToLayer("ModeRotating"))
 		{
-			labObj.limitEXType = 1;
+			labObj.limitEXType = ConstLimit.LIMIT_FIXED;
 		}
-		if (labObj.limitEXType == 1)
+		if (labObj.limitEXType == ConstLimit.LIMIT_FIXED)
 		{
-			if (labObj.limitEZType == 0)
+			if (labObj.limitEZType == ConstLimit.LIMIT_NONE)
 			{
 				labObj.limitMinPosition = new Vector3(Lab3D.labScene.desktopMin.x + 0.005f, Lab3D.labScene.desktopMin.y + 0.02f, Lab3D.labScene.desktopMin.z + 0.005f);
 			}
@@ -98,7 +98,7 @@ public class CengXiZhiTiao : MonoBehaviour
 			}
 		}
 		// When lying flat or turned on z, every link except the holder link type is switched off.
-		if (labObj.limitEXType == 0 || labObj.limitEZType == 1)
+		if (labObj.limitEXType == ConstLimit.LIMIT_NONE || labObj.limitEZType == ConstLimit.LIMIT_FIXED)
 		{
 			foreach (Lab3D.LinkByProperty linkByPropert in labObj.linkByPropertys)
 			{

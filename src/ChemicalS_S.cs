@@ -28,16 +28,16 @@ public class ChemicalS_S : MonoBehaviour {
         labObj.isRigidbody = false;
         labObj.isUseGravity = false;
         labObj.isKinematic = false;
-        labObj.limitPXType = 2;
-        labObj.limitPYType = 2;
-        labObj.limitPZType = 2;
+        labObj.limitPXType = ConstLimit.LIMIT_INTERVAL;
+        labObj.limitPYType = ConstLimit.LIMIT_INTERVAL;
+        labObj.limitPZType = ConstLimit.LIMIT_INTERVAL;
         // The 0.0155 lift on the minimum height keeps the sample from sinking into the desktop
         // surface.
         labObj.limitMinPosition = new Vector3(Lab3D.labScene.desktopMin.x + 0f, Lab3D.labScene.desktopMin.y + 0.0155f, Lab3D.labScene.desktopMin.z + 0f);
         labObj.limitMaxPosition = new Vector3(Lab3D.labScene.desktopMax.x - 0f, Lab3D.labScene.desktopMax.y, Lab3D.labScene.desktopMax.z - 0f);
-        labObj.limitEXType = 1;
-        labObj.limitEYType = 1;
-        labObj.limitEZType = 1;
+        labObj.limitEXType = ConstLimit.LIMIT_FIXED;
+        labObj.limitEYType = ConstLimit.LIMIT_FIXED;
+        labObj.limitEZType = ConstLimit.LIMIT_FIXED;
         labObj.limitMinEulerAngles = new Vector3(0f, 0f, 0f);
 
         //添加试管

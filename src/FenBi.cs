@@ -27,17 +27,17 @@ public class FenBi : MonoBehaviour
 		labObj.isRigidbody = false;
 		labObj.isUseGravity = false;
 		labObj.isKinematic = false;
-		labObj.limitPXType = 2;
-		labObj.limitPYType = 2;
-		labObj.limitPZType = 2;
+		labObj.limitPXType = ConstLimit.LIMIT_INTERVAL;
+		labObj.limitPYType = ConstLimit.LIMIT_INTERVAL;
+		labObj.limitPZType = ConstLimit.LIMIT_INTERVAL;
 		// The y margin of 0.0066 keeps the object above the bench top; it is dropped to zero once
 		// the object is dragged as a label.
 		labObj.limitMinPosition = new Vector3(Lab3D.labScene.desktopMin.x + 0.005f, Lab3D.labScene.desktopMin.y + 0.0066f, Lab3D.labScene.desktopMin.z + 0.005f);
 		labObj.limitMaxPosition = new Vector3(Lab3D.labScene.desktopMax.x - 0.005f, Lab3D.labScene.desktopMax.y, Lab3D.labScene.desktopMax.z - 0.005f);
 		// X rotation starts unlimited (type 0); Update switches it to 1 on the first label drag.
-		labObj.limitEXType = 0;
-		labObj.limitEYType = 1;
-		labObj.limitEZType = 1;
+		labObj.limitEXType = ConstLimit.LIMIT_NONE;
+		labObj.limitEYType = ConstLimit.LIMIT_FIXED;
+		labObj.limitEZType = ConstLimit.LIMIT_FIXED;
 		labObj.limitMinEulerAngles = new Vector3(0f, 0f, 0f);
 		Lab3D.LinkToProperty linkToProperty = new Lab3D.LinkToProperty();
 		linkToProperty.linkType = "v";
@@ -78,9 +78,9 @@ public class FenBi : MonoBehaviour
 	private void Update()
 	{
 		// Runs once: after the switch to 1, the check on type 0 fails.
-		if (labObj.limitEXType == 0 && this.gameObject.layer == LayerMask.NameToLayer("标签") && Lab3D.mouseState == 1)
+		if (labObj.limitEXType == ConstLimit.LIMIT_NONE && this.gameObject.layer == LayerMask.NameToLayer("标签") && Lab3D.mouseState == 1)
 		{
-			labObj.limitEXType = 1;
+			labObj.limitEXType = ConstLimit.LIMIT_FIXED;
 			labObj.limitMinPosition = new Vector3(Lab3D.labScene.desktopMin.x + 0.005f, Lab3D.labScene.desktopMin.y, Lab3D.labScene.desktopMin.z + 0.005f);
 		}
 		UpdateLinkByPropertys();

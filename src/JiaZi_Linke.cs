@@ -25,15 +25,15 @@ public class JiaZi_Linke : MonoBehaviour
         labObj.limitMinVelocity = new Vector3(0, -10f, 0);
         labObj.limitMaxVelocity = new Vector3(0, 0f, 0);
         labObj.limitMinEulerAngles = new Vector3(0, 0f, 0);
-        labObj.limitPXType = 2;
-        labObj.limitPYType = 2;
-        labObj.limitPZType = 2;
-        labObj.limitVXType = 1;
-        labObj.limitVYType = 2;
-        labObj.limitVZType = 1;
-        labObj.limitEXType = 0;
-        labObj.limitEYType = 1;
-        labObj.limitEZType = 1;
+        labObj.limitPXType = ConstLimit.LIMIT_INTERVAL;
+        labObj.limitPYType = ConstLimit.LIMIT_INTERVAL;
+        labObj.limitPZType = ConstLimit.LIMIT_INTERVAL;
+        labObj.limitVXType = ConstLimit.LIMIT_FIXED;
+        labObj.limitVYType = ConstLimit.LIMIT_INTERVAL;
+        labObj.limitVZType = ConstLimit.LIMIT_FIXED;
+        labObj.limitEXType = ConstLimit.LIMIT_NONE;
+        labObj.limitEYType = ConstLimit.LIMIT_FIXED;
+        labObj.limitEZType = ConstLimit.LIMIT_FIXED;
         labObj.gmeObj = gmeObjMain;
         // The show name uses ObjNameNO minus one.
         labObj.showName = "JiaZi_Linke" + (Lab3D.ObjNameNO - 1);

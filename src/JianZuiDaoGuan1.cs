@@ -73,20 +73,20 @@ public partial class JianZuiDaoGuan1 : MonoBehaviour
         labObj.isUseGravity = false;
         labObj.isKinematic = false;
         labObj.mass = 0.0f;
-        labObj.limitPXType = 0;
-        labObj.limitPYType = 0;
-        labObj.limitPZType = 0;
+        labObj.limitPXType = ConstLimit.LIMIT_NONE;
+        labObj.limitPYType = ConstLimit.LIMIT_NONE;
+        labObj.limitPZType = ConstLimit.LIMIT_NONE;
         // The position limits keep the tube 0.03 inside the desktop edges on X and Z and 0.005
         // above its floor.
         labObj.limitMinPosition = new Vector3(Lab3D.labScene.desktopMin.x + 0.03f, Lab3D.labScene.desktopMin.y + 0.005f, Lab3D.labScene.desktopMin.z + 0.03f);
         labObj.limitMaxPosition = new Vector3(Lab3D.labScene.desktopMax.x - 0.03f, Lab3D.labScene.desktopMax.y, Lab3D.labScene.desktopMax.z - 0.03f);
-        labObj.limitEXType = 1;
-        labObj.limitEYType = 1;
-        labObj.limitEZType = 0;
+        labObj.limitEXType = ConstLimit.LIMIT_FIXED;
+        labObj.limitEYType = ConstLimit.LIMIT_FIXED;
+        labObj.limitEZType = ConstLimit.LIMIT_NONE;
         labObj.limitMinEulerAngles = new Vector3(0, 0, 0);
-        labObj.limitVXType = 1;
-        labObj.limitVYType = 1;
-        labObj.limitVZType = 1;
+        labObj.limitVXType = ConstLimit.LIMIT_FIXED;
+        labObj.limitVYType = ConstLimit.LIMIT_FIXED;
+        labObj.limitVZType = ConstLimit.LIMIT_FIXED;
         labObj.limitMinVelocity = Vector3.zero;
 
         //开始本地属性

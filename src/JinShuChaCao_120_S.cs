@@ -59,17 +59,17 @@ public class JinShuChaCao_120_S : MonoBehaviour
         labObj.limitMaxPosition = new Vector3(Lab3D.labScene.desktopMax.x - 0.05f, Lab3D.labScene.desktopMax.y, Lab3D.labScene.desktopMax.z - 0.04f);
         labObj.limitMinPosition = new Vector3(Lab3D.labScene.desktopMin.x + 0.05f, Lab3D.labScene.desktopMin.y, Lab3D.labScene.desktopMin.z + 0.04f);
 
-        labObj.limitVXType = 1;     //限制模式X：相对速度，如果速度等于0，则X方向速度限制为0
-        labObj.limitVYType = 2;     //限制模式Y：重力速度，X Z为0，Y为设置的最小值
-        labObj.limitVZType = 1;     //限制模式Z：相对速度，如果速度等于0，则Z方向速度限制为0
+        labObj.limitVXType = ConstLimit.LIMIT_FIXED;     //限制模式X：相对速度，如果速度等于0，则X方向速度限制为0
+        labObj.limitVYType = ConstLimit.LIMIT_INTERVAL;     //限制模式Y：重力速度，X Z为0，Y为设置的最小值
+        labObj.limitVZType = ConstLimit.LIMIT_FIXED;     //限制模式Z：相对速度，如果速度等于0，则Z方向速度限制为0
 
-        labObj.limitPXType = 2;     //限制模式X：X方向位置限制 不自身移动
-        labObj.limitPYType = 2;     //限制模式Y：Y方向位置限制 不自身移动
-        labObj.limitPZType = 2;     //限制模式Z：Z方向位置限制 不自身移动
+        labObj.limitPXType = ConstLimit.LIMIT_INTERVAL;     //限制模式X：X方向位置限制 不自身移动
+        labObj.limitPYType = ConstLimit.LIMIT_INTERVAL;     //限制模式Y：Y方向位置限制 不自身移动
+        labObj.limitPZType = ConstLimit.LIMIT_INTERVAL;     //限制模式Z：Z方向位置限制 不自身移动
 
-        labObj.limitEXType = 1;     //限制模式X：X方向欧拉角度限制不变 下面同
-        labObj.limitEYType = 1;
-        labObj.limitEZType = 0;
+        labObj.limitEXType = ConstLimit.LIMIT_FIXED;     //限制模式X：X方向欧拉角度限制不变 下面同
+        labObj.limitEYType = ConstLimit.LIMIT_FIXED;
+        labObj.limitEZType = ConstLimit.LIMIT_NONE;
 
 
         Lab3D.LinkByProperty linkProperty = new Lab3D.LinkByProperty();
@@ -152,14 +152,14 @@ public class JinShuChaCao_120_S : MonoBehaviour
             Lab3D.LinkedTo linkedToFirst = Lab3D.FindLinkedToByType(labObj, "嵌插");
             if (linkedToFirst != null)
             {
-                labObj.limitPZType = 1;
+                labObj.limitPZType = ConstLimit.LIMIT_FIXED;
 
                 labObj.limitMinPosition = new Vector3(Lab3D.labScene.desktopMin.x + 0.15f, Lab3D.labScene.desktopMin.y, Lab3D.FindLabObjectByGuid(linkedToFirst.guid).gmeObj.transform.position.z);
                 gameObject.transform.position = new Vector3(gameObject.transform.position.x, gameObject.transform.position.y, Lab3D.FindLabObjectByGuid(linkedToFirst.guid).gmeObj.transform.position.z);
             }
             else
             {
-                labObj.limitPZType = 2;
+                labObj.limitPZType = ConstLimit.LIMIT_INTERVAL;
 
                 labObj.limitMinPosition = new Vector3(Lab3D.labScene.desktopMin.x + 0.15f, Lab3D.labScene.desktopMin.y, Lab3D.labScene.desktopMin.z + 0.04f);
             }

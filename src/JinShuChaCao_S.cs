@@ -53,15 +53,15 @@ public class JinShuChaCao_S : MonoBehaviour
         // up to 10 per second.
         labObj.limitMinVelocity = new Vector3(0f, -10f, 0f);
         labObj.limitMaxVelocity = new Vector3(0f, 0f, 0f);
-        labObj.limitEXType = 1;
-        labObj.limitEYType = 1;
-        labObj.limitEZType = 0;
-        labObj.limitPXType = 2;
-        labObj.limitPYType = 2;
-        labObj.limitPZType = 2;
-        labObj.limitVXType = 1;
-        labObj.limitVYType = 2;
-        labObj.limitVZType = 1;
+        labObj.limitEXType = ConstLimit.LIMIT_FIXED;
+        labObj.limitEYType = ConstLimit.LIMIT_FIXED;
+        labObj.limitEZType = ConstLimit.LIMIT_NONE;
+        labObj.limitPXType = ConstLimit.LIMIT_INTERVAL;
+        labObj.limitPYType = ConstLimit.LIMIT_INTERVAL;
+        labObj.limitPZType = ConstLimit.LIMIT_INTERVAL;
+        labObj.limitVXType = ConstLimit.LIMIT_FIXED;
+        labObj.limitVYType = ConstLimit.LIMIT_INTERVAL;
+        labObj.limitVZType = ConstLimit.LIMIT_FIXED;
 
 
         //定义连接
@@ -142,14 +142,14 @@ public class JinShuChaCao_S : MonoBehaviour
             {
                 // While linked to a static part, Z locks to that part's Z, so the slot can only
                 // slide along X and Y. The lower X limit is also raised to desktopMin.x + 0.15.
-                labObj.limitPZType = 1;
+                labObj.limitPZType = ConstLimit.LIMIT_FIXED;
                 labObj.limitMinPosition = new Vector3(Lab3D.labScene.desktopMin.x + 0.15f, Lab3D.labScene.desktopMin.y, Lab3D.FindLabObjectByGuid(linkedTo.guid).gmeObj.transform.position.z);
                 gameObject.transform.position = new Vector3(gameObject.transform.position.x, gameObject.transform.position.y, Lab3D.FindLabObjectByGuid(linkedTo.guid).gmeObj.transform.position.z);
             }
             else
             {
                 //恢复
-                labObj.limitPZType = 2;
+                labObj.limitPZType = ConstLimit.LIMIT_INTERVAL;
                 // Without a static link, Z type 2 is restored, with the lower Z limit at
                 // desktopMin.z + 0.04 as set in Awake. The lower X limit stays at +0.15, not the
                 // +0.05 from Awake.

@@ -51,23 +51,23 @@ public partial class KITestPaper : MonoBehaviour {
 		labObj.isKinematic = false;
 
 		//限制 位置类型 0：无 1：中间值 2：最大最小值
-		labObj.limitPXType = 2;
-		labObj.limitPYType = 2;	//控制物体table桌面上方移动时不被丢落
-		labObj.limitPZType = 2;
+		labObj.limitPXType = ConstLimit.LIMIT_INTERVAL;
+		labObj.limitPYType = ConstLimit.LIMIT_INTERVAL;	//控制物体table桌面上方移动时不被丢落
+		labObj.limitPZType = ConstLimit.LIMIT_INTERVAL;
 
 		labObj.limitMinPosition = new Vector3 (Lab3D.labScene.desktopMin.x + 0.005f, Lab3D.labScene.desktopMin.y, Lab3D.labScene.desktopMin.z + 0.005f);
 		labObj.limitMaxPosition = new Vector3 (Lab3D.labScene.desktopMax.x - 0.005f, Lab3D.labScene.desktopMax.y, Lab3D.labScene.desktopMax.z - 0.005f);
 
 		//限制绕轴线0:无 1:绕轴线无限旋转 2:绕轴线带范围旋转
-		labObj.limitEXType = 1;	//绕轴线0:无 1：无限旋转  2：范围约束
-		labObj.limitEYType = 1;
-		labObj.limitEZType = 0;
+		labObj.limitEXType = ConstLimit.LIMIT_FIXED;	//绕轴线0:无 1：无限旋转  2：范围约束
+		labObj.limitEYType = ConstLimit.LIMIT_FIXED;
+		labObj.limitEZType = ConstLimit.LIMIT_NONE;
 		labObj.limitMinEulerAngles = new Vector3 (0, 90f, 90f);
 
 		//限制 速度类型 0：无 1：只增不减 2：只减不增
-		labObj.limitVXType = 1;
-		labObj.limitVYType = 1;
-		labObj.limitVZType = 1;
+		labObj.limitVXType = ConstLimit.LIMIT_FIXED;
+		labObj.limitVYType = ConstLimit.LIMIT_FIXED;
+		labObj.limitVZType = ConstLimit.LIMIT_FIXED;
 		labObj.limitMinVelocity = Vector3.zero;
 
 		Lab3D.AddTCBoxA (labObj, "KITestPaper");
@@ -102,8 +102,8 @@ public partial class KITestPaper : MonoBehaviour {
 
 		// Done once: after the first frame on this layer, limitEZType is no longer 0, and the
 		// minimum height is lifted by 0.005 as well.
-		if (labObj.limitEZType == 0 && this.gameObject.layer == LayerMask.NameToLayer (ADFV ("341E0B0F17101E0E0B271611131A180C", "b03556ba3af7481dbb1c8ee91bc340ad"))) {
-			labObj.limitEZType = 1;
+		if (labObj.limitEZType == ConstLimit.LIMIT_NONE && this.gameObject.layer == LayerMask.NameToLayer (ADFV ("341E0B0F17101E0E0B271611131A180C", "b03556ba3af7481dbb1c8ee91bc340ad"))) {
+			labObj.limitEZType = ConstLimit.LIMIT_FIXED;
 			labObj.limitMinPosition = new Vector3 (Lab3D.labScene.desktopMin.x + 0.005f, Lab3D.labScene.desktopMin.y + 0.005f, Lab3D.labScene.desktopMin.z + 0.005f);
 		}
 

@@ -46,20 +46,20 @@ public class KITestPaper_065 : MonoBehaviour
 		labObj.isRigidbody = false;
 		labObj.isUseGravity = false;
 		labObj.isKinematic = false;
-		labObj.limitPXType = 2;
-		labObj.limitPYType = 2;
-		labObj.limitPZType = 2;
+		labObj.limitPXType = ConstLimit.LIMIT_INTERVAL;
+		labObj.limitPYType = ConstLimit.LIMIT_INTERVAL;
+		labObj.limitPZType = ConstLimit.LIMIT_INTERVAL;
 		// Keeps the paper 0.005 inside the desktop edges on x and z; y bounds are the desktop's
 		// own.
 		labObj.limitMinPosition = new Vector3(Lab3D.labScene.desktopMin.x + 0.005f, Lab3D.labScene.desktopMin.y, Lab3D.labScene.desktopMin.z + 0.005f);
 		labObj.limitMaxPosition = new Vector3(Lab3D.labScene.desktopMax.x - 0.005f, Lab3D.labScene.desktopMax.y, Lab3D.labScene.desktopMax.z - 0.005f);
-		labObj.limitEXType = 0;
-		labObj.limitEYType = 1;
-		labObj.limitEZType = 0;
+		labObj.limitEXType = ConstLimit.LIMIT_NONE;
+		labObj.limitEYType = ConstLimit.LIMIT_FIXED;
+		labObj.limitEZType = ConstLimit.LIMIT_NONE;
 		labObj.limitMinEulerAngles = new Vector3(90f, 0f, 0f);
-		labObj.limitVXType = 1;
-		labObj.limitVYType = 1;
-		labObj.limitVZType = 1;
+		labObj.limitVXType = ConstLimit.LIMIT_FIXED;
+		labObj.limitVYType = ConstLimit.LIMIT_FIXED;
+		labObj.limitVZType = ConstLimit.LIMIT_FIXED;
 		labObj.limitMinVelocity = Vector3.zero;
 		Lab3D.AddTCBoxA(labObj, "KITestPaper");
 		labObj.isMenuEnable = false;
@@ -90,9 +90,9 @@ public class KITestPaper_065 : MonoBehaviour
 	{
 		// Runs once: after limitEXType becomes 1 this block no longer matches, so the raised
 		// minimum y (desktop + 0.02) is set only the first time.
-		if (labObj.limitEXType == 0 && base.gameObject.layer == LayerMask.NameToLayer(DyyVDbaRvM1YfIq9il.KX0HrYNeb(2812)))
+		if (labObj.limitEXType == ConstLimit.LIMIT_NONE && base.gameObject.layer == LayerMask.NameToLayer(DyyVDbaRvM1YfIq9il.KX0HrYNeb(2812)))
 		{
-			labObj.limitEXType = 1;
+			labObj.limitEXType = ConstLimit.LIMIT_FIXED;
 			labObj.limitMinPosition = new Vector3(Lab3D.labScene.desktopMin.x + 0.005f, Lab3D.labScene.desktopMin.y + 0.02f, Lab3D.labScene.desktopMin.z + 0.005f);
 		}
 		// While on this layer with mouseState 1, the body is frozen in place; otherwise gravity

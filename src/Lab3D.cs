@@ -1105,12 +1105,12 @@ public static partial class Lab3D
 			// LimitType 1 pins the coordinate to the min value and LimitType 2 clamps it to [min,
 			// max]. In both cases the velocity on that axis is zeroed so physics does not push the
 			// object straight back out.
-			if (labObj.limitPXType == 1)
+			if (labObj.limitPXType == ConstLimit.LIMIT_FIXED)
 			{
 				x = labObj.limitMinPosition.x;
 				vx = 0;
 			}
-			else if (labObj.limitPXType == 2)
+			else if (labObj.limitPXType == ConstLimit.LIMIT_INTERVAL)
 			{
 				if (x < labObj.limitMinPosition.x)
 				{
@@ -1123,12 +1123,12 @@ public static partial class Lab3D
 					vx = 0;
 				}
 			}
-			if (labObj.limitPYType == 1)
+			if (labObj.limitPYType == ConstLimit.LIMIT_FIXED)
 			{
 				y = labObj.limitMinPosition.y;
 				vy = 0;
 			}
-			else if (labObj.limitPYType == 2)
+			else if (labObj.limitPYType == ConstLimit.LIMIT_INTERVAL)
 			{
 				if (y < labObj.limitMinPosition.y)
 				{
@@ -1141,12 +1141,12 @@ public static partial class Lab3D
 					vy = 0;
 				}
 			}
-			if (labObj.limitPZType == 1)
+			if (labObj.limitPZType == ConstLimit.LIMIT_FIXED)
 			{
 				z = labObj.limitMinPosition.z;
 				vz = 0;
 			}
-			else if (labObj.limitPZType == 2)
+			else if (labObj.limitPZType == ConstLimit.LIMIT_INTERVAL)
 			{
 				if (z < labObj.limitMinPosition.z)
 				{
@@ -1163,11 +1163,11 @@ public static partial class Lab3D
 
 		//主体旋转 界限检查
 		{
-			if(labObj.limitEXType == 1)
+			if(labObj.limitEXType == ConstLimit.LIMIT_FIXED)
 			{
 				ax = labObj.limitMinEulerAngles.x;
 			}
-			else if(labObj.limitEXType == 2)
+			else if(labObj.limitEXType == ConstLimit.LIMIT_INTERVAL)
 			{
 				if(ax < labObj.limitMinEulerAngles.x)
 				{
@@ -1180,11 +1180,11 @@ public static partial class Lab3D
 			}
 		}
 		{
-			if(labObj.limitEYType == 1)
+			if(labObj.limitEYType == ConstLimit.LIMIT_FIXED)
 			{
 				ay = labObj.limitMinEulerAngles.y;
 			}
-			else if(labObj.limitEYType == 2)
+			else if(labObj.limitEYType == ConstLimit.LIMIT_INTERVAL)
 			{
 				if(ay < labObj.limitMinEulerAngles.y)
 				{
@@ -1197,11 +1197,11 @@ public static partial class Lab3D
 			}
 		}
 		{
-			if(labObj.limitEZType == 1)
+			if(labObj.limitEZType == ConstLimit.LIMIT_FIXED)
 			{
 				az = labObj.limitMinEulerAngles.z;
 			}
-			else if(labObj.limitEZType == 2)
+			else if(labObj.limitEZType == ConstLimit.LIMIT_INTERVAL)
 			{
 				if(az < labObj.limitMinEulerAngles.z)
 				{
@@ -1247,11 +1247,11 @@ public static partial class Lab3D
 		avy = rg.angularVelocity.y;
 		avz = rg.angularVelocity.z;
 
-		if(labObj.limitVXType == 1)
+		if(labObj.limitVXType == ConstLimit.LIMIT_FIXED)
 		{
 			x = labObj.limitMinVelocity.x;
 		}
-		else if(labObj.limitVXType == 2)
+		else if(labObj.limitVXType == ConstLimit.LIMIT_INTERVAL)
 		{
 			if(x < labObj.limitMinVelocity.x)
 			{
@@ -1262,11 +1262,11 @@ public static partial class Lab3D
 				x = labObj.limitMaxVelocity.x;
 			}
 		}
-		if(labObj.limitVYType == 1)
+		if(labObj.limitVYType == ConstLimit.LIMIT_FIXED)
 		{
 			y = labObj.limitMinVelocity.y;
 		}
-		else if(labObj.limitVYType == 2)
+		else if(labObj.limitVYType == ConstLimit.LIMIT_INTERVAL)
 		{
 			if(y < labObj.limitMinVelocity.y)
 			{
@@ -1277,11 +1277,11 @@ public static partial class Lab3D
 				y = labObj.limitMaxVelocity.y;
 			}
 		}
-		if(labObj.limitVZType == 1)
+		if(labObj.limitVZType == ConstLimit.LIMIT_FIXED)
 		{
 			z = labObj.limitMinVelocity.z;
 		}
-		else if(labObj.limitVZType == 2)
+		else if(labObj.limitVZType == ConstLimit.LIMIT_INTERVAL)
 		{
 			if(z < labObj.limitMinVelocity.z)
 			{
@@ -1292,11 +1292,11 @@ public static partial class Lab3D
 				z = labObj.limitMaxVelocity.z;
 			}
 		}
-		if(labObj.limitAVXType == 1)
+		if(labObj.limitAVXType == ConstLimit.LIMIT_FIXED)
 		{
 			avx = labObj.limitMinAngleVelocity.x;
 		}
-		else if(labObj.limitAVXType == 2)
+		else if(labObj.limitAVXType == ConstLimit.LIMIT_INTERVAL)
 		{
 			if(avx < labObj.limitMinAngleVelocity.x)
 			{
@@ -1307,11 +1307,11 @@ public static partial class Lab3D
 				avx = labObj.limitMaxAngleVelocity.x;
 			}
 		}
-		if(labObj.limitAVYType == 1)
+		if(labObj.limitAVYType == ConstLimit.LIMIT_FIXED)
 		{
 			avy = labObj.limitMinAngleVelocity.y;
 		}
-		else if(labObj.limitAVYType == 2)
+		else if(labObj.limitAVYType == ConstLimit.LIMIT_INTERVAL)
 		{
 			if(avy < labObj.limitMinAngleVelocity.y)
 			{
@@ -1322,11 +1322,11 @@ public static partial class Lab3D
 				avy = labObj.limitMaxAngleVelocity.y;
 			}
 		}
-		if(labObj.limitAVZType == 1)
+		if(labObj.limitAVZType == ConstLimit.LIMIT_FIXED)
 		{
 			avz = labObj.limitMinAngleVelocity.z;
 		}
-		else if(labObj.limitAVZType == 2)
+		else if(labObj.limitAVZType == ConstLimit.LIMIT_INTERVAL)
 		{
 			if(avz < labObj.limitMinAngleVelocity.z)
 			{

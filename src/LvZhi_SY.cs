@@ -30,16 +30,16 @@ public class LvZhi_SY : MonoBehaviour
         labObj.showName = "铝制酸液";
         labObj.parentName = "";
         labObj.isFreeObject = true;
-        labObj.limitPXType = 2;
-        labObj.limitPYType = 2;
-        labObj.limitPZType = 2;
+        labObj.limitPXType = ConstLimit.LIMIT_INTERVAL;
+        labObj.limitPYType = ConstLimit.LIMIT_INTERVAL;
+        labObj.limitPZType = ConstLimit.LIMIT_INTERVAL;
         // With the offsets at zero, the item may move anywhere inside the desktop box, edge to
         // edge.
         labObj.limitMaxPosition = new Vector3(Lab3D.labScene.desktopMax.x - 0, Lab3D.labScene.desktopMax.y, Lab3D.labScene.desktopMax.z - 0);
         labObj.limitMinPosition = new Vector3(Lab3D.labScene.desktopMin.x + 0, Lab3D.labScene.desktopMin.y, Lab3D.labScene.desktopMin.z + 0);
-        labObj.limitEXType = 1;
-        labObj.limitEYType = 1;
-        labObj.limitEZType = 1;
+        labObj.limitEXType = ConstLimit.LIMIT_FIXED;
+        labObj.limitEYType = ConstLimit.LIMIT_FIXED;
+        labObj.limitEZType = ConstLimit.LIMIT_FIXED;
         labObj.limitMinEulerAngles = transform.localEulerAngles;
     }
     void Start()

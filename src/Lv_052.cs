@@ -77,18 +77,18 @@ public class Lv_052 : MonoBehaviour {
 
         // Limit type 2 is set for each axis. Without these limits the position limit would be (0,
         // 0, 0), as the comment above notes.
-        labObj.limitPXType = 2;
-        labObj.limitPYType = 2;
-        labObj.limitPZType = 2;
+        labObj.limitPXType = ConstLimit.LIMIT_INTERVAL;
+        labObj.limitPYType = ConstLimit.LIMIT_INTERVAL;
+        labObj.limitPZType = ConstLimit.LIMIT_INTERVAL;
         //</setObjLimitPosition
 
         //<setObjLimitEulerAngles
         labObj.limitMaxEulerAngles = new Vector3(45.0f, 90.0f, 90.0f);
         labObj.limitMinEulerAngles = new Vector3(0.0f, 0.0f, 0.0f);
 
-        labObj.limitEXType = 2;
-        labObj.limitEYType = 2;
-        labObj.limitEZType = 2;
+        labObj.limitEXType = ConstLimit.LIMIT_INTERVAL;
+        labObj.limitEYType = ConstLimit.LIMIT_INTERVAL;
+        labObj.limitEZType = ConstLimit.LIMIT_INTERVAL;
         //</setObjLimitEulerAngles
 
         //<setObjMenu

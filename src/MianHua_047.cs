@@ -46,14 +46,14 @@ public class MianHua_047 : MonoBehaviour
 		labObj.limitMinPosition = new Vector3(Lab3D.labScene.desktopMin.x + 0, Lab3D.labScene.desktopMin.y + 0.017f, Lab3D.labScene.desktopMin.z + 0);
 		labObj.limitMinEulerAngles = new Vector3(-90, 0, 0);//设置旋转角度最小值
 		//X轴
-		labObj.limitPXType = 2;
-        labObj.limitEXType = 1;
+		labObj.limitPXType = ConstLimit.LIMIT_INTERVAL;
+        labObj.limitEXType = ConstLimit.LIMIT_FIXED;
         //Y轴
-        labObj.limitPYType = 2;
-        labObj.limitEYType = 1;
+        labObj.limitPYType = ConstLimit.LIMIT_INTERVAL;
+        labObj.limitEYType = ConstLimit.LIMIT_FIXED;
         //Z轴
-        labObj.limitPZType = 2;
-        labObj.limitEZType = 1;
+        labObj.limitPZType = ConstLimit.LIMIT_INTERVAL;
+        labObj.limitEZType = ConstLimit.LIMIT_FIXED;
 
         //设置显示菜单
         labObj.isMenuEnable = false;

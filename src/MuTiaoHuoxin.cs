@@ -43,12 +43,12 @@ public class MuTiaoHuoxin : MonoBehaviour
         labObj.isRigidbody = false;
         labObj.isCastShadows = true;
 
-        labObj.limitEXType = 1;
-        labObj.limitEYType = 1;
-        labObj.limitEZType = 0;
-        labObj.limitPXType = 2;
-        labObj.limitPYType = 2;
-        labObj.limitPZType = 2;
+        labObj.limitEXType = ConstLimit.LIMIT_FIXED;
+        labObj.limitEYType = ConstLimit.LIMIT_FIXED;
+        labObj.limitEZType = ConstLimit.LIMIT_NONE;
+        labObj.limitPXType = ConstLimit.LIMIT_INTERVAL;
+        labObj.limitPYType = ConstLimit.LIMIT_INTERVAL;
+        labObj.limitPZType = ConstLimit.LIMIT_INTERVAL;
         labObj.limitMinEulerAngles = new Vector3(0, 0, 0);
         labObj.limitMaxPosition = new Vector3(Lab3D.labScene.desktopMax.x - 0, Lab3D.labScene.desktopMax.y - 0, Lab3D.labScene.desktopMax.z - 0);
         labObj.limitMinPosition = new Vector3(Lab3D.labScene.desktopMin.x + 0, Lab3D.labScene.desktopMin.y + 0.2f, Lab3D.labScene.desktopMin.z + 0);

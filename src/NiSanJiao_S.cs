@@ -53,9 +53,9 @@ public class NiSanJiao_S : MonoBehaviour
         // Lab3D.labObjs.
         labObj.mass = gmeObjMain.GetComponent<Rigidbody>().mass;
 
-        labObj.limitPXType = 2;
-        labObj.limitPYType = 2;
-        labObj.limitPZType = 2;
+        labObj.limitPXType = ConstLimit.LIMIT_INTERVAL;
+        labObj.limitPYType = ConstLimit.LIMIT_INTERVAL;
+        labObj.limitPZType = ConstLimit.LIMIT_INTERVAL;
 
         //区域限制
         labObj.limitMinPosition = new Vector3(
@@ -67,9 +67,9 @@ public class NiSanJiao_S : MonoBehaviour
             Lab3D.labScene.desktopMax.y + 3f,
             Lab3D.labScene.desktopMax.z - 0.05f);
 
-        labObj.limitEXType = 0;
-        labObj.limitEYType = 0;
-        labObj.limitEZType = 0;
+        labObj.limitEXType = ConstLimit.LIMIT_NONE;
+        labObj.limitEYType = ConstLimit.LIMIT_NONE;
+        labObj.limitEZType = ConstLimit.LIMIT_NONE;
         labObj.limitMinEulerAngles = new Vector3(0, 0, 0);
 
         //-----------------------------------------------------------------

@@ -54,18 +54,18 @@ public class QiNang : MonoBehaviour
         labObj.mass = labObj.gmeObj.GetComponent<Rigidbody>().mass;
         labObj.isCastShadows = true;
 
-        labObj.limitPXType = 2;
-        labObj.limitPYType = 2;
-        labObj.limitPZType = 2;
+        labObj.limitPXType = ConstLimit.LIMIT_INTERVAL;
+        labObj.limitPYType = ConstLimit.LIMIT_INTERVAL;
+        labObj.limitPZType = ConstLimit.LIMIT_INTERVAL;
         // Position is clamped to the desktop, inset 0.05 on X and Z so the bag cannot overhang the
         // edges.
         labObj.limitMinPosition = new Vector3(Lab3D.labScene.desktopMin.x + 0.05f, Lab3D.labScene.desktopMin.y, Lab3D.labScene.desktopMin.z + 0.05f);
         labObj.limitMaxPosition = new Vector3(Lab3D.labScene.desktopMax.x - 0.05f, Lab3D.labScene.desktopMax.y, Lab3D.labScene.desktopMax.z - 0.05f);
 
         labObj.limitMinEulerAngles = new Vector3(0, 180, 0);
-        labObj.limitEXType = 1;
-        labObj.limitEYType = 1;
-        labObj.limitEZType = 0;
+        labObj.limitEXType = ConstLimit.LIMIT_FIXED;
+        labObj.limitEYType = ConstLimit.LIMIT_FIXED;
+        labObj.limitEZType = ConstLimit.LIMIT_NONE;
 
         Lab3D.LinkByProperty linkByProperty = new Lab3D.LinkByProperty();
         linkByProperty.rangeMin.x = -0.01f;

@@ -218,20 +218,20 @@ public class RuanGuan_ : MonoBehaviour
         labObj.isUseGravity = false;
         labObj.isKinematic = false;
         labObj.mass = 0f;
-        labObj.limitPXType = 0;
-        labObj.limitPYType = 0;
-        labObj.limitPZType = 0;
+        labObj.limitPXType = ConstLimit.LIMIT_NONE;
+        labObj.limitPYType = ConstLimit.LIMIT_NONE;
+        labObj.limitPZType = ConstLimit.LIMIT_NONE;
         // The bench limits are inset 0.03 from the desktop edges on x and z, and 0.005 above the
         // minimum y.
         labObj.limitMinPosition = new Vector3(Lab3D.labScene.desktopMin.x + 0.03f, Lab3D.labScene.desktopMin.y + 0.005f, Lab3D.labScene.desktopMin.z + 0.03f);
         labObj.limitMaxPosition = new Vector3(Lab3D.labScene.desktopMax.x - 0.03f, Lab3D.labScene.desktopMax.y, Lab3D.labScene.desktopMax.z - 0.03f);
-        labObj.limitEXType = 1;
-        labObj.limitEYType = 1;
-        labObj.limitEZType = 1;
+        labObj.limitEXType = ConstLimit.LIMIT_FIXED;
+        labObj.limitEYType = ConstLimit.LIMIT_FIXED;
+        labObj.limitEZType = ConstLimit.LIMIT_FIXED;
         labObj.limitMinEulerAngles = new Vector3(0f, 0f, 0f);
-        labObj.limitVXType = 1;
-        labObj.limitVYType = 1;
-        labObj.limitVZType = 1;
+        labObj.limitVXType = ConstLimit.LIMIT_FIXED;
+        labObj.limitVYType = ConstLimit.LIMIT_FIXED;
+        labObj.limitVZType = ConstLimit.LIMIT_FIXED;
         labObj.limitMinVelocity = Vector3.zero;
 
         // The end link ranges are ±0.01 in x and y but only ±0.0001 in z, so matching ends must be

@@ -188,19 +188,19 @@ public partial class ShaoBei_125_S : MonoBehaviour
             labObj.mass = 1f;
         }
 
-        labObj.limitPXType = 2;
-        labObj.limitPYType = 2;
-        labObj.limitPZType = 2;
+        labObj.limitPXType = ConstLimit.LIMIT_INTERVAL;
+        labObj.limitPYType = ConstLimit.LIMIT_INTERVAL;
+        labObj.limitPZType = ConstLimit.LIMIT_INTERVAL;
         // The X/Z bounds are inset by halfR on both sides. Y uses the raw desktop bounds.
         labObj.limitMinPosition = new Vector3(Lab3D.labScene.desktopMin.x + halfR, Lab3D.labScene.desktopMin.y, Lab3D.labScene.desktopMin.z + halfR);
         labObj.limitMaxPosition = new Vector3(Lab3D.labScene.desktopMax.x - halfR, Lab3D.labScene.desktopMax.y, Lab3D.labScene.desktopMax.z - halfR);
-        labObj.limitEXType = 1;
-        labObj.limitEYType = 1;
-        labObj.limitEZType = 0;
+        labObj.limitEXType = ConstLimit.LIMIT_FIXED;
+        labObj.limitEYType = ConstLimit.LIMIT_FIXED;
+        labObj.limitEZType = ConstLimit.LIMIT_NONE;
         labObj.limitMinEulerAngles = new Vector3(0f, 0f, 0f);
-        labObj.limitVXType = 1;
-        labObj.limitVYType = 2;
-        labObj.limitVZType = 1;
+        labObj.limitVXType = ConstLimit.LIMIT_FIXED;
+        labObj.limitVYType = ConstLimit.LIMIT_INTERVAL;
+        labObj.limitVZType = ConstLimit.LIMIT_FIXED;
         // Velocity is limited to a downward fall of at most 10 units per second on Y. X and Z are
         // pinned to zero, so the beaker does not slide sideways on its own.
         labObj.limitMinVelocity = new Vector3(0f, -10f, 0f);

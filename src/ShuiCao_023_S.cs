@@ -42,20 +42,20 @@ public class ShuiCao_023_S : MonoBehaviour
             labObj.mass = 1f;
         }
 
-        labObj.limitPXType = 2;
-        labObj.limitPYType = 2;
-        labObj.limitPZType = 2;
+        labObj.limitPXType = ConstLimit.LIMIT_INTERVAL;
+        labObj.limitPYType = ConstLimit.LIMIT_INTERVAL;
+        labObj.limitPZType = ConstLimit.LIMIT_INTERVAL;
         // The limits are the desktop bounds inset by 0.1 on X and 0.08 on Z; for example, a
         // desktop X range of 0 to 1 gives 0.1 to 0.9.
         labObj.limitMinPosition = new UnityEngine.Vector3(Lab3D.labScene.desktopMin.x + 0.1f, Lab3D.labScene.desktopMin.y, Lab3D.labScene.desktopMin.z + 0.08f);
         labObj.limitMaxPosition = new UnityEngine.Vector3(Lab3D.labScene.desktopMax.x - 0.1f, Lab3D.labScene.desktopMax.y, Lab3D.labScene.desktopMax.z - 0.08f);
-        labObj.limitEXType = 1;
-        labObj.limitEYType = 1;
-        labObj.limitEZType = 0;
+        labObj.limitEXType = ConstLimit.LIMIT_FIXED;
+        labObj.limitEYType = ConstLimit.LIMIT_FIXED;
+        labObj.limitEZType = ConstLimit.LIMIT_NONE;
         labObj.limitMinEulerAngles = new UnityEngine.Vector3(0f, 0f, 0f);
-        labObj.limitVXType = 1;
-        labObj.limitVYType = 2;
-        labObj.limitVZType = 1;
+        labObj.limitVXType = ConstLimit.LIMIT_FIXED;
+        labObj.limitVYType = ConstLimit.LIMIT_INTERVAL;
+        labObj.limitVZType = ConstLimit.LIMIT_FIXED;
         // Vertical velocity is limited to the range -10 to 0, so upward motion is cut off and
         // falls are capped at 10.
         labObj.limitMinVelocity = new UnityEngine.Vector3(0f, -10f, 0f);

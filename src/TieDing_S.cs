@@ -34,18 +34,18 @@ public class TieDing_S : MonoBehaviour
         labObj.isKinematic = false;
 
         // Type 2 limits all three position axes to the desktop box, which has no inset on x and z.
-        labObj.limitPXType = 2;
-        labObj.limitPYType = 2;
-        labObj.limitPZType = 2;
+        labObj.limitPXType = ConstLimit.LIMIT_INTERVAL;
+        labObj.limitPYType = ConstLimit.LIMIT_INTERVAL;
+        labObj.limitPZType = ConstLimit.LIMIT_INTERVAL;
         labObj.limitMinPosition = new Vector3(Lab3D.labScene.desktopMin.x + 0,
             Lab3D.labScene.desktopMin.y, Lab3D.labScene.desktopMin.z + 0);
         labObj.limitMaxPosition = new Vector3(Lab3D.labScene.desktopMax.x - 0,
             Lab3D.labScene.desktopMax.y, Lab3D.labScene.desktopMax.z - 0);
         // Rotation is unlimited until the first drag, when Update switches these to type 1 with a
         // zero minimum.
-        labObj.limitEXType = 0;
-        labObj.limitEYType = 0;
-        labObj.limitEZType = 0;
+        labObj.limitEXType = ConstLimit.LIMIT_NONE;
+        labObj.limitEYType = ConstLimit.LIMIT_NONE;
+        labObj.limitEZType = ConstLimit.LIMIT_NONE;
         labObj.limitMinEulerAngles = new Vector3(0, 0, 0);
 
         Lab3D.LinkToProperty linkToProperty = new Lab3D.LinkToProperty();
@@ -134,9 +134,9 @@ public class TieDing_S : MonoBehaviour
         // while the mouse state is 1.
         if (gameObject.layer == LayerMask.NameToLayer(DyyVDbaRvM1YfIq9il.KX0HrYNeb(2812)) && Lab3D.mouseState == 1 && isFirstSelect)
         {
-            labObj.limitEXType = 1;
-            labObj.limitEYType = 1;
-            labObj.limitEZType = 1;
+            labObj.limitEXType = ConstLimit.LIMIT_FIXED;
+            labObj.limitEYType = ConstLimit.LIMIT_FIXED;
+            labObj.limitEZType = ConstLimit.LIMIT_FIXED;
             labObj.limitMinEulerAngles = new Vector3(0, 0, 0);
             isFirstSelect = false;
         }

@@ -48,12 +48,12 @@ public partial class Tong_052: MonoBehaviour
         labObj.isKinematic = false;
         labObj.mass = gameObject.GetComponent<Rigidbody>().mass;
 
-        labObj.limitPXType = 2; labObj.limitPYType = 2; labObj.limitPZType = 2;
+        labObj.limitPXType = ConstLimit.LIMIT_INTERVAL; labObj.limitPYType = ConstLimit.LIMIT_INTERVAL; labObj.limitPZType = ConstLimit.LIMIT_INTERVAL;
 
         labObj.limitMinPosition = new Vector3(Lab3D.labScene.desktopMin.x + 0, Lab3D.labScene.desktopMin.y, Lab3D.labScene.desktopMin.z + 0);
         labObj.limitMaxPosition = new Vector3(Lab3D.labScene.desktopMax.x - 0, Lab3D.labScene.desktopMax.y + 3, Lab3D.labScene.desktopMax.z - 0);
 
-        labObj.limitEXType = 2; labObj.limitEYType = 2; labObj.limitEZType = 2;
+        labObj.limitEXType = ConstLimit.LIMIT_INTERVAL; labObj.limitEYType = ConstLimit.LIMIT_INTERVAL; labObj.limitEZType = ConstLimit.LIMIT_INTERVAL;
 
         labObj.limitMinEulerAngles = new Vector3(0, 0, 0);
         labObj.limitMaxEulerAngles = new Vector3(45, 90, 90);

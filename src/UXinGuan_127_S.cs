@@ -43,19 +43,19 @@ using static Lab3D;
         {
             labObj.mass = 1;
         }
-        labObj.limitPXType = 2;//满足最低约束
-        labObj.limitPYType = 2;
-        labObj.limitPZType = 2;
+        labObj.limitPXType = ConstLimit.LIMIT_INTERVAL;//满足最低约束
+        labObj.limitPYType = ConstLimit.LIMIT_INTERVAL;
+        labObj.limitPZType = ConstLimit.LIMIT_INTERVAL;
         labObj.limitMinPosition = new Vector3(Lab3D.labScene.desktopMin.x, Lab3D.labScene.desktopMin.y, Lab3D.labScene.desktopMin.z);
         labObj.limitMaxPosition = new Vector3(Lab3D.labScene.desktopMax.x, Lab3D.labScene.desktopMax.y, Lab3D.labScene.desktopMax.z);
         // Angle limits are set for x and y with a zero minimum, while z rotation is left free. z
         // is the axis used for the pour tilt.
-        labObj.limitEXType = labObj.limitEYType = 1;
-        labObj.limitEZType = 0;
+        labObj.limitEXType = labObj.limitEYType = ConstLimit.LIMIT_FIXED;
+        labObj.limitEZType = ConstLimit.LIMIT_NONE;
         labObj.limitMinEulerAngles = new Vector3(0, 0, 0);
-        labObj.limitVXType = labObj.limitVYType = labObj.limitVZType = 1;
+        labObj.limitVXType = labObj.limitVYType = labObj.limitVZType = ConstLimit.LIMIT_FIXED;
         labObj.limitMinVelocity = Vector3.zero;
-        labObj.limitAVXType = labObj.limitAVYType = labObj.limitAVZType = 1;
+        labObj.limitAVXType = labObj.limitAVYType = labObj.limitAVZType = ConstLimit.LIMIT_FIXED;
         labObj.limitMinAngleVelocity = Vector3.zero;
         LinkByProperty linkByProperty = new LinkByProperty();
         linkByProperty.linkType = "1";

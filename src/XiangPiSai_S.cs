@@ -112,9 +112,9 @@ public class XiangPiSai_S : MonoBehaviour
         labObj.isUseGravity = true;
         labObj.isKinematic = false;
         labObj.mass = 0.02f;
-        labObj.limitPXType = 2;
-        labObj.limitPYType = 2;
-        labObj.limitPZType = 2;
+        labObj.limitPXType = ConstLimit.LIMIT_INTERVAL;
+        labObj.limitPYType = ConstLimit.LIMIT_INTERVAL;
+        labObj.limitPZType = ConstLimit.LIMIT_INTERVAL;
 
         // The minimum Y is a per-type offset above the desk, for example desktopMin.y + 0.0192 for
         // the stopper and plank. X and Z are inset 0.005 on every side, so the object stays inside
@@ -141,9 +141,9 @@ public class XiangPiSai_S : MonoBehaviour
         }
         // The upper Y limit is the desk maximum itself, with no inset.
         labObj.limitMaxPosition = new Vector3(Lab3D.labScene.desktopMax.x - 0.005f, Lab3D.labScene.desktopMax.y - 0.0f, Lab3D.labScene.desktopMax.z - 0.005f);
-        labObj.limitEXType = 1;
-        labObj.limitEYType = 1;
-        labObj.limitEZType = 0;
+        labObj.limitEXType = ConstLimit.LIMIT_FIXED;
+        labObj.limitEYType = ConstLimit.LIMIT_FIXED;
+        labObj.limitEZType = ConstLimit.LIMIT_NONE;
         labObj.limitMinEulerAngles = new Vector3(0.0f, 0.0f, 0.0f);
 
         Lab3D.LinkToProperty linkToProperty = new Lab3D.LinkToProperty();

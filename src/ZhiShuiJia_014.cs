@@ -33,12 +33,12 @@ public class ZhiShuiJia_014 : MonoBehaviour
         labObj.isUseGravity = false;
         labObj.isCastShadows = true;
 
-        labObj.limitEXType = 1;
-        labObj.limitEYType = 1;
-        labObj.limitEZType = 1;
-        labObj.limitPXType = 2;
-        labObj.limitPYType = 2;
-        labObj.limitPZType = 2;
+        labObj.limitEXType = ConstLimit.LIMIT_FIXED;
+        labObj.limitEYType = ConstLimit.LIMIT_FIXED;
+        labObj.limitEZType = ConstLimit.LIMIT_FIXED;
+        labObj.limitPXType = ConstLimit.LIMIT_INTERVAL;
+        labObj.limitPYType = ConstLimit.LIMIT_INTERVAL;
+        labObj.limitPZType = ConstLimit.LIMIT_INTERVAL;
         // Keeps the clamp 0.04 inside the desktop edges on x and z, and 0.013 above its bottom on
         // y. The top limit is the desktop maximum itself.
         labObj.limitMinPosition = new Vector3(Lab3D.labScene.desktopMin.x + 0.04f,

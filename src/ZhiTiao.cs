@@ -57,25 +57,25 @@ public class ZhiTiao : MonoBehaviour
             labObj.mass = rigBody.mass;
 
         // Type 2 on position means the desktop min and max below are the bounds used.
-        labObj.limitPXType = 2;
-        labObj.limitPYType = 2;
-        labObj.limitPZType = 2;
+        labObj.limitPXType = ConstLimit.LIMIT_INTERVAL;
+        labObj.limitPYType = ConstLimit.LIMIT_INTERVAL;
+        labObj.limitPZType = ConstLimit.LIMIT_INTERVAL;
 
         labObj.limitMinPosition = new Vector3(Lab3D.labScene.desktopMin.x, Lab3D.labScene.desktopMin.y, Lab3D.labScene.desktopMin.z);
         labObj.limitMaxPosition = new Vector3(Lab3D.labScene.desktopMax.x, Lab3D.labScene.desktopMax.y, Lab3D.labScene.desktopMax.z);
 
         //不限制：0，两参考值之间：1，其他属性：2
-        labObj.limitEXType = 0;
-        labObj.limitEYType = 1;
-        labObj.limitEZType = 0;
+        labObj.limitEXType = ConstLimit.LIMIT_NONE;
+        labObj.limitEYType = ConstLimit.LIMIT_FIXED;
+        labObj.limitEZType = ConstLimit.LIMIT_NONE;
 
         labObj.limitMinEulerAngles = new Vector3(0, 0, 0);
 
         // X and Z velocity are held between the min and max values, which are both zero, so the
         // strip cannot drift sideways; Y uses type 2 instead.
-        labObj.limitVXType = 1;
-        labObj.limitVYType = 2;
-        labObj.limitVZType = 1;
+        labObj.limitVXType = ConstLimit.LIMIT_FIXED;
+        labObj.limitVYType = ConstLimit.LIMIT_INTERVAL;
+        labObj.limitVZType = ConstLimit.LIMIT_FIXED;
 
         // Vertical speed is bounded below at -10.
         labObj.limitMinVelocity = new Vector3(0, -10, 0);

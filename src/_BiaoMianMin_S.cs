@@ -87,9 +87,9 @@ public class _BiaoMianMin_S : MonoBehaviour {
         }
 
         //位置限定
-        this.labObj.limitPXType = 2;
-        this.labObj.limitPYType = 2;
-        this.labObj.limitPZType = 2;
+        this.labObj.limitPXType = ConstLimit.LIMIT_INTERVAL;
+        this.labObj.limitPYType = ConstLimit.LIMIT_INTERVAL;
+        this.labObj.limitPZType = ConstLimit.LIMIT_INTERVAL;
 
         // Y is not inset by halfR; only X and Z are, because only they are shrunk by the dish's
         // width.
@@ -99,15 +99,15 @@ public class _BiaoMianMin_S : MonoBehaviour {
             Lab3D.labScene.desktopMax.z - halfR);
 
         //角度限定
-        this.labObj.limitEXType = 1;
-        this.labObj.limitEYType = 1;
-        this.labObj.limitEZType = 0;
+        this.labObj.limitEXType = ConstLimit.LIMIT_FIXED;
+        this.labObj.limitEYType = ConstLimit.LIMIT_FIXED;
+        this.labObj.limitEZType = ConstLimit.LIMIT_NONE;
         this.labObj.limitMinEulerAngles = new Vector3(0, 0, 0);
 
         //速度限定
-        this.labObj.limitVXType = 1;
-        this.labObj.limitVYType = 2;
-        this.labObj.limitVZType = 1;
+        this.labObj.limitVXType = ConstLimit.LIMIT_FIXED;
+        this.labObj.limitVYType = ConstLimit.LIMIT_INTERVAL;
+        this.labObj.limitVZType = ConstLimit.LIMIT_FIXED;
         // X and Z velocity are limited to 0, while Y may fall as fast as -10 but never rise.
         this.labObj.limitMinVelocity = new Vector3(0, -10, 0);
         this.labObj.limitMaxVelocity = new Vector3(0, 0, 0);

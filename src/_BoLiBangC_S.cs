@@ -60,16 +60,16 @@ public partial class _BoLiBangC_S : MonoBehaviour
 		labObj.isRigidbody = false;
 		labObj.isUseGravity = false;
 		labObj.isKinematic = false;
-		labObj.limitPXType = 2;
-		labObj.limitPYType = 2;
-		labObj.limitPZType = 2;
+		labObj.limitPXType = ConstLimit.LIMIT_INTERVAL;
+		labObj.limitPYType = ConstLimit.LIMIT_INTERVAL;
+		labObj.limitPZType = ConstLimit.LIMIT_INTERVAL;
 		// Movement is kept 0.005 inside the desk edges on x and z. The 1001 margin on y leaves
 		// height effectively open.
 		labObj.limitMinPosition = new Vector3(Lab3D.labScene.desktopMin.x + 0.005f, Lab3D.labScene.desktopMin.y, Lab3D.labScene.desktopMin.z + 0.005f);
 		labObj.limitMaxPosition = new Vector3(Lab3D.labScene.desktopMax.x - 0.005f, Lab3D.labScene.desktopMax.y + 1001f, Lab3D.labScene.desktopMax.z - 0.005f);
-		labObj.limitEXType = 1;
-		labObj.limitEYType = 1;
-		labObj.limitEZType = 0;
+		labObj.limitEXType = ConstLimit.LIMIT_FIXED;
+		labObj.limitEYType = ConstLimit.LIMIT_FIXED;
+		labObj.limitEZType = ConstLimit.LIMIT_NONE;
 		labObj.limitMinEulerAngles = new Vector3(0f, 0f, 0f);
 		Lab3D.AddTCBoxA(labObj, DyyVDbaRvM1YfIq9il.KX0HrYNeb(73928));
 		labObj.intDates.Add(0);

@@ -30,15 +30,15 @@ public class _BoLiBangYL_S : MonoBehaviour
 		labObj.isRigidbody = false;
 		labObj.isUseGravity = false;
 		labObj.isKinematic = false;
-		labObj.limitPXType = 2;
-		labObj.limitPYType = 2;
-		labObj.limitPZType = 2;
+		labObj.limitPXType = ConstLimit.LIMIT_INTERVAL;
+		labObj.limitPYType = ConstLimit.LIMIT_INTERVAL;
+		labObj.limitPZType = ConstLimit.LIMIT_INTERVAL;
 		// The allowed position is kept 0.005 inside the desktop bounds on x and z.
 		labObj.limitMinPosition = new Vector3(Lab3D.labScene.desktopMin.x + 0.005f, Lab3D.labScene.desktopMin.y, Lab3D.labScene.desktopMin.z + 0.005f);
 		labObj.limitMaxPosition = new Vector3(Lab3D.labScene.desktopMax.x - 0.005f, Lab3D.labScene.desktopMax.y, Lab3D.labScene.desktopMax.z - 0.005f);
-		labObj.limitEXType = 1;
-		labObj.limitEYType = 1;
-		labObj.limitEZType = 0;
+		labObj.limitEXType = ConstLimit.LIMIT_FIXED;
+		labObj.limitEYType = ConstLimit.LIMIT_FIXED;
+		labObj.limitEZType = ConstLimit.LIMIT_NONE;
 		labObj.limitMinEulerAngles = new Vector3(0f, 0f, 0f);
 		Lab3D.AddTCBoxA(labObj, DyyVDbaRvM1YfIq9il.KX0HrYNeb(33078));
 		labObj.intDates.Add(0);

@@ -37,16 +37,16 @@ public class _BoLiBang_087 : MonoBehaviour
 		labObj.isRigidbody = false;
 		labObj.isUseGravity = false;
 		labObj.isKinematic = false;
-		labObj.limitPXType = 2;
-		labObj.limitPYType = 2;
-		labObj.limitPZType = 2;
+		labObj.limitPXType = ConstLimit.LIMIT_INTERVAL;
+		labObj.limitPYType = ConstLimit.LIMIT_INTERVAL;
+		labObj.limitPZType = ConstLimit.LIMIT_INTERVAL;
 		// Keeps the rod 0.005 inside the desktop edges on x and z; the high y maximum leaves it
 		// effectively unbounded upward.
 		labObj.limitMinPosition = new Vector3(Lab3D.labScene.desktopMin.x + 0.005f, Lab3D.labScene.desktopMin.y, Lab3D.labScene.desktopMin.z + 0.005f);
 		labObj.limitMaxPosition = new Vector3(Lab3D.labScene.desktopMax.x - 0.005f, Lab3D.labScene.desktopMax.y + 1001f, Lab3D.labScene.desktopMax.z - 0.005f);
-		labObj.limitEXType = 0;
-		labObj.limitEYType = 1;
-		labObj.limitEZType = 0;
+		labObj.limitEXType = ConstLimit.LIMIT_NONE;
+		labObj.limitEYType = ConstLimit.LIMIT_FIXED;
+		labObj.limitEZType = ConstLimit.LIMIT_NONE;
 		labObj.limitMinEulerAngles = new Vector3(0f, 0f, 0f);
 		Lab3D.LinkToProperty linkToProperty = new Lab3D.LinkToProperty();
 		linkToProperty.linkType = "同步位置";
@@ -187,9 +187,9 @@ public class _BoLiBang_087 : MonoBehaviour
 				labObj.gmeObj.GetComponent<Rigidbody>().velocity = new Vector3(0f, 0f, 0f);
 			}
 			// Z rotation is locked once dragging starts and is never unlocked here.
-			if (labObj.limitEZType == 0)
+			if (labObj.limitEZType == ConstLimit.LIMIT_NONE)
 			{
-				labObj.limitEZType = 1;
+				labObj.limitEZType = ConstLimit.LIMIT_FIXED;
 			}
 		}
 		else if (labObj.gmeObj.GetComponent<Rigidbody>() != null)

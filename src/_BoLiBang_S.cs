@@ -50,9 +50,9 @@ public class _BoLiBang_S : MonoBehaviour {
 		labObj.labMenu.iMenuState[0] = 2;
 
 		// 拖放限制
-		labObj.limitPXType = 2;
-		labObj.limitPYType = 2;
-		labObj.limitPZType = 2;
+		labObj.limitPXType = ConstLimit.LIMIT_INTERVAL;
+		labObj.limitPYType = ConstLimit.LIMIT_INTERVAL;
+		labObj.limitPZType = ConstLimit.LIMIT_INTERVAL;
 
 		// The 0.005 inset keeps the rod off the desktop's X/Z edges; the Y ceiling is raised far
 		// above the desk so lifting is effectively unlimited.
@@ -60,11 +60,11 @@ public class _BoLiBang_S : MonoBehaviour {
 		labObj.limitMaxPosition = new Vector3(Lab3D.labScene.desktopMax.x - 0.005f, Lab3D.labScene.desktopMax.y + 1001, Lab3D.labScene.desktopMax.z - 0.005f);
 
 		// 旋转限制
-		labObj.limitEZType = 0;
-		labObj.limitEXType = 0;
+		labObj.limitEZType = ConstLimit.LIMIT_NONE;
+		labObj.limitEXType = ConstLimit.LIMIT_NONE;
 		// Only rotation about Y is constrained; Update later sets the Z limit to 1 once dragging
 		// starts.
-		labObj.limitEYType = 1;
+		labObj.limitEYType = ConstLimit.LIMIT_FIXED;
 
 		labObj.limitMinEulerAngles = new Vector3(0, 0, 0);
 
@@ -202,9 +202,9 @@ public class _BoLiBang_S : MonoBehaviour {
 				labObj.gmeObj.GetComponent<Rigidbody>().Sleep();
 				labObj.gmeObj.GetComponent<Rigidbody>().velocity = new Vector3(0, 0, 0);
 			}
-			if (labObj.limitEZType == 0)
+			if (labObj.limitEZType == ConstLimit.LIMIT_NONE)
 			{
-				labObj.limitEZType = 1;
+				labObj.limitEZType = ConstLimit.LIMIT_FIXED;
 			}
 		}
 		else if (labObj.gmeObj.GetComponent<Rigidbody>() != null)

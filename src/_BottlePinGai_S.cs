@@ -22,16 +22,16 @@ public class _BottlePinGai_S : MonoBehaviour
 			labObj.type = "SolderCollider";
 			labObj.position0 = transform.position;
 			labObj.scale0 = transform.localScale;
-			labObj.limitPZType = 2;
-			labObj.limitPXType = 2;
-			labObj.limitPYType = 2;
+			labObj.limitPZType = ConstLimit.LIMIT_INTERVAL;
+			labObj.limitPXType = ConstLimit.LIMIT_INTERVAL;
+			labObj.limitPYType = ConstLimit.LIMIT_INTERVAL;
 			labObj.limitMaxPosition = new Vector3(Lab3D.labScene.desktopMax.x - 0.005f, Lab3D.labScene.desktopMax.y - 0.000f, Lab3D.labScene.desktopMax.z - 0.005f);
 			// The minimum Y is raised 0.006 above the desk and X and Z are inset 0.005 on each
 			// side, which keeps the cap's body inside the desktop.
 			labObj.limitMinPosition = new Vector3(Lab3D.labScene.desktopMin.x + 0.005f, Lab3D.labScene.desktopMin.y + 0.006f, Lab3D.labScene.desktopMin.z + 0.005f);
-			labObj.limitEZType = 0;
-			labObj.limitEYType = 1;
-			labObj.limitEXType = 1;
+			labObj.limitEZType = ConstLimit.LIMIT_NONE;
+			labObj.limitEYType = ConstLimit.LIMIT_FIXED;
+			labObj.limitEXType = ConstLimit.LIMIT_FIXED;
 			labObj.limitMinEulerAngles = new Vector3(0, 0, 0);
 			Lab3D.LinkToProperty linkToProperty = new Lab3D.LinkToProperty();
 			linkToProperty.xRevType = 1;

@@ -78,16 +78,16 @@ public partial class _Bottle_S : MonoBehaviour
 		// Reads the Rigidbody mass of the main object, so the prefab must carry a Rigidbody or
 		// Awake throws here.
 		labObj.mass = labObj.gmeObj.GetComponent<Rigidbody>().mass;
-		labObj.limitPXType = 2;
-		labObj.limitPYType = 2;
-		labObj.limitPZType = 2;
+		labObj.limitPXType = ConstLimit.LIMIT_INTERVAL;
+		labObj.limitPYType = ConstLimit.LIMIT_INTERVAL;
+		labObj.limitPZType = ConstLimit.LIMIT_INTERVAL;
 		// The position limits are copied from the desktop bounds at Awake time, so later changes
 		// to the scene desktop are not picked up.
 		labObj.limitMinPosition = new Vector3(Lab3D.labScene.desktopMin.x, Lab3D.labScene.desktopMin.y, Lab3D.labScene.desktopMin.z);
 		labObj.limitMaxPosition = new Vector3(Lab3D.labScene.desktopMax.x, Lab3D.labScene.desktopMax.y, Lab3D.labScene.desktopMax.z);
-		labObj.limitEXType = 1;
-		labObj.limitEYType = 1;
-		labObj.limitEZType = 0;
+		labObj.limitEXType = ConstLimit.LIMIT_FIXED;
+		labObj.limitEYType = ConstLimit.LIMIT_FIXED;
+		labObj.limitEZType = ConstLimit.LIMIT_NONE;
 		labObj.limitMinEulerAngles = new Vector3(0f, 0f, 0f);
 		// One centre snap point accepts a single linked object within a box of ±0.04 in x and z
 		// and from -0.12 to 0.03 in y around LinkByCenter.

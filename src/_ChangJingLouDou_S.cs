@@ -73,19 +73,19 @@ public class _ChangJingLouDou_S : MonoBehaviour
 		labObj.isUseGravity = false;
 		labObj.isKinematic = false;
 		labObj.mass = 0.05f;
-		labObj.limitPXType = 2;
-		labObj.limitPYType = 2;
-		labObj.limitPZType = 2;
+		labObj.limitPXType = ConstLimit.LIMIT_INTERVAL;
+		labObj.limitPYType = ConstLimit.LIMIT_INTERVAL;
+		labObj.limitPZType = ConstLimit.LIMIT_INTERVAL;
 		// Movement is kept 0.04 inside the desktop bounds on x and z, with no inset on y.
 		labObj.limitMinPosition = new Vector3(Lab3D.labScene.desktopMin.x + 0.04f, Lab3D.labScene.desktopMin.y + 0f, Lab3D.labScene.desktopMin.z + 0.04f);
 		labObj.limitMaxPosition = new Vector3(Lab3D.labScene.desktopMax.x - 0.04f, Lab3D.labScene.desktopMax.y - 0f, Lab3D.labScene.desktopMax.z - 0.04f);
-		labObj.limitEXType = 1;
-		labObj.limitEYType = 1;
-		labObj.limitEZType = 1;
+		labObj.limitEXType = ConstLimit.LIMIT_FIXED;
+		labObj.limitEYType = ConstLimit.LIMIT_FIXED;
+		labObj.limitEZType = ConstLimit.LIMIT_FIXED;
 		labObj.limitMinEulerAngles = new Vector3(0f, 0f, 0f);
-		labObj.limitVXType = 1;
-		labObj.limitVYType = 1;
-		labObj.limitVZType = 1;
+		labObj.limitVXType = ConstLimit.LIMIT_FIXED;
+		labObj.limitVYType = ConstLimit.LIMIT_FIXED;
+		labObj.limitVZType = ConstLimit.LIMIT_FIXED;
 		labObj.limitMinVelocity = Vector3.zero;
 
 		Lab3D.LinkToProperty labObjectChemLinkToProperty = new Lab3D.LinkToProperty();

@@ -185,23 +185,23 @@ public class _DaoGuan_S : MonoBehaviour
         labObj.isKinematic = false;
         labObj.mass = 0;
 
-        labObj.limitPXType = 0;
-        labObj.limitPYType = 0;
-        labObj.limitPZType = 0;
+        labObj.limitPXType = ConstLimit.LIMIT_NONE;
+        labObj.limitPYType = ConstLimit.LIMIT_NONE;
+        labObj.limitPZType = ConstLimit.LIMIT_NONE;
 
         // Keeps the centre 0.03 inside the desktop edges in x and z and 0.005 above its floor.
         labObj.limitMinPosition = new Vector3(Lab3D.labScene.desktopMin.x + 0.03f, Lab3D.labScene.desktopMin.y + 0.005f, Lab3D.labScene.desktopMin.z + 0.03f);
         labObj.limitMaxPosition = new Vector3(Lab3D.labScene.desktopMax.x - 0.03f, Lab3D.labScene.desktopMax.y, Lab3D.labScene.desktopMax.z - 0.03f);
 
-        labObj.limitEXType = 0;
-        labObj.limitEYType = 1;
-        labObj.limitEZType = 1;
+        labObj.limitEXType = ConstLimit.LIMIT_NONE;
+        labObj.limitEYType = ConstLimit.LIMIT_FIXED;
+        labObj.limitEZType = ConstLimit.LIMIT_FIXED;
 
         labObj.limitMinEulerAngles = new Vector3(0f, 0f, 0f);
 
-        labObj.limitVXType = 1;
-        labObj.limitVYType = 1;
-        labObj.limitVZType = 1;
+        labObj.limitVXType = ConstLimit.LIMIT_FIXED;
+        labObj.limitVYType = ConstLimit.LIMIT_FIXED;
+        labObj.limitVZType = ConstLimit.LIMIT_FIXED;
 
         labObj.limitMinVelocity = Vector3.zero;
 
@@ -881,7 +881,7 @@ public class _DaoGuan_S : MonoBehaviour
         {
             if (gameObject.layer == layerOutdesktop || linkToCenter1.layer == layerOutdesktop || linkToCenter2.layer == layerOutdesktop)
             {
-                labObj.limitEXType = 1;
+                labObj.limitEXType = ConstLimit.LIMIT_FIXED;
                 gmeObjMain.transform.position += new Vector3(0f, 0.03f, 0f);
             }
         }

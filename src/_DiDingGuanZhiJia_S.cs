@@ -46,7 +46,7 @@ public class _DiDingGuanZhiJia_S : MonoBehaviour
 
         labObj.isMenuEnable = true;
 
-        labObj.limitEXType = 1;
+        labObj.limitEXType = ConstLimit.LIMIT_FIXED;
         labObj.limitMinEulerAngles = new Vector3(0, 0, 0);
 
         // 0.15 and 0.055 keep the stand's footprint inside the desk; y min and max are the same,
@@ -54,11 +54,11 @@ public class _DiDingGuanZhiJia_S : MonoBehaviour
         labObj.limitMinPosition = new Vector3(Lab3D.labScene.desktopMin.x + 0.15f, Lab3D.labScene.desktopMin.y, Lab3D.labScene.desktopMin.z + 0.055f);
         labObj.limitMaxPosition = new Vector3(Lab3D.labScene.desktopMax.x - 0.15f, Lab3D.labScene.desktopMin.y, Lab3D.labScene.desktopMax.z - 0.055f);
 
-        labObj.limitEYType = 1;
-        labObj.limitEZType = 1;
-        labObj.limitPXType = 2;
-        labObj.limitPYType = 1;
-        labObj.limitPZType = 2;
+        labObj.limitEYType = ConstLimit.LIMIT_FIXED;
+        labObj.limitEZType = ConstLimit.LIMIT_FIXED;
+        labObj.limitPXType = ConstLimit.LIMIT_INTERVAL;
+        labObj.limitPYType = ConstLimit.LIMIT_FIXED;
+        labObj.limitPZType = ConstLimit.LIMIT_INTERVAL;
 
         //Lab3D.TranslateControl
         Lab3D.TranslateControl tranC = new Lab3D.TranslateControl();
@@ -135,7 +135,7 @@ public class _DiDingGuanZhiJia_S : MonoBehaviour
         {
             // While on a support, z is pinned to the support's z, so the lower z limit is taken
             // from the support rather than the desk edge.
-            labObj.limitPZType = 1;
+            labObj.limitPZType = ConstLimit.LIMIT_FIXED;
 
             labObj.limitMinPosition = new Vector3(Lab3D.labScene.desktopMin.x + 0.15f, Lab3D.labScene.desktopMin.y, Lab3D.FindLabObjectByGuid(linkFrom.guid).gmeObj.transform.position.z);
 
@@ -143,7 +143,7 @@ public class _DiDingGuanZhiJia_S : MonoBehaviour
         }
         else
         {
-            labObj.limitPZType = 2;
+            labObj.limitPZType = ConstLimit.LIMIT_INTERVAL;
 
             // Free again, the lower z limit goes back to the desk edge plus 0.055, matching the
             // value set in Awake.

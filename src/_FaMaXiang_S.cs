@@ -53,15 +53,15 @@ public class _FaMaXiang_S : MonoBehaviour
         // Type 2 on position marks the axes bounded by limitMinPosition and limitMaxPosition;
         // velocity Y uses type 2 with a range of -10 to 0, so the box may fall but never rise by
         // itself.
-        labObj.limitPXType = 2;
-        labObj.limitPYType = 2;
-        labObj.limitPZType = 2;
-        labObj.limitEXType = 1;
-        labObj.limitEYType = 1;
-        labObj.limitEZType = 1;
-        labObj.limitVXType = 1;
-        labObj.limitVYType = 2;
-        labObj.limitVZType = 1;
+        labObj.limitPXType = ConstLimit.LIMIT_INTERVAL;
+        labObj.limitPYType = ConstLimit.LIMIT_INTERVAL;
+        labObj.limitPZType = ConstLimit.LIMIT_INTERVAL;
+        labObj.limitEXType = ConstLimit.LIMIT_FIXED;
+        labObj.limitEYType = ConstLimit.LIMIT_FIXED;
+        labObj.limitEZType = ConstLimit.LIMIT_FIXED;
+        labObj.limitVXType = ConstLimit.LIMIT_FIXED;
+        labObj.limitVYType = ConstLimit.LIMIT_INTERVAL;
+        labObj.limitVZType = ConstLimit.LIMIT_FIXED;
 
         labObj.limitMaxPosition = new Vector3(Lab3D.labScene.desktopMax.x - 0.05f, Lab3D.labScene.desktopMax.y, Lab3D.labScene.desktopMax.z - 0.05f);
         labObj.limitMinPosition = new Vector3(Lab3D.labScene.desktopMin.x + 0.05f, Lab3D.labScene.desktopMin.y, Lab3D.labScene.desktopMin.z + 0.05f);
@@ -217,7 +217,7 @@ public class _FaMaXiang_S : MonoBehaviour
                 // While a jointCO link exists, the lower Z limit is pinned to the linked object's
                 // Z and the box is moved onto that Z, keeping it in line with the item it is
                 // linked to.
-                labObj.limitPZType = 1;
+                labObj.limitPZType = ConstLimit.LIMIT_FIXED;
                 labObj.limitMinPosition = new Vector3(Lab3D.labScene.desktopMin.x + 0.058f, Lab3D.labScene.desktopMin.y, obj1.transform.position.z);
                 gameObject.transform.position = new Vector3(gameObject.transform.position.x, gameObject.transform.position.y, Lab3D.FindLabObjectByGuid(link0.guid).gmeObj.transform.position.z);
             }
@@ -226,7 +226,7 @@ public class _FaMaXiang_S : MonoBehaviour
                 // With no jointCO link, the Z limit falls back to the desktop edge; the X inset of
                 // 0.058 here is wider than the 0.05 set in Awake, so the limits change after the
                 // first frame.
-                labObj.limitPZType = 2;
+                labObj.limitPZType = ConstLimit.LIMIT_INTERVAL;
                 labObj.limitMinPosition = new Vector3(Lab3D.labScene.desktopMin.x + 0.058f, Lab3D.labScene.desktopMin.y, Lab3D.labScene.desktopMin.z + 0.055f);
             }
             if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
@@ -241,13 +241,13 @@ public class _FaMaXiang_S : MonoBehaviour
             if (link1 != null)
             {
                 obj1 = Lab3D.FindLabObjectByGuid(link1.guid).gmeObj;
-                labObj.limitPZType = 1;
+                labObj.limitPZType = ConstLimit.LIMIT_FIXED;
                 labObj.limitMinPosition = new Vector3(Lab3D.labScene.desktopMin.x + 0.058f, Lab3D.labScene.desktopMin.y, obj1.transform.position.z);
                 gameObject.transform.position = new Vector3(gameObject.transform.position.x, gameObject.transform.position.y, Lab3D.FindLabObjectByGuid(link1.guid).gmeObj.transform.position.z);
             }
             else
             {
-                labObj.limitPZType = 2;
+                labObj.limitPZType = ConstLimit.LIMIT_INTERVAL;
                 labObj.limitMinPosition = new Vector3(Lab3D.labScene.desktopMin.x + 0.058f, Lab3D.labScene.desktopMin.y, Lab3D.labScene.desktopMin.z + 0.055f);
             }
             if (labObj.gmeObj.GetComponent<Rigidbody>() != null)

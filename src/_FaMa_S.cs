@@ -69,7 +69,7 @@ public class _FaMa_S : MonoBehaviour
         labObj.mass = gameObject.GetComponent<Rigidbody>().mass;
 
         // xyz plane movement limit 1[free 2[limit-less 3[limited]]]
-        labObj.limitPXType = 2; labObj.limitPYType = 2; labObj.limitPZType = 2;
+        labObj.limitPXType = ConstLimit.LIMIT_INTERVAL; labObj.limitPYType = ConstLimit.LIMIT_INTERVAL; labObj.limitPZType = ConstLimit.LIMIT_INTERVAL;
         // allowed position has min max
         labObj.limitMinPosition = new Vector3(Lab3D.labScene.desktopMin.x + 0.02f, Lab3D.labScene.desktopMin.y, Lab3D.labScene.desktopMin.z + 0.02f);
         // The x and z limits are pulled 0.02 inside the desktop on each side, and y is not inset.
@@ -77,11 +77,11 @@ public class _FaMa_S : MonoBehaviour
         labObj.limitMaxPosition = new Vector3(Lab3D.labScene.desktopMax.x - 0.02f, Lab3D.labScene.desktopMax.y, Lab3D.labScene.desktopMax.z - 0.02f);
 
         // xyz euler angles limit 1[free 2[limit-less 3[limited]]]
-        labObj.limitEXType = 1; labObj.limitEYType = 1; labObj.limitEZType = 1;
+        labObj.limitEXType = ConstLimit.LIMIT_FIXED; labObj.limitEYType = ConstLimit.LIMIT_FIXED; labObj.limitEZType = ConstLimit.LIMIT_FIXED;
         labObj.limitMinEulerAngles = new Vector3(0.0f, 0.0f, 0.0f);
 
         // xyz plane rotation limit 1[free 2[limit-less 3[limited]]]
-        labObj.limitVXType = 1; labObj.limitVYType = 2; labObj.limitVZType = 1;
+        labObj.limitVXType = ConstLimit.LIMIT_FIXED; labObj.limitVYType = ConstLimit.LIMIT_INTERVAL; labObj.limitVZType = ConstLimit.LIMIT_FIXED;
         // allowed velocity has min max
         labObj.limitMinVelocity = new Vector3(0.0f, -10.0f, 0.0f);
         // With Y as type 2, the vertical speed is held between -10 and 0, so the piece may only

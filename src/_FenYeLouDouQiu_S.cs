@@ -125,9 +125,9 @@ public partial class _FenYeLouDouQiu_S : MonoBehaviour {
 
         labObj.mass = 0.06f;
 
-        labObj.limitPXType = 2;
-        labObj.limitPYType = 2;
-        labObj.limitPZType = 2;
+        labObj.limitPXType = ConstLimit.LIMIT_INTERVAL;
+        labObj.limitPYType = ConstLimit.LIMIT_INTERVAL;
+        labObj.limitPZType = ConstLimit.LIMIT_INTERVAL;
 
         // Keeps the bulb 0.03 units inside the desk edges on x and z; y uses the desk limits as
         // they are.
@@ -142,15 +142,15 @@ public partial class _FenYeLouDouQiu_S : MonoBehaviour {
             Lab3D.labScene.desktopMax.z - 0.03f
             );
 
-        labObj.limitEXType = 1;
-        labObj.limitEYType = 1;
-        labObj.limitEZType = 1;
+        labObj.limitEXType = ConstLimit.LIMIT_FIXED;
+        labObj.limitEYType = ConstLimit.LIMIT_FIXED;
+        labObj.limitEZType = ConstLimit.LIMIT_FIXED;
 
         labObj.limitMinEulerAngles = new Vector3(0f, 0f, 0f);
 
-        labObj.limitVXType = 1;
-        labObj.limitVYType = 1;
-        labObj.limitVZType = 1;
+        labObj.limitVXType = ConstLimit.LIMIT_FIXED;
+        labObj.limitVYType = ConstLimit.LIMIT_FIXED;
+        labObj.limitVZType = ConstLimit.LIMIT_FIXED;
 
         labObj.limitMinVelocity = Vector3.zero;
 

@@ -110,22 +110,22 @@ public partial class _FenYeLouDou_S : MonoBehaviour
 
             labObj.mass = 0.75f;
 
-            labObj.limitPXType = 2;
-            labObj.limitPYType = 2;
-            labObj.limitPZType = 2;
+            labObj.limitPXType = ConstLimit.LIMIT_INTERVAL;
+            labObj.limitPYType = ConstLimit.LIMIT_INTERVAL;
+            labObj.limitPZType = ConstLimit.LIMIT_INTERVAL;
             // The 0.03 inset on x and z keeps the funnel 3 cm inside the desktop edges. The y
             // limit is changed each frame in Update while pouring.
             labObj.limitMinPosition = new Vector3(Lab3D.labScene.desktopMin.x + .03f, Lab3D.labScene.desktopMin.y,
                 Lab3D.labScene.desktopMin.z + .03f);
             labObj.limitMaxPosition = new Vector3(Lab3D.labScene.desktopMax.x - .03f, Lab3D.labScene.desktopMax.y,
                 Lab3D.labScene.desktopMax.z - .03f);
-            labObj.limitEXType = 1;
-            labObj.limitEYType = 1;
-            labObj.limitEZType = 0;
+            labObj.limitEXType = ConstLimit.LIMIT_FIXED;
+            labObj.limitEYType = ConstLimit.LIMIT_FIXED;
+            labObj.limitEZType = ConstLimit.LIMIT_NONE;
             labObj.limitMinEulerAngles = new Vector3(0, 0, 0);
-            labObj.limitVXType = 1;
-            labObj.limitVYType = 1;
-            labObj.limitVZType = 1;
+            labObj.limitVXType = ConstLimit.LIMIT_FIXED;
+            labObj.limitVYType = ConstLimit.LIMIT_FIXED;
+            labObj.limitVZType = ConstLimit.LIMIT_FIXED;
             labObj.limitMinVelocity = Vector3.zero;
 
             Lab3D.LinkToProperty linkToProPerty = new Lab3D.LinkToProperty();

@@ -26,17 +26,17 @@ public class _GanGuoQian_S : MonoBehaviour
 		labObj.isKinematic = false;
 		labObj.isUseGravity = false;
 		labObj.isCastShadows = true;
-		labObj.limitEXType = 1;
-		labObj.limitEYType = 1;
-		labObj.limitEZType = 0;
+		labObj.limitEXType = ConstLimit.LIMIT_FIXED;
+		labObj.limitEYType = ConstLimit.LIMIT_FIXED;
+		labObj.limitEZType = ConstLimit.LIMIT_NONE;
 
-		labObj.limitPXType = 2;
-		labObj.limitPYType = 2;
-		labObj.limitPZType = 2;
+		labObj.limitPXType = ConstLimit.LIMIT_INTERVAL;
+		labObj.limitPYType = ConstLimit.LIMIT_INTERVAL;
+		labObj.limitPZType = ConstLimit.LIMIT_INTERVAL;
 
-		labObj.limitVXType = 1;
-		labObj.limitVYType = 1;
-		labObj.limitVZType = 1;
+		labObj.limitVXType = ConstLimit.LIMIT_FIXED;
+		labObj.limitVYType = ConstLimit.LIMIT_FIXED;
+		labObj.limitVZType = ConstLimit.LIMIT_FIXED;
 
 		// The limits are inset by 0.08 on x and 0.04 on z from the desktop edges, so a desktop
 		// spanning 0 to 1 on x allows 0.08 to 0.92.

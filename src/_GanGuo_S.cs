@@ -118,9 +118,9 @@ public class _GanGuo_S : MonoBehaviour
 
         labObj.mass = labObj.gmeObj.GetComponent<Rigidbody>().mass;
 
-        labObj.limitPXType = 2;
-        labObj.limitPYType = 2;
-        labObj.limitPZType = 2;
+        labObj.limitPXType = ConstLimit.LIMIT_INTERVAL;
+        labObj.limitPYType = ConstLimit.LIMIT_INTERVAL;
+        labObj.limitPZType = ConstLimit.LIMIT_INTERVAL;
 
         // Keeps the vessel 0.04 inside the desktop edges on X and Z and lets it rise up to 3.0
         // above the desktop top.
@@ -128,9 +128,9 @@ public class _GanGuo_S : MonoBehaviour
 
         labObj.limitMaxPosition = new Vector3(Lab3D.labScene.desktopMax.x - 0.04f, Lab3D.labScene.desktopMax.y + 3.0f, Lab3D.labScene.desktopMax.z - 0.04f);
 
-        labObj.limitEXType = 1;
-        labObj.limitEYType = 1;
-        labObj.limitEZType = 0;
+        labObj.limitEXType = ConstLimit.LIMIT_FIXED;
+        labObj.limitEYType = ConstLimit.LIMIT_FIXED;
+        labObj.limitEZType = ConstLimit.LIMIT_NONE;
 
         labObj.limitMinEulerAngles = new Vector3(0, 0, 0);
 

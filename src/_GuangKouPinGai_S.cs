@@ -103,9 +103,9 @@ public class _GuangKouPinGai_S : MonoBehaviour
 		labObj.isUseGravity = true;
 		labObj.isKinematic = false;
 		labObj.mass = 0.02f;
-		labObj.limitPXType = 2;
-		labObj.limitPYType = 2;
-		labObj.limitPZType = 2;
+		labObj.limitPXType = ConstLimit.LIMIT_INTERVAL;
+		labObj.limitPYType = ConstLimit.LIMIT_INTERVAL;
+		labObj.limitPZType = ConstLimit.LIMIT_INTERVAL;
 		// The variants come in pairs that share a minimum height above the desk (0.0192, 0.01533,
 		// 0.01193). For example, with desktopMin.y = 0.8, the first pair may sit no lower than
 		// 0.8192.
@@ -124,9 +124,9 @@ public class _GuangKouPinGai_S : MonoBehaviour
 		// A 0.005 margin is kept from the desk edges on x and z; the top limit is the desk's own
 		// maximum height.
 		labObj.limitMaxPosition = new Vector3(Lab3D.labScene.desktopMax.x - 0.005f, Lab3D.labScene.desktopMax.y - 0f, Lab3D.labScene.desktopMax.z - 0.005f);
-		labObj.limitEXType = 1;
-		labObj.limitEYType = 1;
-		labObj.limitEZType = 0;
+		labObj.limitEXType = ConstLimit.LIMIT_FIXED;
+		labObj.limitEYType = ConstLimit.LIMIT_FIXED;
+		labObj.limitEZType = ConstLimit.LIMIT_NONE;
 		labObj.limitMinEulerAngles = new Vector3(0f, 0f, 0f);
 
 		// This one connection point starts at the origin and is moved to the part's position on

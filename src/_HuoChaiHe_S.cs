@@ -32,9 +32,9 @@ public class _HuoChaiHe_S : MonoBehaviour
         labObj.isKinematic = false;
         labObj.mass = 0f;
 
-        labObj.limitPXType = 2;
-        labObj.limitPYType = 2;
-        labObj.limitPZType = 2;
+        labObj.limitPXType = ConstLimit.LIMIT_INTERVAL;
+        labObj.limitPYType = ConstLimit.LIMIT_INTERVAL;
+        labObj.limitPZType = ConstLimit.LIMIT_INTERVAL;
 
         // The desk limits are widened by 0.025 on z at each end, for example a 0.5 to 1.0 desk
         // depth becomes 0.475 to 1.025.

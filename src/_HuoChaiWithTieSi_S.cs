@@ -27,14 +27,14 @@ public class _HuoChaiWithTieSi_S : MonoBehaviour
         labObj.isRigidbody = false;//指定此游戏对象是否为刚体
         labObj.isUseGravity = false;//是否开启重力
         labObj.isKinematic = false;//忽略碰撞体 在碰撞体开启的情况下 是否能直接穿透
-        labObj.limitPXType = 2;//限制  1 2 3   --   下 上 下
-        labObj.limitPYType = 2;//限制  1 2 3   --   下 上 下
-        labObj.limitPZType = 2;//限制  1 2 3   --   下 上 下
+        labObj.limitPXType = ConstLimit.LIMIT_INTERVAL;//限制  1 2 3   --   下 上 下
+        labObj.limitPYType = ConstLimit.LIMIT_INTERVAL;//限制  1 2 3   --   下 上 下
+        labObj.limitPZType = ConstLimit.LIMIT_INTERVAL;//限制  1 2 3   --   下 上 下
         labObj.limitMinPosition = new Vector3(Lab3D.labScene.desktopMin.x + 0.0f, Lab3D.labScene.desktopMin.y + 0.04f, Lab3D.labScene.desktopMin.z + 0.0f);
         labObj.limitMaxPosition = new Vector3(Lab3D.labScene.desktopMax.x - 0f, Lab3D.labScene.desktopMax.y, Lab3D.labScene.desktopMax.z - 0f);
-        labObj.limitEXType = 1;//限制  1 2 3
-        labObj.limitEYType = 1;//限制  1 2 3   --   下 上 下
-        labObj.limitEZType = 1;//限制  1 2 3   --   下 上 下
+        labObj.limitEXType = ConstLimit.LIMIT_FIXED;//限制  1 2 3
+        labObj.limitEYType = ConstLimit.LIMIT_FIXED;//限制  1 2 3   --   下 上 下
+        labObj.limitEZType = ConstLimit.LIMIT_FIXED;//限制  1 2 3   --   下 上 下
         labObj.limitMinEulerAngles = new Vector3(89.98019f, 0f, 0f);//旋转限制，单位是角度
         Lab3D.AddTCBoxA(this.labObj, "实验材料");
         Lab3D.labObjs.Add(this.labObj);

@@ -25,12 +25,12 @@ public partial class _HuoChai_S : MonoBehaviour
     {
         gmeObjMain = this.gameObject;
         labObj = new LabObjectChem();
-        labObj.limitPXType = 2;
-        labObj.limitPYType = 2;
-        labObj.limitPZType = 2;
-        labObj.limitEXType = 1;
-        labObj.limitEYType = 1;
-        labObj.limitEZType = 1;
+        labObj.limitPXType = ConstLimit.LIMIT_INTERVAL;
+        labObj.limitPYType = ConstLimit.LIMIT_INTERVAL;
+        labObj.limitPZType = ConstLimit.LIMIT_INTERVAL;
+        labObj.limitEXType = ConstLimit.LIMIT_FIXED;
+        labObj.limitEYType = ConstLimit.LIMIT_FIXED;
+        labObj.limitEZType = ConstLimit.LIMIT_FIXED;
         this.gameObject.GetComponent<AudioSource>().Stop();
         // A child whose name starts with "Level01" decides how the object is registered. With one,
         // it goes through AddTCBoxA; without one, it is added straight to the shared labObjs list.

@@ -158,14 +158,14 @@ public class _JiQiPing_S : MonoBehaviour
     // call fails.
     this.labObj.mass = this.labObj.gmeObj.GetComponent<Rigidbody>().mass;
     this.labObj.isSeparateXZ = true;
-    this.labObj.limitPXType = 2;
-    this.labObj.limitPYType = 2;
-    this.labObj.limitPZType = 2;
+    this.labObj.limitPXType = ConstLimit.LIMIT_INTERVAL;
+    this.labObj.limitPYType = ConstLimit.LIMIT_INTERVAL;
+    this.labObj.limitPZType = ConstLimit.LIMIT_INTERVAL;
     this.labObj.limitMinPosition = new Vector3(Lab3D.labScene.desktopMin.x + this.halfR, Lab3D.labScene.desktopMin.y, Lab3D.labScene.desktopMin.z + this.halfR);
     this.labObj.limitMaxPosition = new Vector3(Lab3D.labScene.desktopMax.x - this.halfR, Lab3D.labScene.desktopMax.y, Lab3D.labScene.desktopMax.z - this.halfR);
-    this.labObj.limitEXType = 1;
-    this.labObj.limitEYType = 1;
-    this.labObj.limitEZType = 0;
+    this.labObj.limitEXType = ConstLimit.LIMIT_FIXED;
+    this.labObj.limitEYType = ConstLimit.LIMIT_FIXED;
+    this.labObj.limitEZType = ConstLimit.LIMIT_NONE;
     this.labObj.limitMinEulerAngles = new Vector3(0.0f, 0.0f, 0.0f);
 
     // This is the single link slot at the mouth, centred on linkByCenter. Start and Update keep it

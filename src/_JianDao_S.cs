@@ -41,10 +41,10 @@ public class _JianDao_S : MonoBehaviour
         labObj.isUseGravity = false;
         labObj.isKinematic = false;
 
-        labObj.limitPXType = 2; labObj.limitPYType = 2; labObj.limitPZType = 2;
+        labObj.limitPXType = ConstLimit.LIMIT_INTERVAL; labObj.limitPYType = ConstLimit.LIMIT_INTERVAL; labObj.limitPZType = ConstLimit.LIMIT_INTERVAL;
         labObj.limitMinPosition = new Vector3(Lab3D.labScene.desktopMin.x + 0.005f, Lab3D.labScene.desktopMin.y, Lab3D.labScene.desktopMin.z + 0.005f);
         labObj.limitMaxPosition = new Vector3(Lab3D.labScene.desktopMax.x - 0.005f, Lab3D.labScene.desktopMax.y + 1000, Lab3D.labScene.desktopMax.z - 0.005f);
-        labObj.limitEXType = 1; labObj.limitEYType = 0; labObj.limitEZType = 1;
+        labObj.limitEXType = ConstLimit.LIMIT_FIXED; labObj.limitEYType = ConstLimit.LIMIT_NONE; labObj.limitEZType = ConstLimit.LIMIT_FIXED;
         labObj.limitMinEulerAngles = new Vector3(0, 0, 0);
         Lab3D.AddTCBoxA(labObj, "TCBOX_NAME");
 		 labObj.isMenuEnable = true;

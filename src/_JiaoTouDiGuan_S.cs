@@ -81,20 +81,20 @@ public class _JiaoTouDiGuan_S : MonoBehaviour
         labObj.isRigidbody = false;
         labObj.isUseGravity = false;
         labObj.isKinematic = false;
-        labObj.limitPXType = 2;
-        labObj.limitPYType = 2;
-        labObj.limitPZType = 2;
+        labObj.limitPXType = ConstLimit.LIMIT_INTERVAL;
+        labObj.limitPYType = ConstLimit.LIMIT_INTERVAL;
+        labObj.limitPZType = ConstLimit.LIMIT_INTERVAL;
         // Position is kept 5 mm inside the desktop bounds on x and z, with no margin on y.
         labObj.limitMinPosition = new Vector3(Lab3D.labScene.desktopMin.x + 0.005f, Lab3D.labScene.desktopMin.y + 0f, Lab3D.labScene.desktopMin.z + 0.005f);
         labObj.limitMaxPosition = new Vector3(Lab3D.labScene.desktopMax.x - 0.005f, Lab3D.labScene.desktopMax.y - 0f, Lab3D.labScene.desktopMax.z - 0.005f);
-        labObj.limitEXType = 1;
-        labObj.limitEYType = 1;
-        labObj.limitEZType = 2;
+        labObj.limitEXType = ConstLimit.LIMIT_FIXED;
+        labObj.limitEYType = ConstLimit.LIMIT_FIXED;
+        labObj.limitEZType = ConstLimit.LIMIT_INTERVAL;
         labObj.limitMinEulerAngles = new Vector3(0, 0, 0);
         labObj.limitMaxEulerAngles = new Vector3(0, 0, 360);
-        labObj.limitVXType = 1;
-        labObj.limitVYType = 1;
-        labObj.limitVZType = 1;
+        labObj.limitVXType = ConstLimit.LIMIT_FIXED;
+        labObj.limitVYType = ConstLimit.LIMIT_FIXED;
+        labObj.limitVZType = ConstLimit.LIMIT_FIXED;
         labObj.limitMinVelocity = Vector3.zero;
 
         Lab3D.LinkToProperty link = new Lab3D.LinkToProperty();

@@ -30,16 +30,16 @@ public class _JiuJingDengGai_S : MonoBehaviour
 		labObj.isUseGravity = true;
 		labObj.isKinematic = false;
 		labObj.mass = labObj.gmeObj.GetComponent<Rigidbody>().mass;
-		labObj.limitPXType = 2;
-		labObj.limitPYType = 2;
-		labObj.limitPZType = 2;
+		labObj.limitPXType = ConstLimit.LIMIT_INTERVAL;
+		labObj.limitPYType = ConstLimit.LIMIT_INTERVAL;
+		labObj.limitPZType = ConstLimit.LIMIT_INTERVAL;
 		// The 0.03 inset on x and z keeps the cap inside the desktop edges; y may rise up to 3
 		// above the top.
 		labObj.limitMinPosition = new Vector3(Lab3D.labScene.desktopMin.x + 0.03f, Lab3D.labScene.desktopMin.y, Lab3D.labScene.desktopMin.z + 0.03f);
 		labObj.limitMaxPosition = new Vector3(Lab3D.labScene.desktopMax.x - 0.03f, Lab3D.labScene.desktopMax.y + 3f, Lab3D.labScene.desktopMax.z - 0.03f);
-		labObj.limitEXType = 1;
-		labObj.limitEYType = 1;
-		labObj.limitEZType = 1;
+		labObj.limitEXType = ConstLimit.LIMIT_FIXED;
+		labObj.limitEYType = ConstLimit.LIMIT_FIXED;
+		labObj.limitEZType = ConstLimit.LIMIT_FIXED;
 		labObj.limitMinEulerAngles = new Vector3(0f, 0f, 0f);
 		Lab3D.LinkToProperty linkToProperty = new Lab3D.LinkToProperty();
 		linkToProperty.linkType = "TC到台";

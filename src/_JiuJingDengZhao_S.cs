@@ -75,12 +75,12 @@ public class _JiuJingDengZhao_S : MonoBehaviour
 		linkToProperty.yRevType = 1;
 		linkToProperty.rangeMin.y = 0f;
 		this.labObj.linkToPropertys.Add(linkToProperty);
-		this.labObj.limitEXType = 1;
-		this.labObj.limitEYType = 1;
-		this.labObj.limitEZType = 1;
-		this.labObj.limitPXType = 2;
-		this.labObj.limitPYType = 2;
-		this.labObj.limitPZType = 2;
+		this.labObj.limitEXType = ConstLimit.LIMIT_FIXED;
+		this.labObj.limitEYType = ConstLimit.LIMIT_FIXED;
+		this.labObj.limitEZType = ConstLimit.LIMIT_FIXED;
+		this.labObj.limitPXType = ConstLimit.LIMIT_INTERVAL;
+		this.labObj.limitPYType = ConstLimit.LIMIT_INTERVAL;
+		this.labObj.limitPZType = ConstLimit.LIMIT_INTERVAL;
 		this.labObj.limitMinEulerAngles = new Vector3(0f, 0f, 0f);
 		this.labObj.isSeparateXZ = true;
 		// Keeps the cap 0.03 inside the desk edges on X and Z; for example, a desk spanning 0 to 1

@@ -36,16 +36,16 @@ public class _LengNingGuan_S : MonoBehaviour
         labObj.isUseGravity = false;
         labObj.isKinematic = false;
 
-        labObj.limitPXType = 2;
-        labObj.limitPYType = 2;
-        labObj.limitPZType = 2;
+        labObj.limitPXType = ConstLimit.LIMIT_INTERVAL;
+        labObj.limitPYType = ConstLimit.LIMIT_INTERVAL;
+        labObj.limitPZType = ConstLimit.LIMIT_INTERVAL;
         // X and Z are kept 0.01 inside the desktop bounds on each side, while Y uses the bounds as
         // they are.
         labObj.limitMinPosition = new Vector3(labScene.desktopMin.x + 0.01f, labScene.desktopMin.y, labScene.desktopMin.z + 0.01f);
         labObj.limitMaxPosition = new Vector3(labScene.desktopMax.x - 0.01f, labScene.desktopMax.y, labScene.desktopMax.z - 0.01f);
-        labObj.limitEXType = 1;
-        labObj.limitEYType = 1;
-        labObj.limitEZType = 0;
+        labObj.limitEXType = ConstLimit.LIMIT_FIXED;
+        labObj.limitEYType = ConstLimit.LIMIT_FIXED;
+        labObj.limitEZType = ConstLimit.LIMIT_NONE;
         labObj.limitMinEulerAngles = new Vector3(0, 0, 0);
 
         LinkByProperty linkAdd1 = new LinkByProperty();

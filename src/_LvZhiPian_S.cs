@@ -107,17 +107,17 @@ public class _LvZhiPian_S : MonoBehaviour
 		// 物体最小欧拉角
 		labObj.limitMinEulerAngles = new Vector3(0, 0, 0);
 
-		labObj.limitPXType = 2;
-		labObj.limitVXType = 1;
-		labObj.limitEXType = 1;
+		labObj.limitPXType = ConstLimit.LIMIT_INTERVAL;
+		labObj.limitVXType = ConstLimit.LIMIT_FIXED;
+		labObj.limitEXType = ConstLimit.LIMIT_FIXED;
 
-		labObj.limitPYType = 2;
-		labObj.limitVYType = 2;
-		labObj.limitEYType = 1;
+		labObj.limitPYType = ConstLimit.LIMIT_INTERVAL;
+		labObj.limitVYType = ConstLimit.LIMIT_INTERVAL;
+		labObj.limitEYType = ConstLimit.LIMIT_FIXED;
 
-		labObj.limitPZType = 2;
-		labObj.limitVZType = 1;
-		labObj.limitEZType = 0;
+		labObj.limitPZType = ConstLimit.LIMIT_INTERVAL;
+		labObj.limitVZType = ConstLimit.LIMIT_FIXED;
+		labObj.limitEZType = ConstLimit.LIMIT_NONE;
 
 		labObj.parentName = @"";
 

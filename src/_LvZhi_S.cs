@@ -63,21 +63,21 @@ public class _LvZhi_S : MonoBehaviour {
         labObj.isUseGravity = false;
         labObj.isKinematic = false;
         //这里是判断这个物理学性质是什么（如固定轴，固定范围，自由移动等等）
-        labObj.limitPXType = 2;
-        labObj.limitPYType = 2;
-        labObj.limitPZType = 2;
+        labObj.limitPXType = ConstLimit.LIMIT_INTERVAL;
+        labObj.limitPYType = ConstLimit.LIMIT_INTERVAL;
+        labObj.limitPZType = ConstLimit.LIMIT_INTERVAL;
         // Keep the vessel 0.03 inside the desktop edges in x and z. Height spans the full desktop
         // range.
         labObj.limitMinPosition = new Vector3(Lab3D.labScene.desktopMin.x + 0.03f, Lab3D.labScene.desktopMin.y, Lab3D.labScene.desktopMin.z + 0.03f);
         labObj.limitMaxPosition = new Vector3(Lab3D.labScene.desktopMax.x - 0.03f, Lab3D.labScene.desktopMax.y, Lab3D.labScene.desktopMax.z - 0.03f);//这些都是设置方位词的
         //限制角度
-        labObj.limitEXType = 1;
-        labObj.limitEYType = 1;
-        labObj.limitEZType = 0;
+        labObj.limitEXType = ConstLimit.LIMIT_FIXED;
+        labObj.limitEYType = ConstLimit.LIMIT_FIXED;
+        labObj.limitEZType = ConstLimit.LIMIT_NONE;
         labObj.limitMinEulerAngles = new Vector3 (0, 0, 0);//限制旋转
-        labObj.limitVXType = 1;
-        labObj.limitVYType = 1;
-        labObj.limitVZType = 1;
+        labObj.limitVXType = ConstLimit.LIMIT_FIXED;
+        labObj.limitVYType = ConstLimit.LIMIT_FIXED;
+        labObj.limitVZType = ConstLimit.LIMIT_FIXED;
         labObj.limitMinVelocity = Vector3.zero;
         //连接性质（只有架与架可以连接，需要连接到一起的物体必须是红，黄 1类物体，黄3设备类物体，绿4手动操作物体
         linkP = new LinkToProperty();

@@ -95,9 +95,9 @@ public class _MaoXiGuan_S : MonoBehaviour
         labObj.mass = 0.01f;
 
         // 约束类型
-        labObj.limitPXType = 2;               // 不允许
-        labObj.limitPYType = 2;               // 不允许
-        labObj.limitPZType = 2;               // 不允许
+        labObj.limitPXType = ConstLimit.LIMIT_INTERVAL;               // 不允许
+        labObj.limitPYType = ConstLimit.LIMIT_INTERVAL;               // 不允许
+        labObj.limitPZType = ConstLimit.LIMIT_INTERVAL;               // 不允许
         // 设置将要允许的最小坐标
         labObj.limitMinPosition = new Vector3(Lab3D.labScene.desktopMin.x + 0.005f,
                                                 Lab3D.labScene.desktopMin.y + 0.000f,
@@ -108,9 +108,9 @@ public class _MaoXiGuan_S : MonoBehaviour
                                                 Lab3D.labScene.desktopMax.y - 0.000f,
                                                 Lab3D.labScene.desktopMax.z - 0.005f
                                                 );
-        labObj.limitEXType = 1;
-        labObj.limitEYType = 1;
-        labObj.limitEZType = 1;
+        labObj.limitEXType = ConstLimit.LIMIT_FIXED;
+        labObj.limitEYType = ConstLimit.LIMIT_FIXED;
+        labObj.limitEZType = ConstLimit.LIMIT_FIXED;
         // 设置允许的最小角度
         labObj.limitMinEulerAngles = new Vector3(
                                                0,

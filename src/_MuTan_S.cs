@@ -21,17 +21,17 @@ public class _MuTan_S : MonoBehaviour
         labObj.isUseGravity = false; //指定物体不受重力影响
         labObj.isRigidbody = false;
         labObj.isKinematic = false;
-        labObj.limitEXType = 1;
-        labObj.limitEYType = 1;
-        labObj.limitEZType = 1;
+        labObj.limitEXType = ConstLimit.LIMIT_FIXED;
+        labObj.limitEYType = ConstLimit.LIMIT_FIXED;
+        labObj.limitEZType = ConstLimit.LIMIT_FIXED;
 
         labObj.isCastShadows = true; //指定物体投射阴影
         labObj.isFreeObject = true; //指定物体为自由物体
 
         labObj.parentName = ""; //指定物体没有父物体
-        labObj.limitPXType = 2;
-        labObj.limitPYType = 2;
-        labObj.limitPZType = 2;
+        labObj.limitPXType = ConstLimit.LIMIT_INTERVAL;
+        labObj.limitPYType = ConstLimit.LIMIT_INTERVAL;
+        labObj.limitPZType = ConstLimit.LIMIT_INTERVAL;
         labObj.limitMinPosition = new Vector3(Lab3D.labScene.desktopMin.x + 0.000f, Lab3D.labScene.desktopMin.y + 0.005f, Lab3D.labScene.desktopMin.z + 0.000f);
         labObj.limitMaxPosition = new Vector3(Lab3D.labScene.desktopMax.x - 0.000f, Lab3D.labScene.desktopMax.y + 0.000f, Lab3D.labScene.desktopMax.z - 0.000f);
         labObj.limitMinEulerAngles = new Vector3(0, 0, 0);

@@ -31,15 +31,15 @@ public class _NormalObj : MonoBehaviour
         labObj.isUseGravity = true;
         labObj.isKinematic = false;
 
-        labObj.limitPXType = 2;
-        labObj.limitPYType = 2;
-        labObj.limitPZType = 2;
+        labObj.limitPXType = ConstLimit.LIMIT_INTERVAL;
+        labObj.limitPYType = ConstLimit.LIMIT_INTERVAL;
+        labObj.limitPZType = ConstLimit.LIMIT_INTERVAL;
         // Allowed range is x -0.74 to 0.74, y 0.01 to 3, z -0.39 to 0.39.
         labObj.limitMinPosition = new Vector3(-0.74f, 0.01f, -0.39f);
         labObj.limitMaxPosition = new Vector3(0.74f, 3f, 0.39f);
-        labObj.limitEXType = 1;
-        labObj.limitEYType = 1;
-        labObj.limitEZType = 1;
+        labObj.limitEXType = ConstLimit.LIMIT_FIXED;
+        labObj.limitEYType = ConstLimit.LIMIT_FIXED;
+        labObj.limitEZType = ConstLimit.LIMIT_FIXED;
         labObj.limitMinEulerAngles = new Vector3(0f, 0f, 0f);
 
         Lab3D.LinkToProperty newObj = new Lab3D.LinkToProperty(); //绑定属性

@@ -98,9 +98,9 @@ public class _QiPuFaShengQiMain_S : MonoBehaviour
 		labObj.isUseGravity = true;
 		labObj.isKinematic = false;
 
-		labObj.limitPXType = 2;
-		labObj.limitPYType = 2;
-		labObj.limitPZType = 2;
+		labObj.limitPXType = ConstLimit.LIMIT_INTERVAL;
+		labObj.limitPYType = ConstLimit.LIMIT_INTERVAL;
+		labObj.limitPZType = ConstLimit.LIMIT_INTERVAL;
 
 		// The allowed area is the desktop shrunk by halfR on x and z, so the flask's rim stays on
 		// the table. The y limits are not shrunk.
@@ -109,9 +109,9 @@ public class _QiPuFaShengQiMain_S : MonoBehaviour
 		labObj.limitMaxPosition = new Vector3( Lab3D.labScene.desktopMax.x - halfR,
 			Lab3D.labScene.desktopMax.y, Lab3D.labScene.desktopMax.z - halfR);
 
-		labObj.limitEXType = 1;
-		labObj.limitEYType = 1;
-		labObj.limitEZType = 1;
+		labObj.limitEXType = ConstLimit.LIMIT_FIXED;
+		labObj.limitEYType = ConstLimit.LIMIT_FIXED;
+		labObj.limitEZType = ConstLimit.LIMIT_FIXED;
 		labObj.limitMinEulerAngles = new Vector3(0, 0, 0);
 
 		Lab3D.LinkByProperty cp = new Lab3D.LinkByProperty();

@@ -68,18 +68,18 @@ public class _QiPuFaShengQiTop_S : MonoBehaviour
 		this.labObj.isRigidbody = false;
 		this.labObj.isUseGravity = false;
 		this.labObj.isKinematic = false;
-		this.labObj.limitPXType = 2;
-		this.labObj.limitPYType = 2;
-		this.labObj.limitPZType = 2;
+		this.labObj.limitPXType = ConstLimit.LIMIT_INTERVAL;
+		this.labObj.limitPYType = ConstLimit.LIMIT_INTERVAL;
+		this.labObj.limitPZType = ConstLimit.LIMIT_INTERVAL;
 		if (this.mlType == "250" || this.mlType == "0")
 		{
 			// Keeps the vessel 0.005 inside the desktop bounds on x and z.
 			this.labObj.limitMinPosition = new Vector3(Lab3D.labScene.desktopMin.x + 0.005f, Lab3D.labScene.desktopMin.y, Lab3D.labScene.desktopMin.z + 0.005f);
 		}
 		this.labObj.limitMaxPosition = new Vector3(Lab3D.labScene.desktopMax.x - 0.005f, Lab3D.labScene.desktopMax.y - 0f, Lab3D.labScene.desktopMax.z - 0.005f);
-		this.labObj.limitEXType = 1;
-		this.labObj.limitEYType = 1;
-		this.labObj.limitEZType = 1;
+		this.labObj.limitEXType = ConstLimit.LIMIT_FIXED;
+		this.labObj.limitEYType = ConstLimit.LIMIT_FIXED;
+		this.labObj.limitEZType = ConstLimit.LIMIT_FIXED;
 		this.labObj.limitMinEulerAngles = new Vector3(0f, 0f, 0f);
 		Lab3D.LinkToProperty linkToProperty = new Lab3D.LinkToProperty();
 		if (this.mlType == "250")

@@ -66,9 +66,9 @@ public class _QiQiu_S : MonoBehaviour{
 		// The prefab must have a Rigidbody here, because its mass is read without a null check.
 		labObj.mass = labObj.gmeObj.GetComponent<Rigidbody>().mass;
 		
-		labObj.limitPXType = 2;
-		labObj.limitPYType = 2;
-		labObj.limitPZType = 2;
+		labObj.limitPXType = ConstLimit.LIMIT_INTERVAL;
+		labObj.limitPYType = ConstLimit.LIMIT_INTERVAL;
+		labObj.limitPZType = ConstLimit.LIMIT_INTERVAL;
 		
 		//移动范围
 		labObj.limitMinPosition = new Vector3(Lab3D.labScene.desktopMin.x, Lab3D.labScene.desktopMin.y + 0.01235f, Lab3D.labScene.desktopMin.z);

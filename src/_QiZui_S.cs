@@ -45,13 +45,13 @@ public class _QiZui_S : MonoBehaviour
         // alone.
         Lab3D.AddTCBoxA(labObj, T.LabO.汽嘴);
 
-        labObj.limitEZType = 1;
-        labObj.limitEYType = 1;
-        labObj.limitEXType = 1;
+        labObj.limitEZType = ConstLimit.LIMIT_FIXED;
+        labObj.limitEYType = ConstLimit.LIMIT_FIXED;
+        labObj.limitEXType = ConstLimit.LIMIT_FIXED;
 
-        labObj.limitPXType = 2;
-        labObj.limitPYType = 2;
-        labObj.limitPZType = 2;
+        labObj.limitPXType = ConstLimit.LIMIT_INTERVAL;
+        labObj.limitPYType = ConstLimit.LIMIT_INTERVAL;
+        labObj.limitPZType = ConstLimit.LIMIT_INTERVAL;
 
         labObj.limitMinEulerAngles = new Vector3(0f, 0f, 0f);
 

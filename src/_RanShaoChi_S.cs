@@ -61,20 +61,20 @@ public class _RanShaoChi_S : MonoBehaviour {
         labObj.mass = 0.01f;
 
         ///////////////////////////////////////////////////////////////////////////
-        labObj.limitPXType = 2;//1使用有限值<>，2使用===
-        labObj.limitPYType = 2;
-        labObj.limitPZType = 2;
+        labObj.limitPXType = ConstLimit.LIMIT_INTERVAL;//1使用有限值<>，2使用===
+        labObj.limitPYType = ConstLimit.LIMIT_INTERVAL;
+        labObj.limitPZType = ConstLimit.LIMIT_INTERVAL;
         // The allowed area is the desktop shrunk by 0.08 on X and 0.04 on Z at each edge, so the
         // spoon stays fully on the table.
         labObj.limitMinPosition = new Vector3(Lab3D.labScene.desktopMin.x + 0.08f, Lab3D.labScene.desktopMin.y, Lab3D.labScene.desktopMin.z + 0.04f);
         labObj.limitMaxPosition = new Vector3(Lab3D.labScene.desktopMax.x - 0.08f, Lab3D.labScene.desktopMax.y, Lab3D.labScene.desktopMax.z - 0.04f);
-        labObj.limitEXType = 1;//1设置X使用有限值否？0不使用有限值
-        labObj.limitEYType = 1;//1设置Y使用有限值否？0不使用有限值
-        labObj.limitEZType = 0;//1设置Z使用有限值否？0不使用有限值
+        labObj.limitEXType = ConstLimit.LIMIT_FIXED;//1设置X使用有限值否？0不使用有限值
+        labObj.limitEYType = ConstLimit.LIMIT_FIXED;//1设置Y使用有限值否？0不使用有限值
+        labObj.limitEZType = ConstLimit.LIMIT_NONE;//1设置Z使用有限值否？0不使用有限值
         labObj.limitMinEulerAngles = new Vector3(0f, 0f, 0f);
-        labObj.limitVXType = 1;
-        labObj.limitVYType = 1;
-        labObj.limitVZType = 1;
+        labObj.limitVXType = ConstLimit.LIMIT_FIXED;
+        labObj.limitVYType = ConstLimit.LIMIT_FIXED;
+        labObj.limitVZType = ConstLimit.LIMIT_FIXED;
         labObj.limitMinVelocity = Vector3.zero;
         ///////////////////////////////////////////////////////////////////////////
 

@@ -149,21 +149,21 @@ public class _ShaoBei_50ml : MonoBehaviour {
 			labObj.mass = 1f;
 		}
 
-		labObj.limitPXType = 2;
-		labObj.limitPYType = 2;
-		labObj.limitPZType = 2;
+		labObj.limitPXType = ConstLimit.LIMIT_INTERVAL;
+		labObj.limitPYType = ConstLimit.LIMIT_INTERVAL;
+		labObj.limitPZType = ConstLimit.LIMIT_INTERVAL;
 		// The allowed x and z range is inset by halfR on each side, so the beaker's rim stays on
 		// the desktop. For example, a desktop x range of 0 to 1 with 500 mL gives 0.0425 to
 		// 0.9575.
 		labObj.limitMinPosition = new Vector3 (Lab3D.labScene.desktopMin.x + halfR, Lab3D.labScene.desktopMin.y, Lab3D.labScene.desktopMin.z + halfR);
 		labObj.limitMaxPosition = new Vector3 (Lab3D.labScene.desktopMax.x - halfR, Lab3D.labScene.desktopMax.y, Lab3D.labScene.desktopMax.z - halfR);
-		labObj.limitEXType = 1;
-		labObj.limitEYType = 1;
-		labObj.limitEZType = 0;
+		labObj.limitEXType = ConstLimit.LIMIT_FIXED;
+		labObj.limitEYType = ConstLimit.LIMIT_FIXED;
+		labObj.limitEZType = ConstLimit.LIMIT_NONE;
 		labObj.limitMinEulerAngles = new Vector3 (0f, 0f, 0f);
-		labObj.limitVXType = 1;
-		labObj.limitVYType = 2;
-		labObj.limitVZType = 1;
+		labObj.limitVXType = ConstLimit.LIMIT_FIXED;
+		labObj.limitVYType = ConstLimit.LIMIT_INTERVAL;
+		labObj.limitVZType = ConstLimit.LIMIT_FIXED;
 		// Vertical velocity is clamped between -10 and 0, so the beaker can fall but not rise on
 		// its own.
 		labObj.limitMinVelocity =new Vector3( 0f, -10f, 0f);

@@ -36,9 +36,9 @@ public class _ShiGuanSai0K_S : MonoBehaviour
         labObj.isUseGravity = false;
         labObj.isKinematic = false;
 
-        labObj.limitPXType = 2;
-        labObj.limitPYType = 2;
-        labObj.limitPZType = 2;
+        labObj.limitPXType = ConstLimit.LIMIT_INTERVAL;
+        labObj.limitPYType = ConstLimit.LIMIT_INTERVAL;
+        labObj.limitPZType = ConstLimit.LIMIT_INTERVAL;
         labObj.limitMinPosition = new Vector3(
             Lab3D.labScene.desktopMin.x + 0.04f,
             Lab3D.labScene.desktopMin.y + 0.006f,
@@ -48,9 +48,9 @@ public class _ShiGuanSai0K_S : MonoBehaviour
             Lab3D.labScene.desktopMax.y,
             Lab3D.labScene.desktopMax.z - 0.04f
             );
-        labObj.limitEXType = 1;
-        labObj.limitEYType = 1;
-        labObj.limitEZType = 0;
+        labObj.limitEXType = ConstLimit.LIMIT_FIXED;
+        labObj.limitEYType = ConstLimit.LIMIT_FIXED;
+        labObj.limitEZType = ConstLimit.LIMIT_NONE;
         labObj.limitMinEulerAngles = new Vector3(0.0f, 0.0f, 0.0f);
 
 

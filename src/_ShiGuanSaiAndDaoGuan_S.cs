@@ -87,12 +87,12 @@ public class _ShiGuanSaiAndDaoGuan_S : MonoBehaviour
             Lab3D.labScene.desktopMax.y - 0.0f,
             Lab3D.labScene.desktopMax.z - 0.04f);
         labObj.limitMinEulerAngles = new Vector3(0, 0, 0);
-        labObj.limitPXType = 2;
-        labObj.limitPYType = 2;
-        labObj.limitPZType = 2;
-        labObj.limitEXType = 0; 
-        labObj.limitEYType = 1; 
-        labObj.limitEZType = 0;
+        labObj.limitPXType = ConstLimit.LIMIT_INTERVAL;
+        labObj.limitPYType = ConstLimit.LIMIT_INTERVAL;
+        labObj.limitPZType = ConstLimit.LIMIT_INTERVAL;
+        labObj.limitEXType = ConstLimit.LIMIT_NONE; 
+        labObj.limitEYType = ConstLimit.LIMIT_FIXED; 
+        labObj.limitEZType = ConstLimit.LIMIT_NONE;
         // intDates[0] holds the Z tilt in degrees. Start, Update and the link code all read index
         // 0, so this entry must exist.
         labObj.intDates.Add(0);
@@ -162,9 +162,9 @@ public class _ShiGuanSaiAndDaoGuan_S : MonoBehaviour
 
         // This runs once. Setting limitEXType to 1 blocks a repeat, and the raised floor of
         // desktopMin.y + 0.02, up from + 0.01, then stays.
-        if (labObj.limitEXType == 0 && gameObject.layer == LayerMask.NameToLayer("LabObject"))
+        if (labObj.limitEXType == ConstLimit.LIMIT_NONE && gameObject.layer == LayerMask.NameToLayer("LabObject"))
         {
-            labObj.limitEXType = 1;
+            labObj.limitEXType = ConstLimit.LIMIT_FIXED;
             labObj.limitMinPosition = new Vector3(Lab3D.labScene.desktopMin.x + 0.04f,
             Lab3D.labScene.desktopMin.y + 0.02f,
             Lab3D.labScene.desktopMin.z + 0.04f);

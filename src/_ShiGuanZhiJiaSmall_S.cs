@@ -48,13 +48,13 @@ public class _ShiGuanZhiJiaSmall_S : MonoBehaviour
         labObj.limitMaxPosition = new Vector3(Lab3D.labScene.desktopMax.x - 0.15f, Lab3D.labScene.desktopMin.y, Lab3D.labScene.desktopMax.z - 0.04f);
         labObj.limitMinPosition = new Vector3(Lab3D.labScene.desktopMin.x + 0.15f, Lab3D.labScene.desktopMin.y, Lab3D.labScene.desktopMin.z + 0.04f);
         labObj.limitMinEulerAngles = new Vector3(0, 0, 0);
-        labObj.limitEYType = 0;
-        labObj.limitEXType = 1;
-        labObj.limitEZType = 1;
+        labObj.limitEYType = ConstLimit.LIMIT_NONE;
+        labObj.limitEXType = ConstLimit.LIMIT_FIXED;
+        labObj.limitEZType = ConstLimit.LIMIT_FIXED;
 
-        labObj.limitPYType = 1;
-        labObj.limitPXType = 2;
-        labObj.limitPZType = 2;
+        labObj.limitPYType = ConstLimit.LIMIT_FIXED;
+        labObj.limitPXType = ConstLimit.LIMIT_INTERVAL;
+        labObj.limitPZType = ConstLimit.LIMIT_INTERVAL;
 
         #region LinkByPropertys
         Lab3D.LinkByProperty tarLinkByProperty;
@@ -186,12 +186,12 @@ public class _ShiGuanZhiJiaSmall_S : MonoBehaviour
                 Lab3D.LinkedTo oLinkedTo = Lab3D.FindLinkedToByType(labObj, "RShiGuanZhiJiaSmall");
                 if (oLinkedTo == null || Lab3D.FindLabObjectByGuid(oLinkedTo.guid) == null)
                 {
-                    labObj.limitPZType = 2;
+                    labObj.limitPZType = ConstLimit.LIMIT_INTERVAL;
                     labObj.limitMinPosition = new Vector3(Lab3D.labScene.desktopMin.x + 0.15f, Lab3D.labScene.desktopMin.y, Lab3D.labScene.desktopMin.z + 0.04f);
                 }
                 else
                 {
-                    labObj.limitPZType = 1;
+                    labObj.limitPZType = ConstLimit.LIMIT_FIXED;
                     // While dragging with a holder linked, the minimum z becomes the holder's z
                     // and z is pinned to it, so the rack can only slide along x beside the holder.
                     labObj.limitMinPosition = new Vector3(Lab3D.labScene.desktopMin.x + 0.15f, Lab3D.labScene.desktopMin.y, Lab3D.FindLabObjectByGuid(oLinkedTo.guid).gmeObj.transform.position.z);

@@ -39,12 +39,12 @@ public class _ShiGuanZhiJia_S:MonoBehaviour {
     labObj.limitMinPosition=new Vector3(Lab3D.labScene.desktopMin.x+0.15f,Lab3D.labScene.desktopMin.y,Lab3D.labScene.desktopMin.z+0.04f);
     labObj.limitMaxPosition=new Vector3(Lab3D.labScene.desktopMax.x-0.15f,Lab3D.labScene.desktopMin.y,Lab3D.labScene.desktopMax.z-0.04f);
     labObj.limitMinEulerAngles=new Vector3(0,0,0);
-    labObj.limitPXType=2;
-    labObj.limitPYType=1;
-    labObj.limitPZType=2;
-    labObj.limitEXType=1;
-    labObj.limitEYType=0;
-    labObj.limitEZType=1;
+    labObj.limitPXType=ConstLimit.LIMIT_INTERVAL;
+    labObj.limitPYType=ConstLimit.LIMIT_FIXED;
+    labObj.limitPZType=ConstLimit.LIMIT_INTERVAL;
+    labObj.limitEXType=ConstLimit.LIMIT_FIXED;
+    labObj.limitEYType=ConstLimit.LIMIT_NONE;
+    labObj.limitEZType=ConstLimit.LIMIT_FIXED;
     //LinkByProperty自已的相关方向性属性与父级有左右相对关系的约束
     //1.xyz rangeMin 与 rangeMax范围限定，需要满足设置要求
 
@@ -156,10 +156,10 @@ public class _ShiGuanZhiJia_S:MonoBehaviour {
     if(this.gameObject.layer==LayerMask.NameToLayer("ObjectHard")&&Lab3D.mouseState==1) {
       Lab3D.LinkedTo l=Lab3D.FindLinkedToByType(labObj,"LinkByPoly");
       if(l==null||Lab3D.FindLabObjectByGuid(l.guid)==null) {
-        labObj.limitPZType=2;
+        labObj.limitPZType=ConstLimit.LIMIT_INTERVAL;
         labObj.limitMinPosition=new Vector3(Lab3D.labScene.desktopMin.x+0.15f,Lab3D.labScene.desktopMin.y,Lab3D.labScene.desktopMin.z+0.04f);
       } else {
-        labObj.limitPZType=1;
+        labObj.limitPZType=ConstLimit.LIMIT_FIXED;
         labObj.limitMinPosition=new Vector3(Lab3D.labScene.desktopMin.x+0.15f,Lab3D.labScene.desktopMin.y,Lab3D.FindLabObjectByGuid(l.guid).gmeObj.transform.position.z);
         gameObject.transform.position=new Vector3(gameObject.transform.position.x,gameObject.transform.position.y,Lab3D.FindLabObjectByGuid(l.guid).gmeObj.transform.position.z);
       }

@@ -79,22 +79,22 @@ public class _ShuiDianJieYanShiQi_S : MonoBehaviour
             labObj.isUseGravity = false;
         }
 
-        labObj.limitPZType = 2;
-        labObj.limitPYType = 2;
-        labObj.limitPXType = 2;
+        labObj.limitPZType = ConstLimit.LIMIT_INTERVAL;
+        labObj.limitPYType = ConstLimit.LIMIT_INTERVAL;
+        labObj.limitPXType = ConstLimit.LIMIT_INTERVAL;
 
         labObj.limitMinPosition = new Vector3(labScene.desktopMin.x, labScene.desktopMin.y, labScene.desktopMin.z);
         labObj.limitMaxPosition = new Vector3(labScene.desktopMax.x, labScene.desktopMax.y, labScene.desktopMax.z);
 
-        labObj.limitEZType = 0;
-        labObj.limitEYType = 1;
-        labObj.limitEXType = 1;
+        labObj.limitEZType = ConstLimit.LIMIT_NONE;
+        labObj.limitEYType = ConstLimit.LIMIT_FIXED;
+        labObj.limitEXType = ConstLimit.LIMIT_FIXED;
 
         labObj.limitMinEulerAngles =new Vector3(0,0,0);
 
-        labObj.limitVZType = 1;
-        labObj.limitVYType = 2;
-        labObj.limitVXType = 1;
+        labObj.limitVZType = ConstLimit.LIMIT_FIXED;
+        labObj.limitVYType = ConstLimit.LIMIT_INTERVAL;
+        labObj.limitVXType = ConstLimit.LIMIT_FIXED;
 
         // Only downward vertical velocity is allowed, down to -10, and X and Z velocity are
         // limited to zero so the apparatus can fall but not slide.

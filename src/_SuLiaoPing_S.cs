@@ -103,9 +103,9 @@ public class _SuLiaoPing_S : MonoBehaviour
         labObj.mass = labObj.gmeObj.GetComponent<Rigidbody>().mass;
 
         //物体位置范围
-        labObj.limitPXType = 2;
-        labObj.limitPYType = 2;
-        labObj.limitPZType = 2;
+        labObj.limitPXType = ConstLimit.LIMIT_INTERVAL;
+        labObj.limitPYType = ConstLimit.LIMIT_INTERVAL;
+        labObj.limitPZType = ConstLimit.LIMIT_INTERVAL;
 
         // The lower y bound is raised by 0.022 above the desktop, so the bottle cannot be placed
         // into the desk surface.
@@ -119,9 +119,9 @@ public class _SuLiaoPing_S : MonoBehaviour
             Lab3D.labScene.desktopMax.y,
             Lab3D.labScene.desktopMax.z);
 
-        labObj.limitEXType = 1;
-        labObj.limitEYType = 1;
-        labObj.limitEZType = 0;
+        labObj.limitEXType = ConstLimit.LIMIT_FIXED;
+        labObj.limitEYType = ConstLimit.LIMIT_FIXED;
+        labObj.limitEZType = ConstLimit.LIMIT_NONE;
 
         labObj.limitMinEulerAngles = new Vector3(0.0f, 0.0f, 0.0f);
 

@@ -39,18 +39,18 @@ public class _SuanJianShiDiDingGuan_S : MonoBehaviour {
     labObj.isUseGravity = false;
     labObj.isKinematic = false;
 
-    labObj.limitPXType = 2;
-    labObj.limitPYType = 1;
-    labObj.limitPZType = 2;
+    labObj.limitPXType = ConstLimit.LIMIT_INTERVAL;
+    labObj.limitPYType = ConstLimit.LIMIT_FIXED;
+    labObj.limitPZType = ConstLimit.LIMIT_INTERVAL;
 
     // Inset 0.16 on x and 0.09 on z from the desktop bounds; y min and max are both desktopMin.y,
     // pinning the height to the desk surface.
     labObj.limitMinPosition = new Vector3 ( Lab3D.labScene.desktopMin.x + 0.16f , Lab3D.labScene.desktopMin.y , Lab3D.labScene.desktopMin.z  + 0.09f);
     labObj.limitMaxPosition = new Vector3 ( Lab3D.labScene.desktopMax.x - 0.16f , Lab3D.labScene.desktopMin.y , Lab3D.labScene.desktopMax.z  - 0.09f);
 
-    labObj.limitEXType = 1;
-    labObj.limitEYType = 1;
-    labObj.limitEZType = 1;
+    labObj.limitEXType = ConstLimit.LIMIT_FIXED;
+    labObj.limitEYType = ConstLimit.LIMIT_FIXED;
+    labObj.limitEZType = ConstLimit.LIMIT_FIXED;
     labObj.limitMinEulerAngles = new Vector3 ( 0 , 0 , 0 );
 
     Lab3D.labObjs.Add (labObj);

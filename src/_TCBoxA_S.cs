@@ -56,16 +56,16 @@ public class _TCBoxA_S : MonoBehaviour
             labObj.isUseGravity = false;
             labObj.isKinematic = false;
 
-            labObj.limitPXType = 1;
-            labObj.limitPYType = 1;
-            labObj.limitPZType = 2;
+            labObj.limitPXType = ConstLimit.LIMIT_FIXED;
+            labObj.limitPYType = ConstLimit.LIMIT_FIXED;
+            labObj.limitPZType = ConstLimit.LIMIT_INTERVAL;
 
             labObj.limitMinPosition = new Vector3(0, -0.0004f, Lab3D.labScene.desktopMin.z + 0.075f);
             labObj.limitMaxPosition = new Vector3(0, -0.0004f, Lab3D.labScene.desktopMax.z - 0.075f);
 
-            labObj.limitEXType = 1;
-            labObj.limitEYType = 1;
-            labObj.limitEZType = 1;
+            labObj.limitEXType = ConstLimit.LIMIT_FIXED;
+            labObj.limitEYType = ConstLimit.LIMIT_FIXED;
+            labObj.limitEZType = ConstLimit.LIMIT_FIXED;
             labObj.limitMinEulerAngles = new Vector3(0, 0, 0);
 
             Lab3D.LinkByProperty link = new Lab3D.LinkByProperty();

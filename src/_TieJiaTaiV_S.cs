@@ -109,9 +109,9 @@ public class _TieJiaTaiV_S : MonoBehaviour
         labObj.isUseGravity = false;
         labObj.isKinematic = false;
 
-        labObj.limitPXType = 2;
-        labObj.limitPYType = 1;
-        labObj.limitPZType = 2;
+        labObj.limitPXType = ConstLimit.LIMIT_INTERVAL;
+        labObj.limitPYType = ConstLimit.LIMIT_FIXED;
+        labObj.limitPZType = ConstLimit.LIMIT_INTERVAL;
 
         // The bench bounds are inset by 0.058 on X and by 0.055 at the front and 0.115 at the back
         // on Z. For example, with desktopMin.x = -0.5 the stand's X cannot go below -0.442. Y min
@@ -119,9 +119,9 @@ public class _TieJiaTaiV_S : MonoBehaviour
         labObj.limitMinPosition = new Vector3(Lab3D.labScene.desktopMin.x + 0.058f, Lab3D.labScene.desktopMin.y, Lab3D.labScene.desktopMin.z + 0.055f);
         labObj.limitMaxPosition = new Vector3(Lab3D.labScene.desktopMax.x - 0.058f, Lab3D.labScene.desktopMin.y, Lab3D.labScene.desktopMax.z - 0.115f);
 
-        labObj.limitEXType = 1;
-        labObj.limitEYType = 1;
-        labObj.limitEZType = 1;
+        labObj.limitEXType = ConstLimit.LIMIT_FIXED;
+        labObj.limitEYType = ConstLimit.LIMIT_FIXED;
+        labObj.limitEZType = ConstLimit.LIMIT_FIXED;
         // Only the minimum Euler angles are set here; the limit types above are set to 1 for all
         // three axes.
         labObj.limitMinEulerAngles = new Vector3(0, 0, 0);
@@ -273,7 +273,7 @@ public class _TieJiaTaiV_S : MonoBehaviour
                 // While linked to a LinkPole, the Z limit type changes and the minimum Z is set to
                 // the pole's Z, and the stand's Z is snapped to the pole so the two stay aligned
                 // while the stand is dragged.
-                labObj.limitPZType = 1;
+                labObj.limitPZType = ConstLimit.LIMIT_FIXED;
 
                 // As in the branch below, the pole may have been removed while the link record
                 // remains, so the lookup result is checked before use.
@@ -289,7 +289,7 @@ public class _TieJiaTaiV_S : MonoBehaviour
             {
                 // With no pole link, the bench limits set in Awake are restored; the margins must
                 // match those in Awake.
-                labObj.limitPZType = 2;
+                labObj.limitPZType = ConstLimit.LIMIT_INTERVAL;
 
                 labObj.limitMinPosition = new Vector3(Lab3D.labScene.desktopMin.x + 0.058f, Lab3D.labScene.desktopMin.y, Lab3D.labScene.desktopMin.z + 0.055f);
             }
@@ -306,7 +306,7 @@ public class _TieJiaTaiV_S : MonoBehaviour
             Lab3D.LinkedTo linkTo = Lab3D.FindLinkedToByType(labObj, "LinkPole");
             if (linkTo != null)
             {
-                labObj.limitPZType = 1;
+                labObj.limitPZType = ConstLimit.LIMIT_FIXED;
 
                 // The pole may have been removed while the link record remains; without this check
                 // the gmeObj lookups below would throw.
@@ -320,7 +320,7 @@ public class _TieJiaTaiV_S : MonoBehaviour
             }
             else
             {
-                labObj.limitPZType = 2;
+                labObj.limitPZType = ConstLimit.LIMIT_INTERVAL;
 
                 labObj.limitMinPosition = new Vector3(Lab3D.labScene.desktopMin.x + 0.058f, Lab3D.labScene.desktopMin.y, Lab3D.labScene.desktopMin.z + 0.055f);
             }

@@ -85,18 +85,18 @@ public class _TieJiaTai_S : MonoBehaviour
         labObj.isUseGravity = false;
         labObj.isKinematic = false;
 
-        labObj.limitPXType = 2;
-        labObj.limitPYType = 1;
-        labObj.limitPZType = 2;
+        labObj.limitPXType = ConstLimit.LIMIT_INTERVAL;
+        labObj.limitPYType = ConstLimit.LIMIT_FIXED;
+        labObj.limitPZType = ConstLimit.LIMIT_INTERVAL;
 
         // The root stays on the desk top (Y fixed at desktopMin.y). X is kept 0.032 in from the
         // left edge and 0.15 from the right; Z is kept 0.055 from both sides.
         labObj.limitMinPosition = new Vector3(Lab3D.labScene.desktopMin.x + 0.032f, Lab3D.labScene.desktopMin.y, Lab3D.labScene.desktopMin.z + 0.055f);
         labObj.limitMaxPosition = new Vector3(Lab3D.labScene.desktopMax.x - 0.15f, Lab3D.labScene.desktopMin.y, Lab3D.labScene.desktopMax.z - 0.055f);
 
-        labObj.limitEXType = 1;
-        labObj.limitEYType = 1;
-        labObj.limitEZType = 1;
+        labObj.limitEXType = ConstLimit.LIMIT_FIXED;
+        labObj.limitEYType = ConstLimit.LIMIT_FIXED;
+        labObj.limitEZType = ConstLimit.LIMIT_FIXED;
 
         labObj.limitMinEulerAngles = new Vector3(0, 0, 0);
 
@@ -232,7 +232,7 @@ public class _TieJiaTai_S : MonoBehaviour
             {
                 // When linked, Z is pinned to the linked object's Z: the minimum Z is set to that
                 // value and the position is snapped to it, so the stand slides only along X.
-                labObj.limitPZType = 1;
+                labObj.limitPZType = ConstLimit.LIMIT_FIXED;
                 if (Lab3D.FindLabObjectByGuid(lt.guid) != null)
                 {
                     labObj.limitMinPosition = new Vector3(Lab3D.labScene.desktopMin.x + 0.058f, Lab3D.labScene.desktopMin.y, Lab3D.FindLabObjectByGuid(lt.guid).gmeObj.transform.position.z);
@@ -243,7 +243,7 @@ public class _TieJiaTai_S : MonoBehaviour
             {
                 // Unlinked, Z goes back to the desk range with a 0.055 margin, the same margin set
                 // in Awake. The X margin here is 0.058, wider than Awake's 0.032.
-                labObj.limitPZType = 2;
+                labObj.limitPZType = ConstLimit.LIMIT_INTERVAL;
                 labObj.limitMinPosition = new Vector3(Lab3D.labScene.desktopMin.x + 0.058f, Lab3D.labScene.desktopMin.y, Lab3D.labScene.desktopMin.z + 0.055f);
             }
             if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
@@ -257,7 +257,7 @@ public class _TieJiaTai_S : MonoBehaviour
             Lab3D.LinkedTo lt = Lab3D.FindLinkedToByType(labObj, "vLinkTo");
             if (lt != null)
             {
-                labObj.limitPZType = 1;
+                labObj.limitPZType = ConstLimit.LIMIT_FIXED;
                 if (Lab3D.FindLabObjectByGuid(lt.guid) != null)
                 {
                     labObj.limitMinPosition = new Vector3(Lab3D.labScene.desktopMin.x + 0.058f, Lab3D.labScene.desktopMin.y, Lab3D.FindLabObjectByGuid(lt.guid).gmeObj.transform.position.z);
@@ -266,7 +266,7 @@ public class _TieJiaTai_S : MonoBehaviour
             }
             else
             {
-                labObj.limitPZType = 2;
+                labObj.limitPZType = ConstLimit.LIMIT_INTERVAL;
                 labObj.limitMinPosition = new Vector3(Lab3D.labScene.desktopMin.x + 0.058f, Lab3D.labScene.desktopMin.y, Lab3D.labScene.desktopMin.z + 0.055f);
             }
             if (labObj.gmeObj.GetComponent<Rigidbody>() != null)

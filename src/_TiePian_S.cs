@@ -100,17 +100,17 @@ public class _TiePian_S : MonoBehaviour
         labObj.labMenu.iMenuState[3] = 2;
         labObj.labMenu.iMenuState[4] = 2;
         labObj.labMenu.iMenuState[5] = 2;
-        labObj.limitEZType = 0;
-        labObj.limitPXType = 2;
-        labObj.limitPYType = 2;
-        labObj.limitEYType = 1;
-        labObj.limitEXType = 1;
+        labObj.limitEZType = ConstLimit.LIMIT_NONE;
+        labObj.limitPXType = ConstLimit.LIMIT_INTERVAL;
+        labObj.limitPYType = ConstLimit.LIMIT_INTERVAL;
+        labObj.limitEYType = ConstLimit.LIMIT_FIXED;
+        labObj.limitEXType = ConstLimit.LIMIT_FIXED;
         // The x and z limits are inset 0.04 from each bench edge. The object can rise up to 3
         // above the bench top.
         labObj.limitMinPosition = new Vector3(Lab3D.labScene.desktopMin.x + 0.04f, Lab3D.labScene.desktopMin.y, Lab3D.labScene.desktopMin.z + 0.04f);
         labObj.limitMaxPosition = new Vector3(Lab3D.labScene.desktopMax.x - 0.04f, Lab3D.labScene.desktopMax.y + 3f, Lab3D.labScene.desktopMax.z - 0.04f);
         labObj.limitMinEulerAngles = new Vector3(0f, 0f, 0f);
-        labObj.limitPZType = 2;
+        labObj.limitPZType = ConstLimit.LIMIT_INTERVAL;
         labObj.isKinematic = false;
         labObj.isUseGravity = true;
         labObj.isCastShadows = true;

@@ -63,12 +63,12 @@ public class _TuoPanTianPing_S : MonoBehaviour
         labObj.scale0 = transform.localScale;
         labObj.type = PingMoType;
         labObj.prefabName = "_TuoPanTianPing"; //预制体原始文件，工程自身的动态数据进度以预制体为基础而存在
-        labObj.limitEXType=1;
-        labObj.limitEYType=1;
-        labObj.limitEZType=1;
-        labObj.limitPXType=2;
-        labObj.limitPYType=1;
-        labObj.limitPZType=2;
+        labObj.limitEXType=ConstLimit.LIMIT_FIXED;
+        labObj.limitEYType=ConstLimit.LIMIT_FIXED;
+        labObj.limitEZType=ConstLimit.LIMIT_FIXED;
+        labObj.limitPXType=ConstLimit.LIMIT_INTERVAL;
+        labObj.limitPYType=ConstLimit.LIMIT_FIXED;
+        labObj.limitPZType=ConstLimit.LIMIT_INTERVAL;
         labObj.limitMinPosition=new Vector3(-0.6f,0,-0.35f);
         labObj.limitMaxPosition=new Vector3(0.6f,0,0.35f);
         labObj.limitMinEulerAngles=new Vector3(0,0,0);
@@ -237,13 +237,13 @@ public class _TuoPanTianPing_S : MonoBehaviour
         LinkedTo linkTTo = FindLinkedToByType(labObj, Lab3D.ColliderType2DBox);
         if (linkTTo != null)
         {
-            labObj.limitPZType = 1;
+            labObj.limitPZType = ConstLimit.LIMIT_FIXED;
             labObj.limitMinPosition = new Vector3(labScene.desktopMin.x + 0.058f, labScene.desktopMin.y, FindLabObjectByGuid(linkTTo.guid).gmeObj.transform.position.z);
             transform.position = new Vector3(transform.position.x, transform.position.y, FindLabObjectByGuid(linkTTo.guid).gmeObj.transform.position.z);
         }
         else
         {
-            labObj.limitPZType = 2;
+            labObj.limitPZType = ConstLimit.LIMIT_INTERVAL;
             labObj.limitMinPosition = new Vector3(labScene.desktopMin.x + 0.058f, labScene.desktopMin.y, labScene.desktopMin.z + 0.055f);
         }
         if (labObj.gmeObj.GetComponent<Rigidbody>() != null)

@@ -123,17 +123,17 @@ public class _WenDuJi200_S : MonoBehaviour
         Lab3D.AddTCBoxA(labObj, "温度显示控制");
 
         // 确定控件范围。
-        labObj.limitVXType = 1; // X
-        labObj.limitVYType = 2;
-        labObj.limitVZType = 1; // Z
+        labObj.limitVXType = ConstLimit.LIMIT_FIXED; // X
+        labObj.limitVYType = ConstLimit.LIMIT_INTERVAL;
+        labObj.limitVZType = ConstLimit.LIMIT_FIXED; // Z
 
-        labObj.limitPXType = 2;
-        labObj.limitPYType = 2;
-        labObj.limitPZType = 2;
+        labObj.limitPXType = ConstLimit.LIMIT_INTERVAL;
+        labObj.limitPYType = ConstLimit.LIMIT_INTERVAL;
+        labObj.limitPZType = ConstLimit.LIMIT_INTERVAL;
 
-        labObj.limitEXType = 0;
-        labObj.limitEYType = 0; // 没有旋转角度改变
-        labObj.limitEZType = 0;
+        labObj.limitEXType = ConstLimit.LIMIT_NONE;
+        labObj.limitEYType = ConstLimit.LIMIT_NONE; // 没有旋转角度改变
+        labObj.limitEZType = ConstLimit.LIMIT_NONE;
         labObj.limitMinEulerAngles = new Vector3(0f, 0f, 0f);
 
         labObj.limitVelocityType = 1;
@@ -198,9 +198,9 @@ public class _WenDuJi200_S : MonoBehaviour
     {
         // Runs once: switching limitEXType to 1 stops the repeat, and the angles are reset the
         // first time the object is on the Default layer.
-        if (labObj.limitEXType == 0 && base.gameObject.layer == LayerMask.NameToLayer("Default"))
+        if (labObj.limitEXType == ConstLimit.LIMIT_NONE && base.gameObject.layer == LayerMask.NameToLayer("Default"))
         {
-            labObj.limitEXType = 1;
+            labObj.limitEXType = ConstLimit.LIMIT_FIXED;
             base.gameObject.transform.localEulerAngles = new Vector3(0, 0f, 0);
         }
 

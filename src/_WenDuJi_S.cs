@@ -113,18 +113,18 @@ public class _WenDuJi_S : MonoBehaviour {
 				labObj.mass = 0.03f;
 			}
 			//限制类型
-			labObj.limitPXType = 2;
-			labObj.limitPYType = 2;
-			labObj.limitPZType = 2;
+			labObj.limitPXType = ConstLimit.LIMIT_INTERVAL;
+			labObj.limitPYType = ConstLimit.LIMIT_INTERVAL;
+			labObj.limitPZType = ConstLimit.LIMIT_INTERVAL;
 			labObj.limitMinPosition = new Vector3 (Lab3D.labScene.desktopMin.x + halfR, Lab3D.labScene.desktopMin.y, Lab3D.labScene.desktopMin.z + halfR);
 			labObj.limitMaxPosition = new Vector3 (Lab3D.labScene.desktopMax.x - halfR, Lab3D.labScene.desktopMax.y, Lab3D.labScene.desktopMax.z - halfR);
-			labObj.limitEXType = 0;
-			labObj.limitEYType = 0;
-			labObj.limitEZType = 0;
+			labObj.limitEXType = ConstLimit.LIMIT_NONE;
+			labObj.limitEYType = ConstLimit.LIMIT_NONE;
+			labObj.limitEZType = ConstLimit.LIMIT_NONE;
 			labObj.limitMinEulerAngles=new Vector3(0f,0f,0);
-			labObj.limitVXType = 1;
-			labObj.limitVYType = 2;
-			labObj.limitVZType = 1;
+			labObj.limitVXType = ConstLimit.LIMIT_FIXED;
+			labObj.limitVYType = ConstLimit.LIMIT_INTERVAL;
+			labObj.limitVZType = ConstLimit.LIMIT_FIXED;
 			// 会根据这个自动设置每个轴的约束
 			labObj.limitMinVelocity=new Vector3(0f,-10f,0);
 			// Only Y has a range (-10 to 0), so the object may fall but not rise or slide in X or
@@ -202,8 +202,8 @@ public class _WenDuJi_S : MonoBehaviour {
 	void Update() {
 		// Once it is on the UI layer, the X rotation limit is switched on and the rotation is
 		// zeroed, only the first time.
-		if (labObj.limitEXType == 0 && gameObject.layer == LayerMask.NameToLayer (MaterialConst.LAYERMASK_UI)) {
-			labObj.limitEXType = 1;
+		if (labObj.limitEXType == ConstLimit.LIMIT_NONE && gameObject.layer == LayerMask.NameToLayer (MaterialConst.LAYERMASK_UI)) {
+			labObj.limitEXType = ConstLimit.LIMIT_FIXED;
 			gameObject.transform.localEulerAngles = new Vector3 (0, 0, 0);
 		}
 		// 所在容器及液面下深度

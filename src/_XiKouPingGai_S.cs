@@ -95,9 +95,9 @@ public class _XiKouPingGai_S : MonoBehaviour
         labObj.isUseGravity = true;
         labObj.isKinematic = false;
         labObj.mass = 0.02f;
-        labObj.limitPXType = 2;
-        labObj.limitPYType = 2;
-        labObj.limitPZType = 2;
+        labObj.limitPXType = ConstLimit.LIMIT_INTERVAL;
+        labObj.limitPYType = ConstLimit.LIMIT_INTERVAL;
+        labObj.limitPZType = ConstLimit.LIMIT_INTERVAL;
         if (mlType == "类型5" || mlType == "类型6")
         {
             // The minimum y is the desk top plus the cap's half height, which differs per variant;
@@ -115,9 +115,9 @@ public class _XiKouPingGai_S : MonoBehaviour
         // The 0.005 inset on x and z keeps the cap inside the desk edges; y has no inset on the
         // top.
         labObj.limitMaxPosition = new Vector3(Lab3D.labScene.desktopMax.x - 0.005f, Lab3D.labScene.desktopMax.y - 0f, Lab3D.labScene.desktopMax.z - 0.005f);
-        labObj.limitEXType = 1;
-        labObj.limitEYType = 1;
-        labObj.limitEZType = 0;
+        labObj.limitEXType = ConstLimit.LIMIT_FIXED;
+        labObj.limitEYType = ConstLimit.LIMIT_FIXED;
+        labObj.limitEZType = ConstLimit.LIMIT_NONE;
         labObj.limitMinEulerAngles = new Vector3(0, 0, 0);
 
         Lab3D.LinkToProperty linkToProperty = new Lab3D.LinkToProperty();

@@ -157,15 +157,15 @@ public class _XiKouPingZ_019 : MonoBehaviour {
 		labObj.isKinematic=false;
 		labObj.mass=labObj.gmeObj.GetComponent<Rigidbody>().mass;
 		//
-		labObj.limitPXType=2;
-		labObj.limitPYType=2;
-		labObj.limitPZType=2;
+		labObj.limitPXType=ConstLimit.LIMIT_INTERVAL;
+		labObj.limitPYType=ConstLimit.LIMIT_INTERVAL;
+		labObj.limitPZType=ConstLimit.LIMIT_INTERVAL;
 		// Only x and z are inset. On y the bottle may use the full desktop height range.
 		labObj.limitMinPosition=new Vector3(Lab3D.labScene.desktopMin.x+halfR,Lab3D.labScene.desktopMin.y,Lab3D.labScene.desktopMin.z+halfR);
 		labObj.limitMaxPosition=new Vector3(Lab3D.labScene.desktopMax.x-halfR,Lab3D.labScene.desktopMax.y,Lab3D.labScene.desktopMax.z-halfR);
-		labObj.limitEXType=1;
-		labObj.limitEYType=1;
-		labObj.limitEZType=0;
+		labObj.limitEXType=ConstLimit.LIMIT_FIXED;
+		labObj.limitEYType=ConstLimit.LIMIT_FIXED;
+		labObj.limitEZType=ConstLimit.LIMIT_NONE;
 		labObj.limitMinEulerAngles=new Vector3(0.0f,0.0f,0.0f);
 		//
 		Lab3D.LinkByProperty linkByPropertyTemp;

@@ -97,16 +97,16 @@ public class _XiangPiSai_S : MonoBehaviour {
 		labObj.isKinematic = false;
 		labObj.mass = 0.02f;
 
-		labObj.limitPXType = 2;
-		labObj.limitPYType = 2;
-		labObj.limitPZType = 2;
+		labObj.limitPXType = ConstLimit.LIMIT_INTERVAL;
+		labObj.limitPYType = ConstLimit.LIMIT_INTERVAL;
+		labObj.limitPZType = ConstLimit.LIMIT_INTERVAL;
 		// The lower Y limit grows with the stopper's own Y scale; at scale 0.5 the offset is 0.013
 		// * 0.5 = 0.0065 above the desktop.
 		labObj.limitMinPosition = new Vector3(Lab3D.labScene.desktopMin.x + 0.04f, Lab3D.labScene.desktopMin.y + 0.013f * gameObject.transform.localScale.y, Lab3D.labScene.desktopMin.z + 0.04f);
 		labObj.limitMaxPosition = new Vector3(Lab3D.labScene.desktopMax.x - 0.04f, Lab3D.labScene.desktopMax.y - 0f, Lab3D.labScene.desktopMax.z - 0.04f);
-		labObj.limitEXType = 1;
-		labObj.limitEYType = 1;
-		labObj.limitEZType = 2;
+		labObj.limitEXType = ConstLimit.LIMIT_FIXED;
+		labObj.limitEYType = ConstLimit.LIMIT_FIXED;
+		labObj.limitEZType = ConstLimit.LIMIT_INTERVAL;
 		labObj.limitMinEulerAngles = new Vector3(0f, 0f, 0f);
 		labObj.limitMaxEulerAngles = new Vector3(0f, 0f, 360f);
 

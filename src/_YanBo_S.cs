@@ -81,16 +81,16 @@ public class _YanBo_S : MonoBehaviour
         labObj.isKinematic = false;
         // Requires a Rigidbody on the main object, or this throws during Awake.
         labObj.mass = labObj.gmeObj.GetComponent<Rigidbody>().mass;
-        labObj.limitPXType = 2;
-        labObj.limitPYType = 2;
-        labObj.limitPZType = 2;
+        labObj.limitPXType = ConstLimit.LIMIT_INTERVAL;
+        labObj.limitPYType = ConstLimit.LIMIT_INTERVAL;
+        labObj.limitPZType = ConstLimit.LIMIT_INTERVAL;
         // Inset 0.04 on x and z keeps the vessel that far inside the desktop edges; y may rise up
         // to 3 above the desktop top.
         labObj.limitMinPosition = new Vector3(Lab3D.labScene.desktopMin.x + 0.04f, Lab3D.labScene.desktopMin.y, Lab3D.labScene.desktopMin.z + 0.04f);
         labObj.limitMaxPosition = new Vector3(Lab3D.labScene.desktopMax.x - 0.04f, Lab3D.labScene.desktopMax.y + 3, Lab3D.labScene.desktopMax.z - 0.04f);
-        labObj.limitEXType = 1;
-        labObj.limitEYType = 1;
-        labObj.limitEZType = 0;
+        labObj.limitEXType = ConstLimit.LIMIT_FIXED;
+        labObj.limitEYType = ConstLimit.LIMIT_FIXED;
+        labObj.limitEZType = ConstLimit.LIMIT_NONE;
         labObj.limitMinEulerAngles = new Vector3(0, 0, 0);
 
         Lab3D.LinkToProperty linkTemp;

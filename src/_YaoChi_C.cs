@@ -91,9 +91,9 @@ public class _YaoChi_C : MonoBehaviour
         labObj.isUseGravity = false;
         labObj.isKinematic = false;
         labObj.mass = 0;
-        labObj.limitPXType = 2;
-        labObj.limitPYType = 2;
-        labObj.limitPZType = 2;
+        labObj.limitPXType = ConstLimit.LIMIT_INTERVAL;
+        labObj.limitPYType = ConstLimit.LIMIT_INTERVAL;
+        labObj.limitPZType = ConstLimit.LIMIT_INTERVAL;
         // The lower limit is raised 0.006 above the desktop so the spoon rests on top of it rather
         // than sinking into it.
         labObj.limitMinPosition = new Vector3(Lab3D.labScene.desktopMin.x, Lab3D.labScene.desktopMin.y + 0.006f, Lab3D.labScene.desktopMin.z);

@@ -80,21 +80,21 @@ public class _YingZhiBoLiGuan_S : MonoBehaviour
 		};
 		// This requires a Rigidbody on the root object; without one Awake throws here.
 		labObj.mass = labObj.gmeObj.GetComponent<Rigidbody>().mass;
-		labObj.limitPXType = 2;
-		labObj.limitPYType = 2;
-		labObj.limitPZType = 2;
+		labObj.limitPXType = ConstLimit.LIMIT_INTERVAL;
+		labObj.limitPYType = ConstLimit.LIMIT_INTERVAL;
+		labObj.limitPZType = ConstLimit.LIMIT_INTERVAL;
 		// The movable area is the desktop inset by 0.06 on each x side and 0.03 on each z side.
 		// The lowest position is raised by 0.0222 and the upper y limit stays at the desktop
 		// maximum.
 		labObj.limitMinPosition = new Vector3(Lab3D.labScene.desktopMin.x + 0.06f, Lab3D.labScene.desktopMin.y + 0.0222f, Lab3D.labScene.desktopMin.z + 0.03f);
 		labObj.limitMaxPosition = new Vector3(Lab3D.labScene.desktopMax.x - 0.06f, Lab3D.labScene.desktopMax.y, Lab3D.labScene.desktopMax.z - 0.03f);
-		labObj.limitEXType = 1;
-		labObj.limitEYType = 1;
-		labObj.limitEZType = 1;
+		labObj.limitEXType = ConstLimit.LIMIT_FIXED;
+		labObj.limitEYType = ConstLimit.LIMIT_FIXED;
+		labObj.limitEZType = ConstLimit.LIMIT_FIXED;
 		labObj.limitMinEulerAngles = new Vector3(0f, 0f, 0f);
-		labObj.limitVXType = 1;
-		labObj.limitVYType = 1;
-		labObj.limitVZType = 1;
+		labObj.limitVXType = ConstLimit.LIMIT_FIXED;
+		labObj.limitVYType = ConstLimit.LIMIT_FIXED;
+		labObj.limitVZType = ConstLimit.LIMIT_FIXED;
 		labObj.limitMinVelocity = Vector3.zero;
 		Lab3D.LinkByProperty linkByProperty = new Lab3D.LinkByProperty();
 		linkByProperty.linkNameSW = DyyVDbaRvM1YfIq9il.KX0HrYNeb(20310);

@@ -72,21 +72,21 @@ public class _YouXingGuan_S : MonoBehaviour
             labObj.isUseGravity = false;
             labObj.isKinematic = false;
 
-            labObj.limitPXType = 2;
-            labObj.limitPYType = 2;
-            labObj.limitPZType = 2;
+            labObj.limitPXType = ConstLimit.LIMIT_INTERVAL;
+            labObj.limitPYType = ConstLimit.LIMIT_INTERVAL;
+            labObj.limitPZType = ConstLimit.LIMIT_INTERVAL;
             // Limits are inset from the desk bounds: 0.06 in x, 0.03 in z, and 0.0222 above the
             // desk bottom. The top limit is the desk maximum itself.
             labObj.limitMinPosition = new Vector3(Lab3D.labScene.desktopMin.x + 0.06f, Lab3D.labScene.desktopMin.y + 0.0222f, Lab3D.labScene.desktopMin.z + 0.03f);
             labObj.limitMaxPosition = new Vector3(Lab3D.labScene.desktopMax.x - 0.06f, Lab3D.labScene.desktopMax.y, Lab3D.labScene.desktopMax.z - 0.03f);
 
-            labObj.limitEXType = 1;
-            labObj.limitEYType = 1;
-            labObj.limitEZType = 1;
+            labObj.limitEXType = ConstLimit.LIMIT_FIXED;
+            labObj.limitEYType = ConstLimit.LIMIT_FIXED;
+            labObj.limitEZType = ConstLimit.LIMIT_FIXED;
             labObj.limitMinEulerAngles = new Vector3(0.0f, 0.0f, 0.0f);
-            labObj.limitVXType = 1;
-            labObj.limitVYType = 1;
-            labObj.limitVZType = 1;
+            labObj.limitVXType = ConstLimit.LIMIT_FIXED;
+            labObj.limitVYType = ConstLimit.LIMIT_FIXED;
+            labObj.limitVZType = ConstLimit.LIMIT_FIXED;
             labObj.limitMinVelocity = Vector3.zero;
 
             {

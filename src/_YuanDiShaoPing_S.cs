@@ -140,22 +140,22 @@ public class _YuanDiShaoPing_S : MonoBehaviour {
 		}
 
 		// 限制范围
-		labObj.limitPXType = 2;
-		labObj.limitPYType = 2;
-		labObj.limitPZType = 2;
+		labObj.limitPXType = ConstLimit.LIMIT_INTERVAL;
+		labObj.limitPYType = ConstLimit.LIMIT_INTERVAL;
+		labObj.limitPZType = ConstLimit.LIMIT_INTERVAL;
 		// The desktop bounds are shrunk by halfR on x and z, so the flask's rim cannot overhang
 		// the desktop edge. For "2", the inset is 0.063 on each side.
 		labObj.limitMinPosition = new Vector3(Lab3D.labScene.desktopMin.x + halfR, Lab3D.labScene.desktopMin.y, Lab3D.labScene.desktopMin.z + halfR);
 		labObj.limitMaxPosition = new Vector3(Lab3D.labScene.desktopMax.x - halfR, Lab3D.labScene.desktopMax.y, Lab3D.labScene.desktopMax.z - halfR);
 
-		labObj.limitEXType = 1;
-		labObj.limitEYType = 1;
-		labObj.limitEZType = 0;
+		labObj.limitEXType = ConstLimit.LIMIT_FIXED;
+		labObj.limitEYType = ConstLimit.LIMIT_FIXED;
+		labObj.limitEZType = ConstLimit.LIMIT_NONE;
 		labObj.limitMinEulerAngles = new Vector3(0, 0, 0);
 
-		labObj.limitVXType = 1;
-		labObj.limitVYType = 2;
-		labObj.limitVZType = 1;
+		labObj.limitVXType = ConstLimit.LIMIT_FIXED;
+		labObj.limitVYType = ConstLimit.LIMIT_INTERVAL;
+		labObj.limitVZType = ConstLimit.LIMIT_FIXED;
 		labObj.limitMinVelocity = new Vector3(0, -10, 0);
 		labObj.limitMaxVelocity = new Vector3(0, 0, 0);
 

@@ -45,17 +45,17 @@ public class _ZH_MeiTiao_S052 : MonoBehaviour {
             labObj.mass = 1;
         }
 
-        labObj.limitPXType = 2;
-        labObj.limitPYType = 2;
-        labObj.limitPZType = 2;
+        labObj.limitPXType = ConstLimit.LIMIT_INTERVAL;
+        labObj.limitPYType = ConstLimit.LIMIT_INTERVAL;
+        labObj.limitPZType = ConstLimit.LIMIT_INTERVAL;
 
         // The 0.005 lift keeps the minimum height just above the desktop surface.
         labObj.limitMinPosition = new Vector3(Lab3D.labScene.desktopMin.x+ 0f, Lab3D.labScene.desktopMin.y+0.005f, Lab3D.labScene.desktopMin.z+ 0f);
         labObj.limitMaxPosition = new Vector3(Lab3D.labScene.desktopMax.x- 0f,Lab3D.labScene.desktopMax.y, Lab3D.labScene.desktopMax.z- 0f);
 
-        labObj.limitEXType = 1;
-        labObj.limitEYType = 1;
-        labObj.limitEZType = 1;
+        labObj.limitEXType = ConstLimit.LIMIT_FIXED;
+        labObj.limitEYType = ConstLimit.LIMIT_FIXED;
+        labObj.limitEZType = ConstLimit.LIMIT_FIXED;
         // The rotation limit is taken from the pose the object spawns with.
         labObj.limitMinEulerAngles = this.transform.localEulerAngles;
         //  ========================================================  可链监测

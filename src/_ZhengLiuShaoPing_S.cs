@@ -75,9 +75,9 @@ public class _ZhengLiuShaoPing_S : MonoBehaviour
         labObj.isRigidbody = true;
         labObj.isUseGravity = true;
         labObj.isKinematic = false;
-        labObj.limitPXType = 2;
-        labObj.limitPYType = 2;
-        labObj.limitPZType = 2;
+        labObj.limitPXType = ConstLimit.LIMIT_INTERVAL;
+        labObj.limitPYType = ConstLimit.LIMIT_INTERVAL;
+        labObj.limitPZType = ConstLimit.LIMIT_INTERVAL;
 
         // The bench limits shrink by halfR on x and z so the object's edge stays on the desktop.
         // For a desktop x from -1 to 1 and halfR 0.04, x is kept within -0.96 to 0.96. y is not
@@ -85,9 +85,9 @@ public class _ZhengLiuShaoPing_S : MonoBehaviour
         labObj.limitMinPosition = new Vector3(Lab3D.labScene.desktopMin.x+ halfR, Lab3D.labScene.desktopMin.y , Lab3D.labScene.desktopMin.z + halfR);
         labObj.limitMaxPosition = new Vector3(Lab3D.labScene.desktopMax.x - halfR, Lab3D.labScene.desktopMax.y , Lab3D.labScene.desktopMax.z - halfR);
 
-        labObj.limitEXType = 1;
-        labObj.limitEYType = 1;
-        labObj.limitEZType = 1;
+        labObj.limitEXType = ConstLimit.LIMIT_FIXED;
+        labObj.limitEYType = ConstLimit.LIMIT_FIXED;
+        labObj.limitEZType = ConstLimit.LIMIT_FIXED;
         labObj.limitMinEulerAngles = new Vector3(0, 0, 0);
 
         Lab3D.LinkToProperty linkTo = new Lab3D.LinkToProperty();

@@ -36,12 +36,12 @@ public class _ZhiChi1m_S : MonoBehaviour
         labObj.limitMaxPosition = new Vector3(0.75f, 3, 0.4f);
         labObj.limitMinEulerAngles = new Vector3(0, 0, 0);
 
-        labObj.limitEYType = 0;
-        labObj.limitEXType = 1;
-        labObj.limitEZType = 1;
-        labObj.limitPXType = 2;
-        labObj.limitPYType = 2;
-        labObj.limitPZType = 2;
+        labObj.limitEYType = ConstLimit.LIMIT_NONE;
+        labObj.limitEXType = ConstLimit.LIMIT_FIXED;
+        labObj.limitEZType = ConstLimit.LIMIT_FIXED;
+        labObj.limitPXType = ConstLimit.LIMIT_INTERVAL;
+        labObj.limitPYType = ConstLimit.LIMIT_INTERVAL;
+        labObj.limitPZType = ConstLimit.LIMIT_INTERVAL;
         Lab3D.labObjs.Add(labObj);
     }
     // Use this for initialization

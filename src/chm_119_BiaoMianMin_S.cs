@@ -84,21 +84,21 @@ public class chm_119_BiaoMianMin_S : UnityEngine.MonoBehaviour {
             labObj.mass = 1f;
         }
 
-        labObj.limitPXType = 2;
-        labObj.limitPYType = 2;
-        labObj.limitPZType = 2;
+        labObj.limitPXType = ConstLimit.LIMIT_INTERVAL;
+        labObj.limitPYType = ConstLimit.LIMIT_INTERVAL;
+        labObj.limitPZType = ConstLimit.LIMIT_INTERVAL;
         // Each desktop limit is pulled in by halfR on x and z so the dish edge stays on the table.
         // For example, a desktop spanning x from -1 to 1 gives an allowed range of -0.95 to 0.95.
         // y keeps the full range.
         labObj.limitMinPosition = new UnityEngine.Vector3(Lab3D.labScene.desktopMin.x + halfR, Lab3D.labScene.desktopMin.y, Lab3D.labScene.desktopMin.z + halfR);
         labObj.limitMaxPosition = new UnityEngine.Vector3(Lab3D.labScene.desktopMax.x - halfR, Lab3D.labScene.desktopMax.y, Lab3D.labScene.desktopMax.z - halfR);
-        labObj.limitEXType = 1;
-        labObj.limitEYType = 1;
-        labObj.limitEZType = 0;
+        labObj.limitEXType = ConstLimit.LIMIT_FIXED;
+        labObj.limitEYType = ConstLimit.LIMIT_FIXED;
+        labObj.limitEZType = ConstLimit.LIMIT_NONE;
         labObj.limitMinEulerAngles = new UnityEngine.Vector3(0, 0, 0);
-        labObj.limitVXType = 1;
-        labObj.limitVYType = 2;
-        labObj.limitVZType = 1;
+        labObj.limitVXType = ConstLimit.LIMIT_FIXED;
+        labObj.limitVYType = ConstLimit.LIMIT_INTERVAL;
+        labObj.limitVZType = ConstLimit.LIMIT_FIXED;
         // The velocity limits allow only downward y speed, capped at 10, and zero speed on x and
         // z.
         labObj.limitMinVelocity = new UnityEngine.Vector3(0, -10f, 0);

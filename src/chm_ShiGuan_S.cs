@@ -153,24 +153,24 @@ public partial class chm_ShiGuan_S : MonoBehaviour {
             this.labObj.mass = 1f;
         }
 
-        this.labObj.limitPXType = 2;
-        this.labObj.limitPYType = 2;
-        this.labObj.limitPZType = 2;
+        this.labObj.limitPXType = ConstLimit.LIMIT_INTERVAL;
+        this.labObj.limitPYType = ConstLimit.LIMIT_INTERVAL;
+        this.labObj.limitPZType = ConstLimit.LIMIT_INTERVAL;
         // The allowed desktop area is shrunk by halfR on X and Z so the tube's outline stays on
         // the desk. Y uses the desk bounds unchanged.
         this.labObj.limitMinPosition = new Vector3(Lab3D.labScene.desktopMin.x + halfR, Lab3D.labScene.desktopMin.y, Lab3D.labScene.desktopMin.z + halfR);
         this.labObj.limitMaxPosition = new Vector3(Lab3D.labScene.desktopMax.x - halfR, Lab3D.labScene.desktopMax.y, Lab3D.labScene.desktopMax.z - halfR);
-        this.labObj.limitEXType = 1;
-        this.labObj.limitEYType = 1;
-        this.labObj.limitEZType = 0;
+        this.labObj.limitEXType = ConstLimit.LIMIT_FIXED;
+        this.labObj.limitEYType = ConstLimit.LIMIT_FIXED;
+        this.labObj.limitEZType = ConstLimit.LIMIT_NONE;
         this.labObj.limitMinEulerAngles = new Vector3(0f, 0f, 0f);
-        this.labObj.limitVXType = 1;
-        this.labObj.limitVYType = 1;
-        this.labObj.limitVZType = 1;
+        this.labObj.limitVXType = ConstLimit.LIMIT_FIXED;
+        this.labObj.limitVYType = ConstLimit.LIMIT_FIXED;
+        this.labObj.limitVZType = ConstLimit.LIMIT_FIXED;
         this.labObj.limitMinVelocity = Vector3.zero;
-        this.labObj.limitAVXType = 1;
-        this.labObj.limitAVYType = 1;
-        this.labObj.limitAVZType = 1;
+        this.labObj.limitAVXType = ConstLimit.LIMIT_FIXED;
+        this.labObj.limitAVYType = ConstLimit.LIMIT_FIXED;
+        this.labObj.limitAVZType = ConstLimit.LIMIT_FIXED;
         this.labObj.limitMinAngleVelocity = Vector3.zero;
 
         //铰链设置

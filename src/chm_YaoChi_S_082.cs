@@ -87,9 +87,9 @@ public class chm_YaoChi_S_082 : MonoBehaviour
         labObj.isUseGravity = false;
         labObj.isKinematic = false;
         labObj.mass = 0.01f;
-        labObj.limitPXType = 2;
-        labObj.limitPYType = 2;
-        labObj.limitPZType = 2;
+        labObj.limitPXType = ConstLimit.LIMIT_INTERVAL;
+        labObj.limitPYType = ConstLimit.LIMIT_INTERVAL;
+        labObj.limitPZType = ConstLimit.LIMIT_INTERVAL;
         // The lower bound sits 0.006 above the desktop so the spoon rests on the table rather than
         // sinking into it.
         labObj.limitMinPosition = new Vector3(Lab3D.labScene.desktopMin.x, Lab3D.labScene.desktopMin.y + 0.006f, Lab3D.labScene.desktopMin.z);

@@ -87,9 +87,9 @@ public class chm_chu_006_LvZhiPian : MonoBehaviour {
             labObj.mass = 1f;
         }
 
-        labObj.limitPXType = 2;
-        labObj.limitPYType = 2;
-        labObj.limitPZType = 2;
+        labObj.limitPXType = ConstLimit.LIMIT_INTERVAL;
+        labObj.limitPYType = ConstLimit.LIMIT_INTERVAL;
+        labObj.limitPZType = ConstLimit.LIMIT_INTERVAL;
 
         //初始状态下，限定位置在桌面内部，
         labObj.limitMinPosition = new Vector3(Lab3D.labScene.desktopMin.x + halfR,
@@ -101,16 +101,16 @@ public class chm_chu_006_LvZhiPian : MonoBehaviour {
                                               Lab3D.labScene.desktopMax.y,
                                               Lab3D.labScene.desktopMax.z - halfR);
 
-        labObj.limitEXType = 1;
-        labObj.limitEYType = 1;
+        labObj.limitEXType = ConstLimit.LIMIT_FIXED;
+        labObj.limitEYType = ConstLimit.LIMIT_FIXED;
         // Rotation limits: X and Y use type 1 with a minimum of zero, and Z is left free for
         // tilting when pouring.
-        labObj.limitEZType = 0;
+        labObj.limitEZType = ConstLimit.LIMIT_NONE;
         labObj.limitMinEulerAngles = new Vector3(0, 0, 0);
 
-        labObj.limitVXType = 1;
-        labObj.limitVYType = 2;
-        labObj.limitVZType = 1;
+        labObj.limitVXType = ConstLimit.LIMIT_FIXED;
+        labObj.limitVYType = ConstLimit.LIMIT_INTERVAL;
+        labObj.limitVZType = ConstLimit.LIMIT_FIXED;
         // Only Y may move, from -10 up to 0. It can fall but not rise or slide. Type 2 on Y uses
         // both bounds.
         labObj.limitMinVelocity = new Vector3(0, -10, 0); //速度

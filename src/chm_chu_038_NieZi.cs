@@ -40,9 +40,9 @@ public partial class chm_chu_038_NieZi : MonoBehaviour
         this.labObj.isUseGravity = false;
         this.labObj.isKinematic = false;
         this.labObj.mass = 0f;
-        this.labObj.limitPXType = 2;
-        this.labObj.limitPYType = 2;
-        this.labObj.limitPZType = 2;
+        this.labObj.limitPXType = ConstLimit.LIMIT_INTERVAL;
+        this.labObj.limitPYType = ConstLimit.LIMIT_INTERVAL;
+        this.labObj.limitPZType = ConstLimit.LIMIT_INTERVAL;
         // The lower bound sits 0.006 above the desktop so the tweezers rest on the bench surface
         // rather than sink into it.
         this.labObj.limitMinPosition = new Vector3(Lab3D.labScene.desktopMin.x, Lab3D.labScene.desktopMin.y + 0.006f, Lab3D.labScene.desktopMin.z);

@@ -56,29 +56,29 @@ public partial class chm_chu_039_LaZhu_S : MonoBehaviour
 		labObj.isKinematic = false;
 		labObj.isSeparateXZ = false; //L
 
-		labObj.limitPXType = 2; //L
-		labObj.limitPYType = 2; //L
-		labObj.limitPZType = 2; //T
+		labObj.limitPXType = ConstLimit.LIMIT_INTERVAL; //L
+		labObj.limitPYType = ConstLimit.LIMIT_INTERVAL; //L
+		labObj.limitPZType = ConstLimit.LIMIT_INTERVAL; //T
 
 		labObj.limitMinPosition = new Vector3(Lab3D.labScene.desktopMin.x+0, Lab3D.labScene.desktopMin.y, Lab3D.labScene.desktopMin.z+0); //L
 		labObj.limitMaxPosition = new Vector3(Lab3D.labScene.desktopMax.x-0, Lab3D.labScene.desktopMax.y, Lab3D.labScene.desktopMax.z-0); //L
 
-		labObj.limitEXType = 1; //T
-		labObj.limitEYType = 1; //L
-		labObj.limitEZType = 1; //T
+		labObj.limitEXType = ConstLimit.LIMIT_FIXED; //T
+		labObj.limitEYType = ConstLimit.LIMIT_FIXED; //L
+		labObj.limitEZType = ConstLimit.LIMIT_FIXED; //T
 
 		labObj.limitMinEulerAngles = new Vector3(0, 0, 0); //L
 
-		labObj.limitVXType = 1; //见对应点位
-		labObj.limitVYType = 2; //见对应点位
-		labObj.limitVZType = 1; //见对应点位
+		labObj.limitVXType = ConstLimit.LIMIT_FIXED; //见对应点位
+		labObj.limitVYType = ConstLimit.LIMIT_INTERVAL; //见对应点位
+		labObj.limitVZType = ConstLimit.LIMIT_FIXED; //见对应点位
 
 		labObj.limitMinVelocity = new Vector3(0, -10, 0); //T Y-10
 		labObj.limitMaxVelocity = new Vector3(0, 0, 0); //L
 
-		labObj.limitAVXType = 1; //T
-		labObj.limitAVYType = 1; //T
-		labObj.limitAVZType = 1; //T
+		labObj.limitAVXType = ConstLimit.LIMIT_FIXED; //T
+		labObj.limitAVYType = ConstLimit.LIMIT_FIXED; //T
+		labObj.limitAVZType = ConstLimit.LIMIT_FIXED; //T
 
 		labObj.limitMinAngleVelocity = new Vector3(0, 0, 0); //L
 

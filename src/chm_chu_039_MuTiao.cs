@@ -43,12 +43,12 @@ public class chm_chu_039_MuTiao : MonoBehaviour
         labObj.limitMinPosition = Lab3D.labScene.desktopMin + new Vector3(0, 0.005f, 0);
         labObj.limitMaxPosition = Lab3D.labScene.desktopMax - new Vector3(0, 0, 0);
         //限制物体的坐标类型
-        labObj.limitPXType = 2; labObj.limitPYType = 2; labObj.limitPZType = 2;
+        labObj.limitPXType = ConstLimit.LIMIT_INTERVAL; labObj.limitPYType = ConstLimit.LIMIT_INTERVAL; labObj.limitPZType = ConstLimit.LIMIT_INTERVAL;
         labObj.limitMinEulerAngles = new Vector3(0, 0, 0);
         //限制物体的欧拉角类型
-        labObj.limitEXType = 1;
-        labObj.limitEYType = 1;
-        labObj.limitEZType = 1;
+        labObj.limitEXType = ConstLimit.LIMIT_FIXED;
+        labObj.limitEYType = ConstLimit.LIMIT_FIXED;
+        labObj.limitEZType = ConstLimit.LIMIT_FIXED;
 
         Lab3D.AddTCBoxA(labObj, Strings.ObjName.仪器.梅ker灯);
 

@@ -131,20 +131,20 @@ public class chm_chu_039_ShaoBei : MonoBehaviour {
 			labObj.isKinematic = false;
 			labObj.mass = 1;
 		}
-		labObj.limitPXType = 2;
-		labObj.limitPYType = 2;
-		labObj.limitPZType = 2;
+		labObj.limitPXType = ConstLimit.LIMIT_INTERVAL;
+		labObj.limitPYType = ConstLimit.LIMIT_INTERVAL;
+		labObj.limitPZType = ConstLimit.LIMIT_INTERVAL;
 		// The allowed area is the desktop shrunk by halfR on x and z, so the beaker's outline
 		// stays on the desk. halfR is set per model above; it is still 0 if no model matched.
 		labObj.limitMinPosition = new Vector3 (labScene.desktopMin.x + halfR, labScene.desktopMin.y, labScene.desktopMin.z + halfR);
 		labObj.limitMaxPosition = new Vector3 (labScene.desktopMax.x - halfR, labScene.desktopMax.y, labScene.desktopMax.z - halfR);
-		labObj.limitEXType = 1;
-		labObj.limitEYType = 1;
-		labObj.limitEZType = 0;
+		labObj.limitEXType = ConstLimit.LIMIT_FIXED;
+		labObj.limitEYType = ConstLimit.LIMIT_FIXED;
+		labObj.limitEZType = ConstLimit.LIMIT_NONE;
 		labObj.limitMinEulerAngles = new Vector3 (0, 0, 0);
-		labObj.limitVXType = 1;
-		labObj.limitVYType = 2;
-		labObj.limitVZType = 1;
+		labObj.limitVXType = ConstLimit.LIMIT_FIXED;
+		labObj.limitVYType = ConstLimit.LIMIT_INTERVAL;
+		labObj.limitVZType = ConstLimit.LIMIT_FIXED;
 		// The velocity limits allow y in the range -10 to 0, and x and z are 0 through their limit
 		// types. So the beaker may only fall.
 		labObj.limitMinVelocity = new Vector3 (0, -10, 0);

@@ -53,30 +53,30 @@ public class chm_chu_039_ShiGuanJia : MonoBehaviour
 		labObj.limitMinVelocity = Vector3.zero;					//各轴向最小速度
 		
 		// Only 0 and 1 are meaningful here; other values have no effect.
-		labObj.limitVXType = 1;                   //各个轴向的速度限制，1，为完全限制。0，为移动时增加摩擦力（因为UnityBall各轴默认存在线性阻力，0可不用调整）
-		labObj.limitVYType = 1;
-		labObj.limitVZType = 1;                   //取值 0，1， 其余值无效
+		labObj.limitVXType = ConstLimit.LIMIT_FIXED;                   //各个轴向的速度限制，1，为完全限制。0，为移动时增加摩擦力（因为UnityBall各轴默认存在线性阻力，0可不用调整）
+		labObj.limitVYType = ConstLimit.LIMIT_FIXED;
+		labObj.limitVZType = ConstLimit.LIMIT_FIXED;                   //取值 0，1， 其余值无效
 		
 		//limitAVX
 		labObj.limitMinAngleVelocity = new Vector3(0f, 0f, 0f);	//约束 绕轴转速度
 		
-		labObj.limitAVXType = 2;                  //各个轴向的角速度限制，用法同VX
-		labObj.limitAVYType = 2;
-		labObj.limitAVZType = 0;
+		labObj.limitAVXType = ConstLimit.LIMIT_INTERVAL;                  //各个轴向的角速度限制，用法同VX
+		labObj.limitAVYType = ConstLimit.LIMIT_INTERVAL;
+		labObj.limitAVZType = ConstLimit.LIMIT_NONE;
 
 		//limitEX                                    //各个轴向的角度限制,  2，为完全限制。，0，1 为阻尼减速，但能到达最大角度
 		
-		labObj.limitEYType = 2;
-		labObj.limitEXType = 2;
-		labObj.limitEZType = 2;
+		labObj.limitEYType = ConstLimit.LIMIT_INTERVAL;
+		labObj.limitEXType = ConstLimit.LIMIT_INTERVAL;
+		labObj.limitEZType = ConstLimit.LIMIT_INTERVAL;
 
 		labObj.limitMaxPosition = new Vector3(Lab3D.labScene.desktopMax.x - 0.0f, Lab3D.labScene.desktopMax.y, Lab3D.labScene.desktopMax.z - 0.0f);//最大位置
 		labObj.limitMinPosition = new Vector3(Lab3D.labScene.desktopMin.x + 0.0f, Lab3D.labScene.desktopMin.y, Lab3D.labScene.desktopMin.z + 0.0f);//最小位置
 
 		
-		labObj.limitPXType = 2;						//各个轴向的位置限制
-		labObj.limitPYType = 2;
-		labObj.limitPZType = 2;
+		labObj.limitPXType = ConstLimit.LIMIT_INTERVAL;						//各个轴向的位置限制
+		labObj.limitPYType = ConstLimit.LIMIT_INTERVAL;
+		labObj.limitPZType = ConstLimit.LIMIT_INTERVAL;
 
 		// Tilt is bounded to 0..60 on X and -60..360 on Z, which covers the -30 Z tilt applied
 		// while heating.

@@ -30,9 +30,9 @@ public class chm_chu_040_BaiLin : MonoBehaviour {
 		labObj.isUseGravity = false;
 		labObj.isKinematic = false;
 		labObj.mass = 0f;
-		labObj.limitPXType = 2;
-		labObj.limitPYType = 2;
-		labObj.limitPZType = 2;
+		labObj.limitPXType = ConstLimit.LIMIT_INTERVAL;
+		labObj.limitPYType = ConstLimit.LIMIT_INTERVAL;
+		labObj.limitPZType = ConstLimit.LIMIT_INTERVAL;
 		labObj.limitMinPosition = new Vector3( Lab3D.labScene.desktopMin.x, Lab3D.labScene.desktopMin.y, Lab3D.labScene.desktopMin.z );
 		labObj.limitMaxPosition = new Vector3( Lab3D.labScene.desktopMax.x, Lab3D.labScene.desktopMax.y, Lab3D.labScene.desktopMax.z );
 

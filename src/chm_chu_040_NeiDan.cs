@@ -170,24 +170,24 @@ public partial class chm_chu_040_NeiDan : MonoBehaviour
         Rigidbody rigidbody = labObj.gmeObj.GetComponent<Rigidbody>();
         if (rigidbody != null) labObj.mass = rigidbody.mass;
         else labObj.mass = 1;
-        labObj.limitPXType = 2;//位置x不锁死
-        labObj.limitPYType = 2;//位置y不锁死
-        labObj.limitPZType = 2;//位置z不锁死
+        labObj.limitPXType = ConstLimit.LIMIT_INTERVAL;//位置x不锁死
+        labObj.limitPYType = ConstLimit.LIMIT_INTERVAL;//位置y不锁死
+        labObj.limitPZType = ConstLimit.LIMIT_INTERVAL;//位置z不锁死
         // The desktop bounds are shrunk by halfR on x and z so the body stays fully on the table.
         // Y is left unshrunk.
         labObj.limitMaxPosition = new Vector3(Lab3D.labScene.desktopMax.x - halfR, Lab3D.labScene.desktopMax.y, Lab3D.labScene.desktopMax.z - halfR);
         labObj.limitMinPosition = new Vector3(Lab3D.labScene.desktopMin.x + halfR, Lab3D.labScene.desktopMin.y, Lab3D.labScene.desktopMin.z + halfR);
-        labObj.limitVXType = 1;//速度X一直为0
-        labObj.limitVYType = 1;//速度Y一直为0
-        labObj.limitVZType = 1;//速度Z一直为0
+        labObj.limitVXType = ConstLimit.LIMIT_FIXED;//速度X一直为0
+        labObj.limitVYType = ConstLimit.LIMIT_FIXED;//速度Y一直为0
+        labObj.limitVZType = ConstLimit.LIMIT_FIXED;//速度Z一直为0
         labObj.limitMinVelocity = Vector3.zero;
-        labObj.limitAVXType = 1;//角速度X一直为0
-        labObj.limitAVYType = 1;//角速度Y一直为0
-        labObj.limitAVZType = 1;//角速度Z一直为0
+        labObj.limitAVXType = ConstLimit.LIMIT_FIXED;//角速度X一直为0
+        labObj.limitAVYType = ConstLimit.LIMIT_FIXED;//角速度Y一直为0
+        labObj.limitAVZType = ConstLimit.LIMIT_FIXED;//角速度Z一直为0
         labObj.limitMinAngleVelocity = Vector3.zero;
-        labObj.limitEXType = 1;
-        labObj.limitEYType = 1;
-        labObj.limitEZType = 0;//欧拉角Z不锁死，因为角度控制需要
+        labObj.limitEXType = ConstLimit.LIMIT_FIXED;
+        labObj.limitEYType = ConstLimit.LIMIT_FIXED;
+        labObj.limitEZType = ConstLimit.LIMIT_NONE;//欧拉角Z不锁死，因为角度控制需要
         labObj.limitMinEulerAngles = new Vector3(0, 0, 0);
 
         ///初始化关联接口属性

@@ -46,9 +46,9 @@ public class chm_chu_040_NieZi : MonoBehaviour
 		this.labObj.isCastShadows = true;
 		this.labObj.limitMinPosition = new Vector3(Lab3D.labScene.desktopMin.x, Lab3D.labScene.desktopMin.y + 0.006f, Lab3D.labScene.desktopMin.z);
 		this.labObj.limitMaxPosition = new Vector3(Lab3D.labScene.desktopMax.x, Lab3D.labScene.desktopMax.y, Lab3D.labScene.desktopMax.z);
-		this.labObj.limitPXType = 2;
-		this.labObj.limitPYType = 2;
-		this.labObj.limitPZType = 2;
+		this.labObj.limitPXType = ConstLimit.LIMIT_INTERVAL;
+		this.labObj.limitPYType = ConstLimit.LIMIT_INTERVAL;
+		this.labObj.limitPZType = ConstLimit.LIMIT_INTERVAL;
 		this.labObj.parentName = "";
 		Lab3D.AddTCBoxA(this.labObj, "chm_chu_040_NieZi");
 		Lab3D.labObjs.Add(this.labObj);

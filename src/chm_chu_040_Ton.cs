@@ -43,21 +43,21 @@ public class chm_chu_040_Ton : MonoBehaviour
 		labObj.limitMinAngleVelocity = Vector3.zero;
 
 
-		labObj.limitVXType = 1;
-		labObj.limitVYType = 2;
-		labObj.limitVZType = 1;
+		labObj.limitVXType = ConstLimit.LIMIT_FIXED;
+		labObj.limitVYType = ConstLimit.LIMIT_INTERVAL;
+		labObj.limitVZType = ConstLimit.LIMIT_FIXED;
 
-		labObj.limitAVXType = 1;
-		labObj.limitAVYType = 1;
-		labObj.limitAVZType = 1;
+		labObj.limitAVXType = ConstLimit.LIMIT_FIXED;
+		labObj.limitAVYType = ConstLimit.LIMIT_FIXED;
+		labObj.limitAVZType = ConstLimit.LIMIT_FIXED;
 
-		labObj.limitPXType = 2;
-		labObj.limitPYType = 2;
-		labObj.limitPZType = 2;
+		labObj.limitPXType = ConstLimit.LIMIT_INTERVAL;
+		labObj.limitPYType = ConstLimit.LIMIT_INTERVAL;
+		labObj.limitPZType = ConstLimit.LIMIT_INTERVAL;
 
-		labObj.limitEXType = 1;
-		labObj.limitEYType = 1;
-		labObj.limitEZType = 1;
+		labObj.limitEXType = ConstLimit.LIMIT_FIXED;
+		labObj.limitEYType = ConstLimit.LIMIT_FIXED;
+		labObj.limitEZType = ConstLimit.LIMIT_FIXED;
 
 
 		Lab3D.LinkToProperty linkToProperty = new Lab3D.LinkToProperty ();

@@ -104,9 +104,9 @@ public class chm_chu_040_YaoChi : MonoBehaviour
         labObj.mass = 0;
 
         // 限制运动
-        labObj.limitPXType = 2;
-        labObj.limitPYType = 2;
-        labObj.limitPZType = 2;
+        labObj.limitPXType = ConstLimit.LIMIT_INTERVAL;
+        labObj.limitPYType = ConstLimit.LIMIT_INTERVAL;
+        labObj.limitPZType = ConstLimit.LIMIT_INTERVAL;
         // The lower y limit is raised by 0.006 so the spoon rests slightly above the desk surface.
         labObj.limitMinPosition = new Vector3(
             Lab3D.labScene.desktopMin.x,

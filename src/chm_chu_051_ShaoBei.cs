@@ -171,9 +171,9 @@ public class chm_chu_051_ShaoBei : MonoBehaviour
             labObj.mass = 1f;
         }
 
-        labObj.limitPXType = 2;
-        labObj.limitPYType = 2;
-        labObj.limitPZType = 2;
+        labObj.limitPXType = ConstLimit.LIMIT_INTERVAL;
+        labObj.limitPYType = ConstLimit.LIMIT_INTERVAL;
+        labObj.limitPZType = ConstLimit.LIMIT_INTERVAL;
 
         // Only x and z are inset by halfR. y uses the desktop bounds unchanged.
         labObj.limitMinPosition = new Vector3(Lab3D.labScene.desktopMin.x + halfR, Lab3D.labScene.desktopMin.y,
@@ -181,15 +181,15 @@ public class chm_chu_051_ShaoBei : MonoBehaviour
         labObj.limitMaxPosition = new Vector3(Lab3D.labScene.desktopMax.x - halfR,
             Lab3D.labScene.desktopMax.y, Lab3D.labScene.desktopMax.z - halfR);
 
-        labObj.limitEXType = 1;
-        labObj.limitEYType = 1;
-        labObj.limitEZType = 0;
+        labObj.limitEXType = ConstLimit.LIMIT_FIXED;
+        labObj.limitEYType = ConstLimit.LIMIT_FIXED;
+        labObj.limitEZType = ConstLimit.LIMIT_NONE;
 
         labObj.limitMinEulerAngles = new Vector3(0, 0, 0);
 
-        labObj.limitVXType = 1;
-        labObj.limitVYType = 2;
-        labObj.limitVZType = 1;
+        labObj.limitVXType = ConstLimit.LIMIT_FIXED;
+        labObj.limitVYType = ConstLimit.LIMIT_INTERVAL;
+        labObj.limitVZType = ConstLimit.LIMIT_FIXED;
         // The velocity limit allows only downward y motion, down to -10, and forces x and z to 0
         // together with the limit types set above.
         labObj.limitMinVelocity = new Vector3(0, -10f, 0);

@@ -161,19 +161,19 @@ public class chm_chu_051_ShaoBeiFengCeng : MonoBehaviour
         labObj.isKinematic = false;
         labObj.mass = 1;
       }
-      labObj.limitPXType = 2;
-      labObj.limitPYType = 2;
-      labObj.limitPZType = 2;
+      labObj.limitPXType = ConstLimit.LIMIT_INTERVAL;
+      labObj.limitPYType = ConstLimit.LIMIT_INTERVAL;
+      labObj.limitPZType = ConstLimit.LIMIT_INTERVAL;
       labObj.limitMinPosition = new Vector3(Lab3D.labScene.desktopMin.x + halfR, Lab3D.labScene.desktopMin.y, Lab3D.labScene.desktopMin.z + halfR);
       labObj.limitMaxPosition = new Vector3(Lab3D.labScene.desktopMax.x - halfR, Lab3D.labScene.desktopMax.y, Lab3D.labScene.desktopMax.z - halfR);
-      labObj.limitEXType = 1;
-      labObj.limitEYType = 1;
+      labObj.limitEXType = ConstLimit.LIMIT_FIXED;
+      labObj.limitEYType = ConstLimit.LIMIT_FIXED;
       // Z rotation is left free, unlike X and Y, which is presumably the axis tilted when pouring.
-      labObj.limitEZType = 0;
+      labObj.limitEZType = ConstLimit.LIMIT_NONE;
       labObj.limitMinEulerAngles = new Vector3(0, 0, 0);
-      labObj.limitVXType = 1;
-      labObj.limitVYType = 2;
-      labObj.limitVZType = 1;
+      labObj.limitVXType = ConstLimit.LIMIT_FIXED;
+      labObj.limitVYType = ConstLimit.LIMIT_INTERVAL;
+      labObj.limitVZType = ConstLimit.LIMIT_FIXED;
       // Velocity limits allow only downward Y motion down to -10, and X and Z are pinned to 0.
       // This lets the beaker fall under gravity without drifting sideways.
       labObj.limitMinVelocity = new Vector3(0, -10, 0);

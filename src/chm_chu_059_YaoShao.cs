@@ -74,9 +74,9 @@ public class chm_chu_059_YaoShao : MonoBehaviour {
         labObj.isKinematic = false;
         labObj.mass = 0.00f;
 
-        labObj.limitPXType = 2;
-        labObj.limitPYType = 2;
-        labObj.limitPZType = 2;
+        labObj.limitPXType = ConstLimit.LIMIT_INTERVAL;
+        labObj.limitPYType = ConstLimit.LIMIT_INTERVAL;
+        labObj.limitPZType = ConstLimit.LIMIT_INTERVAL;
         // The lower y limit is raised by 0.006 so the spoon rests on the desktop rather than
         // sinking into it.
         labObj.limitMinPosition = new Vector3(Lab3D.labScene.desktopMin.x, Lab3D.labScene.desktopMin.y + 0.006f, Lab3D.labScene.desktopMin.z);

@@ -41,9 +41,9 @@ public class chm_chu_066_BoLiBang : MonoBehaviour {
         labObj.isUseGravity = false;
         labObj.isKinematic = false;
 
-        labObj.limitPXType = 2;
-        labObj.limitPYType = 2;
-        labObj.limitPZType = 2;
+        labObj.limitPXType = ConstLimit.LIMIT_INTERVAL;
+        labObj.limitPYType = ConstLimit.LIMIT_INTERVAL;
+        labObj.limitPZType = ConstLimit.LIMIT_INTERVAL;
 
         // The 0.005 margin on X and Z keeps the rod inside the desk edge; Y uses the desk limits
         // as they are.
@@ -51,9 +51,9 @@ public class chm_chu_066_BoLiBang : MonoBehaviour {
         labObj.limitMaxPosition = new Vector3(Lab3D.labScene.desktopMax.x - 0.005f, Lab3D.labScene.desktopMax.y, Lab3D.labScene.desktopMax.z - 0.005f);
 
         // 边界设置
-        labObj.limitEXType = 0;
-        labObj.limitEYType = 1;
-        labObj.limitEZType = 1;
+        labObj.limitEXType = ConstLimit.LIMIT_NONE;
+        labObj.limitEYType = ConstLimit.LIMIT_FIXED;
+        labObj.limitEZType = ConstLimit.LIMIT_FIXED;
 
         labObj.limitMinEulerAngles = new Vector3(0, 0, 0);
 

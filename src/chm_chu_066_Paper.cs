@@ -71,23 +71,23 @@ public class chm_chu_066_Paper : MonoBehaviour {
 		labObj.labMenu.iCount = 3;//弹出菜单项个数
 
 		//Vx/cVy/cVz/c限制类型 0:自由 1:不可手动改变 2:允许手动微调
-		labObj.limitVXType = 1;
-		labObj.limitVYType = 1;
-		labObj.limitVZType = 1;
+		labObj.limitVXType = ConstLimit.LIMIT_FIXED;
+		labObj.limitVYType = ConstLimit.LIMIT_FIXED;
+		labObj.limitVZType = ConstLimit.LIMIT_FIXED;
 		labObj.limitMinVelocity = Vector3.zero;
 
 		//Px/cPy/cPz/c限制类型 0:自由 1:不可手动改变 2:允许手动微调
-		labObj.limitPXType = 2;
-		labObj.limitPYType = 2;
-		labObj.limitPZType = 2;
+		labObj.limitPXType = ConstLimit.LIMIT_INTERVAL;
+		labObj.limitPYType = ConstLimit.LIMIT_INTERVAL;
+		labObj.limitPZType = ConstLimit.LIMIT_INTERVAL;
 		//Px/cPy/cPz/c限制最大最小值
 		labObj.limitMaxPosition = new Vector3(Lab3D.labScene.desktopMax.x - 0.005f, Lab3D.labScene.desktopMax.y, Lab3D.labScene.desktopMax.z - 0.005f);
 		labObj.limitMinPosition = new Vector3(Lab3D.labScene.desktopMin.x + 0.005f, Lab3D.labScene.desktopMin.y, Lab3D.labScene.desktopMin.z + 0.005f);
 
 		//Ex/cEy/cEz/c限制类型 0:自由 1:不可手动改变 2:允许手动微调
-		labObj.limitEXType = 1;
-		labObj.limitEYType = 0;
-		labObj.limitEZType = 0;
+		labObj.limitEXType = ConstLimit.LIMIT_FIXED;
+		labObj.limitEYType = ConstLimit.LIMIT_NONE;
+		labObj.limitEZType = ConstLimit.LIMIT_NONE;
 		//Ex/cEy/cEz/c限制最大最小值
 		labObj.limitMinEulerAngles = new Vector3(0f, 0f, 0f);
 

@@ -146,24 +146,24 @@ public class chm_chu_067_FenCeng : MonoBehaviour
 			labObj.mass = 1f;
 		}
 
-		labObj.limitPXType = 2;
-		labObj.limitPYType = 2;
-		labObj.limitPZType = 2;
+		labObj.limitPXType = ConstLimit.LIMIT_INTERVAL;
+		labObj.limitPYType = ConstLimit.LIMIT_INTERVAL;
+		labObj.limitPZType = ConstLimit.LIMIT_INTERVAL;
 
 		// The allowed desktop area is shrunk by halfR on x and z, so the vessel's edge, not its
 		// centre, stays on the table. Each size sets its own halfR in the switch above.
 		labObj.limitMinPosition = new Vector3(Lab3D.labScene.desktopMin.x + halfR, Lab3D.labScene.desktopMin.y, Lab3D.labScene.desktopMin.z + halfR);				// 限制最小位置
 		labObj.limitMaxPosition = new Vector3(Lab3D.labScene.desktopMax.x - halfR, Lab3D.labScene.desktopMax.y, Lab3D.labScene.desktopMax.z - halfR);				// 限制最大位置
 
-		labObj.limitEXType = 1;
-		labObj.limitEYType = 1;
-		labObj.limitEZType = 0;
+		labObj.limitEXType = ConstLimit.LIMIT_FIXED;
+		labObj.limitEYType = ConstLimit.LIMIT_FIXED;
+		labObj.limitEZType = ConstLimit.LIMIT_NONE;
 
 		labObj.limitMinEulerAngles = new Vector3(0, 0, 0);				// 限制最小角度
 
-		labObj.limitVXType = 1;
-		labObj.limitVYType = 2;
-		labObj.limitVZType = 1;
+		labObj.limitVXType = ConstLimit.LIMIT_FIXED;
+		labObj.limitVYType = ConstLimit.LIMIT_INTERVAL;
+		labObj.limitVZType = ConstLimit.LIMIT_FIXED;
 
 		labObj.limitMinVelocity = new Vector3(0, -10, 0);				// 限制最小速度
 		labObj.limitMaxVelocity = new Vector3(0, 0, 0);				// 限制最大速度

@@ -53,12 +53,12 @@ public partial class chm_chu_076_TieDing : MonoBehaviour
         labObj.labMenu.isShowing = false;
 
 
-        labObj.limitEZType = 0;
-        labObj.limitPXType = 2;
-        labObj.limitPYType = 2;
-        labObj.limitPZType = 2;
-        labObj.limitEXType = 2;
-        labObj.limitEYType = 1;
+        labObj.limitEZType = ConstLimit.LIMIT_NONE;
+        labObj.limitPXType = ConstLimit.LIMIT_INTERVAL;
+        labObj.limitPYType = ConstLimit.LIMIT_INTERVAL;
+        labObj.limitPZType = ConstLimit.LIMIT_INTERVAL;
+        labObj.limitEXType = ConstLimit.LIMIT_INTERVAL;
+        labObj.limitEYType = ConstLimit.LIMIT_FIXED;
 
         // The nail's lowest point is held 0.005 above the desktop so it rests on the surface and
         // does not sink into it.

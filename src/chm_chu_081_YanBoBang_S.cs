@@ -34,16 +34,16 @@ public partial class chm_chu_081_YanBoBang_S : MonoBehaviour
         labObj.isRigidbody = false;
         labObj.isUseGravity = false;
         labObj.isKinematic = false;
-        labObj.limitPXType = 2;
-        labObj.limitPYType = 2;
-        labObj.limitPZType = 1;
+        labObj.limitPXType = ConstLimit.LIMIT_INTERVAL;
+        labObj.limitPYType = ConstLimit.LIMIT_INTERVAL;
+        labObj.limitPZType = ConstLimit.LIMIT_FIXED;
         // The x range is inset 0.04 from each desktop edge, and y may rise up to 0.3 above the
         // desktop surface.
         labObj.limitMinPosition = new Vector3(Lab3D.labScene.desktopMin.x + 0.04f, Lab3D.labScene.desktopMin.y, 0f);
         labObj.limitMaxPosition = new Vector3(Lab3D.labScene.desktopMax.x - 0.04f, Lab3D.labScene.desktopMin.y + 0.3f, Lab3D.labScene.desktopMax.z);
-        labObj.limitEXType = 1;
-        labObj.limitEYType = 1;
-        labObj.limitEZType = 1;
+        labObj.limitEXType = ConstLimit.LIMIT_FIXED;
+        labObj.limitEYType = ConstLimit.LIMIT_FIXED;
+        labObj.limitEZType = ConstLimit.LIMIT_FIXED;
         labObj.limitMinEulerAngles = new Vector3(0f, 0f, 0f);
         Lab3D.labObjs.Add(labObj);
     }

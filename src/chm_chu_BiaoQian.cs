@@ -30,15 +30,15 @@ public class chm_chu_BiaoQian : MonoBehaviour {
 
 		// isUseGravity is set false just above, so this block does not run as configured.
 		if (labObj.isUseGravity) {
-			labObj.limitEXType = 1;
-			labObj.limitEYType = 1;
-			labObj.limitEZType = 0;
+			labObj.limitEXType = ConstLimit.LIMIT_FIXED;
+			labObj.limitEYType = ConstLimit.LIMIT_FIXED;
+			labObj.limitEZType = ConstLimit.LIMIT_NONE;
 			labObj.limitMinEulerAngles = new Vector3 (90, 0, 0);
 		}
 
-		labObj.limitPXType = 2;
-		labObj.limitPYType = 2;
-		labObj.limitPZType = 2;
+		labObj.limitPXType = ConstLimit.LIMIT_INTERVAL;
+		labObj.limitPYType = ConstLimit.LIMIT_INTERVAL;
+		labObj.limitPZType = ConstLimit.LIMIT_INTERVAL;
 		// Keeps the label inside the desktop bounds, inset 5 mm on x and z and raised 6 mm above
 		// the surface.
 		labObj.limitMinPosition = new Vector3 (Lab3D.labScene.desktopMin.x + 0.005f, 

@@ -37,16 +37,16 @@ using UnityEngine;
            labObj.isRigidbody = false;
            labObj.isUseGravity = false;
            labObj.isKinematic = false;
-           labObj.limitPXType = 2;
-           labObj.limitPYType = 2;
-           labObj.limitPZType = 2;
+           labObj.limitPXType = ConstLimit.LIMIT_INTERVAL;
+           labObj.limitPYType = ConstLimit.LIMIT_INTERVAL;
+           labObj.limitPZType = ConstLimit.LIMIT_INTERVAL;
            // The allowed area is the desktop inset by 0.04 on X and Z and raised 0.01 above its
            // minimum Y.
            labObj.limitMinPosition = new Vector3(Lab3D.labScene.desktopMin.x + 0.04f, Lab3D.labScene.desktopMin.y + 0.01f, Lab3D.labScene.desktopMin.z + 0.04f);
            labObj.limitMaxPosition = new Vector3(Lab3D.labScene.desktopMax.x - 0.04f, Lab3D.labScene.desktopMax.y -0f , Lab3D.labScene.desktopMax.z - 0.04f);
-           labObj.limitEXType = 1;
-           labObj.limitEYType = 1;
-           labObj.limitEZType = 0;
+           labObj.limitEXType = ConstLimit.LIMIT_FIXED;
+           labObj.limitEYType = ConstLimit.LIMIT_FIXED;
+           labObj.limitEZType = ConstLimit.LIMIT_NONE;
            labObj.limitMinEulerAngles = new Vector3(0f, 0f, 0f);
 
            linkByProperty = new Lab3D.LinkByProperty();

@@ -183,17 +183,17 @@ public class chm_chu_ShaoBei_S : MonoBehaviour
 		labObj.limitMaxAngleVelocity=new Vector3(0,0,0);
 //限位，1为范围限位（以0为中心）；2为上下限位（即双向限位）
 
-		labObj.limitPXType=1;
-		labObj.limitPYType=2;
-		labObj.limitPZType=1;
+		labObj.limitPXType=ConstLimit.LIMIT_FIXED;
+		labObj.limitPYType=ConstLimit.LIMIT_INTERVAL;
+		labObj.limitPZType=ConstLimit.LIMIT_FIXED;
 		
-		labObj.limitVXType=1;//1为单向速度限位；2为双向速度限位
-		labObj.limitVYType=2;
-		labObj.limitVZType=1;
+		labObj.limitVXType=ConstLimit.LIMIT_FIXED;//1为单向速度限位；2为双向速度限位
+		labObj.limitVYType=ConstLimit.LIMIT_INTERVAL;
+		labObj.limitVZType=ConstLimit.LIMIT_FIXED;
 		
-		labObj.limitEXType=1;
-		labObj.limitEYType=1;
-		labObj.limitEZType=0;
+		labObj.limitEXType=ConstLimit.LIMIT_FIXED;
+		labObj.limitEYType=ConstLimit.LIMIT_FIXED;
+		labObj.limitEZType=ConstLimit.LIMIT_NONE;
 		
 		labObj.gmeObj.name = gmeObjMain.name;
 		labObj.gmeObj = gmeObjMain;

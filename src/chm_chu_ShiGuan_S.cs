@@ -170,25 +170,25 @@ public partial class chm_chu_ShiGuan_S : MonoBehaviour
             labObj.mass = 1;
         }
 
-        labObj.limitPXType = 2;
-        labObj.limitPYType = 2;
-        labObj.limitPZType = 2;
+        labObj.limitPXType = ConstLimit.LIMIT_INTERVAL;
+        labObj.limitPYType = ConstLimit.LIMIT_INTERVAL;
+        labObj.limitPZType = ConstLimit.LIMIT_INTERVAL;
 
         // The X and Z limits are pulled in by halfR on both sides, which keeps the tube's radius
         // on the desktop. Y uses the desktop bounds unchanged.
         labObj.limitMinPosition = new Vector3(Lab3D.labScene.desktopMin.x + halfR, Lab3D.labScene.desktopMin.y, Lab3D.labScene.desktopMin.z + halfR);
         labObj.limitMaxPosition = new Vector3(Lab3D.labScene.desktopMax.x - halfR, Lab3D.labScene.desktopMax.y, Lab3D.labScene.desktopMax.z - halfR);
-        labObj.limitEXType = 1;
-        labObj.limitEYType = 1;
-        labObj.limitEZType = 0;
+        labObj.limitEXType = ConstLimit.LIMIT_FIXED;
+        labObj.limitEYType = ConstLimit.LIMIT_FIXED;
+        labObj.limitEZType = ConstLimit.LIMIT_NONE;
         labObj.limitMinEulerAngles = new Vector3(0, 0, 0);
-        labObj.limitVXType = 1;
-        labObj.limitVYType = 1;
-        labObj.limitVZType = 1;
+        labObj.limitVXType = ConstLimit.LIMIT_FIXED;
+        labObj.limitVYType = ConstLimit.LIMIT_FIXED;
+        labObj.limitVZType = ConstLimit.LIMIT_FIXED;
         labObj.limitMinVelocity = new Vector3(0, 0, 0);
-        labObj.limitAVXType = 1;
-        labObj.limitAVYType = 1;
-        labObj.limitAVZType = 1;
+        labObj.limitAVXType = ConstLimit.LIMIT_FIXED;
+        labObj.limitAVYType = ConstLimit.LIMIT_FIXED;
+        labObj.limitAVZType = ConstLimit.LIMIT_FIXED;
         labObj.limitMinAngleVelocity = new Vector3(0, 0, 0);
 
 

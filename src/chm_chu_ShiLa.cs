@@ -23,12 +23,12 @@ public partial class chm_chu_ShiLa : MonoBehaviour
     {
         Lab3D.LinkToProperty linkToProperty = new Lab3D.LinkToProperty();
 
-        labObj.limitPXType = 2;
-        labObj.limitEXType = 1;
-        labObj.limitPYType = 2;
-        labObj.limitEYType = 1;
-        labObj.limitPZType = 2;
-        labObj.limitEZType = 1;
+        labObj.limitPXType = ConstLimit.LIMIT_INTERVAL;
+        labObj.limitEXType = ConstLimit.LIMIT_FIXED;
+        labObj.limitPYType = ConstLimit.LIMIT_INTERVAL;
+        labObj.limitEYType = ConstLimit.LIMIT_FIXED;
+        labObj.limitPZType = ConstLimit.LIMIT_INTERVAL;
+        labObj.limitEZType = ConstLimit.LIMIT_FIXED;
         linkToProperty.yRevType = 1;
         linkToProperty.ryRevType = 1;
 

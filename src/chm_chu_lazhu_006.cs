@@ -44,12 +44,12 @@ public class chm_chu_lazhu_006 : MonoBehaviour {
 		labObj.limitMinEulerAngles = new Vector3(0.0f, 0.0f, 0.0f);
 
 
-		labObj.limitPXType = 2;       
-		labObj.limitPYType = 2;       
-		labObj.limitPZType  = 2;
-		labObj.limitEXType  = 1;       
-		labObj.limitEYType  = 1;
-		labObj.limitEZType  = 1;
+		labObj.limitPXType = ConstLimit.LIMIT_INTERVAL;       
+		labObj.limitPYType = ConstLimit.LIMIT_INTERVAL;       
+		labObj.limitPZType  = ConstLimit.LIMIT_INTERVAL;
+		labObj.limitEXType  = ConstLimit.LIMIT_FIXED;       
+		labObj.limitEYType  = ConstLimit.LIMIT_FIXED;
+		labObj.limitEZType  = ConstLimit.LIMIT_FIXED;
    
 	  
 		//菜单

@@ -79,20 +79,20 @@ public class chm_ga0_007_LouDou : MonoBehaviour
         labObj.isUseGravity=false;
         labObj.isKinematic=false;
         labObj.mass=0.05f;
-        labObj.limitPXType=2;
-        labObj.limitPYType=2;
-        labObj.limitPZType=2;
+        labObj.limitPXType=ConstLimit.LIMIT_INTERVAL;
+        labObj.limitPYType=ConstLimit.LIMIT_INTERVAL;
+        labObj.limitPZType=ConstLimit.LIMIT_INTERVAL;
         // The position limits are the desktop bounds pulled in by 0.03 on x and z. The y limits
         // are left unchanged.
         labObj.limitMinPosition=new Vector3(Lab3D.labScene.desktopMin.x+0.03f, Lab3D.labScene.desktopMin.y, Lab3D.labScene.desktopMin.z+0.03f);//限制最小坐标
         labObj.limitMaxPosition=new Vector3(Lab3D.labScene.desktopMax.x-0.03f, Lab3D.labScene.desktopMax.y, Lab3D.labScene.desktopMax.z-0.03f);//限制最大坐标
-        labObj.limitEXType=1; 
-        labObj.limitEYType=1;
-        labObj.limitEZType=0;
+        labObj.limitEXType=ConstLimit.LIMIT_FIXED; 
+        labObj.limitEYType=ConstLimit.LIMIT_FIXED;
+        labObj.limitEZType=ConstLimit.LIMIT_NONE;
         labObj.limitMinEulerAngles=new Vector3(0f, 0f, 0f);
-        labObj.limitVXType=1; 
-        labObj.limitVYType=1;
-        labObj.limitVZType=1; 
+        labObj.limitVXType=ConstLimit.LIMIT_FIXED; 
+        labObj.limitVYType=ConstLimit.LIMIT_FIXED;
+        labObj.limitVZType=ConstLimit.LIMIT_FIXED; 
         labObj.limitMinVelocity=Vector3.zero;
 
         #region LinkByProperty

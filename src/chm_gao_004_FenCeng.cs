@@ -72,9 +72,9 @@ public class chm_gao_004_FenCeng : MonoBehaviour
 		labObj.isUseGravity = false;
 		labObj.isKinematic = false;
 		labObj.mass = 0.75f;
-		labObj.limitVXType = 1;
-		labObj.limitVYType = 1;
-		labObj.limitVZType = 1;
+		labObj.limitVXType = ConstLimit.LIMIT_FIXED;
+		labObj.limitVYType = ConstLimit.LIMIT_FIXED;
+		labObj.limitVZType = ConstLimit.LIMIT_FIXED;
 		labObj.limitMinVelocity = Vector3.zero;
 		labObj.floatDates.Add(0.0f);
 		// The vessel becomes visible to the lab registry here, before Start has filled in its

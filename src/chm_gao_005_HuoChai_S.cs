@@ -74,13 +74,13 @@ public partial class chm_gao_005_HuoChai_S : MonoBehaviour
         labObj.isKinematic = false;
 
         // 需要
-        labObj.limitPXType = 2;
+        labObj.limitPXType = ConstLimit.LIMIT_INTERVAL;
 
         // 需要
-        labObj.limitPYType = 2;
+        labObj.limitPYType = ConstLimit.LIMIT_INTERVAL;
 
         // 需要
-        labObj.limitPZType = 2;
+        labObj.limitPZType = ConstLimit.LIMIT_INTERVAL;
 
         // The 0.03 inset on x keeps the whole stick over the desktop, and the 3.0 extra on y lets
         // it be lifted well above the table.
@@ -88,13 +88,13 @@ public partial class chm_gao_005_HuoChai_S : MonoBehaviour
         labObj.limitMaxPosition = new Vector3(Lab3D.labScene.desktopMax.x - 0.03f, Lab3D.labScene.desktopMax.y + 3.0f, Lab3D.labScene.desktopMax.z);
 
         // 需要
-        labObj.limitEXType = 1;
+        labObj.limitEXType = ConstLimit.LIMIT_FIXED;
 
         // 需要
-        labObj.limitEYType = 1;
+        labObj.limitEYType = ConstLimit.LIMIT_FIXED;
 
         // 需要
-        labObj.limitEZType = 1;
+        labObj.limitEZType = ConstLimit.LIMIT_FIXED;
 
         labObj.limitMinEulerAngles = new Vector3(-48.7264f, 0, -136.6489f);
 

@@ -35,18 +35,18 @@ public class chm_gao_006_BoLiBang : MonoBehaviour
 		labObj.isUseGravity = false;
 		labObj.isKinematic = false;
 
-		labObj.limitPXType = 2;
-		labObj.limitPYType = 2;
-		labObj.limitPZType = 2;
+		labObj.limitPXType = ConstLimit.LIMIT_INTERVAL;
+		labObj.limitPYType = ConstLimit.LIMIT_INTERVAL;
+		labObj.limitPZType = ConstLimit.LIMIT_INTERVAL;
 
 		// The rod is kept within the desktop bounds, pulled 0.005 in on x and z. The +1001 on max
 		// y leaves height effectively unbounded.
 		labObj.limitMinPosition = new Vector3(Lab3D.labScene.desktopMin.x + 0.005f, Lab3D.labScene.desktopMin.y, Lab3D.labScene.desktopMin.z + 0.005f);
 		labObj.limitMaxPosition = new Vector3(Lab3D.labScene.desktopMax.x - 0.005f, Lab3D.labScene.desktopMax.y + 1001, Lab3D.labScene.desktopMax.z - 0.005f);
 
-		labObj.limitEXType = 0;
-		labObj.limitEYType = 1;
-		labObj.limitEZType = 0;
+		labObj.limitEXType = ConstLimit.LIMIT_NONE;
+		labObj.limitEYType = ConstLimit.LIMIT_FIXED;
+		labObj.limitEZType = ConstLimit.LIMIT_NONE;
 
 		labObj.limitMinEulerAngles = new Vector3(0f, 0f, 0f);
 
@@ -133,7 +133,7 @@ public class chm_gao_006_BoLiBang : MonoBehaviour
 		// Only after the first grab (limitEXType 1) does the rod track which container it stands
 		// in. A positive stepY means it is above that container's liquid, and zero or less means
 		// it is in it.
-		if (labObj.limitEXType == 1)
+		if (labObj.limitEXType == ConstLimit.LIMIT_FIXED)
 		{
 			LabObjectChem rongQiLab;
 			float stepY;
@@ -202,9 +202,9 @@ public class chm_gao_006_BoLiBang : MonoBehaviour
 				labObj.gmeObj.GetComponent<Rigidbody>().velocity = new Vector3(0, 0, 0);
 			}
 
-			if (labObj.limitEXType == 0)
+			if (labObj.limitEXType == ConstLimit.LIMIT_NONE)
 			{
-				labObj.limitEXType = 1;
+				labObj.limitEXType = ConstLimit.LIMIT_FIXED;
 			}
 		}
 		else

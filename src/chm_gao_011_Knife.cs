@@ -33,22 +33,22 @@ public class chm_gao_011_Knife : MonoBehaviour {
 		labObj.isKinematic = false;
 		labObj.isFreeObject = true;
 		
-		labObj.limitEZType = 0;
-		labObj.limitEYType = 1;
-		labObj.limitEXType = 1;
+		labObj.limitEZType = ConstLimit.LIMIT_NONE;
+		labObj.limitEYType = ConstLimit.LIMIT_FIXED;
+		labObj.limitEXType = ConstLimit.LIMIT_FIXED;
 
 		// Minimum euler angle here is 90 about X while resting; Update resets it to zero once the
 		// knife is held.
 		labObj.limitMinEulerAngles = new Vector3(90, 0, 0);
 		
-		labObj.limitVZType = 1;
-		labObj.limitVYType = 1;
-		labObj.limitVXType = 1;
+		labObj.limitVZType = ConstLimit.LIMIT_FIXED;
+		labObj.limitVYType = ConstLimit.LIMIT_FIXED;
+		labObj.limitVXType = ConstLimit.LIMIT_FIXED;
 		labObj.limitMinVelocity = Vector3.zero;
 		
-		labObj.limitPZType = 2;
-		labObj.limitPYType = 2;
-		labObj.limitPXType = 2;
+		labObj.limitPZType = ConstLimit.LIMIT_INTERVAL;
+		labObj.limitPYType = ConstLimit.LIMIT_INTERVAL;
+		labObj.limitPXType = ConstLimit.LIMIT_INTERVAL;
 		// Insets of 0.08 on X and 0.04 on Z keep the knife off the desktop edges; Y sits 0.0024
 		// above the surface and has effectively no upper bound.
 		labObj.limitMinPosition = new Vector3(Lab3D.labScene.desktopMin.x+0.08f, Lab3D.labScene.desktopMin.y+0.0024f, Lab3D.labScene.desktopMin.z+0.04f);

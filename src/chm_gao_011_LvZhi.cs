@@ -29,20 +29,20 @@ public class chm_gao_011_LvZhi : MonoBehaviour {
 		labObj.isKinematic = false;
 		labObj.isFreeObject = true;
 		
-		labObj.limitEZType = 0;
-		labObj.limitEYType = 1;
-		labObj.limitEXType = 1;
+		labObj.limitEZType = ConstLimit.LIMIT_NONE;
+		labObj.limitEYType = ConstLimit.LIMIT_FIXED;
+		labObj.limitEXType = ConstLimit.LIMIT_FIXED;
 		// Resting orientation is fixed at 180 degrees about Y.
 		labObj.limitMinEulerAngles = new Vector3(0, 180, 0);
 		
-		labObj.limitVZType = 1;
-		labObj.limitVYType = 1;
-		labObj.limitVXType = 1;
+		labObj.limitVZType = ConstLimit.LIMIT_FIXED;
+		labObj.limitVYType = ConstLimit.LIMIT_FIXED;
+		labObj.limitVXType = ConstLimit.LIMIT_FIXED;
 		labObj.limitMinVelocity = Vector3.zero;
 		
-		labObj.limitPZType = 2;
-		labObj.limitPYType = 2;
-		labObj.limitPXType = 2;
+		labObj.limitPZType = ConstLimit.LIMIT_INTERVAL;
+		labObj.limitPYType = ConstLimit.LIMIT_INTERVAL;
+		labObj.limitPXType = ConstLimit.LIMIT_INTERVAL;
 		// Y minimum and maximum are both the desktop height, so the paper is held flat on the
 		// surface while X and Z keep the same edge insets as the knife.
 		labObj.limitMinPosition = new Vector3(Lab3D.labScene.desktopMin.x + 0.08f, Lab3D.labScene.desktopMin.y, Lab3D.labScene.desktopMin.z + 0.04f);

@@ -41,15 +41,15 @@ private void Awake()
     labObj.parentName = "";
     labObj.prefabName = "";
     labObj.settingDialogName = "";
-    labObj.limitEXType = 1;
-    labObj.limitVXType = 1;
-    labObj.limitEYType = 1;
-    labObj.limitVYType = 1;
-    labObj.limitVZType = 1;
+    labObj.limitEXType = ConstLimit.LIMIT_FIXED;
+    labObj.limitVXType = ConstLimit.LIMIT_FIXED;
+    labObj.limitEYType = ConstLimit.LIMIT_FIXED;
+    labObj.limitVYType = ConstLimit.LIMIT_FIXED;
+    labObj.limitVZType = ConstLimit.LIMIT_FIXED;
     labObj.limitMinVelocity = Vector3.zero;
-    labObj.limitPYType = 2;
-    labObj.limitPXType = 2;
-    labObj.limitPZType = 2;
+    labObj.limitPYType = ConstLimit.LIMIT_INTERVAL;
+    labObj.limitPXType = ConstLimit.LIMIT_INTERVAL;
+    labObj.limitPZType = ConstLimit.LIMIT_INTERVAL;
     // The piece is kept 0.08 inside the desktop on x and 0.04 on z; the upper y limit is raised by
     // 1000, which leaves height practically unbounded.
     labObj.limitMinPosition = new Vector3(Lab3D.labScene.desktopMin.x + 0.08f, Lab3D.labScene.desktopMin.y, Lab3D.labScene.desktopMin.z + 0.04f);
@@ -61,7 +61,7 @@ private void Awake()
     labObj.isCastShadows = true;
  
     labObj.limitMinEulerAngles = new Vector3(0, -90, 0);
-    labObj.limitEZType = 0;
+    labObj.limitEZType = ConstLimit.LIMIT_NONE;
     labObj.position0 = gameObject.transform.position;
     labObj.eulerAngles0 = gameObject.transform.eulerAngles;
     labObj.scale0 = gameObject.transform.localScale;

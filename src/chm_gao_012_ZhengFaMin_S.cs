@@ -29,18 +29,18 @@ public class chm_gao_012_ZhengFaMin_S : MonoBehaviour {
         labObj.isUseGravity = true;
         labObj.isKinematic = false;
 
-        labObj.limitPXType = 2;
-        labObj.limitPYType = 2;
-        labObj.limitPZType = 2;
+        labObj.limitPXType = ConstLimit.LIMIT_INTERVAL;
+        labObj.limitPYType = ConstLimit.LIMIT_INTERVAL;
+        labObj.limitPZType = ConstLimit.LIMIT_INTERVAL;
 
         // Keeps the dish 0.07 inside the desktop in x, 0.05 from the min z edge and 0.08 from the
         // max z edge.
         labObj.limitMinPosition = new Vector3(Lab3D.labScene.desktopMin.x + 0.07f, Lab3D.labScene.desktopMin.y, Lab3D.labScene.desktopMin.z + 0.05f);
         labObj.limitMaxPosition = new Vector3(Lab3D.labScene.desktopMax.x - 0.07f, Lab3D.labScene.desktopMax.y, Lab3D.labScene.desktopMax.z - 0.08f);
 
-        labObj.limitEXType = 1;
-        labObj.limitEYType = 1;
-        labObj.limitEZType = 1;
+        labObj.limitEXType = ConstLimit.LIMIT_FIXED;
+        labObj.limitEYType = ConstLimit.LIMIT_FIXED;
+        labObj.limitEZType = ConstLimit.LIMIT_FIXED;
         labObj.limitMinEulerAngles = new Vector3(0f, 0f, 0f);
 
         Lab3D.LinkToProperty linkToProperty = new Lab3D.LinkToProperty();

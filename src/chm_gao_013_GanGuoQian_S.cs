@@ -27,19 +27,19 @@ public class chm_gao_013_GanGuoQian_S : MonoBehaviour
 		labObj.isRigidbody = false;
 		labObj.isUseGravity = false;
 		labObj.isKinematic = false;
-		labObj.limitPXType = 2;
-		labObj.limitPYType = 2;
-		labObj.limitPZType = 2;
+		labObj.limitPXType = ConstLimit.LIMIT_INTERVAL;
+		labObj.limitPYType = ConstLimit.LIMIT_INTERVAL;
+		labObj.limitPZType = ConstLimit.LIMIT_INTERVAL;
 		// Keeps the tongs 0.08 in from the bench edges on x and 0.04 on z.
 		labObj.limitMinPosition = new Vector3(Lab3D.labScene.desktopMin.x + 0.08f, Lab3D.labScene.desktopMin.y, Lab3D.labScene.desktopMin.z + 0.04f);
 		labObj.limitMaxPosition = new Vector3(Lab3D.labScene.desktopMax.x - 0.08f, Lab3D.labScene.desktopMax.y, Lab3D.labScene.desktopMax.z - 0.04f);
-		labObj.limitEXType = 1;
-		labObj.limitEYType = 0;
-		labObj.limitEZType = 0;
+		labObj.limitEXType = ConstLimit.LIMIT_FIXED;
+		labObj.limitEYType = ConstLimit.LIMIT_NONE;
+		labObj.limitEZType = ConstLimit.LIMIT_NONE;
 		labObj.limitMinEulerAngles = new Vector3(0f, 0f, 0f);
-		labObj.limitVXType = 1;
-		labObj.limitVYType = 1;
-		labObj.limitVZType = 1;
+		labObj.limitVXType = ConstLimit.LIMIT_FIXED;
+		labObj.limitVYType = ConstLimit.LIMIT_FIXED;
+		labObj.limitVZType = ConstLimit.LIMIT_FIXED;
 		labObj.limitMinVelocity = Vector3.zero;
 		Lab3D.AddTCBoxA(labObj, Strings.KX0HrYNeb(35498));
 		labObj.isMenuEnable = true;
@@ -80,9 +80,9 @@ public class chm_gao_013_GanGuoQian_S : MonoBehaviour
 	{
 		// One-time switch: the first time the item is held while mouseState is 1, y rotation gets
 		// limited and the rotation is zeroed.
-		if (labObj.limitEYType == 0 && base.gameObject.layer == LayerMask.NameToLayer(Strings.KX0HrYNeb(2812)) && Lab3D.mouseState == 1)
+		if (labObj.limitEYType == ConstLimit.LIMIT_NONE && base.gameObject.layer == LayerMask.NameToLayer(Strings.KX0HrYNeb(2812)) && Lab3D.mouseState == 1)
 		{
-			labObj.limitEYType = 1;
+			labObj.limitEYType = ConstLimit.LIMIT_FIXED;
 			labObj.gmeObj.transform.localEulerAngles = Vector3.zero;
 		}
 		if (isHaveLvBo)

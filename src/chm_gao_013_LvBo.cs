@@ -38,18 +38,18 @@ public class chm_gao_013_LvBo : MonoBehaviour
         labObj.isRigidbody = false;
         labObj.isUseGravity = false;
         labObj.isKinematic = false;
-        labObj.limitPXType = 2;
-        labObj.limitPYType = 2;
-        labObj.limitPZType = 2;
+        labObj.limitPXType = ConstLimit.LIMIT_INTERVAL;
+        labObj.limitPYType = ConstLimit.LIMIT_INTERVAL;
+        labObj.limitPZType = ConstLimit.LIMIT_INTERVAL;
         labObj.limitMinPosition = new Vector3(Lab3D.labScene.desktopMin.x + 0.08f, Lab3D.labScene.desktopMin.y + 0.0011f, Lab3D.labScene.desktopMin.z + 0.04f);
         labObj.limitMaxPosition = new Vector3(Lab3D.labScene.desktopMax.x - 0.08f, Lab3D.labScene.desktopMax.y, Lab3D.labScene.desktopMax.z - 0.04f);
-        labObj.limitEXType = 0;
-        labObj.limitEYType = 1;
-        labObj.limitEZType = 0;
+        labObj.limitEXType = ConstLimit.LIMIT_NONE;
+        labObj.limitEYType = ConstLimit.LIMIT_FIXED;
+        labObj.limitEZType = ConstLimit.LIMIT_NONE;
         labObj.limitMinEulerAngles = new Vector3(0, 0, 0);
-        labObj.limitVXType = 1;
-        labObj.limitVYType = 1;
-        labObj.limitVZType = 1;
+        labObj.limitVXType = ConstLimit.LIMIT_FIXED;
+        labObj.limitVYType = ConstLimit.LIMIT_FIXED;
+        labObj.limitVZType = ConstLimit.LIMIT_FIXED;
         labObj.limitMinVelocity = Vector3.zero;
         Lab3D.AddTCBoxA(labObj, "Chm_Gao_013_LvBo");
         labObj.settingDialogName = "";
@@ -78,13 +78,13 @@ public class chm_gao_013_LvBo : MonoBehaviour
     }
     private void Update()
     {
-        if (labObj.limitEXType == 0)
+        if (labObj.limitEXType == ConstLimit.LIMIT_NONE)
         {
             // On first pickup the x-rotation mode switches and the floor rises to +0.05, so a
             // lifted strip is not pushed back to bench level.
             if (gameObject.layer == LayerMask.NameToLayer("Outline") && Lab3D.mouseState == 1)
             {
-                labObj.limitEXType = 1;
+                labObj.limitEXType = ConstLimit.LIMIT_FIXED;
                 labObj.limitMinPosition = new Vector3(Lab3D.labScene.desktopMin.x + 0.08f, Lab3D.labScene.desktopMin.y + 0.05f, Lab3D.labScene.desktopMin.z + 0.04f);
             }
         }
@@ -252,7 +252,7 @@ public class chm_gao_013_LvBo : MonoBehaviour
 
         // Restores the bench-level lower bound (+0.0011) and the free-rotation mode for a strip
         // resting on the support.
-        labObj.limitEXType = 0;
+        labObj.limitEXType = ConstLimit.LIMIT_NONE;
         labObj.limitMinPosition = new Vector3(Lab3D.labScene.desktopMin.x + 0.08f, Lab3D.labScene.desktopMin.y + 0.0011f, Lab3D.labScene.desktopMin.z + 0.04f);
         if (transform.parent != null)
         {

@@ -25,14 +25,14 @@ public class chm_gao_013_ShaZhi : MonoBehaviour {
         labObj.isRigidbody = false;
         labObj.isUseGravity = false;
         labObj.isKinematic = false;
-        labObj.limitPXType = 2;
-        labObj.limitPYType = 2;
-        labObj.limitPZType = 2;
+        labObj.limitPXType = ConstLimit.LIMIT_INTERVAL;
+        labObj.limitPYType = ConstLimit.LIMIT_INTERVAL;
+        labObj.limitPZType = ConstLimit.LIMIT_INTERVAL;
         labObj.limitMinPosition = new Vector3(Lab3D.labScene.desktopMin.x + 0.0f, Lab3D.labScene.desktopMin.y + 0.001f, Lab3D.labScene.desktopMin.z + 0.0f);
         labObj.limitMaxPosition = new Vector3(Lab3D.labScene.desktopMax.x - 0.0f, Lab3D.labScene.desktopMax.y, Lab3D.labScene.desktopMax.z - 0.0f);
-        labObj.limitEXType = 0;
-        labObj.limitEYType = 1;
-        labObj.limitEZType = 0;
+        labObj.limitEXType = ConstLimit.LIMIT_NONE;
+        labObj.limitEYType = ConstLimit.LIMIT_FIXED;
+        labObj.limitEZType = ConstLimit.LIMIT_NONE;
         labObj.limitMinEulerAngles = new Vector3(0, 0.0f, 0.0f);
         Lab3D.AddTCBoxA(labObj, "6000036");
         Lab3D.labObjs.Add(labObj);
@@ -53,8 +53,8 @@ public class chm_gao_013_ShaZhi : MonoBehaviour {
     private void Update() {
         // Runs once, when the object first enters the physics layer: it locks the x rotation and
         // raises the minimum height to 0.03 above the desktop.
-        if (labObj.limitEXType == 0 && gameObject.layer == LayerMask.NameToLayer("physics")) {
-            labObj.limitEXType = 1;
+        if (labObj.limitEXType == ConstLimit.LIMIT_NONE && gameObject.layer == LayerMask.NameToLayer("physics")) {
+            labObj.limitEXType = ConstLimit.LIMIT_FIXED;
             labObj.limitMinPosition = new Vector3(Lab3D.labScene.desktopMin.x + 0.0f, Lab3D.labScene.desktopMin.y + 0.03f, Lab3D.labScene.desktopMin.z + 0.0f);
         }
 

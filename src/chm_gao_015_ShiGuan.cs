@@ -180,24 +180,24 @@ public partial class chm_gao_015_ShiGuan : MonoBehaviour
             labObj.mass = 1;
         }
 
-        labObj.limitPXType = 2;
-        labObj.limitPYType = 2;
-        labObj.limitPZType = 2;
+        labObj.limitPXType = ConstLimit.LIMIT_INTERVAL;
+        labObj.limitPYType = ConstLimit.LIMIT_INTERVAL;
+        labObj.limitPZType = ConstLimit.LIMIT_INTERVAL;
         // X and Z are pulled in by halfR so the tube's centre stays halfR from the desk edges. Y
         // uses the desk bounds unchanged.
         labObj.limitMinPosition = new Vector3(labScene.desktopMin.x + halfR, labScene.desktopMin.y, labScene.desktopMin.z + halfR);
         labObj.limitMaxPosition = new Vector3(labScene.desktopMax.x - halfR, labScene.desktopMax.y, labScene.desktopMax.z - halfR);
-        labObj.limitEXType = 1;
-        labObj.limitEYType = 1;
-        labObj.limitEZType = 0;
+        labObj.limitEXType = ConstLimit.LIMIT_FIXED;
+        labObj.limitEYType = ConstLimit.LIMIT_FIXED;
+        labObj.limitEZType = ConstLimit.LIMIT_NONE;
         labObj.limitMinEulerAngles = new Vector3(0, 0, 0);
-        labObj.limitVXType = 1;
-        labObj.limitVYType = 1;
-        labObj.limitVZType = 1;
+        labObj.limitVXType = ConstLimit.LIMIT_FIXED;
+        labObj.limitVYType = ConstLimit.LIMIT_FIXED;
+        labObj.limitVZType = ConstLimit.LIMIT_FIXED;
         labObj.limitMinVelocity = Vector3.zero;
-        labObj.limitAVXType = 1;
-        labObj.limitAVYType = 1;
-        labObj.limitAVZType = 1;
+        labObj.limitAVXType = ConstLimit.LIMIT_FIXED;
+        labObj.limitAVYType = ConstLimit.LIMIT_FIXED;
+        labObj.limitAVZType = ConstLimit.LIMIT_FIXED;
         labObj.limitMinAngleVelocity = Vector3.zero;
 
         LinkByProperty linkBy;

@@ -50,12 +50,12 @@ public partial class chm_gao_027_MuTiao_S : MonoBehaviour
         labObj.showName = "火柴" + (Lab3D.ObjNameNO - 1);
 
         //--------------限制区----------------------
-        labObj.limitEXType = 0;//限制区，0不是障碍物，1是玻璃那种有面积的，2是线限制
-        labObj.limitEYType = 1;
-        labObj.limitEZType = 0;
-        labObj.limitPXType = 2;
-        labObj.limitPYType = 2;
-        labObj.limitPZType = 2;
+        labObj.limitEXType = ConstLimit.LIMIT_NONE;//限制区，0不是障碍物，1是玻璃那种有面积的，2是线限制
+        labObj.limitEYType = ConstLimit.LIMIT_FIXED;
+        labObj.limitEZType = ConstLimit.LIMIT_NONE;
+        labObj.limitPXType = ConstLimit.LIMIT_INTERVAL;
+        labObj.limitPYType = ConstLimit.LIMIT_INTERVAL;
+        labObj.limitPZType = ConstLimit.LIMIT_INTERVAL;
         labObj.limitMinEulerAngles = new Vector3(0, 0, 0);
 
         labObj.limitMinPosition = new Vector3(Lab3D.labScene.desktopMin.x + 0, Lab3D.labScene.desktopMin.y, Lab3D.labScene.desktopMin.z + 0);

@@ -39,16 +39,16 @@ public partial class chm_gao_028_HuoChai_S : MonoBehaviour
         labObj.isRigidbody = false;
         labObj.isKinematic = false;
         labObj.isFreeObject = true;
-        labObj.limitPXType = 2;
-        labObj.limitPYType = 2;
-        labObj.limitPZType = 2;
+        labObj.limitPXType = ConstLimit.LIMIT_INTERVAL;
+        labObj.limitPYType = ConstLimit.LIMIT_INTERVAL;
+        labObj.limitPZType = ConstLimit.LIMIT_INTERVAL;
         // Free movement is clamped to this box: x from -0.48 to 0.25, y up to 0.56, the rest
         // bounded by the desktop.
         labObj.limitMinPosition = new Vector3(-0.48f, Lab3D.labScene.desktopMin.y, Lab3D.labScene.desktopMin.z);
         labObj.limitMaxPosition = new Vector3(0.25f, 0.56f, Lab3D.labScene.desktopMax.z);
-        labObj.limitEXType = 1;
-        labObj.limitEYType = 1;
-        labObj.limitEZType = 1;
+        labObj.limitEXType = ConstLimit.LIMIT_FIXED;
+        labObj.limitEYType = ConstLimit.LIMIT_FIXED;
+        labObj.limitEZType = ConstLimit.LIMIT_FIXED;
         // Minimum tilt while unlit. Once the match is lit, the x limit is relaxed to 0 so it can
         // be held tipped down.
         labObj.limitMinEulerAngles = new Vector3(-48.7264f, 0f, -136.6489f);

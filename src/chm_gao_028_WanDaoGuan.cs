@@ -25,9 +25,9 @@ public class chm_gao_028_WanDaoGuan : MonoBehaviour{
 		labObj.isKinematic = false;
 		labObj.mass = 0;
 		//------------------------------------------
-		labObj.limitPXType = 2;
-		labObj.limitPYType = 2;
-		labObj.limitPZType = 2;
+		labObj.limitPXType = ConstLimit.LIMIT_INTERVAL;
+		labObj.limitPYType = ConstLimit.LIMIT_INTERVAL;
+		labObj.limitPZType = ConstLimit.LIMIT_INTERVAL;
 		labObj.limitMinPosition = new Vector3(
 			Lab3D.labScene.desktopMin.x + 0.91f,
 			Lab3D.labScene.desktopMin.y + 0.005f,
@@ -38,9 +38,9 @@ public class chm_gao_028_WanDaoGuan : MonoBehaviour{
 			0.54f,
 			Lab3D.labScene.desktopMax.z - 0.05f
 		);
-		labObj.limitEXType = 0;
-		labObj.limitEYType = 0;
-		labObj.limitEZType = 0;
+		labObj.limitEXType = ConstLimit.LIMIT_NONE;
+		labObj.limitEYType = ConstLimit.LIMIT_NONE;
+		labObj.limitEZType = ConstLimit.LIMIT_NONE;
 		labObj.limitMinEulerAngles = new Vector3(-90, 0, 0);
 		//------------------------------------------
 		Lab3D.LinkByProperty linkByProperty = new Lab3D.LinkByProperty();
@@ -89,7 +89,7 @@ public class chm_gao_028_WanDaoGuan : MonoBehaviour{
 	void Update(){
 		// Runs once, on the first frame the tube is dragged: the minimum Y moves from 0.005 to
 		// 0.02 above the desk. Setting limitEXType to 1 stops it running again.
-		if (labObj.limitEXType == 0
+		if (labObj.limitEXType == ConstLimit.LIMIT_NONE
 			&& gameObject.layer == LayerMask.NameToLayer("AnLayer")
 			&& Lab3D.mouseState == 1) {
 			labObj.limitMinPosition = new Vector3(
@@ -97,7 +97,7 @@ public class chm_gao_028_WanDaoGuan : MonoBehaviour{
 				Lab3D.labScene.desktopMin.y + 0.02f,
 				Lab3D.labScene.desktopMin.z + 0.05f
 			);
-			labObj.limitEXType = 1;
+			labObj.limitEXType = ConstLimit.LIMIT_FIXED;
 		}
 		//
 		if (labObj.linkedBys.Count == 1) {

@@ -44,20 +44,20 @@ public class chm_gao_029_NieZi : MonoBehaviour
 		this.labObj.isRigidbody = false;
 		this.labObj.isUseGravity = false;
 		this.labObj.isKinematic = false;
-		this.labObj.limitPXType = 2;
-		this.labObj.limitPYType = 2;
-		this.labObj.limitPZType = 2;
+		this.labObj.limitPXType = ConstLimit.LIMIT_INTERVAL;
+		this.labObj.limitPYType = ConstLimit.LIMIT_INTERVAL;
+		this.labObj.limitPZType = ConstLimit.LIMIT_INTERVAL;
 		// The tweezers stay 0.08 in from the desk edges in x and 0.04 in z; the y ceiling is 2000
 		// above the desk so it is effectively unbounded upward.
 		this.labObj.limitMinPosition = new Vector3(Lab3D.labScene.desktopMin.x + 0.08f, Lab3D.labScene.desktopMin.y + 0.005f, Lab3D.labScene.desktopMin.z + 0.04f);
 		this.labObj.limitMaxPosition = new Vector3(Lab3D.labScene.desktopMax.x - 0.08f, Lab3D.labScene.desktopMax.y + 2000f, Lab3D.labScene.desktopMax.z - 0.04f);
-		this.labObj.limitEXType = 1;
-		this.labObj.limitEYType = 1;
-		this.labObj.limitEZType = 0;
+		this.labObj.limitEXType = ConstLimit.LIMIT_FIXED;
+		this.labObj.limitEYType = ConstLimit.LIMIT_FIXED;
+		this.labObj.limitEZType = ConstLimit.LIMIT_NONE;
 		this.labObj.limitMinEulerAngles = new Vector3(0f, 180f, 0f);
-		this.labObj.limitVXType = 1;
-		this.labObj.limitVYType = 1;
-		this.labObj.limitVZType = 1;
+		this.labObj.limitVXType = ConstLimit.LIMIT_FIXED;
+		this.labObj.limitVYType = ConstLimit.LIMIT_FIXED;
+		this.labObj.limitVZType = ConstLimit.LIMIT_FIXED;
 		this.labObj.limitMinVelocity = Vector3.zero;
 		Lab3D.AddTCBoxA(this.labObj, Program.SealString(18618));
 		this.labObj.isMenuEnable = true;

@@ -163,25 +163,25 @@ public partial class chm_gao_032_ShiGuan_S : MonoBehaviour
         else
             this.labObj.mass = 1f;
 
-        this.labObj.limitPXType = 2;
-        this.labObj.limitPYType = 2;
-        this.labObj.limitPZType = 2;
+        this.labObj.limitPXType = ConstLimit.LIMIT_INTERVAL;
+        this.labObj.limitPYType = ConstLimit.LIMIT_INTERVAL;
+        this.labObj.limitPZType = ConstLimit.LIMIT_INTERVAL;
 
         // halfR keeps the tube's centre at least that far inside the desktop edges in x and z; y
         // is not inset.
         this.labObj.limitMinPosition = new Vector3(Lab3D.labScene.desktopMin.x + halfR, Lab3D.labScene.desktopMin.y, Lab3D.labScene.desktopMin.z + halfR);
         this.labObj.limitMaxPosition = new Vector3(Lab3D.labScene.desktopMax.x - halfR, Lab3D.labScene.desktopMax.y, Lab3D.labScene.desktopMax.z - halfR);
-        this.labObj.limitEXType = 1;
-        this.labObj.limitEYType = 1;
-        this.labObj.limitEZType = 0;
+        this.labObj.limitEXType = ConstLimit.LIMIT_FIXED;
+        this.labObj.limitEYType = ConstLimit.LIMIT_FIXED;
+        this.labObj.limitEZType = ConstLimit.LIMIT_NONE;
         this.labObj.limitMinEulerAngles = new Vector3(0, 0, 0);
-        this.labObj.limitVXType = 1;
-        this.labObj.limitVYType = 1;
-        this.labObj.limitVZType = 1;
+        this.labObj.limitVXType = ConstLimit.LIMIT_FIXED;
+        this.labObj.limitVYType = ConstLimit.LIMIT_FIXED;
+        this.labObj.limitVZType = ConstLimit.LIMIT_FIXED;
         this.labObj.limitMinVelocity = Vector3.zero;
-        this.labObj.limitAVXType = 1;
-        this.labObj.limitAVYType = 1;
-        this.labObj.limitAVZType = 1;
+        this.labObj.limitAVXType = ConstLimit.LIMIT_FIXED;
+        this.labObj.limitAVYType = ConstLimit.LIMIT_FIXED;
+        this.labObj.limitAVZType = ConstLimit.LIMIT_FIXED;
         this.labObj.limitMinAngleVelocity = Vector3.zero;
 
         linkByProperty = new Lab3D.LinkByProperty();

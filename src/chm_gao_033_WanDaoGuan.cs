@@ -42,12 +42,12 @@ public class chm_gao_033_WanDaoGuan : MonoBehaviour
 		this.labObj.isCastShadows = true;
 		this.labObj.isKinematic = false;
 		this.labObj.isUseGravity = false;
-		this.labObj.limitPXType = 2;
-		this.labObj.limitPYType = 2;
-		this.labObj.limitPZType = 2;
-		this.labObj.limitEXType = 0;
-		this.labObj.limitEYType = 0;
-		this.labObj.limitEZType = 0;
+		this.labObj.limitPXType = ConstLimit.LIMIT_INTERVAL;
+		this.labObj.limitPYType = ConstLimit.LIMIT_INTERVAL;
+		this.labObj.limitPZType = ConstLimit.LIMIT_INTERVAL;
+		this.labObj.limitEXType = ConstLimit.LIMIT_NONE;
+		this.labObj.limitEYType = ConstLimit.LIMIT_NONE;
+		this.labObj.limitEZType = ConstLimit.LIMIT_NONE;
 		this.labObj.limitMinPosition = new Vector3(Lab3D.labScene.desktopMin.x, Lab3D.labScene.desktopMin.y + 0.005f, Lab3D.labScene.desktopMin.z);
 		this.labObj.limitMaxPosition = new Vector3(Lab3D.labScene.desktopMax.x, Lab3D.labScene.desktopMax.y, Lab3D.labScene.desktopMax.z);
 		this.labObj.limitMinEulerAngles = new Vector3(-90f, 0f, 0f);
@@ -453,10 +453,10 @@ public class chm_gao_033_WanDaoGuan : MonoBehaviour
 		// This runs once, on the first frame the tube is dragged on the Liquid layer. It raises
 		// the lowest allowed height from 0.005 to 0.02 above the desktop and marks this by setting
 		// limitEXType to 1.
-		if (this.labObj.limitEXType == 0 && base.gameObject.layer == LayerMask.NameToLayer("Liquid") && Lab3D.mouseState == 1)
+		if (this.labObj.limitEXType == ConstLimit.LIMIT_NONE && base.gameObject.layer == LayerMask.NameToLayer("Liquid") && Lab3D.mouseState == 1)
 		{
 			this.labObj.limitMinPosition = new Vector3(Lab3D.labScene.desktopMin.x, Lab3D.labScene.desktopMin.y + 0.02f, Lab3D.labScene.desktopMin.z);
-			this.labObj.limitEXType = 1;
+			this.labObj.limitEXType = ConstLimit.LIMIT_FIXED;
 		}
 		if (base.gameObject.layer == LayerMask.NameToLayer("Liquid") && Lab3D.mouseState == 1)
 		{

@@ -35,12 +35,12 @@ public class chm_gao_034_Cover : MonoBehaviour
 		labObj.limitMinPosition = new Vector3(Lab3D.labScene.desktopMin.x + 0, Lab3D.labScene.desktopMin.y, Lab3D.labScene.desktopMin.z + 0);
 		labObj.limitMaxPosition = new Vector3(Lab3D.labScene.desktopMax.x - 0, Lab3D.labScene.desktopMax.y, Lab3D.labScene.desktopMax.z - 0);
 		labObj.limitMinEulerAngles = new Vector3(0, 0, 0);
-		labObj.limitEXType = 0;
-		labObj.limitEYType = 1;
-		labObj.limitEZType = 1;
-		labObj.limitPXType = 2;
-		labObj.limitPYType = 2;
-		labObj.limitPZType = 2;
+		labObj.limitEXType = ConstLimit.LIMIT_NONE;
+		labObj.limitEYType = ConstLimit.LIMIT_FIXED;
+		labObj.limitEZType = ConstLimit.LIMIT_FIXED;
+		labObj.limitPXType = ConstLimit.LIMIT_INTERVAL;
+		labObj.limitPYType = ConstLimit.LIMIT_INTERVAL;
+		labObj.limitPZType = ConstLimit.LIMIT_INTERVAL;
 		
 		//****************************对接属性****************************
 		
@@ -157,7 +157,7 @@ public class chm_gao_034_Cover : MonoBehaviour
 			}
 			else
 			{
-				if(linkedTo.linkType == "传感器-传感器" && Lab3D.FindLabObjectByGuid(linkedTo.guid).limitEXType == 1)
+				if(linkedTo.linkType == "传感器-传感器" && Lab3D.FindLabObjectByGuid(linkedTo.guid).limitEXType == ConstLimit.LIMIT_FIXED)
 				{
 					transform.localEulerAngles = new Vector3(-90, 0, 0);
 				}

@@ -56,12 +56,12 @@ public class chm_gao_034_PHJi : MonoBehaviour {
         );
         
         
-        labObj.limitEXType = 0;
-        labObj.limitEYType = 1;
-        labObj.limitEZType = 1;
-        labObj.limitPXType = 2;
-        labObj.limitPYType = 2;
-        labObj.limitPZType = 2;
+        labObj.limitEXType = ConstLimit.LIMIT_NONE;
+        labObj.limitEYType = ConstLimit.LIMIT_FIXED;
+        labObj.limitEZType = ConstLimit.LIMIT_FIXED;
+        labObj.limitPXType = ConstLimit.LIMIT_INTERVAL;
+        labObj.limitPYType = ConstLimit.LIMIT_INTERVAL;
+        labObj.limitPZType = ConstLimit.LIMIT_INTERVAL;
         labObj.limitMinEulerAngles = new Vector3(0, 0, 0);
 
         checkPoint = Lab3D.GetChildGameObjectByName(this.gameObject, "checkPoint");
@@ -118,11 +118,11 @@ public class chm_gao_034_PHJi : MonoBehaviour {
     void Update() {
         // Type 0 lasts only until the meter is first held by the VR controller. After that it
         // switches to type 1 for good and drops the 0.003 lift off the desk.
-        if (labObj.limitEXType == 0)
+        if (labObj.limitEXType == ConstLimit.LIMIT_NONE)
         {
             if (gameObject.layer == LayerMask.NameToLayer("VrControl"))
             {
-                labObj.limitEXType = 1;
+                labObj.limitEXType = ConstLimit.LIMIT_FIXED;
                 labObj.limitMinPosition = new Vector3(
                     Lab3D.labScene.desktopMin.x + 0,
                     Lab3D.labScene.desktopMin.y,
@@ -130,7 +130,7 @@ public class chm_gao_034_PHJi : MonoBehaviour {
                 );
             }
         }
-        if (labObj.limitEXType == 1)
+        if (labObj.limitEXType == ConstLimit.LIMIT_FIXED)
         {
             if (labObj.linkedBys.Count > 0)
             {

@@ -52,25 +52,25 @@ public class chm_gao_035_DiGuan : MonoBehaviour
             labObj.isUseGravity = false;
             labObj.isKinematic = false;
 
-            labObj.limitPXType = 2;
-            labObj.limitPYType = 2;
-            labObj.limitPZType = 2;
+            labObj.limitPXType = ConstLimit.LIMIT_INTERVAL;
+            labObj.limitPYType = ConstLimit.LIMIT_INTERVAL;
+            labObj.limitPZType = ConstLimit.LIMIT_INTERVAL;
 
             // Movement is kept 0.005 inside the desktop bounds in x and z, and exactly within them
             // in y.
             labObj.limitMinPosition = new Vector3(Lab3D.labScene.desktopMin.x + 0.005f, Lab3D.labScene.desktopMin.y + 0f, Lab3D.labScene.desktopMin.z + 0.005f);
             labObj.limitMaxPosition = new Vector3(Lab3D.labScene.desktopMax.x - 0.005f, Lab3D.labScene.desktopMax.y - 0f, Lab3D.labScene.desktopMax.z - 0.005f);
 
-            labObj.limitEXType = 1;
-            labObj.limitEYType = 1;
-            labObj.limitEZType = 2;
+            labObj.limitEXType = ConstLimit.LIMIT_FIXED;
+            labObj.limitEYType = ConstLimit.LIMIT_FIXED;
+            labObj.limitEZType = ConstLimit.LIMIT_INTERVAL;
 
             labObj.limitMinEulerAngles = new Vector3(0, 0, 0);
             labObj.limitMaxEulerAngles = new Vector3(0, 0, 360);
 
-            labObj.limitVXType = 1;
-            labObj.limitVYType = 1;
-            labObj.limitVZType = 2; //合于Z轴
+            labObj.limitVXType = ConstLimit.LIMIT_FIXED;
+            labObj.limitVYType = ConstLimit.LIMIT_FIXED;
+            labObj.limitVZType = ConstLimit.LIMIT_INTERVAL; //合于Z轴
 
             labObj.limitMinVelocity = new Vector3(0, 0, 0);
             labObj.limitMaxVelocity = new Vector3(0, 0, 180);

@@ -94,16 +94,16 @@ public class chm_gao_035_XiangPiSai : MonoBehaviour
 
         // Position limits keep the stopper 0.04 inside the desktop on x and z and 0.013 above its
         // lower y bound. Example: a desktop minimum x of -0.5 gives a limit of -0.46.
-        labObj.limitPXType = 2;
-        labObj.limitPYType = 2;
-        labObj.limitPZType = 2;
+        labObj.limitPXType = ConstLimit.LIMIT_INTERVAL;
+        labObj.limitPYType = ConstLimit.LIMIT_INTERVAL;
+        labObj.limitPZType = ConstLimit.LIMIT_INTERVAL;
         labObj.limitMinPosition = new Vector3(Lab3D.labScene.desktopMin.x + 0.04f, Lab3D.labScene.desktopMin.y + 0.013f, Lab3D.labScene.desktopMin.z + 0.04f);
         labObj.limitMaxPosition = new Vector3(Lab3D.labScene.desktopMax.x - 0.04f, Lab3D.labScene.desktopMax.y - 0, Lab3D.labScene.desktopMax.z - 0.04f);
         // Rotation about z is limited to the range 0 to 180 degrees. The x and y axes use limit
         // type 1.
-        labObj.limitEXType = 1;
-        labObj.limitEYType = 1;
-        labObj.limitEZType = 2;
+        labObj.limitEXType = ConstLimit.LIMIT_FIXED;
+        labObj.limitEYType = ConstLimit.LIMIT_FIXED;
+        labObj.limitEZType = ConstLimit.LIMIT_INTERVAL;
         labObj.limitMinEulerAngles = new Vector3(0, 0, 0);
         labObj.limitMaxEulerAngles = new Vector3(0, 0, 180);
 

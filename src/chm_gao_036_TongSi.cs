@@ -16,9 +16,9 @@ public class chm_gao_036_TongSi : MonoBehaviour
         labObj.scale0 = this.transform.localScale;
         Lab3D.labObjs.Add(labObj);
 
-        labObj.limitPXType = 2;
-        labObj.limitPYType = 2;    //限制Y的位置移动。0-不限制。1-立即限制为0。2-受物理定律影响
-        labObj.limitPZType = 2;
+        labObj.limitPXType = ConstLimit.LIMIT_INTERVAL;
+        labObj.limitPYType = ConstLimit.LIMIT_INTERVAL;    //限制Y的位置移动。0-不限制。1-立即限制为0。2-受物理定律影响
+        labObj.limitPZType = ConstLimit.LIMIT_INTERVAL;
         labObj.isFreeObject = true;    //自由修改被拖动的对象
 
         this.transform.name = "设备" + (Lab3D.ObjNameNO++);
@@ -31,11 +31,11 @@ public class chm_gao_036_TongSi : MonoBehaviour
         labObj.eulerAngles0 = this.transform.eulerAngles;
         labObj.position0 = this.transform.position;
 
-        labObj.limitEZType = 0;    //0-旋转Z轴为0
+        labObj.limitEZType = ConstLimit.LIMIT_NONE;    //0-旋转Z轴为0
         labObj.limitMinEulerAngles = new Vector3(0, 0, 0);
 
-        labObj.limitEYType = 0;    //0-旋转Y轴为0
-        labObj.limitEXType = 0;    //0-旋转X轴为0
+        labObj.limitEYType = ConstLimit.LIMIT_NONE;    //0-旋转Y轴为0
+        labObj.limitEXType = ConstLimit.LIMIT_NONE;    //0-旋转X轴为0
 
         labObj.limitMaxPosition = new Vector3(Lab3D.labScene.desktopMax.x - 0, Lab3D.labScene.desktopMax.y, Lab3D.labScene.desktopMax.z - 0);
         labObj.limitMinPosition = new Vector3(Lab3D.labScene.desktopMin.x + 0, Lab3D.labScene.desktopMin.y, Lab3D.labScene.desktopMin.z + 0);

@@ -141,18 +141,18 @@ public partial class chm_gao_038_ShiGuanFenCeng_S : MonoBehaviour {
 			labObj.mass = 1f;
 		}
 
-		labObj.limitVXType = 1;
-		labObj.limitVYType = 1;
-		labObj.limitVZType = 1;
-		labObj.limitPZType = 2;
-		labObj.limitPYType = 2;
-		labObj.limitEZType = 0;
-		labObj.limitAVXType = 1;
-		labObj.limitAVYType = 1;
-		labObj.limitAVZType = 1;
-		labObj.limitPXType = 2;
-		labObj.limitEXType = 1;
-		labObj.limitEYType = 1;
+		labObj.limitVXType = ConstLimit.LIMIT_FIXED;
+		labObj.limitVYType = ConstLimit.LIMIT_FIXED;
+		labObj.limitVZType = ConstLimit.LIMIT_FIXED;
+		labObj.limitPZType = ConstLimit.LIMIT_INTERVAL;
+		labObj.limitPYType = ConstLimit.LIMIT_INTERVAL;
+		labObj.limitEZType = ConstLimit.LIMIT_NONE;
+		labObj.limitAVXType = ConstLimit.LIMIT_FIXED;
+		labObj.limitAVYType = ConstLimit.LIMIT_FIXED;
+		labObj.limitAVZType = ConstLimit.LIMIT_FIXED;
+		labObj.limitPXType = ConstLimit.LIMIT_INTERVAL;
+		labObj.limitEXType = ConstLimit.LIMIT_FIXED;
+		labObj.limitEYType = ConstLimit.LIMIT_FIXED;
 
 		// Only the x and z limits are inset by halfR, so the tube body stays inside the desktop
 		// bounds. The y limits are used unchanged.

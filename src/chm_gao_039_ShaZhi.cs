@@ -26,14 +26,14 @@ public class chm_gao_039_ShaZhi : MonoBehaviour
 		labObj.isRigidbody = false;
 		labObj.isUseGravity = false;
 		labObj.isKinematic = true;
-		labObj.limitPXType = 2;
-		labObj.limitPYType = 2;
-		labObj.limitPZType = 2;
+		labObj.limitPXType = ConstLimit.LIMIT_INTERVAL;
+		labObj.limitPYType = ConstLimit.LIMIT_INTERVAL;
+		labObj.limitPZType = ConstLimit.LIMIT_INTERVAL;
 		labObj.limitMinPosition = new Vector3(Lab3D.labScene.desktopMin.x + 0f, Lab3D.labScene.desktopMin.y, Lab3D.labScene.desktopMin.z + 0f);
 		labObj.limitMaxPosition = new Vector3(Lab3D.labScene.desktopMax.x - 0f, Lab3D.labScene.desktopMax.y, Lab3D.labScene.desktopMax.z - 0f);
-		labObj.limitEXType = 0;
-		labObj.limitEYType = 1;
-		labObj.limitEZType = 1;
+		labObj.limitEXType = ConstLimit.LIMIT_NONE;
+		labObj.limitEYType = ConstLimit.LIMIT_FIXED;
+		labObj.limitEZType = ConstLimit.LIMIT_FIXED;
 		labObj.limitMinEulerAngles = new Vector3(0f, 0f, 0f);
 		Lab3D.AddTCBoxA(labObj, vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(110362));
 		Lab3D.labObjs.Add(labObj);
@@ -55,9 +55,9 @@ public class chm_gao_039_ShaZhi : MonoBehaviour
 	{
 		// On the first grab, limitEXType flips to 1 so this runs once, and the floor rises by
 		// 0.018.
-		if (labObj.limitEXType == 0 && base.gameObject.layer == LayerMask.NameToLayer("RightHand_Click"))
+		if (labObj.limitEXType == ConstLimit.LIMIT_NONE && base.gameObject.layer == LayerMask.NameToLayer("RightHand_Click"))
 		{
-			labObj.limitEXType = 1;
+			labObj.limitEXType = ConstLimit.LIMIT_FIXED;
 			labObj.limitMinPosition = new Vector3(Lab3D.labScene.desktopMin.x + 0f, Lab3D.labScene.desktopMin.y + 0.018f, Lab3D.labScene.desktopMin.z + 0f);
 		}
 		// timeToMoCa is exactly 0 only on the first rubbing frame, because it grows just below, so
@@ -182,7 +182,7 @@ public class chm_gao_039_ShaZhi : MonoBehaviour
 		}
 		// A strip whose limitEXType is not 1 is treated as not set down correctly, so the user is
 		// warned and nothing starts.
-		if (labMeiTiao.limitEXType != 1)
+		if (labMeiTiao.limitEXType != ConstLimit.LIMIT_FIXED)
 		{
 			WaringMessage._instance.ShowWarningMesssage(Lab3D.languagesDic[vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(110378)], 0, 3f);
 			return;

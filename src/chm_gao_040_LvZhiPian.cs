@@ -23,9 +23,9 @@ public class chm_gao_040_LvZhiPian : MonoBehaviour
         labObj.isRigidbody = false;
         labObj.isUseGravity = false;
         labObj.isKinematic = false;
-        labObj.limitPXType = 2;
-        labObj.limitPYType = 2;
-        labObj.limitPZType = 2;
+        labObj.limitPXType = ConstLimit.LIMIT_INTERVAL;
+        labObj.limitPYType = ConstLimit.LIMIT_INTERVAL;
+        labObj.limitPZType = ConstLimit.LIMIT_INTERVAL;
         // The X and Z limits are pulled in 0.08 and 0.04 from the desktop bounds, so the sheet's
         // centre stays that far from each edge.
         labObj.limitMinPosition = new Vector3(Lab3D.labScene.desktopMin.x + 0.08f,
@@ -34,13 +34,13 @@ public class chm_gao_040_LvZhiPian : MonoBehaviour
         labObj.limitMaxPosition = new Vector3(Lab3D.labScene.desktopMax.x - 0.08f,
                                               Lab3D.labScene.desktopMax.y,
                                               Lab3D.labScene.desktopMax.z - 0.04f);
-        labObj.limitEXType = 1;
-        labObj.limitEYType = 1;
-        labObj.limitEZType = 0;
+        labObj.limitEXType = ConstLimit.LIMIT_FIXED;
+        labObj.limitEYType = ConstLimit.LIMIT_FIXED;
+        labObj.limitEZType = ConstLimit.LIMIT_NONE;
         labObj.limitMinEulerAngles = new Vector3(0, 90, 0);
-        labObj.limitVXType = 1;
-        labObj.limitVYType = 1;
-        labObj.limitVZType = 1;
+        labObj.limitVXType = ConstLimit.LIMIT_FIXED;
+        labObj.limitVYType = ConstLimit.LIMIT_FIXED;
+        labObj.limitVZType = ConstLimit.LIMIT_FIXED;
         labObj.limitMinVelocity = Vector3.zero;
         Lab3D.AddTCBoxA(labObj, "chm_gao_040_LvZhiPian");
         labObj.settingDialogName = "";

@@ -66,9 +66,9 @@ public class chm_gao_042_BoLiPian : MonoBehaviour
         labObj.mass = gmeObjMain.GetComponent<Rigidbody>().mass;
 
         //限位组件 
-        labObj.limitPXType = 2;
-        labObj.limitPYType = 2;
-        labObj.limitPZType = 2;
+        labObj.limitPXType = ConstLimit.LIMIT_INTERVAL;
+        labObj.limitPYType = ConstLimit.LIMIT_INTERVAL;
+        labObj.limitPZType = ConstLimit.LIMIT_INTERVAL;
         // Desk limits lift the minimum Y by 0.003 so the slide rests just above the desktop
         // surface instead of sinking into it; the maximum Y keeps the desktop value unchanged.
         labObj.limitMinPosition = new Vector3(Lab3D.labScene.desktopMin.x, Lab3D.labScene.desktopMin.y + 0.003f, Lab3D.labScene.desktopMin.z);

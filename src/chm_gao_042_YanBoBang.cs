@@ -44,15 +44,15 @@ public class chm_gao_042_YanBoBang : MonoBehaviour
             labObj.isUseGravity = false;
             labObj.isKinematic = false;
 
-            labObj.limitPXType = 2;
-            labObj.limitPYType = 2;
-            labObj.limitPZType = 1;
+            labObj.limitPXType = ConstLimit.LIMIT_INTERVAL;
+            labObj.limitPYType = ConstLimit.LIMIT_INTERVAL;
+            labObj.limitPZType = ConstLimit.LIMIT_FIXED;
             labObj.limitMinPosition = new Vector3(Lab3D.labScene.desktopMin.x + 0.04f, Lab3D.labScene.desktopMin.y + 0.015f, 0f);
             labObj.limitMaxPosition = new Vector3(Lab3D.labScene.desktopMax.x - 0.04f, Lab3D.labScene.desktopMax.y + 1000, Lab3D.labScene.desktopMax.z);
 
-            labObj.limitEXType = 0;
-            labObj.limitEYType = 1;
-            labObj.limitEZType = 1;
+            labObj.limitEXType = ConstLimit.LIMIT_NONE;
+            labObj.limitEYType = ConstLimit.LIMIT_FIXED;
+            labObj.limitEZType = ConstLimit.LIMIT_FIXED;
             labObj.limitMinEulerAngles = new Vector3(0f, 0f, 0f);
         }
         // Registered in Awake so other scripts' Start can find it in Lab3D.labObjs.
@@ -80,7 +80,7 @@ public class chm_gao_042_YanBoBang : MonoBehaviour
         // elsewhere.
         if (isFirstMove && gameObject.layer == LayerMask.NameToLayer("Desktop") && Lab3D.mouseState == 1)
         {
-            labObj.limitEXType = 1;
+            labObj.limitEXType = ConstLimit.LIMIT_FIXED;
             gmeBody.transform.localPosition = new Vector3(0.00816f, 0.04f, 0f);
             gmeBody.transform.localEulerAngles = new Vector3(0f, 180f, 0f);
             isFirstMove = false;

@@ -74,19 +74,19 @@ public class chm_gao_043_WenDuJi_S : MonoBehaviour
 			labObj.mass = 0.03f;
 		}
 
-		labObj.limitPXType = 2;
-		labObj.limitPYType = 2;
-		labObj.limitPZType = 2;
+		labObj.limitPXType = ConstLimit.LIMIT_INTERVAL;
+		labObj.limitPYType = ConstLimit.LIMIT_INTERVAL;
+		labObj.limitPZType = ConstLimit.LIMIT_INTERVAL;
 		//在墙内不允许乱动
 		labObj.limitMinPosition = new Vector3(Lab3D.labScene.desktopMin.x + halfR, Lab3D.labScene.desktopMin.y, Lab3D.labScene.desktopMin.z + halfR);
 		labObj.limitMaxPosition = new Vector3 (Lab3D.labScene.desktopMax.x-halfR, Lab3D.labScene.desktopMax.y, Lab3D.labScene.desktopMax.z-halfR);
-		labObj.limitEXType = 0;
-		labObj.limitEYType = 0;
-		labObj.limitEZType = 0;
+		labObj.limitEXType = ConstLimit.LIMIT_NONE;
+		labObj.limitEYType = ConstLimit.LIMIT_NONE;
+		labObj.limitEZType = ConstLimit.LIMIT_NONE;
 		labObj.limitMinEulerAngles = new Vector3 (0, 0, 0);
-		labObj.limitVXType = 1;
-		labObj.limitVYType = 2;
-		labObj.limitVZType = 1;
+		labObj.limitVXType = ConstLimit.LIMIT_FIXED;
+		labObj.limitVYType = ConstLimit.LIMIT_INTERVAL;
+		labObj.limitVZType = ConstLimit.LIMIT_FIXED;
 		labObj.limitMinVelocity = new Vector3 (0, -10f, 0);
 		labObj.limitMaxVelocity = new Vector3 (0, 0, 0);
 
@@ -157,8 +157,8 @@ public class chm_gao_043_WenDuJi_S : MonoBehaviour
 	void Update () {
 		// The first time the object becomes a ray target its rotation is reset and the X angle
 		// limit switched on, which happens only once.
-		if (labObj.limitEXType == 0 && gameObject.layer == LayerMask.NameToLayer (LabObject.RAY_TARGET)) {
-			labObj.limitEXType = 1;
+		if (labObj.limitEXType == ConstLimit.LIMIT_NONE && gameObject.layer == LayerMask.NameToLayer (LabObject.RAY_TARGET)) {
+			labObj.limitEXType = ConstLimit.LIMIT_FIXED;
 			gameObject.transform.localEulerAngles = new Vector3 (0, 0, 0);
 		}
 		tmpLabObj = LabRongQi.WorldPositionInWitchRongQi (gameObject.transform.position, out fWaterDistance);

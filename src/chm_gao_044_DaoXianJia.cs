@@ -22,12 +22,12 @@ public class chm_gao_044_DaoXianJia : MonoBehaviour
 		this.labObj.eulerAngles0 = base.transform.eulerAngles;
 		this.labObj.scale0 = base.transform.localScale;
 		this.labObj.limitMinEulerAngles = base.transform.localEulerAngles;
-		this.labObj.limitEXType = 1;
-		this.labObj.limitEYType = 1;
-		this.labObj.limitEZType = 1;
-		this.labObj.limitPXType = 2;
-		this.labObj.limitPYType = 2;
-		this.labObj.limitPZType = 2;
+		this.labObj.limitEXType = ConstLimit.LIMIT_FIXED;
+		this.labObj.limitEYType = ConstLimit.LIMIT_FIXED;
+		this.labObj.limitEZType = ConstLimit.LIMIT_FIXED;
+		this.labObj.limitPXType = ConstLimit.LIMIT_INTERVAL;
+		this.labObj.limitPYType = ConstLimit.LIMIT_INTERVAL;
+		this.labObj.limitPZType = ConstLimit.LIMIT_INTERVAL;
 		// Position limits take desktop x and y bounds with z fixed at 0, keeping the stand on the
 		// desktop area.
 		this.labObj.limitMinPosition = new Vector3(Lab3D.labScene.desktopMin.x, Lab3D.labScene.desktopMin.y, 0f);

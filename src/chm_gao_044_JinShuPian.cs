@@ -29,14 +29,14 @@ public class chm_gao_044_JinShuPian : MonoBehaviour
         labObj.isRigidbody = false;
         labObj.isUseGravity = false;
         labObj.isKinematic = false;
-        labObj.limitPXType = 2;
-        labObj.limitPYType = 2;
-        labObj.limitPZType = 2;
+        labObj.limitPXType = ConstLimit.LIMIT_INTERVAL;
+        labObj.limitPYType = ConstLimit.LIMIT_INTERVAL;
+        labObj.limitPZType = ConstLimit.LIMIT_INTERVAL;
         labObj.limitMinPosition = new Vector3(Lab3D.labScene.desktopMin.x + 0f, Lab3D.labScene.desktopMin.y, Lab3D.labScene.desktopMin.z + 0f);
         labObj.limitMaxPosition = new Vector3(Lab3D.labScene.desktopMax.x - 0f, Lab3D.labScene.desktopMax.y, Lab3D.labScene.desktopMax.z - 0f);
-        labObj.limitEXType = 0;
-        labObj.limitEYType = 1;
-        labObj.limitEZType = 2;
+        labObj.limitEXType = ConstLimit.LIMIT_NONE;
+        labObj.limitEYType = ConstLimit.LIMIT_FIXED;
+        labObj.limitEZType = ConstLimit.LIMIT_INTERVAL;
         labObj.limitMinEulerAngles = new Vector3(0f, 0f, 0f);
         labObj.limitMaxEulerAngles = new Vector3(0f, 0f, 360f);
         Lab3D.LinkByProperty linkByProperty = new Lab3D.LinkByProperty();
@@ -94,9 +94,9 @@ public class chm_gao_044_JinShuPian : MonoBehaviour
     {
         // On the "jiaoyingzuo" layer, or in the "luoxuanguan" scene, a free sheet is switched to a
         // locked X rotation. This change is never undone here.
-        if (labObj.limitEXType == 0 && (base.gameObject.layer == LayerMask.NameToLayer("jiaoyingzuo") || Lab3D.currentSceneName == "luoxuanguan"))
+        if (labObj.limitEXType == ConstLimit.LIMIT_NONE && (base.gameObject.layer == LayerMask.NameToLayer("jiaoyingzuo") || Lab3D.currentSceneName == "luoxuanguan"))
         {
-            labObj.limitEXType = 1;
+            labObj.limitEXType = ConstLimit.LIMIT_FIXED;
         }
         // While an iTween motion is attached, the sheet and its holder are put on the "hide"
         // layer. The rotation is not reset during that motion, so the snap animation is not
@@ -109,7 +109,7 @@ public class chm_gao_044_JinShuPian : MonoBehaviour
                 base.transform.parent.gameObject.layer = LayerMask.NameToLayer("hide");
             }
         }
-        else if (labObj.limitEXType == 1)
+        else if (labObj.limitEXType == ConstLimit.LIMIT_FIXED)
         {
             base.transform.localEulerAngles = Vector3.zero;
         }
@@ -154,7 +154,7 @@ public class chm_gao_044_JinShuPian : MonoBehaviour
         }
         // When X rotation is free, all link points are switched off except "taojuanxull10" links.
         // Once it is locked, every link point is active.
-        if (labObj.limitEXType == 0)
+        if (labObj.limitEXType == ConstLimit.LIMIT_NONE)
         {
             foreach (Lab3D.LinkByProperty linkByProperty in labObj.linkByPropertys)
             {
@@ -237,7 +237,7 @@ public class chm_gao_044_JinShuPian : MonoBehaviour
     {
         // The snap happens only for an unparented, X-locked "jiaoyingzuo" sheet with the mouse
         // state at 0, which means it happens once per holder.
-        if (other.name.StartsWith("shiJianJiaZhuang_a_") && base.transform.parent == null && labObj.limitEXType == 1 && base.gameObject.layer == LayerMask.NameToLayer("jiaoyingzuo") && Lab3D.mouseState == 0)
+        if (other.name.StartsWith("shiJianJiaZhuang_a_") && base.transform.parent == null && labObj.limitEXType == ConstLimit.LIMIT_FIXED && base.gameObject.layer == LayerMask.NameToLayer("jiaoyingzuo") && Lab3D.mouseState == 0)
         {
             // The sheet is first lifted 0.15 above the holder, then iTween lowers it to 0.0025
             // above over 0.5 seconds, and it is parented right away.

@@ -66,12 +66,12 @@ public class chm_gao_044_LvTiao : MonoBehaviour
         labObj.limitMinEulerAngles = new Vector3(0, 0, 0);
         labObj.limitMaxPosition = new Vector3(Lab3D.labScene.desktopMax.x - 0, Lab3D.labScene.desktopMax.y, Lab3D.labScene.desktopMax.z - 0);
         labObj.limitMaxEulerAngles = new Vector3(0, 0, 360);
-        labObj.limitPXType = 2;
-        labObj.limitPYType = 2;
-        labObj.limitPZType = 2;
-        labObj.limitEXType = 0;
-        labObj.limitEYType = 1;
-        labObj.limitEZType = 2;
+        labObj.limitPXType = ConstLimit.LIMIT_INTERVAL;
+        labObj.limitPYType = ConstLimit.LIMIT_INTERVAL;
+        labObj.limitPZType = ConstLimit.LIMIT_INTERVAL;
+        labObj.limitEXType = ConstLimit.LIMIT_NONE;
+        labObj.limitEYType = ConstLimit.LIMIT_FIXED;
+        labObj.limitEZType = ConstLimit.LIMIT_INTERVAL;
         labObj.parentName = "";
         labObj.name = gameObject.name;
         // Uses the number taken before the increment in line 35, so the display name matches the
@@ -197,11 +197,11 @@ public class chm_gao_044_LvTiao : MonoBehaviour
         }
 
         // Once picked up, the rotation mode switches from 0 to 1 and is never set back here.
-        if (labObj.limitEXType == 0)
+        if (labObj.limitEXType == ConstLimit.LIMIT_NONE)
         {
             if (gameObject.layer == LayerMask.NameToLayer("ObjHolding"))
             {
-                labObj.limitEXType = 1;
+                labObj.limitEXType = ConstLimit.LIMIT_FIXED;
             }
         }
 
@@ -215,7 +215,7 @@ public class chm_gao_044_LvTiao : MonoBehaviour
                 transform.parent.gameObject.layer = LayerMask.NameToLayer("ObjLinkTemp");
             }
         }
-        else if (labObj.limitEXType == 1)
+        else if (labObj.limitEXType == ConstLimit.LIMIT_FIXED)
         {
             transform.localEulerAngles = Vector3.zero;
         }
@@ -225,7 +225,7 @@ public class chm_gao_044_LvTiao : MonoBehaviour
         gameObject.transform.localScale = Vector3.one * labObj.chemContainer.yp_mol[labObj.chemContainer.GetYPIndex(LabRongQi.yp_H2O)] / startMol;
 
         // In mode 0 all links are disabled except link-to entries of type "Jlz".
-        if (labObj.limitEXType == 0)
+        if (labObj.limitEXType == ConstLimit.LIMIT_NONE)
         {
             foreach (Lab3D.LinkByProperty linkByProperty in labObj.linkByPropertys)
             {
@@ -327,7 +327,7 @@ public class chm_gao_044_LvTiao : MonoBehaviour
         {
             return;
         }
-        if (labObj.limitEXType != 1)
+        if (labObj.limitEXType != ConstLimit.LIMIT_FIXED)
         {
             return;
         }

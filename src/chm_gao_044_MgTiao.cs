@@ -21,9 +21,9 @@ public class chm_gao_044_MgTiao: MonoBehaviour
 		labObj.gmeObj = this.gameObject;
 		Lab3D.labObjs.Add (labObj);
 		labObj.isKinematic = false;
-		labObj.limitPXType = 2;
-		labObj.limitPYType = 2;
-		labObj.limitPZType = 2;
+		labObj.limitPXType = ConstLimit.LIMIT_INTERVAL;
+		labObj.limitPYType = ConstLimit.LIMIT_INTERVAL;
+		labObj.limitPZType = ConstLimit.LIMIT_INTERVAL;
 		this.gameObject.name = "MgTiao" + Lab3D.ObjNameNO++;
 		labObj.name = this.gameObject.name;
 		labObj.showName = "MgTiao" + (Lab3D.ObjNameNO-1);
@@ -62,11 +62,11 @@ public class chm_gao_044_MgTiao: MonoBehaviour
         labObj.prefabName = "";
 		labObj.parentName = "";
 
-		labObj.limitEXType = 0;
+		labObj.limitEXType = ConstLimit.LIMIT_NONE;
 		labObj.limitMinPosition = new Vector3 (Lab3D.labScene.desktopMin.x + 0f, Lab3D.labScene.desktopMin.y, Lab3D.labScene.desktopMin.z + 0f);
 		labObj.limitMaxPosition = new Vector3 (Lab3D.labScene.desktopMax.x - 0f, Lab3D.labScene.desktopMax.y, Lab3D.labScene.desktopMax.z - 0f);
-		labObj.limitEYType = 1;
-		labObj.limitEZType = 2;
+		labObj.limitEYType = ConstLimit.LIMIT_FIXED;
+		labObj.limitEZType = ConstLimit.LIMIT_INTERVAL;
 		labObj.isRigidbody = false;
 		labObj.isUseGravity = false;
 		labObj.isCastShadows = true;
@@ -211,9 +211,9 @@ public class chm_gao_044_MgTiao: MonoBehaviour
 
         // The strip stays in limitEXType 0 until it is first carried, then switches to 1, which
         // turns its links on in the step below.
-        if (labObj.limitEXType == 0 && this.gameObject.layer == LayerMask.NameToLayer("Carry"))
+        if (labObj.limitEXType == ConstLimit.LIMIT_NONE && this.gameObject.layer == LayerMask.NameToLayer("Carry"))
         {
-            labObj.limitEXType = 1;
+            labObj.limitEXType = ConstLimit.LIMIT_FIXED;
         }
 
         // While an iTween runs, the strip and its parent are put on the Default layer. Only
@@ -224,7 +224,7 @@ public class chm_gao_044_MgTiao: MonoBehaviour
             if (this.transform.parent != null)
                 this.transform.parent.gameObject.layer = LayerMask.NameToLayer("Default");
         }
-        else if (labObj.limitEXType == 1)
+        else if (labObj.limitEXType == ConstLimit.LIMIT_FIXED)
         {
             this.transform.localEulerAngles = Vector3.zero;
         }
@@ -234,7 +234,7 @@ public class chm_gao_044_MgTiao: MonoBehaviour
         // set above zero before the strip is shown.
         labObj.gmeObj.transform.localScale = new Vector3(labObj.chemContainer.yp_mol[labObj.chemContainer.GetYPIndex("CuSO4.5H2O")] / startMol, labObj.gmeObj.transform.localScale.y, labObj.gmeObj.transform.localScale.z);
 
-        if (labObj.limitEXType == 0)
+        if (labObj.limitEXType == ConstLimit.LIMIT_NONE)
         {
             foreach (Lab3D.LinkByProperty l in this.labObj.linkByPropertys)
             {
@@ -323,7 +323,7 @@ public class chm_gao_044_MgTiao: MonoBehaviour
             return;
         if (this.transform.parent != null)
             return;
-        if (labObj.limitEXType != 1)
+        if (labObj.limitEXType != ConstLimit.LIMIT_FIXED)
             return;
         if (this.gameObject.layer != LayerMask.NameToLayer("Carry"))
             return;

@@ -26,14 +26,14 @@ public class chm_gao_045_JinShuPian : MonoBehaviour {
         labObj.isUseGravity = false;
         labObj.isFreeObject = true;
         labObj.isKinematic = false;
-        labObj.limitEYType = 1;
-        labObj.limitEXType = 0;
-        labObj.limitEZType = 2;
+        labObj.limitEYType = ConstLimit.LIMIT_FIXED;
+        labObj.limitEXType = ConstLimit.LIMIT_NONE;
+        labObj.limitEZType = ConstLimit.LIMIT_INTERVAL;
         labObj.isRigidbody = false;
         labObj.isCastShadows = true;
-        labObj.limitPXType = 2;
-        labObj.limitPYType = 2;
-        labObj.limitPZType = 2;
+        labObj.limitPXType = ConstLimit.LIMIT_INTERVAL;
+        labObj.limitPYType = ConstLimit.LIMIT_INTERVAL;
+        labObj.limitPZType = ConstLimit.LIMIT_INTERVAL;
 
         Lab3D.LinkByProperty linkByProperty = new Lab3D.LinkByProperty();
         linkByProperty.linkNameSW = "f";
@@ -92,9 +92,9 @@ public class chm_gao_045_JinShuPian : MonoBehaviour {
     }
 
     void Update() {
-        if (labObj.limitEXType == 0) {
+        if (labObj.limitEXType == ConstLimit.LIMIT_NONE) {
             if (this.gameObject.layer == LayerMask.NameToLayer("Mask006")) {
-                labObj.limitEXType = 1;
+                labObj.limitEXType = ConstLimit.LIMIT_FIXED;
             }
         }
 
@@ -104,7 +104,7 @@ public class chm_gao_045_JinShuPian : MonoBehaviour {
             if (this.transform.parent != null) {
                 this.transform.parent.gameObject.layer = LayerMask.NameToLayer("Mask002");
             }
-        } else if (labObj.limitEXType == 1) {
+        } else if (labObj.limitEXType == ConstLimit.LIMIT_FIXED) {
             transform.localEulerAngles = Vector3.zero;
         }
 
@@ -146,7 +146,7 @@ public class chm_gao_045_JinShuPian : MonoBehaviour {
         // While limitEXType is 0, all incoming links are off, and outgoing links are off except
         // the faucet type. Once the strip has been in layer Mask006, limitEXType becomes 1 and all
         // links are enabled.
-        if (labObj.limitEXType == 0) {
+        if (labObj.limitEXType == ConstLimit.LIMIT_NONE) {
             using (List<Lab3D.LinkByProperty>.Enumerator e = labObj.linkByPropertys.GetEnumerator()) {
                 while (e.MoveNext()) {
                     e.Current.isEnable = false;
@@ -212,7 +212,7 @@ public class chm_gao_045_JinShuPian : MonoBehaviour {
     void OnTriggerStay(Collider other) {
         if (other.name.StartsWith("prefab_RQ_yuancibiaoqiping_01")) {
             if (this.transform.parent == null) {
-                if (labObj.limitEXType == 1) {
+                if (labObj.limitEXType == ConstLimit.LIMIT_FIXED) {
                     if (this.gameObject.layer == LayerMask.NameToLayer("Mask006")) {
                         if (Lab3D.mouseState == 0) {
                             // The strip is lifted 0.15 above the bottle and then eased down to

@@ -48,14 +48,14 @@ public class chm_gao_048_C : MonoBehaviour
 
         labObj.limitMinEulerAngles = new Vector3(0, 0, 0);
 
-        labObj.limitPXType = 2;
-        labObj.limitPYType = 2;
-        labObj.limitPZType = 2;
+        labObj.limitPXType = ConstLimit.LIMIT_INTERVAL;
+        labObj.limitPYType = ConstLimit.LIMIT_INTERVAL;
+        labObj.limitPZType = ConstLimit.LIMIT_INTERVAL;
 
         // Type 0 here, unlike the bond's 1, is passed to FixPosition for the rotation axes.
-        labObj.limitEXType = 0;
-        labObj.limitEYType = 0;
-        labObj.limitEZType = 0;
+        labObj.limitEXType = ConstLimit.LIMIT_NONE;
+        labObj.limitEYType = ConstLimit.LIMIT_NONE;
+        labObj.limitEZType = ConstLimit.LIMIT_NONE;
 
         Lab3D.AddTCBoxA(labObj, "C");
 

@@ -21,16 +21,16 @@ public class chm_gao_048_H : MonoBehaviour
 		this.labObj.isRigidbody = false;
 		this.labObj.isUseGravity = false;
 		this.labObj.isKinematic = false;
-		this.labObj.limitPXType = 2;
-		this.labObj.limitPYType = 2;
-		this.labObj.limitPZType = 2;
+		this.labObj.limitPXType = ConstLimit.LIMIT_INTERVAL;
+		this.labObj.limitPYType = ConstLimit.LIMIT_INTERVAL;
+		this.labObj.limitPZType = ConstLimit.LIMIT_INTERVAL;
 		this.labObj.limitMinPosition = new Vector3(Lab3D.labScene.desktopMin.x + 0.005f, Lab3D.labScene.desktopMin.y, Lab3D.labScene.desktopMin.z + 0.005f);
 		// The extra 1000 on the upper x and y limits keeps the parked position (1000, 1000, 0)
 		// used by the cutter inside the allowed range.
 		this.labObj.limitMaxPosition = new Vector3(Lab3D.labScene.desktopMax.x - 0.005f + 1000f, Lab3D.labScene.desktopMax.y + 1000f, Lab3D.labScene.desktopMax.z - 0.005f);
-		this.labObj.limitEXType = 1;
-		this.labObj.limitEYType = 1;
-		this.labObj.limitEZType = 1;
+		this.labObj.limitEXType = ConstLimit.LIMIT_FIXED;
+		this.labObj.limitEYType = ConstLimit.LIMIT_FIXED;
+		this.labObj.limitEZType = ConstLimit.LIMIT_FIXED;
 		this.labObj.limitMinEulerAngles = new Vector3(0f, 0f, 0f);
 		Lab3D.AddTCBoxA(this.labObj, "头");
 		Lab3D.labObjs.Add(this.labObj);

@@ -29,14 +29,14 @@ public class chm_gao_048_JianDao : MonoBehaviour
 		this.labObj.isRigidbody = false;
 		this.labObj.isUseGravity = false;
 		this.labObj.isKinematic = false;
-		this.labObj.limitPXType = 2;
-		this.labObj.limitPYType = 2;
-		this.labObj.limitPZType = 2;
+		this.labObj.limitPXType = ConstLimit.LIMIT_INTERVAL;
+		this.labObj.limitPYType = ConstLimit.LIMIT_INTERVAL;
+		this.labObj.limitPZType = ConstLimit.LIMIT_INTERVAL;
 		this.labObj.limitMinPosition = new Vector3(Lab3D.labScene.desktopMin.x + 0.005f, Lab3D.labScene.desktopMin.y, Lab3D.labScene.desktopMin.z + 0.005f);
 		this.labObj.limitMaxPosition = new Vector3(Lab3D.labScene.desktopMax.x - 0.005f + 1000f, Lab3D.labScene.desktopMax.y + 1000f, Lab3D.labScene.desktopMax.z - 0.005f);
-		this.labObj.limitEXType = 0;
-		this.labObj.limitEYType = 0;
-		this.labObj.limitEZType = 0;
+		this.labObj.limitEXType = ConstLimit.LIMIT_NONE;
+		this.labObj.limitEYType = ConstLimit.LIMIT_NONE;
+		this.labObj.limitEZType = ConstLimit.LIMIT_NONE;
 		this.labObj.limitMinEulerAngles = new Vector3(70f, 90f, 0f);
 		Lab3D.AddTCBoxA(this.labObj, "检刀");
 		Lab3D.labObjs.Add(this.labObj);
@@ -67,9 +67,9 @@ public class chm_gao_048_JianDao : MonoBehaviour
 		// One-time switch: the first time the cutter is on the LabObj layer with mouseState 1,
 		// limitEXType becomes 1, the floor limit rises by 0.05 and the cutter is reoriented.
 		// OnTriggerEnter only reacts after this switch.
-		if (this.labObj.limitEXType == 0 && base.gameObject.layer == LayerMask.NameToLayer("LabObj") && Lab3D.mouseState == 1)
+		if (this.labObj.limitEXType == ConstLimit.LIMIT_NONE && base.gameObject.layer == LayerMask.NameToLayer("LabObj") && Lab3D.mouseState == 1)
 		{
-			this.labObj.limitEXType = 1;
+			this.labObj.limitEXType = ConstLimit.LIMIT_FIXED;
 			this.labObj.limitMinPosition = new Vector3(Lab3D.labScene.desktopMin.x + 0.005f, Lab3D.labScene.desktopMin.y + 0.05f, Lab3D.labScene.desktopMin.z + 0.005f);
 			this.labObj.gmeObj.transform.localEulerAngles = new Vector3(70f, 180f, 90f);
 		}
@@ -128,7 +128,7 @@ public class chm_gao_048_JianDao : MonoBehaviour
 		{
 			return;
 		}
-		if (this.labObj.limitEXType != 1)
+		if (this.labObj.limitEXType != ConstLimit.LIMIT_FIXED)
 		{
 			return;
 		}

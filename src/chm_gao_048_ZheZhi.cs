@@ -23,16 +23,16 @@ public class chm_gao_048_ZheZhi : MonoBehaviour
         labObj.isUseGravity = false;
         labObj.isKinematic = false;
 
-        labObj.limitPXType = 2;
-        labObj.limitPYType = 2;
-        labObj.limitPZType = 2;
+        labObj.limitPXType = ConstLimit.LIMIT_INTERVAL;
+        labObj.limitPYType = ConstLimit.LIMIT_INTERVAL;
+        labObj.limitPZType = ConstLimit.LIMIT_INTERVAL;
         // The 0.005 inset on x and z keeps the object just inside the desk edges; y uses the desk
         // bounds unchanged.
         labObj.limitMinPosition = new Vector3(Lab3D.labScene.desktopMin.x + 0.005F, Lab3D.labScene.desktopMin.y, Lab3D.labScene.desktopMin.z + 0.005F);
         labObj.limitMaxPosition = new Vector3(Lab3D.labScene.desktopMax.x - 0.005F, Lab3D.labScene.desktopMax.y, Lab3D.labScene.desktopMax.z - 0.005F);
-        labObj.limitEXType = 1;
-        labObj.limitEYType = 1;
-        labObj.limitEZType = 1;
+        labObj.limitEXType = ConstLimit.LIMIT_FIXED;
+        labObj.limitEYType = ConstLimit.LIMIT_FIXED;
+        labObj.limitEZType = ConstLimit.LIMIT_FIXED;
         labObj.limitMinEulerAngles = new Vector3(90F, 0F, 0F);
 
         Lab3D.AddTCBoxA(labObj, "chm_gao_048");

@@ -206,23 +206,23 @@ public class chm_gao_050_DaoGuan : MonoBehaviour {
 
         labObj.mass = 0;
 
-        labObj.limitPXType = 0;
-        labObj.limitPYType = 0;
-        labObj.limitPZType = 0;
+        labObj.limitPXType = ConstLimit.LIMIT_NONE;
+        labObj.limitPYType = ConstLimit.LIMIT_NONE;
+        labObj.limitPZType = ConstLimit.LIMIT_NONE;
 
         // The object is kept 0.03 in from the desktop edges in X and Z and 0.005 above its floor.
         labObj.limitMinPosition = new Vector3(Lab3D.labScene.desktopMin.x + 0.03f, Lab3D.labScene.desktopMin.y + 0.005f, Lab3D.labScene.desktopMin.z + 0.03f);
         labObj.limitMaxPosition = new Vector3(Lab3D.labScene.desktopMax.x - 0.03f, Lab3D.labScene.desktopMax.y, Lab3D.labScene.desktopMax.z - 0.03f);
 
-        labObj.limitEXType = 0;
-        labObj.limitEYType = 0;
-        labObj.limitEZType = 0;
+        labObj.limitEXType = ConstLimit.LIMIT_NONE;
+        labObj.limitEYType = ConstLimit.LIMIT_NONE;
+        labObj.limitEZType = ConstLimit.LIMIT_NONE;
 
         labObj.limitMinEulerAngles = new Vector3(0, 0, 0);
 
-        labObj.limitVXType = 1;
-        labObj.limitVYType = 1;
-        labObj.limitVZType = 1;
+        labObj.limitVXType = ConstLimit.LIMIT_FIXED;
+        labObj.limitVYType = ConstLimit.LIMIT_FIXED;
+        labObj.limitVZType = ConstLimit.LIMIT_FIXED;
 
         labObj.limitMinVelocity = Vector3.zero;
 

@@ -31,15 +31,15 @@ public partial class chm_gao_050_HuoChai_S : MonoBehaviour
         labObj.isRigidbody = false;
         labObj.isUseGravity = false;
         labObj.isKinematic = false;
-        labObj.limitPXType = 2;
-        labObj.limitPYType = 2;
-        labObj.limitPZType = 2;
+        labObj.limitPXType = ConstLimit.LIMIT_INTERVAL;
+        labObj.limitPYType = ConstLimit.LIMIT_INTERVAL;
+        labObj.limitPZType = ConstLimit.LIMIT_INTERVAL;
         labObj.limitMinPosition = new Vector3(labScene.desktopMin.x + 0.03f, labScene.desktopMin.y, labScene.desktopMin.z);
         labObj.limitMaxPosition = new Vector3(labScene.desktopMax.x - 0.03f, labScene.desktopMax.y + 3f,
             labScene.desktopMax.z);
-        labObj.limitEXType = 1;
-        labObj.limitEYType = 1;
-        labObj.limitEZType = 1;
+        labObj.limitEXType = ConstLimit.LIMIT_FIXED;
+        labObj.limitEYType = ConstLimit.LIMIT_FIXED;
+        labObj.limitEZType = ConstLimit.LIMIT_FIXED;
         labObj.limitMinEulerAngles = new Vector3(-48.7264f, 0, -136.6489f);
         Lab3D.AddTCBoxA(labObj, "chm_gao_050_HuoChai_S");
         labObjs.Add(labObj);

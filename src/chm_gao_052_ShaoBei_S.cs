@@ -195,29 +195,29 @@ public class chm_gao_052_ShaoBei_S : MonoBehaviour
         }
 
         //初始化X轴平移方式，0自由 1固定 2限制  
-        labObj.limitPXType = 2;
+        labObj.limitPXType = ConstLimit.LIMIT_INTERVAL;
         //初始化Y轴平移方式，0自由 1固定 2限制  
-        labObj.limitPYType = 2;
+        labObj.limitPYType = ConstLimit.LIMIT_INTERVAL;
         //初始化Z轴平移方式，0自由 1固定 2限制 
-        labObj.limitPZType = 2;
+        labObj.limitPZType = ConstLimit.LIMIT_INTERVAL;
         //初始化最小世界坐标
         labObj.limitMinPosition = new Vector3(Lab3D.labScene.desktopMin.x + halfR, Lab3D.labScene.desktopMin.y, Lab3D.labScene.desktopMin.z + halfR);
         //初始化最大世界坐标
         labObj.limitMaxPosition = new Vector3(Lab3D.labScene.desktopMax.x - halfR, Lab3D.labScene.desktopMax.y, Lab3D.labScene.desktopMax.z - halfR);
         //初始化X轴旋转方式，0自由 1固定 2限制  
-        labObj.limitEXType = 1;
+        labObj.limitEXType = ConstLimit.LIMIT_FIXED;
         //初始化Y轴旋转方式，0自由 1固定 2限制  
-        labObj.limitEYType = 1;
+        labObj.limitEYType = ConstLimit.LIMIT_FIXED;
         //初始化Z轴旋转方式，0自由 1固定 2限制 
-        labObj.limitEZType = 0;
+        labObj.limitEZType = ConstLimit.LIMIT_NONE;
         //初始化最小世界欧拉角度
         labObj.limitMinEulerAngles = new Vector3(0, 0, 0);
         //初始化X轴线速度方式，0自由 1固定 2限制  
-        labObj.limitVXType = 1;
+        labObj.limitVXType = ConstLimit.LIMIT_FIXED;
         //初始化Y轴线速度方式，0自由 1固定 2限制  
-        labObj.limitVYType = 2;
+        labObj.limitVYType = ConstLimit.LIMIT_INTERVAL;
         //初始化Z轴线速度方式，0自由 1固定 2限制 
-        labObj.limitVZType = 1;
+        labObj.limitVZType = ConstLimit.LIMIT_FIXED;
         //初始化最小速度
         labObj.limitMinVelocity = new Vector3(0, -10, 0);
         //初始化最大速度

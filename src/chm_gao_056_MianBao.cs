@@ -33,22 +33,22 @@ public class chm_gao_056_MianBao : MonoBehaviour
 		{
 			labObj.mass = 1f;
 		}
-		labObj.limitPXType = 2;
-		labObj.limitPYType = 2;
-		labObj.limitPZType = 2;
+		labObj.limitPXType = ConstLimit.LIMIT_INTERVAL;
+		labObj.limitPYType = ConstLimit.LIMIT_INTERVAL;
+		labObj.limitPZType = ConstLimit.LIMIT_INTERVAL;
 		labObj.limitMinPosition = new Vector3(Lab3D.labScene.desktopMin.x, Lab3D.labScene.desktopMin.y, Lab3D.labScene.desktopMin.z);
 		labObj.limitMaxPosition = new Vector3(Lab3D.labScene.desktopMax.x, Lab3D.labScene.desktopMax.y, Lab3D.labScene.desktopMax.z);
-		labObj.limitEXType = 1;
-		labObj.limitEYType = 1;
-		labObj.limitEZType = 0;
+		labObj.limitEXType = ConstLimit.LIMIT_FIXED;
+		labObj.limitEYType = ConstLimit.LIMIT_FIXED;
+		labObj.limitEZType = ConstLimit.LIMIT_NONE;
 		labObj.limitMinEulerAngles = new Vector3(0f, 0f, 0f);
-		labObj.limitVXType = 1;
-		labObj.limitVYType = 1;
-		labObj.limitVZType = 1;
+		labObj.limitVXType = ConstLimit.LIMIT_FIXED;
+		labObj.limitVYType = ConstLimit.LIMIT_FIXED;
+		labObj.limitVZType = ConstLimit.LIMIT_FIXED;
 		labObj.limitMinVelocity = Vector3.zero;
-		labObj.limitAVXType = 1;
-		labObj.limitAVYType = 1;
-		labObj.limitAVZType = 1;
+		labObj.limitAVXType = ConstLimit.LIMIT_FIXED;
+		labObj.limitAVYType = ConstLimit.LIMIT_FIXED;
+		labObj.limitAVZType = ConstLimit.LIMIT_FIXED;
 		labObj.limitMinAngleVelocity = Vector3.zero;
 		Lab3D.AddTCBoxA(labObj, "tableVessel3");
 		Lab3D.labObjs.Add(labObj);

@@ -155,9 +155,9 @@ public class chm_gao_058_GKP : MonoBehaviour {
         labObj.isKinematic = false;
         labObj.mass = labObj.gmeObj.GetComponent<Rigidbody>().mass;
 
-        labObj.limitPXType = 2;
-        labObj.limitPYType = 2;
-        labObj.limitPZType = 2;
+        labObj.limitPXType = ConstLimit.LIMIT_INTERVAL;
+        labObj.limitPYType = ConstLimit.LIMIT_INTERVAL;
+        labObj.limitPZType = ConstLimit.LIMIT_INTERVAL;
         // Keeps the bottle's centre at least halfR inside the desktop edges on x and z so the body
         // stays on the table; y uses the full desktop range.
         labObj.limitMinPosition = new Vector3(Lab3D.labScene.desktopMin.x + halfR,
@@ -168,9 +168,9 @@ public class chm_gao_058_GKP : MonoBehaviour {
         Lab3D.labScene.desktopMax.y,
         Lab3D.labScene.desktopMax.z - halfR
         );
-        labObj.limitEXType = 1;
-        labObj.limitEYType = 1;
-		labObj.limitEZType = 0;
+        labObj.limitEXType = ConstLimit.LIMIT_FIXED;
+        labObj.limitEYType = ConstLimit.LIMIT_FIXED;
+		labObj.limitEZType = ConstLimit.LIMIT_NONE;
         labObj.limitMinEulerAngles = new Vector3(0f,0f,0f);
 
         linkBy1 = new Lab3D.LinkByProperty();

@@ -90,16 +90,16 @@ public class chm_gao_058_LvZhi_2 : MonoBehaviour
             labObj.limitMaxPosition = new Vector3(Lab3D.labScene.desktopMax.x - 0.03f, Lab3D.labScene.desktopMax.y, Lab3D.labScene.desktopMax.z - 0.03f);
             labObj.limitMinEulerAngles = new Vector3(0, 0, 0);
 
-            labObj.limitEXType = 1;
-            labObj.limitEYType = 1;
-            labObj.limitEZType = 0;
-            labObj.limitVXType = 1;
-            labObj.limitVYType = 1;
-            labObj.limitVZType = 1;
+            labObj.limitEXType = ConstLimit.LIMIT_FIXED;
+            labObj.limitEYType = ConstLimit.LIMIT_FIXED;
+            labObj.limitEZType = ConstLimit.LIMIT_NONE;
+            labObj.limitVXType = ConstLimit.LIMIT_FIXED;
+            labObj.limitVYType = ConstLimit.LIMIT_FIXED;
+            labObj.limitVZType = ConstLimit.LIMIT_FIXED;
             labObj.limitMinVelocity = new Vector3(0, 0, 0);
-            labObj.limitPXType = 2;
-            labObj.limitPYType = 2;
-            labObj.limitPZType = 2;
+            labObj.limitPXType = ConstLimit.LIMIT_INTERVAL;
+            labObj.limitPYType = ConstLimit.LIMIT_INTERVAL;
+            labObj.limitPZType = ConstLimit.LIMIT_INTERVAL;
 
             {
                 var link = new Lab3D.LinkByProperty();

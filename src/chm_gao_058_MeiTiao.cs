@@ -86,11 +86,11 @@ public class chm_gao_058_MeiTiao : MonoBehaviour
         labObj.isRigidbody = false;
         labObj.isUseGravity = false;
 
-        labObj.limitEXType = 1;
-        labObj.limitEYType = 1;
-        labObj.limitPXType = 2;
-        labObj.limitPYType = 2;
-        labObj.limitPZType = 2;
+        labObj.limitEXType = ConstLimit.LIMIT_FIXED;
+        labObj.limitEYType = ConstLimit.LIMIT_FIXED;
+        labObj.limitPXType = ConstLimit.LIMIT_INTERVAL;
+        labObj.limitPYType = ConstLimit.LIMIT_INTERVAL;
+        labObj.limitPZType = ConstLimit.LIMIT_INTERVAL;
 
         labObj.limitMinEulerAngles = transform.localEulerAngles;
 

@@ -44,13 +44,13 @@ public class chm_gao_059_NieZi : MonoBehaviour
         labObj.limitMinEulerAngles = new Vector3(0, 0, 0);
 
         labObj.limitMinVelocity = Vector3.zero;
-        labObj.limitPXType = labObj.limitPYType = labObj.limitPZType = 2;
-        labObj.limitVXType = labObj.limitVYType = labObj.limitVZType = 1;
+        labObj.limitPXType = labObj.limitPYType = labObj.limitPZType = ConstLimit.LIMIT_INTERVAL;
+        labObj.limitVXType = labObj.limitVYType = labObj.limitVZType = ConstLimit.LIMIT_FIXED;
 
         // limitEXType starts at 0 and Update switches it to 1 the first time the tongs are
         // grabbed, which is the one-shot trigger that enables canGetChild.
-        labObj.limitEXType = labObj.limitEZType = 0;
-        labObj.limitEYType = 1;
+        labObj.limitEXType = labObj.limitEZType = ConstLimit.LIMIT_NONE;
+        labObj.limitEYType = ConstLimit.LIMIT_FIXED;
 
         labObj.eulerAngles0 = transform.eulerAngles;
         labObj.scale0 = transform.localScale;
@@ -102,13 +102,13 @@ public class chm_gao_059_NieZi : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        if (labObj.limitEXType == 0)
+        if (labObj.limitEXType == ConstLimit.LIMIT_NONE)
         {
             if (gameObject.layer == LayerMask.NameToLayer("TeaCup"))
             {
                 if (Lab3D.mouseState == 1)
                 {
-                    labObj.limitEXType = 1;
+                    labObj.limitEXType = ConstLimit.LIMIT_FIXED;
                     canGetChild = true;
                 }
             }

@@ -178,27 +178,27 @@ public partial class chm_gao_060_ShiGuan_S : MonoBehaviour
         else
             labObj.mass = 1f;
 
-        labObj.limitPXType = 2;
-        labObj.limitPYType = 2;
-        labObj.limitPZType = 2;
+        labObj.limitPXType = ConstLimit.LIMIT_INTERVAL;
+        labObj.limitPYType = ConstLimit.LIMIT_INTERVAL;
+        labObj.limitPZType = ConstLimit.LIMIT_INTERVAL;
         // Keeps the tube halfR inside the desk edges on x and z so its body does not hang over.
         labObj.limitMinPosition = new Vector3(Lab3D.labScene.desktopMin.x + halfR, Lab3D.labScene.desktopMin.y, Lab3D.labScene.desktopMin.z + halfR);
         labObj.limitMaxPosition = new Vector3(Lab3D.labScene.desktopMax.x - halfR, Lab3D.labScene.desktopMax.y, Lab3D.labScene.desktopMax.z - halfR);
 
         // Rotation limits: z is left free (type 0) so the tube can be tilted for pouring.
-        labObj.limitEXType = 1;
-        labObj.limitEYType = 1;
-        labObj.limitEZType = 0;
+        labObj.limitEXType = ConstLimit.LIMIT_FIXED;
+        labObj.limitEYType = ConstLimit.LIMIT_FIXED;
+        labObj.limitEZType = ConstLimit.LIMIT_NONE;
         labObj.limitMinEulerAngles = new Vector3(0, 0, 0);
 
-        labObj.limitVXType = 1;
-        labObj.limitVYType = 1;
-        labObj.limitVZType = 1;
+        labObj.limitVXType = ConstLimit.LIMIT_FIXED;
+        labObj.limitVYType = ConstLimit.LIMIT_FIXED;
+        labObj.limitVZType = ConstLimit.LIMIT_FIXED;
         labObj.limitMinVelocity = Vector3.zero;
 
-        labObj.limitAVXType = 1;
-        labObj.limitAVYType = 1;
-        labObj.limitAVZType = 1;
+        labObj.limitAVXType = ConstLimit.LIMIT_FIXED;
+        labObj.limitAVYType = ConstLimit.LIMIT_FIXED;
+        labObj.limitAVZType = ConstLimit.LIMIT_FIXED;
         labObj.limitMinAngleVelocity = Vector3.zero;
 
         // Attachment points 0 and 1 both sit at the tube mouth; UpdateLinkByPropertys moves them

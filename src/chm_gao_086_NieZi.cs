@@ -48,17 +48,17 @@ public class chm_gao_086_NieZi : MonoBehaviour {
 
 
 
-		labObj.limitEXType = 0;
-		labObj.limitEYType = 1;
-		labObj.limitEZType = 0;
+		labObj.limitEXType = ConstLimit.LIMIT_NONE;
+		labObj.limitEYType = ConstLimit.LIMIT_FIXED;
+		labObj.limitEZType = ConstLimit.LIMIT_NONE;
 
-		labObj.limitPXType = 2;
-		labObj.limitPYType = 2;
-		labObj.limitPZType = 2;
+		labObj.limitPXType = ConstLimit.LIMIT_INTERVAL;
+		labObj.limitPYType = ConstLimit.LIMIT_INTERVAL;
+		labObj.limitPZType = ConstLimit.LIMIT_INTERVAL;
 
-		labObj.limitVXType = 1;
-		labObj.limitVYType = 1;
-		labObj.limitVZType = 1;
+		labObj.limitVXType = ConstLimit.LIMIT_FIXED;
+		labObj.limitVYType = ConstLimit.LIMIT_FIXED;
+		labObj.limitVZType = ConstLimit.LIMIT_FIXED;
 
 		labObj.name = gameObject.name;
 		labObj.prefabName = "";
@@ -118,9 +118,9 @@ public class chm_gao_086_NieZi : MonoBehaviour {
 	void Update () {//refresh by main
 		// limitEXType 0 marks "never grabbed yet"; the first drag switches it to 1 and enables
 		// pickup, so the nail cannot be taken before the user has moved the tweezers.
-		if (labObj.limitEXType == 0){//vibrating friction
+		if (labObj.limitEXType == ConstLimit.LIMIT_NONE){//vibrating friction
 			if (base.gameObject.layer == LayerMask.NameToLayer("UseObj") && Lab3D.mouseState == 1){
-				labObj.limitEXType = 1;
+				labObj.limitEXType = ConstLimit.LIMIT_FIXED;
 				canGetChild = true;
 			}
 		}

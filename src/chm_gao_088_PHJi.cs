@@ -66,17 +66,17 @@ public class chm_gao_088_PHJi : MonoBehaviour
         labObj.isCastShadows = true;
         labObj.isKinematic = false;
 
-        labObj.limitPXType = 2;
+        labObj.limitPXType = ConstLimit.LIMIT_INTERVAL;
         labObj.limitMaxPosition = new Vector3(Lab3D.labScene.desktopMax.x - 0f, Lab3D.labScene.desktopMax.y, Lab3D.labScene.desktopMax.z - 0f);
 
-        labObj.limitEXType = 0;
+        labObj.limitEXType = ConstLimit.LIMIT_NONE;
 
-        labObj.limitPYType = 2;
+        labObj.limitPYType = ConstLimit.LIMIT_INTERVAL;
 
-        labObj.limitPZType = 2;
-        labObj.limitEYType = 1;
+        labObj.limitPZType = ConstLimit.LIMIT_INTERVAL;
+        labObj.limitEYType = ConstLimit.LIMIT_FIXED;
 
-        labObj.limitEZType = 1;
+        labObj.limitEZType = ConstLimit.LIMIT_FIXED;
 
         labObj.limitMinEulerAngles = new Vector3(0, 0, 0);
         // The lower bound is lifted 0.003 above the desktop until the first Default-layer frame in
@@ -121,13 +121,13 @@ public class chm_gao_088_PHJi : MonoBehaviour
     {
         // limitEXType doubles as a one-time flag: the desktop limit is switched once the object
         // reaches the Default layer.
-        if (labObj.limitEXType == 0 && base.gameObject.layer == LayerMask.NameToLayer("Default"))
+        if (labObj.limitEXType == ConstLimit.LIMIT_NONE && base.gameObject.layer == LayerMask.NameToLayer("Default"))
         {
-            labObj.limitEXType = 1;
+            labObj.limitEXType = ConstLimit.LIMIT_FIXED;
             labObj.limitMinPosition = new Vector3(Lab3D.labScene.desktopMin.x + 0, Lab3D.labScene.desktopMin.y, Lab3D.labScene.desktopMin.z + 0);
         }
 
-        if (labObj.limitEXType == 1)
+        if (labObj.limitEXType == ConstLimit.LIMIT_FIXED)
         {
             if (labObj.linkedBys.Count > 0)
             {

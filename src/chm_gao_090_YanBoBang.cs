@@ -37,12 +37,12 @@ public class chm_gao_090_YanBoBang : MonoBehaviour
         labObj.limitMinPosition = new Vector3(Lab3D.labScene.desktopMin.x + 0.04f, Lab3D.labScene.desktopMin.y + 0.015f, 0f);
         labObj.limitMaxPosition = new Vector3(Lab3D.labScene.desktopMax.x - 0.04f, Lab3D.labScene.desktopMax.y + 1000f, Lab3D.labScene.desktopMax.z);
         labObj.eulerAngles0 = base.transform.eulerAngles;
-        labObj.limitEXType = 0;
-        labObj.limitEYType = 1;
-        labObj.limitEZType = 1;
-        labObj.limitPXType = 2;
-        labObj.limitPYType = 2;
-        labObj.limitPZType = 1;
+        labObj.limitEXType = ConstLimit.LIMIT_NONE;
+        labObj.limitEYType = ConstLimit.LIMIT_FIXED;
+        labObj.limitEZType = ConstLimit.LIMIT_FIXED;
+        labObj.limitPXType = ConstLimit.LIMIT_INTERVAL;
+        labObj.limitPYType = ConstLimit.LIMIT_INTERVAL;
+        labObj.limitPZType = ConstLimit.LIMIT_FIXED;
         labObj.limitMinEulerAngles = new Vector3(0f, 0f, 0f);
         labObj.parentName = "";
         Lab3D.AddTCBoxA(labObj, labObj.type);
@@ -59,7 +59,7 @@ public class chm_gao_090_YanBoBang : MonoBehaviour
         // isFirstMove is never set true in this class, so this block runs only if set elsewhere.
         if (isFirstMove && base.gameObject.layer == LayerMask.NameToLayer("desk") && Lab3D.mouseState == 1)
         {
-            labObj.limitEXType = 1;
+            labObj.limitEXType = ConstLimit.LIMIT_FIXED;
             // Re-poses the body when first dragged on the desk and locks the x-rotation limit.
             gmeBody.transform.localPosition = new Vector3(0.00816f, 0.04f, 0f);
             gmeBody.transform.localEulerAngles = new Vector3(0f, 180f, 0f);

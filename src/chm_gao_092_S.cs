@@ -111,7 +111,7 @@ public class chm_gao_092_S : MonoBehaviour {
                 labShaoBei2.chemContainer.AddYP("铁粉G", 0.3f);
                 labShaoBei2.isMenuEnable = false;
                 labShaoBei2.isKinematic = true;
-                labShaoBei2.limitEYType = 0;
+                labShaoBei2.limitEYType = ConstLimit.LIMIT_NONE;
             }
         }
 

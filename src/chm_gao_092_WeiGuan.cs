@@ -87,7 +87,7 @@ public class chm_gao_092_WeiGuan : MonoBehaviour
                 labShaoBei2.chemContainer.AddYP("chm_gao_092_w1", 0.3f);
                 labShaoBei2.isMenuEnable = false;
                 labShaoBei2.isKinematic = true;
-                labShaoBei2.limitEYType = 0;
+                labShaoBei2.limitEYType = ConstLimit.LIMIT_NONE;
             }
             else if (obj.gmeObj == gmeShaoBei3)
             {
@@ -106,7 +106,7 @@ public class chm_gao_092_WeiGuan : MonoBehaviour
                 labShaoBei4.chemContainer.AddYP("chm_gao_092_w1", 0.3f);
                 labShaoBei4.isMenuEnable = false;
                 labShaoBei4.isKinematic = true;
-                labShaoBei4.limitEYType = 0;
+                labShaoBei4.limitEYType = ConstLimit.LIMIT_NONE;
                 labShaoBei4.limitMaxPosition = new Vector3(Lab3D.labScene.desktopMax.x, Lab3D.labScene.desktopMax.y, Lab3D.labScene.desktopMax.z + 0.5f);
             }
         }

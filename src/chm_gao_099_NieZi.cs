@@ -42,15 +42,15 @@ public class chm_gao_099_NieZi : MonoBehaviour
         labObj.isKinematic = false;
         labObj.isUseGravity = false;
         labObj.isCastShadows = true;
-        labObj.limitVXType = 1;
-        labObj.limitVYType = 1;
-        labObj.limitVZType = 1;
-        labObj.limitPXType = 2;
-        labObj.limitPYType = 2;
-        labObj.limitPZType = 2;
-        labObj.limitEXType = 0;
-        labObj.limitEYType = 1;
-        labObj.limitEZType = 0;
+        labObj.limitVXType = ConstLimit.LIMIT_FIXED;
+        labObj.limitVYType = ConstLimit.LIMIT_FIXED;
+        labObj.limitVZType = ConstLimit.LIMIT_FIXED;
+        labObj.limitPXType = ConstLimit.LIMIT_INTERVAL;
+        labObj.limitPYType = ConstLimit.LIMIT_INTERVAL;
+        labObj.limitPZType = ConstLimit.LIMIT_INTERVAL;
+        labObj.limitEXType = ConstLimit.LIMIT_NONE;
+        labObj.limitEYType = ConstLimit.LIMIT_FIXED;
+        labObj.limitEZType = ConstLimit.LIMIT_NONE;
         // Keeps the tweezers 0.08 inside the bench in x and 0.04 in z; the y maximum is
         // effectively unbounded.
         labObj.limitMinPosition = new Vector3(Lab3D.labScene.desktopMin.x + 0.08f, Lab3D.labScene.desktopMin.y + 0.004f, Lab3D.labScene.desktopMin.z + 0.04f);
@@ -114,13 +114,13 @@ public class chm_gao_099_NieZi : MonoBehaviour
     void Update()
     {
         //被吸取时可以夹取
-        if (labObj.limitEXType == 0)
+        if (labObj.limitEXType == ConstLimit.LIMIT_NONE)
         {
             if (gameObject.layer == LayerMask.NameToLayer("hideLayer"))
             {
                 if (Lab3D.mouseState == 1)
                 {
-                    labObj.limitEXType = 1;
+                    labObj.limitEXType = ConstLimit.LIMIT_FIXED;
                     canGetChild = true;
                 }
             }

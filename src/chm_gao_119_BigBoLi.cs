@@ -50,9 +50,9 @@ public class chm_gao_119_BigBoLi : MonoBehaviour
         labObj.isKinematic = false;
         // A Rigidbody must be present on this object, or Awake throws here.
         labObj.mass = gmeObjMain.GetComponent<Rigidbody>().mass;
-        labObj.limitPXType = 2;
-        labObj.limitPYType = 2;
-        labObj.limitPZType = 2;
+        labObj.limitPXType = ConstLimit.LIMIT_INTERVAL;
+        labObj.limitPYType = ConstLimit.LIMIT_INTERVAL;
+        labObj.limitPZType = ConstLimit.LIMIT_INTERVAL;
         // The lower y bound is raised 0.003 above the desktop so the base rests on the surface
         // instead of sinking into it.
         labObj.limitMinPosition = new Vector3(Lab3D.labScene.desktopMin.x

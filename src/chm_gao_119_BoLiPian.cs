@@ -48,14 +48,14 @@ public class chm_gao_119_BoLiPian : MonoBehaviour
 
         labObj.parentName = "";
 
-        labObj.limitPXType = 2; 
+        labObj.limitPXType = ConstLimit.LIMIT_INTERVAL; 
         // The lower Y bound sits 0.003 above the desktop minimum, which keeps the slide from
         // sinking into the desk surface.
         labObj.limitMinPosition = new Vector3(Lab3D.labScene.desktopMin.x, Lab3D.labScene.desktopMin.y + 0.003f, Lab3D.labScene.desktopMin.z);
         labObj.limitMaxPosition = new Vector3(Lab3D.labScene.desktopMax.x, Lab3D.labScene.desktopMax.y-0f, Lab3D.labScene.desktopMax.z);
         labObj.isSeparateXZ = true;
-        labObj.limitPYType = 2;
-        labObj.limitPZType = 2;
+        labObj.limitPYType = ConstLimit.LIMIT_INTERVAL;
+        labObj.limitPZType = ConstLimit.LIMIT_INTERVAL;
         labObj.isKinematic = false;
         labObj.isUseGravity = true;
         labObj.isRigidbody = false;

@@ -53,22 +53,22 @@ public class chm_gao_119_NieZi : MonoBehaviour {
         labObj.isRigidbody = false;//是否使用刚体
         labObj.isUseGravity = false;//是否使用重力
         labObj.isKinematic = false;//是否为运动学刚体
-        labObj.limitPXType = 2;//1：自由，2：上下限，3：固定
-        labObj.limitPYType = 2;//1：自由，2：上下限，3：固定
-        labObj.limitPZType = 2;//1：自由，2：上下限，3：固定
+        labObj.limitPXType = ConstLimit.LIMIT_INTERVAL;//1：自由，2：上下限，3：固定
+        labObj.limitPYType = ConstLimit.LIMIT_INTERVAL;//1：自由，2：上下限，3：固定
+        labObj.limitPZType = ConstLimit.LIMIT_INTERVAL;//1：自由，2：上下限，3：固定
 		// Keeps the tool inside the desk with a 0.08 margin in x and 0.04 in z; the min y is
 		// raised 0.004 above the desk, and the max y is effectively unlimited.
 		labObj.limitMinPosition = new Vector3(Lab3D.labScene.desktopMin.x+0.08f,Lab3D.labScene.desktopMin.y+0.004f,Lab3D.labScene.desktopMin.z+0.04f);           
         labObj.limitMaxPosition = new Vector3(Lab3D.labScene.desktopMax.x-0.08f,Lab3D.labScene.desktopMax.y+2000,Lab3D.labScene.desktopMax.z-0.04f);
         // Type 0 on x is outside the listed 1/2/3 codes; Update treats it as "not yet grabbed" and
         // switches it to 1 on the first press.
-        labObj.limitEXType = 0;//1：自由，2：上下限，3：固定
-        labObj.limitEYType = 1;//1：自由，2：上下限，3：固定
-        labObj.limitEZType = 0;//1：自由，2：上下限，3：固定
+        labObj.limitEXType = ConstLimit.LIMIT_NONE;//1：自由，2：上下限，3：固定
+        labObj.limitEYType = ConstLimit.LIMIT_FIXED;//1：自由，2：上下限，3：固定
+        labObj.limitEZType = ConstLimit.LIMIT_NONE;//1：自由，2：上下限，3：固定
         labObj.limitMinEulerAngles=new Vector3(0,0,0);
-        labObj.limitVXType = 1;//1：自由，2：上下限，3：固定
-        labObj.limitVYType = 1;//1：自由，2：上下限，3：固定
-        labObj.limitVZType = 1;//1：自由，2：上下限，3：固定
+        labObj.limitVXType = ConstLimit.LIMIT_FIXED;//1：自由，2：上下限，3：固定
+        labObj.limitVYType = ConstLimit.LIMIT_FIXED;//1：自由，2：上下限，3：固定
+        labObj.limitVZType = ConstLimit.LIMIT_FIXED;//1：自由，2：上下限，3：固定
         labObj.limitMinVelocity = Vector3.zero;
         Lab3D.AddTCBoxA(labObj, "TCBoxA");
         labObj.settingDialogName = "";
@@ -102,10 +102,10 @@ public class chm_gao_119_NieZi : MonoBehaviour {
 	void Update () {
 		// The first press on layer0 also allows pickups; until then the tool cannot take items
 		// from the bottle.
-		if(labObj.limitEXType == 0){
+		if(labObj.limitEXType == ConstLimit.LIMIT_NONE){
 			if(this.gameObject.layer == LayerMask.NameToLayer("layer0")){
 				if(Lab3D.mouseState == MouseState.MouseDown){
-					labObj.limitEXType = 1;
+					labObj.limitEXType = ConstLimit.LIMIT_FIXED;
 					canGetChild = true;
 				}
 			}

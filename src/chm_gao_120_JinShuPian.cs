@@ -38,13 +38,13 @@ public class chm_gao_120_JinShuPian: MonoBehaviour
         labObj.isCastShadows = true;
 
 
-        labObj.limitEXType = 0;
-        labObj.limitEYType = 1;
-        labObj.limitEZType = 2;
+        labObj.limitEXType = ConstLimit.LIMIT_NONE;
+        labObj.limitEYType = ConstLimit.LIMIT_FIXED;
+        labObj.limitEZType = ConstLimit.LIMIT_INTERVAL;
 
-        labObj.limitPXType = 2;
-        labObj.limitPYType = 2;
-        labObj.limitPZType = 2;
+        labObj.limitPXType = ConstLimit.LIMIT_INTERVAL;
+        labObj.limitPYType = ConstLimit.LIMIT_INTERVAL;
+        labObj.limitPZType = ConstLimit.LIMIT_INTERVAL;
         labObj.limitMinPosition = new Vector3(Lab3D.labScene.desktopMin.x + 0f, Lab3D.labScene.desktopMin.y, Lab3D.labScene.desktopMin.z + 0f);
         labObj.limitMaxPosition = new Vector3(Lab3D.labScene.desktopMax.x - 0f, Lab3D.labScene.desktopMax.y, Lab3D.labScene.desktopMax.z - 0f);
 
@@ -113,12 +113,12 @@ public class chm_gao_120_JinShuPian: MonoBehaviour
 
     // Update is called once per frame
     void Update() {
-        if (labObj.limitEXType == 0) {
+        if (labObj.limitEXType == ConstLimit.LIMIT_NONE) {
             // The first frame spent in the LabObjectDisable layer switches limitEXType from 0 to 1
             // for good. After that the links are enabled and the rotation resets whenever no tween
             // is running.
             if (gameObject.layer == LayerMask.NameToLayer("LabObjectDisable")) {
-                labObj.limitEXType = 1;
+                labObj.limitEXType = ConstLimit.LIMIT_FIXED;
             }
         }
 
@@ -128,7 +128,7 @@ public class chm_gao_120_JinShuPian: MonoBehaviour
                 transform.parent.gameObject.layer = LayerMask.NameToLayer("LabObject");
             }
         }
-        else if (labObj.limitEXType == 1) {
+        else if (labObj.limitEXType == ConstLimit.LIMIT_FIXED) {
             transform.localEulerAngles = Vector3.zero;
         }
 
@@ -169,7 +169,7 @@ public class chm_gao_120_JinShuPian: MonoBehaviour
             labObj.chemContainer.isAutoFanYingNeedUpdate = true;
         }
 
-        if (labObj.limitEXType != 0) {
+        if (labObj.limitEXType != ConstLimit.LIMIT_NONE) {
             foreach (Lab3D.LinkByProperty a in this.labObj.linkByPropertys) {
                 a.isEnable = true;
             }
@@ -239,7 +239,7 @@ public class chm_gao_120_JinShuPian: MonoBehaviour
             return;
         }
         if (transform.parent == null) {
-            if (labObj.limitEXType == 1) {
+            if (labObj.limitEXType == ConstLimit.LIMIT_FIXED) {
                 if (gameObject.layer == LayerMask.NameToLayer("LabObjectDisable")) {
                     // It snaps only after the mouse is released, is free (transform.parent is
                     // null) and is in the disabled-drag layer, so it cannot snap again once

@@ -783,7 +783,7 @@ public class chm_gao_125_S : MonoBehaviour
 			{
 				boLiBangJiaoBan.SetActive(false);
 				gmeBoLiBang.transform.position = new Vector3(gmeBoLiBang.transform.position.x, lab.gmeObj.transform.position.y + 0.005f, gmeBoLiBang.transform.position.z);
-				labBoLiBang.limitEXType = 1;
+				labBoLiBang.limitEXType = ConstLimit.LIMIT_FIXED;
 				lab.labRongQi.isJiaoBan = false;
 			}
 		}

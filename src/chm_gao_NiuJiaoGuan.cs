@@ -42,18 +42,18 @@ public class chm_gao_NiuJiaoGuan : MonoBehaviour
 		labObj.isUseGravity = false;
 		labObj.isKinematic = false;
 		
-		labObj.limitPXType = 2;
-		labObj.limitPYType = 2;
-		labObj.limitPZType = 2;
+		labObj.limitPXType = ConstLimit.LIMIT_INTERVAL;
+		labObj.limitPYType = ConstLimit.LIMIT_INTERVAL;
+		labObj.limitPZType = ConstLimit.LIMIT_INTERVAL;
 		
 		// Keeps the tube 0.01 inside the desk edges on X and Z and 0.05 above the desk's lower Y
 		// bound.
 		labObj.limitMinPosition = new Vector3 (Lab3D.labScene.desktopMin.x + 0.01f, Lab3D.labScene.desktopMin.y + 0.05f, Lab3D.labScene.desktopMin.z + 0.01f);
 		labObj.limitMaxPosition = new Vector3 (Lab3D.labScene.desktopMax.x - 0.01f, Lab3D.labScene.desktopMax.y, Lab3D.labScene.desktopMax.z - 0.01f);
 		
-		labObj.limitEXType = 1;
-		labObj.limitEYType = 1;
-		labObj.limitEZType = 0;
+		labObj.limitEXType = ConstLimit.LIMIT_FIXED;
+		labObj.limitEYType = ConstLimit.LIMIT_FIXED;
+		labObj.limitEZType = ConstLimit.LIMIT_NONE;
 		labObj.limitMinEulerAngles = new Vector3 (0f, 0f, 0f); 
 		
 		

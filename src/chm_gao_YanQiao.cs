@@ -26,9 +26,9 @@ public class chm_gao_YanQiao : MonoBehaviour
         this.labObj.isKinematic = true;
         // This requires a Rigidbody on the object; without one this line throws.
         labObj.mass = labObj.gmeObj.GetComponent<Rigidbody>().mass;
-        labObj.limitPXType = 2;
-        labObj.limitPYType = 2;
-        this.labObj.limitPZType = 2;
+        labObj.limitPXType = ConstLimit.LIMIT_INTERVAL;
+        labObj.limitPYType = ConstLimit.LIMIT_INTERVAL;
+        this.labObj.limitPZType = ConstLimit.LIMIT_INTERVAL;
         // The allowed box is the desktop inset by 0.08 in x and 0.04 in z on each side. The y
         // minimum is raised by 0.005, while the y maximum is the desktop top itself.
         labObj.limitMinPosition = new Vector3(
@@ -39,13 +39,13 @@ public class chm_gao_YanQiao : MonoBehaviour
             Lab3D.labScene.desktopMax.x - 0.08f,
             Lab3D.labScene.desktopMax.y,
             Lab3D.labScene.desktopMax.z - 0.04f);
-        this.labObj.limitEXType = 0;
-        labObj.limitEYType = 1;
-        labObj.limitEZType = 1;
+        this.labObj.limitEXType = ConstLimit.LIMIT_NONE;
+        labObj.limitEYType = ConstLimit.LIMIT_FIXED;
+        labObj.limitEZType = ConstLimit.LIMIT_FIXED;
         this.labObj.limitMinEulerAngles = new Vector3(0, 0, 0);
-        labObj.limitVXType = 1;
-        labObj.limitVYType = 1;
-        labObj.limitVZType = 1;
+        labObj.limitVXType = ConstLimit.LIMIT_FIXED;
+        labObj.limitVYType = ConstLimit.LIMIT_FIXED;
+        labObj.limitVZType = ConstLimit.LIMIT_FIXED;
         labObj.limitMinVelocity = Vector3.zero;
         Lab3D.AddTCBoxA(labObj, "8");
         labObj.settingDialogName = "";
@@ -77,9 +77,9 @@ public class chm_gao_YanQiao : MonoBehaviour
     private void Update()
     {
         // limitEXType switches from 0 to 1 on the first grab, and nothing here sets it back.
-        if (labObj.limitEXType == 0 && gameObject.layer == LayerMask.NameToLayer("GrabObject") && Lab3D.mouseState == 1)
+        if (labObj.limitEXType == ConstLimit.LIMIT_NONE && gameObject.layer == LayerMask.NameToLayer("GrabObject") && Lab3D.mouseState == 1)
         {
-            labObj.limitEXType = 1;
+            labObj.limitEXType = ConstLimit.LIMIT_FIXED;
         }
         if (gameObject.layer == LayerMask.NameToLayer("GrabObject") && Lab3D.mouseState == 1)
         {

@@ -42,18 +42,18 @@ public class chm_gao_ZhuSheQi_S : MonoBehaviour
 		// throws here.
 		labObj.mass = labObj.gmeObj.GetComponent<Rigidbody>().mass;
 		
-		labObj.limitPXType = 2;
-		labObj.limitPYType = 2;
-		labObj.limitPZType = 2;
+		labObj.limitPXType = ConstLimit.LIMIT_INTERVAL;
+		labObj.limitPYType = ConstLimit.LIMIT_INTERVAL;
+		labObj.limitPZType = ConstLimit.LIMIT_INTERVAL;
 		
 		// Keeps the syringe 0.05 inside the desktop bounds on x and z; y uses the desktop limits
 		// unchanged.
 		labObj.limitMinPosition = new Vector3(Lab3D.labScene.desktopMin.x + 0.05f , Lab3D.labScene.desktopMin.y , Lab3D.labScene.desktopMin.z + 0.05f); 
 		labObj.limitMaxPosition = new Vector3(Lab3D.labScene.desktopMax.x - 0.05f , Lab3D.labScene.desktopMax.y , Lab3D.labScene.desktopMax.z - 0.05f);
 		
-		labObj.limitEXType = 1;
-		labObj.limitEYType = 0;
-		labObj.limitEZType = 0; 
+		labObj.limitEXType = ConstLimit.LIMIT_FIXED;
+		labObj.limitEYType = ConstLimit.LIMIT_NONE;
+		labObj.limitEZType = ConstLimit.LIMIT_NONE; 
 		
 		labObj.limitMinEulerAngles = new Vector3(0,90,-90);
 		#endregion labobj		
