@@ -101,7 +101,7 @@ public class BlueShiRuiTestPaper : MonoBehaviour
 		}
 		// While the paper is on this layer and mouseState is 1 it is treated as held: gravity is
 		// off, it sleeps and its velocity is zeroed, so physics cannot pull it from the cursor.
-		if (base.gameObject.layer == LayerMask.NameToLayer(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(2812)) && Lab3D.mouseState == 1)
+		if (base.gameObject.layer == LayerMask.NameToLayer(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(2812)) && Lab3D.mouseState == MouseState.MouseDown)
 		{
 			if (this.labObj.gmeObj.GetComponent<Rigidbody>() != null)
 			{
@@ -151,7 +151,7 @@ public class BlueShiRuiTestPaper : MonoBehaviour
 	public void UpdateTransFormForLink()
 	{
 		// While held, links do not move the paper.
-		if (base.gameObject.layer == LayerMask.NameToLayer(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(2812)) && Lab3D.mouseState == 1)
+		if (base.gameObject.layer == LayerMask.NameToLayer(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(2812)) && Lab3D.mouseState == MouseState.MouseDown)
 		{
 			return;
 		}

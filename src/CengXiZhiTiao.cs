@@ -182,7 +182,7 @@ public class CengXiZhiTiao : MonoBehaviour
 	public void UpdateTransFormForLink()
 	{
 		// While the strip is being rotated with the mouse held, it does not follow its links.
-		if (base.gameObject.layer == LayerMask.NameToLayer("ModeRotating") && Lab3D.mouseState == 1)
+		if (base.gameObject.layer == LayerMask.NameToLayer("ModeRotating") && Lab3D.mouseState == MouseState.MouseDown)
 		{
 			return;
 		}

@@ -177,7 +177,7 @@ public class ChemicalS_S : MonoBehaviour {
         //操作本身
         if (gameObject.layer == LayerMask.NameToLayer("Carry"))
         {
-            if (Lab3D.mouseState == 1)
+            if (Lab3D.mouseState == MouseState.MouseDown)
                 return;
         }
                

@@ -693,7 +693,7 @@ public class Chm_014_JiQiPing_S : MonoBehaviour
             {
                 continue;
             }
-            if (Lab3D.mouseState != 1 || loTemp.gmeObj.layer != LayerMask.NameToLayer("Default"))
+            if (Lab3D.mouseState != MouseState.MouseDown || loTemp.gmeObj.layer != LayerMask.NameToLayer("Default"))
             {
                 labObj.mass += loTemp.mass;
             }
@@ -702,7 +702,7 @@ public class Chm_014_JiQiPing_S : MonoBehaviour
         // While the bottle is dragged, tilted or inverted, gravity is turned off and velocity is
         // zeroed so physics does not fight the scripted pose. Otherwise only vertical velocity is
         // kept.
-        if ((gmeObjMain.layer == LayerMask.NameToLayer("Default") && Lab3D.mouseState == 1)
+        if ((gmeObjMain.layer == LayerMask.NameToLayer("Default") && Lab3D.mouseState == MouseState.MouseDown)
             || labObj.labRongQi.isTalmeRel || labObj.labRongQi.isDaoZhi)
         {
             if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
@@ -765,7 +765,7 @@ public class Chm_014_JiQiPing_S : MonoBehaviour
         GameObject goTemp;
 
         // While the bottle is being dragged, links do not move it.
-        if (gmeObjMain.layer == LayerMask.NameToLayer("Default") && Lab3D.mouseState == 1)
+        if (gmeObjMain.layer == LayerMask.NameToLayer("Default") && Lab3D.mouseState == MouseState.MouseDown)
         {
             return;
         }

@@ -86,13 +86,13 @@ public class DianChuiFeng_S : MonoBehaviour
     void Update()
     {
         // 拖动时开启吹风机
-        if (gameObject.layer == LayerMask.NameToLayer("Client") && Lab3D.mouseState == 1)
+        if (gameObject.layer == LayerMask.NameToLayer("Client") && Lab3D.mouseState == MouseState.MouseDown)
         {
             // mouseState 1 while on the Client layer switches the dryer on; it only switches off
             // on mouseState 2 when isChuiFeng is false.
             bIsUsing = true;
         }
-        else if (gameObject.layer == LayerMask.NameToLayer("Client") && Lab3D.mouseState == 2 && !labObj.isChuiFeng)
+        else if (gameObject.layer == LayerMask.NameToLayer("Client") && Lab3D.mouseState == MouseState.Rotate && !labObj.isChuiFeng)
         {
             bIsUsing = false;
         }
@@ -171,7 +171,7 @@ public class DianChuiFeng_S : MonoBehaviour
         // 吹风机拖动时，不更新联动位置
         if (labObj.gmeObj.layer == LayerMask.NameToLayer("Client"))
         {
-            if (Lab3D.mouseState == 1)
+            if (Lab3D.mouseState == MouseState.MouseDown)
             {
                 // Skips linking while this object is being dragged, so the drag is not overridden.
                 return;

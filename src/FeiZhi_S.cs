@@ -265,7 +265,7 @@ public partial class FeiZhi_S : MonoBehaviour
 		}
 		// While the object is on the 契阔左手 layer and mouseState is 1, physics is frozen; otherwise
 		// the rigidbody gets back the labObj settings with horizontal velocity cleared.
-		if (gameObject.layer == LayerMask.NameToLayer("契阔左手") && Lab3D.mouseState == 1)
+		if (gameObject.layer == LayerMask.NameToLayer("契阔左手") && Lab3D.mouseState == MouseState.MouseDown)
 		{
 			if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
 			{
@@ -297,7 +297,7 @@ public partial class FeiZhi_S : MonoBehaviour
 
 	public void UpdateTransFormForLink()
 	{
-		if (base.gameObject.layer == LayerMask.NameToLayer("契阔左手") && Lab3D.mouseState == 1)
+		if (base.gameObject.layer == LayerMask.NameToLayer("契阔左手") && Lab3D.mouseState == MouseState.MouseDown)
 		{
 			return;
 		}

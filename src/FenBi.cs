@@ -78,7 +78,7 @@ public class FenBi : MonoBehaviour
 	private void Update()
 	{
 		// Runs once: after the switch to 1, the check on type 0 fails.
-		if (labObj.limitEXType == ConstLimit.LIMIT_NONE && this.gameObject.layer == LayerMask.NameToLayer("标签") && Lab3D.mouseState == 1)
+		if (labObj.limitEXType == ConstLimit.LIMIT_NONE && this.gameObject.layer == LayerMask.NameToLayer("标签") && Lab3D.mouseState == MouseState.MouseDown)
 		{
 			labObj.limitEXType = ConstLimit.LIMIT_FIXED;
 			labObj.limitMinPosition = new Vector3(Lab3D.labScene.desktopMin.x + 0.005f, Lab3D.labScene.desktopMin.y, Lab3D.labScene.desktopMin.z + 0.005f);
@@ -114,7 +114,7 @@ public class FenBi : MonoBehaviour
 	{
 		// While the object is being dragged as a label, the mouse sets its position and links are
 		// ignored.
-		if (this.gameObject.layer == LayerMask.NameToLayer("标签") && Lab3D.mouseState == 1)
+		if (this.gameObject.layer == LayerMask.NameToLayer("标签") && Lab3D.mouseState == MouseState.MouseDown)
 		{
 			return;
 		}

@@ -89,7 +89,7 @@ public partial class HuangTong_052 : MonoBehaviour
     {
         // Layer Tube with mouseState 1 is the held state. The tube is turned to a fixed angle, the
         // body becomes a trigger so it can slide into the sample, and gravity is turned off.
-        if (gameObject.layer == LayerMask.NameToLayer("Tube") && Lab3D.mouseState == 1)
+        if (gameObject.layer == LayerMask.NameToLayer("Tube") && Lab3D.mouseState == MouseState.MouseDown)
         {
             labObj.gmeObj.transform.rotation = Quaternion.Euler(45f, 90f, 90f);
             gmeBodyCube.GetComponent<Collider>().isTrigger = true;
@@ -133,7 +133,7 @@ public partial class HuangTong_052 : MonoBehaviour
         foreach (Lab3D.LinkedBy linkedBy in labObj.linkedBys)
         {
             LabObject labObject = Lab3D.FindLabObjectByGuid(linkedBy.linkByGuid);
-            if (Lab3D.mouseState != 1 || labObject.gmeObj.layer != LayerMask.NameToLayer("Tube"))
+            if (Lab3D.mouseState != MouseState.MouseDown || labObject.gmeObj.layer != LayerMask.NameToLayer("Tube"))
                 labObj.mass += labObject.mass;
         }
         // Link properties are refreshed before and after the position fix, so linked objects read
@@ -168,7 +168,7 @@ public partial class HuangTong_052 : MonoBehaviour
         // lastNewPos is seeded only while the tube is held, so the first OnTriggerStay compares
         // against the entry point.
         if (gameObject.layer == LayerMask.NameToLayer("Tube") &&
-            Lab3D.mouseState == 1)
+            Lab3D.mouseState == MouseState.MouseDown)
             lastNewPos = oldPos;
     }
 
@@ -248,7 +248,7 @@ public partial class HuangTong_052 : MonoBehaviour
     public void UpdateTransFormForLink()
     {
         // A held tube is not moved by its links.
-        if (gameObject.layer == LayerMask.NameToLayer("Tube") && Lab3D.mouseState == 1)
+        if (gameObject.layer == LayerMask.NameToLayer("Tube") && Lab3D.mouseState == MouseState.MouseDown)
             return;
         foreach (Lab3D.LinkedTo linkedTo in labObj.linkedTos)
         {

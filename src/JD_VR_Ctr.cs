@@ -570,7 +570,7 @@ public partial class JD_VR_Ctr : MonoBehaviour
 
         if (ShowLine.UseObj == null)
         {
-            if (!ShowLine.IsVRUI && ShowLine.lastUseObj != null && Lab3D.mouseState == 1)
+            if (!ShowLine.IsVRUI && ShowLine.lastUseObj != null && Lab3D.mouseState == MouseState.MouseDown)
             {
                 ShowLine.CheckChild(ShowLine.lastUseObj, 1);
             }
@@ -1156,7 +1156,7 @@ public partial class JD_VR_Ctr : MonoBehaviour
                 ShowLine.TriggerPressedThisFrame = true;
             }
             ShowLine.isTriggerPressed = true;
-            Lab3D.mouseState = 1;
+            Lab3D.mouseState = MouseState.MouseDown;
             if (CameraMain_S.IsChange == false)
             {
                 CameraMain_S.IsChange = true;
@@ -1170,7 +1170,7 @@ public partial class JD_VR_Ctr : MonoBehaviour
                 ShowLine.TriggerReleasedThisFrame = true;
             }
             ShowLine.isTriggerPressed = false;
-            Lab3D.mouseState = 0;
+            Lab3D.mouseState = MouseState.None;
         }
 
         if (touch.GetStateDown(handType))

@@ -130,7 +130,7 @@ public class JiaZi_Linke : MonoBehaviour
     /// </summary>
     public void UpdateTransFormForLink()
     {
-        if (Lab3D.mouseState == 1)
+        if (Lab3D.mouseState == MouseState.MouseDown)
         {
             return;
         }
@@ -140,7 +140,7 @@ public class JiaZi_Linke : MonoBehaviour
         }
         foreach (Lab3D.LinkedTo linkTo in labObj.linkedTos)
         {
-            if (Lab3D.mouseState == 1)
+            if (Lab3D.mouseState == MouseState.MouseDown)
                 return;
             // With a single link, only z follows the linked object; x and y stay where they are.
             if (labObj.linkedTos.Count == 1)

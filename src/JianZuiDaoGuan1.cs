@@ -189,7 +189,7 @@ public partial class JianZuiDaoGuan1 : MonoBehaviour
         // While the tube itself is being dragged, its rigidbody is put to sleep with zero velocity
         // so physics does not fight the mouse.
         if ((this.gameObject.layer == LayerMask.NameToLayer(DyyVDbaRvM1YfIq9il.KX0HrYNeb(2812))) &&
-            (Lab3D.mouseState == 1)
+            (Lab3D.mouseState == MouseState.MouseDown)
         )
         {
             if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
@@ -259,13 +259,13 @@ public partial class JianZuiDaoGuan1 : MonoBehaviour
         // Once the drag ends, an end point is returned to its rest position. While mouseState is
         // 0, an end handle on that layer never keeps a dragged offset.
         if ((linkToCenter1.layer == LayerMask.NameToLayer(DyyVDbaRvM1YfIq9il.KX0HrYNeb(2812))) &&
-            (Lab3D.mouseState == 0)
+            (Lab3D.mouseState == MouseState.None)
         )
         {
             linkToCenter1.transform.localPosition = orgPosLink1;
         }
         if ((linkToCenter2.layer == LayerMask.NameToLayer(DyyVDbaRvM1YfIq9il.KX0HrYNeb(2812))) &&
-            (Lab3D.mouseState == 0)
+            (Lab3D.mouseState == MouseState.None)
         )
         {
             linkToCenter2.transform.localPosition = orgPosLink2;
@@ -624,7 +624,7 @@ public partial class JianZuiDaoGuan1 : MonoBehaviour
     {
         // Link corrections are skipped while the tube is being dragged, so the mouse keeps
         // control.
-        if ((Lab3D.mouseState == 1) &&
+        if ((Lab3D.mouseState == MouseState.MouseDown) &&
             (this.gameObject.layer == LayerMask.NameToLayer(DyyVDbaRvM1YfIq9il.KX0HrYNeb(2812)))
         )
         {

@@ -144,7 +144,7 @@ public class JinShuChaCao_120_S : MonoBehaviour
     private void LateUpdate()
     {
         //鼠标左键按下
-        if (gameObject.layer == LayerMask.NameToLayer("UI") && Lab3D.mouseState == 1)
+        if (gameObject.layer == LayerMask.NameToLayer("UI") && Lab3D.mouseState == MouseState.MouseDown)
         {
             // Only while dragged in the UI layer: an inserted-into link pins the drag to the
             // partner's Z and lets X move relative; without one, Z is held at the desktop margin
@@ -187,7 +187,7 @@ public class JinShuChaCao_120_S : MonoBehaviour
     private void Update()
     {
         //鼠标左键按下
-        if (gmeObjMain.layer == LayerMask.NameToLayer("UI") && Lab3D.mouseState == 1)
+        if (gmeObjMain.layer == LayerMask.NameToLayer("UI") && Lab3D.mouseState == MouseState.MouseDown)
         {
             if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
             {
@@ -245,7 +245,7 @@ public class JinShuChaCao_120_S : MonoBehaviour
     public void UpdateTransFormForLink()
     {
         //鼠标左键按下
-        if (gmeObjMain.layer == LayerMask.NameToLayer("UI") && Lab3D.mouseState == 1)
+        if (gmeObjMain.layer == LayerMask.NameToLayer("UI") && Lab3D.mouseState == MouseState.MouseDown)
             return;
 
         foreach (Lab3D.LinkedTo linkedTo in labObj.linkedTos)

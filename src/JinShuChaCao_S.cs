@@ -134,7 +134,7 @@ public class JinShuChaCao_S : MonoBehaviour
     {
         // Dragging means the object sits on the "DynamicObject" layer while Lab3D.mouseState is 1.
         // The same test appears in Update and UpdateTransFormForLink, and all three must agree.
-        if (gameObject.layer == LayerMask.NameToLayer("DynamicObject") && Lab3D.mouseState == 1)
+        if (gameObject.layer == LayerMask.NameToLayer("DynamicObject") && Lab3D.mouseState == MouseState.MouseDown)
         {
             //连接移动
             Lab3D.LinkedTo linkedTo = Lab3D.FindLinkedToByType(labObj, "静态物体");
@@ -178,7 +178,7 @@ public class JinShuChaCao_S : MonoBehaviour
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     void Update()
     {
-        if (gmeObjMain.layer == LayerMask.NameToLayer("DynamicObject") && Lab3D.mouseState == 1)
+        if (gmeObjMain.layer == LayerMask.NameToLayer("DynamicObject") && Lab3D.mouseState == MouseState.MouseDown)
         {
             if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
             {
@@ -238,7 +238,7 @@ public class JinShuChaCao_S : MonoBehaviour
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public void UpdateTransFormForLink()
     {
-        if (gmeObjMain.layer == LayerMask.NameToLayer("DynamicObject") && Lab3D.mouseState == 1)
+        if (gmeObjMain.layer == LayerMask.NameToLayer("DynamicObject") && Lab3D.mouseState == MouseState.MouseDown)
         {
             return;
         }

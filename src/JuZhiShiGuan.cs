@@ -551,7 +551,7 @@ public partial class JuZhiShiGuan : MonoBehaviour
 			// and kinematic flags come back, and only vertical velocity is kept, so the tube
 			// cannot slide sideways.
 			Rigidbody rgb = labObj.gmeObj.GetComponent<Rigidbody> ();
-			if (gameObject.layer == LayerMask.NameToLayer ("LabObjectRBLayer") && Lab3D.mouseState == 1) {
+			if (gameObject.layer == LayerMask.NameToLayer ("LabObjectRBLayer") && Lab3D.mouseState == MouseState.MouseDown) {
 				if (rgb != null) {
 					rgb.useGravity = false;
 					rgb.isKinematic = false;
@@ -704,7 +704,7 @@ public partial class JuZhiShiGuan : MonoBehaviour
 		public void UpdateTransFormForLink ()
 		{
 			// Links do not move the tube while it is being dragged (mouseState 1 on the RB layer).
-			if (Lab3D.mouseState != 1 || gameObject.layer != LayerMask.NameToLayer ("LabObjectRBLayer")) {
+			if (Lab3D.mouseState != MouseState.MouseDown || gameObject.layer != LayerMask.NameToLayer ("LabObjectRBLayer")) {
 				foreach (Lab3D.LinkedTo linkedTo in labObj.linkedTos) {
 
 					if (linkedTo.linkType != "Joint") {

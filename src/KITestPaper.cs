@@ -109,7 +109,7 @@ public partial class KITestPaper : MonoBehaviour {
 
 		// While the paper is on this layer and mouseState is 1, physics is switched off and the
 		// velocity is cleared, so the paper does not fall or drift as it is moved.
-		if (this.gameObject.layer == LayerMask.NameToLayer (ADFV ("341E0B0F17101E0E0B271611131A180C", "b03556ba3af7481dbb1c8ee91bc340ad")) && Lab3D.mouseState == 1) {
+		if (this.gameObject.layer == LayerMask.NameToLayer (ADFV ("341E0B0F17101E0E0B271611131A180C", "b03556ba3af7481dbb1c8ee91bc340ad")) && Lab3D.mouseState == MouseState.MouseDown) {
 
 			if (labObj.gmeObj.GetComponent<Rigidbody> () != null) {
 				labObj.gmeObj.GetComponent<Rigidbody> ().useGravity = false;
@@ -164,7 +164,7 @@ public partial class KITestPaper : MonoBehaviour {
 	public void UpdateTransFormForLink () {
 
 		if (this.gameObject.layer == LayerMask.NameToLayer (ADFV ("341E0B0F17101E0E0B271611131A180C", "b03556ba3af7481dbb1c8ee91bc340ad")) &&
-			Lab3D.mouseState == 1) {
+			Lab3D.mouseState == MouseState.MouseDown) {
 			return;
 		}
 

@@ -97,7 +97,7 @@ public class KITestPaper_065 : MonoBehaviour
 		}
 		// While on this layer with mouseState 1, the body is frozen in place; otherwise gravity
 		// and kinematic settings are restored and only vertical velocity is kept.
-		if (base.gameObject.layer == LayerMask.NameToLayer(DyyVDbaRvM1YfIq9il.KX0HrYNeb(2812)) && Lab3D.mouseState == 1)
+		if (base.gameObject.layer == LayerMask.NameToLayer(DyyVDbaRvM1YfIq9il.KX0HrYNeb(2812)) && Lab3D.mouseState == MouseState.MouseDown)
 		{
 			if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
 			{
@@ -140,7 +140,7 @@ public class KITestPaper_065 : MonoBehaviour
 
 	public void UpdateTransFormForLink()
 	{
-		if (base.gameObject.layer == LayerMask.NameToLayer(DyyVDbaRvM1YfIq9il.KX0HrYNeb(2812)) && Lab3D.mouseState == 1)
+		if (base.gameObject.layer == LayerMask.NameToLayer(DyyVDbaRvM1YfIq9il.KX0HrYNeb(2812)) && Lab3D.mouseState == MouseState.MouseDown)
 		{
 			return;
 		}

@@ -347,7 +347,7 @@ public static partial class Lab3D
 	/// </summary>
 	[MethodImpl(MethodImplOptions.NoInlining)]public static void Init1()
 	{
-		mouseState = 0;
+		mouseState = MouseState.MouseNone;
 		isMouseCtrlButton = true;
 		isMouseSelected = false;
 		lastSelectedGmeObjName = "";
@@ -380,7 +380,7 @@ public static partial class Lab3D
 		isCameraInit = false;
 		isMouseCtrlButton = false;
 		iValidCount = 0;
-		mouseState = 0;
+		mouseState = MouseState.MouseNone;
 		isMouseSelected = false;
 		lastSelectedGmeObjName = "";
 		isPanelControlDown = false;
@@ -654,7 +654,7 @@ public static partial class Lab3D
 		// While the mouse is held, links are rebuilt only for the object being dragged (on the
 		// Ignore Raycast layer or selected by a player control), and only if it already had links.
 		// On release, new links are added without removing existing ones.
-		if(mouseState == 1)
+		if(mouseState == MouseState.MouseDown)
 		{
 			if((labObj.gmeObj.layer != LayerMask.NameToLayer("Ignore Raycast")) && (labObj.isPlayerControlSelected == false))
 			{
@@ -668,7 +668,7 @@ public static partial class Lab3D
 			AddLinkTos(labObj);
 			FixLinkTosPosition(labObj);
 		}
-		else if(mouseState == 0)
+		else if(mouseState == MouseState.MouseNone)
 		{
 			AddLinkTos(labObj);
 			FixLinkTosPosition(labObj);
@@ -1396,11 +1396,11 @@ public static partial class Lab3D
 									zB =  bdsB.center.z + 0.001f * Mathf.Sin(fRadView);
 									// An object being dragged (on Ignore Raycast while the mouse
 									// is down) is not moved, so only its partner is pushed away.
-									if((labObjA.gmeObj.layer != LayerMask.NameToLayer("Ignore Raycast")) || (mouseState != 1))
+									if((labObjA.gmeObj.layer != LayerMask.NameToLayer("Ignore Raycast")) || (mouseState != MouseState.MouseDown))
 									{
 										labObjA.gmeObj.transform.position += new Vector3(xA - bdsB.center.x, 0, zA - bdsB.center.z);
 									}
-									if((labObjB.gmeObj.layer != LayerMask.NameToLayer("Ignore Raycast")) || (mouseState != 1))
+									if((labObjB.gmeObj.layer != LayerMask.NameToLayer("Ignore Raycast")) || (mouseState != MouseState.MouseDown))
 									{
 										labObjB.gmeObj.transform.position += new Vector3(xB - bdsB.center.x, 0, zB - bdsB.center.z);
 									}

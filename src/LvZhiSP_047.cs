@@ -183,7 +183,7 @@ public class LvZhiSP_047 : MonoBehaviour
 			labObj.chemContainer.iHeatingType = 0;
 			gmeFire.SetActive(value: false);
 		}
-		if (base.gameObject.layer == LayerMask.NameToLayer("FreeObject") && Lab3D.mouseState == 1)
+		if (base.gameObject.layer == LayerMask.NameToLayer("FreeObject") && Lab3D.mouseState == MouseState.MouseDown)
 		{
 			// While dragged, the piece is kept at or above 0.0421 in height.
 			if (base.gameObject.transform.position.y < 0.0421f)
@@ -263,7 +263,7 @@ public class LvZhiSP_047 : MonoBehaviour
 	public void UpdateTransFormForLink()
 	{
 		// While the piece is being dragged it does not follow its links.
-		if (base.gameObject.layer == LayerMask.NameToLayer("FreeObject") && Lab3D.mouseState == 1)
+		if (base.gameObject.layer == LayerMask.NameToLayer("FreeObject") && Lab3D.mouseState == MouseState.MouseDown)
 		{
 			return;
 		}

@@ -58,7 +58,7 @@ public class LvZhi_SY : MonoBehaviour
         // left where it is.
         if (gameObject.layer != LayerMask.NameToLayer("Default")) return;
         // Skipped while mouseState is 1, so the link does not fight the pointer for the position.
-        if (Lab3D.mouseState == 1) return;
+        if (Lab3D.mouseState == MouseState.MouseDown) return;
         // Only the first link whose target is found is used; every path out of the loop breaks
         // after it.
         foreach (Lab3D.LinkedTo linkedTo in labObj.linkedTos)

@@ -127,7 +127,7 @@ public class Lv_052 : MonoBehaviour {
 
     void Update() {
         //<Update
-        if (this.gameObject.layer == LayerMask.NameToLayer("TCShadow") && Lab3D.mouseState == 1) {
+        if (this.gameObject.layer == LayerMask.NameToLayer("TCShadow") && Lab3D.mouseState == MouseState.MouseDown) {
             // The drag pose matches limitMaxEulerAngles (45, 90, 90), so the tilt sits at the edge
             // of the allowed rotation range.
             labObj.gmeObj.transform.rotation = Quaternion.Euler(45.0f, 90.0f, 90.0f);
@@ -171,7 +171,7 @@ public class Lv_052 : MonoBehaviour {
         // out, so its mass stops counting here as soon as it is lifted.
         foreach (Lab3D.LinkedBy i in labObj.linkedBys) {
             LabObject linkByObj = Lab3D.FindLabObjectByGuid(i.linkByGuid);
-            if (Lab3D.mouseState == 1 && linkByObj.gmeObj.layer == LayerMask.NameToLayer("TCShadow")) {
+            if (Lab3D.mouseState == MouseState.MouseDown && linkByObj.gmeObj.layer == LayerMask.NameToLayer("TCShadow")) {
                 continue;
             }
             labObj.mass += linkByObj.mass;
@@ -219,7 +219,7 @@ public class Lv_052 : MonoBehaviour {
     //<UpdateTransFormForLink 
     public void UpdateTransFormForLink() {
         // While dragged, links never move the piece; the drag pose set in Update stays in control.
-        if (this.gameObject.layer == LayerMask.NameToLayer("TCShadow") && Lab3D.mouseState == 1) {
+        if (this.gameObject.layer == LayerMask.NameToLayer("TCShadow") && Lab3D.mouseState == MouseState.MouseDown) {
             return;
         }
 

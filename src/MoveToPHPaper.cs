@@ -16,7 +16,7 @@ public class MoveToPHPaper : MonoBehaviour
         for (int i = 0; i < Lab3D.labObjs.Count; i++)
         {
             // Only acts while the object is on the Default layer and the mouse state is 0.
-            if (base.gameObject.layer != LayerMask.NameToLayer("Default") || Lab3D.mouseState != 0 || !Lab3D.labObjs[i].name.StartsWith("试纸") 
+            if (base.gameObject.layer != LayerMask.NameToLayer("Default") || Lab3D.mouseState != MouseState.None || !Lab3D.labObjs[i].name.StartsWith("试纸") 
                 || !(Mathf.Abs(base.gameObject.transform.position.x - Lab3D.labObjs[i].gmeObj.transform.position.x) < 0.02f))
             {
                 continue;

@@ -90,7 +90,7 @@ public partial class MuTiao005_S : MonoBehaviour
     {
         if (gameObject.layer == LayerMask.NameToLayer(Lab3D.SHOW_LAYER))
         {
-            if (Lab3D.mouseState == 1)
+            if (Lab3D.mouseState == MouseState.MouseDown)
             {
                 if (transform.position.y < 0.2f)
                 {
@@ -315,7 +315,7 @@ public partial class MuTiao005_S : MonoBehaviour
 
     public void UpdateTransFormForLink()
     {
-        if (gameObject.layer == LayerMask.NameToLayer(Lab3D.SHOW_LAYER) && Lab3D.mouseState == 1)
+        if (gameObject.layer == LayerMask.NameToLayer(Lab3D.SHOW_LAYER) && Lab3D.mouseState == MouseState.MouseDown)
         {
             return;
         }

@@ -92,7 +92,7 @@ public partial class MuTiao029_S : MonoBehaviour{
     void Update()
     {
         // A splint dragged on the solid layer below 0.2 is lifted to 0.21.
-        if(this.gameObject.layer == LayerMask.NameToLayer("solidLayer") && Lab3D.mouseState == 1 && transform.position.y < 0.2f)
+        if(this.gameObject.layer == LayerMask.NameToLayer("solidLayer") && Lab3D.mouseState == MouseState.MouseDown && transform.position.y < 0.2f)
         {
             iTween.MoveTo(gameObject,new Vector3(transform.position.x,0.21f,transform.position.z),1f);
         }
@@ -313,7 +313,7 @@ public partial class MuTiao029_S : MonoBehaviour{
 
     public void UpdateTransFormForLink()
     {
-        if(this.gameObject.layer == LayerMask.NameToLayer("solidLayer") && Lab3D.mouseState == 1)
+        if(this.gameObject.layer == LayerMask.NameToLayer("solidLayer") && Lab3D.mouseState == MouseState.MouseDown)
         {
             return;
         }

@@ -313,7 +313,7 @@ public class MuTiaoHuoxin : MonoBehaviour
     {
         // Skip while a 2D-layer object is being dragged (mouseState 1), so links do not fight the
         // mouse.
-        if ((this.gameObject.layer == LayerMask.NameToLayer("Chemistry2D")) && (Lab3D.mouseState == 1)) return;
+        if ((this.gameObject.layer == LayerMask.NameToLayer("Chemistry2D")) && (Lab3D.mouseState == MouseState.MouseDown)) return;
 
         foreach (var b in labObj.linkedTos)
         {

@@ -302,7 +302,7 @@ public partial class MuTiao_S : MonoBehaviour {
     /// excluded, and the move is skipped while the released lamp is being dragged with the mouse.
     /// </summary>
     public void UpdateTransFormForLink() {
-        if (base.gameObject.layer == LayerMask.NameToLayer("实验对象release") && Lab3D.mouseState == 1) {
+        if (base.gameObject.layer == LayerMask.NameToLayer("实验对象release") && Lab3D.mouseState == MouseState.MouseDown) {
             return;
         }
         foreach (Lab3D.LinkedTo linkedTo in labObj.linkedTos) {

@@ -138,7 +138,7 @@ public class NiSanJiao_S : MonoBehaviour
     {
         // While the piece is being dragged (the "object" layer with mouseState 1), gravity is off
         // and velocity is zeroed so it follows the cursor without falling.
-        if (gmeObjMain.layer == LayerMask.NameToLayer("object") && Lab3D.mouseState == 1)
+        if (gmeObjMain.layer == LayerMask.NameToLayer("object") && Lab3D.mouseState == MouseState.MouseDown)
         {
             if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
             {
@@ -204,7 +204,7 @@ public class NiSanJiao_S : MonoBehaviour
     public void UpdateTransFormForLink()
     {
         //在操作状态，每次退出
-        if (gmeObjMain.layer == LayerMask.NameToLayer("object") && Lab3D.mouseState == 1) return;
+        if (gmeObjMain.layer == LayerMask.NameToLayer("object") && Lab3D.mouseState == MouseState.MouseDown) return;
 
         GameObject tGameObject;
         foreach (Lab3D.LinkedTo tLinkedTo in labObj.linkedTos)

@@ -236,7 +236,7 @@ public class PingPangQiu_047 : MonoBehaviour
 
         // While the ball is being dragged, it is kept at or above y = 0.0421. A downward ray of up
         // to 3 units snaps it onto a chip whose name starts with Chip_19_Yao_CuW4O4_.
-        if (gameObject.layer == LayerMask.NameToLayer("LabSelected") && Lab3D.mouseState == 1)
+        if (gameObject.layer == LayerMask.NameToLayer("LabSelected") && Lab3D.mouseState == MouseState.MouseDown)
         {
             if (gameObject.transform.position.y < 0.0421f)
             {
@@ -306,7 +306,7 @@ public class PingPangQiu_047 : MonoBehaviour
     public void UpdateTransFormForLink()
     {
         // The link does not move the object while it is being dragged.
-        if (Lab3D.mouseState == 1 && gameObject.layer == LayerMask.NameToLayer("LabSelected"))
+        if (Lab3D.mouseState == MouseState.MouseDown && gameObject.layer == LayerMask.NameToLayer("LabSelected"))
         {
             return;
         }

@@ -128,10 +128,10 @@ public class QiNang : MonoBehaviour
 
         // The valve handle counts as clicked while it sits on the Ignore Raycast layer and the
         // mouse state is 1.
-        if (KaiGuan.layer == LayerMask.NameToLayer("Ignore Raycast") && Lab3D.mouseState == 1)
+        if (KaiGuan.layer == LayerMask.NameToLayer("Ignore Raycast") && Lab3D.mouseState == MouseState.MouseDown)
         {
             // The click is consumed here so one mouse press toggles the valve exactly once.
-            Lab3D.mouseState = 0;
+            Lab3D.mouseState = MouseState.None;
             if (labObj.fSwitch2 == 1f)
             {
                 tiShi.text = "泄露";
@@ -201,7 +201,7 @@ public class QiNang : MonoBehaviour
 
         // While the bag itself is held, physics is frozen so it does not drift; otherwise
         // horizontal velocity is cleared and only vertical motion kept.
-        if (this.gameObject.layer == LayerMask.NameToLayer("Ignore Raycast") && Lab3D.mouseState == 1)
+        if (this.gameObject.layer == LayerMask.NameToLayer("Ignore Raycast") && Lab3D.mouseState == MouseState.MouseDown)
         {
             if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
             {
@@ -258,7 +258,7 @@ public class QiNang : MonoBehaviour
     public void UpdateTransFormForLink()
     {
         // While being dragged the bag is moved by the mouse, so link-following is skipped.
-        if (this.gameObject.layer == LayerMask.NameToLayer("Ignore Raycast") && Lab3D.mouseState == 1)
+        if (this.gameObject.layer == LayerMask.NameToLayer("Ignore Raycast") && Lab3D.mouseState == MouseState.MouseDown)
         {
             return;
         }

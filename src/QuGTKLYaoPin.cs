@@ -260,7 +260,7 @@ public partial class QuGTKLYaoPin: MonoBehaviour
         if (type == vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(82728) && other.name == gmeShiGuan.name)
         {
             // The sample is released to gravity only while Lab3D.mouseState is 0.
-            if (Lab3D.mouseState == 0)
+            if (Lab3D.mouseState == MouseState.None)
             {
                 this.GetComponent<BoxCollider>().isTrigger = false;
                 this.GetComponent<Rigidbody>().useGravity = true;
@@ -313,7 +313,7 @@ public partial class QuGTKLYaoPin: MonoBehaviour
                 && this._NZstate == 2
                 && NZyp.transform.Find(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(82728)) != null
                 && Juli(this.gmeShiGuan.transform.position, this.NZyp.transform.position) < 0.12547f
-                && Lab3D.mouseState == 0)
+                && Lab3D.mouseState == MouseState.None)
             {
                 NZyp.transform.Find(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(82728)).GetComponent<BoxCollider>().isTrigger = false;
                 if (!Shiguan_LieWen.GetComponent<MeshRenderer>().enabled

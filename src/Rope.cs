@@ -42,7 +42,7 @@ public partial class Rope : MonoBehaviour
         // Returns the lid only while the object is on layer 8 and mouseState is 0.
         if (base.gameObject.layer == 8)
         {
-            if (Lab3D.mouseState == 0)
+            if (Lab3D.mouseState == MouseState.None)
             {
                 // Within 0.015 of rest nothing is tweened, which stops a new tween each frame once
                 // it is there.

@@ -873,7 +873,7 @@ public class RuanGuan_ : MonoBehaviour
         Rigidbody body = labObj.gmeObj.GetComponent<Rigidbody>();
         // While the body is held by the mouse, gravity is off and velocity zeroed. Once released,
         // the saved rigidbody flags return and only vertical velocity survives.
-        if (IsOnActiveLayer(gmeObjMain) && Lab3D.mouseState == 1)
+        if (IsOnActiveLayer(gmeObjMain) && Lab3D.mouseState == MouseState.MouseDown)
         {
             if (body != null)
             {
@@ -914,15 +914,15 @@ public class RuanGuan_ : MonoBehaviour
 
             // An end being dragged is kept at y ≥ 0.005. When the whole tube is dragged, it is
             // raised so its lowest end sits at 0.005.
-            if (IsOnActiveLayer(linkToCenter1) && Lab3D.mouseState == 1 && linkToCenter1.transform.position.y < 0.005f)
+            if (IsOnActiveLayer(linkToCenter1) && Lab3D.mouseState == MouseState.MouseDown && linkToCenter1.transform.position.y < 0.005f)
             {
                 linkToCenter1.transform.position = new Vector3(linkToCenter1.transform.position.x, 0.005f, linkToCenter1.transform.position.z);
             }
-            else if (IsOnActiveLayer(linkToCenter2) && Lab3D.mouseState == 1 && linkToCenter2.transform.position.y < 0.005f)
+            else if (IsOnActiveLayer(linkToCenter2) && Lab3D.mouseState == MouseState.MouseDown && linkToCenter2.transform.position.y < 0.005f)
             {
                 linkToCenter2.transform.position = new Vector3(linkToCenter2.transform.position.x, 0.005f, linkToCenter2.transform.position.z);
             }
-            else if ((linkToCenter1.transform.position.y <= 0.005f || linkToCenter2.transform.position.y <= 0.005f) && IsOnActiveLayer(gmeObjMain) && Lab3D.mouseState == 1)
+            else if ((linkToCenter1.transform.position.y <= 0.005f || linkToCenter2.transform.position.y <= 0.005f) && IsOnActiveLayer(gmeObjMain) && Lab3D.mouseState == MouseState.MouseDown)
             {
                 if (linkToCenter1.transform.position.y < linkToCenter2.transform.position.y)
                 {
@@ -979,11 +979,11 @@ public class RuanGuan_ : MonoBehaviour
 
             // Only the end being dragged is moved, and only while its blocking link is absent. It
             // is placed at the fixed distance along the angle from the other end.
-            if (IsOnActiveLayer(linkToCenter1) && Lab3D.mouseState == 1 && Lab3D.FindLinkedToByLinkToPropertyLinkNameSW(labObj, End1BlockingLinkName) == null)
+            if (IsOnActiveLayer(linkToCenter1) && Lab3D.mouseState == MouseState.MouseDown && Lab3D.FindLinkedToByLinkToPropertyLinkNameSW(labObj, End1BlockingLinkName) == null)
             {
                 linkToCenter1.transform.position = new Vector3(linkToCenter2.transform.position.x + length * Mathf.Cos(radians), linkToCenter2.transform.position.y + length * Mathf.Sin(radians), linkToCenter1.transform.position.z);
             }
-            else if (IsOnActiveLayer(linkToCenter2) && Lab3D.mouseState == 1 && Lab3D.FindLinkedToByLinkToPropertyLinkNameSW(labObj, End2BlockingLinkName) == null)
+            else if (IsOnActiveLayer(linkToCenter2) && Lab3D.mouseState == MouseState.MouseDown && Lab3D.FindLinkedToByLinkToPropertyLinkNameSW(labObj, End2BlockingLinkName) == null)
             {
                 linkToCenter2.transform.position = new Vector3(linkToCenter1.transform.position.x - length * Mathf.Cos(radians), linkToCenter1.transform.position.y - length * Mathf.Sin(radians), linkToCenter2.transform.position.z);
             }
@@ -1081,7 +1081,7 @@ public class RuanGuan_ : MonoBehaviour
 
             Vector3 end1Position = linkToCenter1.transform.position;
             Vector3 end2Position = linkToCenter2.transform.position;
-            if (IsOnActiveLayer(linkToCenter1) && Lab3D.mouseState == 1)
+            if (IsOnActiveLayer(linkToCenter1) && Lab3D.mouseState == MouseState.MouseDown)
             {
                 h = linkToCenter1.transform.position.x - linkToCenter2.transform.position.x;
                 i = linkToCenter2.transform.position.y - linkToCenter1.transform.position.y;
@@ -1120,7 +1120,7 @@ public class RuanGuan_ : MonoBehaviour
                     }
                 }
             }
-            else if (IsOnActiveLayer(linkToCenter2) && Lab3D.mouseState == 1)
+            else if (IsOnActiveLayer(linkToCenter2) && Lab3D.mouseState == MouseState.MouseDown)
             {
                 h = linkToCenter1.transform.position.x - linkToCenter2.transform.position.x;
                 i = linkToCenter2.transform.position.y - linkToCenter1.transform.position.y;
@@ -1373,7 +1373,7 @@ public class RuanGuan_ : MonoBehaviour
     /// </summary>
     public void UpdateTransFormForLink()
     {
-        if (IsOnActiveLayer(gmeObjMain) && Lab3D.mouseState == 1)
+        if (IsOnActiveLayer(gmeObjMain) && Lab3D.mouseState == MouseState.MouseDown)
         {
             return;
         }

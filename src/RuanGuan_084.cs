@@ -565,7 +565,7 @@ public class RuanGuan_084 : MonoBehaviour
         linkToCenter1.transform.position = link1.transform.position;
         linkToCenter2.transform.position = link2.transform.position;
 
-        if (gmeObjMain.layer == LayerMask.NameToLayer(KX0HrYNeb(2812)) && Lab3D.mouseState == 1)
+        if (gmeObjMain.layer == LayerMask.NameToLayer(KX0HrYNeb(2812)) && Lab3D.mouseState == MouseState.MouseDown)
         {
             if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
             {
@@ -601,17 +601,17 @@ public class RuanGuan_084 : MonoBehaviour
             // While an end is being dragged it cannot go below the table height of 0.005.
             // Otherwise, when the whole tube is dragged low, the body is lifted so the lowest end
             // rests at 0.005.
-            if (linkToCenter1.layer == LayerMask.NameToLayer(KX0HrYNeb(2812)) && Lab3D.mouseState == 1 && linkToCenter1.transform.position.y < 0.005f)
+            if (linkToCenter1.layer == LayerMask.NameToLayer(KX0HrYNeb(2812)) && Lab3D.mouseState == MouseState.MouseDown && linkToCenter1.transform.position.y < 0.005f)
             {
                 linkToCenter1.transform.position = new Vector3(linkToCenter1.transform.position.x, 0.005f, linkToCenter1.transform.position.z);
             }
-            else if (linkToCenter2.layer == LayerMask.NameToLayer(KX0HrYNeb(2812)) && Lab3D.mouseState == 1 && linkToCenter2.transform.position.y < 0.005f)
+            else if (linkToCenter2.layer == LayerMask.NameToLayer(KX0HrYNeb(2812)) && Lab3D.mouseState == MouseState.MouseDown && linkToCenter2.transform.position.y < 0.005f)
             {
                 linkToCenter2.transform.position = new Vector3(linkToCenter2.transform.position.x, 0.005f, linkToCenter2.transform.position.z);
             }
             else if (linkToCenter1.transform.position.y <= 0.005f || linkToCenter2.transform.position.y <= 0.005f)
             {
-                if (gmeObjMain.layer == LayerMask.NameToLayer(KX0HrYNeb(2812)) && Lab3D.mouseState == 1)
+                if (gmeObjMain.layer == LayerMask.NameToLayer(KX0HrYNeb(2812)) && Lab3D.mouseState == MouseState.MouseDown)
                 {
                     if (linkToCenter1.transform.position.y < linkToCenter2.transform.position.y)
                         gmeObjMain.transform.position += new Vector3(0, -linkToCenter1.transform.position.y + 0.005f, 0);
@@ -650,11 +650,11 @@ public class RuanGuan_084 : MonoBehaviour
 
             // Keeps the dragged end at the snapped angle and the clamped length, measured from the
             // other end.
-            if (linkToCenter1.layer == LayerMask.NameToLayer(KX0HrYNeb(2812)) && Lab3D.mouseState == 1 && Lab3D.FindLinkedToByLinkToPropertyLinkNameSW(labObj, KX0HrYNeb(34060)) == null)
+            if (linkToCenter1.layer == LayerMask.NameToLayer(KX0HrYNeb(2812)) && Lab3D.mouseState == MouseState.MouseDown && Lab3D.FindLinkedToByLinkToPropertyLinkNameSW(labObj, KX0HrYNeb(34060)) == null)
             {
                 linkToCenter1.transform.position = new Vector3(linkToCenter2.transform.position.x + length * Mathf.Cos(rad), linkToCenter2.transform.position.y + length * Mathf.Sin(rad), linkToCenter1.transform.position.z);
             }
-            else if (linkToCenter2.layer == LayerMask.NameToLayer(KX0HrYNeb(2812)) && Lab3D.mouseState == 1 && Lab3D.FindLinkedToByLinkToPropertyLinkNameSW(labObj, KX0HrYNeb(34090)) == null)
+            else if (linkToCenter2.layer == LayerMask.NameToLayer(KX0HrYNeb(2812)) && Lab3D.mouseState == MouseState.MouseDown && Lab3D.FindLinkedToByLinkToPropertyLinkNameSW(labObj, KX0HrYNeb(34090)) == null)
             {
                 linkToCenter2.transform.position = new Vector3(linkToCenter1.transform.position.x - length * Mathf.Cos(rad), linkToCenter1.transform.position.y - length * Mathf.Sin(rad), linkToCenter2.transform.position.z);
             }
@@ -736,7 +736,7 @@ public class RuanGuan_084 : MonoBehaviour
 
             p1 = linkToCenter1.transform.position;
             p2 = linkToCenter2.transform.position;
-            if (linkToCenter1.layer == LayerMask.NameToLayer(KX0HrYNeb(2812)) && Lab3D.mouseState == 1)
+            if (linkToCenter1.layer == LayerMask.NameToLayer(KX0HrYNeb(2812)) && Lab3D.mouseState == MouseState.MouseDown)
             {
                 dx = linkToCenter1.transform.position.x - linkToCenter2.transform.position.x;
                 dy = linkToCenter2.transform.position.y - linkToCenter1.transform.position.y;
@@ -780,7 +780,7 @@ public class RuanGuan_084 : MonoBehaviour
                     }
                 }
             }
-            else if (linkToCenter2.layer == LayerMask.NameToLayer(KX0HrYNeb(2812)) && Lab3D.mouseState == 1)
+            else if (linkToCenter2.layer == LayerMask.NameToLayer(KX0HrYNeb(2812)) && Lab3D.mouseState == MouseState.MouseDown)
             {
                 dx = linkToCenter1.transform.position.x - linkToCenter2.transform.position.x;
                 dy = linkToCenter2.transform.position.y - linkToCenter1.transform.position.y;
@@ -1266,7 +1266,7 @@ public class RuanGuan_084 : MonoBehaviour
         float dx, dy;
 
         // While the whole tube is being dragged, attachments do not pull it back.
-        if (gmeObjMain.layer == LayerMask.NameToLayer(KX0HrYNeb(2812)) && Lab3D.mouseState == 1)
+        if (gmeObjMain.layer == LayerMask.NameToLayer(KX0HrYNeb(2812)) && Lab3D.mouseState == MouseState.MouseDown)
             return;
 
         linkToCenter1.GetComponent<Collider>().enabled = true;

@@ -611,7 +611,7 @@ public partial class ShaoBei_125_S : MonoBehaviour
             if (labObj.labRongQi.isTalmeRel
                 && labObj.chemContainer.all_yeti_tiji > 0f
                 && gameObject.layer == LayerMask.NameToLayer("HandHover")
-                && Lab3D.mouseState == 0)
+                && Lab3D.mouseState == MouseState.None)
             {
                 Vector3 v1 = labObj.gmeObj.transform.TransformPoint(labObj.labRongQi.talmeRelPoint);
                 Collider[] coll = Physics.OverlapSphere(v1, 0.01f);
@@ -843,7 +843,7 @@ public partial class ShaoBei_125_S : MonoBehaviour
             {
                 continue;
             }
-            if (Lab3D.mouseState == 1 && labObjT.gmeObj.layer == LayerMask.NameToLayer("HandHover"))
+            if (Lab3D.mouseState == MouseState.MouseDown && labObjT.gmeObj.layer == LayerMask.NameToLayer("HandHover"))
             {
                 continue;
             }
@@ -857,7 +857,7 @@ public partial class ShaoBei_125_S : MonoBehaviour
 
         // While the beaker is held or pouring, physics is frozen so the hand and the pour
         // animation fully control the pose.
-        if ((gmeObjMain.layer == LayerMask.NameToLayer("HandHover") && Lab3D.mouseState == 1) || labObj.labRongQi.isTalmeRel)
+        if ((gmeObjMain.layer == LayerMask.NameToLayer("HandHover") && Lab3D.mouseState == MouseState.MouseDown) || labObj.labRongQi.isTalmeRel)
         {
             if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
             {
@@ -1088,7 +1088,7 @@ public partial class ShaoBei_125_S : MonoBehaviour
     public void UpdateTransFormForLink()
     {
         // While the beaker is being dragged, links do not reposition it, so the hand has control.
-        if (gmeObjMain.layer == LayerMask.NameToLayer("HandHover") && Lab3D.mouseState == 1)
+        if (gmeObjMain.layer == LayerMask.NameToLayer("HandHover") && Lab3D.mouseState == MouseState.MouseDown)
         {
             return;
         }

@@ -501,7 +501,7 @@ public partial class ShiGuang_Link : MonoBehaviour {
         // While the tube is held by the mouse, gravity is off and its velocity is zeroed so it
         // follows the cursor. Once released, only vertical velocity is kept, so it cannot drift
         // sideways.
-        if (gameObject.layer == LayerMask.NameToLayer("Selected") && Lab3D.mouseState == 1) {
+        if (gameObject.layer == LayerMask.NameToLayer("Selected") && Lab3D.mouseState == MouseState.MouseDown) {
             if (rb != null) {
                 rb.useGravity = false;
                 rb.isKinematic = false;
@@ -656,7 +656,7 @@ public partial class ShiGuang_Link : MonoBehaviour {
     /// 更新连接的对象位置
     /// </summary>
     public void UpdateTransFormForLink() {
-        if (gameObject.layer == UnityEngine.LayerMask.NameToLayer("Selected") && Lab3D.mouseState == 1) { //被手抓着
+        if (gameObject.layer == UnityEngine.LayerMask.NameToLayer("Selected") && Lab3D.mouseState == MouseState.MouseDown) { //被手抓着
             return;
         }
         foreach (var linkTo in labObj.linkedTos) {

@@ -186,7 +186,7 @@ public class ShiRuiTestPaper_gao_042  :MonoBehaviour
     {
         // While the object is being dragged with the mouse, links do not move it, so the drag
         // position wins.
-        if (gameObject.layer == LayerMask.NameToLayer("MouseTranslate") && Lab3D.mouseState == 1)
+        if (gameObject.layer == LayerMask.NameToLayer("MouseTranslate") && Lab3D.mouseState == MouseState.MouseDown)
         {
             return;
         }
@@ -354,7 +354,7 @@ public class ShiRuiTestPaper_gao_042  :MonoBehaviour
 
         // During a mouse drag, the body is stopped and put to sleep, so physics does not fight the
         // cursor.
-        if (gameObject.layer == LayerMask.NameToLayer("MouseTranslate") && Lab3D.mouseState == 1)
+        if (gameObject.layer == LayerMask.NameToLayer("MouseTranslate") && Lab3D.mouseState == MouseState.MouseDown)
         {
             if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
             {

@@ -47,7 +47,7 @@ public partial class ShuiCao : MonoBehaviour
 
         // While dragged with mouse state 1, the trough is held at y 0.1649 or higher and forced to
         // a fixed 180 degree roll each frame, overriding any tilt from the drag.
-        if (gameObject.layer == LayerMask.NameToLayer("LabObj_DragNow") && Lab3D.mouseState == 1)
+        if (gameObject.layer == LayerMask.NameToLayer("LabObj_DragNow") && Lab3D.mouseState == MouseState.MouseDown)
         {
             if (transform.position.y < 0.1649f)
             {
@@ -167,7 +167,7 @@ public partial class ShuiCao : MonoBehaviour
         // While being dragged, links are not applied, so the drag position wins.
         if (gmeObjMain.layer == LayerMask.NameToLayer("LabObj_DragNow"))
         {
-            if (Lab3D.mouseState == 1)
+            if (Lab3D.mouseState == MouseState.MouseDown)
             {
                 return;
             }

@@ -81,7 +81,7 @@ public class ShuiCao_023_S : MonoBehaviour
         // Freeze while dragged: the object is on the layer named by this lookup and the mouse
         // state is 1; gravity is off and velocity is zeroed so physics cannot pull it away from
         // the cursor.
-        if (gameObject.layer == LayerMask.NameToLayer(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(2812)) && Lab3D.mouseState == 1)
+        if (gameObject.layer == LayerMask.NameToLayer(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(2812)) && Lab3D.mouseState == MouseState.MouseDown)
         {
             if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
             {
@@ -138,7 +138,7 @@ public class ShuiCao_023_S : MonoBehaviour
     {
         // Links are skipped while the object is dragged, so the cursor keeps control of its
         // position.
-        if (gameObject.layer == LayerMask.NameToLayer(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(2812)) && Lab3D.mouseState == 1)
+        if (gameObject.layer == LayerMask.NameToLayer(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(2812)) && Lab3D.mouseState == MouseState.MouseDown)
         {
             return;
         }

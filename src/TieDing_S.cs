@@ -132,7 +132,7 @@ public class TieDing_S : MonoBehaviour
     {
         // isFirstSelect makes this run once, on the first frame the object is in the drag layer
         // while the mouse state is 1.
-        if (gameObject.layer == LayerMask.NameToLayer(DyyVDbaRvM1YfIq9il.KX0HrYNeb(2812)) && Lab3D.mouseState == 1 && isFirstSelect)
+        if (gameObject.layer == LayerMask.NameToLayer(DyyVDbaRvM1YfIq9il.KX0HrYNeb(2812)) && Lab3D.mouseState == MouseState.MouseDown && isFirstSelect)
         {
             labObj.limitEXType = ConstLimit.LIMIT_FIXED;
             labObj.limitEYType = ConstLimit.LIMIT_FIXED;
@@ -154,7 +154,7 @@ public class TieDing_S : MonoBehaviour
         // all_zhi_liang is scaled by 1E-3, so a value of 500 adds 0.5 to the Rigidbody mass.
         labObj.mass = labObj.mass + labObj.chemContainer.all_zhi_liang * 1E-3F;
 
-        if ((gameObject.layer == LayerMask.NameToLayer(DyyVDbaRvM1YfIq9il.KX0HrYNeb(2812)) && Lab3D.mouseState == 1) || labObj.labRongQi.isTalmeRel)
+        if ((gameObject.layer == LayerMask.NameToLayer(DyyVDbaRvM1YfIq9il.KX0HrYNeb(2812)) && Lab3D.mouseState == MouseState.MouseDown) || labObj.labRongQi.isTalmeRel)
         {
             if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
             {
@@ -194,7 +194,7 @@ public class TieDing_S : MonoBehaviour
     public void UpdateTransFormForLink()
     {
         // Links do not move the object while the user is dragging it.
-        if (gameObject.layer == LayerMask.NameToLayer(DyyVDbaRvM1YfIq9il.KX0HrYNeb(2812)) && Lab3D.mouseState == 1)
+        if (gameObject.layer == LayerMask.NameToLayer(DyyVDbaRvM1YfIq9il.KX0HrYNeb(2812)) && Lab3D.mouseState == MouseState.MouseDown)
         {
             return;
         }

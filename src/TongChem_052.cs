@@ -69,7 +69,7 @@ public class TongChem_052 : MonoBehaviour
 	{
 		// While dragged, gravity is off and velocity zeroed so the object follows the cursor
 		// instead of falling.
-		if (base.gameObject.layer == LayerMask.NameToLayer("Ignore_Ray") && Lab3D.mouseState == 1)
+		if (base.gameObject.layer == LayerMask.NameToLayer("Ignore_Ray") && Lab3D.mouseState == MouseState.MouseDown)
 		{
 			this.gmeGanGuoQian.SetActive(true);
 			if (this.labObj.gmeObj.GetComponent<Rigidbody>() != null)
@@ -105,7 +105,7 @@ public class TongChem_052 : MonoBehaviour
 			LabObject labObject = Lab3D.FindLabObjectByGuid(linkedBy.linkByGuid);
 			// A linked object being dragged (mouse state 1 on the ignore-ray layer) adds no mass,
 			// so lifting it off this copper drops the total at once.
-			if (Lab3D.mouseState != 1 || labObject.gmeObj.layer != LayerMask.NameToLayer("Ignore_Ray"))
+			if (Lab3D.mouseState != MouseState.MouseDown || labObject.gmeObj.layer != LayerMask.NameToLayer("Ignore_Ray"))
 			{
 				this.labObj.mass += labObject.mass;
 			}
@@ -152,7 +152,7 @@ public class TongChem_052 : MonoBehaviour
 
 	public void UpdateTransFormForLink()
 	{
-		if (base.gameObject.layer == LayerMask.NameToLayer("Ignore_Ray") && Lab3D.mouseState == 1)
+		if (base.gameObject.layer == LayerMask.NameToLayer("Ignore_Ray") && Lab3D.mouseState == MouseState.MouseDown)
 		{
 			// A dragged object is not pulled back to its links.
 			return;

@@ -105,7 +105,7 @@ public partial class Tong_052: MonoBehaviour
     {
         Rigidbody gr;
 
-        if (gameObject.layer == LayerMask.NameToLayer(D.d(9981, 2812)) && Lab3D.mouseState == 1)
+        if (gameObject.layer == LayerMask.NameToLayer(D.d(9981, 2812)) && Lab3D.mouseState == MouseState.MouseDown)
         {
             // While dragged the piece is held tilted and its body becomes a trigger. This lets it
             // pass into the plate and fire the trigger callbacks that cut scratches. The raised
@@ -158,7 +158,7 @@ public partial class Tong_052: MonoBehaviour
         foreach (Lab3D.LinkedBy linkedBy in labObj.linkedBys)
         {
             LabObject labObjLinkedBy = Lab3D.FindLabObjectByGuid(linkedBy.linkByGuid);
-            if (Lab3D.mouseState == 1 && labObjLinkedBy.gmeObj.layer == LayerMask.NameToLayer(D.d(9981, 2812))) continue;
+            if (Lab3D.mouseState == MouseState.MouseDown && labObjLinkedBy.gmeObj.layer == LayerMask.NameToLayer(D.d(9981, 2812))) continue;
             labObj.mass += labObjLinkedBy.mass;
         }
 
@@ -197,7 +197,7 @@ public partial class Tong_052: MonoBehaviour
                 oldPos.x = -0.1f;
             }
 
-            if (gameObject.layer == LayerMask.NameToLayer(D.d(9981, 2812)) && Lab3D.mouseState == 1)
+            if (gameObject.layer == LayerMask.NameToLayer(D.d(9981, 2812)) && Lab3D.mouseState == MouseState.MouseDown)
             {
                 // While dragged, last position starts at entry, so the first stay frame is
                 // compared against it.
@@ -268,7 +268,7 @@ public partial class Tong_052: MonoBehaviour
     public void UpdateTransFormForLink()
     {
         // A dragged piece is not snapped to what it is linked to.
-        if (gameObject.layer == LayerMask.NameToLayer(D.d(9981, 2812)) && Lab3D.mouseState == 1) return;
+        if (gameObject.layer == LayerMask.NameToLayer(D.d(9981, 2812)) && Lab3D.mouseState == MouseState.MouseDown) return;
 
         foreach (Lab3D.LinkedTo linkedTo in labObj.linkedTos)
         {

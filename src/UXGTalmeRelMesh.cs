@@ -141,7 +141,7 @@ public class UXGTalmeRelMesh : MonoBehaviour
 		labObj.labRongQi.DealYiChu(labObj);
 		// Only while the object is on the IgnoreRaycast layer and mouseState is 1 is the body held
 		// still; any other state falls to the restore branch below.
-		if (base.gameObject.layer == LayerMask.NameToLayer("IgnoreRaycast") && Lab3D.mouseState == 1)
+		if (base.gameObject.layer == LayerMask.NameToLayer("IgnoreRaycast") && Lab3D.mouseState == MouseState.MouseDown)
 		{
 			if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
 			{
@@ -178,7 +178,7 @@ public class UXGTalmeRelMesh : MonoBehaviour
 	public void UpdateTransFormForLink()
 	{
 		// While the container is held, links do not move it.
-		if (base.gameObject.layer == LayerMask.NameToLayer("IgnoreRaycast") && Lab3D.mouseState == 1)
+		if (base.gameObject.layer == LayerMask.NameToLayer("IgnoreRaycast") && Lab3D.mouseState == MouseState.MouseDown)
 		{
 			return;
 		}

@@ -233,7 +233,7 @@ public class XiangPiSai_S : MonoBehaviour
 
         // While the object is on the LabAxis layer and mouseState is 1, gravity is off and
         // velocity is zeroed. This keeps physics from pulling the object away from the cursor.
-        if (gmeObjMain.layer == LayerMask.NameToLayer("LabAxis") && Lab3D.mouseState == 1)
+        if (gmeObjMain.layer == LayerMask.NameToLayer("LabAxis") && Lab3D.mouseState == MouseState.MouseDown)
         {
             if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
             {
@@ -297,7 +297,7 @@ public class XiangPiSai_S : MonoBehaviour
     {
         // While the object is on the LabAxis layer with mouseState 1, links do not move it.
         if ((gmeObjMain.layer == LayerMask.NameToLayer("LabAxis") )     
-            && Lab3D.mouseState == 1)
+            && Lab3D.mouseState == MouseState.MouseDown)
         {
             return;
         }

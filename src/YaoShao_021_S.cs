@@ -54,12 +54,12 @@ public class YaoShao_021_S : MonoBehaviour
 
 	private void Update()
 	{
-		if (base.gameObject.layer == LayerMask.NameToLayer("LayerName") && Lab3D.mouseState == 1 && !_gmeYan.activeSelf)
+		if (base.gameObject.layer == LayerMask.NameToLayer("LayerName") && Lab3D.mouseState == MouseState.MouseDown && !_gmeYan.activeSelf)
 		{
 			base.transform.localEulerAngles = new Vector3(0f, 0f, -80f);
 			Lab3D.GetChildGameObjectStartsWith(base.gameObject, "Text(Clone)").transform.localEulerAngles = new Vector3(0f, 0f, 0f);
 		}
-		if (base.gameObject.layer == LayerMask.NameToLayer("LayerName") && Lab3D.mouseState == 1 && _gmeYan.activeSelf)
+		if (base.gameObject.layer == LayerMask.NameToLayer("LayerName") && Lab3D.mouseState == MouseState.MouseDown && _gmeYan.activeSelf)
 		{
 			GetComponent<BoxCollider>().isTrigger = false;
 		}
@@ -123,7 +123,7 @@ public class YaoShao_021_S : MonoBehaviour
 		{
 			_gmeYan.transform.localScale = new Vector3(1f, 1f, 1f);
 			iTween.MoveTo(base.gameObject, _LinkByCenter2.transform.position, 1.5f);
-			Lab3D.mouseState = 0;
+			Lab3D.mouseState = MouseState.None;
 		}
 		if (other.transform.name == "GengGaoPingGai_13008003_C" && !_gmeYan.activeSelf && labGaoMengSuanJia.linkedBys.Count == 0)
 		{
@@ -215,7 +215,7 @@ public class YaoShao_021_S : MonoBehaviour
 				else
 				{
 					iTween.MoveTo(base.gameObject, YsMovepos.transform.position, 1.5f);
-					Lab3D.mouseState = 0;
+					Lab3D.mouseState = MouseState.None;
 					_time.Clear();
 				}
 			}

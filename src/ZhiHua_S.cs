@@ -147,7 +147,7 @@ public class ZhiHua_S : MonoBehaviour
 	public void UpdateTransFormForLink()
 	{
 		// Link following is skipped while this layer is being dragged with the mouse.
-		if (base.gameObject.layer == LayerMask.NameToLayer(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(2812)) && Lab3D.mouseState == 1)
+		if (base.gameObject.layer == LayerMask.NameToLayer(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(2812)) && Lab3D.mouseState == MouseState.MouseDown)
 		{
 			return;
 		}

@@ -147,7 +147,7 @@ public class ZhiShuiJia_014 : MonoBehaviour
         // On this layer, with mouse state 1, the clamp is not moved to follow its links at all.
         if (gameObject.layer == LayerMask.NameToLayer(DyyVDbaRvM1YfIq9il.KX0HrYNeb(2812)))
         {
-            if (Lab3D.mouseState == 1)
+            if (Lab3D.mouseState == MouseState.MouseDown)
             {
                 return;
             }

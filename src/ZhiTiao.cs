@@ -143,7 +143,7 @@ public class ZhiTiao : MonoBehaviour
 
         // While the strip is on the Default layer and mouseState is 1, physics is paused so
         // dragging is not fought by gravity; otherwise the stored rigidbody settings come back.
-        if (gameObject.layer == LayerMask.NameToLayer("Default") && Lab3D.mouseState == 1)
+        if (gameObject.layer == LayerMask.NameToLayer("Default") && Lab3D.mouseState == MouseState.MouseDown)
         {
             if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
             {
@@ -214,7 +214,7 @@ public class ZhiTiao : MonoBehaviour
     public void UpdateTransFormForLink()
     {
         // A strip being dragged does not follow its links.
-        if (gameObject.layer == LayerMask.NameToLayer("Default") && Lab3D.mouseState == 1) return;
+        if (gameObject.layer == LayerMask.NameToLayer("Default") && Lab3D.mouseState == MouseState.MouseDown) return;
         foreach (Lab3D.LinkedTo linkedTo in labObj.linkedTos)
         {
             // Links that are not PropertyA fix the strip at a set offset from the linked object

@@ -571,7 +571,7 @@ public class ZhuiXingPing_Chem : MonoBehaviour
 
             // Linked objects on that layer are left out while mouseState is 1, so their mass is
             // not carried while they are being moved.
-            if (Lab3D.mouseState == 1 && otherLabObj.gmeObj.layer == LayerMask.NameToLayer(KX0HrYNeb(2812)))
+            if (Lab3D.mouseState == MouseState.MouseDown && otherLabObj.gmeObj.layer == LayerMask.NameToLayer(KX0HrYNeb(2812)))
             {
                 continue;
             }
@@ -587,7 +587,7 @@ public class ZhuiXingPing_Chem : MonoBehaviour
 
         // While the flask is being moved with the mouse, or while it is pouring, gravity is off
         // and its velocity is cleared, so the physics engine does not fight the positioning.
-        if ((gmeObjMain.layer == LayerMask.NameToLayer(KX0HrYNeb(2812)) && Lab3D.mouseState == 1) || labObj.labRongQi.isTalmeRel)
+        if ((gmeObjMain.layer == LayerMask.NameToLayer(KX0HrYNeb(2812)) && Lab3D.mouseState == MouseState.MouseDown) || labObj.labRongQi.isTalmeRel)
         {
             if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
             {
@@ -672,7 +672,7 @@ public class ZhuiXingPing_Chem : MonoBehaviour
     public void UpdateTransFormForLink()
     {
         // Link positioning is skipped while the flask itself is being moved with the mouse.
-        if (gmeObjMain.layer == LayerMask.NameToLayer(KX0HrYNeb(2812)) && Lab3D.mouseState == 1) return;
+        if (gmeObjMain.layer == LayerMask.NameToLayer(KX0HrYNeb(2812)) && Lab3D.mouseState == MouseState.MouseDown) return;
 
         foreach (Lab3D.LinkedTo iLinkedTo in labObj.linkedTos)
         {

@@ -453,7 +453,7 @@ public class _BiaoMianMin_S : MonoBehaviour {
             var labTemp = Lab3D.FindLabObjectByGuid(linker.linkByGuid);
             // Objects on the table layer are left out of the sum while the mouse is in drag state
             // 1.
-            if (Lab3D.mouseState == 1 && labTemp.gmeObj.layer == LayerMask.NameToLayer(Lab3D.kTableLayerName)) {
+            if (Lab3D.mouseState == MouseState.MouseDown && labTemp.gmeObj.layer == LayerMask.NameToLayer(Lab3D.kTableLayerName)) {
                 continue;
             }
             //mass
@@ -464,7 +464,7 @@ public class _BiaoMianMin_S : MonoBehaviour {
         // While the dish is being dragged on the table layer, or while it is pouring, physics is
         // held still: gravity off, body put to sleep and velocity zeroed, so the dish goes where
         // it is placed instead of falling or sliding.
-        if ((isOnTable && Lab3D.mouseState == 1) || labObj.labRongQi.isTalmeRel) {
+        if ((isOnTable && Lab3D.mouseState == MouseState.MouseDown) || labObj.labRongQi.isTalmeRel) {
             if (labObj.gmeObj.GetComponent<Rigidbody>() != null) {
                 labObj.gmeObj.GetComponent<Rigidbody>().useGravity = false;
                 labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = false;
@@ -512,7 +512,7 @@ public class _BiaoMianMin_S : MonoBehaviour {
     public void UpdateTransFormForLink() {
         // While the dish is dragged on the table layer, link following is skipped so the drag is
         // not undone by snapping back to a linked position.
-        if (this.gameObject.layer == LayerMask.NameToLayer(Lab3D.kTableLayerName) && Lab3D.mouseState == 1) {
+        if (this.gameObject.layer == LayerMask.NameToLayer(Lab3D.kTableLayerName) && Lab3D.mouseState == MouseState.MouseDown) {
             //拖动时退出
             return;
         }

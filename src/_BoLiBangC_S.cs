@@ -123,12 +123,12 @@ public partial class _BoLiBangC_S : MonoBehaviour
 	{
 		// On the first drag the body is turned upright once. The state branch below is skipped
 		// until this happens.
-		if (isFirstMove && base.gameObject.layer == LayerMask.NameToLayer(DyyVDbaRvM1YfIq9il.KX0HrYNeb(2812)) && Lab3D.mouseState == 1)
+		if (isFirstMove && base.gameObject.layer == LayerMask.NameToLayer(DyyVDbaRvM1YfIq9il.KX0HrYNeb(2812)) && Lab3D.mouseState == MouseState.MouseDown)
 		{
 			gmeBody.transform.localEulerAngles = new UnityEngine.Vector3(-90f, 0f, 0f);
 			isFirstMove = false;
 		}
-		if (base.gameObject.layer == LayerMask.NameToLayer(DyyVDbaRvM1YfIq9il.KX0HrYNeb(2812)) && Lab3D.mouseState == 1)
+		if (base.gameObject.layer == LayerMask.NameToLayer(DyyVDbaRvM1YfIq9il.KX0HrYNeb(2812)) && Lab3D.mouseState == MouseState.MouseDown)
 		{
 			// Stirring is triggered only by pointer moves over 0.1 on either axis, so a still grip
 			// does not stir.
@@ -211,7 +211,7 @@ public partial class _BoLiBangC_S : MonoBehaviour
 				LabRongQi.SendYaoPin(DyyVDbaRvM1YfIq9il.KX0HrYNeb(31242), witchRongQiInWater.chemContainer, labObj.chemContainer, 0.05f);
 			}
 		}
-		if (base.gameObject.layer == LayerMask.NameToLayer(DyyVDbaRvM1YfIq9il.KX0HrYNeb(2812)) && Lab3D.mouseState == 1)
+		if (base.gameObject.layer == LayerMask.NameToLayer(DyyVDbaRvM1YfIq9il.KX0HrYNeb(2812)) && Lab3D.mouseState == MouseState.MouseDown)
 		{
 			// While held, the body is freed from gravity and stopped so that dragging alone moves
 			// it. After release, the configured gravity is restored and horizontal velocity is
@@ -292,7 +292,7 @@ public partial class _BoLiBangC_S : MonoBehaviour
 		{
 			// The rod snaps to a rest only after it is released. While it is dragged on the drag
 			// layer it follows the pointer.
-			if (Lab3D.mouseState != 1 || base.gameObject.layer != LayerMask.NameToLayer(DyyVDbaRvM1YfIq9il.KX0HrYNeb(2812)))
+			if (Lab3D.mouseState != MouseState.MouseDown || base.gameObject.layer != LayerMask.NameToLayer(DyyVDbaRvM1YfIq9il.KX0HrYNeb(2812)))
 			{
 				base.transform.position = other.transform.position + new UnityEngine.Vector3(0.002f, 0.077f, 0f);
 				base.transform.GetChild(1).eulerAngles = new UnityEngine.Vector3(-86.5f, -90f, 90f);
@@ -300,7 +300,7 @@ public partial class _BoLiBangC_S : MonoBehaviour
 		}
 		else if (other.gameObject.name.StartsWith(DyyVDbaRvM1YfIq9il.KX0HrYNeb(41834)))
 		{
-			if (Lab3D.mouseState != 1 || base.gameObject.layer != LayerMask.NameToLayer(DyyVDbaRvM1YfIq9il.KX0HrYNeb(2812)))
+			if (Lab3D.mouseState != MouseState.MouseDown || base.gameObject.layer != LayerMask.NameToLayer(DyyVDbaRvM1YfIq9il.KX0HrYNeb(2812)))
 			{
 				// This offset is in the parent's local space, so the resting spot turns with the
 				// holder. The offset above uses world axes.
@@ -346,7 +346,7 @@ public partial class _BoLiBangC_S : MonoBehaviour
 
 	public void UpdateTransFormForLink()
 	{
-		if (Lab3D.mouseState == 1 && base.gameObject.layer == LayerMask.NameToLayer(DyyVDbaRvM1YfIq9il.KX0HrYNeb(2812)))
+		if (Lab3D.mouseState == MouseState.MouseDown && base.gameObject.layer == LayerMask.NameToLayer(DyyVDbaRvM1YfIq9il.KX0HrYNeb(2812)))
 		{
 			return;
 		}

@@ -85,7 +85,7 @@ public class _BoLiBangYL_S : MonoBehaviour
 	{
 		// Stirring needs the rod on the dragged layer, mouseState 1 and a mouse move above 0.1 on
 		// either axis since the last frame, so a rod held still does not stir.
-		if (base.gameObject.layer == LayerMask.NameToLayer(DyyVDbaRvM1YfIq9il.KX0HrYNeb(2812)) && Lab3D.mouseState == 1 && (Mathf.Abs(oldMouseX - Lab3D.mouseX) > 0.1f || Mathf.Abs(oldMouseY - Lab3D.mouseY) > 0.1f))
+		if (base.gameObject.layer == LayerMask.NameToLayer(DyyVDbaRvM1YfIq9il.KX0HrYNeb(2812)) && Lab3D.mouseState == MouseState.MouseDown && (Mathf.Abs(oldMouseX - Lab3D.mouseX) > 0.1f || Mathf.Abs(oldMouseY - Lab3D.mouseY) > 0.1f))
 		{
 			LabObjectChem stirredObject = LabRongQi.WorldPositionInWitchRongQiInWater(base.gameObject.transform.position);
 			if (stirredObject != null)
@@ -123,7 +123,7 @@ public class _BoLiBangYL_S : MonoBehaviour
 		// While the rod is being dragged, gravity is off and its velocity is zeroed so physics
 		// does not fight the drag. Once released, the stored gravity and kinematic flags come back
 		// and only vertical velocity is kept.
-		if (base.gameObject.layer == LayerMask.NameToLayer(DyyVDbaRvM1YfIq9il.KX0HrYNeb(2812)) && Lab3D.mouseState == 1)
+		if (base.gameObject.layer == LayerMask.NameToLayer(DyyVDbaRvM1YfIq9il.KX0HrYNeb(2812)) && Lab3D.mouseState == MouseState.MouseDown)
 		{
 			if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
 			{
@@ -199,7 +199,7 @@ public class _BoLiBangYL_S : MonoBehaviour
 	public void UpdateTransFormForLink()
 	{
 		// Links do not move the rod while it is being dragged.
-		if (base.gameObject.layer == LayerMask.NameToLayer(DyyVDbaRvM1YfIq9il.KX0HrYNeb(2812)) && Lab3D.mouseState == 1)
+		if (base.gameObject.layer == LayerMask.NameToLayer(DyyVDbaRvM1YfIq9il.KX0HrYNeb(2812)) && Lab3D.mouseState == MouseState.MouseDown)
 		{
 			return;
 		}

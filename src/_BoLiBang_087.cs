@@ -97,7 +97,7 @@ public class _BoLiBang_087 : MonoBehaviour
 	{
 		if (CameraMain_S.IsVR)
 		{
-			if (gameObject.layer == LayerMask.NameToLayer("Clone") && Lab3D.mouseState == 1)
+			if (gameObject.layer == LayerMask.NameToLayer("Clone") && Lab3D.mouseState == MouseState.MouseDown)
 			{
 				if (transform.eulerAngles != Vector3.zero)
 				{
@@ -121,7 +121,7 @@ public class _BoLiBang_087 : MonoBehaviour
 		}
 		else
 		{
-			if (gameObject.layer == LayerMask.NameToLayer("Clone") && Lab3D.mouseState == 1)
+			if (gameObject.layer == LayerMask.NameToLayer("Clone") && Lab3D.mouseState == MouseState.MouseDown)
 			{
 				if (transform.eulerAngles != Vector3.zero)
 				{
@@ -177,7 +177,7 @@ public class _BoLiBang_087 : MonoBehaviour
 		}
 		// While dragged, physics is frozen so the rod follows the pointer instead of falling or
 		// drifting.
-		if (gameObject.layer == LayerMask.NameToLayer("Clone") && Lab3D.mouseState == 1)
+		if (gameObject.layer == LayerMask.NameToLayer("Clone") && Lab3D.mouseState == MouseState.MouseDown)
 		{
 			if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
 			{
@@ -253,7 +253,7 @@ public class _BoLiBang_087 : MonoBehaviour
 	public void UpdateTransFormForLink()
 	{
 		// While dragged, the pointer controls the position, so links are not applied.
-		if (gameObject.layer == LayerMask.NameToLayer("Clone") && Lab3D.mouseState == 1)
+		if (gameObject.layer == LayerMask.NameToLayer("Clone") && Lab3D.mouseState == MouseState.MouseDown)
 		{
 			return;
 		}

@@ -137,7 +137,7 @@ public class _BoLiBang_S : MonoBehaviour {
 	{
 		if (CameraMain_S.IsVR)
 		{
-			if (gameObject.layer == LayerMask.NameToLayer("Default") && Lab3D.mouseState == 1)
+			if (gameObject.layer == LayerMask.NameToLayer("Default") && Lab3D.mouseState == MouseState.MouseDown)
 			{
 				if (transform.eulerAngles != Vector3.zero)
 				{
@@ -161,7 +161,7 @@ public class _BoLiBang_S : MonoBehaviour {
 		}
 		else
 		{
-			if (gameObject.layer == LayerMask.NameToLayer("Default") && Lab3D.mouseState == 1)
+			if (gameObject.layer == LayerMask.NameToLayer("Default") && Lab3D.mouseState == MouseState.MouseDown)
 			{
 				if (transform.eulerAngles != Vector3.zero)
 				{
@@ -191,7 +191,7 @@ public class _BoLiBang_S : MonoBehaviour {
 			}
 		}
 
-		if (gameObject.layer == LayerMask.NameToLayer("Default") && Lab3D.mouseState == 1)
+		if (gameObject.layer == LayerMask.NameToLayer("Default") && Lab3D.mouseState == MouseState.MouseDown)
 		{
 			// While held, physics is frozen so the rod follows the pointer; on release the stored
 			// gravity and kinematic settings return and only vertical velocity is kept.
@@ -284,7 +284,7 @@ public class _BoLiBang_S : MonoBehaviour {
 	public void UpdateTransFormForLink()
 	{
 		// A held rod ignores links so the pointer drag controls it.
-		if (gameObject.layer == LayerMask.NameToLayer("Default") && Lab3D.mouseState == 1)
+		if (gameObject.layer == LayerMask.NameToLayer("Default") && Lab3D.mouseState == MouseState.MouseDown)
 		{
 			return;
 		}

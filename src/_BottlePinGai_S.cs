@@ -101,7 +101,7 @@ public class _BottlePinGai_S : MonoBehaviour
 	public void UpdateTransFormForLink()
     {
 		// While dragging, links are ignored so the cursor alone moves the cap.
-		if (gmeObjMain.layer == LayerMask.NameToLayer("ObjNoLink") && Lab3D.mouseState == 1)
+		if (gmeObjMain.layer == LayerMask.NameToLayer("ObjNoLink") && Lab3D.mouseState == MouseState.MouseDown)
 		{
 			return;
 		}
@@ -155,7 +155,7 @@ public class _BottlePinGai_S : MonoBehaviour
 
         // Being dragged means the object is on the ObjNoLink layer while mouseState is 1. Gravity
         // is turned off and velocity zeroed so the cap stays under the cursor instead of falling.
-        if (gmeObjMain.layer == LayerMask.NameToLayer("ObjNoLink") && Lab3D.mouseState == 1)
+        if (gmeObjMain.layer == LayerMask.NameToLayer("ObjNoLink") && Lab3D.mouseState == MouseState.MouseDown)
         {
             if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
             {

@@ -314,7 +314,7 @@ public partial class _Bottle_S : MonoBehaviour
 			LabObject linkedObj = Lab3D.FindLabObjectByGuid(linkedBy.linkByGuid);
 			// An object being dragged on the JiuCY layer is left out of the mass sum while the
 			// mouse is held.
-			if (Lab3D.mouseState != 1 || linkedObj.gmeObj.layer != LayerMask.NameToLayer("JiuCY"))
+			if (Lab3D.mouseState != MouseState.MouseDown || linkedObj.gmeObj.layer != LayerMask.NameToLayer("JiuCY"))
 			{
 				labObj.mass += linkedObj.mass;
 			}
@@ -325,7 +325,7 @@ public partial class _Bottle_S : MonoBehaviour
 		}
 		// While dragged or pouring, gravity is switched off and velocity zeroed so the bottle
 		// holds the pose the user gives it.
-		if ((gmeObjMain.layer == LayerMask.NameToLayer("JiuCY") && Lab3D.mouseState == 1) || labObj.labRongQi.isTalmeRel)
+		if ((gmeObjMain.layer == LayerMask.NameToLayer("JiuCY") && Lab3D.mouseState == MouseState.MouseDown) || labObj.labRongQi.isTalmeRel)
 		{
 			if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
 			{
@@ -485,7 +485,7 @@ public partial class _Bottle_S : MonoBehaviour
 	public void UpdateTransFormForLink()
 	{
 		// While the user drags the bottle, links do not move it.
-		if (gmeObjMain.layer == LayerMask.NameToLayer("JiuCY") && Lab3D.mouseState == 1)
+		if (gmeObjMain.layer == LayerMask.NameToLayer("JiuCY") && Lab3D.mouseState == MouseState.MouseDown)
 		{
 			return;
 		}

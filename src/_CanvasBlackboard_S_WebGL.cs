@@ -659,7 +659,7 @@ public class _CanvasBlackboard_S_WebGL : MonoBehaviour
     {
         print("free");
         // Setting mouseState to 0 is the only effect here, apart from the log line.
-        Lab3D.mouseState = 0;
+        Lab3D.mouseState = MouseState.None;
     }
 
     //关闭黑板

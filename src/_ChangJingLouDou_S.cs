@@ -501,14 +501,14 @@ public class _ChangJingLouDou_S : MonoBehaviour
 		{
 			LabObject labObject = Lab3D.FindLabObjectByGuid(linkedBy.linkByGuid);
 			// A linked object that is being dragged in edit mode does not add its mass.
-			if (Lab3D.mouseState != 1 || labObject.gmeObj.layer != LayerMask.NameToLayer("LabEditMS1"))
+			if (Lab3D.mouseState != MouseState.MouseDown || labObject.gmeObj.layer != LayerMask.NameToLayer("LabEditMS1"))
 			{
 				labObj.mass += labObject.mass;
 			}
 		}
 		// While this funnel is being dragged, gravity and velocity are suppressed so it follows
 		// the mouse. Otherwise only vertical velocity is kept.
-		if (gmeObjMain.layer == LayerMask.NameToLayer("LabEditMS1") && Lab3D.mouseState == 1)
+		if (gmeObjMain.layer == LayerMask.NameToLayer("LabEditMS1") && Lab3D.mouseState == MouseState.MouseDown)
 		{
 			if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
 			{
@@ -557,7 +557,7 @@ public class _ChangJingLouDou_S : MonoBehaviour
 	public void UpdateTransFormForLink()
 	{
 		// Links do not move the funnel while the user is dragging it.
-		if (gmeObjMain.layer == LayerMask.NameToLayer("LabEditMS1") && Lab3D.mouseState == 1)
+		if (gmeObjMain.layer == LayerMask.NameToLayer("LabEditMS1") && Lab3D.mouseState == MouseState.MouseDown)
 		{
 			return;
 		}

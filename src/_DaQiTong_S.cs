@@ -151,7 +151,7 @@ public class _DaQiTong_S : MonoBehaviour
         // While the pump is on the "Lab3D" layer and mouseState is 1 (held), gravity is off and
         // velocity is zeroed so the body does not fall away from the cursor. Otherwise the stored
         // physics flags come back and horizontal drift is removed, while vertical speed is kept.
-        if (gmeObjMain.layer == LayerMask.NameToLayer("Lab3D") && Lab3D.mouseState == 1)
+        if (gmeObjMain.layer == LayerMask.NameToLayer("Lab3D") && Lab3D.mouseState == MouseState.MouseDown)
         {
             if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
             {
@@ -208,7 +208,7 @@ public class _DaQiTong_S : MonoBehaviour
     public void UpdateTransFormForLink()
     {
         // While the pump is held, links do not reposition it.
-        if (gmeObjMain.layer == LayerMask.NameToLayer("Lab3D") && Lab3D.mouseState == 1)
+        if (gmeObjMain.layer == LayerMask.NameToLayer("Lab3D") && Lab3D.mouseState == MouseState.MouseDown)
         {
             return;
         }

@@ -606,7 +606,7 @@ public class _DaoGuan_066_S : MonoBehaviour
     {
         // While the tube is dragged, any rigidbody is stilled. Once released, the stored gravity
         // and kinematic flags come back, and only vertical velocity is kept.
-        if (gmeObjMain.layer == LayerMask.NameToLayer("地面") && Lab3D.mouseState == 1)
+        if (gmeObjMain.layer == LayerMask.NameToLayer("地面") && Lab3D.mouseState == MouseState.MouseDown)
         {
             if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
             {
@@ -649,16 +649,16 @@ public class _DaoGuan_066_S : MonoBehaviour
 
             // While one end is dragged it is kept at or above 0.005. Only the first matching case
             // runs in a frame.
-            if (linkToCenter1.layer == LayerMask.NameToLayer("地面") && Lab3D.mouseState == 1 && linkToCenter1.transform.position.y < 0.005f)
+            if (linkToCenter1.layer == LayerMask.NameToLayer("地面") && Lab3D.mouseState == MouseState.MouseDown && linkToCenter1.transform.position.y < 0.005f)
             {
                 linkToCenter1.transform.position = new Vector3(linkToCenter1.transform.position.x, 0.005f, linkToCenter1.transform.position.z);
             }
-            else if (linkToCenter2.layer == LayerMask.NameToLayer("地面") && Lab3D.mouseState == 1 && linkToCenter2.transform.position.y < 0.005f)
+            else if (linkToCenter2.layer == LayerMask.NameToLayer("地面") && Lab3D.mouseState == MouseState.MouseDown && linkToCenter2.transform.position.y < 0.005f)
             {
                 linkToCenter2.transform.position = new Vector3(linkToCenter2.transform.position.x, 0.005f, linkToCenter2.transform.position.z);
             }
             else if ((linkToCenter1.transform.position.y <= 0.005f || linkToCenter2.transform.position.y <= 0.005f)
-                && gmeObjMain.layer == LayerMask.NameToLayer("地面") && Lab3D.mouseState == 1)
+                && gmeObjMain.layer == LayerMask.NameToLayer("地面") && Lab3D.mouseState == MouseState.MouseDown)
             {
                 if (linkToCenter1.transform.position.y < linkToCenter2.transform.position.y)
                 {
@@ -755,12 +755,12 @@ public class _DaoGuan_066_S : MonoBehaviour
 
             // The dragged end is put back at the clamped length along the snapped angle from the
             // other end, so the 0.03 minimum and the snap apply to it.
-            if (linkToCenter1.layer == LayerMask.NameToLayer("地面") && Lab3D.mouseState == 1
+            if (linkToCenter1.layer == LayerMask.NameToLayer("地面") && Lab3D.mouseState == MouseState.MouseDown
                 && Lab3D.FindLinkedToByLinkToPropertyLinkNameSW(labObj, "LinkTo1") == null)
             {
                 linkToCenter1.transform.position = new Vector3(linkToCenter2.transform.position.x + distance * Mathf.Cos(angleRad), linkToCenter2.transform.position.y + distance * Mathf.Sin(angleRad), linkToCenter1.transform.position.z);
             }
-            else if (linkToCenter2.layer == LayerMask.NameToLayer("地面") && Lab3D.mouseState == 1
+            else if (linkToCenter2.layer == LayerMask.NameToLayer("地面") && Lab3D.mouseState == MouseState.MouseDown
                 && Lab3D.FindLinkedToByLinkToPropertyLinkNameSW(labObj, "LinkToOther") == null)
             {
                 // This line is the mirror of the one above. End 2 is placed behind end 1 by the
@@ -876,7 +876,7 @@ public class _DaoGuan_066_S : MonoBehaviour
 
             Vector3 position1 = linkToCenter1.transform.position;
             Vector3 position2 = linkToCenter2.transform.position;
-            if (linkToCenter1.layer == LayerMask.NameToLayer("地面") && Lab3D.mouseState == 1)
+            if (linkToCenter1.layer == LayerMask.NameToLayer("地面") && Lab3D.mouseState == MouseState.MouseDown)
             {
                 // dx is measured from end 2 to end 1 and dy from end 1 to end 2. Their signs pick
                 // the L's quadrant. Each is pushed out to at least 0.03 in its own direction, and
@@ -1418,7 +1418,7 @@ public class _DaoGuan_066_S : MonoBehaviour
     public void UpdateTransFormForLink()
     {
         // While the tube itself is dragged, links do not move it, so the mouse keeps control.
-        if (gmeObjMain.layer == LayerMask.NameToLayer("地面") && Lab3D.mouseState == 1)
+        if (gmeObjMain.layer == LayerMask.NameToLayer("地面") && Lab3D.mouseState == MouseState.MouseDown)
         {
             return;
         }

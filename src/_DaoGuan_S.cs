@@ -857,7 +857,7 @@ public class _DaoGuan_S : MonoBehaviour
 
         // While the tube is being dragged, physics is held still so the drag sets the position
         // alone.
-        if (gmeObjMain.layer == layerOutdesktop && Lab3D.mouseState == 1)
+        if (gmeObjMain.layer == layerOutdesktop && Lab3D.mouseState == MouseState.MouseDown)
         {
             if (rb != null)
             {
@@ -896,15 +896,15 @@ public class _DaoGuan_S : MonoBehaviour
 
             // Keeps a dragged end at least 0.005 high. If neither end is dragged but the body is,
             // the whole tube is raised by the amount the lower end is below 0.005.
-            if (linkToCenter1.layer == layerOutdesktop && Lab3D.mouseState == 1 && linkToCenter1.transform.position.y < 0.005f)
+            if (linkToCenter1.layer == layerOutdesktop && Lab3D.mouseState == MouseState.MouseDown && linkToCenter1.transform.position.y < 0.005f)
             {
                 linkToCenter1.transform.position = new Vector3(linkToCenter1.transform.position.x, 0.005f, linkToCenter1.transform.position.z);
             }
-            else if (linkToCenter2.layer == layerOutdesktop && Lab3D.mouseState == 1 && linkToCenter2.transform.position.y < 0.005f)
+            else if (linkToCenter2.layer == layerOutdesktop && Lab3D.mouseState == MouseState.MouseDown && linkToCenter2.transform.position.y < 0.005f)
             {
                 linkToCenter2.transform.position = new Vector3(linkToCenter2.transform.position.x, 0.005f, linkToCenter2.transform.position.z);
             }
-            else if ((linkToCenter1.transform.position.y <= 0.005f || linkToCenter2.transform.position.y <= 0.005f) && gmeObjMain.layer == layerOutdesktop && Lab3D.mouseState == 1)
+            else if ((linkToCenter1.transform.position.y <= 0.005f || linkToCenter2.transform.position.y <= 0.005f) && gmeObjMain.layer == layerOutdesktop && Lab3D.mouseState == MouseState.MouseDown)
             {
                 if (linkToCenter1.transform.position.y < linkToCenter2.transform.position.y)
                 {
@@ -993,11 +993,11 @@ public class _DaoGuan_S : MonoBehaviour
             shapesH.transform.rotation = Quaternion.identity;
             shapesH.transform.Rotate(0, 0, deg);
 
-            if (linkToCenter1.layer == layerOutdesktop && Lab3D.mouseState == 1 && Lab3D.FindLinkedToByLinkToPropertyLinkNameSW(labObj, "DaoGuanLink") == null)
+            if (linkToCenter1.layer == layerOutdesktop && Lab3D.mouseState == MouseState.MouseDown && Lab3D.FindLinkedToByLinkToPropertyLinkNameSW(labObj, "DaoGuanLink") == null)
             {
                 linkToCenter1.transform.position = new Vector3(linkToCenter2.transform.position.x + distanceH * Mathf.Cos(rad), linkToCenter2.transform.position.y + distanceH * Mathf.Sin(rad), linkToCenter1.transform.position.z);
             }
-            else if (linkToCenter2.layer == layerOutdesktop && Lab3D.mouseState == 1 && Lab3D.FindLinkedToByLinkToPropertyLinkNameSW(labObj, "JiGuanLink") == null)
+            else if (linkToCenter2.layer == layerOutdesktop && Lab3D.mouseState == MouseState.MouseDown && Lab3D.FindLinkedToByLinkToPropertyLinkNameSW(labObj, "JiGuanLink") == null)
             {
                 linkToCenter2.transform.position = new Vector3(linkToCenter1.transform.position.x - distanceH * Mathf.Cos(rad), linkToCenter1.transform.position.y - distanceH * Mathf.Sin(rad), linkToCenter2.transform.position.z);
             }
@@ -1106,7 +1106,7 @@ public class _DaoGuan_S : MonoBehaviour
             posLinkToCenter1 = linkToCenter1.transform.position;
             posLinkToCenter2 = linkToCenter2.transform.position;
 
-            if (linkToCenter1.layer == layerOutdesktop && Lab3D.mouseState == 1)
+            if (linkToCenter1.layer == layerOutdesktop && Lab3D.mouseState == MouseState.MouseDown)
             {
                 lengthH = linkToCenter1.transform.position.x - linkToCenter2.transform.position.x;
                 lengthV = linkToCenter2.transform.position.y - linkToCenter1.transform.position.y;
@@ -1428,7 +1428,7 @@ public class _DaoGuan_S : MonoBehaviour
         var newPosition = Vector3.zero;
 
         // Skipped while the body is being dragged, so the drag is not undone by links.
-        if (gmeObjMain.layer == LayerMask.NameToLayer("Outdesktop") && Lab3D.mouseState == 1)
+        if (gmeObjMain.layer == LayerMask.NameToLayer("Outdesktop") && Lab3D.mouseState == MouseState.MouseDown)
         {
             return;
         }

@@ -155,7 +155,7 @@ public class _DiDingGuanZhiJia_S : MonoBehaviour
             // While grabbed with the button held, gravity and velocity are cleared so the stand
             // stays where the hand puts it; otherwise only vertical speed is kept, so it cannot
             // slide sideways.
-            if (this.gameObject.layer == LayerMask.NameToLayer("GrabbingObj") && Lab3D.mouseState == 1)
+            if (this.gameObject.layer == LayerMask.NameToLayer("GrabbingObj") && Lab3D.mouseState == MouseState.MouseDown)
             {
                 labObj.gmeObj.GetComponent<Rigidbody>().useGravity = false;
                 labObj.gmeObj.GetComponent<Rigidbody>().velocity = new Vector3(0, 0, 0);
@@ -216,7 +216,7 @@ public class _DiDingGuanZhiJia_S : MonoBehaviour
     {
         if (this.gameObject.layer == LayerMask.NameToLayer("GrabbingObj"))
         {
-            if (Lab3D.mouseState == 1)
+            if (Lab3D.mouseState == MouseState.MouseDown)
             {
                 // While the stand is being dragged, links must not pull it back to its old place.
                 return;

@@ -151,7 +151,7 @@ public partial class _DianDiBan : MonoBehaviour
 			targetLabObject = Lab3D.FindLabObjectByGuid(linkedBy.linkByGuid);
 			// While the mouse is held, a linked object that is itself being grabbed adds no
 			// weight, since the hand carries it.
-			if (Lab3D.mouseState == 1)
+			if (Lab3D.mouseState == MouseState.MouseDown)
 			{
 				if (targetLabObject.gmeObj.layer != LayerMask.NameToLayer("GrabItem"))
 				{
@@ -167,7 +167,7 @@ public partial class _DianDiBan : MonoBehaviour
 		// While grabbed, physics is frozen and velocity cleared so the hand alone moves the plate;
 		// on release the stored gravity and kinematic settings come back and only vertical
 		// velocity is kept.
-		if (gmeObjMain.layer == LayerMask.NameToLayer("GrabItem") && Lab3D.mouseState == 1)
+		if (gmeObjMain.layer == LayerMask.NameToLayer("GrabItem") && Lab3D.mouseState == MouseState.MouseDown)
 		{
 			if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
 			{
@@ -211,7 +211,7 @@ public partial class _DianDiBan : MonoBehaviour
 	public void UpdateTransFormForLink()
 	{
 		// While grabbed, linked positions are left alone so the hand's movement wins.
-		if (gmeObjMain.layer == LayerMask.NameToLayer("GrabItem") && Lab3D.mouseState == 1) { return; }
+		if (gmeObjMain.layer == LayerMask.NameToLayer("GrabItem") && Lab3D.mouseState == MouseState.MouseDown) { return; }
 		foreach (var linkTo in labObj.linkedTos)
 		{
 			GameObject gmeOthor;

@@ -208,7 +208,7 @@ public class _FaMaXiang_S : MonoBehaviour
 
         // Layer Default with mouseState 1 is treated as the box being dragged; gravity is cut and
         // velocity zeroed so it follows the pointer instead of falling.
-        if (gameObject.layer == LayerMask.NameToLayer("Default") && Lab3D.mouseState == 1)
+        if (gameObject.layer == LayerMask.NameToLayer("Default") && Lab3D.mouseState == MouseState.MouseDown)
         {
             link0 = Lab3D.FindLinkedToByType(labObj, "jointCO");
             if (link0 != null)
@@ -275,7 +275,7 @@ public class _FaMaXiang_S : MonoBehaviour
     // ~
     private void Update()
     {
-        if (gmeObjMain.layer == LayerMask.NameToLayer("Default") && Lab3D.mouseState == 1)
+        if (gmeObjMain.layer == LayerMask.NameToLayer("Default") && Lab3D.mouseState == MouseState.MouseDown)
         {
             if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
             {
@@ -319,7 +319,7 @@ public class _FaMaXiang_S : MonoBehaviour
     // ~
     public void UpdateTransFormForLink()
     {
-        if (gmeObjMain.layer == LayerMask.NameToLayer("Default") && Lab3D.mouseState == 1)
+        if (gmeObjMain.layer == LayerMask.NameToLayer("Default") && Lab3D.mouseState == MouseState.MouseDown)
         {
             return;
         }

@@ -286,7 +286,7 @@ public class _FaMa_S : MonoBehaviour
 
         // On the floorHelp layer with mouseState 1, physics is stopped and the tweezers are shown.
         // In every other state gravity is restored and the tweezers are hidden again.
-        if(gameObject.layer == LayerMask.NameToLayer("floorHelp") && Lab3D.mouseState == 1){
+        if(gameObject.layer == LayerMask.NameToLayer("floorHelp") && Lab3D.mouseState == MouseState.MouseDown){
             if(labObj.gmeObj.GetComponent<Rigidbody>()!=null){
                 labObj.gmeObj.GetComponent<Rigidbody>().useGravity = false;
                 labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = false;
@@ -356,7 +356,7 @@ public class _FaMa_S : MonoBehaviour
     public void UpdateTransFormForLink(){
         // While the piece is in the same held state as in Update, it is not snapped to anything,
         // so the mouse keeps control of it.
-        if(base.gameObject.layer == LayerMask.NameToLayer("floorHelp") && Lab3D.mouseState == 1){
+        if(base.gameObject.layer == LayerMask.NameToLayer("floorHelp") && Lab3D.mouseState == MouseState.MouseDown){
             return;
         }
         foreach (Lab3D.LinkedTo lt in labObj.linkedTos)

@@ -281,7 +281,7 @@ public class _FenTaiTestPaper_S : MonoBehaviour
 		}
 		// While held by the hand, physics is frozen so the paper follows the cursor without
 		// falling or drifting.
-		if (base.gameObject.layer == LayerMask.NameToLayer("Hand") && Lab3D.mouseState == 1)
+		if (base.gameObject.layer == LayerMask.NameToLayer("Hand") && Lab3D.mouseState == MouseState.MouseDown)
 		{
 			if ((bool)labObj.gmeObj.GetComponent<Rigidbody>())
 			{
@@ -326,7 +326,7 @@ public class _FenTaiTestPaper_S : MonoBehaviour
 
 	public void UpdateTransFormForLink()
 	{
-		if (base.gameObject.layer == LayerMask.NameToLayer("Hand") && Lab3D.mouseState == 1)
+		if (base.gameObject.layer == LayerMask.NameToLayer("Hand") && Lab3D.mouseState == MouseState.MouseDown)
 		{
 			return;
 		}

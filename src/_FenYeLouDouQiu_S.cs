@@ -488,7 +488,7 @@ public partial class _FenYeLouDouQiu_S : MonoBehaviour {
         LabRongQi.PSXiuZheng(labObj.labRongQi.psLiquidQiPao, labObj, gmePSQiPaoTypeB.transform.localPosition, 0);
         LabRongQi.PSXiuZheng(labObj.labRongQi.psChenDianTypeA, labObj, gmePSChenDianTypeA.transform.localPosition, 1);
 
-        if (Lab3D.mouseState != 1) {
+        if (Lab3D.mouseState != MouseState.MouseDown) {
             // When the mouse is not in state 1, a cap that was released within 0.03 units of its
             // rest position snaps back to it.
             if (Vector3.Distance(gmeGaiZi.transform.localPosition, v3GaiZiInitLocalPosition) < 0.03f) {
@@ -699,7 +699,7 @@ public partial class _FenYeLouDouQiu_S : MonoBehaviour {
         foreach (Lab3D.LinkedBy linkedBy in labObj.linkedBys) {
             LabObject linkedByObj = Lab3D.FindLabObjectByGuid(linkedBy.linkByGuid);
             // A linked object that is being dragged is not counted.
-            if (Lab3D.mouseState == 1 && linkedByObj.gmeObj.layer == LayerMask.NameToLayer("Ignore Raycast")) {
+            if (Lab3D.mouseState == MouseState.MouseDown && linkedByObj.gmeObj.layer == LayerMask.NameToLayer("Ignore Raycast")) {
                 continue;
             }
             labObj.mass += linkedByObj.mass;
@@ -715,7 +715,7 @@ public partial class _FenYeLouDouQiu_S : MonoBehaviour {
 
         // While being dragged, gravity and velocity are cleared. Otherwise horizontal velocity is
         // removed every frame, so only vertical motion remains.
-        if (gmeObjMain.layer == LayerMask.NameToLayer("Ignore Raycast") && Lab3D.mouseState == 1) {
+        if (gmeObjMain.layer == LayerMask.NameToLayer("Ignore Raycast") && Lab3D.mouseState == MouseState.MouseDown) {
             if (labObj.gmeObj.GetComponent<Rigidbody>() != null) {
                 labObj.gmeObj.GetComponent<Rigidbody>().useGravity = false;
                 labObj.gmeObj.GetComponent<Rigidbody>().velocity = new Vector3(0f, 0f, 0f);
@@ -752,7 +752,7 @@ public partial class _FenYeLouDouQiu_S : MonoBehaviour {
 
     public void UpdateTransFormForLink() {
         // While this object is being dragged, links do not move it.
-        if (gmeObjMain.layer == LayerMask.NameToLayer("Ignore Raycast") && Lab3D.mouseState == 1) {
+        if (gmeObjMain.layer == LayerMask.NameToLayer("Ignore Raycast") && Lab3D.mouseState == MouseState.MouseDown) {
             return;
         }
 

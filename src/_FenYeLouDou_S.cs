@@ -626,7 +626,7 @@ public partial class _FenYeLouDou_S : MonoBehaviour
 
         // When the mouse is not dragging, a lid within 3 cm of its seat snaps exactly onto it.
         // This lets the 0.001 seal test in Update pass.
-        if (Lab3D.mouseState != 1)
+        if (Lab3D.mouseState != MouseState.MouseDown)
         {
             if (Vector3.Distance(gmeGaiZi.transform.localPosition, v3GaiZiInitLocalPosition) < 0.03f)
             {
@@ -916,7 +916,7 @@ public partial class _FenYeLouDou_S : MonoBehaviour
         foreach (Lab3D.LinkedBy linkedBy in labObj.linkedBys)
         {
             LabObject tempLabObj = Lab3D.FindLabObjectByGuid(linkedBy.linkByGuid);
-            if (Lab3D.mouseState == 1 && tempLabObj.gmeObj.layer == LayerMask.NameToLayer("Solid"))
+            if (Lab3D.mouseState == MouseState.MouseDown && tempLabObj.gmeObj.layer == LayerMask.NameToLayer("Solid"))
             {
                 continue;
             }
@@ -925,7 +925,7 @@ public partial class _FenYeLouDou_S : MonoBehaviour
 
         // While a solid-layer funnel is dragged, gravity and velocity are cancelled. Otherwise
         // only vertical velocity is kept, so the funnel cannot slide sideways.
-        if (gmeObjMain.layer == LayerMask.NameToLayer("Solid") && Lab3D.mouseState == 1)
+        if (gmeObjMain.layer == LayerMask.NameToLayer("Solid") && Lab3D.mouseState == MouseState.MouseDown)
         {
             if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
             {
@@ -982,7 +982,7 @@ public partial class _FenYeLouDou_S : MonoBehaviour
     public void UpdateTransFormForLink()
     {
         // Link snapping is skipped while this funnel is being dragged on the solid layer.
-        if (gmeObjMain.layer == LayerMask.NameToLayer("Solid") && Lab3D.mouseState == 1)
+        if (gmeObjMain.layer == LayerMask.NameToLayer("Solid") && Lab3D.mouseState == MouseState.MouseDown)
         {
             return;
         }

@@ -92,7 +92,7 @@ public class _GanGuoQian_S : MonoBehaviour
 	{
 		// While the mouse state is 1 and the object is on the Default layer it is treated as being
 		// dragged, so its body is held still with no gravity and zero velocity.
-		if (gameObject.layer == LayerMask.NameToLayer("Default") && Lab3D.mouseState == 1)
+		if (gameObject.layer == LayerMask.NameToLayer("Default") && Lab3D.mouseState == MouseState.MouseDown)
 		{
 			if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
 			{
@@ -148,7 +148,7 @@ public class _GanGuoQian_S : MonoBehaviour
 	public void UpdateTransFormForLink()
 	{
 		// Links are ignored while the object is dragged, so the mouse keeps control.
-		if (gameObject.layer == LayerMask.NameToLayer("Default") && Lab3D.mouseState == 1)
+		if (gameObject.layer == LayerMask.NameToLayer("Default") && Lab3D.mouseState == MouseState.MouseDown)
 		{
 			return;
 		}

@@ -526,7 +526,7 @@ public class _GanGuo_S : MonoBehaviour
             LabObject v0 = Lab3D.FindLabObjectByGuid(v.linkByGuid);
 
             // Linked objects that the mouse is currently dragging are left out of the total.
-            if (Lab3D.mouseState == 1 && v0.gmeObj.layer == LayerMask.NameToLayer("clickRObject"))
+            if (Lab3D.mouseState == MouseState.MouseDown && v0.gmeObj.layer == LayerMask.NameToLayer("clickRObject"))
             {
                 continue;
             }
@@ -534,7 +534,7 @@ public class _GanGuo_S : MonoBehaviour
             labObj.mass += v0.mass;
         }
 
-        if (gmeObjMain.layer == LayerMask.NameToLayer("clickRObject") && Lab3D.mouseState == 1)
+        if (gmeObjMain.layer == LayerMask.NameToLayer("clickRObject") && Lab3D.mouseState == MouseState.MouseDown)
         {
             gmeJiaChi.SetActive(true);
         }
@@ -545,7 +545,7 @@ public class _GanGuo_S : MonoBehaviour
 
         // While the vessel is dragged or pouring, gravity is off and velocity is zeroed so physics
         // does not fight the scripted position.
-        if ((gmeObjMain.layer == LayerMask.NameToLayer("clickRObject") && Lab3D.mouseState == 1) || labObj.labRongQi.isTalmeRel)
+        if ((gmeObjMain.layer == LayerMask.NameToLayer("clickRObject") && Lab3D.mouseState == MouseState.MouseDown) || labObj.labRongQi.isTalmeRel)
         {
             if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
             {
@@ -637,7 +637,7 @@ public class _GanGuo_S : MonoBehaviour
     public void UpdateTransFormForLink()    
     {
         // While the vessel is being dragged it does not follow its links.
-        if (gmeObjMain.layer == LayerMask.NameToLayer("clickRObject") && Lab3D.mouseState == 1)
+        if (gmeObjMain.layer == LayerMask.NameToLayer("clickRObject") && Lab3D.mouseState == MouseState.MouseDown)
         {
             return;
         }

@@ -469,7 +469,7 @@ public class _GuangKouPing_S : MonoBehaviour
             LabObject labObject2 = Lab3D.FindLabObjectByGuid(linkedBy.linkByGuid);
             // An item being dragged is left out, so lifting it off the bottle does not count its
             // weight.
-            if (labObject2 != null && (Lab3D.mouseState != 1 || labObject2.gmeObj.layer != LayerMask.NameToLayer(DyyVDbaRvM1YfIq9il.KX0HrYNeb(2812))))
+            if (labObject2 != null && (Lab3D.mouseState != MouseState.MouseDown || labObject2.gmeObj.layer != LayerMask.NameToLayer(DyyVDbaRvM1YfIq9il.KX0HrYNeb(2812))))
             {
                 labObj.mass += labObject2.mass;
             }
@@ -480,7 +480,7 @@ public class _GuangKouPing_S : MonoBehaviour
         }
         // While dragged or pouring, physics is held still: no gravity, zero velocity, asleep, so
         // the bottle follows the hand or the pour.
-        if ((gmeObjMain.layer == LayerMask.NameToLayer(DyyVDbaRvM1YfIq9il.KX0HrYNeb(2812)) && Lab3D.mouseState == 1) || labObj.labRongQi.isTalmeRel)
+        if ((gmeObjMain.layer == LayerMask.NameToLayer(DyyVDbaRvM1YfIq9il.KX0HrYNeb(2812)) && Lab3D.mouseState == MouseState.MouseDown) || labObj.labRongQi.isTalmeRel)
         {
             if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
             {
@@ -545,7 +545,7 @@ public class _GuangKouPing_S : MonoBehaviour
     public void UpdateTransFormForLink()
     {
         // While dragged, links do not move the bottle; the mouse does.
-        if (gmeObjMain.layer == LayerMask.NameToLayer(DyyVDbaRvM1YfIq9il.KX0HrYNeb(2812)) && Lab3D.mouseState == 1)
+        if (gmeObjMain.layer == LayerMask.NameToLayer(DyyVDbaRvM1YfIq9il.KX0HrYNeb(2812)) && Lab3D.mouseState == MouseState.MouseDown)
         {
             return;
         }

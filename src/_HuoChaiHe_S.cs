@@ -78,7 +78,7 @@ public class _HuoChaiHe_S : MonoBehaviour
     {
         // While held, physics is paused and velocity zeroed; on release the stored gravity and
         // kinematic settings return, keeping only vertical velocity so it falls straight down.
-        if (gmeObjMain.layer == LayerMask.NameToLayer("HoldingObject") && Lab3D.mouseState == 1)
+        if (gmeObjMain.layer == LayerMask.NameToLayer("HoldingObject") && Lab3D.mouseState == MouseState.MouseDown)
         {
             if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
             {
@@ -138,7 +138,7 @@ public class _HuoChaiHe_S : MonoBehaviour
     {
         // While the box is held with mouse state 1, links do not move it, so dragging is not
         // overridden.
-        if (gmeObjMain.layer == LayerMask.NameToLayer("HoldingObject") && Lab3D.mouseState == 1)
+        if (gmeObjMain.layer == LayerMask.NameToLayer("HoldingObject") && Lab3D.mouseState == MouseState.MouseDown)
         {
             return;
         }

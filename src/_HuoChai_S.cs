@@ -122,7 +122,7 @@ public partial class _HuoChai_S : MonoBehaviour
         #region mouseState == 1
         // The proximity and ignition checks run only while the object is not being held (mouse
         // state other than 1) and sits on the Desktop layer.
-        if (Lab3D.mouseState != 1)
+        if (Lab3D.mouseState != MouseState.MouseDown)
         {
             if (gmeObjMain.layer == LayerMask.NameToLayer("Desktop"))
             {
@@ -364,7 +364,7 @@ public partial class _HuoChai_S : MonoBehaviour
         #region mouseState == 0
         // UpdateLinkByPropertys has an empty body, so only FixPosition changes anything in this
         // step.
-        if (Lab3D.mouseState == 0)
+        if (Lab3D.mouseState == MouseState.None)
         {
             UpdateLinkByPropertys();
             Lab3D.FixPosition(labObj);
@@ -529,7 +529,7 @@ public partial class _HuoChai_S : MonoBehaviour
         }
         #endregion
         #region mouseState == 3
-        if (Lab3D.mouseState == 3)
+        if (Lab3D.mouseState == MouseState.MouseUp)
         {
             Vector3 NewPos;
             NewPos = this.transform.position;
@@ -603,7 +603,7 @@ public partial class _HuoChai_S : MonoBehaviour
         Vector3 worldPosA;
         // Nothing is adjusted while the object is being dragged (states 1 and 2) or while it is
         // off the Desktop layer.
-        if (Lab3D.mouseState == 1 || Lab3D.mouseState == 2 || gmeObjMain.layer != LayerMask.NameToLayer("Desktop"))
+        if (Lab3D.mouseState == MouseState.MouseDown || Lab3D.mouseState == MouseState.Rotate || gmeObjMain.layer != LayerMask.NameToLayer("Desktop"))
             return;
         foreach (Lab3D.LinkedTo linkedTo in labObj.linkedTos)
         {

@@ -632,7 +632,7 @@ public class _JiQiPing_S : MonoBehaviour
     foreach (Lab3D.LinkedBy current in this.labObj.linkedBys)
     {
       LabObject linkedByLabObject = Lab3D.FindLabObjectByGuid(current.linkByGuid);
-      if (Lab3D.mouseState == 1 && linkedByLabObject.gmeObj.layer == LayerMask.NameToLayer("Default"))
+      if (Lab3D.mouseState == MouseState.MouseDown && linkedByLabObject.gmeObj.layer == LayerMask.NameToLayer("Default"))
         continue;
       this.labObj.mass += linkedByLabObject.mass;
     }
@@ -640,7 +640,7 @@ public class _JiQiPing_S : MonoBehaviour
     // While the bottle is held, being poured or upside down, gravity is switched off and its
     // velocity is cleared. Otherwise it falls freely, and its horizontal velocity is cleared each
     // frame.
-    bool isHeld = (this.gmeObjMain.layer == LayerMask.NameToLayer("Default") && Lab3D.mouseState == 1) || this.labObj.labRongQi.isTalmeRel || this.labObj.labRongQi.isDaoZhi;
+    bool isHeld = (this.gmeObjMain.layer == LayerMask.NameToLayer("Default") && Lab3D.mouseState == MouseState.MouseDown) || this.labObj.labRongQi.isTalmeRel || this.labObj.labRongQi.isDaoZhi;
     if (this.labObj.gmeObj.GetComponent<Rigidbody>() != null)
     {
       if (isHeld)
@@ -711,7 +711,7 @@ public class _JiQiPing_S : MonoBehaviour
   public void UpdateTransFormForLink()
   {
     // While the object is being dragged with the mouse, links do not move it.
-    if (this.gmeObjMain.layer == LayerMask.NameToLayer("Default") && Lab3D.mouseState == 1)
+    if (this.gmeObjMain.layer == LayerMask.NameToLayer("Default") && Lab3D.mouseState == MouseState.MouseDown)
       return;
     foreach (Lab3D.LinkedTo current in this.labObj.linkedTos)
     {

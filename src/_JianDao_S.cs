@@ -99,7 +99,7 @@ public class _JianDao_S : MonoBehaviour
         }
         // Runs once per drop: isFirst is set only while the scissors are held (mouseState 1) and
         // cleared here, so a release checks the sheets a single time.
-        if (gameObject.layer == LayerMask.NameToLayer("glass") && Lab3D.mouseState == 0 && isFirst)
+        if (gameObject.layer == LayerMask.NameToLayer("glass") && Lab3D.mouseState == MouseState.None && isFirst)
         {
             for (int i = 0; i < lvZhi.Count; i++)
             {
@@ -197,7 +197,7 @@ public class _JianDao_S : MonoBehaviour
             isFirst = false;
         }
         // While the scissors are held, they are kept upright and the next release is armed.
-        if (gameObject.layer == LayerMask.NameToLayer("glass") && Lab3D.mouseState == 1)
+        if (gameObject.layer == LayerMask.NameToLayer("glass") && Lab3D.mouseState == MouseState.MouseDown)
         {
             isFirst = true;
             transform.localRotation = Quaternion.identity;
@@ -288,7 +288,7 @@ public class _JianDao_S : MonoBehaviour
     public void UpdateTransFormForLink()
     {
         // No link is applied while the scissors are being dragged, so they follow the pointer.
-        if (gameObject.layer == LayerMask.NameToLayer("glass") && Lab3D.mouseState == 1)
+        if (gameObject.layer == LayerMask.NameToLayer("glass") && Lab3D.mouseState == MouseState.MouseDown)
         {
             return;
         }

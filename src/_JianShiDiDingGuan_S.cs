@@ -370,7 +370,7 @@ public class _JianShiDiDingGuan_S : MonoBehaviour
         foreach (Lab3D.LinkedBy linkedBy in labObj.linkedBys)
         {
             LabObject linkedObj = Lab3D.FindLabObjectByGuid(linkedBy.linkByGuid);
-            if (Lab3D.mouseState == 1 && linkedObj.gmeObj.layer == LayerMask.NameToLayer("Collision3D"))
+            if (Lab3D.mouseState == MouseState.MouseDown && linkedObj.gmeObj.layer == LayerMask.NameToLayer("Collision3D"))
                 continue;
             labObj.mass += linkedObj.mass;
         }
@@ -378,7 +378,7 @@ public class _JianShiDiDingGuan_S : MonoBehaviour
         // While it is dragged or while pouring, the body is held weightless and still so physics
         // does not fight the user. Otherwise the saved gravity and kinematic flags come back and
         // only vertical velocity is kept.
-        if ((gmeObjMain.layer == LayerMask.NameToLayer("Collision3D") && Lab3D.mouseState == 1) || labObj.labRongQi.isTalmeRel)
+        if ((gmeObjMain.layer == LayerMask.NameToLayer("Collision3D") && Lab3D.mouseState == MouseState.MouseDown) || labObj.labRongQi.isTalmeRel)
         {
             if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
             {
@@ -421,7 +421,7 @@ public class _JianShiDiDingGuan_S : MonoBehaviour
     {
         // While it is dragged on the Collision3D layer the tube is not moved by its links, so the
         // user keeps control.
-        if (Lab3D.mouseState == 1)
+        if (Lab3D.mouseState == MouseState.MouseDown)
         {
             if (gmeObjMain.layer == LayerMask.NameToLayer("Collision3D"))
             {

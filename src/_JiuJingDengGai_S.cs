@@ -115,7 +115,7 @@ public class _JiuJingDengGai_S : MonoBehaviour
 	{
 		// While the cap is on the pickable desktop layer and mouse state is 1, gravity is off and
 		// velocity is zeroed each frame so the drag alone places it.
-		if (gmeObjMain.layer == LayerMask.NameToLayer("图层7_在桌面上可拿取物体") && Lab3D.mouseState == 1)
+		if (gmeObjMain.layer == LayerMask.NameToLayer("图层7_在桌面上可拿取物体") && Lab3D.mouseState == MouseState.MouseDown)
 		{
 			if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
 			{
@@ -171,7 +171,7 @@ public class _JiuJingDengGai_S : MonoBehaviour
 	{
 		// A held cap is never snapped back to a link; the same test as in Update keeps the drag in
 		// control.
-		if (gmeObjMain.layer == LayerMask.NameToLayer("图层7_在桌面上可拿取物体") && Lab3D.mouseState == 1)
+		if (gmeObjMain.layer == LayerMask.NameToLayer("图层7_在桌面上可拿取物体") && Lab3D.mouseState == MouseState.MouseDown)
 		{
 			return;
 		}

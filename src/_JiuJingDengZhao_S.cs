@@ -113,7 +113,7 @@ public class _JiuJingDengZhao_S : MonoBehaviour
 	{
 		// TransparentFX layer with mouse state 1 marks the cap as being dragged: gravity is off
 		// and it is held still so it does not fall while held.
-		if (this.gmeObjMain.layer == LayerMask.NameToLayer("TransparentFX") && Lab3D.mouseState == 1)
+		if (this.gmeObjMain.layer == LayerMask.NameToLayer("TransparentFX") && Lab3D.mouseState == MouseState.MouseDown)
 		{
 			if (this.labObj.gmeObj.GetComponent<Rigidbody>() != null)
 			{
@@ -163,7 +163,7 @@ public class _JiuJingDengZhao_S : MonoBehaviour
 
 	public void UpdateTransFormForLink()
 	{
-		if (this.gmeObjMain.layer == LayerMask.NameToLayer("TransparentFX") && Lab3D.mouseState == 1)
+		if (this.gmeObjMain.layer == LayerMask.NameToLayer("TransparentFX") && Lab3D.mouseState == MouseState.MouseDown)
 		{
 			return;
 		}

@@ -310,7 +310,7 @@ public class _JiuJingDeng_S : MonoBehaviour
         }
 
         //若被拿着
-        if (gmeObjMain.layer == LayerMask.NameToLayer("Hold") && Lab3D.mouseState == 1)
+        if (gmeObjMain.layer == LayerMask.NameToLayer("Hold") && Lab3D.mouseState == MouseState.MouseDown)
         {
             // While held with mouseState 1, gravity is turned off and the body is put to sleep
             // with zero velocity, so the hold code alone moves it.
@@ -367,7 +367,7 @@ public class _JiuJingDeng_S : MonoBehaviour
         if (labObj.gmeObj.layer == LayerMask.NameToLayer("Hold"))
         {
             // While held, the link code does not move the object, so dragging takes precedence.
-            if (Lab3D.mouseState == 1)
+            if (Lab3D.mouseState == MouseState.MouseDown)
                 return;
         }
         foreach(Lab3D.LinkedTo linkedTo in labObj.linkedTos)

@@ -265,7 +265,7 @@ public class _JiuJingPenDeng_S : MonoBehaviour
 		// While the lamp is being dragged in the UI layer, gravity is turned off and the body is
 		// stopped so it follows the pointer; otherwise only vertical velocity is kept, which stops
 		// sliding on the bench.
-		if (gmeObjMain.layer == LayerMask.NameToLayer("DesktopUI") && Lab3D.mouseState == 1)
+		if (gmeObjMain.layer == LayerMask.NameToLayer("DesktopUI") && Lab3D.mouseState == MouseState.MouseDown)
 		{
 			if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
 			{
@@ -330,7 +330,7 @@ public class _JiuJingPenDeng_S : MonoBehaviour
 		GameObject gmeLinkByMove = null;
 
 		if (gmeObjMain.layer == LayerMask.NameToLayer("DesktopUI"))
-			if (Lab3D.mouseState == 1)
+			if (Lab3D.mouseState == MouseState.MouseDown)
 				return;
 
 		foreach (Lab3D.LinkedTo linkedTo in labObj.linkedTos)

@@ -161,7 +161,7 @@ public partial class _LaZhu_S : MonoBehaviour
         #region[Update Temperature]
         // While the candle is dragged on the desktop layer, physics is paused and velocity zeroed
         // so it does not fall or drift.
-        if (gameObject.layer == LayerMask.NameToLayer("Desktop") && Lab3D.mouseState == 1)
+        if (gameObject.layer == LayerMask.NameToLayer("Desktop") && Lab3D.mouseState == MouseState.MouseDown)
         {
             if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
             {
@@ -332,7 +332,7 @@ public partial class _LaZhu_S : MonoBehaviour
     public void UpdateTransFormForLink()
     {
         // While dragged on the desktop, links do not override the position the user sets.
-        if (gameObject.layer == LayerMask.NameToLayer("Desktop") && Lab3D.mouseState == 1)
+        if (gameObject.layer == LayerMask.NameToLayer("Desktop") && Lab3D.mouseState == MouseState.MouseDown)
         {
             return;
         }

@@ -84,7 +84,7 @@ public class _LaZhu_SY : MonoBehaviour
         }
         if (transform.parent == null)
         {
-            if (gameObject.layer == LayerMask.NameToLayer("Water") && Lab3D.mouseState == 1)
+            if (gameObject.layer == LayerMask.NameToLayer("Water") && Lab3D.mouseState == MouseState.MouseDown)
                 GetComponent<Rigidbody>().isKinematic = true;
             else
                 GetComponent<Rigidbody>().isKinematic = false;
@@ -182,7 +182,7 @@ public class _LaZhu_SY : MonoBehaviour
 
         // While dragged (Water layer with mouseState 1) gravity is off and the body is held still;
         // otherwise horizontal velocity is zeroed and only falling is kept.
-        if (gameObject.layer == LayerMask.NameToLayer("Water") && Lab3D.mouseState == 1)
+        if (gameObject.layer == LayerMask.NameToLayer("Water") && Lab3D.mouseState == MouseState.MouseDown)
         {
             if (labObj.gmeObj.GetComponent<Rigidbody>()!= null)
             {
@@ -226,7 +226,7 @@ public class _LaZhu_SY : MonoBehaviour
     }
     public void UpdateTransFormForLink()
     {
-        if (gameObject.layer == LayerMask.NameToLayer("Water") && Lab3D.mouseState == 1)
+        if (gameObject.layer == LayerMask.NameToLayer("Water") && Lab3D.mouseState == MouseState.MouseDown)
             return;
 
         foreach (Lab3D.LinkedTo linkedTo in labObj.linkedTos)

@@ -122,7 +122,7 @@ public class _LengNingGuan_S : MonoBehaviour
     {
         // While it is being dragged, the body is held still with no gravity, so the drag alone
         // moves it.
-        if (gmeObjMain.layer == LayerMask.NameToLayer("LabObject") && mouseState == 1)
+        if (gmeObjMain.layer == LayerMask.NameToLayer("LabObject") && mouseState == MouseState.MouseDown)
         {
             if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
             {
@@ -173,7 +173,7 @@ public class _LengNingGuan_S : MonoBehaviour
     public void UpdateTransFormForLink()
     {
         // Dragging overrides link snapping.
-        if (gmeObjMain.layer == LayerMask.NameToLayer("LabObject") && mouseState == 1)
+        if (gmeObjMain.layer == LayerMask.NameToLayer("LabObject") && mouseState == MouseState.MouseDown)
         {
             return;
         }

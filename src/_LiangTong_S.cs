@@ -442,7 +442,7 @@ public partial class _LiangTong_S : MonoBehaviour
 
             // A linked object that is being dragged is not counted, so lifting it makes the weight
             // drop right away.
-            if (Lab3D.mouseState == 1 && objSolid.gmeObj.layer == LayerMask.NameToLayer("CameraAndLight"))
+            if (Lab3D.mouseState == MouseState.MouseDown && objSolid.gmeObj.layer == LayerMask.NameToLayer("CameraAndLight"))
                 continue;
 
             labObj.mass += objSolid.mass;
@@ -450,7 +450,7 @@ public partial class _LiangTong_S : MonoBehaviour
 
         // While the cylinder is being dragged or poured, physics is paused and its velocity
         // cleared so gravity does not fight the hand or the pour angle.
-        if ((gameObject.layer == LayerMask.NameToLayer("CameraAndLight") && Lab3D.mouseState == 1) || labObj.labRongQi.isTalmeRel)
+        if ((gameObject.layer == LayerMask.NameToLayer("CameraAndLight") && Lab3D.mouseState == MouseState.MouseDown) || labObj.labRongQi.isTalmeRel)
         {
             if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
             {
@@ -598,7 +598,7 @@ public partial class _LiangTong_S : MonoBehaviour
     {
         // While the cylinder is being dragged, the mouse owns its position, so links do not
         // override it.
-        if (gameObject.layer == LayerMask.NameToLayer("CameraAndLight") && Lab3D.mouseState == 1)
+        if (gameObject.layer == LayerMask.NameToLayer("CameraAndLight") && Lab3D.mouseState == MouseState.MouseDown)
             return;
 
         foreach (Lab3D.LinkedTo linkedTo in labObj.linkedTos)

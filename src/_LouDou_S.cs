@@ -508,7 +508,7 @@ public class _LouDou_S : MonoBehaviour
 			LabObject linkedObj = Lab3D.FindLabObjectByGuid(linkedBy.linkByGuid);
 			// A linked object is left out only while the mouse is in state 1 and that object is on
 			// the drag layer.
-			if (Lab3D.mouseState != 1 || linkedObj.gmeObj.layer != LayerMask.NameToLayer(StringTable.Get(2812)))
+			if (Lab3D.mouseState != MouseState.MouseDown || linkedObj.gmeObj.layer != LayerMask.NameToLayer(StringTable.Get(2812)))
 			{
 				labObj.mass += linkedObj.mass;
 			}
@@ -517,7 +517,7 @@ public class _LouDou_S : MonoBehaviour
 		Rigidbody body = labObj.gmeObj.GetComponent<Rigidbody>();
 		// While the funnel itself is dragged, gravity is off and motion is stopped, so physics
 		// does not fight the drag.
-		if (gmeObjMain.layer == LayerMask.NameToLayer(StringTable.Get(2812)) && Lab3D.mouseState == 1)
+		if (gmeObjMain.layer == LayerMask.NameToLayer(StringTable.Get(2812)) && Lab3D.mouseState == MouseState.MouseDown)
 		{
 			if (body != null)
 			{
@@ -601,7 +601,7 @@ public class _LouDou_S : MonoBehaviour
 	public void UpdateTransFormForLink()
 	{
 		// While being dragged, the funnel follows the mouse instead of its links.
-		if (gmeObjMain.layer == LayerMask.NameToLayer(StringTable.Get(2812)) && Lab3D.mouseState == 1)
+		if (gmeObjMain.layer == LayerMask.NameToLayer(StringTable.Get(2812)) && Lab3D.mouseState == MouseState.MouseDown)
 		{
 			return;
 		}

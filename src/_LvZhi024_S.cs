@@ -399,7 +399,7 @@ public class _LvZhi024_S : MonoBehaviour
         {
             LabObject labobjBy = Lab3D.FindLabObjectByGuid( linkedBy.linkByGuid );
             // A linked object in the special layer that is being dragged is left out of the mass.
-            if( Lab3D.mouseState == 1 && labobjBy.gmeObj.layer == LayerMask.NameToLayer( TString.strings[306] ) )
+            if( Lab3D.mouseState == MouseState.MouseDown && labobjBy.gmeObj.layer == LayerMask.NameToLayer( TString.strings[306] ) )
             {
                 continue;
             }
@@ -408,7 +408,7 @@ public class _LvZhi024_S : MonoBehaviour
 
         // While dragged, gravity and velocity are suppressed on the Rigidbody. Otherwise the
         // configured flags are restored, and horizontal velocity is zeroed while the fall is kept.
-        if( gameObject.layer == LayerMask.NameToLayer( TString.strings[306] ) && Lab3D.mouseState == 1 )
+        if( gameObject.layer == LayerMask.NameToLayer( TString.strings[306] ) && Lab3D.mouseState == MouseState.MouseDown )
         {
             if( labObj.gmeObj.GetComponent<Rigidbody>() != null )
             {
@@ -505,7 +505,7 @@ public class _LvZhi024_S : MonoBehaviour
         if (this.gameObject.layer == LayerMask.NameToLayer(TString.strings[306]))
         {
             //如果试剂瓶被拖动
-            if (Lab3D.mouseState == 1)
+            if (Lab3D.mouseState == MouseState.MouseDown)
             {
                 isBeingDrag = true;
             }

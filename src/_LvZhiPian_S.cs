@@ -543,7 +543,7 @@ public class _LvZhiPian_S : MonoBehaviour
 			// While mouseState is 1, linked objects on the MachineSetObject layer are left out of
 			// the mass. This call dereferences the lookup result without a null check, so every
 			// linkByGuid must resolve to an object.
-			if (Lab3D.mouseState == 1 && to.gmeObj.layer == LayerMask.NameToLayer("MachineSetObject"))
+			if (Lab3D.mouseState == MouseState.MouseDown && to.gmeObj.layer == LayerMask.NameToLayer("MachineSetObject"))
 				continue;
 			labObj.mass += to.mass;
 		}
@@ -551,7 +551,7 @@ public class _LvZhiPian_S : MonoBehaviour
 		// The body is frozen while it is being set up with the mouse on the MachineSetObject
 		// layer, or while isTalmeRel is set. Gravity is turned off and the body is put to sleep
 		// with zero velocity.
-		if ((gameObject.layer == LayerMask.NameToLayer("MachineSetObject") && Lab3D.mouseState == 1) || labObj.labRongQi.isTalmeRel)
+		if ((gameObject.layer == LayerMask.NameToLayer("MachineSetObject") && Lab3D.mouseState == MouseState.MouseDown) || labObj.labRongQi.isTalmeRel)
 		{
 			if (rb != null)
 			{
@@ -623,7 +623,7 @@ public class _LvZhiPian_S : MonoBehaviour
 	{
 		// Links are not applied while the object is being placed with the mouse on the
 		// MachineSetObject layer.
-		if (gameObject.layer == LayerMask.NameToLayer("MachineSetObject") && Lab3D.mouseState == 1) return;
+		if (gameObject.layer == LayerMask.NameToLayer("MachineSetObject") && Lab3D.mouseState == MouseState.MouseDown) return;
 		foreach (Lab3D.LinkedTo lt in labObj.linkedTos)
 		{
 			GameObject gme;

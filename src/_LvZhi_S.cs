@@ -231,7 +231,7 @@ private void Update () {
         foreach (Lab3D.LinkedBy tmpLinkedBy in labObj.linkedBys) {
             LabObject tmpLinkByObj = Lab3D.FindLabObjectByGuid(tmpLinkedBy.linkByGuid);//之前的绿指
             //只有设备允许在横向移动时与前后物体连接，这里判断当连接时 别的物体是不是绿指，如果是就不能移动
-            if (Lab3D.mouseState == 1 && tmpLinkByObj.gmeObj.layer == LayerMask.NameToLayer("Temp1")) continue;//这里使进入到新线程后只要鼠标不是松开状态  前后两个器皿不能连接
+            if (Lab3D.mouseState == MouseState.MouseDown && tmpLinkByObj.gmeObj.layer == LayerMask.NameToLayer("Temp1")) continue;//这里使进入到新线程后只要鼠标不是松开状态  前后两个器皿不能连接
 
             labObj.mass += tmpLinkByObj.mass;
         }
@@ -267,7 +267,7 @@ private void Update () {
     {
         // While this vessel itself is being dragged on Temp1, it stops following its links so the
         // drag takes over.
-        if (Lab3D.mouseState == 1 && base.gameObject.layer == LayerMask.NameToLayer("Temp1")) return;//摸上这个器皿的时候停止自动同步
+        if (Lab3D.mouseState == MouseState.MouseDown && base.gameObject.layer == LayerMask.NameToLayer("Temp1")) return;//摸上这个器皿的时候停止自动同步
         foreach (LinkedTo tmpLinkedTo in labObj.linkedTos) {
             if (tmpLinkedTo.linkType == "红")
             {

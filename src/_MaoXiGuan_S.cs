@@ -218,7 +218,7 @@ public class _MaoXiGuan_S : MonoBehaviour
     {
         float v;
 
-        if (labObj.labRongQi.liquidV < 0.03f && Lab3D.mouseState == 0)
+        if (labObj.labRongQi.liquidV < 0.03f && Lab3D.mouseState == MouseState.None)
         {
             // 计算浮力，会导致 fWater < 0
             parentLab = LabRongQi.WorldPositionInWitchRongQiByHRStep(labObj, base.transform.position, out fWater);
@@ -266,7 +266,7 @@ public class _MaoXiGuan_S : MonoBehaviour
 
             // An attached object that is being carried adds no weight, so the tube is not dragged
             // down by something in the hand.
-            if (Lab3D.mouseState == 1 && labObjLink.gmeObj.layer == LayerMask.NameToLayer("MouseHolding"))
+            if (Lab3D.mouseState == MouseState.MouseDown && labObjLink.gmeObj.layer == LayerMask.NameToLayer("MouseHolding"))
             {
                 continue;
             }
@@ -276,7 +276,7 @@ public class _MaoXiGuan_S : MonoBehaviour
 
         // While carried, the body is put to sleep with zero velocity so physics does not fight the
         // hand's movement.
-        if (gmeObjMain.layer == LayerMask.NameToLayer("MouseHolding") && Lab3D.mouseState == 1)
+        if (gmeObjMain.layer == LayerMask.NameToLayer("MouseHolding") && Lab3D.mouseState == MouseState.MouseDown)
         {
             if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
             {
@@ -336,7 +336,7 @@ public class _MaoXiGuan_S : MonoBehaviour
         // 正在被拿着时不跟随
         if (gmeObjMain.layer == LayerMask.NameToLayer("MouseHolding"))
         {
-            if (Lab3D.mouseState == 1)
+            if (Lab3D.mouseState == MouseState.MouseDown)
             {
                 return;
             }

@@ -178,6 +178,6 @@ public class _MessageTiShi_S : MonoBehaviour {
 
     public void UnFree()
     {
-        Lab3D.mouseState = 0;
+        Lab3D.mouseState = MouseState.None;
     }
 }

@@ -157,7 +157,7 @@ public class _MuKuai_S : MonoBehaviour
     {
         // While dragged on the dynamic-test layer (mouseState 1), gravity is turned off and the
         // body is put to sleep with zero velocity, so physics does not fight the drag.
-        if (gmeObjMain.layer == LayerMask.NameToLayer("DongTaiCeShi") && Lab3D.mouseState == 1)
+        if (gmeObjMain.layer == LayerMask.NameToLayer("DongTaiCeShi") && Lab3D.mouseState == MouseState.MouseDown)
         {
             //当积木使用动态测试的Layer并被拖动时，将积木设置成不受重力影响。
             if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
@@ -221,7 +221,7 @@ public class _MuKuai_S : MonoBehaviour
 
     public void UpdateTransFormForLink()
     {
-        if (gmeObjMain.layer == LayerMask.NameToLayer("DongTaiCeShi") && Lab3D.mouseState == 1)
+        if (gmeObjMain.layer == LayerMask.NameToLayer("DongTaiCeShi") && Lab3D.mouseState == MouseState.MouseDown)
         {
             // During a drag on the test layer the block follows the mouse, so linked pieces do not
             // snap it back.

@@ -281,7 +281,7 @@ public class _MuTan_S : MonoBehaviour
     {
         // While the object is in the Channel layer and the mouse is in state 1, following links is
         // skipped.
-        if (gameObject.layer == UnityEngine.LayerMask.NameToLayer("Channel") && Lab3D.mouseState == 1) return;
+        if (gameObject.layer == UnityEngine.LayerMask.NameToLayer("Channel") && Lab3D.mouseState == MouseState.MouseDown) return;
 
         foreach (var linkedTo in labObj.linkedTos)
         {

@@ -247,7 +247,7 @@ public class _MuTiao_c : MonoBehaviour
         // skipped so the drag is not overridden.
         if (gameObject.layer == LayerMask.NameToLayer(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(2812)))
         {
-            if (Lab3D.mouseState == 1)
+            if (Lab3D.mouseState == MouseState.MouseDown)
             {
                 return;
             }

@@ -86,7 +86,7 @@ public class _NormalObj : MonoBehaviour
 
         // While dragged on the dynamic_mj layer, velocity is zeroed and gravity turned off so the
         // object stays where held; otherwise only vertical motion is kept.
-        if (Lab3D.mouseState == 1 && gmeObjMain.layer == LayerMask.NameToLayer("dynamic_mj"))
+        if (Lab3D.mouseState == MouseState.MouseDown && gmeObjMain.layer == LayerMask.NameToLayer("dynamic_mj"))
         {
             this.labObj.gmeObj.GetComponent<Rigidbody>().velocity = new Vector3(0f, 0f, 0f);
         }
@@ -95,7 +95,7 @@ public class _NormalObj : MonoBehaviour
             this.labObj.gmeObj.GetComponent<Rigidbody>().velocity = new Vector3(0f, this.labObj.gmeObj.GetComponent<Rigidbody>().velocity.y, 0f);
         }
 
-        if (this.gmeObjMain.layer == LayerMask.NameToLayer("dynamic_mj") && Lab3D.mouseState == 1)
+        if (this.gmeObjMain.layer == LayerMask.NameToLayer("dynamic_mj") && Lab3D.mouseState == MouseState.MouseDown)
         {
             if (this.labObj.gmeObj.GetComponent<Rigidbody>() != null)
             {

@@ -116,7 +116,7 @@ public class _PHBiSeKa_S : MonoBehaviour
 
         // While the object is selectable and the mouse is held (state 1), gravity is off, the body
         // sleeps and its velocity is zeroed, so dragging moves it without physics fighting back.
-        if(gameObject.layer==LayerMask.NameToLayer("Lab3DCanSelect") && Lab3D.mouseState==1)
+        if(gameObject.layer==LayerMask.NameToLayer("Lab3DCanSelect") && Lab3D.mouseState==MouseState.MouseDown)
         {
             if(gameObject.GetComponent<Rigidbody>()!=null)
             {
@@ -184,7 +184,7 @@ public class _PHBiSeKa_S : MonoBehaviour
 
           // While being dragged the object is not pulled toward its links, so the user's drag
           // wins.
-          if(gameObject.layer==LayerMask.NameToLayer("Lab3DCanSelect") && Lab3D.mouseState==1) return ;
+          if(gameObject.layer==LayerMask.NameToLayer("Lab3DCanSelect") && Lab3D.mouseState==MouseState.MouseDown) return ;
             
         
           foreach(Lab3D.LinkedTo linkedTo in labObj.linkedTos)

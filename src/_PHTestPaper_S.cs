@@ -359,7 +359,7 @@ public class _PHTestPaper_S : MonoBehaviour
 
         // While the strip is on the bench and mouseState is 1, physics is frozen so the strip does
         // not drift.
-        if (gameObject.layer == LayerMask.NameToLayer("桌面") && Lab3D.mouseState == 1)
+        if (gameObject.layer == LayerMask.NameToLayer("桌面") && Lab3D.mouseState == MouseState.MouseDown)
         {
             if (rb != null)
             {
@@ -404,7 +404,7 @@ public class _PHTestPaper_S : MonoBehaviour
     public void UpdateTransFormForLink()
     {
         // The strip is not moved by its links while it is held on the bench.
-        if (gameObject.layer == LayerMask.NameToLayer("桌面") && Lab3D.mouseState == 1)
+        if (gameObject.layer == LayerMask.NameToLayer("桌面") && Lab3D.mouseState == MouseState.MouseDown)
             return;
 
         foreach (Lab3D.LinkedTo linkedTo in labObj.linkedTos)

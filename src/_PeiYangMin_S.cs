@@ -415,7 +415,7 @@ public class _PeiYangMin_S : MonoBehaviour
             labObj_ = Lab3D.FindLabObjectByGuid(homeLinkedBy.linkByGuid);
             // While the mouse is dragging (mouseState 1), a linked object on the UI layer is held
             // by the pointer and is left out of the total.
-            if ((Lab3D.mouseState == 1) && (labObj_.gmeObj.layer == LayerMask.NameToLayer("UI")))
+            if ((Lab3D.mouseState == MouseState.MouseDown) && (labObj_.gmeObj.layer == LayerMask.NameToLayer("UI")))
             {
                 continue;
             }
@@ -424,7 +424,7 @@ public class _PeiYangMin_S : MonoBehaviour
 
         // While held by the pointer or while pouring, physics is frozen so the dish neither falls
         // nor drifts; otherwise the stored gravity and kinematic flags are restored.
-        if (((gameObject.layer == LayerMask.NameToLayer("UI")) && (Lab3D.mouseState == 1)) ||
+        if (((gameObject.layer == LayerMask.NameToLayer("UI")) && (Lab3D.mouseState == MouseState.MouseDown)) ||
             labObj.labRongQi.isTalmeRel)
         {
             if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
@@ -484,7 +484,7 @@ public class _PeiYangMin_S : MonoBehaviour
         // keeps control.
         if (gameObject.layer == LayerMask.NameToLayer("UI"))
         {
-            if (Lab3D.mouseState == 1)
+            if (Lab3D.mouseState == MouseState.MouseDown)
             {
                 return;
             }

@@ -738,7 +738,7 @@ public class _PingDiShaoPing_S : MonoBehaviour
         foreach (Lab3D.LinkedBy item in labObj.linkedBys)
         {
             LabObject lbyObj = Lab3D.FindLabObjectByGuid(item.linkByGuid);
-            if (Lab3D.mouseState == 1 && lbyObj.gmeObj.layer == LayerMask.NameToLayer("solid"))
+            if (Lab3D.mouseState == MouseState.MouseDown && lbyObj.gmeObj.layer == LayerMask.NameToLayer("solid"))
             {
                 continue;
             }
@@ -752,7 +752,7 @@ public class _PingDiShaoPing_S : MonoBehaviour
 
         // While the flask is held (solid layer with mouseState 1) or pouring, gravity is turned
         // off and velocity is zeroed so physics does not fight the transform being set directly.
-        if ((gmeObjMain.layer == LayerMask.NameToLayer("solid") && Lab3D.mouseState == 1) || labObj.labRongQi.isTalmeRel)
+        if ((gmeObjMain.layer == LayerMask.NameToLayer("solid") && Lab3D.mouseState == MouseState.MouseDown) || labObj.labRongQi.isTalmeRel)
         {
             if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
             {
@@ -829,7 +829,7 @@ public class _PingDiShaoPing_S : MonoBehaviour
     public void UpdateTransFormForLink()
     {
         // While the flask is held, links do not move it, so the mouse keeps control.
-        if (gmeObjMain.layer == LayerMask.NameToLayer("solid") && Lab3D.mouseState == 1)
+        if (gmeObjMain.layer == LayerMask.NameToLayer("solid") && Lab3D.mouseState == MouseState.MouseDown)
         {
             return;
         }

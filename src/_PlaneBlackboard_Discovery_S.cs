@@ -51,7 +51,7 @@ public class _PlaneBlackboard_Discovery_S : MonoBehaviour
             // frame.
             if (strCurrent != SaveManager.strButton1)
             {
-                Lab3D.mouseState = 0;
+                Lab3D.mouseState = MouseState.None;
                 strCurrent = SaveManager.strButton1;
                 noteText.text = ChemCommon.chemDiscoveryNotes.strText1_Notes;
                 RefreshSub();
@@ -65,7 +65,7 @@ public class _PlaneBlackboard_Discovery_S : MonoBehaviour
         {
             if (strCurrent != SaveManager.strButton2)
             {
-                Lab3D.mouseState = 0;
+                Lab3D.mouseState = MouseState.None;
                 strCurrent = SaveManager.strButton2;
                 noteText.text = ChemCommon.chemDiscoveryNotes.strText2_Notes;
                 RefreshSub();
@@ -77,7 +77,7 @@ public class _PlaneBlackboard_Discovery_S : MonoBehaviour
         {
             if (strCurrent != SaveManager.strButton3)
             {
-                Lab3D.mouseState = 0;
+                Lab3D.mouseState = MouseState.None;
                 strCurrent = SaveManager.strButton3;
                 noteText.text = ChemCommon.chemDiscoveryNotes.strText3_Notes;
                 RefreshSub();

@@ -321,7 +321,7 @@ public class _PlaneBlackboard_S : MonoBehaviour
                 noteText.text = ChangeSpace(strShow);
             }
         }
-        else if (gmeBack.layer == LayerMask.NameToLayer("3DHit") && Lab3D.mouseState == 1)
+        else if (gmeBack.layer == LayerMask.NameToLayer("3DHit") && Lab3D.mouseState == MouseState.MouseDown)
         {
             UnityEngine.AudioListener.pause = true;
             Lab3D.RemoveAllLinkeds();
@@ -338,7 +338,7 @@ public class _PlaneBlackboard_S : MonoBehaviour
             }
             SceneManager.LoadScene("_SYStart", LoadSceneMode.Single);
         }
-        else if (gmeQuit.layer == LayerMask.NameToLayer("3DHit") && Lab3D.mouseState == 1)
+        else if (gmeQuit.layer == LayerMask.NameToLayer("3DHit") && Lab3D.mouseState == MouseState.MouseDown)
         {
             // This waits for the trigger press itself, so holding the pointer over quit does
             // nothing.
@@ -568,7 +568,7 @@ public class _PlaneBlackboard_S : MonoBehaviour
     /// </summary>
     public void unfree()
     {
-        Lab3D.mouseState = 0;
+        Lab3D.mouseState = MouseState.None;
     }
 
     /// <summary>

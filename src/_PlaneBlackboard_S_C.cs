@@ -235,7 +235,7 @@ public class _PlaneBlackboard_S_C : MonoBehaviour
                 noteText.text = "实验设计";
             }
         }
-        else if (gmeBack.layer == LayerMask.NameToLayer("DaJiGetPie") && Lab3D.mouseState == 1)
+        else if (gmeBack.layer == LayerMask.NameToLayer("DaJiGetPie") && Lab3D.mouseState == MouseState.MouseDown)
         {
             AudioListener.pause = true;
             if (Lab3D.typeOf3D == "buildingLab")
@@ -478,6 +478,6 @@ public class _PlaneBlackboard_S_C : MonoBehaviour
     /// </summary>
     public void unfree()
     {
-        Lab3D.mouseState = 0;
+        Lab3D.mouseState = MouseState.None;
     }
 }

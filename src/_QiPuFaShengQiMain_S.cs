@@ -525,7 +525,7 @@ public class _QiPuFaShengQiMain_S : MonoBehaviour
 		Rigidbody rb = labObj.gmeObj.GetComponent<Rigidbody>();
 		// While the flask is dragged or pouring, gravity is off and its velocity is cleared, so it
 		// stays where the hand holds it.
-		if ((gmeObjMain.layer == LayerMask.NameToLayer("DragBox") && Lab3D.mouseState == 1) || labObj.labRongQi.isTalmeRel)
+		if ((gmeObjMain.layer == LayerMask.NameToLayer("DragBox") && Lab3D.mouseState == MouseState.MouseDown) || labObj.labRongQi.isTalmeRel)
 		{
 			if (rb != null)
 			{
@@ -602,7 +602,7 @@ public class _QiPuFaShengQiMain_S : MonoBehaviour
 	public void UpdateTransFormForLink()
 	{
 		// While the user drags the flask, the hand moves it and no link snapping happens.
-		if (gmeObjMain.layer == LayerMask.NameToLayer("DragBox") && Lab3D.mouseState == 1)
+		if (gmeObjMain.layer == LayerMask.NameToLayer("DragBox") && Lab3D.mouseState == MouseState.MouseDown)
 		{
 			return;
 		}

@@ -558,7 +558,7 @@ public class _QiPuFaShengQiTop_S : MonoBehaviour
 		// While the vessel is dragged or pouring, gravity is switched off and the body is put to
 		// sleep with zero velocity, so physics does not fight the motion. Otherwise the stored
 		// settings return and only vertical velocity is kept.
-		if ((this.gmeObjMain.layer == LayerMask.NameToLayer("Item") && Lab3D.mouseState == 1) || this.labObj.labRongQi.isTalmeRel)
+		if ((this.gmeObjMain.layer == LayerMask.NameToLayer("Item") && Lab3D.mouseState == MouseState.MouseDown) || this.labObj.labRongQi.isTalmeRel)
 		{
 			if (this.labObj.gmeObj.GetComponent<Rigidbody>() != null)
 			{
@@ -615,7 +615,7 @@ public class _QiPuFaShengQiTop_S : MonoBehaviour
 	public void UpdateTransFormForLink()
 	{
 		// While the vessel is being dragged, the user's motion wins over the linked positions.
-		if (this.gmeObjMain.layer == LayerMask.NameToLayer("Item") && Lab3D.mouseState == 1)
+		if (this.gmeObjMain.layer == LayerMask.NameToLayer("Item") && Lab3D.mouseState == MouseState.MouseDown)
 		{
 			return;
 		}

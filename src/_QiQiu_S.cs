@@ -363,7 +363,7 @@ public class _QiQiu_S : MonoBehaviour{
 			LabObject labObjLinkedBy = Lab3D.FindLabObjectByGuid(linkedBy.linkByGuid);
 			// While the mouse is dragging (mouseState 1), a linked object on the "ui" layer is
 			// skipped, so the object being carried does not add its mass here.
-			if ((Lab3D.mouseState == 1) && (labObjLinkedBy.gmeObj.layer == LayerMask.NameToLayer("ui"))) continue;
+			if ((Lab3D.mouseState == MouseState.MouseDown) && (labObjLinkedBy.gmeObj.layer == LayerMask.NameToLayer("ui"))) continue;
 			labObj.mass += labObjLinkedBy.mass;
 		}
 		
@@ -373,7 +373,7 @@ public class _QiQiu_S : MonoBehaviour{
 		
 		// Physics is frozen while the vessel is dragged on the "ui" layer or while isTalmeRel is
 		// set: no gravity, no motion, and velocity is zeroed so it does not drift.
-		if (((gmeObjMain.layer == LayerMask.NameToLayer("ui")) && (Lab3D.mouseState == 1)) || labObj.labRongQi.isTalmeRel) {
+		if (((gmeObjMain.layer == LayerMask.NameToLayer("ui")) && (Lab3D.mouseState == MouseState.MouseDown)) || labObj.labRongQi.isTalmeRel) {
 			if (labObj.gmeObj.GetComponent<Rigidbody>() != null) {
 				labObj.gmeObj.GetComponent<Rigidbody>().useGravity = false;
 				labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = false;
@@ -439,7 +439,7 @@ public class _QiQiu_S : MonoBehaviour{
 		// While the vessel is being dragged, links do not move it, so the mouse keeps control of
 		// its position.
 		if((gmeObjMain.layer == LayerMask.NameToLayer("ui"))
-		 && Lab3D.mouseState == 1)
+		 && Lab3D.mouseState == MouseState.MouseDown)
 			return;
 
 		foreach(var linkedToObj in labObj.linkedTos)

@@ -142,7 +142,7 @@ public class _QiZui_S : MonoBehaviour
 
         UpdateTransFormForLink();
 
-        if (Lab3D.mouseState == 1)
+        if (Lab3D.mouseState == MouseState.MouseDown)
         {
             if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
             {
@@ -201,7 +201,7 @@ public class _QiZui_S : MonoBehaviour
         {
             return;
         }
-        if (Lab3D.mouseState == 1)
+        if (Lab3D.mouseState == MouseState.MouseDown)
         {
             return;
         }

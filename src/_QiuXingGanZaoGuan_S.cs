@@ -314,7 +314,7 @@ public class _QiuXingGanZaoGuan_S : MonoBehaviour
 
         // While the tube is on the PXMesh layer and mouseState is 1, the body is frozen: no
         // gravity, put to sleep and zero velocity. This stops physics from fighting the pointer.
-        if ((gameObject.layer == LayerMask.NameToLayer("PXMesh")) && (Lab3D.mouseState == 1))
+        if ((gameObject.layer == LayerMask.NameToLayer("PXMesh")) && (Lab3D.mouseState == MouseState.MouseDown))
         {
             if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
             {
@@ -396,7 +396,7 @@ public class _QiuXingGanZaoGuan_S : MonoBehaviour
     {
         // No following happens while the tube is being dragged, because the pointer then sets the
         // position.
-        if ((gameObject.layer == LayerMask.NameToLayer("PXMesh")) && (Lab3D.mouseState == 1))
+        if ((gameObject.layer == LayerMask.NameToLayer("PXMesh")) && (Lab3D.mouseState == MouseState.MouseDown))
         {
             return;
         }

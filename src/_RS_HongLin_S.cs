@@ -262,7 +262,7 @@ public class _RS_HongLin_S : MonoBehaviour
 			LabObject labObject = Lab3D.FindLabObjectByGuid(linkedBy.linkByGuid);
 			// A linked object on that layer is skipped while the mouse state is 1, so it is left
 			// out of the mass.
-			if (Lab3D.mouseState == 1 && labObject.gmeObj.layer == LayerMask.NameToLayer(DyyVDbaRvM1YfIq9il.KX0HrYNeb(2812)))
+			if (Lab3D.mouseState == MouseState.MouseDown && labObject.gmeObj.layer == LayerMask.NameToLayer(DyyVDbaRvM1YfIq9il.KX0HrYNeb(2812)))
 			{
 				continue;
 			}
@@ -410,7 +410,7 @@ public class _RS_HongLin_S : MonoBehaviour
 		// While this object is on that layer with mouse state 1, the body is frozen with no
 		// gravity and zero velocity. Otherwise the stored physics flags are restored, and the x
 		// and z velocity is cleared so only vertical motion carries over.
-		if (base.gameObject.layer == LayerMask.NameToLayer(DyyVDbaRvM1YfIq9il.KX0HrYNeb(2812)) && Lab3D.mouseState == 1)
+		if (base.gameObject.layer == LayerMask.NameToLayer(DyyVDbaRvM1YfIq9il.KX0HrYNeb(2812)) && Lab3D.mouseState == MouseState.MouseDown)
 		{
 			if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
 			{
@@ -454,7 +454,7 @@ public class _RS_HongLin_S : MonoBehaviour
 
 	public void UpdateTransFormForLink()
 	{
-		if (base.gameObject.layer == LayerMask.NameToLayer(DyyVDbaRvM1YfIq9il.KX0HrYNeb(2812)) && Lab3D.mouseState == 1)
+		if (base.gameObject.layer == LayerMask.NameToLayer(DyyVDbaRvM1YfIq9il.KX0HrYNeb(2812)) && Lab3D.mouseState == MouseState.MouseDown)
 		{
 			return;
 		}

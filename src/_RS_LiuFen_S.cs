@@ -242,7 +242,7 @@ public class _RS_LiuFen_S : MonoBehaviour
             LabObject linkedByObj = Lab3D.FindLabObjectByGuid(item.linkByGuid);
             // An attached object carried by the mouse (layer HandOn while mouseState is 1) is left
             // out of the mass.
-            if (Lab3D.mouseState != 1 || linkedByObj.gmeObj.layer != UnityEngine.LayerMask.NameToLayer("HandOn"))
+            if (Lab3D.mouseState != MouseState.MouseDown || linkedByObj.gmeObj.layer != UnityEngine.LayerMask.NameToLayer("HandOn"))
             {
                 labObj.mass += linkedByObj.mass;
             }
@@ -381,7 +381,7 @@ public class _RS_LiuFen_S : MonoBehaviour
 
         // While held by the mouse the body floats still, with no gravity and zero velocity.
         // Otherwise the stored physics flags return and only vertical velocity is kept.
-        if (base.gameObject.layer == UnityEngine.LayerMask.NameToLayer("HandOn") && Lab3D.mouseState == 1)
+        if (base.gameObject.layer == UnityEngine.LayerMask.NameToLayer("HandOn") && Lab3D.mouseState == MouseState.MouseDown)
         {
             if (labObj.gmeObj.GetComponent<UnityEngine.Rigidbody>() != null)
             {
@@ -429,7 +429,7 @@ public class _RS_LiuFen_S : MonoBehaviour
     public void UpdateTransFormForLink()
     {
         // While this object is held, links never move it, so the hand keeps control.
-        if (Lab3D.mouseState == 1 && base.gameObject.layer == UnityEngine.LayerMask.NameToLayer("HandOn"))
+        if (Lab3D.mouseState == MouseState.MouseDown && base.gameObject.layer == UnityEngine.LayerMask.NameToLayer("HandOn"))
         {
             return;
         }

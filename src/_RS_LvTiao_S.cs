@@ -366,7 +366,7 @@ public class _RS_LvTiao_S : MonoBehaviour
     {
         // While the object is being dragged on the desktop layer, links do not override its
         // position.
-        if ((gameObject.layer == LayerMask.NameToLayer("Desktop")) && (Lab3D.mouseState == 1))
+        if ((gameObject.layer == LayerMask.NameToLayer("Desktop")) && (Lab3D.mouseState == MouseState.MouseDown))
         {
             return;
         }

@@ -407,7 +407,7 @@ public class _RS_MeiTiao_S : MonoBehaviour
     public void UpdateTransFormForLink()
     {
         // While this object is being dragged it is not pulled along by its links.
-        if (gameObject.layer == LayerMask.NameToLayer("Move") && Lab3D.mouseState == 1)
+        if (gameObject.layer == LayerMask.NameToLayer("Move") && Lab3D.mouseState == MouseState.MouseDown)
         {
             return;
         }

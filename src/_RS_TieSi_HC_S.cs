@@ -578,7 +578,7 @@ public partial class _RS_TieSi_HC_S : MonoBehaviour
     public void UpdateTransFormForLink()
     {
         // While this item is being dragged as a link, its position is left to the mouse.
-        if (gameObject.layer == LayerMask.NameToLayer("LabObject_Link") && Lab3D.mouseState == 1)
+        if (gameObject.layer == LayerMask.NameToLayer("LabObject_Link") && Lab3D.mouseState == MouseState.MouseDown)
         {
             return;
         }

@@ -445,7 +445,7 @@ public partial class _RS_TieSi_S : MonoBehaviour
     public void UpdateTransFormForLink()
     {
         // While a VR object is being dragged, link positioning is skipped.
-        if (gameObject.layer == LayerMask.NameToLayer("VR") && Lab3D.mouseState == 1) return;
+        if (gameObject.layer == LayerMask.NameToLayer("VR") && Lab3D.mouseState == MouseState.MouseDown) return;
 
         GameObject linkGO;
 

@@ -340,7 +340,7 @@ public class _RS_TongSi_S : MonoBehaviour
 	public void UpdateTransFormForLink()
 	{
 		// While the right hand is dragging this object, links do not move it.
-		if (base.gameObject.layer == LayerMask.NameToLayer("HandRightModelLayer") && Lab3D.mouseState == 1)
+		if (base.gameObject.layer == LayerMask.NameToLayer("HandRightModelLayer") && Lab3D.mouseState == MouseState.MouseDown)
 		{
 			return;
 		}

@@ -335,7 +335,7 @@ public class _RanShaoChi_S : MonoBehaviour {
             LabObject oTemp = Lab3D.FindLabObjectByGuid(linkedBy.linkByGuid);
             // While the mouse is dragging (mouseState 1), an attached object on the UI layer is
             // skipped, so the spoon's weight leaves out whatever is being carried by the cursor.
-            if (Lab3D.mouseState == 1 && oTemp.gmeObj.layer == LayerMask.NameToLayer("UI"))
+            if (Lab3D.mouseState == MouseState.MouseDown && oTemp.gmeObj.layer == LayerMask.NameToLayer("UI"))
             {
                 continue;
             }
@@ -344,7 +344,7 @@ public class _RanShaoChi_S : MonoBehaviour {
 
         ///////////////////////////////////////////////////////////////////////////////
         ///修复正在被拖动的刚体无规则运动问题
-        if (this.gameObject.layer == LayerMask.NameToLayer("UI") && Lab3D.mouseState == 1)
+        if (this.gameObject.layer == LayerMask.NameToLayer("UI") && Lab3D.mouseState == MouseState.MouseDown)
         {
             if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
             {
@@ -399,7 +399,7 @@ public class _RanShaoChi_S : MonoBehaviour {
     public void UpdateTransFormForLink()//确保被连接者，坐标与联系者一致
     {
         // During a drag the cursor controls the position, so following links is skipped.
-        if (this.gameObject.layer == LayerMask.NameToLayer("UI") && Lab3D.mouseState == 1)
+        if (this.gameObject.layer == LayerMask.NameToLayer("UI") && Lab3D.mouseState == MouseState.MouseDown)
         {
             return;
         }

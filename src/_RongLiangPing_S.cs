@@ -433,7 +433,7 @@ public partial class _RongLiangPing_S : MonoBehaviour {
         // Snaps the lid onto its seat when it is within 0.015. This is skipped while the mouse is
         // dragging or a tween is moving the lid. After the snap, the 0.001 seal test in Update
         // succeeds.
-        if (Lab3D.mouseState != 1 && Vector3.Distance(gmeGaiZi.transform.localPosition, v3GaiZiInitLocalPosition) < 0.015f &&
+        if (Lab3D.mouseState != MouseState.MouseDown && Vector3.Distance(gmeGaiZi.transform.localPosition, v3GaiZiInitLocalPosition) < 0.015f &&
             !DOTween.IsTweening(gmeGaiZi.transform)) {
             gmeGaiZi.transform.localPosition = v3GaiZiInitLocalPosition;
         }
@@ -562,14 +562,14 @@ public partial class _RongLiangPing_S : MonoBehaviour {
             LabObject labObject = Lab3D.FindLabObjectByGuid(linkedBy.linkByGuid);
             // Objects resting on this flask add their mass, except when one of them is being
             // dragged.
-            if (Lab3D.mouseState != 1 || labObject.gmeObj.layer != LayerMask.NameToLayer("Obj")) {
+            if (Lab3D.mouseState != MouseState.MouseDown || labObject.gmeObj.layer != LayerMask.NameToLayer("Obj")) {
                 labObj.mass += labObject.mass;
             }
         }
 
         // Held means dragged by the mouse, pouring, or inverted. In those states physics is frozen
         // (gravity off, asleep, zero velocity) so scripted motion is not fought.
-        bool isHeld = (gmeObjMain.layer == LayerMask.NameToLayer("Obj") && Lab3D.mouseState == 1) ||
+        bool isHeld = (gmeObjMain.layer == LayerMask.NameToLayer("Obj") && Lab3D.mouseState == MouseState.MouseDown) ||
                       labObj.labRongQi.isTalmeRel || labObj.labRongQi.isDaoZhi;
         if (rigidbodyObj != null)
         {
@@ -635,7 +635,7 @@ public partial class _RongLiangPing_S : MonoBehaviour {
     public void UpdateTransFormForLink()
     {
         // While the flask itself is being dragged, links never move it.
-        if (gmeObjMain.layer == LayerMask.NameToLayer("Obj") && Lab3D.mouseState == 1) {
+        if (gmeObjMain.layer == LayerMask.NameToLayer("Obj") && Lab3D.mouseState == MouseState.MouseDown) {
             return;
         }
         foreach (Lab3D.LinkedTo linkedTo in labObj.linkedTos) {

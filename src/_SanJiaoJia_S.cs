@@ -92,7 +92,7 @@ public class _SanJiaoJia_S : MonoBehaviour
 	void Update()
     {
 		// 如果鼠标左键按下
-		if (gmeObjMain.layer == LayerMask.NameToLayer("RaycastUI") && Lab3D.mouseState == 1)
+		if (gmeObjMain.layer == LayerMask.NameToLayer("RaycastUI") && Lab3D.mouseState == MouseState.MouseDown)
 		{
 			// 【主对象】为【未固定对象】并且存在刚体组件
 			if (this.labObj.gmeObj.GetComponent<Rigidbody>() != null)
@@ -186,7 +186,7 @@ public class _SanJiaoJia_S : MonoBehaviour
 	{
 		// While the stand is being dragged it does not follow its links, so the mouse position is
 		// not overwritten.
-		if (gmeObjMain.layer == LayerMask.NameToLayer("RaycastUI") && Lab3D.mouseState == 1)
+		if (gmeObjMain.layer == LayerMask.NameToLayer("RaycastUI") && Lab3D.mouseState == MouseState.MouseDown)
 		{
 			return;
 		}

@@ -657,7 +657,7 @@ public class _ShaoBei_50ml : MonoBehaviour {
 				// layerName[3], and mouseState 0.
 				if (boLiBangYL.transform.localEulerAngles.x > 270f
 					&& this.gameObject.layer == LayerMask.NameToLayer (Lab3D.layerName[3])
-					&& Lab3D.mouseState == 0) {
+					&& Lab3D.mouseState == MouseState.None) {
 					if (!DOTween.IsTweening (this.transform) && needMove) {
 						isMoving = true;
 						// The target is chosen so that the pouring point, not the pivot, lands
@@ -779,7 +779,7 @@ public class _ShaoBei_50ml : MonoBehaviour {
 			LabObject linkedByObj = Lab3D.FindLabObjectByGuid (lb.linkByGuid);
 			// While the mouse is in state 1, linked objects on the layerName[3] layer are left out
 			// of the sum.
-			if (Lab3D.mouseState == 1 && linkedByObj.gmeObj.layer == LayerMask.NameToLayer (Lab3D.layerName[3])) {
+			if (Lab3D.mouseState == MouseState.MouseDown && linkedByObj.gmeObj.layer == LayerMask.NameToLayer (Lab3D.layerName[3])) {
 				continue;
 			}
 			labObj.mass += linkedByObj.mass;
@@ -791,7 +791,7 @@ public class _ShaoBei_50ml : MonoBehaviour {
 
 		// While dragged or pouring, gravity is off and velocity is zeroed so the beaker stays
 		// where it is placed.
-		if ((gmeObjMain.layer == LayerMask.NameToLayer (Lab3D.layerName[3]) && Lab3D.mouseState == 1) || labObj.labRongQi.isTalmeRel) {
+		if ((gmeObjMain.layer == LayerMask.NameToLayer (Lab3D.layerName[3]) && Lab3D.mouseState == MouseState.MouseDown) || labObj.labRongQi.isTalmeRel) {
 			if (rig != null) {
 				rig.useGravity = false;
 				rig.isKinematic = false;
@@ -870,7 +870,7 @@ public class _ShaoBei_50ml : MonoBehaviour {
 	public void UpdateTransFormForLink()
 	{
 		// Links are not resolved while this beaker is being dragged with the mouse.
-		if (gmeObjMain.layer == LayerMask.NameToLayer (Lab3D.layerName[3]) && Lab3D.mouseState == 1) {
+		if (gmeObjMain.layer == LayerMask.NameToLayer (Lab3D.layerName[3]) && Lab3D.mouseState == MouseState.MouseDown) {
 			return;
 		}
 		foreach (Lab3D.LinkedTo lt in labObj.linkedTos) {

@@ -539,7 +539,7 @@ public class _ShaoBei_C : MonoBehaviour
         {
             LabObject rs = Lab3D.FindLabObjectByGuid(lb.linkByGuid);
             // Linked objects that are being poured by mouse drag are left out of the mass.
-            if (Lab3D.mouseState == 1 && rs.gmeObj.layer == LayerMask.NameToLayer("Pour"))
+            if (Lab3D.mouseState == MouseState.MouseDown && rs.gmeObj.layer == LayerMask.NameToLayer("Pour"))
                 continue;
             labObj.mass += rs.mass;
         }
@@ -551,7 +551,7 @@ public class _ShaoBei_C : MonoBehaviour
 
         // While pouring or dragged in the Pour layer, physics is frozen so the beaker can be
         // tilted by hand.
-        if ((gmeObjMain.layer == LayerMask.NameToLayer("Pour") && Lab3D.mouseState == 1) || labObj.labRongQi.isTalmeRel)
+        if ((gmeObjMain.layer == LayerMask.NameToLayer("Pour") && Lab3D.mouseState == MouseState.MouseDown) || labObj.labRongQi.isTalmeRel)
         {
             if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
             {
@@ -628,7 +628,7 @@ public class _ShaoBei_C : MonoBehaviour
     {
         // While being dragged in the Pour layer, the mouse owns the position and links are
         // ignored.
-        if (gmeObjMain.layer == LayerMask.NameToLayer("Pour") && Lab3D.mouseState == 1)
+        if (gmeObjMain.layer == LayerMask.NameToLayer("Pour") && Lab3D.mouseState == MouseState.MouseDown)
             return;
 
         foreach (Lab3D.LinkedTo lt in labObj.linkedTos)

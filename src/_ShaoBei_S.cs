@@ -692,7 +692,7 @@ public class _ShaoBei_S : MonoBehaviour
             // Alignment with the rod only happens while pouring with liquid inside and the mouse
             // idle. Otherwise the rod reference is cleared and the next alignment is animated
             // again.
-            if (labObj.labRongQi.isTalmeRel && labObj.chemContainer.all_yeti_tiji > 0 && Lab3D.mouseState == 0)
+            if (labObj.labRongQi.isTalmeRel && labObj.chemContainer.all_yeti_tiji > 0 && Lab3D.mouseState == MouseState.None)
             {
                 Vector3 posCenterSun = labObj.gmeObj.transform.TransformPoint(labObj.labRongQi.talmeRelPoint);
                 // Only a rod within 0.01 of the pour point is found. The last matching collider
@@ -805,7 +805,7 @@ public class _ShaoBei_S : MonoBehaviour
             if (f == null)
                 continue;
             // An object currently being dragged adds no mass to this beaker.
-            if (Lab3D.mouseState == 1 && f.gmeObj.layer == LayerMask.NameToLayer(Const.layerName_grasp))
+            if (Lab3D.mouseState == MouseState.MouseDown && f.gmeObj.layer == LayerMask.NameToLayer(Const.layerName_grasp))
                 continue;
             // Linked objects must be set up for FindLabObjectByGuid. Missing ones are skipped.
             labObj.mass += f.mass;
@@ -819,7 +819,7 @@ public class _ShaoBei_S : MonoBehaviour
 
         // While held or pouring, physics is frozen and velocity zeroed so the script and tweens
         // alone move the beaker.
-        if ((gmeObjMain.layer == LayerMask.NameToLayer(Const.layerName_grasp) && Lab3D.mouseState == 1) || labObj.labRongQi.isTalmeRel)
+        if ((gmeObjMain.layer == LayerMask.NameToLayer(Const.layerName_grasp) && Lab3D.mouseState == MouseState.MouseDown) || labObj.labRongQi.isTalmeRel)
         {
             if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
             {
@@ -932,7 +932,7 @@ public class _ShaoBei_S : MonoBehaviour
     public void UpdateTransFormForLink()
     {
         // A held beaker is not pulled back by its links.
-        if (gmeObjMain.layer == LayerMask.NameToLayer(Const.layerName_grasp) && Lab3D.mouseState == 1)          //被抓起来的时候解除连接
+        if (gmeObjMain.layer == LayerMask.NameToLayer(Const.layerName_grasp) && Lab3D.mouseState == MouseState.MouseDown)          //被抓起来的时候解除连接
         {
             return;
         }

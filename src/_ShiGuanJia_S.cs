@@ -107,7 +107,7 @@ public class _ShiGuanJia_S : MonoBehaviour
 			LabObject lab2 = Lab3D.FindLabObjectByGuid(labObj.linkedBys[0].linkByGuid);
 			// While the linked tube is the active object and the mouse state is 1, the approach is
 			// paused; timeJiShi does not advance.
-			if (lab2.gmeObj.layer == LayerMask.NameToLayer("Active") && Lab3D.mouseState == 1)
+			if (lab2.gmeObj.layer == LayerMask.NameToLayer("Active") && Lab3D.mouseState == MouseState.MouseDown)
 			{
 				return;
 			}
@@ -172,7 +172,7 @@ public class _ShiGuanJia_S : MonoBehaviour
 			Shape.transform.localEulerAngles = new Vector3(0f, -90f, 0f);
 			isFirstMove = true;
 		}
-		else if (base.gameObject.layer == LayerMask.NameToLayer("Active") && Lab3D.mouseState == 1)
+		else if (base.gameObject.layer == LayerMask.NameToLayer("Active") && Lab3D.mouseState == MouseState.MouseDown)
 		{
 			// Lifts the active, held clamp by 0.08 each frame and clears its rotation.
 			base.transform.position += new Vector3(0f, 0.08f, 0f);
@@ -205,7 +205,7 @@ public class _ShiGuanJia_S : MonoBehaviour
 
 	public void UpdateTransFormForLink()
 	{
-		if (Lab3D.mouseState == 1 && base.gameObject.layer == LayerMask.NameToLayer("Active"))
+		if (Lab3D.mouseState == MouseState.MouseDown && base.gameObject.layer == LayerMask.NameToLayer("Active"))
 		{
 			return;
 		}

@@ -185,7 +185,7 @@ public class _ShiGuanSai0K_S : MonoBehaviour
         // While the object is being dragged, the body is held still so physics doesn't pull it
         // away from the cursor; otherwise horizontal velocity is cleared and only the vertical
         // part is kept.
-        if (gameObject.layer == LayerMask.NameToLayer("Point") && Lab3D.mouseState == 1)
+        if (gameObject.layer == LayerMask.NameToLayer("Point") && Lab3D.mouseState == MouseState.MouseDown)
         {
             if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
             {
@@ -253,7 +253,7 @@ public class _ShiGuanSai0K_S : MonoBehaviour
 
         // Links are not applied while dragging, which lets the user pull the stopper off a
         // connector.
-        if (gameObject.layer == LayerMask.NameToLayer("Point") && Lab3D.mouseState == 1)
+        if (gameObject.layer == LayerMask.NameToLayer("Point") && Lab3D.mouseState == MouseState.MouseDown)
         {
             return;
         }

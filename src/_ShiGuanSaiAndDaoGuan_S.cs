@@ -170,7 +170,7 @@ public class _ShiGuanSaiAndDaoGuan_S : MonoBehaviour
             Lab3D.labScene.desktopMin.z + 0.04f);
         }
 
-        if (linkByCenterDaoGuanLink1.layer == LayerMask.NameToLayer("LabObject") && Lab3D.mouseState == 1)
+        if (linkByCenterDaoGuanLink1.layer == LayerMask.NameToLayer("LabObject") && Lab3D.mouseState == MouseState.MouseDown)
         {
             // Stretch along Z tracks the delivery tube's local height: at y = 0 the scale is 0.47,
             // and each 0.01 of rise adds about 0.253, so y = 0.02 gives about 0.976.
@@ -230,7 +230,7 @@ public class _ShiGuanSaiAndDaoGuan_S : MonoBehaviour
         // Physics is put to sleep and held still while the stopper is on the LabObject layer and
         // mouse state is 1. Otherwise gravity is restored and only vertical velocity is kept, so
         // the stopper cannot slide sideways.
-        if (gameObject.layer == LayerMask.NameToLayer("LabObject") && Lab3D.mouseState == 1)
+        if (gameObject.layer == LayerMask.NameToLayer("LabObject") && Lab3D.mouseState == MouseState.MouseDown)
         {
             if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
             {
@@ -311,7 +311,7 @@ public class _ShiGuanSaiAndDaoGuan_S : MonoBehaviour
 	{
 		// While the stopper is on the LabObject layer and the mouse is in state 1, its own
 		// transform is left alone, so links do not fight the drag.
-		if (gameObject.layer == LayerMask.NameToLayer("LabObject") && Lab3D.mouseState == 1) return;
+		if (gameObject.layer == LayerMask.NameToLayer("LabObject") && Lab3D.mouseState == MouseState.MouseDown) return;
 
 
         foreach (Lab3D.LinkedTo linkedTo in labObj.linkedTos)

@@ -179,7 +179,7 @@ public class _ShiGuanZhiJiaSmall_S : MonoBehaviour
     {
         if (gameObject.layer == LayerMask.NameToLayer("catDesktopH"))
         {
-            if (Lab3D.mouseState == 1)
+            if (Lab3D.mouseState == MouseState.MouseDown)
             {
                 // Only a link of type "RShiGuanZhiJiaSmall" changes the z limit. With no such link
                 // the limit goes back to the Awake value.
@@ -259,7 +259,7 @@ public class _ShiGuanZhiJiaSmall_S : MonoBehaviour
     {
         if (gmeObjMain.layer == LayerMask.NameToLayer("catDesktopH"))
         {
-            if (Lab3D.mouseState == 1)
+            if (Lab3D.mouseState == MouseState.MouseDown)
             {
                 // While the rack is being dragged, links do not move it. LateUpdate handles z
                 // alignment then.

@@ -153,7 +153,7 @@ public class _ShiGuanZhiJia_S:MonoBehaviour {
     // While the rack is held (ObjectHard layer with mouseState 1), it follows a LinkByPoly partner
     // only along z. The minimum z is raised to the partner's z so clamping cannot pull it back. It
     // returns early, so the velocity handling below is skipped.
-    if(this.gameObject.layer==LayerMask.NameToLayer("ObjectHard")&&Lab3D.mouseState==1) {
+    if(this.gameObject.layer==LayerMask.NameToLayer("ObjectHard")&&Lab3D.mouseState==MouseState.MouseDown) {
       Lab3D.LinkedTo l=Lab3D.FindLinkedToByType(labObj,"LinkByPoly");
       if(l==null||Lab3D.FindLabObjectByGuid(l.guid)==null) {
         labObj.limitPZType=ConstLimit.LIMIT_INTERVAL;
@@ -216,7 +216,7 @@ public class _ShiGuanZhiJia_S:MonoBehaviour {
   [MethodImpl(MethodImplOptions.NoInlining)]
   public void UpdateTransFormForLink() {
     if(gmeObjMain.layer==LayerMask.NameToLayer("ObjectHard")) {
-      if(Lab3D.mouseState==1) {
+      if(Lab3D.mouseState==MouseState.MouseDown) {
         return;
       }
     }

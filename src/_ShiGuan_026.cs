@@ -533,7 +533,7 @@ public partial class _ShiGuan_026 : MonoBehaviour
 		{
 			// Layer 8 is tested directly here, so the handle appears only while the tube is on
 			// that layer, no button is held, and no pour is in progress.
-			if (this.gameObject.layer == 8 && Lab3D.mouseState == 0 && !labObj.labRongQi.isBeingQD && !labObj.labRongQi.isTalmeRel)
+			if (this.gameObject.layer == 8 && Lab3D.mouseState == MouseState.None && !labObj.labRongQi.isBeingQD && !labObj.labRongQi.isTalmeRel)
 			{
 				if (!gmeRotate.activeSelf)
 				{
@@ -552,7 +552,7 @@ public partial class _ShiGuan_026 : MonoBehaviour
 				// plane.
 				gmeRotate.transform.position = new Vector3 (gmeRotate.transform.position.x, gmeRotate.transform.position.y, this.transform.position.z);
 				
-				if (gmeRotate.activeSelf && gmeRotate.layer == 8 && Lab3D.mouseState == 1)
+				if (gmeRotate.activeSelf && gmeRotate.layer == 8 && Lab3D.mouseState == MouseState.MouseDown)
 				{
 					// Projects the dragged handle onto a circle of rotateRadius around the tube
 					// centre.
@@ -853,7 +853,7 @@ public partial class _ShiGuan_026 : MonoBehaviour
 		Rigidbody rb = labObj.gmeObj.GetComponent<Rigidbody> ();
 		// While the tube is dragged, gravity is off and velocity is zeroed so it follows the
 		// pointer without drifting.
-		if (this.gameObject.layer == LayerMask.NameToLayer ("LabObjectPZ") && Lab3D.mouseState == 1)
+		if (this.gameObject.layer == LayerMask.NameToLayer ("LabObjectPZ") && Lab3D.mouseState == MouseState.MouseDown)
 		{
 			if (rb != null)
 			{
@@ -1047,7 +1047,7 @@ public partial class _ShiGuan_026 : MonoBehaviour
 	public void UpdateTransFormForLink ()
 	{
 		// While the tube is being dragged it leads, so it is not pulled to its links.
-		if (this.gameObject.layer == LayerMask.NameToLayer ("LabObjectPZ") && Lab3D.mouseState == 1)
+		if (this.gameObject.layer == LayerMask.NameToLayer ("LabObjectPZ") && Lab3D.mouseState == MouseState.MouseDown)
 		{
 			return;
 		}

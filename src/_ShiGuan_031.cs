@@ -610,7 +610,7 @@ public partial class _ShiGuan_031 : MonoBehaviour
 		}
 
 		//rigidbody
-		if (gameObject.layer == LayerMask.NameToLayer("EnableShadow") && Lab3D.mouseState == 1)
+		if (gameObject.layer == LayerMask.NameToLayer("EnableShadow") && Lab3D.mouseState == MouseState.MouseDown)
 		{
 			if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
 			{
@@ -778,7 +778,7 @@ public partial class _ShiGuan_031 : MonoBehaviour
 	public void UpdateTransFormForLink()
 	{
 		// Placement by links is skipped while the user drags the tube.
-		if (gameObject.layer == LayerMask.NameToLayer("EnableShadow") && Lab3D.mouseState == 1)
+		if (gameObject.layer == LayerMask.NameToLayer("EnableShadow") && Lab3D.mouseState == MouseState.MouseDown)
 			return;
 
 		foreach (Lab3D.LinkedTo p in labObj.linkedTos)

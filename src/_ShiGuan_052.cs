@@ -663,7 +663,7 @@ public partial class _ShiGuan_052 : MonoBehaviour
 		labObj.labRongQi.DealYiChu(labObj);
 		// While the object is on the STATIC layer and mouseState is 1, physics is held still.
 		// Otherwise horizontal velocity is cleared every frame and only fall speed is kept.
-		if (base.gameObject.layer == LayerMask.NameToLayer("STATIC") && Lab3D.mouseState == 1)
+		if (base.gameObject.layer == LayerMask.NameToLayer("STATIC") && Lab3D.mouseState == MouseState.MouseDown)
 		{
 			if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
 			{
@@ -820,7 +820,7 @@ public partial class _ShiGuan_052 : MonoBehaviour
 	public void UpdateTransFormForLink()
 	{
 		// While the tube is on the STATIC layer and mouseState is 1, links do not move it.
-		if (base.gameObject.layer == LayerMask.NameToLayer("STATIC") && Lab3D.mouseState == 1)
+		if (base.gameObject.layer == LayerMask.NameToLayer("STATIC") && Lab3D.mouseState == MouseState.MouseDown)
 		{
 			return;
 		}

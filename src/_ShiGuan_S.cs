@@ -753,7 +753,7 @@ public partial class _ShiGuan_S : MonoBehaviour
         labObj.labRongQi.DealTalmeRel(labObj, 0F);
         labObj.labRongQi.DealYiChu(labObj);
         //........
-        if (gameObject.layer == LayerMask.NameToLayer("Unregister") && Lab3D.mouseState == 1)
+        if (gameObject.layer == LayerMask.NameToLayer("Unregister") && Lab3D.mouseState == MouseState.MouseDown)
         {
             if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
             {
@@ -934,7 +934,7 @@ public partial class _ShiGuan_S : MonoBehaviour
     /// </summary>
     public void UpdateTransFormForLink()
     {
-        if (gameObject.layer == LayerMask.NameToLayer("Unregister") && Lab3D.mouseState == 1) return;
+        if (gameObject.layer == LayerMask.NameToLayer("Unregister") && Lab3D.mouseState == MouseState.MouseDown) return;
 
         foreach (Lab3D.LinkedTo it in labObj.linkedTos)
         {

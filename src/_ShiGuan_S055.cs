@@ -855,7 +855,7 @@ public partial class _ShiGuan_S055 : MonoBehaviour
 
 		body = labObj.gmeObj.GetComponent<Rigidbody>();
 		// While the mouse is held on this object, it floats with no gravity and zero velocity.
-		if (this.gameObject.layer == LayerMask.NameToLayer("khxt00uPbCqQ4") && Lab3D.mouseState == 1)
+		if (this.gameObject.layer == LayerMask.NameToLayer("khxt00uPbCqQ4") && Lab3D.mouseState == MouseState.MouseDown)
 		{
 			if (body != null)
 			{
@@ -1036,7 +1036,7 @@ public partial class _ShiGuan_S055 : MonoBehaviour
 	public void UpdateTransFormForLink()
 	{
 		// While the tube is being dragged, it is not pulled back onto its links.
-		if (this.gameObject.layer == LayerMask.NameToLayer("khxt00uPbCqQ4") && Lab3D.mouseState == 1)
+		if (this.gameObject.layer == LayerMask.NameToLayer("khxt00uPbCqQ4") && Lab3D.mouseState == MouseState.MouseDown)
 		{
 			return;
 		}

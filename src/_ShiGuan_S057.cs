@@ -784,7 +784,7 @@ public partial class _ShiGuan_S057 : MonoBehaviour
         // While being dragged (on the Link layer with the mouse held), the body floats with
         // gravity off and no motion. Otherwise the saved physics flags come back and only vertical
         // velocity is kept, so the tube cannot slide sideways.
-        if (base.gameObject.layer == LayerMask.NameToLayer("Link") && Lab3D.mouseState == 1)
+        if (base.gameObject.layer == LayerMask.NameToLayer("Link") && Lab3D.mouseState == MouseState.MouseDown)
         {
             if (body != null)
             {
@@ -975,7 +975,7 @@ public partial class _ShiGuan_S057 : MonoBehaviour
     public void UpdateTransFormForLink()
     {
         // Dragging overrides attached positioning.
-        if (base.gameObject.layer == LayerMask.NameToLayer("Link") && Lab3D.mouseState == 1)
+        if (base.gameObject.layer == LayerMask.NameToLayer("Link") && Lab3D.mouseState == MouseState.MouseDown)
         {
             return;
         }

@@ -68,7 +68,7 @@ public partial class _ShiGuan_TC : MonoBehaviour
         _oldMousePosition = mousePosition;
 
         // 鼠标点击检测xyz移动方向 
-        if (gameObject.layer == LayerMask.NameToLayer("GlassLayerMask") && Lab3D.mouseState == 1)
+        if (gameObject.layer == LayerMask.NameToLayer("GlassLayerMask") && Lab3D.mouseState == MouseState.MouseDown)
         {
             GetComponent<CapsuleCollider>().isTrigger = false;
 
@@ -94,7 +94,7 @@ public partial class _ShiGuan_TC : MonoBehaviour
             }
         }
 
-        if (Lab3D.mouseState == 0)
+        if (Lab3D.mouseState == MouseState.None)
         {
             if (!Physics.Raycast(_camera.ScreenPointToRay(Input.mousePosition), out hit))
             {
@@ -103,7 +103,7 @@ public partial class _ShiGuan_TC : MonoBehaviour
             }
         }
 
-        if (tag == "isYinShenDaZhao" && Lab3D.mouseState == 1 && _CanXuanZhuan)
+        if (tag == "isYinShenDaZhao" && Lab3D.mouseState == MouseState.MouseDown && _CanXuanZhuan)
         {
             Angle(_hit, transform.position, Input.mousePosition);
         }

@@ -358,7 +358,7 @@ public class _ShiJiPingDiGuan_S : MonoBehaviour
         {
             return;
         }
-        if (Lab3D.mouseState != 0)
+        if (Lab3D.mouseState != MouseState.None)
         {
             return;
         }
@@ -388,7 +388,7 @@ public class _ShiJiPingDiGuan_S : MonoBehaviour
     void Update()
     {
         // Fills only when more than 0.05 of the 3 capacity is free and the pointer is released.
-        if (labObj.chemContainer.fMaxV * 1e6f - labObj.labRongQi.liquidV > 0.05f && Lab3D.mouseState == 0)
+        if (labObj.chemContainer.fMaxV * 1e6f - labObj.labRongQi.liquidV > 0.05f && Lab3D.mouseState == MouseState.None)
         {
             for (int i = 0; i < labObj.linkedTos.Count; i++)
             {
@@ -437,11 +437,11 @@ public class _ShiJiPingDiGuan_S : MonoBehaviour
         // after this block, at the assignment further down.
         if (jiaoTou.layer == LayerMask.NameToLayer("TC_MuDaoShui"))
         {
-            if (lastMouseState != 1 && Lab3D.mouseState == 1)
+            if (lastMouseState != 1 && Lab3D.mouseState == MouseState.MouseDown)
             {
                 OnPointDown();
             }
-            else if (lastMouseState != 0 && Lab3D.mouseState == 0)
+            else if (lastMouseState != 0 && Lab3D.mouseState == MouseState.None)
             {
                 OnPointUp();
             }
@@ -572,7 +572,7 @@ public class _ShiJiPingDiGuan_S : MonoBehaviour
             LabObject labObjLinkBy = Lab3D.FindLabObjectByGuid(linkedBy.linkByGuid);
             // Linked objects on the held-tool layer are left out of the mass while the pointer is
             // down.
-            if (Lab3D.mouseState == 1 && labObjLinkBy.gmeObj.layer == LayerMask.NameToLayer("TC_MuDaoShui"))
+            if (Lab3D.mouseState == MouseState.MouseDown && labObjLinkBy.gmeObj.layer == LayerMask.NameToLayer("TC_MuDaoShui"))
             {
                 continue;
             }
@@ -582,7 +582,7 @@ public class _ShiJiPingDiGuan_S : MonoBehaviour
         // While this bottle is on the held-tool layer and the pointer is down, physics is paused
         // and zeroed. Otherwise the stored gravity and kinematic flags are restored and only
         // vertical velocity is kept.
-        if (gmeObjMain.layer == LayerMask.NameToLayer("TC_MuDaoShui") && Lab3D.mouseState == 1)
+        if (gmeObjMain.layer == LayerMask.NameToLayer("TC_MuDaoShui") && Lab3D.mouseState == MouseState.MouseDown)
         {
             if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
             {
@@ -624,7 +624,7 @@ public class _ShiJiPingDiGuan_S : MonoBehaviour
 
     public void UpdateTransFormForLink()
     {
-        if (gmeObjMain.layer == LayerMask.NameToLayer("TC_MuDaoShui") && Lab3D.mouseState == 1)
+        if (gmeObjMain.layer == LayerMask.NameToLayer("TC_MuDaoShui") && Lab3D.mouseState == MouseState.MouseDown)
         {
             return;
         }

@@ -581,7 +581,7 @@ public class _ShiJiPing_S : MonoBehaviour
 				continue;
 			}
 			LabObject linkedByObj = Lab3D.FindLabObjectByGuid(linkedBy.linkByGuid);
-			if (Lab3D.mouseState == 1 && linkedByObj.gmeObj.layer == LayerMask.NameToLayer("Cell_20_30_2_12_1"))
+			if (Lab3D.mouseState == MouseState.MouseDown && linkedByObj.gmeObj.layer == LayerMask.NameToLayer("Cell_20_30_2_12_1"))
 			{
 				continue;
 			}
@@ -594,7 +594,7 @@ public class _ShiJiPing_S : MonoBehaviour
 		}
 
 		//刚体状态
-		if ((gmeObjMain.layer == LayerMask.NameToLayer("Cell_20_30_2_12_1") && Lab3D.mouseState == 1) || labObj.labRongQi.isTalmeRel)
+		if ((gmeObjMain.layer == LayerMask.NameToLayer("Cell_20_30_2_12_1") && Lab3D.mouseState == MouseState.MouseDown) || labObj.labRongQi.isTalmeRel)
 		{
 			if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
 			{
@@ -688,7 +688,7 @@ public class _ShiJiPing_S : MonoBehaviour
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	public void UpdateTransFormForLink()
 	{
-		if (gmeObjMain.layer == LayerMask.NameToLayer("Cell_20_30_2_12_1") && Lab3D.mouseState == 1)
+		if (gmeObjMain.layer == LayerMask.NameToLayer("Cell_20_30_2_12_1") && Lab3D.mouseState == MouseState.MouseDown)
 		{
 			return;
 		}

@@ -172,7 +172,7 @@ public class _ShiMianTalretec_S : MonoBehaviour
     {
         // While selected and the mouse state is 1, the body stays dynamic but gravity-free, asleep
         // and at zero velocity, so it does not drift or fall while being dragged.
-        if (gmeObjMain.layer == LayerMask.NameToLayer("Selected") && Lab3D.mouseState == 1)
+        if (gmeObjMain.layer == LayerMask.NameToLayer("Selected") && Lab3D.mouseState == MouseState.MouseDown)
         {
             if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
             {
@@ -251,7 +251,7 @@ public class _ShiMianTalretec_S : MonoBehaviour
     /// </summary>
     public void UpdateTransFormForLink()
     {
-        if (gmeObjMain.layer == LayerMask.NameToLayer("Selected") && Lab3D.mouseState == 1)
+        if (gmeObjMain.layer == LayerMask.NameToLayer("Selected") && Lab3D.mouseState == MouseState.MouseDown)
         {
             return;
         }

@@ -265,7 +265,7 @@ public class _ShiRuiBlueTestPaper_S : MonoBehaviour
 		// While the user holds the strip over the desktop layer, gravity is switched off and the
 		// body is stopped so it stays where it is put. Otherwise the settings from labObj are
 		// restored, keeping only the vertical speed.
-		if (base.gameObject.layer == LayerMask.NameToLayer("lab3ddessktop") && Lab3D.mouseState == 1)
+		if (base.gameObject.layer == LayerMask.NameToLayer("lab3ddessktop") && Lab3D.mouseState == MouseState.MouseDown)
 		{
 			if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
 			{
@@ -309,7 +309,7 @@ public class _ShiRuiBlueTestPaper_S : MonoBehaviour
 	public void UpdateTransFormForLink()
 	{
 		// Links are ignored while the user holds the strip, so the user's movement wins.
-		if (base.gameObject.layer == LayerMask.NameToLayer("lab3ddessktop") && Lab3D.mouseState == 1)
+		if (base.gameObject.layer == LayerMask.NameToLayer("lab3ddessktop") && Lab3D.mouseState == MouseState.MouseDown)
 		{
 			return;
 		}

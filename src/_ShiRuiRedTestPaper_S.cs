@@ -234,7 +234,7 @@ public class _ShiRuiRedTestPaper_S : MonoBehaviour
 		// While the object on the desk layer is being dragged (mouseState 1), physics is frozen so
 		// that the drag controls the position. When it is released, the stored gravity and
 		// kinematic settings come back and horizontal velocity is cleared, so it only falls.
-		if (base.gameObject.layer == LayerMask.NameToLayer("桌面物品") && Lab3D.mouseState == 1)
+		if (base.gameObject.layer == LayerMask.NameToLayer("桌面物品") && Lab3D.mouseState == MouseState.MouseDown)
 		{
 			if (this.labObj.gmeObj.GetComponent<Rigidbody>() != null)
 			{
@@ -277,7 +277,7 @@ public class _ShiRuiRedTestPaper_S : MonoBehaviour
 
 	public void UpdateTransFormForLink()
 	{
-		if (base.gameObject.layer == LayerMask.NameToLayer("桌面物品") && Lab3D.mouseState == 1)
+		if (base.gameObject.layer == LayerMask.NameToLayer("桌面物品") && Lab3D.mouseState == MouseState.MouseDown)
 		{
 			return;
 		}

@@ -422,7 +422,7 @@ public class _ShuiDianJieFanYingGuan_S : MonoBehaviour {
     public void UpdateTransFormForLink() {
 
         // The tube's own position is not overwritten while it is carried with mouseState 1.
-        if (gmeObjMain.layer == LayerMask.NameToLayer(LayerName.layerNameOnCarry) && Lab3D.mouseState == 1)
+        if (gmeObjMain.layer == LayerMask.NameToLayer(LayerName.layerNameOnCarry) && Lab3D.mouseState == MouseState.MouseDown)
             return;
 
         foreach (Lab3D.LinkedTo lp in labObj.linkedTos) {

@@ -306,7 +306,7 @@ public class _ShuiDianJieYanShiQi_S : MonoBehaviour
             LabObject item = Lab3D.FindLabObjectByGuid(p.linkByGuid);
             // While the mouse is held on a linked object in the Direct layer, that object is being
             // dragged, so its mass is left out of the total.
-            if (mouseState == 1 && item.gmeObj.layer == LayerMask.NameToLayer("Direct"))
+            if (mouseState == MouseState.MouseDown && item.gmeObj.layer == LayerMask.NameToLayer("Direct"))
                 continue;
 
             labObj.mass += item.mass;
@@ -315,7 +315,7 @@ public class _ShuiDianJieYanShiQi_S : MonoBehaviour
         bool isDirect = gmeObjMain.layer == LayerMask.NameToLayer("Direct");
         // While this object is dragged or pouring, gravity is turned off and the body is put to
         // sleep and stopped, so physics does not fight the hand or the pour animation.
-        if ((isDirect && mouseState == 1) || labObj.labRongQi.isTalmeRel)
+        if ((isDirect && mouseState == MouseState.MouseDown) || labObj.labRongQi.isTalmeRel)
         {
             if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
             {
@@ -394,7 +394,7 @@ public class _ShuiDianJieYanShiQi_S : MonoBehaviour
     {
         // While this object is being dragged, link alignment is skipped so the pointer keeps
         // control of its position.
-        if (gmeObjMain.layer == LayerMask.NameToLayer("Direct") && mouseState == 1) return;
+        if (gmeObjMain.layer == LayerMask.NameToLayer("Direct") && mouseState == MouseState.MouseDown) return;
 
 
         foreach (LinkedTo q in labObj.linkedTos) {

@@ -387,7 +387,7 @@ public class _SuLiaoPing_S : MonoBehaviour
         {
             LabObject labObjLinkedBy = Lab3D.FindLabObjectByGuid(linkedBy.linkByGuid);
             // While the mouse is dragging, invisible attached objects are left out of the total.
-            if (Lab3D.mouseState == 1 && labObjLinkedBy.gmeObj.layer == LayerMask.NameToLayer("Invisible"))
+            if (Lab3D.mouseState == MouseState.MouseDown && labObjLinkedBy.gmeObj.layer == LayerMask.NameToLayer("Invisible"))
                 continue;
             labObj.mass += labObjLinkedBy.mass;
         }
@@ -397,7 +397,7 @@ public class _SuLiaoPing_S : MonoBehaviour
 
         // While the bottle is dragged or being poured, it is held in place. Gravity is turned off
         // and its velocity is cleared, so it cannot fall or drift.
-        if ((gmeObjMain.layer == LayerMask.NameToLayer("Invisible") && Lab3D.mouseState == 1) || labObj.labRongQi.isTalmeRel)
+        if ((gmeObjMain.layer == LayerMask.NameToLayer("Invisible") && Lab3D.mouseState == MouseState.MouseDown) || labObj.labRongQi.isTalmeRel)
         {
             if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
             {
@@ -492,7 +492,7 @@ public class _SuLiaoPing_S : MonoBehaviour
     {
 
         //在选中状态下，由鼠标拖动决定位置，以免变得不受控制
-        if (gmeObjMain.layer == LayerMask.NameToLayer("Invisible") && Lab3D.mouseState == 1)
+        if (gmeObjMain.layer == LayerMask.NameToLayer("Invisible") && Lab3D.mouseState == MouseState.MouseDown)
         {
             return;
         }

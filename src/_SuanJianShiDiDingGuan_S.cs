@@ -78,7 +78,7 @@ public class _SuanJianShiDiDingGuan_S : MonoBehaviour {
   void Update () {
     // While this object is on the drag layer and the mouse state is 1, gravity is off and velocity
     // zeroed so it doesn't fall or drift while held.
-    if(gmeObjMain.layer == LayerMask.NameToLayer("DragObj") && Lab3D.mouseState == 1){
+    if(gmeObjMain.layer == LayerMask.NameToLayer("DragObj") && Lab3D.mouseState == MouseState.MouseDown){
       if (this.labObj.gmeObj.GetComponent<Rigidbody> () != null) {
         this.labObj.gmeObj.GetComponent<Rigidbody> ().useGravity = false;
         this.labObj.gmeObj.GetComponent<Rigidbody> ().velocity = new Vector3(0, 0, 0);

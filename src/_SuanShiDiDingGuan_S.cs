@@ -548,7 +548,7 @@ public class _SuanShiDiDingGuan_S : MonoBehaviour
         {
             LabObject labLinkBy = Lab3D.FindLabObjectByGuid(linkedBy.linkByGuid);
             // An object being dragged is left out of the total while the mouse is held.
-            if (Lab3D.mouseState == 1 && labLinkBy.gmeObj.layer == LayerMask.NameToLayer(LAYER_DRAG))
+            if (Lab3D.mouseState == MouseState.MouseDown && labLinkBy.gmeObj.layer == LayerMask.NameToLayer(LAYER_DRAG))
             {
                 continue;
             }
@@ -558,7 +558,7 @@ public class _SuanShiDiDingGuan_S : MonoBehaviour
 
         //-------------化学反应，实时重力计算开始---------------------
 
-        if ((gmeObjMain.layer == LayerMask.NameToLayer(LAYER_DRAG) && Lab3D.mouseState == 1) || labObj.labRongQi.isTalmeRel)
+        if ((gmeObjMain.layer == LayerMask.NameToLayer(LAYER_DRAG) && Lab3D.mouseState == MouseState.MouseDown) || labObj.labRongQi.isTalmeRel)
         {
             if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
             {
@@ -619,7 +619,7 @@ public class _SuanShiDiDingGuan_S : MonoBehaviour
     public void UpdateTransFormForLink()
     {
         // No link snapping while the user is dragging this object, so the hand keeps control.
-        if (gmeObjMain.layer == LayerMask.NameToLayer(LAYER_DRAG) && Lab3D.mouseState == 1)
+        if (gmeObjMain.layer == LayerMask.NameToLayer(LAYER_DRAG) && Lab3D.mouseState == MouseState.MouseDown)
         {
             return;
         }

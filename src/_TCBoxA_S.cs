@@ -123,7 +123,7 @@ public class _TCBoxA_S : MonoBehaviour
 
         // While the pole is on the BaseModel layer and mouseState is 1, its body is put to sleep
         // with zero velocity so it stays still.
-        if (gmeObjMain.layer == LayerMask.NameToLayer("BaseModel") && Lab3D.mouseState == 1)
+        if (gmeObjMain.layer == LayerMask.NameToLayer("BaseModel") && Lab3D.mouseState == MouseState.MouseDown)
         {
             if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
             {

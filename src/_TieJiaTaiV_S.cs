@@ -265,7 +265,7 @@ public class _TieJiaTaiV_S : MonoBehaviour
 
     void LateUpdate()
     {
-        if (gameObject.layer == LayerMask.NameToLayer("Grabbable") && Lab3D.mouseState == 1)
+        if (gameObject.layer == LayerMask.NameToLayer("Grabbable") && Lab3D.mouseState == MouseState.MouseDown)
         {
             Lab3D.LinkedTo linkTo = Lab3D.FindLinkedToByType(labObj, "LinkPole");
             if (linkTo != null)
@@ -631,7 +631,7 @@ public class _TieJiaTaiV_S : MonoBehaviour
     public void UpdateTransFormForLink()
     {
         // While the stand is being dragged, links do not move it; the drag position wins.
-        if (gameObject.layer == LayerMask.NameToLayer("Grabbable") && Lab3D.mouseState == 1)
+        if (gameObject.layer == LayerMask.NameToLayer("Grabbable") && Lab3D.mouseState == MouseState.MouseDown)
         {
             return;
         }

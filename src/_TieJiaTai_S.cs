@@ -225,7 +225,7 @@ public class _TieJiaTai_S : MonoBehaviour
         // The layer "vNoDesk" together with mouseState 1 is treated as the stand being dragged.
         // While dragging, gravity is off and all velocity is cleared so the stand does not fall or
         // drift under the pointer.
-        if (gameObject.layer == LayerMask.NameToLayer("vNoDesk") && Lab3D.mouseState == 1)
+        if (gameObject.layer == LayerMask.NameToLayer("vNoDesk") && Lab3D.mouseState == MouseState.MouseDown)
         {
             Lab3D.LinkedTo lt = Lab3D.FindLinkedToByType(labObj, "vLinkTo");
             if (lt != null)
@@ -569,7 +569,7 @@ public class _TieJiaTai_S : MonoBehaviour
     public void UpdateTransFormForLink()
     {
         // No snapping during a drag, so the pointer controls position until it is released.
-        if (gameObject.layer == LayerMask.NameToLayer("vNoDesk") && Lab3D.mouseState == 1)
+        if (gameObject.layer == LayerMask.NameToLayer("vNoDesk") && Lab3D.mouseState == MouseState.MouseDown)
             return;
         foreach (Lab3D.LinkedTo lt in labObj.linkedTos)
         {

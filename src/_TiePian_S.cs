@@ -316,7 +316,7 @@ public class _TiePian_S : MonoBehaviour
                 LabObject labObject = Lab3D.FindLabObjectByGuid(enumerator.Current.linkByGuid);
                 // While the mouse is in state 1, linked objects on the Default layer do not add
                 // their mass.
-                if (Lab3D.mouseState != 1 || labObject.gmeObj.layer != LayerMask.NameToLayer("Default"))
+                if (Lab3D.mouseState != MouseState.MouseDown || labObject.gmeObj.layer != LayerMask.NameToLayer("Default"))
                 {
                     labObj.mass += labObject.mass;
                 }
@@ -324,7 +324,7 @@ public class _TiePian_S : MonoBehaviour
         }
         // While the object is held in state 1 on the Default layer, or is being tilted, gravity is
         // off and the body is put to sleep with zero velocity so it stays where it is placed.
-        if ((gmeObjMain.layer == LayerMask.NameToLayer("Default") && Lab3D.mouseState == 1) || labObj.labRongQi.isTalmeRel)
+        if ((gmeObjMain.layer == LayerMask.NameToLayer("Default") && Lab3D.mouseState == MouseState.MouseDown) || labObj.labRongQi.isTalmeRel)
         {
             if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
             {
@@ -392,7 +392,7 @@ public class _TiePian_S : MonoBehaviour
     {
         // Link snapping is skipped while this object is held in mouse state 1 on the Default
         // layer, so dragging is not overridden.
-        if (gmeObjMain.layer != LayerMask.NameToLayer("Default") || Lab3D.mouseState != 1)
+        if (gmeObjMain.layer != LayerMask.NameToLayer("Default") || Lab3D.mouseState != MouseState.MouseDown)
         {
             foreach (Lab3D.LinkedTo linkedTo in labObj.linkedTos)
             {

@@ -278,7 +278,7 @@ public partial class _TieSiA_S : MonoBehaviour
 
 	public void UpdateTransFormForLink()
 	{
-		if (base.gameObject.layer == LayerMask.NameToLayer("GrabPost") && Lab3D.mouseState == 1)
+		if (base.gameObject.layer == LayerMask.NameToLayer("GrabPost") && Lab3D.mouseState == MouseState.MouseDown)
 		{
 			return;
 		}

@@ -393,7 +393,7 @@ public class _WaiZhao_S : MonoBehaviour
 			LabObject linkedByObj = Lab3D.FindLabObjectByGuid(item.linkByGuid);
 			// A linked object being dragged on the LeftUIModel layer, with mouseState 1, adds no
 			// mass.
-			if(Lab3D.mouseState == 1
+			if(Lab3D.mouseState == MouseState.MouseDown
 				&& linkedByObj.gmeObj.layer == LayerMask.NameToLayer("LeftUIModel"))
 				continue;
 			labObj.mass += linkedByObj.mass;
@@ -406,7 +406,7 @@ public class _WaiZhao_S : MonoBehaviour
 
 		// Physics is frozen while the vessel is dragged from the left UI model or while pouring,
 		// so gravity doesn't fight the tilt.
-		if((gmeObjMain.layer == LayerMask.NameToLayer("LeftUIModel") && Lab3D.mouseState == 1)
+		if((gmeObjMain.layer == LayerMask.NameToLayer("LeftUIModel") && Lab3D.mouseState == MouseState.MouseDown)
 			|| labObj.labRongQi.isTalmeRel)
 		{
 			if(labObj.gmeObj.GetComponent<Rigidbody>() != null)
@@ -485,7 +485,7 @@ public class _WaiZhao_S : MonoBehaviour
 	{
 		// While the vessel is dragged from the left UI model, link-driven alignment is skipped.
 		if(gmeObjMain.layer == LayerMask.NameToLayer("LeftUIModel")
-			&& Lab3D.mouseState == 1)
+			&& Lab3D.mouseState == MouseState.MouseDown)
 			return;
 
 		foreach (Lab3D.LinkedTo item in labObj.linkedTos) 

@@ -320,7 +320,7 @@ public class _WenDuJi200_S : MonoBehaviour
 
         // While held by the mouse, physics is frozen and motion zeroed. Otherwise the stored
         // gravity and kinematic flags return, and only the vertical velocity is kept.
-        if (base.gameObject.layer == LayerMask.NameToLayer("Default") && Lab3D.mouseState == 1)
+        if (base.gameObject.layer == LayerMask.NameToLayer("Default") && Lab3D.mouseState == MouseState.MouseDown)
         {
             if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
             {
@@ -364,7 +364,7 @@ public class _WenDuJi200_S : MonoBehaviour
     public void UpdateTransFormForLink()
     {
         // Links do not move the object while it is dragged, so the drag wins.
-        if (base.gameObject.layer == LayerMask.NameToLayer("Default") && Lab3D.mouseState == 1)
+        if (base.gameObject.layer == LayerMask.NameToLayer("Default") && Lab3D.mouseState == MouseState.MouseDown)
         {
             return;
         }

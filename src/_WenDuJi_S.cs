@@ -287,7 +287,7 @@ public class _WenDuJi_S : MonoBehaviour {
 			rgb.velocity = new Vector3 (0, 0, 0);
 		} else {
 			//判断是否运动中
-			if (gameObject.layer == LayerMask.NameToLayer (MaterialConst.LAYERMASK_UI) && Lab3D.mouseState == 1) {
+			if (gameObject.layer == LayerMask.NameToLayer (MaterialConst.LAYERMASK_UI) && Lab3D.mouseState == MouseState.MouseDown) {
 				if (rgb != null) {
 					rgb.useGravity = false;
 					rgb.isKinematic = false;
@@ -337,7 +337,7 @@ public class _WenDuJi_S : MonoBehaviour {
 	/// </summary>
 	public void UpdateTransFormForLink() {
 		// Link positioning is skipped while being dragged, so the mouse controls placement.
-		if (gameObject.layer == LayerMask.NameToLayer (MaterialConst.LAYERMASK_UI) && Lab3D.mouseState == 1) {
+		if (gameObject.layer == LayerMask.NameToLayer (MaterialConst.LAYERMASK_UI) && Lab3D.mouseState == MouseState.MouseDown) {
 			return;
 		}
 		// 根据连接设置自己的物体坐标

@@ -189,7 +189,7 @@ public class _XiKouPingGai_S : MonoBehaviour
             Vector3 vector3 = Vector3.RotateTowards(base.gameObject.transform.eulerAngles, new Vector3(0, 0, 0), 0, 10);
             base.gameObject.transform.eulerAngles = vector3;
         }
-        if (gmeObjMain.layer == LayerMask.NameToLayer("Desk1") && Lab3D.mouseState == 1)
+        if (gmeObjMain.layer == LayerMask.NameToLayer("Desk1") && Lab3D.mouseState == MouseState.MouseDown)
         {
             if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
             {
@@ -256,7 +256,7 @@ public class _XiKouPingGai_S : MonoBehaviour
         {
             // While the cap is on Desk1 and the mouse state is 1, it is being held and links must
             // not move it.
-            if (Lab3D.mouseState == 1) return;
+            if (Lab3D.mouseState == MouseState.MouseDown) return;
         }
         foreach (Lab3D.LinkedTo linkTo in labObj.linkedTos)
         {

@@ -452,7 +452,7 @@ public class _XiKouPingZ_019 : MonoBehaviour {
 			}
 			// An object being dragged in the holo3D layer is not counted, so a held object does
 			// not weigh down the bottle.
-			if(Lab3D.mouseState != 1 || linkedByObj.gmeObj.layer!=LayerMask.NameToLayer("holo3D")){
+			if(Lab3D.mouseState != MouseState.MouseDown || linkedByObj.gmeObj.layer!=LayerMask.NameToLayer("holo3D")){
 				labObj.mass+=linkedByObj.mass;
 			}
 		}
@@ -460,7 +460,7 @@ public class _XiKouPingZ_019 : MonoBehaviour {
 			gmeTextNoraml.transform.position=Camera.main.WorldToScreenPoint(gmePointText.transform.position);
 		}
 		//
-		if((gmeObjMain.layer==LayerMask.NameToLayer("holo3D") && Lab3D.mouseState == 1) || labObj.labRongQi.isTalmeRel){
+		if((gmeObjMain.layer==LayerMask.NameToLayer("holo3D") && Lab3D.mouseState == MouseState.MouseDown) || labObj.labRongQi.isTalmeRel){
 			if(rigidbodyMain!=null){
 				rigidbodyMain.useGravity=false;
 				rigidbodyMain.isKinematic=false;
@@ -524,7 +524,7 @@ public class _XiKouPingZ_019 : MonoBehaviour {
 	}
 	public void UpdateTransFormForLink(){
 		// While the bottle is being dragged, the mouse owns its position, so links do not move it.
-		if(gmeObjMain.layer==LayerMask.NameToLayer("holo3D") && Lab3D.mouseState == 1){
+		if(gmeObjMain.layer==LayerMask.NameToLayer("holo3D") && Lab3D.mouseState == MouseState.MouseDown){
 			return;
 		}
 		//

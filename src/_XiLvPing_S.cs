@@ -572,7 +572,7 @@ public class _XiLvPing_S : MonoBehaviour
 		foreach (Lab3D.LinkedBy linkedBy in labObj.linkedBys)
 		{
 			LabObject labObjTmp = Lab3D.FindLabObjectByGuid(linkedBy.linkByGuid);
-			if (Lab3D.mouseState == 1 && labObjTmp.gmeObj.layer == LayerMask.NameToLayer(Lab3D.HideLayerName))
+			if (Lab3D.mouseState == MouseState.MouseDown && labObjTmp.gmeObj.layer == LayerMask.NameToLayer(Lab3D.HideLayerName))
 			{
 				continue;
 			}
@@ -587,7 +587,7 @@ public class _XiLvPing_S : MonoBehaviour
 		// While this object is hidden and being dragged, or while pouring, physics is held still:
 		// gravity is off and velocity is zeroed so the rigidbody does not fight the scripted
 		// motion.
-		if ((gmeObjMain.layer == LayerMask.NameToLayer(Lab3D.HideLayerName) && Lab3D.mouseState == 1) || labObj.labRongQi.isTalmeRel == true)
+		if ((gmeObjMain.layer == LayerMask.NameToLayer(Lab3D.HideLayerName) && Lab3D.mouseState == MouseState.MouseDown) || labObj.labRongQi.isTalmeRel == true)
 		{
 			if (rigidbody != null)
 			{
@@ -671,7 +671,7 @@ public class _XiLvPing_S : MonoBehaviour
 	{
 		// While hidden and being dragged, the container follows the mouse and does not follow
 		// links.
-		if (gmeObjMain.layer == LayerMask.NameToLayer(Lab3D.HideLayerName) && Lab3D.mouseState == 1)
+		if (gmeObjMain.layer == LayerMask.NameToLayer(Lab3D.HideLayerName) && Lab3D.mouseState == MouseState.MouseDown)
 		{
 			return;
 		}

@@ -365,7 +365,7 @@ public class _XiangPiSai_S : MonoBehaviour {
 
 			// Objects on the 3D world layer while mouseState is 1 are left out of the sum, so
 			// their mass is not added while that state holds.
-			if (Lab3D.mouseState == 1 && linkByObj.gmeObj.layer == LayerMask.NameToLayer(Lab3D.Layer3DWorld))
+			if (Lab3D.mouseState == MouseState.MouseDown && linkByObj.gmeObj.layer == LayerMask.NameToLayer(Lab3D.Layer3DWorld))
 			{
 				continue;
 			}
@@ -375,7 +375,7 @@ public class _XiangPiSai_S : MonoBehaviour {
 
 		// While the stopper itself is on the 3D world layer and mouseState is 1, gravity is off
 		// and the body is put to sleep with zero velocity, so physics does not fight the drag.
-		if (gmeObjMain.layer == LayerMask.NameToLayer(Lab3D.Layer3DWorld) && Lab3D.mouseState == 1)
+		if (gmeObjMain.layer == LayerMask.NameToLayer(Lab3D.Layer3DWorld) && Lab3D.mouseState == MouseState.MouseDown)
 		{
 			if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
 			{
@@ -466,7 +466,7 @@ public class _XiangPiSai_S : MonoBehaviour {
 	{ 
 		// No link following while the stopper is on the 3D world layer and mouseState is 1, so the
 		// drag position is not overwritten.
-		if (gmeObjMain.layer == LayerMask.NameToLayer(Lab3D.Layer3DWorld) && Lab3D.mouseState == 1)
+		if (gmeObjMain.layer == LayerMask.NameToLayer(Lab3D.Layer3DWorld) && Lab3D.mouseState == MouseState.MouseDown)
 		{
 			return;
 		}

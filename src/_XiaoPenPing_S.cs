@@ -294,7 +294,7 @@ public partial class _XiaoPenPing_S : MonoBehaviour
 		{
 			LabObject labObject = Lab3D.FindLabObjectByGuid(linkedBy.linkByGuid);
 			// A linked object held in the VapMid2 layer while mouseState is 1 adds no weight.
-			if (Lab3D.mouseState != 1 || labObject.gmeObj.layer != LayerMask.NameToLayer("VapMid2"))
+			if (Lab3D.mouseState != MouseState.MouseDown || labObject.gmeObj.layer != LayerMask.NameToLayer("VapMid2"))
 			{
 				labObj.mass += labObject.mass;
 			}
@@ -305,7 +305,7 @@ public partial class _XiaoPenPing_S : MonoBehaviour
 		}
 		// While dragged or pouring, gravity is off and velocity is zeroed so the bottle stays
 		// where the user puts it.
-		if ((gmeObjMain.layer == LayerMask.NameToLayer("VapMid2") && Lab3D.mouseState == 1) || labObj.labRongQi.isTalmeRel)
+		if ((gmeObjMain.layer == LayerMask.NameToLayer("VapMid2") && Lab3D.mouseState == MouseState.MouseDown) || labObj.labRongQi.isTalmeRel)
 		{
 			if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
 			{
@@ -372,7 +372,7 @@ public partial class _XiaoPenPing_S : MonoBehaviour
 	public void UpdateTransFormForLink()
 	{
 		// A dragged object is not snapped to what it is linked to.
-		if (gmeObjMain.layer == LayerMask.NameToLayer("VapMid2") && Lab3D.mouseState == 1)
+		if (gmeObjMain.layer == LayerMask.NameToLayer("VapMid2") && Lab3D.mouseState == MouseState.MouseDown)
 		{
 			return;
 		}

@@ -183,7 +183,7 @@ public class _YaSuoQiPing_S : MonoBehaviour {
         // is zeroed so the body follows the pointer without falling. Otherwise the stored physics
         // settings come back, and horizontal velocity is cleared while vertical velocity is kept
         // so the bottle can still drop.
-        if (gameObject.layer == LayerMask.NameToLayer(Lab3D.moniCHLayerIgnoreRaycastName) && Lab3D.mouseState == 1) {
+        if (gameObject.layer == LayerMask.NameToLayer(Lab3D.moniCHLayerIgnoreRaycastName) && Lab3D.mouseState == MouseState.MouseDown) {
             if (labObj.gmeObj.GetComponent<Rigidbody>() != null) {
                 labObj.gmeObj.GetComponent<Rigidbody>().useGravity = false;
                 labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = false;
@@ -238,7 +238,7 @@ public class _YaSuoQiPing_S : MonoBehaviour {
     /// </summary>
     [MethodImpl(MethodImplOptions.NoInlining)] public void UpdateTransFormForLink() {
         if (gameObject.layer == LayerMask.NameToLayer(Lab3D.moniCHLayerIgnoreRaycastName)) {
-            if (Lab3D.mouseState == 1) {
+            if (Lab3D.mouseState == MouseState.MouseDown) {
                 return;
             }
         }

@@ -431,7 +431,7 @@ public class _YanBo_S : MonoBehaviour
 
         // Dragged means the object is on the GbDesktopSel layer with mouseState 1;
         // UpdateTransFormForLink uses the same test.
-        bool isDragged = gmeObjMain.layer == LayerMask.NameToLayer("GbDesktopSel") && Lab3D.mouseState == 1;
+        bool isDragged = gmeObjMain.layer == LayerMask.NameToLayer("GbDesktopSel") && Lab3D.mouseState == MouseState.MouseDown;
         // While dragged or pouring, gravity is turned off and velocity is zeroed, so the vessel
         // hangs where it is held.
         if (isDragged || labObj.labRongQi.isTalmeRel)
@@ -498,7 +498,7 @@ public class _YanBo_S : MonoBehaviour
     public void UpdateTransFormForLink()
     {
         // Left out while dragged, so links do not pull the object away from the mouse.
-        if (gmeObjMain.layer == LayerMask.NameToLayer("GbDesktopSel") && Lab3D.mouseState == 1) { return; }
+        if (gmeObjMain.layer == LayerMask.NameToLayer("GbDesktopSel") && Lab3D.mouseState == MouseState.MouseDown) { return; }
         foreach (Lab3D.LinkedTo linkTo in labObj.linkedTos)
         {
             if (linkTo.linkType != "NullType")

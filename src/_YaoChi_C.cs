@@ -187,7 +187,7 @@ public class _YaoChi_C : MonoBehaviour
     {
         // While the spoon is being dragged, Update places it itself, so linked positions must not
         // override it.
-        if (gmeObjMain.layer == LayerMask.NameToLayer("液体") && Lab3D.mouseState == 1)
+        if (gmeObjMain.layer == LayerMask.NameToLayer("液体") && Lab3D.mouseState == MouseState.MouseDown)
         {
             return;
         }
@@ -221,7 +221,7 @@ public class _YaoChi_C : MonoBehaviour
         }
 
         // Dragging: ray-cast only against the draggable layer to find a vessel under the cursor.
-        if (gmeObjMain.layer == LayerMask.NameToLayer("液体") && Lab3D.mouseState == 1)
+        if (gmeObjMain.layer == LayerMask.NameToLayer("液体") && Lab3D.mouseState == MouseState.MouseDown)
         {
             Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
             LayerMask layerMask = 0;  //动态修改层级所需的变量
@@ -301,7 +301,7 @@ public class _YaoChi_C : MonoBehaviour
                         {
                             // Setting mouseState to 0 here ends the drag, so the release branch
                             // below runs this same frame.
-                            Lab3D.mouseState = 0;
+                            Lab3D.mouseState = MouseState.None;
                             gmeObjMain.transform.position = Lab3D.GetChildGameObjectStartsWith(hit.transform.gameObject, "水平面").transform.position;
                             gmeRongQi = hit.transform.gameObject;
                             labAddYPByYC = Lab3D.FindLabObjectByGameObject(gmeRongQi) as LabObjectChem;
@@ -364,7 +364,7 @@ public class _YaoChi_C : MonoBehaviour
             }
         }
 
-        if (gmeObjMain.layer == LayerMask.NameToLayer("液体") && Lab3D.mouseState == 0)
+        if (gmeObjMain.layer == LayerMask.NameToLayer("液体") && Lab3D.mouseState == MouseState.None)
         {
             if (isAddYP)
             {
@@ -471,7 +471,7 @@ public class _YaoChi_C : MonoBehaviour
 
             // A linked child being dragged is not counted, so the spoon does not carry the mass of
             // something the user is holding.
-            if (Lab3D.mouseState == 1 && LabObject.gmeObj.layer == LayerMask.NameToLayer("液体"))
+            if (Lab3D.mouseState == MouseState.MouseDown && LabObject.gmeObj.layer == LayerMask.NameToLayer("液体"))
             {
                 continue;
             }

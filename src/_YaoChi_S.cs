@@ -162,7 +162,7 @@ public class _YaoChi_S : MonoBehaviour
 			// held-object branch below is skipped.
 			gmeObjMain.layer = 0;
 		}
-		if (gmeObjMain.layer == LayerMask.NameToLayer("UsedLayer") && Lab3D.mouseState == 1)
+		if (gmeObjMain.layer == LayerMask.NameToLayer("UsedLayer") && Lab3D.mouseState == MouseState.MouseDown)
 		{
 			Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
 			// In VR the controller ray replaces the mouse ray, except on the frame the mouse
@@ -235,7 +235,7 @@ public class _YaoChi_S : MonoBehaviour
 						{
 							// Setting mouseState to 0 releases the hold, so the pour below starts
 							// in this same frame.
-							Lab3D.mouseState = 0;
+							Lab3D.mouseState = MouseState.None;
 							gmeObjMain.transform.position = Lab3D.GetChildGameObjectStartsWith(gmeHit, "zuiBuZhong").transform.position;
 							gmeRongQi = gmeHit;
 							labAddYPByYC = Lab3D.FindLabObjectByGameObject(gmeRongQi) as LabObjectChem;
@@ -280,7 +280,7 @@ public class _YaoChi_S : MonoBehaviour
 				gmeObjMain.transform.localEulerAngles = new Vector3(0f, 0f, 0f);
 			}
 		}
-		if (Lab3D.mouseState == 0)
+		if (Lab3D.mouseState == MouseState.None)
 		{
 			if (isAddYP)
 			{
@@ -372,7 +372,7 @@ public class _YaoChi_S : MonoBehaviour
 			LabObject labObject = Lab3D.FindLabObjectByGuid(linkedBy.linkByGuid);
 			// While this object is held (mouseState 1 and on UsedLayer), the masses of linked
 			// objects are left out of the total.
-			if (Lab3D.mouseState != 1 || labObject.gmeObj.layer != LayerMask.NameToLayer("UsedLayer"))
+			if (Lab3D.mouseState != MouseState.MouseDown || labObject.gmeObj.layer != LayerMask.NameToLayer("UsedLayer"))
 			{
 				labObj.mass += labObject.mass;
 			}
@@ -529,7 +529,7 @@ public class _YaoChi_S : MonoBehaviour
 	public void UpdateTransFormForLink()
 	{
 		// While the spoon is held, links do not move it.
-		if (gmeObjMain.layer == LayerMask.NameToLayer("UsedLayer") && Lab3D.mouseState == 1)
+		if (gmeObjMain.layer == LayerMask.NameToLayer("UsedLayer") && Lab3D.mouseState == MouseState.MouseDown)
 		{
 			return;
 		}

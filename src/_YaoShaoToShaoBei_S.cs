@@ -49,7 +49,7 @@ public class _YaoShaoToShaoBei_S : MonoBehaviour
     }
     private void Update()
     {
-        if (gameObject.layer == LayerMask.NameToLayer("LAYER_NAME") && Lab3D.mouseState == 1)
+        if (gameObject.layer == LayerMask.NameToLayer("LAYER_NAME") && Lab3D.mouseState == MouseState.MouseDown)
         {
             if (!_gmeYan.activeSelf)
             {
@@ -74,10 +74,10 @@ public class _YaoShaoToShaoBei_S : MonoBehaviour
             // mouse button is down. YaoShaoState 0 allows just one move to Dot per spoonful.
             if (Physics.Raycast(new Ray(JianCeHit.transform.position, Vector3.down), out Uphit))
             {
-                if (Uphit.transform.name == _ShaoBei.name && Lab3D.mouseState == 0 && YaoShaoState == 0)
+                if (Uphit.transform.name == _ShaoBei.name && Lab3D.mouseState == MouseState.None && YaoShaoState == 0)
                 {
                     YaoShaoState = 1;
-                    Lab3D.mouseState = 0;
+                    Lab3D.mouseState = MouseState.None;
                     iTween.MoveTo(gameObject, Dot.transform.position, 2.0f);
                 }
             }
@@ -164,7 +164,7 @@ public class _YaoShaoToShaoBei_S : MonoBehaviour
             {
                 _gmeYan.transform.localScale = new Vector3(1, 1, 1);
                 iTween.MoveTo(gameObject, _LinkByCenter2.transform.position, 1.5f);
-                Lab3D.mouseState = 0;
+                Lab3D.mouseState = MouseState.None;
             }
         }
 

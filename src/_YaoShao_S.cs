@@ -66,13 +66,13 @@ public class _YaoShao_S : MonoBehaviour
 
 	private void Update()
 	{
-		if (base.gameObject.layer == LayerMask.NameToLayer("UI") && Lab3D.mouseState == 1 && !_gmeYan.activeSelf)
+		if (base.gameObject.layer == LayerMask.NameToLayer("UI") && Lab3D.mouseState == MouseState.MouseDown && !_gmeYan.activeSelf)
 		{
 			base.transform.localEulerAngles = new Vector3(0f, 0f, -80f);
 			Transform transform = base.transform.Find("TiLong");
 			transform.transform.localEulerAngles = new Vector3(0f, 0f, 0f);
 		}
-		if (base.gameObject.layer == LayerMask.NameToLayer("UI") && Lab3D.mouseState == 1 && _gmeYan.activeSelf)
+		if (base.gameObject.layer == LayerMask.NameToLayer("UI") && Lab3D.mouseState == MouseState.MouseDown && _gmeYan.activeSelf)
 		{
 			GetComponent<BoxCollider>().isTrigger = false;
 		}
@@ -135,7 +135,7 @@ public class _YaoShao_S : MonoBehaviour
 		{
 			_gmeYan.transform.localScale = new Vector3(1f, 1f, 1f);
 			iTween.MoveTo(base.gameObject, _LinkByCenter2.transform.position, 1.5f);
-			Lab3D.mouseState = 0;
+			Lab3D.mouseState = MouseState.None;
 		}
 		if (other.transform.name == "YaoPingLd" && !_gmeYan.activeSelf && labGaoMengSuanJia.linkedBys.Count == 0)
 		{
@@ -226,7 +226,7 @@ public class _YaoShao_S : MonoBehaviour
 			else
 			{
 				iTween.MoveTo(base.gameObject, YsMovepos.transform.position, 1.5f);
-				Lab3D.mouseState = 0;
+				Lab3D.mouseState = MouseState.None;
 				// Clearing here lets the next loaded arrival at YsPos start a fresh pour.
 				_time.Clear();
 			}

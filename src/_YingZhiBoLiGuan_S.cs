@@ -214,7 +214,7 @@ public class _YingZhiBoLiGuan_S : MonoBehaviour
 		labObj.labRongQi.DealYiChu(labObj);
 		// On that layer with mouseState 1 the body floats: gravity is off, it is put to sleep and
 		// its velocity is zeroed.
-		if (base.gameObject.layer == LayerMask.NameToLayer(DyyVDbaRvM1YfIq9il.KX0HrYNeb(2812)) && Lab3D.mouseState == 1)
+		if (base.gameObject.layer == LayerMask.NameToLayer(DyyVDbaRvM1YfIq9il.KX0HrYNeb(2812)) && Lab3D.mouseState == MouseState.MouseDown)
 		{
 			if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
 			{
@@ -296,7 +296,7 @@ public class _YingZhiBoLiGuan_S : MonoBehaviour
 	{
 		// This is the same layer and mouseState 1 test that Update uses for the held state. While
 		// it holds, the tube keeps its own position and is not snapped to connected equipment.
-		if (base.gameObject.layer == LayerMask.NameToLayer(DyyVDbaRvM1YfIq9il.KX0HrYNeb(2812)) && Lab3D.mouseState == 1)
+		if (base.gameObject.layer == LayerMask.NameToLayer(DyyVDbaRvM1YfIq9il.KX0HrYNeb(2812)) && Lab3D.mouseState == MouseState.MouseDown)
 		{
 			return;
 		}

@@ -363,7 +363,7 @@ public class _YouXingGuan_S : MonoBehaviour
             // While this object is on the "circle" layer and the mouse state is 1, the body is
             // held still with no gravity. Otherwise the stored gravity and kinematic flags are
             // restored. Horizontal velocity is cleared so only vertical motion carries over.
-            if (gameObject.layer == LayerMask.NameToLayer("circle") && Lab3D.mouseState == 1)
+            if (gameObject.layer == LayerMask.NameToLayer("circle") && Lab3D.mouseState == MouseState.MouseDown)
             {
                 if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
                 {
@@ -446,7 +446,7 @@ public class _YouXingGuan_S : MonoBehaviour
     {
 
         //如果自已是链接主人
-        if (gameObject.layer == LayerMask.NameToLayer("circle") && Lab3D.mouseState == 1)
+        if (gameObject.layer == LayerMask.NameToLayer("circle") && Lab3D.mouseState == MouseState.MouseDown)
         {
             return;
         }

@@ -602,7 +602,7 @@ public class _YuanDiShaoPing_S : MonoBehaviour {
 			var labObjLinked = Lab3D.FindLabObjectByGuid(linkedBy.linkByGuid);
 			// While the mouse is dragging (mouseState 1), attachments on the Ignore Raycast layer
 			// are left out of the sum.
-			if (Lab3D.mouseState == 1 && labObjLinked.gmeObj.layer == LayerMask.NameToLayer("Ignore Raycast")) {
+			if (Lab3D.mouseState == MouseState.MouseDown && labObjLinked.gmeObj.layer == LayerMask.NameToLayer("Ignore Raycast")) {
 				continue;
 			}
 			labObj.mass += labObjLinked.mass;
@@ -615,7 +615,7 @@ public class _YuanDiShaoPing_S : MonoBehaviour {
 		// While the flask is dragged or pouring, physics is paused. Gravity is off, the body
 		// sleeps and its velocity is zeroed, so it does not fall out of the user's hand or the
 		// pour pose.
-		if ((gmeObjMain.layer == LayerMask.NameToLayer("Ignore Raycast") && Lab3D.mouseState == 1) || labObj.labRongQi.isTalmeRel) {
+		if ((gmeObjMain.layer == LayerMask.NameToLayer("Ignore Raycast") && Lab3D.mouseState == MouseState.MouseDown) || labObj.labRongQi.isTalmeRel) {
 			gmeRigidbody = labObj.gmeObj.GetComponent<Rigidbody>();
 			if (gmeRigidbody != null) {
 				gmeRigidbody.useGravity = false;
@@ -687,7 +687,7 @@ public class _YuanDiShaoPing_S : MonoBehaviour {
     public void UpdateTransFormForLink() {
 		// While the flask is being dragged, its position comes from the mouse and not from what it
 		// is linked to.
-		if (gmeObjMain.layer == LayerMask.NameToLayer("Ignore Raycast") && Lab3D.mouseState == 1) {
+		if (gmeObjMain.layer == LayerMask.NameToLayer("Ignore Raycast") && Lab3D.mouseState == MouseState.MouseDown) {
 			return;
 		}
 

@@ -261,7 +261,7 @@ public class _ZH_LvPian_S052 : MonoBehaviour
 
             // While the mouse is dragging (mouseState 1), linked objects on the UIs layer are left
             // out of the sum.
-            if (Lab3D.mouseState == 1 && linkQE2.gmeObj.layer == LayerMask.NameToLayer("UIs"))
+            if (Lab3D.mouseState == MouseState.MouseDown && linkQE2.gmeObj.layer == LayerMask.NameToLayer("UIs"))
             {
                 continue;
             }
@@ -273,7 +273,7 @@ public class _ZH_LvPian_S052 : MonoBehaviour
         // During a drag the body is put to sleep with gravity off and zero velocity so physics
         // does not fight the pointer; otherwise the stored gravity and kinematic settings are
         // restored and horizontal velocity is cleared, keeping only falling speed.
-        if (gameObject.layer == LayerMask.NameToLayer("UIs") && Lab3D.mouseState == 1)
+        if (gameObject.layer == LayerMask.NameToLayer("UIs") && Lab3D.mouseState == MouseState.MouseDown)
         {
             if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
             {
@@ -336,7 +336,7 @@ public class _ZH_LvPian_S052 : MonoBehaviour
     {
         if (gameObject.layer == LayerMask.NameToLayer("UIs"))
         {
-            if (Lab3D.mouseState == 1)
+            if (Lab3D.mouseState == MouseState.MouseDown)
             {
                 return;
             }

@@ -204,7 +204,7 @@ public class _ZH_MeiTiao_S052 : MonoBehaviour {
             LabObject labObject = Lab3D.FindLabObjectByGuid(linkedBy.linkByGuid);
             // While the mouse is dragging, linked objects on the Console layer are skipped so
             // their weight is not counted.
-            if (Lab3D.mouseState == 1 &&
+            if (Lab3D.mouseState == MouseState.MouseDown &&
                 labObject.gmeObj.layer == LayerMask.NameToLayer("Console"))
             {
                 continue;
@@ -215,7 +215,7 @@ public class _ZH_MeiTiao_S052 : MonoBehaviour {
         }
 
         if (this.gameObject.layer == LayerMask.NameToLayer("Console") &&
-            Lab3D.mouseState == 1)
+            Lab3D.mouseState == MouseState.MouseDown)
         {//浮空时控制
             // While the object is dragged on the Console layer, gravity is off and velocity is
             // zeroed so it hangs where the cursor puts it.
@@ -275,7 +275,7 @@ public class _ZH_MeiTiao_S052 : MonoBehaviour {
         {
             return;
         }
-        if (Lab3D.mouseState == 1)
+        if (Lab3D.mouseState == MouseState.MouseDown)
         {
             return;
         }

@@ -191,7 +191,7 @@ public class _ZH_TiePian_S052 : MonoBehaviour
 			LabObject labObject = Lab3D.FindLabObjectByGuid(linkedBy.linkByGuid);
 			// While the mouse is down and the linked object is on the named layer, its mass is
 			// left out of the sum.
-			if (Lab3D.mouseState != 1 || labObject.gmeObj.layer != LayerMask.NameToLayer(DyyVDbaRvM1YfIq9il.KX0HrYNeb(2812)))
+			if (Lab3D.mouseState != MouseState.MouseDown || labObject.gmeObj.layer != LayerMask.NameToLayer(DyyVDbaRvM1YfIq9il.KX0HrYNeb(2812)))
 			{
 				labObj.mass += labObject.mass;
 			}
@@ -199,7 +199,7 @@ public class _ZH_TiePian_S052 : MonoBehaviour
 
 		// While dragged on the named layer, gravity is turned off and velocity is zeroed so the
 		// body does not fall or drift away from the cursor.
-		if (base.gameObject.layer == LayerMask.NameToLayer(DyyVDbaRvM1YfIq9il.KX0HrYNeb(2812)) && Lab3D.mouseState == 1)
+		if (base.gameObject.layer == LayerMask.NameToLayer(DyyVDbaRvM1YfIq9il.KX0HrYNeb(2812)) && Lab3D.mouseState == MouseState.MouseDown)
 		{
 			if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
 			{
@@ -257,7 +257,7 @@ public class _ZH_TiePian_S052 : MonoBehaviour
 	public void UpdateTransFormForLink()
 	{
 		// While the object is being dragged, its position follows the cursor and not its links.
-		if (base.gameObject.layer == LayerMask.NameToLayer(DyyVDbaRvM1YfIq9il.KX0HrYNeb(2812)) && Lab3D.mouseState == 1)
+		if (base.gameObject.layer == LayerMask.NameToLayer(DyyVDbaRvM1YfIq9il.KX0HrYNeb(2812)) && Lab3D.mouseState == MouseState.MouseDown)
 		{
 			return;
 		}

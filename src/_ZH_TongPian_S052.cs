@@ -193,13 +193,13 @@ public class _ZH_TongPian_S052 : MonoBehaviour
             LabObject linkByObject = Lab3D.FindLabObjectByGuid(linkedBy.linkByGuid);
             // Linked objects that are being dragged in the menu layer are left out of the mass
             // total.
-            if (Lab3D.mouseState == 1 && linkByObject.gmeObj.layer == LayerMask.NameToLayer("UIMenu"))
+            if (Lab3D.mouseState == MouseState.MouseDown && linkByObject.gmeObj.layer == LayerMask.NameToLayer("UIMenu"))
                 continue;
             labObj.mass += linkByObject.mass;
         }
         // While this object is being dragged in the menu layer, physics is frozen so the rigidbody
         // does not fall or drift.
-        if (gameObject.layer == LayerMask.NameToLayer("UIMenu") && Lab3D.mouseState == 1)
+        if (gameObject.layer == LayerMask.NameToLayer("UIMenu") && Lab3D.mouseState == MouseState.MouseDown)
         {
             if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
             {
@@ -247,7 +247,7 @@ public class _ZH_TongPian_S052 : MonoBehaviour
 
     public void UpdateTransFormForLink()
     {
-        if (gameObject.layer == LayerMask.NameToLayer("UIMenu") && Lab3D.mouseState == 1)
+        if (gameObject.layer == LayerMask.NameToLayer("UIMenu") && Lab3D.mouseState == MouseState.MouseDown)
             return;
         foreach (Lab3D.LinkedTo linkedTo in labObj.linkedTos)
         {

@@ -178,7 +178,7 @@ public class _ZhengLiuShaoPing_S : MonoBehaviour
 
         // While the object is lifted and the mouse is held, physics is paused so the pointer alone
         // moves it.
-        if (gmeObjMain.layer == LayerMask.NameToLayer("提起物") && Lab3D.mouseState == 1)
+        if (gmeObjMain.layer == LayerMask.NameToLayer("提起物") && Lab3D.mouseState == MouseState.MouseDown)
         {
             if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
             {
@@ -232,7 +232,7 @@ public class _ZhengLiuShaoPing_S : MonoBehaviour
     public void UpdateTransFormForLink()
     {
         // A held object does not follow its links.
-        if (gmeObjMain.layer == LayerMask.NameToLayer("提起物") && Lab3D.mouseState == 1)
+        if (gmeObjMain.layer == LayerMask.NameToLayer("提起物") && Lab3D.mouseState == MouseState.MouseDown)
             return;
 
         foreach (var iter in labObj.linkedTos)

@@ -69,7 +69,7 @@ public class _ZhiChi1m_S : MonoBehaviour
     {
         // While on the Waypoint layer with mouseState 1, gravity is off and velocity is zeroed
         // each frame so the rod does not fall or drift while held.
-        if (gmeObjMain.layer == LayerMask.NameToLayer("Waypoint") && Lab3D.mouseState == 1)
+        if (gmeObjMain.layer == LayerMask.NameToLayer("Waypoint") && Lab3D.mouseState == MouseState.MouseDown)
         {
             if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
             {

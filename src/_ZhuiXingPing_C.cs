@@ -626,7 +626,7 @@ public class _ZhuiXingPing_C : MonoBehaviour
         foreach (Lab3D.LinkedBy linkedBy in labObj.linkedBys)
         {
             LabObject labTemp = Lab3D.FindLabObjectByGuid(linkedBy.linkByGuid);
-            if (Lab3D.mouseState == 1 && labTemp.gmeObj.layer == LayerMask.NameToLayer(StringUtil.GetString(2812)))
+            if (Lab3D.mouseState == MouseState.MouseDown && labTemp.gmeObj.layer == LayerMask.NameToLayer(StringUtil.GetString(2812)))
             {
                 continue;
             }
@@ -642,7 +642,7 @@ public class _ZhuiXingPing_C : MonoBehaviour
         // stays asleep; while pouring no flame handling runs; otherwise physics is restored and
         // horizontal velocity zeroed so only vertical motion remains.
         bool isShowFire = true;
-        if (gmeObjMain.layer == LayerMask.NameToLayer(StringUtil.GetString(2812)) && Lab3D.mouseState == 1)
+        if (gmeObjMain.layer == LayerMask.NameToLayer(StringUtil.GetString(2812)) && Lab3D.mouseState == MouseState.MouseDown)
         {
             if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
             {
@@ -806,7 +806,7 @@ public class _ZhuiXingPing_C : MonoBehaviour
     /// </summary>
     public void UpdateTransFormForLink()
     {
-        if (gmeObjMain.layer == LayerMask.NameToLayer(StringUtil.GetString(2812)) && Lab3D.mouseState == 1)
+        if (gmeObjMain.layer == LayerMask.NameToLayer(StringUtil.GetString(2812)) && Lab3D.mouseState == MouseState.MouseDown)
         {
             return;
         }

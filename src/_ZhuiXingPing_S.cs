@@ -666,7 +666,7 @@ public partial class _ZhuiXingPing_S : MonoBehaviour {
 		{
 			LabObject ownerObj = Lab3D.FindLabObjectByGuid(xOwner.linkByGuid);
 			// While the mouse state is 1, attached objects on that layer are left out of the sum.
-			if (Lab3D.mouseState == 1)
+			if (Lab3D.mouseState == MouseState.MouseDown)
 			{
 				if (ownerObj.gmeObj.layer == LayerMask.NameToLayer(MyCommon.KX0Str(0xAFC)))
 				{
@@ -684,7 +684,7 @@ public partial class _ZhuiXingPing_S : MonoBehaviour {
 
 		// While dragged, shaken or pouring, the body is frozen in place without gravity so the
 		// scripted motion is not fought by physics.
-		if ((gmeObjMain.layer == LayerMask.NameToLayer(MyCommon.KX0Str(0xAFC)) && Lab3D.mouseState == 1)
+		if ((gmeObjMain.layer == LayerMask.NameToLayer(MyCommon.KX0Str(0xAFC)) && Lab3D.mouseState == MouseState.MouseDown)
 			|| labObj.labRongQi.isZhenDang || labObj.labRongQi.isTalmeRel)
 		{
 			if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
@@ -884,7 +884,7 @@ public partial class _ZhuiXingPing_S : MonoBehaviour {
 	public void UpdateTransFormForLink()
 	{
 		// While the flask is being dragged, links do not override its position.
-		if(gmeObjMain.layer == LayerMask.NameToLayer(MyCommon.KX0Str(0xAFC)) && Lab3D.mouseState == 1)
+		if(gmeObjMain.layer == LayerMask.NameToLayer(MyCommon.KX0Str(0xAFC)) && Lab3D.mouseState == MouseState.MouseDown)
 		{
 			return;
 		}

@@ -378,7 +378,7 @@ public partial class _mutiao_019_S : MonoBehaviour
     public void UpdateTransFormForLink()
     {
         //自由状态下不与链接物体发生transform上的位置改变影响
-        if (gameObject.layer == LayerMask.NameToLayer("3DUI") && Lab3D.mouseState == 1)
+        if (gameObject.layer == LayerMask.NameToLayer("3DUI") && Lab3D.mouseState == MouseState.MouseDown)
             return;
 
         foreach (var item in labObj.linkedTos)

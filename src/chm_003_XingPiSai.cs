@@ -304,7 +304,7 @@ public class chm_003_XingPiSai : MonoBehaviour
         if (gmeObjMain.layer == LayerMask.NameToLayer("Default"))
         {
             // Mouse state 1 switches to a second table of scales.
-            if (Lab3D.mouseState != 1)
+            if (Lab3D.mouseState != MouseState.MouseDown)
             {
                 if (name.StartsWith("XingPiSai_"))
                 {
@@ -512,7 +512,7 @@ public class chm_003_XingPiSai : MonoBehaviour
                 // affects the scale.
                 if (gmeObjMain.layer == LayerMask.NameToLayer("Default"))
                 {
-                    if (Lab3D.mouseState != 1)
+                    if (Lab3D.mouseState != MouseState.MouseDown)
                     {
                         if (linkName.StartsWith("CF_GanDiaoXiang"))
                         {
@@ -692,7 +692,7 @@ public class chm_003_XingPiSai : MonoBehaviour
         GameObject tmpGameObj;
         //mouseState
 
-        if (gmeObjMain.layer == LayerMask.NameToLayer("Default") || Lab3D.mouseState == 1)
+        if (gmeObjMain.layer == LayerMask.NameToLayer("Default") || Lab3D.mouseState == MouseState.MouseDown)
         {
             // Nothing is moved while the object is on the Default layer or while mouse state is 1.
             return;

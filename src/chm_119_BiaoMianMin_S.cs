@@ -408,7 +408,7 @@ public class chm_119_BiaoMianMin_S : UnityEngine.MonoBehaviour {
         UnityEngine.Rigidbody rb;
 
         if (isFirstClick) {
-            if (Lab3D.mouseState == 1 && base.gameObject.layer == UnityEngine.LayerMask.NameToLayer(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(2812))) {
+            if (Lab3D.mouseState == MouseState.MouseDown && base.gameObject.layer == UnityEngine.LayerMask.NameToLayer(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(2812))) {
                 isFirstClick = false;
                 iTween.RotateTo(gmeRotate, new UnityEngine.Vector3(0, 0, 0), 1);
             }
@@ -445,7 +445,7 @@ public class chm_119_BiaoMianMin_S : UnityEngine.MonoBehaviour {
         foreach (Lab3D.LinkedBy linkedBy in labObj.linkedBys) {
             LabObject lo = Lab3D.FindLabObjectByGuid(linkedBy.linkByGuid);
 
-            if (Lab3D.mouseState == 1) {
+            if (Lab3D.mouseState == MouseState.MouseDown) {
                 if (lo.gmeObj.layer == UnityEngine.LayerMask.NameToLayer(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(2812))) {
                     continue;
                 }
@@ -455,7 +455,7 @@ public class chm_119_BiaoMianMin_S : UnityEngine.MonoBehaviour {
 
         // While the dish is dragged or being poured, physics is paused: gravity off, body asleep
         // and velocity zeroed, so the hand or the pour animation alone moves it.
-        if ((base.gameObject.layer == UnityEngine.LayerMask.NameToLayer(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(2812)) && Lab3D.mouseState == 1) || labObj.labRongQi.isTalmeRel) {
+        if ((base.gameObject.layer == UnityEngine.LayerMask.NameToLayer(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(2812)) && Lab3D.mouseState == MouseState.MouseDown) || labObj.labRongQi.isTalmeRel) {
             if (labObj.gmeObj.GetComponent<UnityEngine.Rigidbody>() != null) {
                 labObj.gmeObj.GetComponent<UnityEngine.Rigidbody>().useGravity = false;
                 labObj.gmeObj.GetComponent<UnityEngine.Rigidbody>().isKinematic = false;
@@ -500,7 +500,7 @@ public class chm_119_BiaoMianMin_S : UnityEngine.MonoBehaviour {
         // While the dish is being dragged, the drag controls its position and links do not pull
         // it.
         if (base.gameObject.layer == UnityEngine.LayerMask.NameToLayer(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(2812))) {
-            if (Lab3D.mouseState == 1) {
+            if (Lab3D.mouseState == MouseState.MouseDown) {
                 return;
             }
         }

@@ -555,7 +555,7 @@ public partial class chm_FenCeng_FenYeLouDou_S : MonoBehaviour {
 
         // The lid snaps back only when it is not being dragged, so the user can still pull it
         // free.
-        if (Lab3D.mouseState != 1)
+        if (Lab3D.mouseState != MouseState.MouseDown)
         {
             // Within 0.03 the lid snaps back to its start position. That exact match is what the
             // 0.001 seal test in Update looks for.
@@ -738,7 +738,7 @@ public partial class chm_FenCeng_FenYeLouDou_S : MonoBehaviour {
             LabObject linkByLabObj = Lab3D.FindLabObjectByGuid(item.linkByGuid);
 
             // While an object in the YiChu layer is being dragged away, its mass is left out.
-            if (Lab3D.mouseState == 1 && linkByLabObj.gmeObj.layer == LayerMask.NameToLayer("YiChu"))
+            if (Lab3D.mouseState == MouseState.MouseDown && linkByLabObj.gmeObj.layer == LayerMask.NameToLayer("YiChu"))
             {
                 continue;
             }
@@ -758,7 +758,7 @@ public partial class chm_FenCeng_FenYeLouDou_S : MonoBehaviour {
 
         // While this funnel is dragged as a YiChu object, gravity is off and velocity is zeroed so
         // the drag alone positions it.
-        if (gmeObjMain.layer == LayerMask.NameToLayer("YiChu") && Lab3D.mouseState == 1)
+        if (gmeObjMain.layer == LayerMask.NameToLayer("YiChu") && Lab3D.mouseState == MouseState.MouseDown)
         {
             if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
             {
@@ -825,7 +825,7 @@ public partial class chm_FenCeng_FenYeLouDou_S : MonoBehaviour {
 
     [MethodImpl(MethodImplOptions.NoInlining)]
     public void UpdateTransFormForLink() {
-        if ((Lab3D.mouseState == 1) && (gmeObjMain.layer == LayerMask.NameToLayer("YiChu")))
+        if ((Lab3D.mouseState == MouseState.MouseDown) && (gmeObjMain.layer == LayerMask.NameToLayer("YiChu")))
         {
             // 拖动卸除装置时什么也不做，为抬起时刷新做准备
         }

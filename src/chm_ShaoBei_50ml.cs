@@ -650,7 +650,7 @@ public class chm_ShaoBei_50ml : MonoBehaviour
                 // The lookup result is used without a null check, so every linkByGuid must resolve
                 // to a registered object.
                 LabObject labObjForQuery = FindLabObjectByGuid(i.Current.linkByGuid);
-                if (Lab3D.mouseState != 1 || labObjForQuery.gmeObj.layer != LayerMask.NameToLayer(FontName.InAndOutHer))
+                if (Lab3D.mouseState != MouseState.MouseDown || labObjForQuery.gmeObj.layer != LayerMask.NameToLayer(FontName.InAndOutHer))
                 {
                     labObj.mass += labObjForQuery.mass;
                 }
@@ -664,7 +664,7 @@ public class chm_ShaoBei_50ml : MonoBehaviour
         }
 
         //++++++++++++++++++++是否关闭物理属性,让判定物体更准确
-        if ((gmeObjMain.layer == LayerMask.NameToLayer(FontName.InAndOutHer) && Lab3D.mouseState == 1) || labObj.labRongQi.isTalmeRel)
+        if ((gmeObjMain.layer == LayerMask.NameToLayer(FontName.InAndOutHer) && Lab3D.mouseState == MouseState.MouseDown) || labObj.labRongQi.isTalmeRel)
         {
             if (rb != null)
             {
@@ -735,7 +735,7 @@ public class chm_ShaoBei_50ml : MonoBehaviour
     {
 
         // While this beaker is being dragged, links do not move it.
-        if (gmeObjMain.layer == LayerMask.NameToLayer(FontName.InAndOutHer) && Lab3D.mouseState == 1)
+        if (gmeObjMain.layer == LayerMask.NameToLayer(FontName.InAndOutHer) && Lab3D.mouseState == MouseState.MouseDown)
         {
             return;
         }

@@ -189,7 +189,7 @@ public class chm_YaoChi_S_082 : MonoBehaviour
 
         // Layer "UnInterActive" with mouse state 1 means the spoon is being dragged; only then is
         // a target chosen.
-        if (gmeObjMain.layer == LayerMask.NameToLayer("UnInterActive") && Lab3D.mouseState == 1)
+        if (gmeObjMain.layer == LayerMask.NameToLayer("UnInterActive") && Lab3D.mouseState == MouseState.MouseDown)
         {
             if (isFirstChose)
             {
@@ -313,7 +313,7 @@ public class chm_YaoChi_S_082 : MonoBehaviour
 
         // Mouse state 0 means the spoon was released; the pending action runs once and its flag is
         // then cleared.
-        if (Lab3D.mouseState == 0)
+        if (Lab3D.mouseState == MouseState.None)
         {
             if (isAddYP)
             {
@@ -440,7 +440,7 @@ public class chm_YaoChi_S_082 : MonoBehaviour
         {
             LabObject lo = Lab3D.FindLabObjectByGuid(lb.linkByGuid);
             // Objects linked to the spoon but being dragged are left out of its mass.
-            if (Lab3D.mouseState == 1 && lo.gmeObj.layer == LayerMask.NameToLayer("UnInterActive"))
+            if (Lab3D.mouseState == MouseState.MouseDown && lo.gmeObj.layer == LayerMask.NameToLayer("UnInterActive"))
             {
                 continue;
             }
@@ -470,7 +470,7 @@ public class chm_YaoChi_S_082 : MonoBehaviour
     public void UpdateTransFormForLink()
     {
         // No link snapping while the spoon is being dragged.
-        if (gmeObjMain.layer == LayerMask.NameToLayer("UnInterActive") && Lab3D.mouseState == 1) return;
+        if (gmeObjMain.layer == LayerMask.NameToLayer("UnInterActive") && Lab3D.mouseState == MouseState.MouseDown) return;
 
         foreach (Lab3D.LinkedTo lt in labObj.linkedTos)
         {

@@ -53,7 +53,7 @@ public class chm_chu_001_BoLiPian : MonoBehaviour
 
         if (gameObject.layer == LayerMask.NameToLayer("LabDrag1"))
         {
-            if (Lab3D.mouseState == 1)
+            if (Lab3D.mouseState == MouseState.MouseDown)
             {
                 transform.localEulerAngles = new Vector3(0, 0, 314.2393f);
             }

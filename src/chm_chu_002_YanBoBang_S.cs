@@ -38,7 +38,7 @@ public class chm_chu_002_YanBoBang_S : MonoBehaviour {
         if (xx>gmeYanBo .transform.position.x +0.035f ) xx = gmeYanBo.transform.position.x +0.035f ;
         if (yy>0.2f ) yy = 0.2f;
         if (yy<0.01f ) yy = 0.01f;
-        if (Lab3D.mouseState == 1) {
+        if (Lab3D.mouseState == MouseState.MouseDown) {
             if (gameObject.layer == LayerMask.NameToLayer("标识")) {
                 transform.localEulerAngles = new Vector3(0, 0, 0);
             }

@@ -369,7 +369,7 @@ public class chm_chu_006_LvZhiPian : MonoBehaviour {
             LabObject lo2 = Lab3D.FindLabObjectByGuid(lb.linkByGuid);
             // Skips an object linked to this one while that object is on the UI layer and the
             // mouse state is 1. While it is being dragged, its weight does not load this item.
-            if (Lab3D.mouseState != 1 || lo2.gmeObj.layer != LayerMask.NameToLayer(Lab3D.UILayerName))
+            if (Lab3D.mouseState != MouseState.MouseDown || lo2.gmeObj.layer != LayerMask.NameToLayer(Lab3D.UILayerName))
             {
                 labObj.mass += lo2.mass;
             }
@@ -378,7 +378,7 @@ public class chm_chu_006_LvZhiPian : MonoBehaviour {
         // The item counts as held when it is on the UI layer and the mouse state is 1. While held
         // or pouring, gravity is off and velocity is zeroed, so the body does not fall out of the
         // hand or the pour pose.
-        bool isDragged = gameObject.layer == LayerMask.NameToLayer(Lab3D.UILayerName) && Lab3D.mouseState == 1;
+        bool isDragged = gameObject.layer == LayerMask.NameToLayer(Lab3D.UILayerName) && Lab3D.mouseState == MouseState.MouseDown;
         if (isDragged || lr.isTalmeRel)
         {
             if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
@@ -429,7 +429,7 @@ public class chm_chu_006_LvZhiPian : MonoBehaviour {
     {
         // While the item is being dragged, the drag controls its position and links are not
         // applied.
-        if (gameObject.layer == LayerMask.NameToLayer(Lab3D.UILayerName) && Lab3D.mouseState == 1)
+        if (gameObject.layer == LayerMask.NameToLayer(Lab3D.UILayerName) && Lab3D.mouseState == MouseState.MouseDown)
         {
             return;
         }

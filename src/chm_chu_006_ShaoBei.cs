@@ -666,7 +666,7 @@ public class chm_chu_006_ShaoBei : MonoBehaviour
             LabObject labObjLinked = Lab3D.FindLabObjectByGuid(linkedBy.linkByGuid);
             // Linked objects that are being dragged (Particle layer while the mouse is down) are
             // left out of the total. A guid with no match would make labObjLinked null.
-            if (Lab3D.mouseState == 1 && labObjLinked.gmeObj.layer == LayerMask.NameToLayer("Particle"))
+            if (Lab3D.mouseState == MouseState.MouseDown && labObjLinked.gmeObj.layer == LayerMask.NameToLayer("Particle"))
                 continue;
             labObj.mass += labObjLinked.mass;
         }
@@ -678,7 +678,7 @@ public class chm_chu_006_ShaoBei : MonoBehaviour
 
         // While dragged or pouring, the body is held still with gravity off. Otherwise the stored
         // gravity and kinematic flags are put back and only vertical velocity is kept.
-        if ((gmeObjMain.layer == LayerMask.NameToLayer("Particle") && Lab3D.mouseState == 1) || labObj.labRongQi.isTalmeRel)
+        if ((gmeObjMain.layer == LayerMask.NameToLayer("Particle") && Lab3D.mouseState == MouseState.MouseDown) || labObj.labRongQi.isTalmeRel)
         {
             rigidbody = labObj.gmeObj.GetComponent<Rigidbody>();
             if (rigidbody != null)
@@ -756,7 +756,7 @@ public class chm_chu_006_ShaoBei : MonoBehaviour
     public void UpdateTransFormForLink()
     {
         GameObject gmeObj1;
-        if (gmeObjMain.layer == LayerMask.NameToLayer("Particle") && Lab3D.mouseState == 1)
+        if (gmeObjMain.layer == LayerMask.NameToLayer("Particle") && Lab3D.mouseState == MouseState.MouseDown)
         {
             return;
         }

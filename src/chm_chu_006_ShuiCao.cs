@@ -112,7 +112,7 @@ public class chm_chu_006_ShuiCao : MonoBehaviour
         
 		// While dragged, gravity is off and velocity zeroed so the object follows the cursor
 		// without drifting.
-		if (gameObject.layer == LayerMask.NameToLayer("grab") && Lab3D.mouseState == 1)
+		if (gameObject.layer == LayerMask.NameToLayer("grab") && Lab3D.mouseState == MouseState.MouseDown)
 		{
             if (labObj.gmeObj.GetComponent<Rigidbody>() != null) {
                 labObj.gmeObj.GetComponent<Rigidbody>().useGravity = false;
@@ -155,7 +155,7 @@ public class chm_chu_006_ShuiCao : MonoBehaviour
     public void UpdateTransFormForLink() {
 
         // A held object is never moved by its links, so the drag wins.
-        if (gameObject.layer == LayerMask.NameToLayer("grab") && Lab3D.mouseState == 1) {
+        if (gameObject.layer == LayerMask.NameToLayer("grab") && Lab3D.mouseState == MouseState.MouseDown) {
             return;
         }
  

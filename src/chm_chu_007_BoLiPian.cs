@@ -86,7 +86,7 @@ public class chm_chu_007_BoLiPian : MonoBehaviour
 
             // An item on the UI layer while mouseState is 1 is treated as being dragged, so its
             // mass is left out until it is put down again.
-            if (Lab3D.mouseState != 1 || labObj0.gmeObj.layer != LayerMask.NameToLayer("UI"))
+            if (Lab3D.mouseState != MouseState.MouseDown || labObj0.gmeObj.layer != LayerMask.NameToLayer("UI"))
             {
                 labObj.mass = labObj.mass + labObj0.mass;
             }
@@ -94,7 +94,7 @@ public class chm_chu_007_BoLiPian : MonoBehaviour
 
         // While dragged, gravity is off and the body sleeps with zero velocity, so the drag alone
         // sets the position.
-        if (gmeObjMain.layer == LayerMask.NameToLayer("UI") && Lab3D.mouseState == 1)
+        if (gmeObjMain.layer == LayerMask.NameToLayer("UI") && Lab3D.mouseState == MouseState.MouseDown)
         {
             if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
             {
@@ -138,7 +138,7 @@ public class chm_chu_007_BoLiPian : MonoBehaviour
     public void UpdateTransFormForLink()
     {
         // A slide being dragged does not follow its links, so the drag is not overridden.
-        if (gmeObjMain.layer == LayerMask.NameToLayer("UI") && Lab3D.mouseState == 1)
+        if (gmeObjMain.layer == LayerMask.NameToLayer("UI") && Lab3D.mouseState == MouseState.MouseDown)
         {
             return;
         }

@@ -53,7 +53,7 @@ public class chm_chu_009_YaoShao : MonoBehaviour
 
     void Update()
     {
-        if (gameObject.layer == LayerMask.NameToLayer("Drag") && Lab3D.mouseState == 1)
+        if (gameObject.layer == LayerMask.NameToLayer("Drag") && Lab3D.mouseState == MouseState.MouseDown)
         {
             if (_gmeYan.activeSelf)
             {
@@ -138,7 +138,7 @@ public class chm_chu_009_YaoShao : MonoBehaviour
                 iTween.MoveTo(gameObject, _LinkByCenter2.transform.position, 1.5f);
                 // Setting mouseState to 0 stops the drag branch in Update from re-tilting the
                 // spoon during the move.
-                Lab3D.mouseState = 0;
+                Lab3D.mouseState = MouseState.None;
             }
         }
         if (other.transform.name == "xiKouPingGai1")
@@ -236,7 +236,7 @@ public class chm_chu_009_YaoShao : MonoBehaviour
             else
             {
                 iTween.MoveTo(gameObject, YsMovepos.transform.position, 1.5f);
-                Lab3D.mouseState = 0;
+                Lab3D.mouseState = MouseState.None;
                 _time.Clear();
             }
         }

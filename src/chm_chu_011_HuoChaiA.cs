@@ -100,7 +100,7 @@ public class chm_chu_011_HuoChaiA : MonoBehaviour
     public void UpdateTransFormForLink()
     {
         // An animated match is not dragged along by its links while the mouse state is 1.
-        if (gameObject.layer == LayerMask.NameToLayer("SC_SceneAnimations") && Lab3D.mouseState == 1)
+        if (gameObject.layer == LayerMask.NameToLayer("SC_SceneAnimations") && Lab3D.mouseState == MouseState.MouseDown)
         {
             return;
         }

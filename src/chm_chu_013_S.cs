@@ -67,7 +67,7 @@ public class chm_chu_013_S : MonoBehaviour
 
         if (gmeShiGuanShua.layer == LayerMask.NameToLayer("ShiGuanShua"))
         {
-            if (Lab3D.mouseState == 1)
+            if (Lab3D.mouseState == MouseState.MouseDown)
             {
                 // After the flip, x reads 0, so this rewrite happens only once per pick-up.
                 if (gmeShiGuanShua.transform.localEulerAngles.x != 0)

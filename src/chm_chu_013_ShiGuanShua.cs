@@ -61,7 +61,7 @@ public class chm_chu_013_ShiGuanShua : MonoBehaviour {
             {
                 // While the tube is on the brush layer and the mouse state is 1, contact is
                 // ignored.
-                if (Lab3D.mouseState == 1)
+                if (Lab3D.mouseState == MouseState.MouseDown)
                 {
                     return;
                 }
@@ -77,7 +77,7 @@ public class chm_chu_013_ShiGuanShua : MonoBehaviour {
         {
             if (gmeShiGuan.layer == LayerMask.NameToLayer("ShiGuanShua"))
             {
-                if (Lab3D.mouseState == 1)
+                if (Lab3D.mouseState == MouseState.MouseDown)
                 {
                     return;
                 }

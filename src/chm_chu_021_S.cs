@@ -181,7 +181,7 @@ public partial class chm_chu_021_S : MonoBehaviour
 			TiShitext.text = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb (86530) ;
 			_MessageBox.SetActive (true) ;
 		}
-		if (Lab3D.mouseState == 1 && State == 0) {
+		if (Lab3D.mouseState == MouseState.MouseDown && State == 0) {
 			TiShitext.text = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb (86568) ;
 			State = 1 ;
 		}

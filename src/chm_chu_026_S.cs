@@ -210,7 +210,7 @@ public class chm_chu_026_S : MonoBehaviour
         // The snap check runs only while the tube is on layer "Rayleigh_0" and the mouse state is
         // 1. The snap below moves it to "Rayleigh", so it does not fire again until the layer is
         // set back.
-        if (gmeShiGuanRuanShui.layer == LayerMask.NameToLayer("Rayleigh_0") && Lab3D.mouseState == 1)
+        if (gmeShiGuanRuanShui.layer == LayerMask.NameToLayer("Rayleigh_0") && Lab3D.mouseState == MouseState.MouseDown)
         {
             gmeShiGuanRuanShui.GetComponent<CapsuleCollider>().isTrigger = true;
             // The tube snaps in only if it is upright, within 0.05 of the beaker and not already

@@ -77,7 +77,7 @@ public class chm_chu_027_S : MonoBehaviour
         }
         if (gmeShiGuan.layer == LayerMask.NameToLayer("Default"))
         {
-            if (Lab3D.mouseState == 1)
+            if (Lab3D.mouseState == MouseState.MouseDown)
             {
                 // While the tube is held it is turned to 130 degrees about z and kept no lower
                 // than 0.1524.

@@ -44,7 +44,7 @@ public class chm_chu_028_S : MonoBehaviour {
 	void Update () {
         if (gmeShaoBei.layer == LayerMask.NameToLayer("Default"))
         {
-            if (Lab3D.mouseState == 1)
+            if (Lab3D.mouseState == MouseState.MouseDown)
             {
                 // While held, the beaker's gravity is switched off, it is tilted to 130 degrees
                 // and kept at y of 0.1 or above.

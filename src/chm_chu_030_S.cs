@@ -288,7 +288,7 @@ public class chm_chu_030_S : MonoBehaviour
 				}
 			}
 		}
-		else if (gmeQiQiu.layer == LayerMask.NameToLayer(DyyVDbaRvM1YfIq9il.KX0HrYNeb(2812)) && Lab3D.mouseState == 1)
+		else if (gmeQiQiu.layer == LayerMask.NameToLayer(DyyVDbaRvM1YfIq9il.KX0HrYNeb(2812)) && Lab3D.mouseState == MouseState.MouseDown)
 		{
 			// Otherwise, while the balloon is on this layer and the mouse is in state 1, its world
 			// rotation is fixed every frame.

@@ -149,7 +149,7 @@ public partial class chm_chu_033_S : MonoBehaviour
 
         // While the filter paper is held on the "even" layer, the bent mesh replaces the flat one
         // and the charcoal is attached to the paper.
-        if (gmeLvZhi.layer == LayerMask.NameToLayer("even") && Lab3D.mouseState == 1)
+        if (gmeLvZhi.layer == LayerMask.NameToLayer("even") && Lab3D.mouseState == MouseState.MouseDown)
         {
             gmelvz.GetComponent<MeshRenderer>().enabled = false;
             gmeWanqu.GetComponent<MeshRenderer>().enabled = true;

@@ -191,7 +191,7 @@ public partial class chm_chu_038_NieZi : MonoBehaviour
         // dragged keeps the pointer's position.
         if (this.gmeObjMain.layer == LayerMask.NameToLayer(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(2812)))
         {
-            if (Lab3D.mouseState == 1)
+            if (Lab3D.mouseState == MouseState.MouseDown)
             {
                 return;
             }

@@ -104,7 +104,7 @@ public class chm_chu_038_S : MonoBehaviour
 	void Update ()
 	{
 		RaycastHit hit;
-		if (!Lab3D.isMouseSelected && Lab3D.mouseState == 1)
+		if (!Lab3D.isMouseSelected && Lab3D.mouseState == MouseState.MouseDown)
 		{
 			// The hint only shows when the clicked object is an unparented NieQian038 and the
 			// tweezers hold no XS child, so clicking while already holding something does nothing.

@@ -53,7 +53,7 @@ public class chm_chu_039_GTKL : MonoBehaviour
             return;
         // Attaches only while mouseState is 0 and the current parent is named
         // "30_TAJ_thermometer".
-        if (Lab3D.mouseState == 0 && transform.parent.name == "30_TAJ_thermometer")
+        if (Lab3D.mouseState == MouseState.None && transform.parent.name == "30_TAJ_thermometer")
         {
             if (!ShiGuanLieWen.GetComponent<MeshRenderer>().enabled)
             {

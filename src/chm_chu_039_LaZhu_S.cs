@@ -172,7 +172,7 @@ public partial class chm_chu_039_LaZhu_S : MonoBehaviour
 		}
 
 		// 托管状态时位置固定不动
-		if (gameObject.layer == LayerMask.NameToLayer("desktop") && Lab3D.mouseState == 1)
+		if (gameObject.layer == LayerMask.NameToLayer("desktop") && Lab3D.mouseState == MouseState.MouseDown)
 		{
 			if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
 			{
@@ -375,7 +375,7 @@ public partial class chm_chu_039_LaZhu_S : MonoBehaviour
 	public void UpdateTransFormForLink()
 	{
 		// A held candle ignores its links so it is not pulled back while dragged.
-		if (gameObject.layer == LayerMask.NameToLayer("desktop") && Lab3D.mouseState == 1) return; //L 当处于托管状态的时候
+		if (gameObject.layer == LayerMask.NameToLayer("desktop") && Lab3D.mouseState == MouseState.MouseDown) return; //L 当处于托管状态的时候
 
 		foreach (Lab3D.LinkedTo lkt in labObj.linkedTos)
 		{

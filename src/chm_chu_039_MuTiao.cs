@@ -113,7 +113,7 @@ public class chm_chu_039_MuTiao : MonoBehaviour
         float fbili2 = 0;//木条长度比
 
         //禁止鼠标移动且被拿起时，摆正木条
-        if (this.gameObject.layer == LayerMask.NameToLayer(Strings.objLayerName.禁止鼠标移动) && Lab3D.mouseState == 1 && this.gameObject.transform.localEulerAngles.x != 0)
+        if (this.gameObject.layer == LayerMask.NameToLayer(Strings.objLayerName.禁止鼠标移动) && Lab3D.mouseState == MouseState.MouseDown && this.gameObject.transform.localEulerAngles.x != 0)
         {
             this.gameObject.transform.localEulerAngles = new Vector3(0, 0, 0);
             this.transform.position = new Vector3(this.transform.position.x + 0.02f, 0.218878f, 0);
@@ -296,7 +296,7 @@ public class chm_chu_039_MuTiao : MonoBehaviour
     public void UpdateTransFormForLink()
     {
         // Links are not reapplied while the splint is held with mouse movement blocked.
-        if (labObj.gmeObj.layer == LayerMask.NameToLayer(Strings.objLayerName.禁止鼠标移动) && Lab3D.mouseState == 1)
+        if (labObj.gmeObj.layer == LayerMask.NameToLayer(Strings.objLayerName.禁止鼠标移动) && Lab3D.mouseState == MouseState.MouseDown)
         {
             return;
         }

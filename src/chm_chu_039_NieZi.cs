@@ -36,7 +36,7 @@ public class chm_chu_039_NieZi:MonoBehaviour
 	{
 		if(gameObject.layer==LayerMask.NameToLayer("TheOhterHand"))
 		{
-			if(Lab3D.mouseState==1)
+			if(Lab3D.mouseState==MouseState.MouseDown)
 			{
 				if(transform.localEulerAngles.y!=0)
 				{
@@ -122,7 +122,7 @@ public class chm_chu_039_NieZi:MonoBehaviour
 		{
 			if(yp.transform.childCount!=1)
 			{
-				if(Lab3D.mouseState==0)			//鼠标点击离开时
+				if(Lab3D.mouseState==MouseState.None)			//鼠标点击离开时
 				{
 					float temp;
 					// The grain is only released when its world position falls inside some

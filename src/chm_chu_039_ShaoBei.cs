@@ -543,7 +543,7 @@ public class chm_chu_039_ShaoBei : MonoBehaviour {
 			LabObject linkObj = Lab3D.FindLabObjectByGuid (lb.linkByGuid);
 			// Linked objects on this layer are skipped while mouseState is 1, so they add no mass
 			// while being dragged.
-			if (Lab3D.mouseState == 1 && linkObj.gmeObj.layer == LayerMask.NameToLayer (KX0HrYNeb (2812))) {
+			if (Lab3D.mouseState == MouseState.MouseDown && linkObj.gmeObj.layer == LayerMask.NameToLayer (KX0HrYNeb (2812))) {
 				continue;
 			}
 			labObj.mass += linkObj.mass;
@@ -556,7 +556,7 @@ public class chm_chu_039_ShaoBei : MonoBehaviour {
 		// While the beaker is held by the mouse or is tipped for pouring, gravity is turned off
 		// and the body is put to sleep with zero velocity, so physics does not fight the scripted
 		// motion.
-		if ((gmeObjMain.layer == LayerMask.NameToLayer (KX0HrYNeb (2812)) && Lab3D.mouseState == 1) || labObj.labRongQi.isTalmeRel) {
+		if ((gmeObjMain.layer == LayerMask.NameToLayer (KX0HrYNeb (2812)) && Lab3D.mouseState == MouseState.MouseDown) || labObj.labRongQi.isTalmeRel) {
 			if (labObj.gmeObj.GetComponent<Rigidbody> () != null) {
 				labObj.gmeObj.GetComponent<Rigidbody>().useGravity = false;
 				labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = false;
@@ -621,7 +621,7 @@ public class chm_chu_039_ShaoBei : MonoBehaviour {
     public void UpdateTransFormForLink() {
 		// While the beaker is being dragged, links do not move it.
 		if (gmeObjMain.layer == LayerMask.NameToLayer (KX0HrYNeb (2812))) {
-			if (Lab3D.mouseState == 1) {
+			if (Lab3D.mouseState == MouseState.MouseDown) {
 				return;
 			}
 		}

@@ -251,7 +251,7 @@ public class chm_chu_039_ShiGuanJia : MonoBehaviour
 
 		// While the clamp is being dragged (transparent layer, mouse state 1) it is not snapped to
 		// what it rests on.
-		if (gameObject.layer == LayerMask.NameToLayer("LayTransPar") && Lab3D.mouseState == 1)
+		if (gameObject.layer == LayerMask.NameToLayer("LayTransPar") && Lab3D.mouseState == MouseState.MouseDown)
 		{
 			return;
 		}

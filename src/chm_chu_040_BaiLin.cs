@@ -147,7 +147,7 @@ public class chm_chu_040_BaiLin : MonoBehaviour {
 		}
 
 		// While dragged or while isTalmeRel holds, gravity is off and motion is cleared.
-		if ( ( gmeObjMain.layer == LayerMask.NameToLayer( vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb( 2812 ) ) && Lab3D.mouseState == 1 ) || labObj.labRongQi.isTalmeRel )
+		if ( ( gmeObjMain.layer == LayerMask.NameToLayer( vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb( 2812 ) ) && Lab3D.mouseState == MouseState.MouseDown ) || labObj.labRongQi.isTalmeRel )
 		{
 			if ( labObj.gmeObj.GetComponent<Rigidbody>() != null )
 			{
@@ -196,7 +196,7 @@ public class chm_chu_040_BaiLin : MonoBehaviour {
 
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	public void UpdateTransFormForLink() {
-		if ( gmeObjMain.layer == LayerMask.NameToLayer( vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb( 2812 ) ) && Lab3D.mouseState == 1 )
+		if ( gmeObjMain.layer == LayerMask.NameToLayer( vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb( 2812 ) ) && Lab3D.mouseState == MouseState.MouseDown )
 		{
 			return;
 		}

@@ -489,7 +489,7 @@ public partial class chm_chu_040_NeiDan : MonoBehaviour
 
         // While dragged with the mouse, the body has no gravity and zero velocity. Otherwise the
         // stored physics flags return, and only vertical velocity is kept.
-        if (gameObject.layer == LayerMask.NameToLayer("PickUpOnly") && Lab3D.mouseState == 1)
+        if (gameObject.layer == LayerMask.NameToLayer("PickUpOnly") && Lab3D.mouseState == MouseState.MouseDown)
         {
             if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
             {
@@ -653,7 +653,7 @@ public partial class chm_chu_040_NeiDan : MonoBehaviour
     public void UpdateTransFormForLink()//鼠标操控的时候的位置关系修正
     {
         // While dragged, links do not move the vessel.
-        if (gameObject.layer == LayerMask.NameToLayer("PickUpOnly") && Lab3D.mouseState == 1) return;
+        if (gameObject.layer == LayerMask.NameToLayer("PickUpOnly") && Lab3D.mouseState == MouseState.MouseDown) return;
         for (int i = 0; i < labObj.linkedTos.Count; i++)
         {
             LabObject labObjB;

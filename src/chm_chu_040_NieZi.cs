@@ -139,7 +139,7 @@ public class chm_chu_040_NieZi : MonoBehaviour
 	public void UpdateTransFormForLink()
 	{
 		// While the user drags this object, links must not pull it back.
-		if (this.gmeObjMain.layer == LayerMask.NameToLayer("Selected") && Lab3D.mouseState == 1)
+		if (this.gmeObjMain.layer == LayerMask.NameToLayer("Selected") && Lab3D.mouseState == MouseState.MouseDown)
 		{
 			return;
 		}

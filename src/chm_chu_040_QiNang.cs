@@ -123,14 +123,14 @@ public partial class chm_chu_040_QiNang : MonoBehaviour
         // off the bag.
         GmeSwitch.transform.localPosition = SwitchPos;
 
-        if (GmeSwitch.layer == LayerMask.NameToLayer("TransParent") && Lab3D.mouseState == 1)
+        if (GmeSwitch.layer == LayerMask.NameToLayer("TransParent") && Lab3D.mouseState == MouseState.MouseDown)
         {
             // Local y near 0 means the valve is open and near 90 means sealed; one click flips it
             // and sets mouseState to 0 so the same click is not handled twice in one frame.
             if (Mathf.Abs(GmeSwitch.transform.localEulerAngles.y - 0) < 1)
             {
                 GmeSwitch.transform.localEulerAngles = new Vector3(GmeSwitch.transform.localEulerAngles.x, 90, GmeSwitch.transform.localEulerAngles.z);
-                Lab3D.mouseState = 0;
+                Lab3D.mouseState = MouseState.None;
                 _switchbool = false;
                 Text.GetComponent<TextMesh>().text = "Off";
             }
@@ -138,13 +138,13 @@ public partial class chm_chu_040_QiNang : MonoBehaviour
             {
                 // 拨到打开状态
                 GmeSwitch.transform.localEulerAngles = new Vector3(GmeSwitch.transform.localEulerAngles.x, 0, GmeSwitch.transform.localEulerAngles.z);
-                Lab3D.mouseState = 0;
+                Lab3D.mouseState = MouseState.None;
                 _switchbool = true;
                 Text.GetComponent<TextMesh>().text = "On";
             }
         }
 
-        if (Lab3D.mouseState == 0)
+        if (Lab3D.mouseState == MouseState.None)
         {
             GmeSwitch.layer = LayerMask.NameToLayer("Default");
         }
@@ -189,7 +189,7 @@ public partial class chm_chu_040_QiNang : MonoBehaviour
 
         // While being dragged or when isTalmeRel is set, the body is kept weightless and still so
         // it does not fall or drift.
-        if ((base.gameObject.layer == LayerMask.NameToLayer("TransParent") && Lab3D.mouseState == 1) || labObj.labRongQi.isTalmeRel)
+        if ((base.gameObject.layer == LayerMask.NameToLayer("TransParent") && Lab3D.mouseState == MouseState.MouseDown) || labObj.labRongQi.isTalmeRel)
         {
             if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
             {
@@ -239,7 +239,7 @@ public partial class chm_chu_040_QiNang : MonoBehaviour
     {
         // Linked positioning is skipped while the user drags the bag, so the drag is not
         // overridden.
-        if (base.gameObject.layer == LayerMask.NameToLayer("TransParent") && Lab3D.mouseState == 1)
+        if (base.gameObject.layer == LayerMask.NameToLayer("TransParent") && Lab3D.mouseState == MouseState.MouseDown)
             return;
 
         foreach (Lab3D.LinkedTo item in labObj.linkedTos)

@@ -71,7 +71,7 @@ public class chm_chu_040_S : MonoBehaviour
             }
 
         }
-        Lab3D.mouseState = 0;
+        Lab3D.mouseState = MouseState.None;
 
         ShuiZhengQi.Play();
 
@@ -87,7 +87,7 @@ public class chm_chu_040_S : MonoBehaviour
 
         // Clamping runs only while mouseState is 1; Start sets it to 0, so nothing is clamped
         // until that state is entered.
-        if (Lab3D.mouseState != 1)
+        if (Lab3D.mouseState != MouseState.MouseDown)
             return;
 
         foreach (LabObject obj1 in Lab3D.labObjs)

@@ -594,7 +594,7 @@ public class chm_chu_040_ShaoBei : MonoBehaviour
     {
         // While the object is being dragged on that layer with mouseState 1, links do not move it.
         if (gmeObjMain.layer == LayerMask.NameToLayer(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(2812)) &&
-            Lab3D.mouseState == 1)
+            Lab3D.mouseState == MouseState.MouseDown)
         {
             return;
         }
@@ -709,7 +709,7 @@ public class chm_chu_040_ShaoBei : MonoBehaviour
             labObjTemp = Lab3D.FindLabObjectByGuid(linkedBy.linkByGuid);
             // A linked object being dragged on that layer is left out of the total, so its weight
             // drops while it is held.
-            if (Lab3D.mouseState == 1 &&
+            if (Lab3D.mouseState == MouseState.MouseDown &&
                 labObjTemp.gmeObj.layer == LayerMask.NameToLayer(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(2812)))
             {
                 continue;
@@ -726,7 +726,7 @@ public class chm_chu_040_ShaoBei : MonoBehaviour
         // While held or pouring, gravity is off and the velocity is zeroed, so the physics engine
         // does not fight the hand-set pose.
         if ((gmeObjMain.layer == LayerMask.NameToLayer(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(2812)) &&
-             Lab3D.mouseState == 1) || labObj.labRongQi.isTalmeRel)
+             Lab3D.mouseState == MouseState.MouseDown) || labObj.labRongQi.isTalmeRel)
         {
             if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
             {

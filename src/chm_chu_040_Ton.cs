@@ -96,7 +96,7 @@ public class chm_chu_040_Ton : MonoBehaviour
 	{
 		// The child parts follow this object only while it sits on the keyboard-property layer
 		// with mouse state 1; otherwise they are detached and keep their world pose.
-		if (this.gameObject.layer == LayerMask.NameToLayer (labObj.propertykKeyb) && Lab3D.mouseState == 1) {
+		if (this.gameObject.layer == LayerMask.NameToLayer (labObj.propertykKeyb) && Lab3D.mouseState == MouseState.MouseDown) {
 			gmeObj_1.transform.SetParent (this.transform);
 			gmeObj_2.transform.SetParent (this.transform);
 		} else if (gmeObj_1.transform.parent != null) {
@@ -138,7 +138,7 @@ public class chm_chu_040_Ton : MonoBehaviour
 	public void UpdateTransFormForLink ()
 	{
 		// While held, the object is not pulled back to what it is linked to.
-		if (this.gameObject.layer == LayerMask.NameToLayer (labObj.propertykKeyb) && Lab3D.mouseState == 1)
+		if (this.gameObject.layer == LayerMask.NameToLayer (labObj.propertykKeyb) && Lab3D.mouseState == MouseState.MouseDown)
 			return;
 
 		foreach (Lab3D.LinkedTo linkedTo in labObj.linkedTos) {

@@ -328,7 +328,7 @@ public class chm_chu_040_TonPian : MonoBehaviour
         {
             labO = Lab3D.FindLabObjectByGuid(lnb.linkByGuid);
             // Linked objects on this layer are left out of the mass while the mouse is in state 1.
-            if(Lab3D.mouseState==1 && 
+            if(Lab3D.mouseState==MouseState.MouseDown && 
                 labO.gmeObj.layer== LayerMask.NameToLayer(qiShuYin(2812)))
             {
                 continue;
@@ -512,7 +512,7 @@ public class chm_chu_040_TonPian : MonoBehaviour
         }
 
         //======================================
-        if ((gameObject.layer == LayerMask.NameToLayer(qiShuYin(2812)) && Lab3D.mouseState == 1)
+        if ((gameObject.layer == LayerMask.NameToLayer(qiShuYin(2812)) && Lab3D.mouseState == MouseState.MouseDown)
             || labObj.labRongQi.isTalmeRel)
         {
             if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
@@ -567,7 +567,7 @@ public class chm_chu_040_TonPian : MonoBehaviour
     public void UpdateTransFormForLink() //这和其它更新不一样，绑定，如果设置为kinomatic必须这样手动设置
     {
         // Linked positioning is skipped while the item is held, so the cursor keeps control of it.
-        if (base.gameObject.layer == LayerMask.NameToLayer(qiShuYin(2812)) && Lab3D.mouseState == 1)
+        if (base.gameObject.layer == LayerMask.NameToLayer(qiShuYin(2812)) && Lab3D.mouseState == MouseState.MouseDown)
         {
             return;
         }

@@ -140,7 +140,7 @@ public class chm_chu_041_S : MonoBehaviour
         }
 
         //手持左烧杯时倒扣烧杯
-        if (gmeShaoBeiA.layer == LayerMask.NameToLayer("Right7") && Lab3D.mouseState == 1)
+        if (gmeShaoBeiA.layer == LayerMask.NameToLayer("Right7") && Lab3D.mouseState == MouseState.MouseDown)
         {
             gmeShaoBeiA.transform.localEulerAngles = new Vector3(0f, 0f, 180f);
             if (gmeShaoBeiA.transform.position.y < 0.09710053f)
@@ -171,7 +171,7 @@ public class chm_chu_041_S : MonoBehaviour
                     // When the pointer is released (mouseState 0) and a candle sits at or above
                     // the beaker's height, it is moved down to the beaker's y and made
                     // non-kinematic so physics takes over.
-                    if (_LaZhu[i].transform.position.y >= gmeShaoBeiA.transform.position.y && Lab3D.mouseState == 0)
+                    if (_LaZhu[i].transform.position.y >= gmeShaoBeiA.transform.position.y && Lab3D.mouseState == MouseState.None)
                     {
                         _LaZhu[i].transform.position = new Vector3(_LaZhu[i].transform.position.x, gmeShaoBeiA.transform.position.y, _LaZhu[i].transform.position.z);
                         if (_LaZhu[i].transform.position.y == gmeShaoBeiA.transform.position.y)

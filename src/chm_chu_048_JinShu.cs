@@ -82,7 +82,7 @@ public partial class chm_chu_048_JinShu : MonoBehaviour {
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	void Update () {
 		RaycastHit hit;
-		if(Lab3D.mouseState == 1 && this.gameObject.layer == LayerMask.NameToLayer("IsContain"))
+		if(Lab3D.mouseState == MouseState.MouseDown && this.gameObject.layer == LayerMask.NameToLayer("IsContain"))
 		{
 			// While held, the sample is tilted to 148 degrees and lifted 0.142 above the desk, and
 			// it becomes a gravity-free trigger so it can slide over items without pushing them.
@@ -328,7 +328,7 @@ public partial class chm_chu_048_JinShu : MonoBehaviour {
 		// to the objects it is linked to.
 		if(gmeObjMain.layer == LayerMask.NameToLayer("IsContain"))
 		{
-			if(Lab3D.mouseState == 1)
+			if(Lab3D.mouseState == MouseState.MouseDown)
 			{
 				return;
 			}

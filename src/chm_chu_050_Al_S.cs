@@ -418,7 +418,7 @@ public partial class chm_chu_050_Al_S : MonoBehaviour
 	public void UpdateTransFormForLink()
 	{
 		// While the object is held by the mouse, it is not snapped to links.
-		if (Lab3D.mouseState == 1 && gameObject.layer == LayerMask.NameToLayer("Selected")) return;
+		if (Lab3D.mouseState == MouseState.MouseDown && gameObject.layer == LayerMask.NameToLayer("Selected")) return;
 		foreach (Lab3D.LinkedTo obj00 in labObj.linkedTos)
 		{
 			if (obj00.linkType != Lab3D.LinkType_YS)

@@ -347,7 +347,7 @@ public partial class chm_chu_050_Cu_S : MonoBehaviour
     public void UpdateTransFormForLink()
     {
         // While this object is on "Lay_NoHit" and mouseState is 1, the links do not move it.
-        if (base.gameObject.layer == LayerMask.NameToLayer("Lay_NoHit") && Lab3D.mouseState == 1)
+        if (base.gameObject.layer == LayerMask.NameToLayer("Lay_NoHit") && Lab3D.mouseState == MouseState.MouseDown)
         {
             return;
         }

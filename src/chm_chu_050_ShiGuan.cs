@@ -664,7 +664,7 @@ public partial class chm_chu_050_ShiGuan : MonoBehaviour
 		// While it is being dragged (NoTouch layer with mouseState 1), the body is put to sleep
 		// with zero velocity. Otherwise only vertical motion is kept, so it cannot slide across
 		// the desk.
-		if (this.gameObject.layer == UnityEngine.LayerMask.NameToLayer("PSO012_9_NoTouch") && Lab3D.mouseState == 1)
+		if (this.gameObject.layer == UnityEngine.LayerMask.NameToLayer("PSO012_9_NoTouch") && Lab3D.mouseState == MouseState.MouseDown)
 		{
 			if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
 			{
@@ -865,7 +865,7 @@ public partial class chm_chu_050_ShiGuan : MonoBehaviour
 
 	public void UpdateTransFormForLink()
 	{
-		if (this.gameObject.layer == UnityEngine.LayerMask.NameToLayer("PSO012_9_NoTouch") && Lab3D.mouseState == 1)
+		if (this.gameObject.layer == UnityEngine.LayerMask.NameToLayer("PSO012_9_NoTouch") && Lab3D.mouseState == MouseState.MouseDown)
 		{
 			return;
 		}

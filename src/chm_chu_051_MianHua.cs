@@ -105,7 +105,7 @@ public class chm_chu_051_MianHua : MonoBehaviour
 		{
 			return;
 		}
-        if (Lab3D.mouseState == 1) return;
+        if (Lab3D.mouseState == MouseState.MouseDown) return;
 
         foreach (Lab3D.LinkedTo linkedTo in labObj.linkedTos)
 		{

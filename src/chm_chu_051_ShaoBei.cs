@@ -613,7 +613,7 @@ public class chm_chu_051_ShaoBei : MonoBehaviour
             LabObject labObject = Lab3D.FindLabObjectByGuid(linkedBy.linkByGuid);
             // While an object linked to this one is being dragged on the named layer, its mass is
             // left out. A guid that resolves to no object would throw on labObject.gmeObj.
-            if (Lab3D.mouseState == 1 &&
+            if (Lab3D.mouseState == MouseState.MouseDown &&
                 labObject.gmeObj.layer == LayerMask.NameToLayer(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(2812))) {
                 continue;
             }
@@ -630,7 +630,7 @@ public class chm_chu_051_ShaoBei : MonoBehaviour
         // zero velocity, so the scripted transform wins. After release, the captured settings
         // return and only vertical velocity is kept, so the beaker falls straight down.
         if ((gmeObjMain.layer == LayerMask.NameToLayer(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(2812)) &&
-             Lab3D.mouseState == 1) || labObj.labRongQi.isTalmeRel) {
+             Lab3D.mouseState == MouseState.MouseDown) || labObj.labRongQi.isTalmeRel) {
             if (labObj.gmeObj.GetComponent<Rigidbody>() != null) {
                 labObj.gmeObj.GetComponent<Rigidbody>().useGravity = false;
                 labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = false;
@@ -698,7 +698,7 @@ public class chm_chu_051_ShaoBei : MonoBehaviour
     /// </summary>
     public void UpdateTransFormForLink() {
         if (gmeObjMain.layer == LayerMask.NameToLayer(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(2812)) &&
-            Lab3D.mouseState == 1) //判断是否被长按鼠标的情况
+            Lab3D.mouseState == MouseState.MouseDown) //判断是否被长按鼠标的情况
         {
             return;
         }

@@ -558,7 +558,7 @@ public class chm_chu_051_ShaoBeiFengCeng : MonoBehaviour
       {
         LabObject labObjBy = Lab3D.FindLabObjectByGuid(linkedBy.linkByGuid);
         // While the mouse is dragging, a linked object on the CTRL layer is left out of the total.
-        if (Lab3D.mouseState == 1)
+        if (Lab3D.mouseState == MouseState.MouseDown)
         {
           if (labObjBy.gmeObj.layer == LayerMask.NameToLayer("CTRL"))
           {
@@ -575,7 +575,7 @@ public class chm_chu_051_ShaoBeiFengCeng : MonoBehaviour
       // frozen: gravity is off, the body sleeps and velocity is zeroed. Otherwise the stored
       // gravity and kinematic flags are restored, and only the Y velocity is kept, which matches
       // the velocity limits set in Awake.
-      if ((gmeObjMain.layer == LayerMask.NameToLayer("CTRL") && Lab3D.mouseState == 1) || labObj.labRongQi.isTalmeRel)
+      if ((gmeObjMain.layer == LayerMask.NameToLayer("CTRL") && Lab3D.mouseState == MouseState.MouseDown) || labObj.labRongQi.isTalmeRel)
       {
         if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
         {
@@ -647,7 +647,7 @@ public class chm_chu_051_ShaoBeiFengCeng : MonoBehaviour
   {
     // While the user is dragging this beaker, the mouse controls its position and links are
     // ignored.
-    if (gmeObjMain.layer == LayerMask.NameToLayer("CTRL") && Lab3D.mouseState == 1)
+    if (gmeObjMain.layer == LayerMask.NameToLayer("CTRL") && Lab3D.mouseState == MouseState.MouseDown)
     {
       return;
     }

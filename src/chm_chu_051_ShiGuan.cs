@@ -547,7 +547,7 @@ public partial class chm_chu_051_ShiGuan : MonoBehaviour
 
 		// While the tube is held (this layer and mouse state 1), the companion rides along as a
 		// child, centred on x and z with its own height kept. Otherwise it is detached.
-		if (gameObject.layer == LayerMask.NameToLayer(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(2812)) && Lab3D.mouseState == 1)
+		if (gameObject.layer == LayerMask.NameToLayer(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(2812)) && Lab3D.mouseState == MouseState.MouseDown)
 		{
 			gmeFenCeng.transform.parent = transform;
 			gmeFenCeng.transform.localPosition = new Vector3(0f, gmeFenCeng.transform.localPosition.y, 0f);
@@ -689,7 +689,7 @@ public partial class chm_chu_051_ShiGuan : MonoBehaviour
 		Rigidbody rgb = labObj.gmeObj.GetComponent<Rigidbody>();
 		// While held, the body stays non-kinematic with no gravity and is put to sleep with zero
 		// velocity, so dragging is not fought by physics.
-		if (gameObject.layer == LayerMask.NameToLayer(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(2812)) && Lab3D.mouseState == 1)
+		if (gameObject.layer == LayerMask.NameToLayer(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(2812)) && Lab3D.mouseState == MouseState.MouseDown)
 		{
 			if (rgb != null)
 			{
@@ -867,7 +867,7 @@ public partial class chm_chu_051_ShiGuan : MonoBehaviour
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	public void UpdateTransFormForLink() {
 		// A held tube is not snapped to what it is linked to.
-		if (gameObject.layer == LayerMask.NameToLayer(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(2812)) && Lab3D.mouseState == 1)
+		if (gameObject.layer == LayerMask.NameToLayer(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(2812)) && Lab3D.mouseState == MouseState.MouseDown)
 		{
 			return;
 		}

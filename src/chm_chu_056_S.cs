@@ -86,7 +86,7 @@ public class chm_chu_056_S : MonoBehaviour
                 LabGuanKouPingC.isMenuEnable = false;
             }
         }
-        Lab3D.mouseState = 0;
+        Lab3D.mouseState = MouseState.None;
 
 
     }

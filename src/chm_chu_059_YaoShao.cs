@@ -195,7 +195,7 @@ public class chm_chu_059_YaoShao : MonoBehaviour {
 
         // Snapping to containers only happens while this spoon is being dragged, meaning it is on
         // the PhyBeginSimulate layer and mouseState is 1.
-        if (gmeObjMain.layer == LayerMask.NameToLayer("PhyBeginSimulate") && Lab3D.mouseState == 1)
+        if (gmeObjMain.layer == LayerMask.NameToLayer("PhyBeginSimulate") && Lab3D.mouseState == MouseState.MouseDown)
         {
             Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
             // In VR, the controller ray replaces the mouse ray unless the mouse button went down
@@ -276,7 +276,7 @@ public class chm_chu_059_YaoShao : MonoBehaviour {
                         {
                             // Setting mouseState to 0 ends the drag at once, so the pour block
                             // below starts in this same frame.
-                            Lab3D.mouseState = 0;
+                            Lab3D.mouseState = MouseState.None;
                             gmeObjMain.transform.position = Lab3D.GetChildGameObjectStartsWith(hit.transform.gameObject, "1000_yaoshao_1000").transform.position;
                             gmeRongQi = hit.transform.gameObject;
                             labAddYPByYC = Lab3D.FindLabObjectByGameObject(gmeRongQi) as LabObjectChem;
@@ -325,7 +325,7 @@ public class chm_chu_059_YaoShao : MonoBehaviour {
 
         // Snapped actions start only once the mouse is released. Each flag is cleared so its
         // coroutine is started just once.
-        if (Lab3D.mouseState == 0)
+        if (Lab3D.mouseState == MouseState.None)
         {
             if (isAddYP)
             {
@@ -435,7 +435,7 @@ public class chm_chu_059_YaoShao : MonoBehaviour {
         {
             LabObject obj_linkBy = Lab3D.FindLabObjectByGuid(obj_linkedBy.linkByGuid);
             // Objects currently being dragged are left out so they do not weigh on this spoon.
-            if (Lab3D.mouseState == 1 && obj_linkBy.gmeObj.layer == LayerMask.NameToLayer("PhyBeginSimulate"))
+            if (Lab3D.mouseState == MouseState.MouseDown && obj_linkBy.gmeObj.layer == LayerMask.NameToLayer("PhyBeginSimulate"))
             {
                 continue;
             }
@@ -578,7 +578,7 @@ public class chm_chu_059_YaoShao : MonoBehaviour {
     public void UpdateTransFormForLink()
     {
         // While the spoon is being dragged, it is not pulled back by its links.
-        if (gmeObjMain.layer == LayerMask.NameToLayer("PhyBeginSimulate") && Lab3D.mouseState == 1)
+        if (gmeObjMain.layer == LayerMask.NameToLayer("PhyBeginSimulate") && Lab3D.mouseState == MouseState.MouseDown)
         {
             return;
         }

@@ -38,7 +38,7 @@ public partial class chm_chu_059_YouMa_S : MonoBehaviour
             _m = false;
             // Overlay shows only while the object is on the "smallcircle" layer and
             // Lab3D.mouseState is 1; any other state hides it every frame.
-            if (gameObject.layer == LayerMask.NameToLayer("smallcircle") && Lab3D.mouseState == 1)
+            if (gameObject.layer == LayerMask.NameToLayer("smallcircle") && Lab3D.mouseState == MouseState.MouseDown)
             {
                 imag.SetActive(true);
                 _m = true;

@@ -157,7 +157,7 @@ public class chm_chu_062_YaoChi_3g : MonoBehaviour
         }
         // Targeting runs only while this object is on the drag layer and the mouse is held
         // (mouseState 1); on release, mouseState 0 starts whichever move was armed.
-        if (gmeObjMain.layer == LayerMask.NameToLayer(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(2812)) && Lab3D.mouseState == 1)
+        if (gmeObjMain.layer == LayerMask.NameToLayer(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(2812)) && Lab3D.mouseState == MouseState.MouseDown)
         {
             Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
             // In VR the controller ray replaces the mouse ray, except on the frame the button goes
@@ -228,7 +228,7 @@ public class chm_chu_062_YaoChi_3g : MonoBehaviour
                         }
                         // Setting mouseState to 0 here acts as a release, so the pour starts on
                         // this same frame without waiting for the user to let go.
-                        Lab3D.mouseState = 0;
+                        Lab3D.mouseState = MouseState.None;
                         gmeObjMain.transform.position = Lab3D.GetChildGameObjectStartsWith(hitObj, vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(19042)).transform.position;
                         gmeRongQi = hitObj;
                         labAddYPByYC = Lab3D.FindLabObjectByGameObject(gmeRongQi) as LabObjectChem;
@@ -275,7 +275,7 @@ public class chm_chu_062_YaoChi_3g : MonoBehaviour
             }
         }
 
-        if (Lab3D.mouseState == 0)
+        if (Lab3D.mouseState == MouseState.None)
         {
             if (isAddYP)
             {
@@ -389,7 +389,7 @@ public class chm_chu_062_YaoChi_3g : MonoBehaviour
         foreach (var q in labObj.linkedBys)
         {
             LabObject linkedObj = Lab3D.FindLabObjectByGuid(q.linkByGuid);
-            if (Lab3D.mouseState == 1 && linkedObj.gmeObj.layer == LayerMask.NameToLayer(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(2812)))
+            if (Lab3D.mouseState == MouseState.MouseDown && linkedObj.gmeObj.layer == LayerMask.NameToLayer(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(2812)))
             {
                 continue;
             }
@@ -564,7 +564,7 @@ public class chm_chu_062_YaoChi_3g : MonoBehaviour
     public void UpdateTransFormForLink()
     {
         // While the spoon is dragged it follows the mouse, not its links.
-        if (gmeObjMain.layer == LayerMask.NameToLayer(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(2812)) && Lab3D.mouseState == 1) { return; }
+        if (gmeObjMain.layer == LayerMask.NameToLayer(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(2812)) && Lab3D.mouseState == MouseState.MouseDown) { return; }
         foreach (var q in labObj.linkedTos)
         {
             // Links other than the named type copy the linked property's position plus the offset;

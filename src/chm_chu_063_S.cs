@@ -68,7 +68,7 @@ public class chm_chu_063_S : MonoBehaviour
             if (lo.gmeObj.name.StartsWith("chm_M_Block")) { lo.isMenuEnable = false; continue; }
         }
 
-        Lab3D.mouseState = 0;
+        Lab3D.mouseState = MouseState.None;
         
     }
 

@@ -148,7 +148,7 @@ public class chm_chu_064_S : MonoBehaviour {
         #endregion
 
         // Clears any mouse mode left over from a previous scene.
-        Lab3D.mouseState = 0;
+        Lab3D.mouseState = MouseState.None;
 
         #region Lab3D.cs启动类配置
 

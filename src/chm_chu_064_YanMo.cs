@@ -133,7 +133,7 @@ public class chm_chu_064_YanMo : MonoBehaviour
 				{
 					return;
 				}
-				if (Lab3D.mouseState != 1)
+				if (Lab3D.mouseState != MouseState.MouseDown)
 				{
 					break;
 				}
@@ -166,7 +166,7 @@ public class chm_chu_064_YanMo : MonoBehaviour
 				{
 					return;
 				}
-				if (Lab3D.mouseState != 1)
+				if (Lab3D.mouseState != MouseState.MouseDown)
 				{
 					break;
 				}

@@ -29,7 +29,7 @@ public partial class chm_chu_065_S : MonoBehaviour
 	
 		Lab3D.labScene.backGroundColor1 = new Color(80/255.0f, 80/255.0f, 80/255.0f, 1);
 		
-		Lab3D.mouseState = 0;
+		Lab3D.mouseState = MouseState.None;
 		
 		foreach (LabObject obj in Lab3D.labObjs)
 		{

@@ -137,7 +137,7 @@ public class chm_chu_066_BoLiBang : MonoBehaviour {
     // Update is called once per frame
     [MethodImpl(MethodImplOptions.NoInlining)] void Update() {
 
-        if (gameObject.layer == LayerMask.NameToLayer("RayObj") && Lab3D.mouseState == 1) {
+        if (gameObject.layer == LayerMask.NameToLayer("RayObj") && Lab3D.mouseState == MouseState.MouseDown) {
 
             // While held and carrying liquid the rod keeps its tilt; an empty rod is snapped back
             // upright each frame.
@@ -174,7 +174,7 @@ public class chm_chu_066_BoLiBang : MonoBehaviour {
         // While dragged, gravity and velocity are cleared so the rod follows the mouse; once
         // released, the object's own gravity and kinematic settings return and horizontal velocity
         // is dropped, keeping only the fall.
-        if (gameObject.layer == LayerMask.NameToLayer("RayObj") && Lab3D.mouseState == 1) {
+        if (gameObject.layer == LayerMask.NameToLayer("RayObj") && Lab3D.mouseState == MouseState.MouseDown) {
             if (labObj.gmeObj.GetComponent<Rigidbody>() != null) {
                 labObj.gmeObj.GetComponent<Rigidbody>().useGravity = false;
                 labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = false;
@@ -258,7 +258,7 @@ public class chm_chu_066_BoLiBang : MonoBehaviour {
     [MethodImpl(MethodImplOptions.NoInlining)] public void UpdateTransFormForLink() {
 
         // A rod being dragged is never pulled back to its links.
-        if (gameObject.layer == LayerMask.NameToLayer("RayObj") && Lab3D.mouseState == 1) return;
+        if (gameObject.layer == LayerMask.NameToLayer("RayObj") && Lab3D.mouseState == MouseState.MouseDown) return;
 
         foreach (Lab3D.LinkedTo linkedTo in labObj.linkedTos) {
 

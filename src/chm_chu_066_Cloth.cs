@@ -268,7 +268,7 @@ public class chm_chu_066_Cloth : MonoBehaviour
         }
 
         //修改物体速度和加速度
-        if (base.gameObject.layer == LayerMask.NameToLayer("terminalLab") && Lab3D.mouseState == 1)
+        if (base.gameObject.layer == LayerMask.NameToLayer("terminalLab") && Lab3D.mouseState == MouseState.MouseDown)
         {
             if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
             {
@@ -331,7 +331,7 @@ public class chm_chu_066_Cloth : MonoBehaviour
     public void UpdateTransFormForLink()
     {
         // Linking is skipped while dragging, so the user's move is not overridden.
-        if (base.gameObject.layer == LayerMask.NameToLayer("terminalLab") && Lab3D.mouseState == 1)
+        if (base.gameObject.layer == LayerMask.NameToLayer("terminalLab") && Lab3D.mouseState == MouseState.MouseDown)
         {
             return;
         }

@@ -18,7 +18,7 @@ public class chm_chu_066_MuTiao : MonoBehaviour
 		// Runs only on the named layer while the mouse state is 1, holding the splint upright.
 		if (base.gameObject.layer == LayerMask.NameToLayer(DyyVDbaRvM1YfIq9il.KX0HrYNeb(2812)))
 		{
-			if (Lab3D.mouseState == 1 && base.transform.eulerAngles != Vector3.zero)
+			if (Lab3D.mouseState == MouseState.MouseDown && base.transform.eulerAngles != Vector3.zero)
 			{
 				base.transform.eulerAngles = Vector3.zero;
 			}

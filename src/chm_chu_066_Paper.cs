@@ -138,7 +138,7 @@ public class chm_chu_066_Paper : MonoBehaviour {
 		// The rod draws only while it is inside the trigger, held with the mouse down, and on the
 		// "JiGong" layer. Any other state resets the sample timer and flags a new line for the
 		// next touch.
-		if (getBLB && (Lab3D.mouseState == 1) && (gmeBoLiBang.layer == LayerMask.NameToLayer("JiGong"))) {
+		if (getBLB && (Lab3D.mouseState == MouseState.MouseDown) && (gmeBoLiBang.layer == LayerMask.NameToLayer("JiGong"))) {
 			// A rod touch clears the drop flag first, so a drop recorded in the same frame does
 			// not also leave a spot.
 			labObj.intDates[0] = 0;
@@ -262,7 +262,7 @@ public class chm_chu_066_Paper : MonoBehaviour {
 		}
 		// While the paper is being dragged, any Rigidbody is held still. When it is released, the
 		// object's gravity and kinematic settings come back, and horizontal velocity is cleared.
-		if ((gameObject.layer == LayerMask.NameToLayer("JiGong")) && (Lab3D.mouseState == 1)) {
+		if ((gameObject.layer == LayerMask.NameToLayer("JiGong")) && (Lab3D.mouseState == MouseState.MouseDown)) {
 			if (labObj.gmeObj.GetComponent<Rigidbody>() != null) {
 				labObj.gmeObj.GetComponent<Rigidbody>().useGravity = false;
 				labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = false;
@@ -305,7 +305,7 @@ public class chm_chu_066_Paper : MonoBehaviour {
 	public void UpdateTransFormForLink() {
 		GameObject linkedObj;
 		// While the paper is being dragged it does not follow anything it is linked to.
-		if ((gameObject.layer == LayerMask.NameToLayer("JiGong")) && (Lab3D.mouseState == 1)) {
+		if ((gameObject.layer == LayerMask.NameToLayer("JiGong")) && (Lab3D.mouseState == MouseState.MouseDown)) {
 			return;
 		}
 		foreach (Lab3D.LinkedTo linkedTo in labObj.linkedTos) {

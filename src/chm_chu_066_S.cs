@@ -63,7 +63,7 @@ private void Start()
             }
         }
     }
-    Lab3D.mouseState = 0;
+    Lab3D.mouseState = MouseState.None;
 }
 
 [MethodImpl(MethodImplOptions.NoInlining)]

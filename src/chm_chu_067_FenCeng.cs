@@ -605,7 +605,7 @@ public class chm_chu_067_FenCeng : MonoBehaviour
 		foreach (Lab3D.LinkedBy linkedBy in labObj.linkedBys) {
 			LabObject labObjx = Lab3D.FindLabObjectByGuid(linkedBy.linkByGuid);
 
-			if (Lab3D.mouseState == 1 && labObjx.gmeObj.layer == LayerMask.NameToLayer ("Freeze")) {
+			if (Lab3D.mouseState == MouseState.MouseDown && labObjx.gmeObj.layer == LayerMask.NameToLayer ("Freeze")) {
 				continue;
 			}
 				
@@ -621,7 +621,7 @@ public class chm_chu_067_FenCeng : MonoBehaviour
 		// While frozen and dragged, or while pouring, physics is paused by disabling gravity,
 		// sleeping the body and zeroing velocity. Otherwise the settings saved in Awake are
 		// restored and only vertical velocity is kept.
-		if ((gmeObjMain.layer == LayerMask.NameToLayer ("Freeze") && Lab3D.mouseState == 1) || labObj.labRongQi.isTalmeRel) {
+		if ((gmeObjMain.layer == LayerMask.NameToLayer ("Freeze") && Lab3D.mouseState == MouseState.MouseDown) || labObj.labRongQi.isTalmeRel) {
 			if (labObj.gmeObj.GetComponent<Rigidbody> () != null) {
 				labObj.gmeObj.GetComponent<Rigidbody> ().useGravity = false;
 				labObj.gmeObj.GetComponent<Rigidbody> ().isKinematic = false;
@@ -700,7 +700,7 @@ public class chm_chu_067_FenCeng : MonoBehaviour
 	public void UpdateTransFormForLink()
 	{
 		// While frozen and dragged, attachments do not move this object, so the drag controls it.
-		if (gmeObjMain.layer == LayerMask.NameToLayer ("Freeze") && Lab3D.mouseState == 1) {
+		if (gmeObjMain.layer == LayerMask.NameToLayer ("Freeze") && Lab3D.mouseState == MouseState.MouseDown) {
 			return;
 		}
 

@@ -66,7 +66,7 @@ public class chm_chu_067_S : MonoBehaviour
         // UpdateH2SO4_ND measures.
         labH2SO4.chemContainer.AddYP(DyyVDbaRvM1YfIq9il.KX0HrYNeb(92386), 9.2f);
         labH2SO4.labRongQi.speedXiShuQD = 5;
-        Lab3D.mouseState = 0;
+        Lab3D.mouseState = MouseState.None;
     }
 
     // Update is called once per frame

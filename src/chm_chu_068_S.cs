@@ -150,7 +150,7 @@ public class chm_chu_068_S : MonoBehaviour
         Lab3D.currentSceneTitleName = "硫酸的化学性质实验S";
         Lab3D.titleNamePY = "liu.suan.de.hua.xue.xing.zhi.shi.yan";
         Lab3D.currentSceneNotesName = "init_chemistry_Notes";
-        Lab3D.mouseState = 0;
+        Lab3D.mouseState = MouseState.None;
         // When both objects share the same rotation and position, the second gets the negated
         // Euler angles so they do not sit exactly on top of each other.
         if ((diGuan_1.transform.eulerAngles == diGuan_2.transform.eulerAngles) &&

@@ -205,7 +205,7 @@ public partial class chm_chu_068_TieSi : MonoBehaviour
     {
         // While a Surface object is being dragged with the mouse, links do not move it, so the
         // drag is not overridden.
-        if (gameObject.layer == LayerMask.NameToLayer("Surface") && Lab3D.mouseState == 1)
+        if (gameObject.layer == LayerMask.NameToLayer("Surface") && Lab3D.mouseState == MouseState.MouseDown)
             return;
         foreach (Lab3D.LinkedTo linkedTo in labObj.linkedTos)
         {

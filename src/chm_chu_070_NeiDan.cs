@@ -631,7 +631,7 @@ public partial class chm_chu_070_NeiDan : MonoBehaviour
 		// While the object is being dragged, gravity is off, the body sleeps and its velocity is
 		// zeroed. Otherwise only vertical velocity is kept, so horizontal drift never carries over
 		// between frames.
-		if (gameObject.layer == LayerMask.NameToLayer("PickingUp") && Lab3D.mouseState == 1)
+		if (gameObject.layer == LayerMask.NameToLayer("PickingUp") && Lab3D.mouseState == MouseState.MouseDown)
 		{
 			if (rgb_Obj != null)
 			{
@@ -828,7 +828,7 @@ public partial class chm_chu_070_NeiDan : MonoBehaviour
 		// {{BEGINSCRIPT(连接属性按连接关系调整物件标的)
 
 		// 鼠标拖动时不进行连接校准
-		if(gameObject.layer == LayerMask.NameToLayer("PickingUp") && Lab3D.mouseState == 1)
+		if(gameObject.layer == LayerMask.NameToLayer("PickingUp") && Lab3D.mouseState == MouseState.MouseDown)
 		{
 			return;
 		}

@@ -95,7 +95,7 @@ public partial class chm_chu_070_QiNang : MonoBehaviour
 		// The switch part is re-pinned to the local position captured in Awake every frame, so
 		// dragging can rotate it but never move it.
 		GmeSwitch.transform.localPosition = this.SwitchPos;
-		if (GmeSwitch.layer == LayerMask.NameToLayer("TransparentFX") && Lab3D.mouseState == 1)
+		if (GmeSwitch.layer == LayerMask.NameToLayer("TransparentFX") && Lab3D.mouseState == MouseState.MouseDown)
 		{
 			// A click on the switch in TransparentFX toggles it between local yaw 0 and 90; the 1
 			// degree tolerance absorbs float drift, and any other angle ignores the click.
@@ -104,19 +104,19 @@ public partial class chm_chu_070_QiNang : MonoBehaviour
 				GmeSwitch.transform.localEulerAngles = new Vector3(GmeSwitch.transform.localEulerAngles.x, 90, GmeSwitch.transform.localEulerAngles.z);
 				// Resetting mouseState to 0 consumes the click so the toggle fires once per press
 				// instead of flipping every frame.
-				Lab3D.mouseState = 0;
+				Lab3D.mouseState = MouseState.None;
 				_switchbool = false;
 				Text.GetComponent<TextMesh>().text = "";
 			}
 			else if (Mathf.Abs(GmeSwitch.transform.localEulerAngles.y-90)<1)
 			{
 				GmeSwitch.transform.localEulerAngles = new Vector3(GmeSwitch.transform.localEulerAngles.x, 0, GmeSwitch.transform.localEulerAngles.z);
-				Lab3D.mouseState = 0;
+				Lab3D.mouseState = MouseState.None;
 				_switchbool = true;
 				Text.GetComponent<TextMesh>().text = "";
 			}
 		}
-		if (Lab3D.mouseState == 0)
+		if (Lab3D.mouseState == MouseState.None)
 		{
 			GmeSwitch.layer = LayerMask.NameToLayer("UI");
 		}
@@ -143,7 +143,7 @@ public partial class chm_chu_070_QiNang : MonoBehaviour
 
 		// While held, or while the container is tipped, gravity is off and velocity is zeroed so
 		// the bag stays where the hand puts it.
-		if ((this.gameObject.layer == LayerMask.NameToLayer("TransparentFX") && Lab3D.mouseState == 1) || labObj.labRongQi.isTalmeRel)
+		if ((this.gameObject.layer == LayerMask.NameToLayer("TransparentFX") && Lab3D.mouseState == MouseState.MouseDown) || labObj.labRongQi.isTalmeRel)
 		{
 			if (this.labObj.gmeObj.GetComponent<Rigidbody>() != null)
 			{
@@ -186,7 +186,7 @@ public partial class chm_chu_070_QiNang : MonoBehaviour
 	}
 	public void UpdateTransFormForLink()
 	{
-		if (this.gameObject.layer == LayerMask.NameToLayer("TransparentFX") && Lab3D.mouseState == 1)
+		if (this.gameObject.layer == LayerMask.NameToLayer("TransparentFX") && Lab3D.mouseState == MouseState.MouseDown)
 		{
 			return;
 		}

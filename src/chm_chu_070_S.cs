@@ -42,7 +42,7 @@ public class chm_chu_070_S : MonoBehaviour
 		Lab3D.labScene.backGroundColor1 = new Color(80f / 255f, 80f / 255f, 80f / 255f, 1f);
 		Lab3D.labScene.initfieldOfView1 = 60;
 		Lab3D.labScene.initCamrea(GameObject.Find("ChemScenes").GetComponent<Camera>(), 1);
-		Lab3D.mouseState = 0;
+		Lab3D.mouseState = MouseState.None;
 		Lab3D.currentSceneName = "CXSY";
 		Lab3D.currentSceneTitleName = "ShaoBeiXinYong";
 		Lab3D.currentSceneNotesName = "ChuChu_Sbxy_Notes";

@@ -34,7 +34,7 @@ public class chm_chu_071_S : MonoBehaviour
 
     void Start()
     {
-        Lab3D.mouseState = 0;
+        Lab3D.mouseState = MouseState.None;
 
         pointLight_1 = Lab3D.GetChildGameObjectByName(qiCai_1, "PointLight").GetComponent<Light>();
         pointLight_2 = Lab3D.GetChildGameObjectByName(qiCai_1, "PointLight").GetComponent<Light>();

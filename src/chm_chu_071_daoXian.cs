@@ -10,7 +10,7 @@ public class chm_chu_071_daoXian : MonoBehaviour
 	}
 	private void Update()
 	{
-		if (base.gameObject.layer == LayerMask.NameToLayer("TransparentFX") && Lab3D.mouseState == 1)
+		if (base.gameObject.layer == LayerMask.NameToLayer("TransparentFX") && Lab3D.mouseState == MouseState.MouseDown)
 		{
 			base.transform.GetComponent<Rigidbody>().useGravity = false;
 			base.transform.GetComponent<Rigidbody>().isKinematic = true;

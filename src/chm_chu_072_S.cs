@@ -104,7 +104,7 @@ public class chm_chu_072_S : MonoBehaviour
             }
         }
         // Runs after the loop, so it is set once every lab object has been configured.
-        Lab3D.mouseState = 0;
+        Lab3D.mouseState = MouseState.None;
 
     }
 

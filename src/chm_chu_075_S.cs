@@ -102,7 +102,7 @@ public class chm_chu_075_S : MonoBehaviour
             }
         }
 
-        Lab3D.mouseState = 0;
+        Lab3D.mouseState = MouseState.None;
         // Both vessels need a child named "Liquid" with a MeshRenderer, or Start throws here.
         xfj = Lab3D.GetChildGameObjectByName(gmeXFJ, "Liquid").GetComponent<MeshRenderer>();
         hfs = Lab3D.GetChildGameObjectByName(gmeHFS, "Liquid").GetComponent<MeshRenderer>();

@@ -180,8 +180,8 @@ public partial class chm_chu_076_TieDing : MonoBehaviour
         // While the mouse is held down, a dragged nail or a dragged container does not start the
         // reaction and does not reparent the nail.
         if (new_parent_tmp != null
-            && (Lab3D.mouseState != 1 || gameObject.layer != LayerMask.NameToLayer("玻璃"))
-            && (Lab3D.mouseState != 1 || new_parent_tmp.gmeObj.layer != LayerMask.NameToLayer("玻璃")))
+            && (Lab3D.mouseState != MouseState.MouseDown || gameObject.layer != LayerMask.NameToLayer("玻璃"))
+            && (Lab3D.mouseState != MouseState.MouseDown || new_parent_tmp.gmeObj.layer != LayerMask.NameToLayer("玻璃")))
         {
             if(new_parent_tmp.gmeObj.name.StartsWith("chm_chu_072_tishijia"))
             {
@@ -415,7 +415,7 @@ public partial class chm_chu_076_TieDing : MonoBehaviour
     {
         // The links are not applied while the nail is being dragged, so dragging is not pulled
         // back to a linked point.
-        if (Lab3D.mouseState == 1 &&
+        if (Lab3D.mouseState == MouseState.MouseDown &&
             gameObject.layer == LayerMask.NameToLayer("玻璃"))
             return;
 

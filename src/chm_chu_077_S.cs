@@ -156,13 +156,13 @@ public class chm_chu_077_S :MonoBehaviour
             }
         }
         // Cleared last so input state from before the load does not act on the new scene.
-        Lab3D.mouseState = 0;
+        Lab3D.mouseState = MouseState.None;
     }
 
     void Update()
     {
         // Stirring needs the rod on the "Light" layer and mouseState equal to 1.
-        if (gmeBoLiBang.layer == LayerMask.NameToLayer("Light") && Lab3D.mouseState == 1)
+        if (gmeBoLiBang.layer == LayerMask.NameToLayer("Light") && Lab3D.mouseState == MouseState.MouseDown)
         {
             // A move of more than 0.1 on either axis since the previous frame counts as stirring;
             // smaller moves count as stopping.

@@ -61,7 +61,7 @@ public partial class chm_chu_081_YanBoBang_S : MonoBehaviour
         // Position is clamped to the limits before the vessel lookup, so the lookup sees the
         // corrected position.
         Lab3D.FixPosition(labObj);
-        if (isFirstMove && base.gameObject.layer == LayerMask.NameToLayer(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(2812)) && Lab3D.mouseState == 1)
+        if (isFirstMove && base.gameObject.layer == LayerMask.NameToLayer(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(2812)) && Lab3D.mouseState == MouseState.MouseDown)
         {
             gmeBody.transform.localPosition = new Vector3(0.00816f, 0.04f, 0f);
             gmeBody.transform.localEulerAngles = new Vector3(0f, 180f, 0f);

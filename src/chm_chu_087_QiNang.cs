@@ -133,11 +133,11 @@ public class chm_chu_087_QiNang : MonoBehaviour
 
         if (KaiGuan.layer == LayerMask.NameToLayer("Highlight"))
         {
-            if (Lab3D.mouseState == 1)
+            if (Lab3D.mouseState == MouseState.MouseDown)
             {
                 // Consumes the click so the body drag check further down does not also react to
                 // it.
-                Lab3D.mouseState = 0;
+                Lab3D.mouseState = MouseState.None;
 
                 if (labObj.fSwitch2 == 1)
                 {
@@ -183,7 +183,7 @@ public class chm_chu_087_QiNang : MonoBehaviour
 
         // While being dragged, gravity and velocity are cleared; otherwise horizontal velocity is
         // zeroed and only vertical motion is kept.
-        if (gameObject.layer == LayerMask.NameToLayer("Highlight") && Lab3D.mouseState == 1)
+        if (gameObject.layer == LayerMask.NameToLayer("Highlight") && Lab3D.mouseState == MouseState.MouseDown)
         {
             if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
             {
@@ -247,7 +247,7 @@ public class chm_chu_087_QiNang : MonoBehaviour
     {
         if (gameObject.layer == LayerMask.NameToLayer("Highlight"))
         {
-            if (Lab3D.mouseState == 1)
+            if (Lab3D.mouseState == MouseState.MouseDown)
             {
                 // A drag in progress takes priority over any link snapping.
                 return;

@@ -36,7 +36,7 @@ public class chm_chu_087_S : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        Lab3D.mouseState = 0;
+        Lab3D.mouseState = MouseState.None;
 
         Lab3D.labScene.initCameraPosition1 = new Vector3(0f, 0.13f, -0.65f);
 
@@ -284,7 +284,7 @@ public class chm_chu_087_S : MonoBehaviour
                 Lab3D.RemoveAllLinkeds();
                 Lab3D.DeleteLabObject(gmeBoLiGuan.name);
                 gmeBoLiGuan = null;
-                Lab3D.mouseState = 0;
+                Lab3D.mouseState = MouseState.None;
             }
 
             // The explosion object falls at 2 units per second until it reaches y = 0.1048. It is

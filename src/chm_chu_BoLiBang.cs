@@ -95,7 +95,7 @@ public class chm_chu_BoLiBang : MonoBehaviour
 
     void Update()
     {
-        if (this.gameObject.layer == LayerMask.NameToLayer("grabbed") && Lab3D.mouseState == 1)
+        if (this.gameObject.layer == LayerMask.NameToLayer("grabbed") && Lab3D.mouseState == MouseState.MouseDown)
         {
             // While it is being dragged, the x tilt is forced to zero so the rod keeps its x angle
             // at zero.
@@ -121,7 +121,7 @@ public class chm_chu_BoLiBang : MonoBehaviour
         oldMouseX = Lab3D.mouseX;
         oldMouseY = Lab3D.mouseY;
 
-        if (this.gameObject.layer == LayerMask.NameToLayer("grabbed") && Lab3D.mouseState == 1)
+        if (this.gameObject.layer == LayerMask.NameToLayer("grabbed") && Lab3D.mouseState == MouseState.MouseDown)
         {
             if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
             {
@@ -201,7 +201,7 @@ public class chm_chu_BoLiBang : MonoBehaviour
     public void UpdateTransFormForLink()
     {
         if (this.gameObject.layer != LayerMask.NameToLayer("grabbed")
-            || Lab3D.mouseState != 1)
+            || Lab3D.mouseState != MouseState.MouseDown)
         {
             foreach (Lab3D.LinkedTo link in labObj.linkedTos)
             {

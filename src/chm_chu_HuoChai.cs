@@ -112,7 +112,7 @@ public class chm_chu_HuoChai : MonoBehaviour
     // 更新变换，受变换。
     public void UpdateTransFormForLink() {
 
-        if (gameObject.layer == LayerMask.NameToLayer("grab") && Lab3D.mouseState == 1)
+        if (gameObject.layer == LayerMask.NameToLayer("grab") && Lab3D.mouseState == MouseState.MouseDown)
         {
             return;
         }

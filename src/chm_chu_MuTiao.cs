@@ -301,7 +301,7 @@ public partial class chm_chu_MuTiao : MonoBehaviour
     {
 
         // Hidden while the mouse is in state 1, the splint is left where it is.
-        if (this.gameObject.layer == LayerMask.NameToLayer("Hide") && Lab3D.mouseState == 1)
+        if (this.gameObject.layer == LayerMask.NameToLayer("Hide") && Lab3D.mouseState == MouseState.MouseDown)
         {
             return;
         }

@@ -87,7 +87,7 @@ public partial class chm_chu_SGTC : MonoBehaviour {
             }
             _oldMousePosition = MousePos;
 
-            if (gameObject.layer == LayerMask.NameToLayer("xuanZhuan") && Lab3D.mouseState == 1) {
+            if (gameObject.layer == LayerMask.NameToLayer("xuanZhuan") && Lab3D.mouseState == MouseState.MouseDown) {
                 // Raycasts that start while the tube sits in the rack are ignored, so a tube held
                 // by the rack is never tagged for rotation.
                 if (Physics.Raycast(_camera.ScreenPointToRay(Input.mousePosition), out hit) && !_InZhiJia) {
@@ -109,13 +109,13 @@ public partial class chm_chu_SGTC : MonoBehaviour {
 
             // Releasing the button over empty space also drops the rotation tag, so the next press
             // does not start in rotate mode.
-            if (Lab3D.mouseState == 0 && !Physics.Raycast(_camera.ScreenPointToRay(Input.mousePosition), out hit)) {
+            if (Lab3D.mouseState == MouseState.None && !Physics.Raycast(_camera.ScreenPointToRay(Input.mousePosition), out hit)) {
                 transform.tag = "Untagged";
                 Lab3D.UpdatePlayerAndPlayerControl();
             }
 
             //量筒旋转或者量筒放倒
-            if (transform.tag == "ChemApparatusTag" && Lab3D.mouseState == 1 && _CanXuanZhuan) {
+            if (transform.tag == "ChemApparatusTag" && Lab3D.mouseState == MouseState.MouseDown && _CanXuanZhuan) {
                 Angle(_hit, transform.position, Input.mousePosition);
                 Cursor.SetCursor(_cursorTexture, hotSpot, cursorMode);
             } else if (GameObject.Find(transform.name + "ModelPoint") != null) {

@@ -167,7 +167,7 @@ using UnityEngine;
 
            // While dragged in the Exclusive2D layer with mouseState 1, the body is held still with
            // no gravity and zero velocity so it does not fall or drift under the cursor.
-           if (gameObject.layer == LayerMask.NameToLayer("Exclusive2D") && Lab3D.mouseState == 1)
+           if (gameObject.layer == LayerMask.NameToLayer("Exclusive2D") && Lab3D.mouseState == MouseState.MouseDown)
            {
                if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
                {
@@ -247,7 +247,7 @@ using UnityEngine;
        {
        // No link-following while the user is dragging, so the drag is not snapped back to the
        // vessel.
-       if (gameObject.layer == LayerMask.NameToLayer("Exclusive2D") && Lab3D.mouseState == 1)
+       if (gameObject.layer == LayerMask.NameToLayer("Exclusive2D") && Lab3D.mouseState == MouseState.MouseDown)
            {
                return;
            }

@@ -937,7 +937,7 @@ public class chm_chu_ShaoBei_S : MonoBehaviour
 			
 			if (Lab3D.FindLabObjectByGuid(linkedBy.linkByGuid) != null)
 			{
-				if (Lab3D.mouseState != 1)
+				if (Lab3D.mouseState != MouseState.MouseDown)
 				{
 
 					LabObject labObjSheet = Lab3D.FindLabObjectByGuid(linkedBy.linkByGuid) as LabObject;

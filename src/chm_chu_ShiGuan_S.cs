@@ -726,7 +726,7 @@ public partial class chm_chu_ShiGuan_S : MonoBehaviour
         // While this object is on the named layer and the mouse state is 1, physics is paused and
         // the velocity is zeroed. Otherwise, the configured gravity and kinematic settings are
         // restored and only vertical velocity is kept.
-        if (gameObject.layer == LayerMask.NameToLayer(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(2812)) && Lab3D.mouseState == 1)
+        if (gameObject.layer == LayerMask.NameToLayer(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(2812)) && Lab3D.mouseState == MouseState.MouseDown)
         {
             if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
             {
@@ -917,7 +917,7 @@ public partial class chm_chu_ShiGuan_S : MonoBehaviour
         // state is 1.
         if (gameObject.layer == LayerMask.NameToLayer(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(2812)))
         {
-            if (Lab3D.mouseState == 1)
+            if (Lab3D.mouseState == MouseState.MouseDown)
             {
                 return;
             }

@@ -73,7 +73,7 @@ public partial class chm_chu_ShiLa : MonoBehaviour
     {
         // While the block is held on the MyObject layer with mouseState 1, physics is frozen and
         // the float state resets. The height at release becomes the drop height used by the bob.
-        if (this.gameObject.layer == LayerMask.NameToLayer("MyObject") && Lab3D.mouseState==1)
+        if (this.gameObject.layer == LayerMask.NameToLayer("MyObject") && Lab3D.mouseState==MouseState.MouseDown)
         {
             this.gameObject.GetComponent<Rigidbody>().isKinematic = true;
             this.gameObject.GetComponent<Rigidbody>().useGravity = false;
@@ -195,7 +195,7 @@ public partial class chm_chu_ShiLa : MonoBehaviour
     public void UpdateTransFormForLink()
     {
         // While the block is being dragged, links do not override the position the user sets.
-        if (this.gameObject.layer==LayerMask.NameToLayer("MyObject") && Lab3D.mouseState==1)
+        if (this.gameObject.layer==LayerMask.NameToLayer("MyObject") && Lab3D.mouseState==MouseState.MouseDown)
         {
             return;
         }

@@ -249,7 +249,7 @@ public class chm_chu_YingZhiBoLiGuan : MonoBehaviour
         // While the root-layer object is being dragged (mouseState 1), its physics is frozen.
         // Gravity is off, the body sleeps and velocity is zeroed, so it does not drift away from
         // the cursor.
-        if (this.gameObject.layer == LayerMask.NameToLayer("LayerRoot") && Lab3D.mouseState == 1)
+        if (this.gameObject.layer == LayerMask.NameToLayer("LayerRoot") && Lab3D.mouseState == MouseState.MouseDown)
         {
             if (rigidbody != null)
             {
@@ -318,7 +318,7 @@ public class chm_chu_YingZhiBoLiGuan : MonoBehaviour
     public void UpdateTransFormForLink()
     {
         // The tube is not repositioned by its links while it is being dragged.
-        if (this.gameObject.layer == LayerMask.NameToLayer("LayerRoot") && Lab3D.mouseState == 1)
+        if (this.gameObject.layer == LayerMask.NameToLayer("LayerRoot") && Lab3D.mouseState == MouseState.MouseDown)
         {
             return;
         }

@@ -612,7 +612,7 @@ public partial class chm_chu_fengCeng : MonoBehaviour
         // On the "beijing" layer while the mouse is in state 1, the body is stopped and put to
         // sleep. Otherwise the gravity and kinematic settings are restored and only the vertical
         // velocity is kept, so the object cannot drift sideways.
-        if (gameObject.layer == LayerMask.NameToLayer("beijing") && Lab3D.mouseState == 1)
+        if (gameObject.layer == LayerMask.NameToLayer("beijing") && Lab3D.mouseState == MouseState.MouseDown)
         {
             if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
             {

@@ -166,7 +166,7 @@ public class chm_chu_lazhu_006 : MonoBehaviour {
 		if (transform.parent == null) {
 			// Kinematic while held with the mouse so physics does not pull against the drag; only
 			// applied when not parented.
-			if (gameObject.layer == LayerMask.NameToLayer ("Visible") && Lab3D.mouseState == 1) {
+			if (gameObject.layer == LayerMask.NameToLayer ("Visible") && Lab3D.mouseState == MouseState.MouseDown) {
 				GetComponent<Rigidbody> ().isKinematic = true;
 			} else {
 				GetComponent<Rigidbody> ().isKinematic = false;
@@ -231,7 +231,7 @@ public class chm_chu_lazhu_006 : MonoBehaviour {
 
 		// While dragged, gravity is off and velocity is zeroed; on release only the vertical speed
 		// is kept so the candle falls straight.
-		if (gameObject.layer == LayerMask.NameToLayer("Visible") && Lab3D.mouseState == 1) {
+		if (gameObject.layer == LayerMask.NameToLayer("Visible") && Lab3D.mouseState == MouseState.MouseDown) {
 			if (labObj.gmeObj.GetComponent<Rigidbody>() != null) {
 				labObj.gmeObj.GetComponent<Rigidbody> ().useGravity = false;
 				labObj.gmeObj.GetComponent<Rigidbody> ().isKinematic = false;
@@ -275,7 +275,7 @@ public class chm_chu_lazhu_006 : MonoBehaviour {
 
 	public void UpdateTransFormForLink() {
 		// Snapping is skipped while dragged so the held candle is not pulled back to its link.
-		if (gameObject.layer == LayerMask.NameToLayer ("Visible") && Lab3D.mouseState == 1) {
+		if (gameObject.layer == LayerMask.NameToLayer ("Visible") && Lab3D.mouseState == MouseState.MouseDown) {
 			return;
 		}
 

@@ -582,7 +582,7 @@ public class chm_ga0_007_LouDou : MonoBehaviour
             LabObject other=Lab3D.FindLabObjectByGuid(by.linkByGuid);
             // While the mouse is dragging, linked-by objects on the LanObjCol layer are left out
             // of the mass.
-            if(Lab3D.mouseState==1 && other.gmeObj.layer==LayerMask.NameToLayer("LanObjCol"))
+            if(Lab3D.mouseState==MouseState.MouseDown && other.gmeObj.layer==LayerMask.NameToLayer("LanObjCol"))
             {
                 continue;
             }
@@ -590,7 +590,7 @@ public class chm_ga0_007_LouDou : MonoBehaviour
         }
         #endregion
 
-        if(gmeObjMain.layer==LayerMask.NameToLayer("LanObjCol") && Lab3D.mouseState==1)
+        if(gmeObjMain.layer==LayerMask.NameToLayer("LanObjCol") && Lab3D.mouseState==MouseState.MouseDown)
         {
             // While the funnel is being dragged, its rigidbody is put to sleep and its velocity
             // zeroed, so physics does not fight the drag.
@@ -657,7 +657,7 @@ public class chm_ga0_007_LouDou : MonoBehaviour
     public void UpdateTransFormForLink()
     {
         GameObject sortTrans = null;
-        if(gmeObjMain.layer == LayerMask.NameToLayer("LanObjCol") && Lab3D.mouseState == 1)
+        if(gmeObjMain.layer == LayerMask.NameToLayer("LanObjCol") && Lab3D.mouseState == MouseState.MouseDown)
         {
             return;
         }

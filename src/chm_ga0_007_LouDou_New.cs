@@ -328,7 +328,7 @@ public class chm_ga0_007_LouDou_New : MonoBehaviour
                 {
                     // An item that is being dragged with the mouse is left out of the total, so
                     // picking it up immediately lightens this object.
-                    if (Lab3D.mouseState == 1 && lor.gmeObj.layer == LayerMask.NameToLayer("Controller"))
+                    if (Lab3D.mouseState == MouseState.MouseDown && lor.gmeObj.layer == LayerMask.NameToLayer("Controller"))
                     {
                         continue;
                     }
@@ -338,7 +338,7 @@ public class chm_ga0_007_LouDou_New : MonoBehaviour
 
             // While this object is itself being dragged, physics is paused and its velocity is
             // zeroed. Otherwise, only its vertical velocity is kept.
-            if (gmeObjMain.layer == LayerMask.NameToLayer("Controller") && Lab3D.mouseState == 1)
+            if (gmeObjMain.layer == LayerMask.NameToLayer("Controller") && Lab3D.mouseState == MouseState.MouseDown)
             {
                 if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
                 {
@@ -416,7 +416,7 @@ public class chm_ga0_007_LouDou_New : MonoBehaviour
     {
         // While this object is being dragged, the mouse controls its position and links do not
         // move it.
-        if (Lab3D.mouseState == 1 && gmeObjMain.layer == LayerMask.NameToLayer("Controller"))
+        if (Lab3D.mouseState == MouseState.MouseDown && gmeObjMain.layer == LayerMask.NameToLayer("Controller"))
         {
             return;
         }

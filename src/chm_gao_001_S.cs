@@ -364,7 +364,7 @@ public class chm_gao_001_S : MonoBehaviour {
                 WaringMessage._instance.ShowWarningMesssage(strHint1, 0, 2f);
             }
             // mouseState 1 while ShaoBei50GL is on layer "3d_all" triggers warning strHint2.
-            if (gmeShaoBei50GL.layer == LayerMask.NameToLayer("3d_all") && Lab3D.mouseState == 1)
+            if (gmeShaoBei50GL.layer == LayerMask.NameToLayer("3d_all") && Lab3D.mouseState == MouseState.MouseDown)
             {
                 WaringMessage._instance.ShowWarningMesssage(strHint2, 0, 2f);
             }
@@ -446,7 +446,7 @@ public class chm_gao_001_S : MonoBehaviour {
     void YouMaCtr()
     {
         // This acts only when the weight is on layer "3d_all" and mouseState is 0.
-        if (gmeYouMa.layer != LayerMask.NameToLayer("3d_all") || Lab3D.mouseState != 0)
+        if (gmeYouMa.layer != LayerMask.NameToLayer("3d_all") || Lab3D.mouseState != MouseState.None)
         {
             return;
         }

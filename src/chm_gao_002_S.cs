@@ -113,7 +113,7 @@ public class chm_gao_002_S : MonoBehaviour
         main = psChenDian.main;
         psChenDianTypeB = Lab3D.GetChildGameObjectByName(gmeShiGuan, "特效_BaSO4沉淀_TypeB").GetComponent<ParticleSystem>();
 
-        Lab3D.mouseState = 0; 
+        Lab3D.mouseState = MouseState.None; 
 
         buttonCXSY.GetComponentInChildren<Text>().text = Lab3D.languagesDic["重做实验"];
     }

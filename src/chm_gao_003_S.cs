@@ -135,7 +135,7 @@ public class chm_gao_003_S : MonoBehaviour
                 labShaoBei.isMenuEnable = false;
             }
         }
-        Lab3D.mouseState = 0;
+        Lab3D.mouseState = MouseState.None;
         gmeShaoPing.transform.Find("Tuolun/zhuizi/Danmu001").GetComponent<CanBeFired_S>().HeartSpeed = 10;
         gmeShaoPing.transform.Find("Tuolun/zhuizi/Danmu001").GetComponent<CanBeFired_S>().ColdSpeed = 10;
         PsYin = Lab3D.GetChildGameObjectStartsWith(gmeShiGuanWeiZhengLiu, "Ps_Yin");

@@ -153,7 +153,7 @@ public partial class chm_gao_004_S : MonoBehaviour
 			}
 		}
 
-		Lab3D.mouseState = 0;
+		Lab3D.mouseState = MouseState.None;
 
 		strHint1 = Lab3D.languagesDic["Hint1"];
 		strHint2 = Lab3D.languagesDic["Hint2"];

@@ -398,7 +398,7 @@ public class chm_gao_004_ShaoBei : MonoBehaviour
             LabObject lo = Lab3D.FindLabObjectByGuid(lby.linkByGuid);
             // A linked object on the Default layer is skipped while mouseState is 1, so its mass
             // is not counted during that state.
-            if (Lab3D.mouseState == 1 && lo.gmeObj.layer == LayerMask.NameToLayer("Default")) continue;
+            if (Lab3D.mouseState == MouseState.MouseDown && lo.gmeObj.layer == LayerMask.NameToLayer("Default")) continue;
             labObj.mass += lo.mass;
         }
 
@@ -410,7 +410,7 @@ public class chm_gao_004_ShaoBei : MonoBehaviour
         // While the beaker is on the Default layer with mouseState 1, or while it is pouring,
         // physics is frozen. Gravity is off, the body sleeps and velocity is zeroed so it does not
         // fall or drift.
-        if ((gmeObjMain.layer == LayerMask.NameToLayer("Default") && Lab3D.mouseState == 1) || labObj.labRongQi.isTalmeRel)
+        if ((gmeObjMain.layer == LayerMask.NameToLayer("Default") && Lab3D.mouseState == MouseState.MouseDown) || labObj.labRongQi.isTalmeRel)
         {
             if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
             {
@@ -453,7 +453,7 @@ public class chm_gao_004_ShaoBei : MonoBehaviour
     {
         // Linked positioning is skipped while the beaker is on the Default layer with mouseState
         // 1, so the link does not override the drag.
-        if (gmeObjMain.layer == LayerMask.NameToLayer("Default") && Lab3D.mouseState == 1) return;
+        if (gmeObjMain.layer == LayerMask.NameToLayer("Default") && Lab3D.mouseState == MouseState.MouseDown) return;
         foreach (Lab3D.LinkedTo la in labObj.linkedTos)
         {
             // For links other than Bottom, the beaker is made kinematic and snapped to the target

@@ -250,7 +250,7 @@ public partial class chm_gao_005_HuoChai_S : MonoBehaviour
 
         if (labObj.chemContainer.iHeatingType == 3)
         {
-            if (gameObject.layer == LayerMask.NameToLayer("Platform") && Lab3D.mouseState == 1)
+            if (gameObject.layer == LayerMask.NameToLayer("Platform") && Lab3D.mouseState == MouseState.MouseDown)
             {
                 // While the user drags a burning match, the lower x rotation limit is lifted to 0
                 // and the flame is turned to a fixed angle relative to the stick.
@@ -538,7 +538,7 @@ public partial class chm_gao_005_HuoChai_S : MonoBehaviour
     public void UpdateTransFormForLink()
     {
         // 当鼠标操作当前对象时，不对当前对象进行更新
-        if (gmeObjMain.layer == LayerMask.NameToLayer("Platform") && Lab3D.mouseState == 1)
+        if (gmeObjMain.layer == LayerMask.NameToLayer("Platform") && Lab3D.mouseState == MouseState.MouseDown)
         {
             return;
         }

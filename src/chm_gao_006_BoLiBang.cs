@@ -113,7 +113,7 @@ public class chm_gao_006_BoLiBang : MonoBehaviour
 
 		if (gameObject.layer == LayerMask.NameToLayer("GrabMoving"))
 		{
-			if (Lab3D.mouseState == 1)
+			if (Lab3D.mouseState == MouseState.MouseDown)
 			{
 				// Stirring only counts when the pointer moves more than 0.1 on either axis since
 				// last frame. The previous values must be stored after this check, or no motion is
@@ -192,7 +192,7 @@ public class chm_gao_006_BoLiBang : MonoBehaviour
 			}
 		}
 
-		if (gameObject.layer == LayerMask.NameToLayer("GrabMoving") && Lab3D.mouseState == 1)
+		if (gameObject.layer == LayerMask.NameToLayer("GrabMoving") && Lab3D.mouseState == MouseState.MouseDown)
 		{
 			if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
 			{
@@ -312,7 +312,7 @@ public class chm_gao_006_BoLiBang : MonoBehaviour
 		{
 			// While the rod is being dragged, it is not snapped to the vessel or funnel, so the
 			// user can pull it out.
-			if (Lab3D.mouseState == 1)
+			if (Lab3D.mouseState == MouseState.MouseDown)
 			{
 				if (gameObject.layer == LayerMask.NameToLayer("GrabMoving"))
 				{
@@ -342,7 +342,7 @@ public class chm_gao_006_BoLiBang : MonoBehaviour
 
 		if (other.gameObject.name.StartsWith("db_"))
 		{
-			if (Lab3D.mouseState == 1)
+			if (Lab3D.mouseState == MouseState.MouseDown)
 			{
 				if (gameObject.layer == LayerMask.NameToLayer("GrabMoving"))
 				{
@@ -390,7 +390,7 @@ public class chm_gao_006_BoLiBang : MonoBehaviour
 	{
 		if (gameObject.layer == LayerMask.NameToLayer("GrabMoving"))
 		{
-			if (Lab3D.mouseState == 1)
+			if (Lab3D.mouseState == MouseState.MouseDown)
 			{
 				return;
 			}

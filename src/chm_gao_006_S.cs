@@ -144,7 +144,7 @@ public class chm_gao_006_S : MonoBehaviour
         buttonYaoH = GameObject.Find("ButtonYaoH");
         gmeBoLiBangJiaoBan.SetActive(false);
         gmeBoLiBangLs = gmeBoLiBang.transform.GetChild(0).gameObject;
-        Lab3D.mouseState = 0;
+        Lab3D.mouseState = MouseState.None;
 
         strHint1 = Lab3D.languagesDic["WaringMessage_001"];
         strHint2 = Lab3D.languagesDic["WaringMessage_002"];
@@ -495,7 +495,7 @@ public class chm_gao_006_S : MonoBehaviour
     {
         if (gmeYouMa.layer == LayerMask.NameToLayer("eLer"))
         {
-            if (Lab3D.mouseState == 0)
+            if (Lab3D.mouseState == MouseState.None)
             {
                 if (0.015f < gmeYouMa.transform.localPosition.x && gmeYouMa.transform.localPosition.x < 0.035f)
                 {

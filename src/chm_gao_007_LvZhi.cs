@@ -208,7 +208,7 @@ public class chm_gao_007_LvZhi : MonoBehaviour
 			LabObject linkedByObj = Lab3D.FindLabObjectByGuid(linkedBys.linkByGuid);
 			// While the mouse is in state 1, objects on the "backup2" layer are being dragged and
 			// are left out of the total.
-			if (Lab3D.mouseState == 1 && linkedByObj.gmeObj.layer == LayerMask.NameToLayer("backup2"))
+			if (Lab3D.mouseState == MouseState.MouseDown && linkedByObj.gmeObj.layer == LayerMask.NameToLayer("backup2"))
 				continue;
 			labObj.mass += linkedByObj.mass; //必须计算
 		}
@@ -246,7 +246,7 @@ public class chm_gao_007_LvZhi : MonoBehaviour
 	{
 		// Skips following while this object itself is being dragged, so the drag is not
 		// overridden.
-		if (gameObject.layer == LayerMask.NameToLayer("backup2") && Lab3D.mouseState == 1)
+		if (gameObject.layer == LayerMask.NameToLayer("backup2") && Lab3D.mouseState == MouseState.MouseDown)
 			return;
 		foreach (Lab3D.LinkedTo linkedTo in labObj.linkedTos)
 		{

@@ -186,7 +186,7 @@ public partial class chm_gao_007_S : MonoBehaviour
 		GuanDeng.text = strGD;
 
 		Lab3D.labScene.initCamrea(GameObject.Find("LabCameraObj").GetComponent<Camera>(), 1);
-        Lab3D.mouseState = 0;
+        Lab3D.mouseState = MouseState.None;
 
         //---------------------添加目录列表
         Lab3D.titleNamePY = "Gao7S";

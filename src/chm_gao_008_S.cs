@@ -144,7 +144,7 @@ public class chm_gao_008_S : MonoBehaviour
         }
 
         // Resets the mouse mode so the scene starts with no carried-over mouse state.
-        Lab3D.mouseState = 0;
+        Lab3D.mouseState = MouseState.None;
 
         buttonCXSY.GetComponentInChildren<Text>().text = Lab3D.languagesDic["重新实验"];
     }

@@ -147,7 +147,7 @@ public class chm_gao_010_S : MonoBehaviour
         // tubes leaves other objects that share the mesh material unchanged.
         liqMaterial = Lab3D.GetChildGameObjectByName(gmeShiGuan_1, "Liquid").GetComponent<MeshRenderer>().material;
         liqMaterial_3 = Lab3D.GetChildGameObjectByName(gmeShiGuan_3, "Liquid").GetComponent<MeshRenderer>().material;
-        Lab3D.mouseState = 0;
+        Lab3D.mouseState = MouseState.None;
         buttonCXSY.GetComponentInChildren<Text>().text = Lab3D.languagesDic["CXSY"];
     }
     void Update()

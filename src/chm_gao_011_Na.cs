@@ -121,7 +121,7 @@ private void Awake()
         // The layer is reset to Default at the end of this branch, so the stop and the warning
         // happen once per drop. The warning is skipped only while the piece is parented to a
         // holder.
-        if (gameObject.layer == LayerMask.NameToLayer("LL_BanFoundWhite") && Lab3D.mouseState == 1)
+        if (gameObject.layer == LayerMask.NameToLayer("LL_BanFoundWhite") && Lab3D.mouseState == MouseState.MouseDown)
         {
             if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
             {
@@ -170,7 +170,7 @@ private void Awake()
     public void UpdateTransFormForLink()
     {
         // While the piece is being dropped, links must not move it.
-        if (this.gameObject.layer == LayerMask.NameToLayer("LL_BanFoundWhite") && Lab3D.mouseState == 1) return;
+        if (this.gameObject.layer == LayerMask.NameToLayer("LL_BanFoundWhite") && Lab3D.mouseState == MouseState.MouseDown) return;
         foreach (Lab3D.LinkedTo linkedTo in labObj.linkedTos)
         {
             // A non-lab3d link makes the piece kinematic and pins it at the linked position plus

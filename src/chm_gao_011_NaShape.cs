@@ -18,7 +18,7 @@ public class chm_gao_011_NaShape : MonoBehaviour
         // has no parent, then resets the layer.
         if (base.gameObject.layer != LayerMask.NameToLayer("LL_BanFoundWhite"))
         {           return;            }
-        if (Lab3D.mouseState != 1 )
+        if (Lab3D.mouseState != MouseState.MouseDown )
             return;
         if (base.gameObject.transform.parent == null)
         {

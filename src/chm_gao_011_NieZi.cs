@@ -271,7 +271,7 @@ public class chm_gao_011_NieZi : MonoBehaviour
             GameObject keyObj = Lab3D.GetRootGameObjectFormChild(hit.collider.gameObject, 1);
             // Acts only when the tweezers are grasped and mouseState is 0; mouseState 1 is handled
             // further down as the "held and moving" case.
-            if (gameObject.layer == LayerMask.NameToLayer("GraspedConstraindFreeObj") && Lab3D.mouseState == 0)
+            if (gameObject.layer == LayerMask.NameToLayer("GraspedConstraindFreeObj") && Lab3D.mouseState == MouseState.None)
             {
                 if (keyObj.name.StartsWith("chm_ptm_001"))
                 {
@@ -336,7 +336,7 @@ public class chm_gao_011_NieZi : MonoBehaviour
             material.color = Color.Lerp(Color.white, new Color(191f / 255f, 191f / 255f, 183f / 255f, 1f), timer / 5);
         }
 
-        if (gameObject.layer == LayerMask.NameToLayer("GraspedConstraindFreeObj") && Lab3D.mouseState == 1)
+        if (gameObject.layer == LayerMask.NameToLayer("GraspedConstraindFreeObj") && Lab3D.mouseState == MouseState.MouseDown)
         {
             if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
             {
@@ -415,7 +415,7 @@ public class chm_gao_011_NieZi : MonoBehaviour
         // While dragged, link following is skipped so the cursor drives the position.
         if(gameObject.layer == LayerMask.NameToLayer("GraspedConstraindFreeObj"))
         {
-            if(Lab3D.mouseState == 1)
+            if(Lab3D.mouseState == MouseState.MouseDown)
             {
                 return;
             }

@@ -29,7 +29,7 @@ public class chm_gao_011_S : MonoBehaviour
         //**场景通用部分
         //**初心试验按钮
         buttonCXSY.GetComponent<RectTransform>().anchoredPosition = new Vector2(-46.6f, 0);
-        Lab3D.mouseState = 0;               //鼠键用于创新实验
+        Lab3D.mouseState = MouseState.None;               //鼠键用于创新实验
         //**焦点函数相机参数1
         Lab3D.currentSceneTitleName = "Title_CHMJG_GAO_011_2";//当前页标题
         Lab3D.currentSceneNotesName = "Notes_CHMJG_GAO_011_2";//当前页操作提示内容

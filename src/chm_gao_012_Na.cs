@@ -192,7 +192,7 @@ public class chm_gao_012_Na : MonoBehaviour {
 
 		// While the object is being dragged, physics is frozen. If it is released with no parent,
 		// hint1 is shown. The layer change means this branch runs once per drag.
-		if (this.gameObject.layer == LayerMask.NameToLayer ("Robot") && Lab3D.mouseState == 1) {
+		if (this.gameObject.layer == LayerMask.NameToLayer ("Robot") && Lab3D.mouseState == MouseState.MouseDown) {
 			if (labObj.gmeObj.GetComponent<Rigidbody> () != null) {
 				labObj.gmeObj.GetComponent<Rigidbody> ().useGravity = false;
 				labObj.gmeObj.GetComponent<Rigidbody> ().isKinematic = false;
@@ -244,7 +244,7 @@ public class chm_gao_012_Na : MonoBehaviour {
 	// 同步Transform修改
 	public void UpdateTransFormForLink() {
 		// No link following happens while the object is dragged, so the drag position is kept.
-		if (this.gameObject.layer == LayerMask.NameToLayer ("Robot") && Lab3D.mouseState == 1) {
+		if (this.gameObject.layer == LayerMask.NameToLayer ("Robot") && Lab3D.mouseState == MouseState.MouseDown) {
 			return;
 		}
 		

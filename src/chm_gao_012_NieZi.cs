@@ -109,7 +109,7 @@ public class chm_gao_012_NieZi : MonoBehaviour {
                 ShowLine.IsResUse = true;
             }
         }
-        if (this.gameObject.layer == LayerMask.NameToLayer("Drag") && Lab3D.mouseState == 1)
+        if (this.gameObject.layer == LayerMask.NameToLayer("Drag") && Lab3D.mouseState == MouseState.MouseDown)
         {
             if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
             {
@@ -158,7 +158,7 @@ public class chm_gao_012_NieZi : MonoBehaviour {
     public void UpdateTransFormForLink()
     {
         GameObject LinkFriend;
-        if (this.gameObject.layer == LayerMask.NameToLayer("Drag") && Lab3D.mouseState == 1)
+        if (this.gameObject.layer == LayerMask.NameToLayer("Drag") && Lab3D.mouseState == MouseState.MouseDown)
             return;
         foreach (Lab3D.LinkedTo linkT in labObj.linkedTos)
         {

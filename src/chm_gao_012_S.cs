@@ -60,7 +60,7 @@ public class chm_gao_012_S : MonoBehaviour {
 
         _MessageTiShi_S._instance.ShowMessage(Lab3D.languagesDic["初始位置"], Lab3D.languagesDic["请勿手动移动仪器"]);
 
-        Lab3D.mouseState = 0;
+        Lab3D.mouseState = MouseState.None;
     }
 
     // Update is called once per frame

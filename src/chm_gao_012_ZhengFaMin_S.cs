@@ -93,7 +93,7 @@ public class chm_gao_012_ZhengFaMin_S : MonoBehaviour {
     void Update () {
         // While dragged (layer mou0, mouseState 1) gravity is off and velocity zeroed so the dish
         // follows the mouse without falling; otherwise only vertical velocity is kept.
-        if (gmeObjMain.layer == LayerMask.NameToLayer("mou0") && Lab3D.mouseState == 1) {
+        if (gmeObjMain.layer == LayerMask.NameToLayer("mou0") && Lab3D.mouseState == MouseState.MouseDown) {
             if (labObj.gmeObj.GetComponent<Rigidbody>() != null) {
                 labObj.gmeObj.GetComponent<Rigidbody>().useGravity = false;
                 labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = false;
@@ -160,7 +160,7 @@ public class chm_gao_012_ZhengFaMin_S : MonoBehaviour {
 
     public void UpdateTransFormForLink() {
         // A dragged dish is left to the mouse and not moved by its links.
-        if (Lab3D.mouseState == 1 && gmeObjMain.layer == LayerMask.NameToLayer("mou0")) {
+        if (Lab3D.mouseState == MouseState.MouseDown && gmeObjMain.layer == LayerMask.NameToLayer("mou0")) {
             return;
         }
 

@@ -80,7 +80,7 @@ public class chm_gao_013_GanGuoQian_S : MonoBehaviour
 	{
 		// One-time switch: the first time the item is held while mouseState is 1, y rotation gets
 		// limited and the rotation is zeroed.
-		if (labObj.limitEYType == ConstLimit.LIMIT_NONE && base.gameObject.layer == LayerMask.NameToLayer(Strings.KX0HrYNeb(2812)) && Lab3D.mouseState == 1)
+		if (labObj.limitEYType == ConstLimit.LIMIT_NONE && base.gameObject.layer == LayerMask.NameToLayer(Strings.KX0HrYNeb(2812)) && Lab3D.mouseState == MouseState.MouseDown)
 		{
 			labObj.limitEYType = ConstLimit.LIMIT_FIXED;
 			labObj.gmeObj.transform.localEulerAngles = Vector3.zero;
@@ -94,7 +94,7 @@ public class chm_gao_013_GanGuoQian_S : MonoBehaviour
 		{
 			labObj.limitMinPosition = new Vector3(Lab3D.labScene.desktopMin.x + 0.08f, Lab3D.labScene.desktopMin.y, Lab3D.labScene.desktopMin.z + 0.04f);
 		}
-		if (isHaveLvBo && base.gameObject.layer == LayerMask.NameToLayer(Strings.KX0HrYNeb(2812)) && Lab3D.mouseState == 0)
+		if (isHaveLvBo && base.gameObject.layer == LayerMask.NameToLayer(Strings.KX0HrYNeb(2812)) && Lab3D.mouseState == MouseState.None)
 		{
 			Collider[] colliders = Physics.OverlapSphere(base.transform.position, 0.15f);
 			for (int i = 0; i < colliders.Length; i++)
@@ -109,7 +109,7 @@ public class chm_gao_013_GanGuoQian_S : MonoBehaviour
 				}
 			}
 		}
-		if (base.gameObject.layer == LayerMask.NameToLayer(Strings.KX0HrYNeb(2812)) && Lab3D.mouseState == 1)
+		if (base.gameObject.layer == LayerMask.NameToLayer(Strings.KX0HrYNeb(2812)) && Lab3D.mouseState == MouseState.MouseDown)
 		{
 			if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
 			{
@@ -155,7 +155,7 @@ public class chm_gao_013_GanGuoQian_S : MonoBehaviour
 
 	public void UpdateTransFormForLink()
 	{
-		if (base.gameObject.layer == LayerMask.NameToLayer(Strings.KX0HrYNeb(2812)) && Lab3D.mouseState == 1)
+		if (base.gameObject.layer == LayerMask.NameToLayer(Strings.KX0HrYNeb(2812)) && Lab3D.mouseState == MouseState.MouseDown)
 		{
 			return;
 		}

@@ -82,13 +82,13 @@ public class chm_gao_013_LvBo : MonoBehaviour
         {
             // On first pickup the x-rotation mode switches and the floor rises to +0.05, so a
             // lifted strip is not pushed back to bench level.
-            if (gameObject.layer == LayerMask.NameToLayer("Outline") && Lab3D.mouseState == 1)
+            if (gameObject.layer == LayerMask.NameToLayer("Outline") && Lab3D.mouseState == MouseState.MouseDown)
             {
                 labObj.limitEXType = ConstLimit.LIMIT_FIXED;
                 labObj.limitMinPosition = new Vector3(Lab3D.labScene.desktopMin.x + 0.08f, Lab3D.labScene.desktopMin.y + 0.05f, Lab3D.labScene.desktopMin.z + 0.04f);
             }
         }
-        else if (Lab3D.mouseState == 0 && isExit)
+        else if (Lab3D.mouseState == MouseState.None && isExit)
         {
             gameObject.transform.localEulerAngles = new Vector3(0, 0, 0);
             labObj.limitMinPosition = new Vector3(Lab3D.labScene.desktopMin.x + 0.08f, Lab3D.labScene.desktopMin.y + 0.05f, Lab3D.labScene.desktopMin.z + 0.04f);
@@ -96,7 +96,7 @@ public class chm_gao_013_LvBo : MonoBehaviour
 
         // While dragged, gravity is off and velocity zeroed so physics does not fight the mouse;
         // when released, only vertical velocity is kept so the strip falls without sliding.
-        if (gameObject.layer == LayerMask.NameToLayer("Outline") && Lab3D.mouseState == 1)
+        if (gameObject.layer == LayerMask.NameToLayer("Outline") && Lab3D.mouseState == MouseState.MouseDown)
         {
             if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
             {
@@ -138,7 +138,7 @@ public class chm_gao_013_LvBo : MonoBehaviour
     public void UpdateTransFormForLink()
     {
         // Links are ignored while the strip is being dragged, letting the mouse move it freely.
-        if (gameObject.layer == LayerMask.NameToLayer("Outline") && Lab3D.mouseState == 1) return;
+        if (gameObject.layer == LayerMask.NameToLayer("Outline") && Lab3D.mouseState == MouseState.MouseDown) return;
         foreach (Lab3D.LinkedTo linkedTo in labObj.linkedTos)
         {
             if (linkedTo.linkType != "LinkToLocalPosition")
@@ -259,14 +259,14 @@ public class chm_gao_013_LvBo : MonoBehaviour
             // Settling waits until the tongs or the strip itself is highlighted and the mouse is
             // released (mouseState 0), so it happens on drop, not while dragging past.
             if (transform.parent.gameObject.layer != LayerMask.NameToLayer("Outline")) return;
-            if (Lab3D.mouseState != 0) return;
+            if (Lab3D.mouseState != MouseState.None) return;
             transform.parent.GetComponent<chm_gao_013_GanGuoQian_S>().isHaveLvBo = false;
             transform.SetParent(null);
         }
         else
         {
             if (gameObject.layer != LayerMask.NameToLayer("Outline")) return;
-            if (Lab3D.mouseState != 0) return;
+            if (Lab3D.mouseState != MouseState.None) return;
         }
 
         // x is clamped to within 0.04 of the support centre, e.g. support at 0.30 and strip at

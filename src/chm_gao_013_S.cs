@@ -36,7 +36,7 @@ public class chm_gao_013_S : MonoBehaviour {
                 Lab3D.labScene.initCamrea(GameObject.Find("MainCameraForPC_VR/Camera").GetComponent<Camera>(), 1);
 				istate = 7;
 			} else {//没有实验室介绍时直接进入实验
-				Lab3D.mouseState = 0;
+				Lab3D.mouseState = MouseState.None;
 
                 Lab3D.isXiaoke = false;
                 // Only this branch sets the scene that CXSY loads; with the intro,
@@ -57,7 +57,7 @@ public class chm_gao_013_S : MonoBehaviour {
                 Lab3D.currentSceneName = "chm_gao_016_S";
                 istate = 15;
 			} else {//没有实验室介绍时直接进入实验
-				Lab3D.mouseState = 0;
+				Lab3D.mouseState = MouseState.None;
 
                 Lab3D.isXiaoke = false;
                 Lab3D.currentSceneName = "chm_gao_016_S";

@@ -130,7 +130,7 @@ public class chm_gao_013_ShaZhi : MonoBehaviour {
 
     public void UpdateTransFormForLink() {
         // While the object is held in the physics layer with mouse state 1, links do not move it.
-        if (gameObject.layer == LayerMask.NameToLayer("physics") && Lab3D.mouseState == 1) {
+        if (gameObject.layer == LayerMask.NameToLayer("physics") && Lab3D.mouseState == MouseState.MouseDown) {
             return;
         }
 

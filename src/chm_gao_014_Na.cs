@@ -228,7 +228,7 @@ public partial class chm_gao_014_Na : MonoBehaviour
 		}
 		// On a mouse-state-1 frame with the Table layer, stop physics, warn unless parented under
 		// a 目镜 object, then reset the layer to Default so this runs once.
-		if (base.gameObject.layer == LayerMask.NameToLayer("Table") && Lab3D.mouseState == 1)
+		if (base.gameObject.layer == LayerMask.NameToLayer("Table") && Lab3D.mouseState == MouseState.MouseDown)
 		{
 			if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
 			{
@@ -279,7 +279,7 @@ public partial class chm_gao_014_Na : MonoBehaviour
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	public void UpdateTransFormForLink()
 	{
-		if (base.gameObject.layer == LayerMask.NameToLayer("Table") && Lab3D.mouseState == 1)
+		if (base.gameObject.layer == LayerMask.NameToLayer("Table") && Lab3D.mouseState == MouseState.MouseDown)
 		{
 			return;
 		}

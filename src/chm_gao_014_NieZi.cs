@@ -102,7 +102,7 @@ public class chm_gao_014_NieZi : MonoBehaviour {
 			GameObject GradNaParent = Lab3D.GetRootGameObjectFormChild (hit.collider.gameObject, 1);
 			// The drop fires only while the object is on the "QuanJingJingTu" layer and mouseState
 			// is 0, and only onto a root whose name starts with "teSuJian".
-			if (gameObject.layer == LayerMask.NameToLayer ("QuanJingJingTu") && Lab3D.mouseState == 0) {
+			if (gameObject.layer == LayerMask.NameToLayer ("QuanJingJingTu") && Lab3D.mouseState == MouseState.None) {
 				if (GradNaParent.name.StartsWith ("teSuJian")) {
 					// isMove is set before the path starts and stays true until MoveNieZi clears
 					// it two seconds later. During that time isHaveNa is still true, so isMove is
@@ -128,7 +128,7 @@ public class chm_gao_014_NieZi : MonoBehaviour {
 
 		// When the Rigidbody is held this way, it is frozen and pointed -90 on z, and the minimum
 		// height rises from 0.005 to 0.016 above the desktop.
-		if (gameObject.layer == LayerMask.NameToLayer ("QuanJingJingTu") && Lab3D.mouseState == 1) {
+		if (gameObject.layer == LayerMask.NameToLayer ("QuanJingJingTu") && Lab3D.mouseState == MouseState.MouseDown) {
 			if (labObj.gmeObj.GetComponent<Rigidbody> () != null) {
 				labObj.gmeObj.transform.localEulerAngles = new Vector3 (0, 0, -90);
 				labObj.limitMinPosition = new Vector3 (Lab3D.labScene.desktopMin.x + 0.08f, Lab3D.labScene.desktopMin.y + 0.016f,
@@ -172,7 +172,7 @@ public class chm_gao_014_NieZi : MonoBehaviour {
 	public void UpdateTransFormForLink() {
 		// This matches the frozen state in Update, so links do not move the object while it is
 		// held.
-		if (gameObject.layer == LayerMask.NameToLayer ("QuanJingJingTu") && Lab3D.mouseState == 1) {
+		if (gameObject.layer == LayerMask.NameToLayer ("QuanJingJingTu") && Lab3D.mouseState == MouseState.MouseDown) {
 			return;
 		}
 		foreach (Lab3D.LinkedTo lo in labObj.linkedTos) {

@@ -76,7 +76,7 @@ public class chm_gao_014_S : MonoBehaviour
                 labShiJiPingDiGuan.chemContainer.AddYP( "al2o3", 0.15f);
             }
         }
-        Lab3D.mouseState = 0;
+        Lab3D.mouseState = MouseState.None;
         _MessageTiShi_S._instance.ShowMessage(Lab3D.languagesDic["chm_gao_014_S.step1"], Lab3D.languagesDic["chm_gao_014_S.content1"]);
         buttonCXSY.GetComponentInChildren<Text>().text = Lab3D.languagesDic["chm_gao_014_S.CXSY"];
         // Step-two texts are read here once so Update can show them without dictionary lookups.

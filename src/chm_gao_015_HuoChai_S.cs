@@ -192,7 +192,7 @@ public partial class chm_gao_015_HuoChai_S : MonoBehaviour {
 		if (labObj.chemContainer.iHeatingType == 3) {
 			// While the match is being dragged, the tilt limit on x is lifted and the flame is
 			// turned to point up.
-			if (gameObject.layer == LayerMask.NameToLayer ("CHMLayer") && Lab3D.mouseState == 1) {
+			if (gameObject.layer == LayerMask.NameToLayer ("CHMLayer") && Lab3D.mouseState == MouseState.MouseDown) {
 				labObj.limitMinEulerAngles = new Vector3 (0, 0, -136.6489f);
 				gmeFire.transform.localEulerAngles = new Vector3 (312, 90, 270);
 			}
@@ -458,7 +458,7 @@ public partial class chm_gao_015_HuoChai_S : MonoBehaviour {
 	public void UpdateTransFormForLink()
 	{
 		// While the match is being dragged, the user's position wins over any link.
-		if (gmeObjMain.layer == LayerMask.NameToLayer ("CHMLayer") && Lab3D.mouseState == 1) {
+		if (gmeObjMain.layer == LayerMask.NameToLayer ("CHMLayer") && Lab3D.mouseState == MouseState.MouseDown) {
 			return;
 		}
 		foreach (Lab3D.LinkedTo item in labObj.linkedTos) {

@@ -150,7 +150,7 @@ public class chm_gao_015_S : MonoBehaviour
         muTiao = gmeMuTiao.transform.parent.GetComponent<MuTiao_S>();
         jiuJingDeng_S = gmeJiuJingDeng.GetComponent<_JiuJingDeng_S>();
         // The mouse state is reset when the scene starts.
-        Lab3D.mouseState = 0;
+        Lab3D.mouseState = MouseState.None;
 
         _MessageTiShi_S._instance.ShowMessage(Lab3D.languagesDic["s_449"], Lab3D.languagesDic["s_450"]);
 

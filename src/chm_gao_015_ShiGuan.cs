@@ -741,7 +741,7 @@ public partial class chm_gao_015_ShiGuan : MonoBehaviour
         // While the tube is dragged in the editor layer, gravity is off, the body sleeps and its
         // velocity is zeroed. Otherwise the stored physics settings return, and only vertical
         // velocity is kept.
-        if (this.gameObject.layer == LayerMask.NameToLayer("EditorUI") && Lab3D.mouseState == 1)
+        if (this.gameObject.layer == LayerMask.NameToLayer("EditorUI") && Lab3D.mouseState == MouseState.MouseDown)
         {
             if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
             {
@@ -970,7 +970,7 @@ public partial class chm_gao_015_ShiGuan : MonoBehaviour
     public void UpdateTransFormForLink()
     {
         // While the tube is being dragged in the editor, links do not move it.
-        if (this.gameObject.layer == LayerMask.NameToLayer("EditorUI") && mouseState == 1)
+        if (this.gameObject.layer == LayerMask.NameToLayer("EditorUI") && mouseState == MouseState.MouseDown)
         {
             return;
         }

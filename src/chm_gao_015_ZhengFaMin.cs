@@ -475,14 +475,14 @@ public class chm_gao_015_ZhengFaMin : MonoBehaviour
         {
             LabObject linkedObj = Lab3D.FindLabObjectByGuid(linkedBy.linkByGuid);
             // An object that is currently being dragged by the hand adds no weight to the dish.
-            if (Lab3D.mouseState == 1 && linkedObj.gmeObj.layer == LayerMask.NameToLayer("hand"))
+            if (Lab3D.mouseState == MouseState.MouseDown && linkedObj.gmeObj.layer == LayerMask.NameToLayer("hand"))
             {
                 continue;
             }
             labObj.mass += linkedObj.mass;
         }
 
-        bool isHeld = gmeObjMain.layer == LayerMask.NameToLayer("hand") && Lab3D.mouseState == 1;
+        bool isHeld = gmeObjMain.layer == LayerMask.NameToLayer("hand") && Lab3D.mouseState == MouseState.MouseDown;
 
         gmeJiaChi.SetActive(isHeld);
 
@@ -573,7 +573,7 @@ public class chm_gao_015_ZhengFaMin : MonoBehaviour
     public void UpdateTransFormForLink()
     {
         // While the dish is being dragged, it leads its links instead of following them.
-        if (gmeObjMain.layer == LayerMask.NameToLayer("hand") && Lab3D.mouseState == 1) return;
+        if (gmeObjMain.layer == LayerMask.NameToLayer("hand") && Lab3D.mouseState == MouseState.MouseDown) return;
 
         foreach (var linkedTo in labObj.linkedTos)
         {

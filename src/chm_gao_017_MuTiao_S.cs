@@ -308,7 +308,7 @@ public partial class chm_gao_017_MuTiao_S : MonoBehaviour
     public void UpdateTransFormForLink()
     {
         // While on the Default layer with mouseState 1, link positions are not applied.
-        if (gameObject.layer == LayerMask.NameToLayer("Default") && Lab3D.mouseState == 1)
+        if (gameObject.layer == LayerMask.NameToLayer("Default") && Lab3D.mouseState == MouseState.MouseDown)
         {
             return;
         }

@@ -86,7 +86,7 @@ public class chm_gao_017_S : MonoBehaviour
         Lab3D.titleNamePY = "TitlePY";
         buttonCXSY.GetComponent<RectTransform>().anchoredPosition = new Vector2(-46.6f, 0f);
 
-        Lab3D.mouseState = 0; //第一人称
+        Lab3D.mouseState = MouseState.None; //第一人称
 
         ///初始化
         int count = 0, count1 = 0;

@@ -173,7 +173,7 @@ public class chm_gao_018_S : MonoBehaviour
 		{
 			isAddH2o[num] = true;
 		}
-		Lab3D.mouseState = 0;
+		Lab3D.mouseState = MouseState.None;
 		buttonCXSY.GetComponentInChildren<Text>().text = Lab3D.languagesDic[DyyVDbaRvM1YfIq9il.KX0HrYNeb(107036)];
 	}
 

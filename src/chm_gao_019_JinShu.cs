@@ -205,7 +205,7 @@ public class chm_gao_019_JinShu : MonoBehaviour
 
         // While the object is being dragged on the NoCol layer, physics is frozen so the drag
         // alone moves it.
-        if (gameObject.layer == LayerMask.NameToLayer("NoCol") && Lab3D.mouseState == 1)
+        if (gameObject.layer == LayerMask.NameToLayer("NoCol") && Lab3D.mouseState == MouseState.MouseDown)
         {
             if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
             {
@@ -258,7 +258,7 @@ public class chm_gao_019_JinShu : MonoBehaviour
 
     public void UpdateTransFormForLink()
     {
-        if (gameObject.layer == LayerMask.NameToLayer("NoCol") && Lab3D.mouseState == 1)
+        if (gameObject.layer == LayerMask.NameToLayer("NoCol") && Lab3D.mouseState == MouseState.MouseDown)
         {
             return;
         }

@@ -103,7 +103,7 @@ public class chm_gao_019_S : MonoBehaviour
             }
         }
 
-        Lab3D.mouseState = 0;
+        Lab3D.mouseState = MouseState.None;
         //第一次打开界面，显示提示信息
         _MessageTiShi_S._instance.ShowMessage(Lab3D.languagesDic["TheExperimentInProgress"], Lab3D.languagesDic["chm_gao_019_S0100003"]);
         //实验说明按钮
@@ -144,7 +144,7 @@ public class chm_gao_019_S : MonoBehaviour
         }
         Lab3D.PlayerControllers.Clear();
         Lab3D.Players.Clear();
-        Lab3D.mouseState = 0;
+        Lab3D.mouseState = MouseState.None;
         // Hides the switch button so the change runs only once; the gmeJinShu objects are shown
         // instead.
         gmeChangeScene.SetActive(false);

@@ -187,7 +187,7 @@ public partial class chm_gao_019_TiSi : MonoBehaviour
         //松开鼠标后自动移动到加热位置
         if (gameObject.layer == 8)
         {
-            if (Lab3D.mouseState == 0)
+            if (Lab3D.mouseState == MouseState.None)
             {
                 // The wire only snaps to the heat point after it was dragged and released while
                 // still carrying some salt; an empty wire stays where it is dropped.
@@ -208,7 +208,7 @@ public partial class chm_gao_019_TiSi : MonoBehaviour
                     }
                 }
             }
-            else if (Lab3D.mouseState == 1)
+            else if (Lab3D.mouseState == MouseState.MouseDown)
             {
                 needMove = true;
             }
@@ -745,7 +745,7 @@ public partial class chm_gao_019_TiSi : MonoBehaviour
     public void UpdateTransFormForLink()
     {
         // While the object is being dragged, links do not move it.
-        if (gameObject.layer == LayerMask.NameToLayer("MoveLayer") && Lab3D.mouseState == 1)
+        if (gameObject.layer == LayerMask.NameToLayer("MoveLayer") && Lab3D.mouseState == MouseState.MouseDown)
         {
             return;
         }

@@ -116,7 +116,7 @@ public class chm_gao_020_S : MonoBehaviour
         strBuZhou2 = Lab3D.languagesDic["strH_03_strBuZhou2"];
         
         // The mouse state is reset last, after the objects and messages are set up.
-        Lab3D.mouseState = 0;
+        Lab3D.mouseState = MouseState.None;
     }
     
     void Update()

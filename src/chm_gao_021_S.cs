@@ -136,7 +136,7 @@ public class chm_gao_021_S : MonoBehaviour
         Lab3D.currentSceneName = DyyVDbaRvM1YfIq9il.KX0HrYNeb(67032);
         Lab3D.environmentQiTi = DyyVDbaRvM1YfIq9il.KX0HrYNeb(64860);
         //鼠标状态
-        Lab3D.mouseState = 0;
+        Lab3D.mouseState = MouseState.None;
         // The languagesDic lookups below need the keys that Awake() loaded for this scene, or they
         // throw.
         Lab3D.currentSceneNotesName = DyyVDbaRvM1YfIq9il.KX0HrYNeb(112252);

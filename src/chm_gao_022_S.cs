@@ -160,7 +160,7 @@ public class chm_gao_022_S : MonoBehaviour
 		}
 		// Reset after the loop so the scene starts in mouse state 0 even if setup code above
 		// changed it.
-		Lab3D.mouseState = 0;
+		Lab3D.mouseState = MouseState.None;
 		buttonCXSY.GetComponentInChildren<Text>().text = Lab3D.languagesDic[vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(107036)];
 	}
 

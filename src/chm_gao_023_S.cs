@@ -127,7 +127,7 @@ public class chm_gao_023_S : MonoBehaviour
         }
 
         //将鼠标键盘的标识设置为默认值
-        Lab3D.mouseState = 0;
+        Lab3D.mouseState = MouseState.None;
         #endregion
 
         #region 第五步: UI界面初始化

@@ -109,7 +109,7 @@ public class chm_gao_024_S : MonoBehaviour
         this.strStep2 = Lab3D.languagesDic["chmGao/chm_gao_024_S_19"];
         this.strStep3 = Lab3D.languagesDic["chmGao/chm_gao_024_S_20"];
         // Resets the shared mouse state, which may still hold a value from the previous scene.
-        Lab3D.mouseState = 0;
+        Lab3D.mouseState = MouseState.None;
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]

@@ -78,7 +78,7 @@ public class chm_gao_025_S : MonoBehaviour
 
 
 
-        Lab3D.mouseState = 0;//实验室仪器恢复悬停检测模式为正常；
+        Lab3D.mouseState = MouseState.None;//实验室仪器恢复悬停检测模式为正常；
         buttonCXSY.GetComponent<RectTransform>().anchoredPosition = new Vector2(-46.6f, 0);
         buttonCXSY.GetComponentInChildren<Text>().text = Lab3D.languagesDic["0"];
     #region texts

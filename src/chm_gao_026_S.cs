@@ -124,7 +124,7 @@ public class chm_gao_026_S : MonoBehaviour
             }
         }
 
-        Lab3D.mouseState = 0;
+        Lab3D.mouseState = MouseState.None;
         buttonCXSY.GetComponentInChildren<Text>().text = Lab3D.languagesDic[KX0HrYNeb(107036)];
         _MessageTiShi_S._instance.ShowMessage(Lab3D.languagesDic[KX0HrYNeb(106976)], Lab3D.languagesDic[KX0HrYNeb(106906)]);
         strBuZhou2 = Lab3D.languagesDic[KX0HrYNeb(106920)];

@@ -455,7 +455,7 @@ public partial class chm_gao_027_MuTiao_S : MonoBehaviour
     public void UpdateTransFormForLink()
     {
         // Nothing is moved while the stick lies on the desktop and the mouse is in state 1.
-        if (gameObject.layer == LayerMask.NameToLayer("UnLayer") && Lab3D.mouseState == 1)
+        if (gameObject.layer == LayerMask.NameToLayer("UnLayer") && Lab3D.mouseState == MouseState.MouseDown)
         {
             return;
         }

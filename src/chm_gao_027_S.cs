@@ -82,7 +82,7 @@ public class chm_gao_027_S : MonoBehaviour {
         _MessageTiShi_S._instance.ShowMessage(Lab3D.languagesDic[StringEncrypt.decStr(106976)], Lab3D.languagesDic[StringEncrypt.decStr(106906)]);
         strBuZhou2 = Lab3D.languagesDic[StringEncrypt.decStr(106920)];
         strStep2 = Lab3D.languagesDic[StringEncrypt.decStr(106988)];
-        Lab3D.mouseState = 0;
+        Lab3D.mouseState = MouseState.None;
     }
 
     // Update is called once per frame  

@@ -217,7 +217,7 @@ public partial class chm_gao_028_HuoChai_S : MonoBehaviour
         {
             // While held (Default layer, mouse state 1), allow tipping the match down and turn the
             // flame to match.
-            if (base.gameObject.layer == LayerMask.NameToLayer("Default") && Lab3D.mouseState == 1)
+            if (base.gameObject.layer == LayerMask.NameToLayer("Default") && Lab3D.mouseState == MouseState.MouseDown)
             {
                 labObj.limitMinEulerAngles = new Vector3(0f, 0f, -136.6489f);
                 gmeFire.transform.localEulerAngles = new Vector3(312f, 90f, 270f);
@@ -493,7 +493,7 @@ public partial class chm_gao_028_HuoChai_S : MonoBehaviour
     public void UpdateTransFormForLink()
     {
         // Links do not move the match while it is being dragged.
-        if (gmeObjMain.layer == LayerMask.NameToLayer("Default") && Lab3D.mouseState == 1) return;
+        if (gmeObjMain.layer == LayerMask.NameToLayer("Default") && Lab3D.mouseState == MouseState.MouseDown) return;
 
         GameObject gmeLinkByProperty = null;
         foreach (Lab3D.LinkedTo linkToProperty in labObj.linkedTos)//查找关联对象

@@ -103,7 +103,7 @@ public class chm_gao_028_S : MonoBehaviour
         buttonCXSY.GetComponentInChildren<Text>().text = Lab3D.languagesDic["CXSY"];
         _MessageTiShi_S._instance.ShowMessage(Lab3D.languagesDic["FDLCSFANGZHI"], Lab3D.languagesDic["YANGZHUHNXINGYONG"]);
 
-        Lab3D.mouseState = 0;
+        Lab3D.mouseState = MouseState.None;
     }
 
 

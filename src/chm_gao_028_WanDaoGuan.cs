@@ -91,7 +91,7 @@ public class chm_gao_028_WanDaoGuan : MonoBehaviour{
 		// 0.02 above the desk. Setting limitEXType to 1 stops it running again.
 		if (labObj.limitEXType == ConstLimit.LIMIT_NONE
 			&& gameObject.layer == LayerMask.NameToLayer("AnLayer")
-			&& Lab3D.mouseState == 1) {
+			&& Lab3D.mouseState == MouseState.MouseDown) {
 			labObj.limitMinPosition = new Vector3(
 				Lab3D.labScene.desktopMin.x + 0.91f,
 				Lab3D.labScene.desktopMin.y + 0.02f,
@@ -118,7 +118,7 @@ public class chm_gao_028_WanDaoGuan : MonoBehaviour{
 			);
 		}
 		//
-		if (gameObject.layer == LayerMask.NameToLayer("AnLayer") && Lab3D.mouseState == 1) {
+		if (gameObject.layer == LayerMask.NameToLayer("AnLayer") && Lab3D.mouseState == MouseState.MouseDown) {
 			if (labObj.gmeObj.GetComponent<Rigidbody>() != null) {
 				labObj.gmeObj.GetComponent<Rigidbody>().useGravity = false;
 				labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = false;
@@ -168,7 +168,7 @@ public class chm_gao_028_WanDaoGuan : MonoBehaviour{
 	public void UpdateTransFormForLink(){
 		if (
 			gameObject.layer == LayerMask.NameToLayer("AnLayer")
-			&& Lab3D.mouseState == 1
+			&& Lab3D.mouseState == MouseState.MouseDown
 		) {
 			// While the user drags it, links never move the tube, so the mouse keeps control.
 			return;

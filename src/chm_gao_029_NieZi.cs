@@ -138,7 +138,7 @@ public class chm_gao_029_NieZi : MonoBehaviour
 		// While the object is on the dragged layer and the mouse is held, physics is frozen and
 		// the body is laid on its side at -90° z; the raised y floor of 0.016 keeps it above the
 		// desk in that pose.
-		if (base.gameObject.layer == LayerMask.NameToLayer(Program.SealString(2812)) && Lab3D.mouseState == 1)
+		if (base.gameObject.layer == LayerMask.NameToLayer(Program.SealString(2812)) && Lab3D.mouseState == MouseState.MouseDown)
 		{
 			if (this.labObj.gmeObj.GetComponent<Rigidbody>() != null)
 			{
@@ -186,7 +186,7 @@ public class chm_gao_029_NieZi : MonoBehaviour
 	public void UpdateTransFormForLink()
 	{
 		// No link-following while being dragged, so the drag position wins over the linked offset.
-		if (base.gameObject.layer == LayerMask.NameToLayer(Program.SealString(2812)) && Lab3D.mouseState == 1)
+		if (base.gameObject.layer == LayerMask.NameToLayer(Program.SealString(2812)) && Lab3D.mouseState == MouseState.MouseDown)
 		{
 			return;
 		}

@@ -56,7 +56,7 @@ public class chm_gao_029_S : MonoBehaviour
             }
         }
 
-        Lab3D.mouseState = 0;
+        Lab3D.mouseState = MouseState.None;
 
         buttonCXSY.GetComponentInChildren<Text>().text = Lab3D.languagesDic["dialog_cxsy"];
     }

@@ -69,7 +69,7 @@ public class chm_gao_030_S : MonoBehaviour
 
 
 
-        Lab3D.mouseState = 0;
+        Lab3D.mouseState = MouseState.None;
 
         buttonCXSY.GetComponentInChildren<Text>().text = Lab3D.languagesDic["CXSY"];
 

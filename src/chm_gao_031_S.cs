@@ -139,7 +139,7 @@ public class chm_gao_031_S : MonoBehaviour
 
         // The mouse state is reset after setup so the scene starts with no interaction mode
         // active.
-        Lab3D.mouseState = 0;
+        Lab3D.mouseState = MouseState.None;
 
         buttonCXSY.GetComponentInChildren<Text>().text = Lab3D.languagesDic["CXSY"];
 

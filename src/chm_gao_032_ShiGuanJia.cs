@@ -274,7 +274,7 @@ public class chm_gao_032_ShiGuanJia : MonoBehaviour
     {
         // While the holder is on the Item layer and mouse state is 1, link snapping is skipped so
         // the dragged position is not overwritten.
-        if (gameObject.layer == LayerMask.NameToLayer("Item") && Lab3D.mouseState == 1)
+        if (gameObject.layer == LayerMask.NameToLayer("Item") && Lab3D.mouseState == MouseState.MouseDown)
         {
             return;
         }

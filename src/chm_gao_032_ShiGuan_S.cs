@@ -736,7 +736,7 @@ public partial class chm_gao_032_ShiGuan_S : MonoBehaviour
         Rigidbody rigidbody = labObj.gmeObj.GetComponent<Rigidbody>();
         // While a tube in the RECOVERY layer is being dragged, physics is frozen; otherwise
         // horizontal velocity is dropped each frame so the tube only falls vertically.
-        if (gameObject.layer == LayerMask.NameToLayer("RECOVERY") && Lab3D.mouseState == 1)
+        if (gameObject.layer == LayerMask.NameToLayer("RECOVERY") && Lab3D.mouseState == MouseState.MouseDown)
         {
             if (rigidbody != null)
             {
@@ -907,7 +907,7 @@ public partial class chm_gao_032_ShiGuan_S : MonoBehaviour
     public void UpdateTransFormForLink()
     {
         // A tube being dragged in the RECOVERY layer is not pulled back to its links.
-        if (gameObject.layer == LayerMask.NameToLayer("RECOVERY") && Lab3D.mouseState == 1) return;
+        if (gameObject.layer == LayerMask.NameToLayer("RECOVERY") && Lab3D.mouseState == MouseState.MouseDown) return;
 
         foreach (Lab3D.LinkedTo lt in labObj.linkedTos)
         {

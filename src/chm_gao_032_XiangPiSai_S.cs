@@ -348,7 +348,7 @@ public class chm_gao_032_XiangPiSai_S : MonoBehaviour
 
             // While the mouse is held down, parts on the ignoreRaycast layer (the ones being
             // dragged) are left out of the mass total.
-            if (Lab3D.mouseState == 1 && linkedByObj.gmeObj.layer == LayerMask.NameToLayer(Prefix.ignoreRaycast))
+            if (Lab3D.mouseState == MouseState.MouseDown && linkedByObj.gmeObj.layer == LayerMask.NameToLayer(Prefix.ignoreRaycast))
                 continue;
 
             labObj.mass += linkedByObj.mass;
@@ -356,7 +356,7 @@ public class chm_gao_032_XiangPiSai_S : MonoBehaviour
 
         // While this object is being dragged, the rigidbody is put to sleep with zero velocity so
         // physics does not fight the drag.
-        if (gmeObjMain.layer == LayerMask.NameToLayer(Prefix.ignoreRaycast) && Lab3D.mouseState == 1)
+        if (gmeObjMain.layer == LayerMask.NameToLayer(Prefix.ignoreRaycast) && Lab3D.mouseState == MouseState.MouseDown)
         {
             if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
             {
@@ -452,7 +452,7 @@ public class chm_gao_032_XiangPiSai_S : MonoBehaviour
     public void UpdateTransFormForLink()
     {
         // 当拖动对象时，不应该执行对齐操作，否则会闪烁
-        if (gmeObjMain.layer == LayerMask.NameToLayer(Prefix.ignoreRaycast) && Lab3D.mouseState == 1)
+        if (gmeObjMain.layer == LayerMask.NameToLayer(Prefix.ignoreRaycast) && Lab3D.mouseState == MouseState.MouseDown)
             return;
 
         Lab3D.LinkedTo element;

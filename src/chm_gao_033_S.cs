@@ -90,7 +90,7 @@ public class chm_gao_033_S : MonoBehaviour
         strBuZhou2 = Lab3D.languagesDic["buZhou2"];
         strStep2 = Lab3D.languagesDic["step2"];
         //设置鼠标状态
-        Lab3D.mouseState = 0;
+        Lab3D.mouseState = MouseState.None;
     }
 
     void LateUpdate()

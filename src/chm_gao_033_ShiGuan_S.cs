@@ -651,7 +651,7 @@ public partial class chm_gao_033_ShiGuan_S : MonoBehaviour
         // While the tube is being dragged on the calculation layer, physics is paused and its
         // speed is zeroed. Otherwise the rigidbody settings come back, and only the vertical speed
         // is kept, so the tube cannot drift sideways.
-        if (gameObject.layer == LayerMask.NameToLayer("layerCalculation") && Lab3D.mouseState == 1)
+        if (gameObject.layer == LayerMask.NameToLayer("layerCalculation") && Lab3D.mouseState == MouseState.MouseDown)
         {
             if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
             {
@@ -826,7 +826,7 @@ public partial class chm_gao_033_ShiGuan_S : MonoBehaviour
     public void UpdateTransFormForLink()
     {
 		// No snapping happens while the tube is being dragged.
-		if (gameObject.layer == LayerMask.NameToLayer("layerCalculation") && Lab3D.mouseState == 1)
+		if (gameObject.layer == LayerMask.NameToLayer("layerCalculation") && Lab3D.mouseState == MouseState.MouseDown)
 			return;
         foreach (Lab3D.LinkedTo linkedTo in labObj.linkedTos)
         {

@@ -453,12 +453,12 @@ public class chm_gao_033_WanDaoGuan : MonoBehaviour
 		// This runs once, on the first frame the tube is dragged on the Liquid layer. It raises
 		// the lowest allowed height from 0.005 to 0.02 above the desktop and marks this by setting
 		// limitEXType to 1.
-		if (this.labObj.limitEXType == ConstLimit.LIMIT_NONE && base.gameObject.layer == LayerMask.NameToLayer("Liquid") && Lab3D.mouseState == 1)
+		if (this.labObj.limitEXType == ConstLimit.LIMIT_NONE && base.gameObject.layer == LayerMask.NameToLayer("Liquid") && Lab3D.mouseState == MouseState.MouseDown)
 		{
 			this.labObj.limitMinPosition = new Vector3(Lab3D.labScene.desktopMin.x, Lab3D.labScene.desktopMin.y + 0.02f, Lab3D.labScene.desktopMin.z);
 			this.labObj.limitEXType = ConstLimit.LIMIT_FIXED;
 		}
-		if (base.gameObject.layer == LayerMask.NameToLayer("Liquid") && Lab3D.mouseState == 1)
+		if (base.gameObject.layer == LayerMask.NameToLayer("Liquid") && Lab3D.mouseState == MouseState.MouseDown)
 		{
 			if (this.labObj.gmeObj.GetComponent<Rigidbody>() != null)
 			{
@@ -517,7 +517,7 @@ public class chm_gao_033_WanDaoGuan : MonoBehaviour
 	public void UpdateTransFormForLink()
 	{
 		// While the tube is being dragged on the Liquid layer it is not moved to follow its links.
-		if (base.gameObject.layer == LayerMask.NameToLayer("Liquid") && Lab3D.mouseState == 1)
+		if (base.gameObject.layer == LayerMask.NameToLayer("Liquid") && Lab3D.mouseState == MouseState.MouseDown)
 		{
 			return;
 		}

@@ -134,7 +134,7 @@ public class chm_gao_034_Cover : MonoBehaviour
 	{
 		// While this object is on the Link/Link layer and the mouse state is 1, its position is
 		// left to the drag and not overwritten by links.
-		if(gameObject.layer == LayerMask.NameToLayer("Link/Link") && Lab3D.mouseState == 1)
+		if(gameObject.layer == LayerMask.NameToLayer("Link/Link") && Lab3D.mouseState == MouseState.MouseDown)
 		{
 			return;
 		}

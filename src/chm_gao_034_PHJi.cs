@@ -234,7 +234,7 @@ public class chm_gao_034_PHJi : MonoBehaviour {
     {
         // While the controller is holding the meter (mouse state 1), link positioning is skipped
         // so the hand keeps control.
-        if (gameObject.layer == LayerMask.NameToLayer("VrControl") && Lab3D.mouseState == 1)
+        if (gameObject.layer == LayerMask.NameToLayer("VrControl") && Lab3D.mouseState == MouseState.MouseDown)
         {
             return;
         }

@@ -62,7 +62,7 @@ public class chm_gao_034_S : MonoBehaviour
         }
 
         // ........公共代码........
-        Lab3D.mouseState = 0;
+        Lab3D.mouseState = MouseState.None;
 
         //消息提示面板
         _MessageTiShi_S._instance.gameObject.SetActive(false);

@@ -671,7 +671,7 @@ public class chm_gao_035_DaoGuan : MonoBehaviour
   void Update()
   {
     // 刷新刚体状态
-    if (gmeObjMain.layer == LayerMask.NameToLayer("DaoGuan") && Lab3D.mouseState == 1)
+    if (gmeObjMain.layer == LayerMask.NameToLayer("DaoGuan") && Lab3D.mouseState == MouseState.MouseDown)
     {
       if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
       {
@@ -704,15 +704,15 @@ public class chm_gao_035_DaoGuan : MonoBehaviour
       }
 
       // 防止穿透桌面
-      if (linkToCenter1.layer == LayerMask.NameToLayer("DaoGuan") && Lab3D.mouseState == 1 && linkToCenter1.transform.position.y < 0.005f)
+      if (linkToCenter1.layer == LayerMask.NameToLayer("DaoGuan") && Lab3D.mouseState == MouseState.MouseDown && linkToCenter1.transform.position.y < 0.005f)
       {
         linkToCenter1.transform.position = new Vector3(linkToCenter1.transform.position.x, 0.005f, linkToCenter1.transform.position.z);
       }
-      else if (linkToCenter2.layer == LayerMask.NameToLayer("DaoGuan") && Lab3D.mouseState == 1 && linkToCenter2.transform.position.y < 0.005f)
+      else if (linkToCenter2.layer == LayerMask.NameToLayer("DaoGuan") && Lab3D.mouseState == MouseState.MouseDown && linkToCenter2.transform.position.y < 0.005f)
       {
         linkToCenter2.transform.position = new Vector3(linkToCenter2.transform.position.x, 0.005f, linkToCenter2.transform.position.z);
       }
-      else if ((linkToCenter1.transform.position.y <= 0.005f || linkToCenter2.transform.position.y <= 0.005f) && gmeObjMain.layer == LayerMask.NameToLayer("DaoGuan") && Lab3D.mouseState == 1)
+      else if ((linkToCenter1.transform.position.y <= 0.005f || linkToCenter2.transform.position.y <= 0.005f) && gmeObjMain.layer == LayerMask.NameToLayer("DaoGuan") && Lab3D.mouseState == MouseState.MouseDown)
       {
         if (linkToCenter1.transform.position.y < linkToCenter2.transform.position.y)
           gmeObjMain.transform.position += new Vector3(0, -linkToCenter1.transform.position.y + 0.005f, 0);
@@ -744,11 +744,11 @@ public class chm_gao_035_DaoGuan : MonoBehaviour
       shapesH.transform.Rotate(0, 0, indicateAngle);
 
       // 拖动管口时，另一管口跟随角度
-      if (linkToCenter1.layer == LayerMask.NameToLayer("DaoGuan") && Lab3D.mouseState == 1 && Lab3D.FindLinkedToByLinkToPropertyLinkNameSW(labObj, "Cylinder_Bottom") == null)
+      if (linkToCenter1.layer == LayerMask.NameToLayer("DaoGuan") && Lab3D.mouseState == MouseState.MouseDown && Lab3D.FindLinkedToByLinkToPropertyLinkNameSW(labObj, "Cylinder_Bottom") == null)
       {
         linkToCenter1.transform.position = new Vector3(linkToCenter2.transform.position.x + indicateDis * Mathf.Cos(indicateRad), linkToCenter2.transform.position.y + indicateDis * Mathf.Sin(indicateRad), linkToCenter1.transform.position.z);
       }
-      else if (linkToCenter2.layer == LayerMask.NameToLayer("DaoGuan") && Lab3D.mouseState == 1 && Lab3D.FindLinkedToByLinkToPropertyLinkNameSW(labObj, "Cylinder_Top") == null)
+      else if (linkToCenter2.layer == LayerMask.NameToLayer("DaoGuan") && Lab3D.mouseState == MouseState.MouseDown && Lab3D.FindLinkedToByLinkToPropertyLinkNameSW(labObj, "Cylinder_Top") == null)
       {
         linkToCenter2.transform.position = new Vector3(linkToCenter1.transform.position.x - indicateDis * Mathf.Cos(indicateRad), linkToCenter1.transform.position.y - indicateDis * Mathf.Sin(indicateRad), linkToCenter2.transform.position.z);
       }
@@ -841,7 +841,7 @@ public class chm_gao_035_DaoGuan : MonoBehaviour
       Vector3 p1 = linkToCenter1.transform.position;
       Vector3 p2 = linkToCenter2.transform.position;
 
-      if (linkToCenter1.layer == LayerMask.NameToLayer("DaoGuan") && Lab3D.mouseState == 1)
+      if (linkToCenter1.layer == LayerMask.NameToLayer("DaoGuan") && Lab3D.mouseState == MouseState.MouseDown)
       {
         // 拖动管口1
         disX = linkToCenter1.transform.position.x - linkToCenter2.transform.position.x;
@@ -881,7 +881,7 @@ public class chm_gao_035_DaoGuan : MonoBehaviour
           }
         }
       }
-      else if (linkToCenter2.layer == LayerMask.NameToLayer("DaoGuan") && Lab3D.mouseState == 1)
+      else if (linkToCenter2.layer == LayerMask.NameToLayer("DaoGuan") && Lab3D.mouseState == MouseState.MouseDown)
       {
         // 拖动管口2
         disX = linkToCenter1.transform.position.x - linkToCenter2.transform.position.x;
@@ -1111,7 +1111,7 @@ public class chm_gao_035_DaoGuan : MonoBehaviour
   /// </summary>
   public void UpdateTransFormForLink()
   {
-    if (gmeObjMain.layer == LayerMask.NameToLayer("DaoGuan") && Lab3D.mouseState == 1) return;
+    if (gmeObjMain.layer == LayerMask.NameToLayer("DaoGuan") && Lab3D.mouseState == MouseState.MouseDown) return;
     this.linkToCenter1.transform.GetComponent<Collider>().enabled = true;
     this.linkToCenter2.transform.GetComponent<Collider>().enabled = true;
 

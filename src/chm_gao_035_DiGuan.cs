@@ -212,7 +212,7 @@ public class chm_gao_035_DiGuan : MonoBehaviour
         {
         // While this object is on the "labLink" layer and mouseState is 1, link placement is
         // skipped, so the linked position does not override the move in progress.
-        if (gmeObjMain.layer == LayerMask.NameToLayer("labLink") && Lab3D.mouseState == 1)
+        if (gmeObjMain.layer == LayerMask.NameToLayer("labLink") && Lab3D.mouseState == MouseState.MouseDown)
             {
             return;
             }

@@ -206,7 +206,7 @@ public class chm_gao_035_JiaoTouDiGuan : MonoBehaviour
 	{
 		// Only tries to draw liquid while the mouse is released and at least 0.05 units of room
 		// are left. With capacity 3, drawing stops once liquidV passes 2.95.
-		if (labObj.chemContainer.fMaxV * 1000000f - labObj.labRongQi.liquidV > 0.05f && Lab3D.mouseState == 0)
+		if (labObj.chemContainer.fMaxV * 1000000f - labObj.labRongQi.liquidV > 0.05f && Lab3D.mouseState == MouseState.None)
 		{
 			parentLab = LabRongQi.WorldPositionInWitchRongQiByHRStep(labObj, base.transform.position, out fWater);
 			if (parentLab != null && !parentLab.chemContainer.isMiFeng && (Lab3D.currentSceneName != DyyVDbaRvM1YfIq9il.KX0HrYNeb(30876) || !parentLab.name.StartsWith(DyyVDbaRvM1YfIq9il.KX0HrYNeb(21866)) || parentLab.chemContainer.GetYPIndex(DyyVDbaRvM1YfIq9il.KX0HrYNeb(38996)) == -1))
@@ -236,11 +236,11 @@ public class chm_gao_035_JiaoTouDiGuan : MonoBehaviour
 		{
 			// Fires on edges only: press when mouseState becomes 1, release when it leaves 1 for
 			// 0. This depends on lastMouseState still holding the previous frame's value.
-			if (lastMouseState != 1 && Lab3D.mouseState == 1)
+			if (lastMouseState != 1 && Lab3D.mouseState == MouseState.MouseDown)
 			{
 				OnPointDown();
 			}
-			else if (lastMouseState == 1 && Lab3D.mouseState == 0)
+			else if (lastMouseState == 1 && Lab3D.mouseState == MouseState.None)
 			{
 				OnPointUp();
 			}
@@ -351,7 +351,7 @@ public class chm_gao_035_JiaoTouDiGuan : MonoBehaviour
 		labObj.labRongQi.DealYiChu(labObj);
 		// While it is being dragged, the body is held still and asleep. Otherwise gravity and
 		// kinematic settings come back from labObj, and only vertical velocity is kept.
-		if (gmeObjMain.layer == LayerMask.NameToLayer(DyyVDbaRvM1YfIq9il.KX0HrYNeb(2812)) && Lab3D.mouseState == 1)
+		if (gmeObjMain.layer == LayerMask.NameToLayer(DyyVDbaRvM1YfIq9il.KX0HrYNeb(2812)) && Lab3D.mouseState == MouseState.MouseDown)
 		{
 			if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
 			{
@@ -398,7 +398,7 @@ public class chm_gao_035_JiaoTouDiGuan : MonoBehaviour
 	public void UpdateTransFormForLink()
 	{
 		// Nothing is snapped to links while the dropper is being dragged.
-		if (gmeObjMain.layer == LayerMask.NameToLayer(DyyVDbaRvM1YfIq9il.KX0HrYNeb(2812)) && Lab3D.mouseState == 1)
+		if (gmeObjMain.layer == LayerMask.NameToLayer(DyyVDbaRvM1YfIq9il.KX0HrYNeb(2812)) && Lab3D.mouseState == MouseState.MouseDown)
 		{
 			return;
 		}

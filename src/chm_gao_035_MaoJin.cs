@@ -223,7 +223,7 @@ public class chm_gao_035_MaoJin : MonoBehaviour
         int layerSceneDesktop = LayerMask.NameToLayer(desktopLayerName);
         // While on the desktop layer and mouseState is 1, link positioning is skipped so the towel
         // is not pulled back by its links.
-        if (threeDKJ2dKJ == layerSceneDesktop && Lab3D.mouseState == 1)
+        if (threeDKJ2dKJ == layerSceneDesktop && Lab3D.mouseState == MouseState.MouseDown)
             return;
 
         foreach (Lab3D.LinkedTo linkedTo in labObj.linkedTos)

@@ -344,7 +344,7 @@ public class chm_gao_035_RuanGuan : MonoBehaviour
 
     private void Update()
     {
-        if (gmeObjMain.layer == LayerMask.NameToLayer("鼠标检测层") && Lab3D.mouseState == 1)
+        if (gmeObjMain.layer == LayerMask.NameToLayer("鼠标检测层") && Lab3D.mouseState == MouseState.MouseDown)
         {
             if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
             {
@@ -388,15 +388,15 @@ public class chm_gao_035_RuanGuan : MonoBehaviour
 
             // Only one end is lifted to y 0.005 per frame. If neither end is being dragged but the
             // whole tube is, the tube is raised by its lowest end.
-            if (linkToCenter1.layer == LayerMask.NameToLayer("鼠标检测层") && Lab3D.mouseState == 1 && linkToCenter1.transform.position.y < 0.005f)
+            if (linkToCenter1.layer == LayerMask.NameToLayer("鼠标检测层") && Lab3D.mouseState == MouseState.MouseDown && linkToCenter1.transform.position.y < 0.005f)
             {
                 linkToCenter1.transform.position = new Vector3(linkToCenter1.transform.position.x, 0.005f, linkToCenter1.transform.position.z);
             }
-            else if (linkToCenter2.layer == LayerMask.NameToLayer("鼠标检测层") && Lab3D.mouseState == 1 && linkToCenter2.transform.position.y < 0.005f)
+            else if (linkToCenter2.layer == LayerMask.NameToLayer("鼠标检测层") && Lab3D.mouseState == MouseState.MouseDown && linkToCenter2.transform.position.y < 0.005f)
             {
                 linkToCenter2.transform.position = new Vector3(linkToCenter2.transform.position.x, 0.005f, linkToCenter2.transform.position.z);
             }
-            else if ((linkToCenter1.transform.position.y <= 0.005f || linkToCenter2.transform.position.y <= 0.005f) && gmeObjMain.layer == LayerMask.NameToLayer("鼠标检测层") && Lab3D.mouseState == 1)
+            else if ((linkToCenter1.transform.position.y <= 0.005f || linkToCenter2.transform.position.y <= 0.005f) && gmeObjMain.layer == LayerMask.NameToLayer("鼠标检测层") && Lab3D.mouseState == MouseState.MouseDown)
             {
                 if (linkToCenter1.transform.position.y < linkToCenter2.transform.position.y)
                 {
@@ -451,11 +451,11 @@ public class chm_gao_035_RuanGuan : MonoBehaviour
 
             // The dragged end is put back onto the snapped angle and clamped length, measured from
             // the other end. This is skipped when that end is attached.
-            if (linkToCenter1.layer == LayerMask.NameToLayer("鼠标检测层") && Lab3D.mouseState == 1 && Lab3D.FindLinkedToByLinkToPropertyLinkNameSW(labObj, "链接到1中心") == null)
+            if (linkToCenter1.layer == LayerMask.NameToLayer("鼠标检测层") && Lab3D.mouseState == MouseState.MouseDown && Lab3D.FindLinkedToByLinkToPropertyLinkNameSW(labObj, "链接到1中心") == null)
             {
                 linkToCenter1.transform.position = new Vector3(linkToCenter2.transform.position.x + length * Mathf.Cos(rad), linkToCenter2.transform.position.y + length * Mathf.Sin(rad), linkToCenter1.transform.position.z);
             }
-            else if (linkToCenter2.layer == LayerMask.NameToLayer("鼠标检测层") && Lab3D.mouseState == 1 && Lab3D.FindLinkedToByLinkToPropertyLinkNameSW(labObj, "链接到2中心") == null)
+            else if (linkToCenter2.layer == LayerMask.NameToLayer("鼠标检测层") && Lab3D.mouseState == MouseState.MouseDown && Lab3D.FindLinkedToByLinkToPropertyLinkNameSW(labObj, "链接到2中心") == null)
             {
                 linkToCenter2.transform.position = new Vector3(linkToCenter1.transform.position.x - length * Mathf.Cos(rad), linkToCenter1.transform.position.y - length * Mathf.Sin(rad), linkToCenter2.transform.position.z);
             }
@@ -560,7 +560,7 @@ public class chm_gao_035_RuanGuan : MonoBehaviour
             Vector3 position1 = linkToCenter1.transform.position;
             Vector3 position2 = linkToCenter2.transform.position;
 
-            if (linkToCenter1.layer == LayerMask.NameToLayer("鼠标检测层") && Lab3D.mouseState == 1)
+            if (linkToCenter1.layer == LayerMask.NameToLayer("鼠标检测层") && Lab3D.mouseState == MouseState.MouseDown)
             {
                 // The sign convention is lengthH = x1 − x2 and lengthV = y2 − y1. End 1 sits on
                 // the horizontal arm at (lengthH, 0, 0) and end 2 on the vertical arm at (0,
@@ -618,7 +618,7 @@ public class chm_gao_035_RuanGuan : MonoBehaviour
                     }
                 }
             }
-            else if (linkToCenter2.layer == LayerMask.NameToLayer("鼠标检测层") && Lab3D.mouseState == 1)
+            else if (linkToCenter2.layer == LayerMask.NameToLayer("鼠标检测层") && Lab3D.mouseState == MouseState.MouseDown)
             {
                 lengthH = linkToCenter1.transform.position.x - linkToCenter2.transform.position.x;
                 lengthV = linkToCenter2.transform.position.y - linkToCenter1.transform.position.y;
@@ -821,7 +821,7 @@ public class chm_gao_035_RuanGuan : MonoBehaviour
     /// </summary>
     public void UpdateTransFormForLink()
     {
-        if (gmeObjMain.layer == LayerMask.NameToLayer("鼠标检测层") && Lab3D.mouseState == 1)
+        if (gmeObjMain.layer == LayerMask.NameToLayer("鼠标检测层") && Lab3D.mouseState == MouseState.MouseDown)
         {
             return;
         }

@@ -677,7 +677,7 @@ public class chm_gao_035_ShaoPing : MonoBehaviour
             LabObject linkByObj = Lab3D.FindLabObjectByGuid(item.linkByGuid);
             // An item being dragged is left out, so its mass is not carried while the mouse holds
             // it.
-            if (Lab3D.mouseState == 1 && linkByObj.gmeObj.layer == LayerMask.NameToLayer(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(2812)))
+            if (Lab3D.mouseState == MouseState.MouseDown && linkByObj.gmeObj.layer == LayerMask.NameToLayer(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(2812)))
                 continue;
 
             labObj.mass += linkByObj.mass;
@@ -689,7 +689,7 @@ public class chm_gao_035_ShaoPing : MonoBehaviour
             gmeTextNoraml.transform.position = Camera.main.WorldToScreenPoint(gmePointText.transform.position);
         }
 
-        bool isDragged = gmeObjMain.layer == LayerMask.NameToLayer(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(2812)) && Lab3D.mouseState == 1;
+        bool isDragged = gmeObjMain.layer == LayerMask.NameToLayer(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(2812)) && Lab3D.mouseState == MouseState.MouseDown;
         // While dragged, pouring or inverted, physics is put to sleep with gravity off and zero
         // velocity, so the rigidbody does not fight the scripted transform.
         if (isDragged || labObj.labRongQi.isTalmeRel || labObj.labRongQi.isDaoZhi)
@@ -774,7 +774,7 @@ public class chm_gao_035_ShaoPing : MonoBehaviour
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public void UpdateTransFormForLink()
     {
-        if (gmeObjMain.layer == LayerMask.NameToLayer(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(2812)) && Lab3D.mouseState == 1) return;
+        if (gmeObjMain.layer == LayerMask.NameToLayer(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(2812)) && Lab3D.mouseState == MouseState.MouseDown) return;
 
         foreach (Lab3D.LinkedTo item in labObj.linkedTos)
         {

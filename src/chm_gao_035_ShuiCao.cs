@@ -74,7 +74,7 @@ public class chm_gao_035_ShuiCao : MonoBehaviour
 	{
 		// While the object is on the DontSee layer with mouse state 1, it is held still with no
 		// gravity.
-		if (base.gameObject.layer == LayerMask.NameToLayer("DontSee") && Lab3D.mouseState == 1)
+		if (base.gameObject.layer == LayerMask.NameToLayer("DontSee") && Lab3D.mouseState == MouseState.MouseDown)
 		{
 			if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
 			{
@@ -118,7 +118,7 @@ public class chm_gao_035_ShuiCao : MonoBehaviour
 
 	public void UpdateTransFormForLink()
 	{
-		if (base.gameObject.layer == LayerMask.NameToLayer("DontSee") && Lab3D.mouseState == 1)
+		if (base.gameObject.layer == LayerMask.NameToLayer("DontSee") && Lab3D.mouseState == MouseState.MouseDown)
 		{
 			return;
 		}

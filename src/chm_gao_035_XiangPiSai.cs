@@ -301,14 +301,14 @@ public class chm_gao_035_XiangPiSai : MonoBehaviour
             LabObject linkedItem = Lab3D.FindLabObjectByGuid(lkdBy.linkByGuid);
             // While the mouse is in state 1, an attached item on the Ignore Raycast layer is
             // treated as held and left out of the sum.
-            if (Lab3D.mouseState == 1 && linkedItem.gmeObj.layer == LayerMask.NameToLayer("Ignore Raycast"))
+            if (Lab3D.mouseState == MouseState.MouseDown && linkedItem.gmeObj.layer == LayerMask.NameToLayer("Ignore Raycast"))
                 continue;
             labObj.mass += linkedItem.mass;
         }
 
         // While this stopper is on Ignore Raycast and the mouse is in state 1, its body is put to
         // sleep with gravity off and zero velocity, so physics does not pull against the drag.
-        if (gmeObjMain.layer == LayerMask.NameToLayer("Ignore Raycast") && Lab3D.mouseState == 1)
+        if (gmeObjMain.layer == LayerMask.NameToLayer("Ignore Raycast") && Lab3D.mouseState == MouseState.MouseDown)
         {
             if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
             {
@@ -394,7 +394,7 @@ public class chm_gao_035_XiangPiSai : MonoBehaviour
     {
         // Transforms are not changed from links while the stopper is being dragged, so the link
         // does not fight the drag.
-        if ((Lab3D.mouseState == 1 && gmeObjMain.layer == LayerMask.NameToLayer("Ignore Raycast")))
+        if ((Lab3D.mouseState == MouseState.MouseDown && gmeObjMain.layer == LayerMask.NameToLayer("Ignore Raycast")))
         {
             return;
         }       

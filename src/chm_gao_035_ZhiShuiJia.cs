@@ -142,7 +142,7 @@ public class chm_gao_035_ZhiShuiJia : MonoBehaviour
 
         // While the object is held on the drag layer with mouse state 1, it stays weightless and
         // still. Otherwise gravity comes back with only the vertical speed kept.
-        if (_gmeObjMain.layer == LayerMask.NameToLayer("Runtime99Colliders") && Lab3D.mouseState == 1)
+        if (_gmeObjMain.layer == LayerMask.NameToLayer("Runtime99Colliders") && Lab3D.mouseState == MouseState.MouseDown)
         {
             if (_gmeObjMain.GetComponent<Rigidbody>() != null)
             {
@@ -176,7 +176,7 @@ public class chm_gao_035_ZhiShuiJia : MonoBehaviour
     public void UpdateTransFormForLink()
     {
         // While the object is being dragged, it is not pulled back onto its links.
-        if (gameObject.layer == LayerMask.NameToLayer("Runtime99Colliders") && Lab3D.mouseState == 1)
+        if (gameObject.layer == LayerMask.NameToLayer("Runtime99Colliders") && Lab3D.mouseState == MouseState.MouseDown)
         {
             return;
         }

@@ -100,7 +100,7 @@ public class chm_gao_036_S : MonoBehaviour
         }
 
         // Mouse state 0 lets the click handling in Update run.
-        Lab3D.mouseState = 0;
+        Lab3D.mouseState = MouseState.None;
        var strTemp1= Lab3D.languagesDic["场景中没有配置防火衣，防止实验人员因接触了由本实验产生的危险化学品而导致不良后果。"];
        var strTemp2= Lab3D.languagesDic["危险提示"];
         _MessageTiShi_S._instance.ShowMessage(strTemp1, strTemp2);
@@ -211,7 +211,7 @@ public class chm_gao_036_S : MonoBehaviour
 
 
 
-        if (Lab3D.mouseState == 0)
+        if (Lab3D.mouseState == MouseState.None)
         {
 
 

@@ -217,7 +217,7 @@ public class chm_gao_036_TongSi : MonoBehaviour
         // Stops all link following while layer Tanimizu is active and mouseState is 1.
         if (this.gameObject.layer == LayerMask.NameToLayer("Tanimizu"))
         {
-            if (Lab3D.mouseState == 1)
+            if (Lab3D.mouseState == MouseState.MouseDown)
             {
                 return;
             }

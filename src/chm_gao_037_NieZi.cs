@@ -171,7 +171,7 @@ public class chm_gao_037_NieZi : MonoBehaviour {
 
 			// A drop happens only while the mouse is released (mouseState 0) and a piece is held.
 			// isHaveK is cleared at once so that the next frame does not start a second PutDown.
-			if ((this.K != null) && this.isHaveK && Lab3D.mouseState == 0) {
+			if ((this.K != null) && this.isHaveK && Lab3D.mouseState == MouseState.None) {
 				if (gameObject.name.StartsWith("Slide_Point")) {
 					this.isHaveK = false;
 					this.KParent = gameObject;
@@ -209,7 +209,7 @@ public class chm_gao_037_NieZi : MonoBehaviour {
 		// While the tweezers are being dragged, they are held at -90° on z. The lower y limit is
 		// raised from +0.001 to +0.016 so that they stay above the desktop. Gravity is off and
 		// velocity is cleared so that the body does not drift.
-		if ((this.gameObject.layer == LayerMask.NameToLayer("Drag")) && Lab3D.mouseState == 1) {
+		if ((this.gameObject.layer == LayerMask.NameToLayer("Drag")) && Lab3D.mouseState == MouseState.MouseDown) {
 			if ((this.labObj.gmeObj.GetComponent<Rigidbody>() != null)) {
 				this.canGetK = true;
 
@@ -290,7 +290,7 @@ public class chm_gao_037_NieZi : MonoBehaviour {
 
 		// No link following happens while the tweezers are being dragged. Otherwise the links
 		// would pull them away from the cursor.
-		if (this.gameObject.layer == LayerMask.NameToLayer("Drag") && Lab3D.mouseState == 1) return;
+		if (this.gameObject.layer == LayerMask.NameToLayer("Drag") && Lab3D.mouseState == MouseState.MouseDown) return;
 
 		foreach (Lab3D.LinkedTo linkedTo in this.labObj.linkedTos)
 		{
@@ -361,7 +361,7 @@ public class chm_gao_037_NieZi : MonoBehaviour {
 	}
 	private void OnTriggerStay(Collider other) {
 		if ((this.gameObject.layer == LayerMask.NameToLayer("Drag"))) {
-			if (Lab3D.mouseState == 0) {
+			if (Lab3D.mouseState == MouseState.None) {
 				if (other.name.StartsWith("Slide_Point")) {
 					if ((this.K != null) && this.isHaveK) {
 						this.isHaveK = false;

@@ -85,7 +85,7 @@ public class chm_gao_038_S : MonoBehaviour {
         // with the suffix 1.
         Lab3D.labScene.initCamrea(GameObject.Find(CameraObjectName).GetComponent<Camera>(), 1);//相机改为场景自带相机
         Lab3D.titleNamePY = TitleNamePY;
-        Lab3D.mouseState = 0;
+        Lab3D.mouseState = MouseState.None;
         // Each lab object is matched by reference to the GameObjects set in the inspector; a field
         // left unassigned never matches, its LabObjectChem stays null, and Update then throws on
         // it.

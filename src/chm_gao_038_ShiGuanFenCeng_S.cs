@@ -525,7 +525,7 @@ public partial class chm_gao_038_ShiGuanFenCeng_S : MonoBehaviour {
 
 		// While the tube is dragged, physics is put to sleep so it doesn't drift. Once released,
 		// horizontal velocity is cleared and only the vertical component is kept.
-		if (gameObject.layer == LayerMask.NameToLayer ("PickObject") && Lab3D.mouseState == 1) {
+		if (gameObject.layer == LayerMask.NameToLayer ("PickObject") && Lab3D.mouseState == MouseState.MouseDown) {
 			if (labObj.gmeObj.GetComponent<Rigidbody> () != null) {
 				labObj.gmeObj.GetComponent<Rigidbody> ().useGravity = false;
 				labObj.gmeObj.GetComponent<Rigidbody> ().isKinematic = false;
@@ -677,7 +677,7 @@ public partial class chm_gao_038_ShiGuanFenCeng_S : MonoBehaviour {
 	public void UpdateTransFormForLink () {
 
 		// A tube being dragged ignores its links.
-		if (gameObject.layer == LayerMask.NameToLayer ("PickObject") && Lab3D.mouseState == 1) {
+		if (gameObject.layer == LayerMask.NameToLayer ("PickObject") && Lab3D.mouseState == MouseState.MouseDown) {
 			return;
 		}
 

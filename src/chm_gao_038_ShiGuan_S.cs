@@ -1078,7 +1078,7 @@ public partial class chm_gao_038_ShiGuan_S : MonoBehaviour
         // While the tube is dragged on the desktop, gravity and kinematic mode are turned off.
         // Otherwise the saved settings are restored and horizontal velocity is zeroed so the tube
         // only falls.
-        if (gameObject.layer == LayerMask.NameToLayer("Desktop") && Lab3D.mouseState == 1)
+        if (gameObject.layer == LayerMask.NameToLayer("Desktop") && Lab3D.mouseState == MouseState.MouseDown)
         {
             if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
             {
@@ -1266,7 +1266,7 @@ public partial class chm_gao_038_ShiGuan_S : MonoBehaviour
     public void UpdateTransFormForLink()
     {
         // While the tube is dragged on the desktop, link constraints do not move it.
-        if (gameObject.layer == LayerMask.NameToLayer("Desktop") && Lab3D.mouseState == 1)
+        if (gameObject.layer == LayerMask.NameToLayer("Desktop") && Lab3D.mouseState == MouseState.MouseDown)
         {
             return;
         }

@@ -498,7 +498,7 @@ public class chm_gao_038_ShiJiPingFenCeng_S : MonoBehaviour
                 LabObject lbObj = Lab3D.FindLabObjectByGuid(lb.linkByGuid);
                 // A linked object being dragged on the UIControl layer is left out of the total
                 // while the mouse is held.
-                if (Lab3D.mouseState == 1)
+                if (Lab3D.mouseState == MouseState.MouseDown)
                 {
                     if (lbObj.gmeObj.layer == LayerMask.NameToLayer("UIControl"))
                     {
@@ -515,7 +515,7 @@ public class chm_gao_038_ShiJiPingFenCeng_S : MonoBehaviour
         // While dragged or pouring, gravity is turned off and motion stopped so the bottle stays
         // where the user holds it; otherwise the stored physics settings are restored and only
         // vertical velocity is kept.
-        if ((gmeObjMain.layer == LayerMask.NameToLayer("UIControl") && Lab3D.mouseState == 1) || labObj.labRongQi.isTalmeRel)
+        if ((gmeObjMain.layer == LayerMask.NameToLayer("UIControl") && Lab3D.mouseState == MouseState.MouseDown) || labObj.labRongQi.isTalmeRel)
         {
             if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
             {
@@ -606,7 +606,7 @@ public class chm_gao_038_ShiJiPingFenCeng_S : MonoBehaviour
     public void UpdateTransFormForLink()
     {
         //首先判断是自己被拖拽
-        if (gmeObjMain.layer == LayerMask.NameToLayer("UIControl") && Lab3D.mouseState == 1)
+        if (gmeObjMain.layer == LayerMask.NameToLayer("UIControl") && Lab3D.mouseState == MouseState.MouseDown)
             return;
 
         // Links not of type "gusaiBall" pin the bottle kinematically at the partner's point plus

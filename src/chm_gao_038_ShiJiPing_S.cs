@@ -576,7 +576,7 @@ public class chm_gao_038_ShiJiPing_S : MonoBehaviour {
 			LabObject tlo=Lab3D.FindLabObjectByGuid(lb.linkByGuid);
 			// Objects on the named layer are not counted while mouseState is 1, so a held object
 			// does not weigh the vessel down.
-			if(tlo!=null&&(Lab3D.mouseState != 1 || tlo.gmeObj.layer!=LayerMask.NameToLayer(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(2812)))){
+			if(tlo!=null&&(Lab3D.mouseState != MouseState.MouseDown || tlo.gmeObj.layer!=LayerMask.NameToLayer(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(2812)))){
 				labObj.mass += tlo.mass;
 			}
 		}
@@ -587,7 +587,7 @@ public class chm_gao_038_ShiJiPing_S : MonoBehaviour {
 
 		// While the vessel is held or pouring, gravity is switched off and it is put to sleep with
 		// zero velocity so it follows the hand.
-		if ((gmeObjMain.layer == LayerMask.NameToLayer(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(2812)) && Lab3D.mouseState == 1)
+		if ((gmeObjMain.layer == LayerMask.NameToLayer(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(2812)) && Lab3D.mouseState == MouseState.MouseDown)
 			|| labObj.labRongQi.isTalmeRel) {
 			if(labObj.gmeObj.GetComponent<Rigidbody>()!=null){
 				labObj.gmeObj.GetComponent<Rigidbody>().useGravity = false;
@@ -673,7 +673,7 @@ public class chm_gao_038_ShiJiPing_S : MonoBehaviour {
 	/// </summary>
 	public void UpdateTransFormForLink() {
 		// While held with the mouse, link positioning is skipped, so links never fight the drag.
-		if (gmeObjMain.layer == LayerMask.NameToLayer (vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(2812)) && Lab3D.mouseState == 1) {
+		if (gmeObjMain.layer == LayerMask.NameToLayer (vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(2812)) && Lab3D.mouseState == MouseState.MouseDown) {
 			return;
 		}
 		

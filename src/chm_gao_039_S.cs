@@ -211,7 +211,7 @@ public class chm_gao_039_S : MonoBehaviour
         strStep2 = Lab3D.languagesDic["操作提示"];
         strBuZhou2 = Lab3D.languagesDic["步骤2"];
 
-        Lab3D.mouseState = 0;//设置放大缩小旋转状态  面板显示状态
+        Lab3D.mouseState = MouseState.None;//设置放大缩小旋转状态  面板显示状态
 
         _MessageTiShi_S._instance.ShowMessage(Lab3D.languagesDic["鎿嶄綔鎻愮ず"], Lab3D.languagesDic["姝ラ1"]);
     }

@@ -132,7 +132,7 @@ public class chm_gao_039_ShaZhi : MonoBehaviour
 	}
 	public void UpdateTransFormForLink()
 	{
-		if (base.gameObject.layer == LayerMask.NameToLayer("RightHand_Click") && Lab3D.mouseState == 1)
+		if (base.gameObject.layer == LayerMask.NameToLayer("RightHand_Click") && Lab3D.mouseState == MouseState.MouseDown)
 		{
 			return;
 		}

@@ -427,7 +427,7 @@ public class chm_gao_040_JiQiPing : MonoBehaviour
 	{
 		// Skipped while this bottle is being dragged. For non-"LinkTypeJing" links the bottle is
 		// made kinematic and pinned to the parent's link point plus its offset.
-		if (gmeObjMain.layer == LayerMask.NameToLayer ("Touch") && Lab3D.mouseState == 1) {
+		if (gmeObjMain.layer == LayerMask.NameToLayer ("Touch") && Lab3D.mouseState == MouseState.MouseDown) {
 			return;
 		}
 		foreach (Lab3D.LinkedTo linkedTo in labObj.linkedTos) {
@@ -680,14 +680,14 @@ public class chm_gao_040_JiQiPing : MonoBehaviour
 		labObj.mass += labObj.chemContainer.all_zhi_liang * 0.001f - labObj.chemContainer.all_fuli;
 		foreach (Lab3D.LinkedBy linkedBy in labObj.linkedBys) {
 			LabObject labObjK = Lab3D.FindLabObjectByGuid (linkedBy.linkByGuid);
-			if (Lab3D.mouseState != 1 || labObjK.gmeObj.layer != LayerMask.NameToLayer ("Touch")) {
+			if (Lab3D.mouseState != MouseState.MouseDown || labObjK.gmeObj.layer != LayerMask.NameToLayer ("Touch")) {
 				labObj.mass += labObjK.mass;
 			}
 		}
 
 		// While dragged, tilting or inverted, physics is paused and velocity is zeroed. Otherwise
 		// only vertical velocity is kept, so the bottle does not drift sideways.
-		if ((gmeObjMain.layer == LayerMask.NameToLayer ("Touch") && Lab3D.mouseState == 1)
+		if ((gmeObjMain.layer == LayerMask.NameToLayer ("Touch") && Lab3D.mouseState == MouseState.MouseDown)
 			|| labObj.labRongQi.isTalmeRel || labObj.labRongQi.isDaoZhi) {
 			if (rigidbody != null) {
 				rigidbody.useGravity = false;

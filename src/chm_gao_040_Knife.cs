@@ -77,7 +77,7 @@ public class chm_gao_040_Knife : MonoBehaviour
 	{
 		// While mouseState is 1 on this layer, the body is held still with gravity off and a
 		// tighter rotation and height limit.
-		if (gameObject.layer == LayerMask.NameToLayer("摘出不可") && Lab3D.mouseState == 1)
+		if (gameObject.layer == LayerMask.NameToLayer("摘出不可") && Lab3D.mouseState == MouseState.MouseDown)
 		{
 			if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
 			{
@@ -127,7 +127,7 @@ public class chm_gao_040_Knife : MonoBehaviour
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	public void UpdateTransFormForLink()
 	{
-		if (gameObject.layer == LayerMask.NameToLayer("摘出不可") && Lab3D.mouseState == 1)
+		if (gameObject.layer == LayerMask.NameToLayer("摘出不可") && Lab3D.mouseState == MouseState.MouseDown)
 		{
 			return;
 		}

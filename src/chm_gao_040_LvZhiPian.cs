@@ -77,7 +77,7 @@ public class chm_gao_040_LvZhiPian : MonoBehaviour
     /// </summary>
     private void Update()
     {
-        if (gameObject.layer == LayerMask.NameToLayer("ClipObject") && Lab3D.mouseState == 1)
+        if (gameObject.layer == LayerMask.NameToLayer("ClipObject") && Lab3D.mouseState == MouseState.MouseDown)
         {
             if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
             {
@@ -131,7 +131,7 @@ public class chm_gao_040_LvZhiPian : MonoBehaviour
 
     public void UpdateTransFormForLink()
     {
-        if (gameObject.layer == LayerMask.NameToLayer("ClipObject") && Lab3D.mouseState == 1)
+        if (gameObject.layer == LayerMask.NameToLayer("ClipObject") && Lab3D.mouseState == MouseState.MouseDown)
         {
             return;             //避免操作与联动之间的冲突
         }

@@ -126,7 +126,7 @@ public class chm_gao_040_Na : MonoBehaviour
     {
         // While this object is on the named layer and the mouse state is 1, links do not move it,
         // so a drag is not overridden.
-        if (base.gameObject.layer == LayerMask.NameToLayer(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(2812)) && Lab3D.mouseState == 1)
+        if (base.gameObject.layer == LayerMask.NameToLayer(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(2812)) && Lab3D.mouseState == MouseState.MouseDown)
         {
             return;
         }

@@ -177,7 +177,7 @@ public class chm_gao_040_NieZi : MonoBehaviour
             GameObject obj = Lab3D.GetRootGameObjectFormChild(hit.collider.gameObject, 1);
             // Steps start only while the tweezers are on the given layer and mouseState is 0,
             // which acts as the moment the user lets go of the tweezers over a target.
-            if (gameObject.layer == LayerMask.NameToLayer(Lab3D.consChinese_s._instance.chinese[17809]) && Lab3D.mouseState == 0)
+            if (gameObject.layer == LayerMask.NameToLayer(Lab3D.consChinese_s._instance.chinese[17809]) && Lab3D.mouseState == MouseState.None)
             {
                 if (obj.name.StartsWith(Lab3D.consChinese_s._instance.chinese[30470]))
                 {
@@ -238,7 +238,7 @@ public class chm_gao_040_NieZi : MonoBehaviour
         // While the tweezers are held (mouseState 1) the rigidbody is frozen and turned sideways,
         // and the lower height limit is raised from 0.005 to 0.016 so the tilted tool stays above
         // the desk.
-        if (gameObject.layer == LayerMask.NameToLayer(Lab3D.consChinese_s._instance.chinese[17809]) && Lab3D.mouseState == 1)
+        if (gameObject.layer == LayerMask.NameToLayer(Lab3D.consChinese_s._instance.chinese[17809]) && Lab3D.mouseState == MouseState.MouseDown)
         {
             if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
             {
@@ -289,7 +289,7 @@ public class chm_gao_040_NieZi : MonoBehaviour
     public void UpdateTransFormForLink()
     {
         // While held, the tweezers are not snapped to whatever they are linked to.
-        if (gameObject.layer == LayerMask.NameToLayer(Lab3D.consChinese_s._instance.chinese[17809]) && Lab3D.mouseState == 1)
+        if (gameObject.layer == LayerMask.NameToLayer(Lab3D.consChinese_s._instance.chinese[17809]) && Lab3D.mouseState == MouseState.MouseDown)
         {
             return;
         }

@@ -85,7 +85,7 @@ public class chm_gao_040_S : MonoBehaviour
         //转语言
         buttonCXSY. GetComponentInChildren<Text> ().text = Lab3D.languagesDic[ "ChongXinShiYan" ];
 
-        Lab3D.mouseState = 0;
+        Lab3D.mouseState = MouseState.None;
     }
 
     public void CXSY ()

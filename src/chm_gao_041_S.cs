@@ -69,7 +69,7 @@ public class chm_gao_041_S : MonoBehaviour
                 labWenDuJi.isMenuEnable = false;
             }
         }
-        Lab3D.mouseState = 0;
+        Lab3D.mouseState = MouseState.None;
 
         Lab3D.labScene.initfieldOfView1 = 60;
 

@@ -158,7 +158,7 @@ public class chm_gao_042_BoLiPian : MonoBehaviour
     {
         // While held in the hand layer with the mouse down, the body is put to sleep with gravity
         // off and zero velocity so physics does not pull it away from the hand.
-        if (gmeObjMain.layer == LayerMask.NameToLayer(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(2812)) && Lab3D.mouseState == 1)//在Hold手中
+        if (gmeObjMain.layer == LayerMask.NameToLayer(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(2812)) && Lab3D.mouseState == MouseState.MouseDown)//在Hold手中
         {
             if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
             {
@@ -226,7 +226,7 @@ public class chm_gao_042_BoLiPian : MonoBehaviour
         {
             return;
         }
-        if (Lab3D.mouseState == 1)
+        if (Lab3D.mouseState == MouseState.MouseDown)
         {
             return;
         }

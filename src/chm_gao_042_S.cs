@@ -133,7 +133,7 @@ public class chm_gao_042_S : MonoBehaviour {
             }
         }
 
-        Lab3D.mouseState = 0;
+        Lab3D.mouseState = MouseState.None;
 
         buttonCXSY.GetComponentInChildren<Text>().text = Lab3D.languagesDic["chm_study_TiShi_Restart"];
         
@@ -266,7 +266,7 @@ public class chm_gao_042_S : MonoBehaviour {
         {
             return;
         }
-        if (Lab3D.mouseState != 0)
+        if (Lab3D.mouseState != MouseState.None)
         {
             return;
         }
@@ -286,7 +286,7 @@ public class chm_gao_042_S : MonoBehaviour {
         {
             return;
         }
-        if (Lab3D.mouseState != 0)
+        if (Lab3D.mouseState != MouseState.None)
         {
             return;
         }

@@ -78,7 +78,7 @@ public class chm_gao_042_YanBoBang : MonoBehaviour
 
         // isFirstMove is never set true in the shown code, so this block depends on it being set
         // elsewhere.
-        if (isFirstMove && gameObject.layer == LayerMask.NameToLayer("Desktop") && Lab3D.mouseState == 1)
+        if (isFirstMove && gameObject.layer == LayerMask.NameToLayer("Desktop") && Lab3D.mouseState == MouseState.MouseDown)
         {
             labObj.limitEXType = ConstLimit.LIMIT_FIXED;
             gmeBody.transform.localPosition = new Vector3(0.00816f, 0.04f, 0f);

@@ -153,7 +153,7 @@ public class chm_gao_043_S : MonoBehaviour
         textHCl.text = Lab3D.languagesDic["textHCl"] + "";
         textNaOH.text = Lab3D.languagesDic["textNaOH"] + "";
         textZhongHe.text = Lab3D.languagesDic["textZhongHe"] + "";
-        Lab3D.mouseState = 0;
+        Lab3D.mouseState = MouseState.None;
     }
 
     public Text textHCl, textNaOH, textZhongHe;

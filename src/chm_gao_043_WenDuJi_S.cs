@@ -273,7 +273,7 @@ public class chm_gao_043_WenDuJi_S : MonoBehaviour
 
 		// While dragged, physics is frozen so the drag controls the position; otherwise the saved
 		// gravity and kinematic settings come back and horizontal velocity is cancelled.
-		if (gameObject.layer == LayerMask.NameToLayer (LabObject.RAY_TARGET) && Lab3D.mouseState == 1) {
+		if (gameObject.layer == LayerMask.NameToLayer (LabObject.RAY_TARGET) && Lab3D.mouseState == MouseState.MouseDown) {
 			Rigidbody rgd = labObj.gmeObj.GetComponent<Rigidbody> ();
 			if (rgd != null) {
 				rgd.useGravity = false;
@@ -313,7 +313,7 @@ public class chm_gao_043_WenDuJi_S : MonoBehaviour
 
 	public void UpdateTransFormForLink(){
 		// Link following is skipped while the user is dragging.
-		if (gameObject.layer == LayerMask.NameToLayer (LabObject.RAY_TARGET) && Lab3D.mouseState == 1) {
+		if (gameObject.layer == LayerMask.NameToLayer (LabObject.RAY_TARGET) && Lab3D.mouseState == MouseState.MouseDown) {
 			return;
 		}
 

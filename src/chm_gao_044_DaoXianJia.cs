@@ -109,7 +109,7 @@ public class chm_gao_044_DaoXianJia : MonoBehaviour
 	{
 		// Skips following links while the mouse state is 1 and the object is on the Default layer,
 		// leaving its position as it is.
-		if (Lab3D.mouseState == 1 && base.gameObject.layer == LayerMask.NameToLayer("Default"))
+		if (Lab3D.mouseState == MouseState.MouseDown && base.gameObject.layer == LayerMask.NameToLayer("Default"))
 		{
 			return;
 		}

@@ -107,7 +107,7 @@ public class chm_gao_044_DaoXianJiaFan : MonoBehaviour
 	public void UpdateTransFormForLink()
 	{
 		// While the mouse state is 1 on the Default layer, links do not move the object.
-		if (Lab3D.mouseState == 1 && base.gameObject.layer == LayerMask.NameToLayer("Default"))
+		if (Lab3D.mouseState == MouseState.MouseDown && base.gameObject.layer == LayerMask.NameToLayer("Default"))
 		{
 			return;
 		}

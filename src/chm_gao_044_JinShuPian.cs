@@ -208,7 +208,7 @@ public class chm_gao_044_JinShuPian : MonoBehaviour
     {
         // This skips link following while the mouse is held on a "jiaoyingzuo" sheet, so dragging
         // wins over the link.
-        if (base.gameObject.layer == LayerMask.NameToLayer("jiaoyingzuo") && Lab3D.mouseState == 1)
+        if (base.gameObject.layer == LayerMask.NameToLayer("jiaoyingzuo") && Lab3D.mouseState == MouseState.MouseDown)
         {
             return;
         }
@@ -237,7 +237,7 @@ public class chm_gao_044_JinShuPian : MonoBehaviour
     {
         // The snap happens only for an unparented, X-locked "jiaoyingzuo" sheet with the mouse
         // state at 0, which means it happens once per holder.
-        if (other.name.StartsWith("shiJianJiaZhuang_a_") && base.transform.parent == null && labObj.limitEXType == ConstLimit.LIMIT_FIXED && base.gameObject.layer == LayerMask.NameToLayer("jiaoyingzuo") && Lab3D.mouseState == 0)
+        if (other.name.StartsWith("shiJianJiaZhuang_a_") && base.transform.parent == null && labObj.limitEXType == ConstLimit.LIMIT_FIXED && base.gameObject.layer == LayerMask.NameToLayer("jiaoyingzuo") && Lab3D.mouseState == MouseState.None)
         {
             // The sheet is first lifted 0.15 above the holder, then iTween lowers it to 0.0025
             // above over 0.5 seconds, and it is parented right away.

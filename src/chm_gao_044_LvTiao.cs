@@ -280,7 +280,7 @@ public class chm_gao_044_LvTiao : MonoBehaviour
     public void UpdateTransFormForLink()
     {
         // Skip link-driven placement while the user is dragging the object.
-        if (gameObject.layer == LayerMask.NameToLayer("ObjHolding") && Lab3D.mouseState == 1)
+        if (gameObject.layer == LayerMask.NameToLayer("ObjHolding") && Lab3D.mouseState == MouseState.MouseDown)
         {
             return;
         }
@@ -335,7 +335,7 @@ public class chm_gao_044_LvTiao : MonoBehaviour
         {
             return;
         }
-        if (Lab3D.mouseState != 0)
+        if (Lab3D.mouseState != MouseState.None)
         {
             return;
         }

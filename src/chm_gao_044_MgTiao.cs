@@ -290,7 +290,7 @@ public class chm_gao_044_MgTiao: MonoBehaviour
     {
         // While carried and the mouse is held, the link position is not applied, so dragging is
         // not pulled back.
-        if (this.gameObject.layer == LayerMask.NameToLayer("Carry") && Lab3D.mouseState == 1)
+        if (this.gameObject.layer == LayerMask.NameToLayer("Carry") && Lab3D.mouseState == MouseState.MouseDown)
             return;
         foreach (Lab3D.LinkedTo l in this.labObj.linkedTos)
         {
@@ -327,7 +327,7 @@ public class chm_gao_044_MgTiao: MonoBehaviour
             return;
         if (this.gameObject.layer != LayerMask.NameToLayer("Carry"))
             return;
-        if (Lab3D.mouseState != 0)
+        if (Lab3D.mouseState != MouseState.None)
             return;
         if (ShowLine.UseObj == this.gameObject)
             ShowLine.UseObj = null;

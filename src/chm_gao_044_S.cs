@@ -209,7 +209,7 @@ public class chm_gao_044_S : MonoBehaviour
         }
 
         // mouseState is set to 0 so the needle logic in Update starts out active.
-        Lab3D.mouseState = 0;
+        Lab3D.mouseState = MouseState.None;
 
         textDianZi = gmeButtonShowDianZi.GetComponentInChildren<Text>();
 
@@ -280,7 +280,7 @@ public class chm_gao_044_S : MonoBehaviour
             canShow = true;
             // The needle only moves and the polarity flag only updates while mouseState is 0; in
             // any other state it holds its last angle and isZheng keeps its old value.
-            if (Lab3D.mouseState == 0)
+            if (Lab3D.mouseState == MouseState.None)
             {
                 if (labObj == labFuJi)
                 {

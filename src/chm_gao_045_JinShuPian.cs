@@ -193,7 +193,7 @@ public class chm_gao_045_JinShuPian : MonoBehaviour {
     public void UpdateTransFormForLink () {
         // While the strip is in layer Mask006 and mouseState is 1, linked positioning is skipped
         // so the strip can move freely.
-        if (this.gameObject.layer == LayerMask.NameToLayer("Mask006") && Lab3D.mouseState == 1) {
+        if (this.gameObject.layer == LayerMask.NameToLayer("Mask006") && Lab3D.mouseState == MouseState.MouseDown) {
             return;
         }
         foreach (Lab3D.LinkedTo linkTo in labObj.linkedTos) {
@@ -214,7 +214,7 @@ public class chm_gao_045_JinShuPian : MonoBehaviour {
             if (this.transform.parent == null) {
                 if (labObj.limitEXType == ConstLimit.LIMIT_FIXED) {
                     if (this.gameObject.layer == LayerMask.NameToLayer("Mask006")) {
-                        if (Lab3D.mouseState == 0) {
+                        if (Lab3D.mouseState == MouseState.None) {
                             // The strip is lifted 0.15 above the bottle and then eased down to
                             // 0.0025 above it over half a second. It is parented to the bottle,
                             // which marks it as inside the bottle for the liquid check in Update.

@@ -106,7 +106,7 @@ public class chm_gao_045_S : MonoBehaviour
 			}
 		}
 
-		Lab3D.mouseState = 0;
+		Lab3D.mouseState = MouseState.None;
 		textDianZi = buttonShowDianZi.GetComponentInChildren<Text>();
 		textDianLiu = buttonShowDianLiu.GetComponentInChildren<Text>();
 		buttonCXSY.GetComponentInChildren<Text>().text = Lab3D.languagesDic[KX0HrYNeb(107036)];

@@ -99,7 +99,7 @@ public class chm_gao_046_S : MonoBehaviour {
         
         // The mouse state is reset here. Update reads mouseState 1 as the state in which a tube's
         // temperature is left alone.
-        Lab3D.mouseState = 0;
+        Lab3D.mouseState = MouseState.None;
 
         buttonCXSY.GetComponentInChildren<Text>().text = Lab3D.languagesDic["Replay"];
     }
@@ -109,7 +109,7 @@ public class chm_gao_046_S : MonoBehaviour {
     {
         // The temperature is left alone only while the tube is on the MoveObject layer and
         // mouseState is 1. Otherwise it is heated, cooled or relaxed each frame.
-        if (labShiGuan_1.gmeObj.layer != LayerMask.NameToLayer("MoveObject") || Lab3D.mouseState != 1)
+        if (labShiGuan_1.gmeObj.layer != LayerMask.NameToLayer("MoveObject") || Lab3D.mouseState != MouseState.MouseDown)
         {
             // The probe point sits 3/1000 above the tube's origin. Only a negative height from the
             // lookup counts as dipped into a beaker.
@@ -166,7 +166,7 @@ public class chm_gao_046_S : MonoBehaviour {
         }
 
         // This block repeats the first tube's temperature rules for the second tube.
-        if (labShiGuan_2.gmeObj.layer != LayerMask.NameToLayer("MoveObject") || Lab3D.mouseState != 1)
+        if (labShiGuan_2.gmeObj.layer != LayerMask.NameToLayer("MoveObject") || Lab3D.mouseState != MouseState.MouseDown)
         {
             Vector3 positionShi2 = labShiGuan_2.gmeObj.transform.position + new Vector3(0, 3f / 1000, 0);
             float valueHeightShi2 = 0;

@@ -97,7 +97,7 @@ void Start()
                 }
             }
         }
-        Lab3D.mouseState = 0;
+        Lab3D.mouseState = MouseState.None;
         buttonCXSY.GetComponentInChildren<Text>().text = Lab3D.languagesDic["CXSY_00"];
     }
 

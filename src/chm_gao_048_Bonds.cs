@@ -113,7 +113,7 @@ public class chm_gao_048_Bonds : MonoBehaviour
         // On the Prohibition layer, following is skipped while mouseState is 1.
         if (gameObject.layer == LayerMask.NameToLayer("Prohibition"))
         {
-            if (Lab3D.mouseState == 1)
+            if (Lab3D.mouseState == MouseState.MouseDown)
             {
                 return;
             }

@@ -119,7 +119,7 @@ public class chm_gao_048_C : MonoBehaviour
     {
         if (gameObject.layer == LayerMask.NameToLayer("Prohibition"))
         {
-            if (Lab3D.mouseState == 1)
+            if (Lab3D.mouseState == MouseState.MouseDown)
             {
                 return;
             }

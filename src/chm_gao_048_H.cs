@@ -84,7 +84,7 @@ public class chm_gao_048_H : MonoBehaviour
 	{
 		// While the object is on the LabObj layer and mouseState is 1, link positioning is skipped
 		// so the follow logic does not override the current drag.
-		if (base.gameObject.layer == LayerMask.NameToLayer("LabObj") && Lab3D.mouseState == 1)
+		if (base.gameObject.layer == LayerMask.NameToLayer("LabObj") && Lab3D.mouseState == MouseState.MouseDown)
 		{
 			return;
 		}

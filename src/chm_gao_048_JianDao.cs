@@ -67,7 +67,7 @@ public class chm_gao_048_JianDao : MonoBehaviour
 		// One-time switch: the first time the cutter is on the LabObj layer with mouseState 1,
 		// limitEXType becomes 1, the floor limit rises by 0.05 and the cutter is reoriented.
 		// OnTriggerEnter only reacts after this switch.
-		if (this.labObj.limitEXType == ConstLimit.LIMIT_NONE && base.gameObject.layer == LayerMask.NameToLayer("LabObj") && Lab3D.mouseState == 1)
+		if (this.labObj.limitEXType == ConstLimit.LIMIT_NONE && base.gameObject.layer == LayerMask.NameToLayer("LabObj") && Lab3D.mouseState == MouseState.MouseDown)
 		{
 			this.labObj.limitEXType = ConstLimit.LIMIT_FIXED;
 			this.labObj.limitMinPosition = new Vector3(Lab3D.labScene.desktopMin.x + 0.005f, Lab3D.labScene.desktopMin.y + 0.05f, Lab3D.labScene.desktopMin.z + 0.005f);
@@ -99,7 +99,7 @@ public class chm_gao_048_JianDao : MonoBehaviour
 
 	public void UpdateTransFormForLink()
 	{
-		if (base.gameObject.layer == LayerMask.NameToLayer("LabObj") && Lab3D.mouseState == 1)
+		if (base.gameObject.layer == LayerMask.NameToLayer("LabObj") && Lab3D.mouseState == MouseState.MouseDown)
 		{
 			return;
 		}

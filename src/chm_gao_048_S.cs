@@ -22,7 +22,7 @@ public class chm_gao_048_S : MonoBehaviour
         
         #region 实验相机初始化
         Lab3D.currentSceneName = "chm_gao_048";
-        Lab3D.mouseState = 0;
+        Lab3D.mouseState = MouseState.None;
         Lab3D.labScene.initfieldOfView1 = 60;
         Lab3D.labScene.initCamrea(GameObject.Find("LabMainCamera4").GetComponent<Camera>(), 1);
         Lab3D.labScene.backGroundColor1 = new Color(80F / 255F, 80F / 255F, 80F / 255F, 1F);

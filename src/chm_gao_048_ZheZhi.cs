@@ -94,7 +94,7 @@ public class chm_gao_048_ZheZhi : MonoBehaviour
     public void UpdateTransFormForLink()
     {
         // While the mouse is in state 1 on a "zhezhi" layer object, links do not move it.
-        if (gameObject.layer == LayerMask.NameToLayer("zhezhi") && Lab3D.mouseState == 1)
+        if (gameObject.layer == LayerMask.NameToLayer("zhezhi") && Lab3D.mouseState == MouseState.MouseDown)
         {
             return;
         }

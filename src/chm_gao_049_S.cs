@@ -117,7 +117,7 @@ public class chm_gao_049_S : MonoBehaviour
 
         _MessageTiShi_S._instance.ShowMessage(Lab3D.languagesDic["notesTitle"], Lab3D.languagesDic["notesContent"]);
 
-        Lab3D.mouseState = 0;
+        Lab3D.mouseState = MouseState.None;
 
         buttonCXSY.GetComponentInChildren<Text>().text = Lab3D.languagesDic["buttonCXSY"];
 

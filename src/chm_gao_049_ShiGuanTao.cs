@@ -302,7 +302,7 @@ public class chm_gao_049_ShiGuanTao : MonoBehaviour
 	{	
 		// While the piece is on the drag layer with the mouse held, physics is paused: gravity is
 		// off and velocity is zeroed so it follows the pointer.
-		if (gameObject.layer == LayerMask.NameToLayer(LabTypesWWW.LAYER_SCENE_PLB) && Lab3D.mouseState == 1)
+		if (gameObject.layer == LayerMask.NameToLayer(LabTypesWWW.LAYER_SCENE_PLB) && Lab3D.mouseState == MouseState.MouseDown)
 		{
 			if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
 			{
@@ -378,7 +378,7 @@ public class chm_gao_049_ShiGuanTao : MonoBehaviour
 	public void UpdateTransFormForLink()
 	{
 		// Link following is skipped while dragging, so the pointer wins over any attachment.
-		if (gameObject.layer == LayerMask.NameToLayer(LabTypesWWW.LAYER_SCENE_PLB) && Lab3D.mouseState == 1)
+		if (gameObject.layer == LayerMask.NameToLayer(LabTypesWWW.LAYER_SCENE_PLB) && Lab3D.mouseState == MouseState.MouseDown)
 		{
 			return;
 		}

@@ -834,7 +834,7 @@ public class chm_gao_050_DaoGuan : MonoBehaviour {
         // While this tube is being dragged with the mouse, its rigidbody is put to sleep and its
         // velocity is zeroed. Otherwise, the horizontal velocity is cleared and only the Y
         // velocity is kept.
-        if (gmeObjMain.layer == LayerMask.NameToLayer("IgnoreCameraHitLayer") && Lab3D.mouseState == 1) {
+        if (gmeObjMain.layer == LayerMask.NameToLayer("IgnoreCameraHitLayer") && Lab3D.mouseState == MouseState.MouseDown) {
             if (labObj.gmeObj.GetComponent<Rigidbody>() != null) {
                 labObj.gmeObj.GetComponent<Rigidbody>().useGravity = false;
                 labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = false;
@@ -888,7 +888,7 @@ public class chm_gao_050_DaoGuan : MonoBehaviour {
             // While end 2 is being dragged and nothing holds the body, the tube turns to the
             // snapped angle and end 2 is placed at the same length from end 1. Otherwise, end 2
             // follows Dot2.
-            if (linkToCenter2.layer == LayerMask.NameToLayer("IgnoreCameraHitLayer") && Lab3D.mouseState == 1 && Lab3D.FindLinkedToByLinkToPropertyLinkNameSW(labObj, "TC_Mouse") == null) {
+            if (linkToCenter2.layer == LayerMask.NameToLayer("IgnoreCameraHitLayer") && Lab3D.mouseState == MouseState.MouseDown && Lab3D.FindLinkedToByLinkToPropertyLinkNameSW(labObj, "TC_Mouse") == null) {
                 gameObject.transform.rotation = Quaternion.identity;
                 gameObject.transform.Rotate(0, 0, deg - 180);
 
@@ -1101,7 +1101,7 @@ public class chm_gao_050_DaoGuan : MonoBehaviour {
     /// step, so the mouse wins.
     /// </summary>
     public void UpdateTransFormForLink() {
-        if (gmeObjMain.layer == LayerMask.NameToLayer("IgnoreCameraHitLayer") && Lab3D.mouseState == 1) {
+        if (gmeObjMain.layer == LayerMask.NameToLayer("IgnoreCameraHitLayer") && Lab3D.mouseState == MouseState.MouseDown) {
             return;
         }
 

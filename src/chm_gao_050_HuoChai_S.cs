@@ -217,7 +217,7 @@ public partial class chm_gao_050_HuoChai_S : MonoBehaviour
         {
             // While this object is on the "PouZhu" layer and mouseState is 1, the lower angle
             // limit on x is released and the flame is turned upright.
-            if (gameObject.layer == LayerMask.NameToLayer("PouZhu") && Lab3D.mouseState == 1)
+            if (gameObject.layer == LayerMask.NameToLayer("PouZhu") && Lab3D.mouseState == MouseState.MouseDown)
             {
                 labObj.limitMinEulerAngles = new Vector3(0f, 0f, -136.6489f);
                 gmeFire.transform.localEulerAngles = new Vector3(312f, 90f, 270f);
@@ -499,7 +499,7 @@ public partial class chm_gao_050_HuoChai_S : MonoBehaviour
     {
         GameObject d;
         // While this object is on the "PouZhu" layer and mouseState is 1, links do not move it.
-        if (gmeObjMain.layer == LayerMask.NameToLayer("PouZhu") && Lab3D.mouseState == 1)
+        if (gmeObjMain.layer == LayerMask.NameToLayer("PouZhu") && Lab3D.mouseState == MouseState.MouseDown)
         {
             return;
         }

@@ -140,7 +140,7 @@ public class chm_gao_050_S : MonoBehaviour
         }
 
         _MessageTiShi_S._instance.ShowMessage(Lab3D.languagesDic["chm_gao_050_S_8"], Lab3D.languagesDic["chm_gao_050_S_9"]);
-        Lab3D.mouseState = 0;
+        Lab3D.mouseState = MouseState.None;
         buttonCXSY.GetComponentInChildren<Text>().text = Lab3D.languagesDic["chm_gao_050_S_11"];
         step2 = Lab3D.languagesDic["chm_gao_050_S_4"];
         content2 = Lab3D.languagesDic["chm_gao_050_S_5"];

@@ -676,7 +676,7 @@ public partial class chm_gao_050_ShiGuan_S : MonoBehaviour
 
 		// While the tube is dragged, its rigidbody is held still. Otherwise the configured physics
 		// is restored and horizontal drift is dropped, while vertical velocity is kept.
-		if (base.gameObject.layer == LayerMask.NameToLayer("chemObjectL") && Lab3D.mouseState == 1)
+		if (base.gameObject.layer == LayerMask.NameToLayer("chemObjectL") && Lab3D.mouseState == MouseState.MouseDown)
 		{
 			if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
 			{
@@ -872,7 +872,7 @@ public partial class chm_gao_050_ShiGuan_S : MonoBehaviour
 	public void UpdateTransFormForLink()
 	{
 		// While the tube is dragged it follows the mouse, not its links.
-		if (gameObject.layer == LayerMask.NameToLayer("chemObjectL") && Lab3D.mouseState == 1)
+		if (gameObject.layer == LayerMask.NameToLayer("chemObjectL") && Lab3D.mouseState == MouseState.MouseDown)
 		{
 			return;
 		}

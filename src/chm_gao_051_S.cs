@@ -125,7 +125,7 @@ public class chm_gao_051_S : MonoBehaviour
 		strBuZhou2 = Lab3D.languagesDic[GlobalData.STRING_SY_TIPS];//第二步标题
 		strStep2 = Lab3D.languagesDic["strStep5"];//第二步提示
 		// Resets the shared mouse state so clicks start from state 0.
-		Lab3D.mouseState = 0;
+		Lab3D.mouseState = MouseState.None;
 	}
 
 	/// <summary>

@@ -536,7 +536,7 @@ public partial class chm_gao_051_ShiGuanFenCeng_S : MonoBehaviour
 
         // While the tube is being dragged, gravity is off and motion is stopped; otherwise
         // horizontal velocity is removed and only the vertical component is kept.
-        if (gameObject.layer == LayerMask.NameToLayer("labObj") && Lab3D.mouseState == 1)
+        if (gameObject.layer == LayerMask.NameToLayer("labObj") && Lab3D.mouseState == MouseState.MouseDown)
         {
             if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
             {
@@ -700,7 +700,7 @@ public partial class chm_gao_051_ShiGuanFenCeng_S : MonoBehaviour
 
     public void UpdateTransFormForLink()
     {
-        if (gameObject.layer == LayerMask.NameToLayer("labObj") && Lab3D.mouseState == 1)
+        if (gameObject.layer == LayerMask.NameToLayer("labObj") && Lab3D.mouseState == MouseState.MouseDown)
         {
             return;
         }

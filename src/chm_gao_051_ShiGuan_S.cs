@@ -746,7 +746,7 @@ public partial class chm_gao_051_ShiGuan_S : MonoBehaviour
 
         // While the mouse is dragging it, gravity is off and velocity is cleared. Once released,
         // only the vertical velocity is kept.
-        if (gameObject.layer == LayerMask.NameToLayer("Ignore Raycast") && Lab3D.mouseState == 1)
+        if (gameObject.layer == LayerMask.NameToLayer("Ignore Raycast") && Lab3D.mouseState == MouseState.MouseDown)
         {
             if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
             {
@@ -905,7 +905,7 @@ public partial class chm_gao_051_ShiGuan_S : MonoBehaviour
     public void UpdateTransFormForLink()
     {
         // While the tube is being dragged, links do not move it.
-        if (gameObject.layer == LayerMask.NameToLayer("Ignore Raycast") && Lab3D.mouseState == 1)
+        if (gameObject.layer == LayerMask.NameToLayer("Ignore Raycast") && Lab3D.mouseState == MouseState.MouseDown)
         {
             return;
         }

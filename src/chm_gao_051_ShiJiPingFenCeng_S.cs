@@ -471,7 +471,7 @@ public class chm_gao_051_ShiJiPingFenCeng_S : MonoBehaviour
 
             // Linked objects that are on the Wall layer while mouseState is 1 are not counted
             // toward the mass.
-            if (Lab3D.mouseState == 1 && lO.gmeObj.layer == LayerMask.NameToLayer("Wall")) continue;
+            if (Lab3D.mouseState == MouseState.MouseDown && lO.gmeObj.layer == LayerMask.NameToLayer("Wall")) continue;
 
             labObj.mass += lO.mass;
         }
@@ -481,7 +481,7 @@ public class chm_gao_051_ShiJiPingFenCeng_S : MonoBehaviour
         // While pouring, or while being dragged on the Wall layer, physics is frozen: no gravity,
         // the body is put to sleep and velocity is zeroed. This stops the Rigidbody from fighting
         // the controlled motion.
-        if (labObj.labRongQi.isTalmeRel || (gmeObjMain.layer == LayerMask.NameToLayer("Wall") && Lab3D.mouseState == 1))
+        if (labObj.labRongQi.isTalmeRel || (gmeObjMain.layer == LayerMask.NameToLayer("Wall") && Lab3D.mouseState == MouseState.MouseDown))
         {
             if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
             {
@@ -563,7 +563,7 @@ public class chm_gao_051_ShiJiPingFenCeng_S : MonoBehaviour
     {
         // Link following is skipped while the bottle itself is being dragged, so the drag position
         // wins.
-        if (gmeObjMain.layer == LayerMask.NameToLayer("Wall") && Lab3D.mouseState == 1) return;
+        if (gmeObjMain.layer == LayerMask.NameToLayer("Wall") && Lab3D.mouseState == MouseState.MouseDown) return;
 
         foreach (Lab3D.LinkedTo linkedTo in labObj.linkedTos)
         {

@@ -656,7 +656,7 @@ public class chm_gao_051_ShiJiPing_S : MonoBehaviour {
                 continue;
             }
             LabObject linkByObj = Lab3D.FindLabObjectByGuid(linkedBy.linkByGuid);
-            if (Lab3D.mouseState == 1 && linkByObj.gmeObj.layer == LayerMask.NameToLayer("VpDraggableItem"))
+            if (Lab3D.mouseState == MouseState.MouseDown && linkByObj.gmeObj.layer == LayerMask.NameToLayer("VpDraggableItem"))
             {
                 continue;
             }
@@ -671,7 +671,7 @@ public class chm_gao_051_ShiJiPing_S : MonoBehaviour {
         // While the bottle is being dragged or poured, gravity is turned off and the body is put
         // to sleep with zero velocity, so physics does not fight the hand. Otherwise the saved
         // settings are restored, and only the vertical velocity is kept.
-        if ((gmeObjMain.layer == LayerMask.NameToLayer("VpDraggableItem") && Lab3D.mouseState == 1) || labObj.labRongQi.isTalmeRel)
+        if ((gmeObjMain.layer == LayerMask.NameToLayer("VpDraggableItem") && Lab3D.mouseState == MouseState.MouseDown) || labObj.labRongQi.isTalmeRel)
         {
             if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
             {
@@ -770,7 +770,7 @@ public class chm_gao_051_ShiJiPing_S : MonoBehaviour {
 	/// </summary>
 	public void UpdateTransFormForLink()
 	{
-		if (gmeObjMain.layer == LayerMask.NameToLayer("VpDraggableItem") && Lab3D.mouseState == 1)
+		if (gmeObjMain.layer == LayerMask.NameToLayer("VpDraggableItem") && Lab3D.mouseState == MouseState.MouseDown)
 		{
 			return;
 		}

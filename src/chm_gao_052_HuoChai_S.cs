@@ -310,7 +310,7 @@ public partial class chm_gao_052_HuoChai_S : MonoBehaviour {
 
 		if (labObj.chemContainer.iHeatingType == 3) {
 
-			if (this.gameObject.layer == LayerMask.NameToLayer("GuiLayer") && Lab3D.mouseState == 1) {
+			if (this.gameObject.layer == LayerMask.NameToLayer("GuiLayer") && Lab3D.mouseState == MouseState.MouseDown) {
 
 				labObj.limitMinEulerAngles = new Vector3 (0.0f, 0.0f, -136.6489f);
 
@@ -632,7 +632,7 @@ public partial class chm_gao_052_HuoChai_S : MonoBehaviour {
 	//更新容器的联动状态
 	public void UpdateTransFormForLink ()
 	{
-		if (gmeObjMain.layer == LayerMask.NameToLayer("GuiLayer") && Lab3D.mouseState == 1) {
+		if (gmeObjMain.layer == LayerMask.NameToLayer("GuiLayer") && Lab3D.mouseState == MouseState.MouseDown) {
 			
 			return;
 		}

@@ -159,7 +159,7 @@ public class chm_gao_052_NieZi : MonoBehaviour
 
         // While dragged, the tweezers are held at -90 degrees on z with physics paused, and the
         // lower limit is raised from 0.005 to 0.016 above the desktop.
-        if (gameObject.layer == LayerMask.NameToLayer("UITransparent") && Lab3D.mouseState == 1)
+        if (gameObject.layer == LayerMask.NameToLayer("UITransparent") && Lab3D.mouseState == MouseState.MouseDown)
         {
             if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
             {
@@ -215,7 +215,7 @@ public class chm_gao_052_NieZi : MonoBehaviour
     public void UpdateTransFormForLink()
     {
         // No link may move the tweezers while they are being dragged.
-        if (gameObject.layer == LayerMask.NameToLayer("UITransparent") && Lab3D.mouseState == 1)
+        if (gameObject.layer == LayerMask.NameToLayer("UITransparent") && Lab3D.mouseState == MouseState.MouseDown)
             return;
 
         GameObject linkByGameObject = null;

@@ -142,7 +142,7 @@ public class chm_gao_052_S : MonoBehaviour
         strStep2 = Lab3D.languagesDic["zengji_ti_q_hgo_17"];
         strStep3 = Lab3D.languagesDic["zengji_ti_ljrhm_14"];
         // Resets the shared pointer mode, which the previous scene may have changed.
-        Lab3D.mouseState = 0;
+        Lab3D.mouseState = MouseState.None;
     }
     #endregion
 

@@ -761,7 +761,7 @@ public class chm_gao_052_ShaoBei_S : MonoBehaviour
             LabObject aLab = Lab3D.FindLabObjectByGuid(linkBy.linkByGuid);
             // While a mouse drag is in progress, linked objects on the invisible layer are being
             // carried and are not added to the weight.
-            if (Lab3D.mouseState == 1 && aLab.gmeObj.layer == LayerMask.NameToLayer("InvisibleLayer"))
+            if (Lab3D.mouseState == MouseState.MouseDown && aLab.gmeObj.layer == LayerMask.NameToLayer("InvisibleLayer"))
             {
                 continue;
             }
@@ -775,7 +775,7 @@ public class chm_gao_052_ShaoBei_S : MonoBehaviour
         }
 
         //拖动、倾倒或倒置时关闭动力学
-        if ((gmeObjMain.layer == LayerMask.NameToLayer("InvisibleLayer") && Lab3D.mouseState == 1)
+        if ((gmeObjMain.layer == LayerMask.NameToLayer("InvisibleLayer") && Lab3D.mouseState == MouseState.MouseDown)
             || labObj.labRongQi.isTalmeRel || labObj.labRongQi.isDaoZhi)
         {
             if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
@@ -862,7 +862,7 @@ public class chm_gao_052_ShaoBei_S : MonoBehaviour
     public void UpdateTransFormForLink()
     {
         //拖动中的隐藏物体不做连结处理
-        if (gmeObjMain.layer == LayerMask.NameToLayer("InvisibleLayer") && Lab3D.mouseState == 1)
+        if (gmeObjMain.layer == LayerMask.NameToLayer("InvisibleLayer") && Lab3D.mouseState == MouseState.MouseDown)
         {
             return;
         }

@@ -598,7 +598,7 @@ public partial class chm_gao_052_ShiGuan_S : MonoBehaviour
     {
         // While the tube is being dragged, link following is skipped so the drag is not
         // overridden.
-        if (gameObject.layer == LayerMask.NameToLayer("LabMove") && Lab3D.mouseState == 1)
+        if (gameObject.layer == LayerMask.NameToLayer("LabMove") && Lab3D.mouseState == MouseState.MouseDown)
         {
             return;
         }
@@ -849,7 +849,7 @@ public partial class chm_gao_052_ShiGuan_S : MonoBehaviour
 
         // While dragged, the body floats with zero velocity. Otherwise the stored physics flags
         // return and horizontal velocity is cancelled, leaving only vertical motion.
-        if (gameObject.layer == LayerMask.NameToLayer("LabMove") && Lab3D.mouseState == 1)
+        if (gameObject.layer == LayerMask.NameToLayer("LabMove") && Lab3D.mouseState == MouseState.MouseDown)
         {
             if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
             {

@@ -73,7 +73,7 @@ public class chm_gao_053_S : MonoBehaviour
         ps_Cu = Lab3D.GetChildGameObjectByName(gmeShiGuan, "p_chem_9CO2").GetComponent<ParticleSystem>();
         // Bubbles start stopped; Update only plays them while the tube is above 90 degrees.
         ps_Cu.Stop();
-        Lab3D.mouseState = 0;
+        Lab3D.mouseState = MouseState.None;
         buttonCXSY.GetComponentInChildren<Text>().text = Lab3D.languagesDic["重新实验"];
         textTiShi = TiShi.GetComponentInChildren<Text>();
         textTiShi.text = Lab3D.languagesDic["当阳极表面附着紫红色固体或产生气体时，再接通电源"];

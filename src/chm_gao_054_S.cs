@@ -124,7 +124,7 @@ public class chm_gao_054_S : MonoBehaviour
         // Cache the second prompt texts once so Update does no dictionary lookup each frame.
         strBuZhou2 = Lab3D.languagesDic["铜片与锰"];
         strStep2 = Lab3D.languagesDic["观察现象"];
-        Lab3D.mouseState = 0;
+        Lab3D.mouseState = MouseState.None;
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]

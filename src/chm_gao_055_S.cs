@@ -117,7 +117,7 @@ public class chm_gao_055_S : MonoBehaviour
 
         textTiShi.SetActive(false);
         // Mouse state is reset so a restart does not inherit input mode.
-        Lab3D.mouseState = 0;
+        Lab3D.mouseState = MouseState.None;
 
         //采用多语言
         buttonCXSY.GetComponentInChildren<Text>().text = Lab3D.languagesDic["Restart"];

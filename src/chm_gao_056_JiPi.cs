@@ -114,7 +114,7 @@ public class chm_gao_056_JiPi : MonoBehaviour
     {
         // Once the mouse is released with more than one link, the collider becomes a trigger. This
         // class never sets it back to solid.
-        if (Lab3D.mouseState == 0 && labObj.linkedTos.Count > 1)
+        if (Lab3D.mouseState == MouseState.None && labObj.linkedTos.Count > 1)
         {
             gameObject.GetComponent<BoxCollider>().isTrigger = true;
         }
@@ -122,7 +122,7 @@ public class chm_gao_056_JiPi : MonoBehaviour
         Rigidbody rig = labObj.gmeObj.GetComponent<Rigidbody>();
         // While this object is on the named layer and the mouse state is 1, it is held still: no
         // gravity, asleep, zero velocity.
-        if (gameObject.layer == LayerMask.NameToLayer(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(2812)) && Lab3D.mouseState == 1)
+        if (gameObject.layer == LayerMask.NameToLayer(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(2812)) && Lab3D.mouseState == MouseState.MouseDown)
         {
             if (rig != null)
             {
@@ -160,7 +160,7 @@ public class chm_gao_056_JiPi : MonoBehaviour
     public void UpdateTransFormForLink()
     {
         // While held, link snapping is skipped so the object stays where it is put.
-        if (gameObject.layer == LayerMask.NameToLayer(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(2812)) && Lab3D.mouseState == 1)
+        if (gameObject.layer == LayerMask.NameToLayer(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(2812)) && Lab3D.mouseState == MouseState.MouseDown)
             return;
 
         foreach (var linkedTo in labObj.linkedTos)

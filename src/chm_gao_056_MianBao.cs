@@ -90,7 +90,7 @@ public class chm_gao_056_MianBao : MonoBehaviour
 		}
 		// While this object is on the "enable" layer and mouseState is 1, it is held still. Sleep
 		// and zero velocity stop any drift, and the return skips the resting-state physics below.
-		if (base.gameObject.layer == LayerMask.NameToLayer("enable") && Lab3D.mouseState == 1)
+		if (base.gameObject.layer == LayerMask.NameToLayer("enable") && Lab3D.mouseState == MouseState.MouseDown)
 		{
 			if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
 			{
@@ -114,7 +114,7 @@ public class chm_gao_056_MianBao : MonoBehaviour
 
 	public void UpdateTransFormForLink()
 	{
-		if (base.gameObject.layer == LayerMask.NameToLayer("enable") && Lab3D.mouseState == 1)
+		if (base.gameObject.layer == LayerMask.NameToLayer("enable") && Lab3D.mouseState == MouseState.MouseDown)
 		{
 			return;
 		}

@@ -183,7 +183,7 @@ public class chm_gao_056_S : MonoBehaviour {
 		strStep3=Lab3D.languagesDic["step3"];
 		strStep4=Lab3D.languagesDic["step4"];
 		// Clears any mouse mode left over from an earlier scene.
-		Lab3D.mouseState = 0;
+		Lab3D.mouseState = MouseState.None;
 	}
 	
 	// Update is called once per frame

@@ -216,7 +216,7 @@ public class chm_gao_056_ShiGuanJia : MonoBehaviour {
 
         // While the holder is on the Box layer and mouse state is 1, link following is skipped, so
         // dragging is not overridden.
-        if(this.gameObject.layer==LayerMask.NameToLayer("Box") && Lab3D.mouseState==1)
+        if(this.gameObject.layer==LayerMask.NameToLayer("Box") && Lab3D.mouseState==MouseState.MouseDown)
         {
             return;
         }

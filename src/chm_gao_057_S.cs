@@ -190,7 +190,7 @@ public class chm_gao_057_S : MonoBehaviour
         strBuZhou2 = Lab3D.languagesDic[""];
         strStep2 = Lab3D.languagesDic[""];
         // Mouse interaction mode is reset after setup so the first input starts from state 0.
-        Lab3D.mouseState = 0;
+        Lab3D.mouseState = MouseState.None;
     }
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]    void Update()

@@ -204,7 +204,7 @@ public class chm_gao_057_ShiGuanJia : MonoBehaviour {
 		if (gameObject.layer != LayerMask.NameToLayer ("item")) {
 			return;
 		}
-		if (Lab3D.mouseState != 0) {
+		if (Lab3D.mouseState != MouseState.None) {
 			return;
 		}
 		if (!other.gameObject.name.StartsWith ("chm_")) {
@@ -309,7 +309,7 @@ public class chm_gao_057_ShiGuanJia : MonoBehaviour {
     {
 		// While the clamp is on the item layer with mouse state 1, it is not snapped back to its
 		// links, so the drag keeps control of its position.
-		if (gameObject.layer == LayerMask.NameToLayer ("item") && Lab3D.mouseState == 1) {
+		if (gameObject.layer == LayerMask.NameToLayer ("item") && Lab3D.mouseState == MouseState.MouseDown) {
 			return;
 		}
         foreach (Lab3D.LinkedTo linkedTo in labObj.linkedTos)

@@ -457,7 +457,7 @@ public class chm_gao_058_GKP : MonoBehaviour {
         labObj.mass += labObj.chemContainer.all_zhi_liang * 0.001f - labObj.chemContainer.all_fuli;
         foreach (Lab3D.LinkedBy linkedBy1 in labObj.linkedBys) {
             LabObject labObjLinkBy = Lab3D.FindLabObjectByGuid(linkedBy1.linkByGuid);
-            if (Lab3D.mouseState == 1 && labObjLinkBy.gmeObj.layer == LayerMask.NameToLayer("NoDeal")) {
+            if (Lab3D.mouseState == MouseState.MouseDown && labObjLinkBy.gmeObj.layer == LayerMask.NameToLayer("NoDeal")) {
                 continue;
             }
             labObj.mass += labObjLinkBy.mass;
@@ -469,7 +469,7 @@ public class chm_gao_058_GKP : MonoBehaviour {
 
         // While dragged or being poured, gravity is switched off and velocity cleared so the
         // bottle hangs where the pointer leaves it.
-        if ((gmeObjMain.layer == LayerMask.NameToLayer("NoDeal") && Lab3D.mouseState == 1) || labObj.labRongQi.isTalmeRel) {
+        if ((gmeObjMain.layer == LayerMask.NameToLayer("NoDeal") && Lab3D.mouseState == MouseState.MouseDown) || labObj.labRongQi.isTalmeRel) {
             if (rgdBody != null) {
                 rgdBody.useGravity = false;
                 rgdBody.isKinematic = false;
@@ -525,7 +525,7 @@ public class chm_gao_058_GKP : MonoBehaviour {
    	[MethodImpl(MethodImplOptions.NoInlining)]
     public void UpdateTransFormForLink()
     {
-        if (gmeObjMain.layer == LayerMask.NameToLayer("NoDeal") && Lab3D.mouseState == 1) {// 悬浮态不需更新位置
+        if (gmeObjMain.layer == LayerMask.NameToLayer("NoDeal") && Lab3D.mouseState == MouseState.MouseDown) {// 悬浮态不需更新位置
             return;
         }
         foreach (Lab3D.LinkedTo linkTo1 in labObj.linkedTos) {

@@ -619,7 +619,7 @@ public class chm_gao_058_LvZhi : MonoBehaviour
     public void UpdateTransFormForLink()
     {
         // Skips link snapping while the object is on the desktop layer and the mouse state is 1.
-        if (gameObject.layer == LayerMask.NameToLayer("DeskTop") && Lab3D.mouseState == 1)
+        if (gameObject.layer == LayerMask.NameToLayer("DeskTop") && Lab3D.mouseState == MouseState.MouseDown)
         {
             return;
         }

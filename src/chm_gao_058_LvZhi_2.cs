@@ -338,7 +338,7 @@ public class chm_gao_058_LvZhi_2 : MonoBehaviour
 
         // isFirstLinkBy turns true only while nothing is linked. This block therefore runs once
         // per new link, after the mouse is released, and not on every frame of the link.
-        if (labObj.linkedBys.Count != 0 && isFirstLinkBy && Lab3D.mouseState == 0)
+        if (labObj.linkedBys.Count != 0 && isFirstLinkBy && Lab3D.mouseState == MouseState.None)
         {
             // The isCaiJian flag and the two meshes are swapped, so only one of the two pieces is
             // marked at a time.
@@ -607,7 +607,7 @@ public class chm_gao_058_LvZhi_2 : MonoBehaviour
         // While a model1 object is being dragged, it is not snapped to its links.
         if (base.gameObject.layer == LayerMask.NameToLayer("model1"))
         {
-            if (Lab3D.mouseState == 1)
+            if (Lab3D.mouseState == MouseState.MouseDown)
             {
                 return;
             }

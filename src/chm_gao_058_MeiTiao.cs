@@ -445,7 +445,7 @@ public class chm_gao_058_MeiTiao : MonoBehaviour
     public void UpdateTransFormForLink ()
     {
         // While the ribbon is being dragged its link does not move it.
-        if (gameObject.layer == LayerMask.NameToLayer("") && Lab3D.mouseState == 1)
+        if (gameObject.layer == LayerMask.NameToLayer("") && Lab3D.mouseState == MouseState.MouseDown)
         {
             return;
         }
@@ -480,7 +480,7 @@ public class chm_gao_058_MeiTiao : MonoBehaviour
     {
         // A ribbon still held by a holder and released over a LvZhi with solid in it is taken off
         // the holder and set upright 0.1 above it.
-        if (other.gameObject.name.StartsWith("LvZhi") && Lab3D.mouseState == 0 && transform.parent != null)
+        if (other.gameObject.name.StartsWith("LvZhi") && Lab3D.mouseState == MouseState.None && transform.parent != null)
         {
             if ((Lab3D.FindLabObjectByGameObject(other.transform.parent.gameObject) as LabObjectChem).labRongQi.solidV > 0)
             {
@@ -521,7 +521,7 @@ public class chm_gao_058_MeiTiao : MonoBehaviour
             lvZhi = other.gameObject;
 
             // While being dragged, the ribbon is flagged as inside but not snapped into place.
-            if (gameObject.layer == LayerMask.NameToLayer("") && Lab3D.mouseState != 0)
+            if (gameObject.layer == LayerMask.NameToLayer("") && Lab3D.mouseState != MouseState.None)
             {
                 return;
             }

@@ -321,7 +321,7 @@ public partial class chm_gao_058_MuTiao : MonoBehaviour
     public void UpdateTransFormForLink()
     {
         // No link alignment is done while the stick is in the drag layer and the mouse is held.
-        if (gameObject.layer == LayerMask.NameToLayer("3DBOXSONNAD") && Lab3D.mouseState == 1) return;
+        if (gameObject.layer == LayerMask.NameToLayer("3DBOXSONNAD") && Lab3D.mouseState == MouseState.MouseDown) return;
         
         foreach (Lab3D.LinkedTo _lt in labObj.linkedTos)
         {

@@ -133,7 +133,7 @@ public class chm_gao_058_QianZi : MonoBehaviour
         }
         // While the tongs are dragged, gravity is off and velocity is zeroed so only the mouse
         // moves them. Otherwise horizontal velocity is cleared and vertical velocity kept.
-        if (gameObject.layer == LayerMask.NameToLayer("GrabbedObj") && Lab3D.mouseState == 1)
+        if (gameObject.layer == LayerMask.NameToLayer("GrabbedObj") && Lab3D.mouseState == MouseState.MouseDown)
         {
             if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
             {
@@ -175,7 +175,7 @@ public class chm_gao_058_QianZi : MonoBehaviour
     }
     public void UpdateTransFormForLink()
     {
-        if (gameObject.layer == LayerMask.NameToLayer("GrabbedObj") && Lab3D.mouseState == 1)
+        if (gameObject.layer == LayerMask.NameToLayer("GrabbedObj") && Lab3D.mouseState == MouseState.MouseDown)
         {
             return;
         }

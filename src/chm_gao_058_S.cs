@@ -234,7 +234,7 @@ using UnityEngine.EventSystems;
                 isQinDao[i] = false;
             }
 
-            Lab3D.mouseState = 0;
+            Lab3D.mouseState = MouseState.None;
 
             buttonCXSY.GetComponentInChildren<Text>().text = Lab3D.languagesDic[vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(107036)];
 
@@ -489,7 +489,7 @@ using UnityEngine.EventSystems;
             {
                 return;
             }
-            if (Lab3D.mouseState != 0)
+            if (Lab3D.mouseState != MouseState.None)
             {
                 return;
             }

@@ -124,7 +124,7 @@ public class chm_gao_058_ShaZhi : MonoBehaviour
 	public void UpdateTransFormForLink()
 	{
 		// While the sandpaper is held with the mouse, links do not move it.
-		if (base.gameObject.layer == LayerMask.NameToLayer("hyLayer") && Lab3D.mouseState == 1)
+		if (base.gameObject.layer == LayerMask.NameToLayer("hyLayer") && Lab3D.mouseState == MouseState.MouseDown)
 		{
 			return;
 		}

@@ -196,7 +196,7 @@ public class chm_gao_058_YaoChi : MonoBehaviour
             }
         }
 
-        if (gmeObjMain.layer == LayerMask.NameToLayer("Inhand") && Lab3D.mouseState == 1)
+        if (gmeObjMain.layer == LayerMask.NameToLayer("Inhand") && Lab3D.mouseState == MouseState.MouseDown)
         {
             // A y angle of about 90 is reset to zero so the spoon faces the default way while
             // held.
@@ -338,7 +338,7 @@ public class chm_gao_058_YaoChi : MonoBehaviour
 
         // A pending scoop or pour fires only when the mouse is released. The flags are cleared at
         // once so each release starts one coroutine.
-        if (Lab3D.mouseState == 0)
+        if (Lab3D.mouseState == MouseState.None)
         {
             if (isAddYP)
             {
@@ -479,7 +479,7 @@ public class chm_gao_058_YaoChi : MonoBehaviour
         foreach (Lab3D.LinkedBy linkedBy in labObj.linkedBys)
         {
             LabObject labLinkBy = Lab3D.FindLabObjectByGuid(linkedBy.linkByGuid);
-            if (Lab3D.mouseState == 1 && labLinkBy.gmeObj.layer == LayerMask.NameToLayer("Inhand"))
+            if (Lab3D.mouseState == MouseState.MouseDown && labLinkBy.gmeObj.layer == LayerMask.NameToLayer("Inhand"))
             {
                 continue;
             }
@@ -665,7 +665,7 @@ public class chm_gao_058_YaoChi : MonoBehaviour
 
     public void UpdateTransFormForLink()
     {
-        if (gmeObjMain.layer == LayerMask.NameToLayer("Inhand") && Lab3D.mouseState == 1)
+        if (gmeObjMain.layer == LayerMask.NameToLayer("Inhand") && Lab3D.mouseState == MouseState.MouseDown)
         {
             return;
         }

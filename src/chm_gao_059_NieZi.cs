@@ -106,7 +106,7 @@ public class chm_gao_059_NieZi : MonoBehaviour
         {
             if (gameObject.layer == LayerMask.NameToLayer("TeaCup"))
             {
-                if (Lab3D.mouseState == 1)
+                if (Lab3D.mouseState == MouseState.MouseDown)
                 {
                     labObj.limitEXType = ConstLimit.LIMIT_FIXED;
                     canGetChild = true;
@@ -149,7 +149,7 @@ public class chm_gao_059_NieZi : MonoBehaviour
             GameObject other = Lab3D.GetRootGameObjectFormChild(hit.collider.gameObject, 1);
             // Drop only on mouse release (mouseState 0) over a "ResGas:" root while holding the
             // sample. isHaveChild is cleared before the tween so this fires once.
-            if (child != null && isHaveChild && Lab3D.mouseState == 0 && other.name.StartsWith("ResGas:"))
+            if (child != null && isHaveChild && Lab3D.mouseState == MouseState.None && other.name.StartsWith("ResGas:"))
             {
                 isHaveChild = false;
                 otherParent = other;
@@ -165,7 +165,7 @@ public class chm_gao_059_NieZi : MonoBehaviour
             }
         }
 
-        if (gameObject.layer == LayerMask.NameToLayer("TeaCup") && Lab3D.mouseState == 1)
+        if (gameObject.layer == LayerMask.NameToLayer("TeaCup") && Lab3D.mouseState == MouseState.MouseDown)
         {
             // While held, physics is frozen so the drag position alone decides where the tongs go.
             if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
@@ -215,7 +215,7 @@ public class chm_gao_059_NieZi : MonoBehaviour
 
     public void UpdateTransFormForLink()
     {
-        if (gameObject.layer == LayerMask.NameToLayer("TeaCup") && Lab3D.mouseState == 1)
+        if (gameObject.layer == LayerMask.NameToLayer("TeaCup") && Lab3D.mouseState == MouseState.MouseDown)
             return;
 
         GameObject targetObj = null;

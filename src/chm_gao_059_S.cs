@@ -40,7 +40,7 @@ public class chm_gao_059_S : MonoBehaviour
             "生成的 [O] 一般全部与金属反应。此反应常用于对金属进行除锈处理。浓硫酸也可把某些活动性较弱的金属氧化到最高正价，如 Cu 等。";
         Lab3D.titleNamePY = "";
 
-        Lab3D.mouseState = 0;
+        Lab3D.mouseState = MouseState.None;
         Lab3D.labScene.initCamrea(GameObject.Find("PhysicalExperimentPlaces").GetComponent<Camera>(), 1);
         Lab3D.labScene.backGroundColor1 = new Color(80f / 255, 80f / 255, 80f / 255, 1);
         Lab3D.labScene.initCameraPosition1 = new Vector3(0.02f, 0.27f, -0.59f);

@@ -202,7 +202,7 @@ public partial class chm_gao_060_S : MonoBehaviour
         strStep3 = Lab3D.languagesDic["qzjdzwyjdyjhswlxrgswlhjrrgdlt1mldglt"];
         strBuZhou2 = Lab3D.languagesDic["dzkd4"];
         strBuZhou3 = Lab3D.languagesDic["dzkd5"];
-        Lab3D.mouseState = 0;
+        Lab3D.mouseState = MouseState.None;
     }
 
     void LateUpdate()

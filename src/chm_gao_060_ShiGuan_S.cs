@@ -525,7 +525,7 @@ public partial class chm_gao_060_ShiGuan_S : MonoBehaviour
         if (labObj.linkedTos.Count >= 2) return;
         // While the user drags the tube (mouseState 1 and the Ignore Raycast layer), the holder
         // must not grab it back.
-        if (Lab3D.mouseState == 1 && gameObject.layer == LayerMask.NameToLayer("Ignore Raycast")) return;
+        if (Lab3D.mouseState == MouseState.MouseDown && gameObject.layer == LayerMask.NameToLayer("Ignore Raycast")) return;
         // Skips re-seating when the tube is already at 330 degrees (the same pose as -30, as
         // localEulerAngles reports it) or has been tipped to -45, so the holder does not keep
         // snapping it back each physics step.
@@ -738,7 +738,7 @@ public partial class chm_gao_060_ShiGuan_S : MonoBehaviour
         rb = labObj.gmeObj.GetComponent<Rigidbody>();
         // While the user drags the tube, physics is paused and a tube in a holder is freed and set
         // back upright; gmeClock being shown keeps it seated.
-        if (gameObject.layer == LayerMask.NameToLayer("Ignore Raycast") && Lab3D.mouseState == 1)
+        if (gameObject.layer == LayerMask.NameToLayer("Ignore Raycast") && Lab3D.mouseState == MouseState.MouseDown)
         {
             if (rb != null)
             {
@@ -924,7 +924,7 @@ public partial class chm_gao_060_ShiGuan_S : MonoBehaviour
         GameObject linkByObj;
 
         // Links do not move the tube while the user drags it.
-        if (gameObject.layer == LayerMask.NameToLayer("Ignore Raycast") && Lab3D.mouseState == 1) return;
+        if (gameObject.layer == LayerMask.NameToLayer("Ignore Raycast") && Lab3D.mouseState == MouseState.MouseDown) return;
 
         foreach (Lab3D.LinkedTo linkedTo in labObj.linkedTos)
         {

@@ -95,7 +95,7 @@ public class chm_gao_061_S : MonoBehaviour
         _MessageTiShi_S._instance.ShowMessage(Lab3D.languagesDic["step2"], Lab3D.languagesDic["buzhou2"]);
         strBuZhou2 = Lab3D.languagesDic["buzhou2_tip"];
         strStep2 = Lab3D.languagesDic["step2_tip"];
-        Lab3D.mouseState = 0;
+        Lab3D.mouseState = MouseState.None;
     }
 
     private void LateUpdate()

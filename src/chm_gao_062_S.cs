@@ -173,7 +173,7 @@ public class chm_gao_062_S : MonoBehaviour
         strBuZhou2 = Lab3D.languagesDic["BUZHOU_FYYDE"];
 
         // Sets the mouse state back to 0 at scene start.
-        Lab3D.mouseState = 0;
+        Lab3D.mouseState = MouseState.None;
 
           _MessageTiShi_S._instance.ShowMessage(Lab3D.languagesDic["TEST_CASE_TIP"], Lab3D.languagesDic["TEST_CASE_STR_002"]);
 

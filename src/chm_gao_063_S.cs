@@ -94,7 +94,7 @@ public class chm_gao_063_S : MonoBehaviour
                 liquidMaterial = Lab3D.GetChildGameObjectByName(gmeShiGuan, DyyVDbaRvM1YfIq9il.KX0HrYNeb(31916)).GetComponent<MeshRenderer>().material;
             }
         }
-        Lab3D.mouseState = 0;
+        Lab3D.mouseState = MouseState.None;
 
         buttonCXSY.GetComponentInChildren<Text>().text = Lab3D.languagesDic[DyyVDbaRvM1YfIq9il.KX0HrYNeb(107036)];
     }

@@ -86,7 +86,7 @@ public class chm_gao_065_S : MonoBehaviour
 				gmeDGZC = Lab3D.GetChildGameObjectByName(gmeDaoGuan, "J_zhongcun");
 			}
 		}
-		Lab3D.mouseState = 0;
+		Lab3D.mouseState = MouseState.None;
 		Lab3D.currentSceneTitleName = "LYSDDHX";
 		Lab3D.labScene.initfieldOfView1 = 60F;
 		Lab3D.labScene.initCameraPosition1 = new Vector3(0.02f, 0.34f, -0.76f);

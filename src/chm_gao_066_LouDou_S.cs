@@ -445,14 +445,14 @@ public class chm_gao_066_LouDou_S : MonoBehaviour {
 		LabObject _labObj;
 		foreach (Lab3D.LinkedBy linkedBy in labObj.linkedBys) {
 			_labObj=Lab3D.FindLabObjectByGuid(linkedBy.linkByGuid);
-			if (Lab3D.mouseState==1 && _labObj.gmeObj.layer==LayerMask.NameToLayer(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(2812)))continue;
+			if (Lab3D.mouseState==MouseState.MouseDown && _labObj.gmeObj.layer==LayerMask.NameToLayer(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(2812)))continue;
 			labObj.mass+=_labObj.mass;
 		}
 
 		// While dragged, the rigidbody sleeps with gravity off. Otherwise the configured gravity
 		// and kinematic flags are restored, and horizontal velocity is zeroed so that only falling
 		// remains.
-		if (gmeObjMain.layer==LayerMask.NameToLayer(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(2812)) && Lab3D.mouseState==1) {
+		if (gmeObjMain.layer==LayerMask.NameToLayer(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(2812)) && Lab3D.mouseState==MouseState.MouseDown) {
 			if (labObj.gmeObj.GetComponent<Rigidbody>()!=null) {
 				labObj.gmeObj.GetComponent<Rigidbody>().useGravity=false;
 				labObj.gmeObj.GetComponent<Rigidbody>().isKinematic=false;
@@ -515,7 +515,7 @@ public class chm_gao_066_LouDou_S : MonoBehaviour {
 		labObj.linkToPropertys[3].position=linkToCenter.transform.position;
 	}
 	public void UpdateTransFormForLink () {
-		if (gmeObjMain.layer==LayerMask.NameToLayer(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(2812)) && Lab3D.mouseState==1)return;
+		if (gmeObjMain.layer==LayerMask.NameToLayer(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(2812)) && Lab3D.mouseState==MouseState.MouseDown)return;
 		GameObject gme;
 		foreach (Lab3D.LinkedTo linkedTo0 in labObj.linkedTos) { Lab3D.LinkedTo linkedTo=linkedTo0;
 			if (linkedTo.linkType!=vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(2940)) {

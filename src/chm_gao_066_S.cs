@@ -256,7 +256,7 @@ public class chm_gao_066_S : MonoBehaviour
 
         labShaoBei1.chemContainer.fanYingSpeed = 10;
 
-        Lab3D.mouseState = 0;
+        Lab3D.mouseState = MouseState.None;
         buttonCXSY.GetComponentInChildren<Text>().text = Lab3D.languagesDic["Button_ChongXinShiYan"];
         // resetTip runs one second after Start; the name is invoked as a string, so renaming the
         // method breaks it without a compile error.

@@ -153,7 +153,7 @@ public class chm_gao_067_S : MonoBehaviour
         strStep2 = Lab3D.languagesDic["吸出碱"];
         strStep3 = Lab3D.languagesDic["往试验瓶中倒入盐酸"];
 
-        Lab3D.mouseState = 0;
+        Lab3D.mouseState = MouseState.None;
     }
     // Update is called once per frame
     private void LateUpdate()

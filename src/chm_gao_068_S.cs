@@ -112,7 +112,7 @@ public class chm_gao_068_S : MonoBehaviour {
 		strBuZhou3 = Lab3D.languagesDic ["BuZhou3"];
 		strStep2 = Lab3D.languagesDic ["Step2"];
 		strStep3 = Lab3D.languagesDic ["Step3"];
-		Lab3D.mouseState = 0;
+		Lab3D.mouseState = MouseState.None;
 	}
 
 	void Update () {

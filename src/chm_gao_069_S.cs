@@ -88,7 +88,7 @@ public class chm_gao_069_S : MonoBehaviour
 		// before Start runs.
 		_MessageTiShi_S._instance.ShowMessage(Lab3D.languagesDic["strStep2"], Lab3D.languagesDic["strBuZhou2"]);
 
-		Lab3D.mouseState = 0;
+		Lab3D.mouseState = MouseState.None;
 
         Lab3D.labScene.initfieldOfView1 = 60;
         Lab3D.labScene.initCamrea(GameObject.Find("Main Camera").GetComponent<Camera>(), 1);

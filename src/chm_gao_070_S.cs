@@ -105,7 +105,7 @@ public partial class chm_gao_070_S : MonoBehaviour
 
         xueShengDianYuan_S = gmeDianYuan.GetComponent<chm_gao_XueShengDianYuan>();
 
-        Lab3D.mouseState = 0;
+        Lab3D.mouseState = MouseState.None;
 
         cameraMain = GameObject.Find(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(2522)).GetComponent<Camera>();
 

@@ -125,7 +125,7 @@ private void Start()
 			}
 		}
 
-		Lab3D.mouseState = 0;
+		Lab3D.mouseState = MouseState.None;
 
 		buttonCXSY.GetComponentInChildren<Text> ().text = Lab3D.languagesDic ["msg_btn_opAgain"];
 		_MessageTiShi_S._instance.ShowMessage (Lab3D.languagesDic ["msg_tips_h072_1"], Lab3D.languagesDic ["msg_tips_title"]);

@@ -266,7 +266,7 @@ public class chm_gao_073_S : MonoBehaviour {
             }
         }
 
-        Lab3D.mouseState = 0;
+        Lab3D.mouseState = MouseState.None;
         buttonCXSY.GetComponentInChildren<Text>().text = Lab3D.languagesDic[ChemParam_YP63.重新载入];
         _MessageTiShi_S._instance.ShowMessage(Lab3D.languagesDic[ChemParam_YP63.请完成这一次的PH试纸测试实验], Lab3D.languagesDic[ChemParam_YP63.提示]);
         strBuZhou2 = Lab3D.languagesDic[ChemParam_YP63.步骤];

@@ -143,7 +143,7 @@ public class chm_gao_075_S : MonoBehaviour
 
 		Lab3D.labScene.initLookAtPosition1 = new Vector3(-0.02f, 0.26f, 0f);
 
-		Lab3D.mouseState = 0;
+		Lab3D.mouseState = MouseState.None;
 
 		Lab3D.labScene.initfieldOfView1 = 60f;
 

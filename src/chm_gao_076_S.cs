@@ -216,7 +216,7 @@ public class chm_gao_076_S : MonoBehaviour
 		labShiGuan2.chemContainer.AddYP_By_ml("_H2O",4f);
 		labShiGuan2.chemContainer.fanYingSpeed = 0f;
 	
-		Lab3D.mouseState = 0;
+		Lab3D.mouseState = MouseState.None;
 	}
 
 	void LateUpdate () 

@@ -95,7 +95,7 @@ public class chm_gao_077_S : MonoBehaviour
 
         buttonCXSY.GetComponent<RectTransform>().anchoredPosition = new Vector2(-46.6f, 0);
 
-        Lab3D.mouseState = 0;
+        Lab3D.mouseState = MouseState.None;
         foreach (LabObject obj in Lab3D.labObjs)
         {
             if (obj.gmeObj == gmeLiangTong3)

@@ -182,7 +182,7 @@ public class chm_gao_078_S : MonoBehaviour
             }
         }
 
-        Lab3D.mouseState = 0;
+        Lab3D.mouseState = MouseState.None;
 
         buttonCXSY.GetComponentInChildren<Text>().text = Lab3D.languagesDic["113037"];
         _MessageTiShi_S._instance.ShowMessage(Lab3D.languagesDic["key_message_title"], Lab3D.languagesDic["key_message_content"]);

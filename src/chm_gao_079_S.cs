@@ -148,7 +148,7 @@ public class chm_gao_079_S : MonoBehaviour
         }
 
         // Set after the scan so the scene starts with mouse state 0.
-        Lab3D.mouseState = 0;
+        Lab3D.mouseState = MouseState.None;
 
         buttonCXSY.GetComponentInChildren<Text>().text = Lab3D.languagesDic["重新实验"];
     }

@@ -187,7 +187,7 @@ public class chm_gao_080_S : MonoBehaviour
             }
         }
         //实验状态复位
-        Lab3D.mouseState = 0;
+        Lab3D.mouseState = MouseState.None;
         buttonCXSY.GetComponentInChildren<Text>().text = Lab3D.languagesDic["CXSY"];
         textTable1.text = Lab3D.languagesDic["SYYD_S33"];
         textTable2.text = Lab3D.languagesDic["SYYD_S31"] + Lab3D.languagesDic["SYYD_S30"];

@@ -81,7 +81,7 @@ public class chm_gao_082_S : MonoBehaviour {
 
 
 
-		Lab3D.mouseState = 0;
+		Lab3D.mouseState = MouseState.None;
 		foreach (LabObject lab_obj_i in Lab3D.labObjs)
 		{
 			if (lab_obj_i.gmeObj == this.gmeShiJiPing)

@@ -173,7 +173,7 @@ public class chm_gao_083_S : MonoBehaviour {
         }
 
         buttonCXSY.GetComponentInChildren<Text>().text = Lab3D.languagesDic[DyyVDbaRvM1YfIq9il.KX0HrYNeb(107036)];
-        Lab3D.mouseState = 0;
+        Lab3D.mouseState = MouseState.None;
 
         // LateUpdate reads indices 0 to 2 of every per-tube array, so each array needs at least
         // three entries.

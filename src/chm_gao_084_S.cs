@@ -109,7 +109,7 @@ public class chm_gao_084_S : MonoBehaviour {
                 this.labYuanDiShaoPing2.isMenuEnable = false;
             }
         }
-        Lab3D.mouseState = 0;
+        Lab3D.mouseState = MouseState.None;
 
         this.buttonCXSY.GetComponentInChildren<Text>().text = Lab3D.languagesDic["NE5Fi2lc83WwQJZs9llD"];
 

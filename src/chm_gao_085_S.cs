@@ -182,7 +182,7 @@ public class chm_gao_085_S : MonoBehaviour
             }
         }
         // Resets the mouse state after setup, so the scene starts with no interaction pending.
-        Lab3D.mouseState = 0;
+        Lab3D.mouseState = MouseState.None;
 
         buttonCXSY.GetComponentInChildren<Text>().text = Lab3D.languagesDic["CXSY"];
     }

@@ -119,7 +119,7 @@ public class chm_gao_086_NieZi : MonoBehaviour {
 		// limitEXType 0 marks "never grabbed yet"; the first drag switches it to 1 and enables
 		// pickup, so the nail cannot be taken before the user has moved the tweezers.
 		if (labObj.limitEXType == ConstLimit.LIMIT_NONE){//vibrating friction
-			if (base.gameObject.layer == LayerMask.NameToLayer("UseObj") && Lab3D.mouseState == 1){
+			if (base.gameObject.layer == LayerMask.NameToLayer("UseObj") && Lab3D.mouseState == MouseState.MouseDown){
 				labObj.limitEXType = ConstLimit.LIMIT_FIXED;
 				canGetChild = true;
 			}
@@ -225,7 +225,7 @@ public class chm_gao_086_NieZi : MonoBehaviour {
 			}
 		}
 
-		if (base.gameObject.layer == LayerMask.NameToLayer("UseObj") && Lab3D.mouseState == 1)//Moving
+		if (base.gameObject.layer == LayerMask.NameToLayer("UseObj") && Lab3D.mouseState == MouseState.MouseDown)//Moving
 		{
 			if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
 			{
@@ -290,7 +290,7 @@ public class chm_gao_086_NieZi : MonoBehaviour {
 	//刷新链接对象的位置
 	public void UpdateTransFormForLink()  {
 		// While being dragged, the tweezers ignore links so the user's drag is not overwritten.
-		if (base.gameObject.layer == LayerMask.NameToLayer("UseObj") && Lab3D.mouseState == 1){
+		if (base.gameObject.layer == LayerMask.NameToLayer("UseObj") && Lab3D.mouseState == MouseState.MouseDown){
 			return;
 		}
 

@@ -96,7 +96,7 @@ public class chm_gao_086_S : MonoBehaviour
                 labShiGuan2.isMenuEnable = false;
             }
         }
-        Lab3D.mouseState = 0;
+        Lab3D.mouseState = MouseState.None;
 
         // Reads the label from the table that Awake loaded. This assumes the "CXSY" key exists for
         // this scene.

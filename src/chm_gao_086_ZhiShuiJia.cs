@@ -101,7 +101,7 @@ public class chm_gao_086_ZhiShuiJia : MonoBehaviour {
 		// While held with mouse state 1, gravity is off and velocity is zeroed so the clamp stays
 		// under the grab; on release, the labObj physics flags come back and only vertical
 		// velocity is kept.
-		if (gmeObjMain.layer == LayerMask.NameToLayer ("grabbed") && Lab3D.mouseState == 1) {
+		if (gmeObjMain.layer == LayerMask.NameToLayer ("grabbed") && Lab3D.mouseState == MouseState.MouseDown) {
 			if (labObj.gmeObj.GetComponent<Rigidbody> () != null) {
 				labObj.gmeObj.GetComponent<Rigidbody> ().useGravity = false;
 				labObj.gmeObj.GetComponent<Rigidbody> ().isKinematic = false;
@@ -128,7 +128,7 @@ public class chm_gao_086_ZhiShuiJia : MonoBehaviour {
 
 	public void UpdateTransFormForLink () {
 		if (gameObject.layer == LayerMask.NameToLayer ("grabbed")) {
-			if (Lab3D.mouseState == 1) {
+			if (Lab3D.mouseState == MouseState.MouseDown) {
 				return;
 			}
 		}

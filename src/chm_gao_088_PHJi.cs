@@ -209,7 +209,7 @@ public class chm_gao_088_PHJi : MonoBehaviour
     public void UpdateTransFormForLink()
     {
         // Skips link alignment while the mouse state is 1 on the Default layer.
-        if (base.gameObject.layer == LayerMask.NameToLayer("Default") && Lab3D.mouseState == 1)
+        if (base.gameObject.layer == LayerMask.NameToLayer("Default") && Lab3D.mouseState == MouseState.MouseDown)
         {
             return;
         }

@@ -62,7 +62,7 @@ public class chm_gao_088_S : MonoBehaviour
         _MessageTiShi_S._instance.ShowMessage(Lab3D.languagesDic["message_zuoyi"], Lab3D.languagesDic["message_zuoyi_T"]);
 
         Lab3D.labScene.initLookAtPosition1 = new Vector3(0f, 0.18f, 0f);
-        Lab3D.mouseState = 0;
+        Lab3D.mouseState = MouseState.None;
         Lab3D.labScene.initCameraPosition1 = new Vector3(0, 0.21f, -0.53f);
 
 

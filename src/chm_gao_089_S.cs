@@ -52,7 +52,7 @@ public class chm_gao_089_S : MonoBehaviour
         Lab3D.currentSceneTitleName = "电解饱和食盐水";
         Lab3D.currentSceneNotesName = "dengy1_92_12_3dsj_N";
 
-        Lab3D.mouseState = 0;
+        Lab3D.mouseState = MouseState.None;
         // The restart button is placed at a fixed anchored position for this scene.
         buttonCXSY.GetComponent<RectTransform>().anchoredPosition = new Vector2(-46.6f, 0);
 

@@ -96,7 +96,7 @@ public class chm_gao_090_JianDao : MonoBehaviour
     {
         // Links are skipped while the object is on the desk layer with mouseState 1, so dragging
         // is not overridden.
-        if (base.gameObject.layer != LayerMask.NameToLayer("desk") || Lab3D.mouseState != 1)
+        if (base.gameObject.layer != LayerMask.NameToLayer("desk") || Lab3D.mouseState != MouseState.MouseDown)
         {
             foreach (Lab3D.LinkedTo linkedTo in labObj.linkedTos)
             {

@@ -233,7 +233,7 @@ public class chm_gao_090_S : MonoBehaviour
 				shape = psChenDian_Add.shape;
 			}
 		}
-		Lab3D.mouseState = 0;
+		Lab3D.mouseState = MouseState.None;
 	}
 
 	void LateUpdate()

@@ -57,7 +57,7 @@ public class chm_gao_090_YanBoBang : MonoBehaviour
     {
         Lab3D.FixPosition(labObj);
         // isFirstMove is never set true in this class, so this block runs only if set elsewhere.
-        if (isFirstMove && base.gameObject.layer == LayerMask.NameToLayer("desk") && Lab3D.mouseState == 1)
+        if (isFirstMove && base.gameObject.layer == LayerMask.NameToLayer("desk") && Lab3D.mouseState == MouseState.MouseDown)
         {
             labObj.limitEXType = ConstLimit.LIMIT_FIXED;
             // Re-poses the body when first dragged on the desk and locks the x-rotation limit.
@@ -73,7 +73,7 @@ public class chm_gao_090_YanBoBang : MonoBehaviour
     {
         // Same link following as the scissors: skipped during a desk drag; a "fix" link only
         // aligns z with the partner.
-        if (base.gameObject.layer != LayerMask.NameToLayer("desk") || Lab3D.mouseState != 1)
+        if (base.gameObject.layer != LayerMask.NameToLayer("desk") || Lab3D.mouseState != MouseState.MouseDown)
         {
             foreach (Lab3D.LinkedTo linkedTo in labObj.linkedTos)
             {

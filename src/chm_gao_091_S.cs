@@ -58,7 +58,7 @@ public class chm_gao_091_S : MonoBehaviour
         #endregion
 
         #region 镜头操作方式
-        Lab3D.mouseState = 0;  //1实验 0镜头 
+        Lab3D.mouseState = MouseState.None;  //1实验 0镜头 
         #endregion
 
         #region 设置当前界面名字

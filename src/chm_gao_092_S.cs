@@ -136,7 +136,7 @@ public class chm_gao_092_S : MonoBehaviour {
         gmeTuShi.SetActive(false);
         gmeFloor.SetActive(false);
 
-        Lab3D.mouseState = 0;
+        Lab3D.mouseState = MouseState.None;
 
         buttonCXSY.GetComponentInChildren<Text>().text = Lab3D.languagesDic["复位"];
         cameraMain = GameObject.Find("Main Camera").GetComponent<Camera>();

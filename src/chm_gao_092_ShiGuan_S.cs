@@ -700,7 +700,7 @@ public partial class chm_gao_092_ShiGuan_S : MonoBehaviour
         // does not drift. Otherwise the configured physics is restored and horizontal velocity is
         // cleared, leaving only vertical motion.
         Rigidbody gmeRigid = labObj.gmeObj.GetComponent<Rigidbody>();
-        if (gameObject.layer == LayerMask.NameToLayer("CanPickup") && Lab3D.mouseState == 1)
+        if (gameObject.layer == LayerMask.NameToLayer("CanPickup") && Lab3D.mouseState == MouseState.MouseDown)
         {
             if (gmeRigid != null)
             {
@@ -876,7 +876,7 @@ public partial class chm_gao_092_ShiGuan_S : MonoBehaviour
     {
 
         // While the tube is held, link following is skipped so the mouse keeps control.
-        if (Lab3D.mouseState == 1 && gameObject.layer == LayerMask.NameToLayer("CanPickup"))
+        if (Lab3D.mouseState == MouseState.MouseDown && gameObject.layer == LayerMask.NameToLayer("CanPickup"))
         {
             return;
         }

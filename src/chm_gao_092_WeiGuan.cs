@@ -112,7 +112,7 @@ public class chm_gao_092_WeiGuan : MonoBehaviour
         }
         // Resets the shared mouse state so that no input mode is carried over from a previous
         // scene.
-        Lab3D.mouseState = 0;
+        Lab3D.mouseState = MouseState.None;
     }
 
 

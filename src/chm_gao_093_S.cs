@@ -99,7 +99,7 @@ public class chm_gao_093_S : MonoBehaviour {
             }
         }
 
-        Lab3D.mouseState = 0;
+        Lab3D.mouseState = MouseState.None;
 
         // Only the show buttons are visible at start, because both flow displays start hidden.
         gmeButtonHideDianZi.SetActive(false);

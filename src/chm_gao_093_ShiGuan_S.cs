@@ -701,7 +701,7 @@ public partial class chm_gao_093_ShiGuan_S : MonoBehaviour
         Rigidbody rigidBody = labObj.gmeObj.GetComponent<Rigidbody>();
         // While the tube is dragged on the joint layer with the mouse down, gravity is off and
         // motion stopped; otherwise horizontal velocity is cleared but falling speed is kept.
-        if ((gameObject.layer == LayerMask.NameToLayer("joint")) && (Lab3D.mouseState == 1))
+        if ((gameObject.layer == LayerMask.NameToLayer("joint")) && (Lab3D.mouseState == MouseState.MouseDown))
         {
             if (rigidBody != null)
             {
@@ -882,7 +882,7 @@ public partial class chm_gao_093_ShiGuan_S : MonoBehaviour
     public void UpdateTransFormForLink()
     {
         // A tube being dragged is left free; links move it only once it is released.
-        if ((gameObject.layer == LayerMask.NameToLayer("joint")) && (Lab3D.mouseState == 1)) return;
+        if ((gameObject.layer == LayerMask.NameToLayer("joint")) && (Lab3D.mouseState == MouseState.MouseDown)) return;
 
         foreach (Lab3D.LinkedTo linkedTo in labObj.linkedTos)
         {

@@ -95,7 +95,7 @@ public class chm_gao_095_S : MonoBehaviour {
 		strHint2 = Lab3D.languagesDic["98"];
 		strHint3 = Lab3D.languagesDic["100"];
         //初始化
-        Lab3D.mouseState = 0;
+        Lab3D.mouseState = MouseState.None;
 	}
 	
 	// Update is called once per frame

@@ -85,7 +85,7 @@ public class chm_gao_096_S : MonoBehaviour
         _MessageTiShi_S._instance.ShowMessage(Lab3D.languagesDic["StartTitleKey"], Lab3D.languagesDic["StartMessageKey"]);
         strBuZhou2 = Lab3D.languagesDic["BuZhou2"];
         strStep2 = Lab3D.languagesDic["Step2"];
-        Lab3D.mouseState = 0;
+        Lab3D.mouseState = MouseState.None;
     }
     void Update()
     {
@@ -106,7 +106,7 @@ public class chm_gao_096_S : MonoBehaviour
             LabObject labObj = Lab3D.FindLabObjectByGuid(labFe.linkedBys[0].linkByGuid);
             // While the mouse is busy, bubbling and mesh erosion still run each frame but the
             // needle is left alone.
-            if (Lab3D.mouseState != 0)
+            if (Lab3D.mouseState != MouseState.None)
                 return;
             if (labObj == labFuJi)//用伏吉尔瓶连接
             {

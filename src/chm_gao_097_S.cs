@@ -149,7 +149,7 @@ public class chm_gao_097_S : MonoBehaviour
 				labJiuJingDengGai = labObj;
 			}
 		}
-		Lab3D.mouseState = 0;
+		Lab3D.mouseState = MouseState.None;
 		gmeShaoPing.transform.Find(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(3020)).GetComponent<CanBeFired_S>().HeartSpeed = 3f;
 		jiuJingDeng_S = gmeJiuJingDeng.GetComponent<_JiuJingDeng_S>();
 		buttonCXSY.GetComponentInChildren<Text>().text = Lab3D.languagesDic[vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(107036)];

@@ -131,7 +131,7 @@ public class chm_gao_098_S : MonoBehaviour
         Lab3D.labScene.backGroundColor1 = new Color(0x50 / 255.0f, 0x50 / 255.0f, 0x50 / 255.0f, 0xFF / 255.0f);
         Lab3D.labScene.initCameraPosition1 = new Vector3(-0.08f, 0.31f, -0.76f);
         Lab3D.labScene.initCamrea(GameObject.Find("ExperimentCamera").GetComponent<Camera>(), 1);
-        Lab3D.mouseState = 0;
+        Lab3D.mouseState = MouseState.None;
         Lab3D.titleNamePY = "chm098";
         strBuZhou2 = Lab3D.languagesDic["BuZhou2"];
         strStep2 = Lab3D.languagesDic["chemistry_marble_potassiumHydroxide_note"];

@@ -104,7 +104,7 @@ public class chm_gao_0991_S : MonoBehaviour
 
 
 
-        Lab3D.mouseState = 0;
+        Lab3D.mouseState = MouseState.None;
 
         Lab3D.labScene.initCamrea(GameObject.Find("Main Camera").GetComponent<Camera>(), 1);
 

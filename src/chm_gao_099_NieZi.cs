@@ -118,7 +118,7 @@ public class chm_gao_099_NieZi : MonoBehaviour
         {
             if (gameObject.layer == LayerMask.NameToLayer("hideLayer"))
             {
-                if (Lab3D.mouseState == 1)
+                if (Lab3D.mouseState == MouseState.MouseDown)
                 {
                     labObj.limitEXType = ConstLimit.LIMIT_FIXED;
                     canGetChild = true;
@@ -156,7 +156,7 @@ public class chm_gao_099_NieZi : MonoBehaviour
             GameObject putGame = Lab3D.GetRootGameObjectFormChild(hit.collider.gameObject, 1);
             // A drop starts only while a sample is held and mouseState is 0, and only over an
             // object whose root name begins with "gme_put".
-            if (child != null && isHaveChild && Lab3D.mouseState == 0)
+            if (child != null && isHaveChild && Lab3D.mouseState == MouseState.None)
             {
                 if (putGame.name.StartsWith("gme_put"))
                 {
@@ -181,7 +181,7 @@ public class chm_gao_099_NieZi : MonoBehaviour
         Rigidbody rigidbody = labObj.gmeObj.GetComponent<Rigidbody>();
         // On hideLayer with mouseState 1 the body is frozen with zero velocity; otherwise gravity
         // and kinematic come back from labObj and horizontal drift is cleared.
-        if ((gameObject.layer == LayerMask.NameToLayer("hideLayer")) && (Lab3D.mouseState == 1))
+        if ((gameObject.layer == LayerMask.NameToLayer("hideLayer")) && (Lab3D.mouseState == MouseState.MouseDown))
         {
             if (rigidbody != null)
             {
@@ -247,7 +247,7 @@ public class chm_gao_099_NieZi : MonoBehaviour
         {
             // While held in this state the link pass is skipped, so linked objects do not pull the
             // tweezers away from the pointer.
-            if (Lab3D.mouseState == 1)
+            if (Lab3D.mouseState == MouseState.MouseDown)
             {
                 return;
             }

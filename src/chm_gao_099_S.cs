@@ -141,7 +141,7 @@ public class chm_gao_099_S : MonoBehaviour {
         strStep2 = Lab3D.languagesDic["【取用药品】"];
         strStep3 = Lab3D.languagesDic["【火法炼铜】"];
         strStep4 = Lab3D.languagesDic["【实验现象】"];
-        Lab3D.mouseState = 0;
+        Lab3D.mouseState = MouseState.None;
     }
     private bool isFirstUpdate = true;
     // Update is called once per frame
@@ -202,7 +202,7 @@ public class chm_gao_099_S : MonoBehaviour {
             labYanBo.chemContainer.AddYP_By_ml("3438", 1 * Time.deltaTime);
         }
         if (labShaoBei.chemContainer.GetYPIndex("3438") != -1 && labFenBi.linkedTos.Count > 1
-            && (Lab3D.mouseState == 0 || gmeFenBi.transform.position.y < 0.004f))
+            && (Lab3D.mouseState == MouseState.None || gmeFenBi.transform.position.y < 0.004f))
         {
             // The timer panel is activated once. hasShow is only cleared by reloading the scene.
             if (!hasShow)
@@ -253,7 +253,7 @@ public class chm_gao_099_S : MonoBehaviour {
         {
             return;
         }
-        if (Lab3D.mouseState == 1 && gmeYanBo.layer == LayerMask.NameToLayer("Lab3D_Bg"))
+        if (Lab3D.mouseState == MouseState.MouseDown && gmeYanBo.layer == LayerMask.NameToLayer("Lab3D_Bg"))
         {
             return;
         }
@@ -270,7 +270,7 @@ public class chm_gao_099_S : MonoBehaviour {
                 }
             }
         }
-        if (Lab3D.mouseState != 1 || gmeFenBi.layer != LayerMask.NameToLayer("Lab3D_Bg"))
+        if (Lab3D.mouseState != MouseState.MouseDown || gmeFenBi.layer != LayerMask.NameToLayer("Lab3D_Bg"))
         {
             if (Mathf.Abs(gmeFenBi.transform.position.x - gmeYanBo.transform.position.x) < 0.1f)
             {
@@ -283,7 +283,7 @@ public class chm_gao_099_S : MonoBehaviour {
         // localEulerAngles.x reads in 0–360, so any nonzero tilt of gmeYanChu enables this limit.
         if (gmeYanChu.transform.localEulerAngles.x > 0)
         {
-            if (Lab3D.mouseState != 1 || gmeYanChu.layer != LayerMask.NameToLayer("Lab3D_Bg"))
+            if (Lab3D.mouseState != MouseState.MouseDown || gmeYanChu.layer != LayerMask.NameToLayer("Lab3D_Bg"))
             {
                 if (Mathf.Abs(gmeYanChu.transform.position.x - gmeYanBo.transform.position.x) < 0.1f)
                 {

@@ -152,7 +152,7 @@ public class chm_gao_100_S : MonoBehaviour
         }
 
         huoMiaoTest = gmeJianKou.GetComponentInParent<HuoMiaoTest>();
-        Lab3D.mouseState = 0;
+        Lab3D.mouseState = MouseState.None;
 
         #region ЮЪЧЯ
         buttonCXSY.GetComponentInChildren<Text>().text = Lab3D.languagesDic["tP9pVoFdw0hKqqNQ"];

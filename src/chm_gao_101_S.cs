@@ -113,7 +113,7 @@ public class chm_gao_101_S : MonoBehaviour {
             }
         }
 
-        Lab3D.mouseState = 0;
+        Lab3D.mouseState = MouseState.None;
         buttonCXSY.GetComponentInChildren<Text>().text = Lab3D.languagesDic["CXSY"];
     }
 

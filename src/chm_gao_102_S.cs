@@ -255,7 +255,7 @@ public class chm_gao_102_S : MonoBehaviour {
         strStep3 = Lab3D.languagesDic[LanguagesNamePY.message_MSytsl3_name_py];
 
         // mouseState is reset last, after all setup is done.
-        Lab3D.mouseState = 0;
+        Lab3D.mouseState = MouseState.None;
     }
     void Update() {
         // Reassigned every frame rather than once, so the beaker reads 40 no matter what else

@@ -108,7 +108,7 @@ public class chm_gao_103_S : MonoBehaviour
         }
 
         psJJD = Lab3D.GetChildGameObjectByName(gmeJiuJingDeng, "jiuJingDeng").GetComponent<ParticleSystem>();
-        Lab3D.mouseState = 0;
+        Lab3D.mouseState = MouseState.None;
         buttonCXSY.GetComponentInChildren<Text>().text = Lab3D.languagesDic["cxsy"];
         // The flask's liquid material, recoloured each frame in LateUpdate.
         materialLiq = Lab3D.GetChildGameObjectByName(gmeShaoPing, "液面 (1)").GetComponent<MeshRenderer>().material;

@@ -125,7 +125,7 @@ public class chm_gao_105_S : MonoBehaviour
         }
 
 
-        Lab3D.mouseState = 0;
+        Lab3D.mouseState = MouseState.None;
     }
 
     private int indexC6H6O = -1;

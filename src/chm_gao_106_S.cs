@@ -115,7 +115,7 @@ public class chm_gao_106_S : MonoBehaviour
 
         }
 
-        Lab3D.mouseState = 0;
+        Lab3D.mouseState = MouseState.None;
 
 
         Lab3D.currentSceneNotesName = @"SceneLab/Lab_401_4/Notes/Lab_401_4_Notes";

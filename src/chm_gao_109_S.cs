@@ -86,7 +86,7 @@ public class chm_gao_109_S : MonoBehaviour
                 LabRongQi.ToStandardAPGasDX(labJiQiPing1.chemContainer);
             }
         }
-        Lab3D.mouseState = 0;
+        Lab3D.mouseState = MouseState.None;
         buttonCXSY.GetComponentInChildren<Text>().text = Lab3D.languagesDic["107036"];
     }
     void LateUpdate()

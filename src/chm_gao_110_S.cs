@@ -166,7 +166,7 @@ public class chm_gao_110_S : MonoBehaviour
 
         _MessageTiShi_S._instance.ShowMessage("JJFSSXLJMDB", "");
         // The mouse state is reset once setup has finished, after the start message is shown.
-        Lab3D.mouseState = 0;
+        Lab3D.mouseState = MouseState.None;
     }
 
     void Update()

@@ -756,7 +756,7 @@ public partial class chm_gao_110_ShiGuan_S : MonoBehaviour
 
         // While being dragged, the body floats with no gravity and no velocity. When released, it
         // gets its stored physics flags back and keeps only vertical speed.
-        if (gameObject.layer == LayerMask.NameToLayer("Lab") && Lab3D.mouseState == 1)
+        if (gameObject.layer == LayerMask.NameToLayer("Lab") && Lab3D.mouseState == MouseState.MouseDown)
         {
             if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
             {
@@ -930,7 +930,7 @@ public partial class chm_gao_110_ShiGuan_S : MonoBehaviour
 
     public void UpdateTransFormForLink()
     {
-        if (gameObject.layer == LayerMask.NameToLayer("Lab") && Lab3D.mouseState == 1)
+        if (gameObject.layer == LayerMask.NameToLayer("Lab") && Lab3D.mouseState == MouseState.MouseDown)
         {
             return;
         }

@@ -180,7 +180,7 @@ public class chm_gao_111_S : MonoBehaviour {
         }
 
         _MessageTiShi_S._instance.ShowMessage("使用器材", "将左右侧瓶中的无色液体分别倒入试管和烧杯");
-        Lab3D.mouseState = 0;
+        Lab3D.mouseState = MouseState.None;
         materialLiq = Lab3D.GetChildGameObjectByName(gmeShiGuan2, "Liquid").GetComponent<MeshRenderer>().material;
     }
     int indexCuOH = 0;

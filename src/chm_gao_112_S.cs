@@ -207,7 +207,7 @@ public class chm_gao_112_S : MonoBehaviour
 		}
 		_MessageTiShi_S._instance.ShowMessage("操作提示", "·添加CuSO4溶液");
 
-        Lab3D.mouseState = 0;
+        Lab3D.mouseState = MouseState.None;
     }
 
     // Update is called once per frame

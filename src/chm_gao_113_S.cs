@@ -211,7 +211,7 @@ public class chm_gao_113_S : MonoBehaviour
         }
         // Lab3D.mouseState is reset after the opening hint is shown.
         _MessageTiShi_S._instance.ShowMessage("GisTxA3GKwnvo49xZTRkCg==", "AT1FG5xdb13iG9XCA3XkcWCbKXj9SClwCnlnbDmmGAU=");
-        Lab3D.mouseState = 0;
+        Lab3D.mouseState = MouseState.None;
     }
 
 

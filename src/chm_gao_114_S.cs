@@ -196,7 +196,7 @@ public class chm_gao_114_S : MonoBehaviour {
 		}
 		_MessageTiShi_S._instance.ShowMessage ("亨賉賒亽亿丂亊亮賄賓賎亅亗亙賍賁", "亚賂丒亖亐亗于亙亝亐亇亓亀亚亝亐亐亚賎"); 
 		// Resets the shared mouse state when the scene starts.
-		Lab3D.mouseState = 0; 
+		Lab3D.mouseState = MouseState.None; 
 	}
 
 	[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

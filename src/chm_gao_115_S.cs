@@ -142,7 +142,7 @@ public partial class chm_gao_115_S : MonoBehaviour
 
         _MessageTiShi_S._instance.ShowMessage(" ", "ʵ鿪ʼ");
 
-        Lab3D.mouseState = 0;
+        Lab3D.mouseState = MouseState.None;
     }
 
     // Update is called once per frame

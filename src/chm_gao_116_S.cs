@@ -144,7 +144,7 @@ public class chm_gao_116_S : MonoBehaviour{
 		strBuZhou3 = Lab3D.languagesDic["BuZhou3"];
 		strStep2 = Lab3D.languagesDic["G5hQ5jcsRemtuH3SnQD5"];
 		strStep3 = Lab3D.languagesDic["bAgc0f5Jcd2lpudj"];
-		Lab3D.mouseState = 0;
+		Lab3D.mouseState = MouseState.None;
 	}
 
 	[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

@@ -213,7 +213,7 @@ public class chm_gao_117_S : MonoBehaviour
 		strBuZhou3 = Lab3D.languagesDic[DyyVDbaRvM1YfIq9il.KX0HrYNeb(106934)];
 		strStep2 = Lab3D.languagesDic[DyyVDbaRvM1YfIq9il.KX0HrYNeb(106988)];
 		strStep3 = Lab3D.languagesDic[DyyVDbaRvM1YfIq9il.KX0HrYNeb(107000)];
-		Lab3D.mouseState = 0;
+		Lab3D.mouseState = MouseState.None;
 	}
 
 	private void Update()

@@ -535,7 +535,7 @@ public partial class chm_gao_117_ShiGuan_S : MonoBehaviour
 	{
 		// While the user is dragging the tube, link snapping is skipped so the tube follows the
 		// pointer.
-		if (gameObject.layer == LayerMask.NameToLayer("Layer_Drag") && Lab3D.mouseState == 1)
+		if (gameObject.layer == LayerMask.NameToLayer("Layer_Drag") && Lab3D.mouseState == MouseState.MouseDown)
 		{
 			return;
 		}
@@ -869,7 +869,7 @@ public partial class chm_gao_117_ShiGuan_S : MonoBehaviour
 		Rigidbody body = labObj.gmeObj.GetComponent<Rigidbody>();
 		// While dragging, gravity is off and velocity is zeroed each frame. Otherwise horizontal
 		// velocity is cleared so the tube can only fall or rise.
-		if (gameObject.layer == LayerMask.NameToLayer("Layer_Drag") && Lab3D.mouseState == 1)
+		if (gameObject.layer == LayerMask.NameToLayer("Layer_Drag") && Lab3D.mouseState == MouseState.MouseDown)
 		{
 			if (body != null)
 			{

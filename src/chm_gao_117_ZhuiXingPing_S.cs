@@ -611,7 +611,7 @@ public partial class chm_gao_117_ZhuiXingPing_S : MonoBehaviour
         foreach (Lab3D.LinkedBy linkedBy in labObj.linkedBys)
         {
             LabObject labObjLinkBy = Lab3D.FindLabObjectByGuid(linkedBy.linkByGuid);
-            if ((Lab3D.mouseState != 1) || (labObjLinkBy.gmeObj.layer != LayerMask.NameToLayer("JinYong")))
+            if ((Lab3D.mouseState != MouseState.MouseDown) || (labObjLinkBy.gmeObj.layer != LayerMask.NameToLayer("JinYong")))
             {
                 labObj.mass += labObjLinkBy.mass;
             }
@@ -626,7 +626,7 @@ public partial class chm_gao_117_ZhuiXingPing_S : MonoBehaviour
         #region physics
         // Held means dragged by the mouse, shaking or pouring. In those states gravity is turned
         // off and the body is frozen in place so scripted motion is not fought by physics.
-        bool isHeld = ((gmeObjMain.layer == LayerMask.NameToLayer("JinYong")) && (Lab3D.mouseState == 1)) ||
+        bool isHeld = ((gmeObjMain.layer == LayerMask.NameToLayer("JinYong")) && (Lab3D.mouseState == MouseState.MouseDown)) ||
             labObj.labRongQi.isZhenDang ||
             labObj.labRongQi.isTalmeRel;
         if (!isHeld)
@@ -842,7 +842,7 @@ public partial class chm_gao_117_ZhuiXingPing_S : MonoBehaviour
 	{
 		// While the flask is being dragged, the drag controls its position and links do not
 		// override it.
-		if((Lab3D.mouseState == 1) && (gmeObjMain.layer == LayerMask.NameToLayer("JinYong")))
+		if((Lab3D.mouseState == MouseState.MouseDown) && (gmeObjMain.layer == LayerMask.NameToLayer("JinYong")))
 		{
 			return;
 		}

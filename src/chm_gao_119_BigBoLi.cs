@@ -140,7 +140,7 @@ public class chm_gao_119_BigBoLi : MonoBehaviour
     {
         // While dragging in 2D, gravity is off and velocity is zeroed each frame; otherwise
         // horizontal velocity is cleared every frame, so the vessel can only fall along y.
-        if (gmeObjMain.layer == LayerMask.NameToLayer("2D") && Lab3D.mouseState == 1)
+        if (gmeObjMain.layer == LayerMask.NameToLayer("2D") && Lab3D.mouseState == MouseState.MouseDown)
         {
             if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
             {
@@ -192,7 +192,7 @@ public class chm_gao_119_BigBoLi : MonoBehaviour
     [MethodImpl(MethodImplOptions.NoInlining)]
     public void UpdateTransFormForLink()
     {
-        if (gmeObjMain.layer == LayerMask.NameToLayer("2D") && Lab3D.mouseState == 1)
+        if (gmeObjMain.layer == LayerMask.NameToLayer("2D") && Lab3D.mouseState == MouseState.MouseDown)
         {
             return;
         }

@@ -180,7 +180,7 @@ public class chm_gao_119_BoLiPian : MonoBehaviour
         // While this object is on the "RongQi" layer and mouseState is 1, physics is frozen so the
         // body does not fall or drift. Otherwise gravity is restored and only vertical velocity is
         // kept.
-        if (gmeObjMain.layer == LayerMask.NameToLayer("RongQi") && Lab3D.mouseState == 1)
+        if (gmeObjMain.layer == LayerMask.NameToLayer("RongQi") && Lab3D.mouseState == MouseState.MouseDown)
         {
             if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
             {
@@ -231,7 +231,7 @@ public class chm_gao_119_BoLiPian : MonoBehaviour
         //移动
         if (gmeObjMain.layer == LayerMask.NameToLayer("RongQi"))
         {
-            if (Lab3D.mouseState == 1)
+            if (Lab3D.mouseState == MouseState.MouseDown)
             {
                 return;
             }

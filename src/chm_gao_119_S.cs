@@ -140,7 +140,7 @@ public class chm_gao_119_S : MonoBehaviour
 
         _MessageTiShi_S._instance.ShowMessage("MessageTiShi_KaiShiShiYan", "KaiShiYan");
 
-        Lab3D.mouseState = 0;
+        Lab3D.mouseState = MouseState.None;
 
         foreach (GameObject bianHao in bianHaos)
         {
@@ -247,7 +247,7 @@ public class chm_gao_119_S : MonoBehaviour
             return;
         }
 
-        if (Lab3D.mouseState != 0)
+        if (Lab3D.mouseState != MouseState.None)
         {
             return;
         }

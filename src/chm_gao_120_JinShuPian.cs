@@ -216,7 +216,7 @@ public class chm_gao_120_JinShuPian: MonoBehaviour
     public void UpdateTransFormForLink() {
         if (this.gameObject.layer == LayerMask.NameToLayer("LabObjectDisable")) {
             // While this object is being dragged with the mouse, its links do not pull it.
-            if (Lab3D.mouseState == 1) {
+            if (Lab3D.mouseState == MouseState.MouseDown) {
                 return;
             }
         }
@@ -244,7 +244,7 @@ public class chm_gao_120_JinShuPian: MonoBehaviour
                     // It snaps only after the mouse is released, is free (transform.parent is
                     // null) and is in the disabled-drag layer, so it cannot snap again once
                     // parented.
-                    if (Lab3D.mouseState == 0) {
+                    if (Lab3D.mouseState == MouseState.None) {
                         // The strip is first lifted 0.15 above the container, then tweened down to
                         // 0.0025 above it over 0.5 s and parented to it. Update forces the
                         // LabObject layer while the iTween is active.

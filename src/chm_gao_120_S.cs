@@ -174,7 +174,7 @@ public class chm_gao_120_S : MonoBehaviour
 
         strBuZhou2 = Lab3D.languagesDic["string_like110_0002"];
         strStep2 = Lab3D.languagesDic["string_like110_0001"];
-        Lab3D.mouseState = 0;
+        Lab3D.mouseState = MouseState.None;
     }
 
 	// Update is called once per frame
@@ -200,9 +200,9 @@ public class chm_gao_120_S : MonoBehaviour
             && labYingJi.chemContainer.isInParentLiquid
             && labYangJi.chemContainer.isInParentLiquid
             && labYingJi.linkedBys.Count == 1
-            && !(Lab3D.FindLabObjectByGuid(labYingJi.linkedBys[0].linkByGuid).gmeObj.layer == LayerMask.NameToLayer("ReLiu") && Lab3D.mouseState != 0)
+            && !(Lab3D.FindLabObjectByGuid(labYingJi.linkedBys[0].linkByGuid).gmeObj.layer == LayerMask.NameToLayer("ReLiu") && Lab3D.mouseState != MouseState.None)
             && labYangJi.linkedBys.Count == 1
-            && !(Lab3D.FindLabObjectByGuid(labYangJi.linkedBys[0].linkByGuid).gmeObj.layer == LayerMask.NameToLayer("ReLiu") && Lab3D.mouseState != 0);
+            && !(Lab3D.FindLabObjectByGuid(labYangJi.linkedBys[0].linkByGuid).gmeObj.layer == LayerMask.NameToLayer("ReLiu") && Lab3D.mouseState != MouseState.None);
 
         // Losing the link stops the bubbles at once. The haze is reset only if it was playing, and
         // timer and canClear restart from zero so the next connection runs its delay again.

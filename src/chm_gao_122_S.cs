@@ -30,7 +30,7 @@ public class chm_gao_122_S : MonoBehaviour
 		Lab3D.currentSceneNotesName = Lab3D.GetSceneNotes(Lab3D.languageStr, SceneManager.GetActiveScene().name);
 		Lab3D.currentSceneName = SceneManager.GetActiveScene().name;
 
-        Lab3D.mouseState = 0;//左手可以抓手
+        Lab3D.mouseState = MouseState.None;//左手可以抓手
         Lab3D.labScene.initCameraPosition1 = new Vector3(0, 0.13f, -0.65f);
         Lab3D.labScene.initLookAtPosition1 = new Vector3(0f, 0.1f, 0f);
 

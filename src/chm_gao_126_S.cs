@@ -94,7 +94,7 @@ public class chm_gao_126_S : MonoBehaviour
             }
         }
         _MessageTiShi_S._instance.ShowMessage("MTS_chm_gao_126_S", "Please_open_render");
-        Lab3D.mouseState = 0;
+        Lab3D.mouseState = MouseState.None;
     }
 
     // Update is called once per frame

@@ -97,7 +97,7 @@ public class chm_gao_127_S : MonoBehaviour
 				labShiJiPing.chemContainer.AddYP("g;Main_SiO2", 0.1f);
 			}
 		}
-		Lab3D.mouseState = 0;
+		Lab3D.mouseState = MouseState.None;
 		_MessageTiShi_S._instance.ShowMessage(Lab3D.currentSceneNotesName, "NotesName");
 
 		meshNeiDan = gmeNeiDan.GetComponent<MeshFilter>().mesh;

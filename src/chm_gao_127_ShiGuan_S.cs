@@ -619,7 +619,7 @@
       // While the tube is picked and the mouse is held, physics is quieted and the velocity is
       // zeroed. Otherwise the stored gravity and kinematic settings come back, and only the
       // vertical velocity is kept.
-      if (gameObject.layer == LayerMask.NameToLayer("pick") && Lab3D.mouseState == 1) {
+      if (gameObject.layer == LayerMask.NameToLayer("pick") && Lab3D.mouseState == MouseState.MouseDown) {
         if (labObj.gmeObj.GetComponent<Rigidbody>() != null) {
           labObj.gmeObj.GetComponent<Rigidbody>().useGravity = false;
           labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = false;
@@ -753,7 +753,7 @@
     public void UpdateTransFormForLink() {
       // While the tube is picked and the mouse is held, links do not move it.
       if (gameObject.layer == LayerMask.NameToLayer("pick")) {
-        if (Lab3D.mouseState == 1) {
+        if (Lab3D.mouseState == MouseState.MouseDown) {
           return;
         }
       }

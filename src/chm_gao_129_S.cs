@@ -125,7 +125,7 @@ public class chm_gao_129_S : MonoBehaviour
 
 
         // This is set after the camera is set up and before the first prompt is shown.
-        Lab3D.mouseState = 0;
+        Lab3D.mouseState = MouseState.None;
 
 
         _MessageTiShi_S._instance.ShowMessage(Lab3D.languagesDic["operationHelps0s"], Lab3D.languagesDic["operationHelps0e"]);//操作提示

@@ -64,7 +64,7 @@ public class chm_gao_132_S : MonoBehaviour
         Lab3D.currentSceneNotesName = @"通常状况下，在铁的氧化物中，跟盐酸反应最快的是碱性氧化物FeO，反应最慢的是Fe2O3，而Fe3O4的反应快慢介于两者之间。经过实验可以证明，三种氧化物与盐酸反应后生成FeCl2或FeCl3。";
         Lab3D.titleNamePY = @"试管方法/盐酸铁矿石";
 
-        Lab3D.mouseState = 0;
+        Lab3D.mouseState = MouseState.None;
         //调用初始化函数
         Lab3D.Init1();
         // Each lab object is matched to a field by its GameObject, so the gme fields must be set

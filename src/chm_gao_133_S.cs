@@ -155,7 +155,7 @@ public class chm_gao_133_S : MonoBehaviour
         }
 
         Lab3D.currentSceneNotesName = "chgzhlhoc";
-        Lab3D.mouseState = 0;
+        Lab3D.mouseState = MouseState.None;
     }
 
     void Update()

@@ -62,7 +62,7 @@ public class chm_gao_136_S : MonoBehaviour
         //设置操作说明的标题
         Lab3D.titleNamePY = "教学2";
         Lab3D.currentSceneNotesName = "XSCL_BBGHCChemical_Title02";
-        Lab3D.mouseState = 0;
+        Lab3D.mouseState = MouseState.None;
         Lab3D.currentSceneName = "chm_gao_136";
         Lab3D.currentSceneTitleName = "XSCL_BBGHCChemical_Title02";
 

@@ -69,7 +69,7 @@ public class chm_gao_JiGuangBi : MonoBehaviour
             tiShi.text = hint2;
         }
 
-        if (gmeKaiGuan.gameObject.layer == LayerMask.NameToLayer("LabBQ") && Lab3D.mouseState == 1)
+        if (gmeKaiGuan.gameObject.layer == LayerMask.NameToLayer("LabBQ") && Lab3D.mouseState == MouseState.MouseDown)
         {
             if (ShowLine.UseObj == gmeKaiGuan.gameObject)
             {
@@ -90,7 +90,7 @@ public class chm_gao_JiGuangBi : MonoBehaviour
             }
             // Resetting mouseState and the layer consumes the click, so a single click toggles the
             // switch only once.
-            Lab3D.mouseState = 0;
+            Lab3D.mouseState = MouseState.None;
             gmeKaiGuan.gameObject.layer = LayerMask.NameToLayer("Default");
         }
 

@@ -146,7 +146,7 @@ public class chm_gao_NiuJiaoGuan : MonoBehaviour
 	public void UpdateTransFormForLink ()
 	{
 		// 用户拖动时，不让它被动了
-		if (gmeObjMain.layer == LayerMask.NameToLayer ("Ignore Raycast") && Lab3D.mouseState == 1)
+		if (gmeObjMain.layer == LayerMask.NameToLayer ("Ignore Raycast") && Lab3D.mouseState == MouseState.MouseDown)
 			return;
 		
 		foreach (Lab3D.LinkedTo linkedTo in labObj.linkedTos) {

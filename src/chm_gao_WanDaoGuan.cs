@@ -675,7 +675,7 @@ public class chm_gao_WanDaoGuan : MonoBehaviour
     {
         // When dragged in this state, the rotation lock is lifted once and the minimum position is
         // raised to leave more room above the bench.
-        if (labObj.limitEXType == TRANSFORM_LIMIT.FREEZE && gameObject.layer == LayerMask.NameToLayer("XiaHuaLiuTi") && Lab3D.mouseState == 1)
+        if (labObj.limitEXType == TRANSFORM_LIMIT.FREEZE && gameObject.layer == LayerMask.NameToLayer("XiaHuaLiuTi") && Lab3D.mouseState == MouseState.MouseDown)
         {
             labObj.limitMinPosition = new Vector3(Lab3D.labScene.desktopMin.x + 0.05f, Lab3D.labScene.desktopMin.y + 0.02f, Lab3D.labScene.desktopMin.z + 0.05f);
             labObj.limitEXType = TRANSFORM_LIMIT.INTERVAL;
@@ -693,7 +693,7 @@ public class chm_gao_WanDaoGuan : MonoBehaviour
             labObj.limitMaxPosition = new Vector3(Lab3D.labScene.desktopMax.x, Lab3D.labScene.desktopMax.y + 0.005f, Lab3D.labScene.desktopMax.z - 0.05f);
         }
 
-        if (gameObject.layer == LayerMask.NameToLayer("XiaHuaLiuTi") && Lab3D.mouseState == 1)
+        if (gameObject.layer == LayerMask.NameToLayer("XiaHuaLiuTi") && Lab3D.mouseState == MouseState.MouseDown)
         {
             if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
             {
@@ -757,7 +757,7 @@ public class chm_gao_WanDaoGuan : MonoBehaviour
     public void UpdateTransFormForLink()
     {
         // While being dragged in this state, the tube follows the drag and not its links.
-        if(Lab3D.mouseState == 1 && gameObject.layer == LayerMask.NameToLayer("XiaHuaLiuTi"))
+        if(Lab3D.mouseState == MouseState.MouseDown && gameObject.layer == LayerMask.NameToLayer("XiaHuaLiuTi"))
         {
             return;
         }

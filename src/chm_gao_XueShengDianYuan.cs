@@ -33,7 +33,7 @@ public partial class chm_gao_XueShengDianYuan : MonoBehaviour {
 
 		Use();
 
-		if (Lab3D.mouseState == 0) {
+		if (Lab3D.mouseState == MouseState.None) {
 
 			if (KaiGuan.layer == LayerMask.NameToLayer (ADFV ("341E0B0F17101E0E0B271611131A180C", "b03556ba3af7481dbb1c8ee91bc340ad"))) {
 				KaiGuan.layer = LayerMask.NameToLayer (ADFV ("341E0B0F17101E0E0B1902101D050B0608011A", "b03556ba3af7481dbb1c8ee91bc340ad"));
@@ -65,7 +65,7 @@ public partial class chm_gao_XueShengDianYuan : MonoBehaviour {
 			return;
 		}
 
-		if (Lab3D.mouseState != 1) {
+		if (Lab3D.mouseState != MouseState.MouseDown) {
 			return;
 		}
 

@@ -77,11 +77,11 @@ public class chm_gao_YanQiao : MonoBehaviour
     private void Update()
     {
         // limitEXType switches from 0 to 1 on the first grab, and nothing here sets it back.
-        if (labObj.limitEXType == ConstLimit.LIMIT_NONE && gameObject.layer == LayerMask.NameToLayer("GrabObject") && Lab3D.mouseState == 1)
+        if (labObj.limitEXType == ConstLimit.LIMIT_NONE && gameObject.layer == LayerMask.NameToLayer("GrabObject") && Lab3D.mouseState == MouseState.MouseDown)
         {
             labObj.limitEXType = ConstLimit.LIMIT_FIXED;
         }
-        if (gameObject.layer == LayerMask.NameToLayer("GrabObject") && Lab3D.mouseState == 1)
+        if (gameObject.layer == LayerMask.NameToLayer("GrabObject") && Lab3D.mouseState == MouseState.MouseDown)
         {
             if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
             {
@@ -130,7 +130,7 @@ public class chm_gao_YanQiao : MonoBehaviour
     public void UpdateTransFormForLink()
     {
         // Alignment is skipped while dragging, so the object follows the mouse.
-        if (gameObject.layer == LayerMask.NameToLayer("GrabObject") && Lab3D.mouseState == 1)
+        if (gameObject.layer == LayerMask.NameToLayer("GrabObject") && Lab3D.mouseState == MouseState.MouseDown)
         {
             return;
         }

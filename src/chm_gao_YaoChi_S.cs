@@ -240,7 +240,7 @@ public class chm_gao_YaoChi_S : MonoBehaviour
         // Targeting runs only while the spatula is held, meaning it is on the IgnoreRaycast layer
         // and mouseState is 1. Everything chosen here is acted on only after release, in the
         // mouseState 0 block.
-        if (gmeObjMain.layer == LayerMask.NameToLayer("IgnoreRaycast") && Lab3D.mouseState == 1)
+        if (gmeObjMain.layer == LayerMask.NameToLayer("IgnoreRaycast") && Lab3D.mouseState == MouseState.MouseDown)
         {
             if (isFirstChose)
             {
@@ -384,7 +384,7 @@ public class chm_gao_YaoChi_S : MonoBehaviour
         #region 添加药品
         // mouseState 0 is the release. The flags set while held trigger their animation once, then
         // reset.
-        if (Lab3D.mouseState == 0)
+        if (Lab3D.mouseState == MouseState.None)
         {
             if (isAddYP)
             {
@@ -530,7 +530,7 @@ public class chm_gao_YaoChi_S : MonoBehaviour
         {
             LabObject labObjLinkBy = Lab3D.FindLabObjectByGuid(linkedBy.linkByGuid);
             // Linked objects being dragged right now do not count toward this mass.
-            if (Lab3D.mouseState == 1 && labObjLinkBy.gmeObj.layer == LayerMask.NameToLayer("IgnoreRaycast"))
+            if (Lab3D.mouseState == MouseState.MouseDown && labObjLinkBy.gmeObj.layer == LayerMask.NameToLayer("IgnoreRaycast"))
             {
                 continue;
             }
@@ -740,7 +740,7 @@ public class chm_gao_YaoChi_S : MonoBehaviour
     public void UpdateTransFormForLink()
     {
         // No link snapping while the spatula is held.
-        if (gmeObjMain.layer == LayerMask.NameToLayer("IgnoreRaycast") && Lab3D.mouseState == 1)
+        if (gmeObjMain.layer == LayerMask.NameToLayer("IgnoreRaycast") && Lab3D.mouseState == MouseState.MouseDown)
         {
             return;
         }

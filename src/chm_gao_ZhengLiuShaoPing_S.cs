@@ -626,7 +626,7 @@ public class chm_gao_ZhengLiuShaoPing_S : MonoBehaviour
             LabObject lt = Lab3D.FindLabObjectByGuid(tt.linkByGuid);
             // A linked object on the Default layer is skipped while mouseState is 1, so its mass
             // is not added for that frame.
-            if (Lab3D.mouseState == 1 && lt.gmeObj.layer == LayerMask.NameToLayer("Default"))
+            if (Lab3D.mouseState == MouseState.MouseDown && lt.gmeObj.layer == LayerMask.NameToLayer("Default"))
                 continue;
             labObj.mass += lt.mass;
         }
@@ -640,7 +640,7 @@ public class chm_gao_ZhengLiuShaoPing_S : MonoBehaviour
         // While the flask is being dragged, or while it is pouring, gravity is turned off, the
         // body is put to sleep and its velocity is zeroed, so physics does not fight the hand-set
         // pose.
-        if ((gmeObjMain.layer == LayerMask.NameToLayer("Default") && Lab3D.mouseState == 1) || labObj.labRongQi.isTalmeRel)
+        if ((gmeObjMain.layer == LayerMask.NameToLayer("Default") && Lab3D.mouseState == MouseState.MouseDown) || labObj.labRongQi.isTalmeRel)
         {
             if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
             {
@@ -757,7 +757,7 @@ public class chm_gao_ZhengLiuShaoPing_S : MonoBehaviour
         
         // While the flask itself is being dragged, links do not move it. Otherwise links would
         // snap it back every frame.
-        if (Lab3D.mouseState == 1 && gmeObjMain.layer == LayerMask.NameToLayer("Default"))
+        if (Lab3D.mouseState == MouseState.MouseDown && gmeObjMain.layer == LayerMask.NameToLayer("Default"))
         {
             return;
         }

@@ -115,7 +115,7 @@ public class chm_gao_ZhuSheQi_S : MonoBehaviour
 	{
 				
 		//按住鼠标拖动使转移点和对象同步
-		if(this.gameObject.layer == LayerMask.NameToLayer("chemzhusheqi") && Lab3D.mouseState == 1)
+		if(this.gameObject.layer == LayerMask.NameToLayer("chemzhusheqi") && Lab3D.mouseState == MouseState.MouseDown)
 		{
 			if(labObj.gmeObj.GetComponent<Rigidbody>() != null)
 			{
@@ -177,7 +177,7 @@ public class chm_gao_ZhuSheQi_S : MonoBehaviour
 	
 	public void UpdateTransFormForLink()
 	{
-        if(this.gameObject.layer == LayerMask.NameToLayer("chemzhusheqi") && Lab3D.mouseState == 1)
+        if(this.gameObject.layer == LayerMask.NameToLayer("chemzhusheqi") && Lab3D.mouseState == MouseState.MouseDown)
             return;
 
 		// Non-stand links pin the object to the link point plus offset and make it kinematic;

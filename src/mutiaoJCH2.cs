@@ -119,7 +119,7 @@ public partial class mutiaoJCH2 : MonoBehaviour
 	public void UpdateTransFormForLink()
 	{
 		// Links are not applied while the object is on the Ignore2 layer during mouse state 1.
-		if (gameObject.layer == LayerMask.NameToLayer("Ignore2") && Lab3D.mouseState == 1) { return; }
+		if (gameObject.layer == LayerMask.NameToLayer("Ignore2") && Lab3D.mouseState == MouseState.MouseDown) { return; }
 
 		foreach (var item in labObj.linkedTos)
 		{

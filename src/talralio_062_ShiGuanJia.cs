@@ -200,7 +200,7 @@ public class talralio_062_ShiGuanJia : MonoBehaviour {
 	public void UpdateTransFormForLink () {
 		// While the object is on the "ObjectUnable" layer and mouseState is 1, it is not moved to
 		// follow its links.
-		if (gameObject.layer == LayerMask.NameToLayer ("ObjectUnable") && Lab3D.mouseState == 1) {
+		if (gameObject.layer == LayerMask.NameToLayer ("ObjectUnable") && Lab3D.mouseState == MouseState.MouseDown) {
 			return;
 		}
 		foreach (Lab3D.LinkedTo item in labObj.linkedTos) {

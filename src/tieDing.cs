@@ -174,7 +174,7 @@ public partial class tieDing : MonoBehaviour
 	public void UpdateTransFormForLink()
 	{
 		// While the object is on "HaveNotUseLayer" and mouseState is 1, link following is skipped.
-		if (base.gameObject.layer == LayerMask.NameToLayer("HaveNotUseLayer") && Lab3D.mouseState == 1)
+		if (base.gameObject.layer == LayerMask.NameToLayer("HaveNotUseLayer") && Lab3D.mouseState == MouseState.MouseDown)
 		{
 			return;
 		}
