@@ -27,7 +27,7 @@ public class Canvas3Script : MonoBehaviour
                 // 1 or 2. Any other show type builds nothing.
                 if (this.labObj.labMenu.iShowType == 1)
                 {
-                    if (this.labObj.labMenu.iMenuState[i] == 1)
+                    if (this.labObj.labMenu.iMenuState[i] == LabMenu.MENU_STATE_ENABLE)
                     {
                         // Resources.Load returns null for a missing path, so strMenu[i] must name
                         // a prefab under a Resources folder.
@@ -52,7 +52,7 @@ public class Canvas3Script : MonoBehaviour
                 }
                 else if (this.labObj.labMenu.iShowType == 2)
                 {
-                    if (this.labObj.labMenu.iMenuState[i] == 1)
+                    if (this.labObj.labMenu.iMenuState[i] == LabMenu.MENU_STATE_ENABLE)
                     {
                         GameObject NEWLabMenu = Instantiate(Resources.Load(this.labObj.labMenu.strMenu[i]), Vector3.zero, Quaternion.identity) as GameObject;
                         NEWLabMenu.transform.SetParent(this.gameObject.transform);

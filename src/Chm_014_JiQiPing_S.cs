@@ -240,13 +240,13 @@ public class Chm_014_JiQiPing_S : MonoBehaviour
         labObj.labMenu.iMenuState = new int[9];
         labObj.labMenu.isShowing = false;
         labObj.labMenu.strMenu[0] = "<menu0>";
-        labObj.labMenu.iMenuState[0] = 1;
+        labObj.labMenu.iMenuState[0] = LabMenu.MENU_STATE_ENABLE;
         labObj.labMenu.strMenu[1] = "<menu1>";
-        labObj.labMenu.iMenuState[1] = 1;
+        labObj.labMenu.iMenuState[1] = LabMenu.MENU_STATE_ENABLE;
         labObj.labMenu.strMenu[2] = "<menu2>";
-        labObj.labMenu.iMenuState[2] = 1;
+        labObj.labMenu.iMenuState[2] = LabMenu.MENU_STATE_ENABLE;
         labObj.labMenu.strMenu[3] = "<menu3>";
-        labObj.labMenu.iMenuState[3] = 1;
+        labObj.labMenu.iMenuState[3] = LabMenu.MENU_STATE_ENABLE;
         // Entries 4 to 8 start in state 2, while entries 0 to 3 start in state 1. Update rewrites
         // only entries 1 to 3.
         labObj.labMenu.strMenu[4] = "水平翻转";
@@ -580,25 +580,25 @@ public class Chm_014_JiQiPing_S : MonoBehaviour
         {
             // A state of -1 is left alone. Otherwise entries 1 to 3 are set back to 1 and then
             // cleared to 0 according to the current tilt and inverted flags.
-            if (labObj.labMenu.iMenuState[1] != -1)
+            if (labObj.labMenu.iMenuState[1] != (int)EnumMenuState.Hide)
             {
-                labObj.labMenu.iMenuState[1] = 1;
+                labObj.labMenu.iMenuState[1] = LabMenu.MENU_STATE_ENABLE;
                 if (labObj.labRongQi.isTalmeRel)
                 {
                     labObj.labMenu.iMenuState[1] = 0;
                 }
             }
-            if (labObj.labMenu.iMenuState[2] != -1)
+            if (labObj.labMenu.iMenuState[2] != (int)EnumMenuState.Hide)
             {
-                labObj.labMenu.iMenuState[2] = 1;
+                labObj.labMenu.iMenuState[2] = LabMenu.MENU_STATE_ENABLE;
                 if (!labObj.labRongQi.isDaoZhi && !labObj.labRongQi.isTalmeRel)
                 {
                     labObj.labMenu.iMenuState[2] = 0;
                 }
             }
-            if (labObj.labMenu.iMenuState[3] != -1)
+            if (labObj.labMenu.iMenuState[3] != (int)EnumMenuState.Hide)
             {
-                labObj.labMenu.iMenuState[3] = 1;
+                labObj.labMenu.iMenuState[3] = LabMenu.MENU_STATE_ENABLE;
                 if (labObj.labRongQi.isDaoZhi)
                 {
                     labObj.labMenu.iMenuState[1] = 0;

@@ -65,7 +65,7 @@ public partial class FeiZhi_S : MonoBehaviour
 		labObj.labMenu.strMenu = new string[2];
 		labObj.labMenu.strMenu[0] = "撞击";
 		labObj.labMenu.iMenuState = new int[2];
-		labObj.labMenu.iMenuState[0] = 1;
+		labObj.labMenu.iMenuState[0] = LabMenu.MENU_STATE_ENABLE;
 		Lab3D.labObjs.Add(labObj);
 	}
 

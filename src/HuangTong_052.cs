@@ -38,7 +38,7 @@ public partial class HuangTong_052 : MonoBehaviour
         labObj.labMenu.strMenu = new string[2];
         labObj.labMenu.strMenu[0] = "没用";
         labObj.labMenu.iMenuState = new int[2];
-        labObj.labMenu.iMenuState[0] = 1;
+        labObj.labMenu.iMenuState[0] = LabMenu.MENU_STATE_ENABLE;
         labObj.limitMinPosition = new Vector3(
             Lab3D.labScene.desktopMin.x + 0.0f,
             Lab3D.labScene.desktopMin.y + 0.0f,

@@ -180,11 +180,11 @@ public partial class JuZhiShiGuan : MonoBehaviour
 			labObj.labMenu.strMenu = new string[11];
 			labObj.labMenu.iMenuState = new int[11];
 			labObj.labMenu.strMenu [0] = "搅拌棒设置";
-			labObj.labMenu.iMenuState [0] = 1;
+			labObj.labMenu.iMenuState [0] = LabMenu.MENU_STATE_ENABLE;
 			labObj.labMenu.strMenu [1] = "倒管设置";
-			labObj.labMenu.iMenuState [1] = 1;
+			labObj.labMenu.iMenuState [1] = LabMenu.MENU_STATE_ENABLE;
 			labObj.labMenu.strMenu [2] = "直接进液";
-			labObj.labMenu.iMenuState [2] = 1;
+			labObj.labMenu.iMenuState [2] = LabMenu.MENU_STATE_ENABLE;
 			labObj.labMenu.strMenu [3] = "直接进气";
 			labObj.labMenu.iMenuState [3] = 2;
 			labObj.labMenu.strMenu [4] = "导管开关";
@@ -446,8 +446,8 @@ public partial class JuZhiShiGuan : MonoBehaviour
 			// blocking condition. A state of -1 is left untouched.
 			if (labObj.isMenuEnable) {
 				if (labObj.isMenuAutoControl) {
-					if (labObj.labMenu.iMenuState [0] != -1) {
-						labObj.labMenu.iMenuState [0] = 1;
+					if (labObj.labMenu.iMenuState [0] != (int)EnumMenuState.Hide) {
+						labObj.labMenu.iMenuState [0] = LabMenu.MENU_STATE_ENABLE;
 						if (labObj.chemContainer.isMiFeng)
 							labObj.labMenu.iMenuState [0] = 0;
 						if (labObj.labRongQi.isTalmeRel)
@@ -464,7 +464,7 @@ public partial class JuZhiShiGuan : MonoBehaviour
 
 					// Items 5, 6 and 7 are blocked at the angle they stand for: 0, -45 and -90
 					// respectively.
-					if (labObj.labMenu.iMenuState [5] != -1) {
+					if (labObj.labMenu.iMenuState [5] != (int)EnumMenuState.Hide) {
 						labObj.labMenu.iMenuState [5] = 2;
 						if (labObj.intDates [0] == 0)
 							labObj.labMenu.iMenuState [5] = 0;
@@ -474,7 +474,7 @@ public partial class JuZhiShiGuan : MonoBehaviour
 							labObj.labMenu.iMenuState [5] = 0;
 					}
 
-					if (labObj.labMenu.iMenuState [6] != -1) {
+					if (labObj.labMenu.iMenuState [6] != (int)EnumMenuState.Hide) {
 						labObj.labMenu.iMenuState [6] = 2;
 						if (labObj.intDates [0] == -45)
 							labObj.labMenu.iMenuState [6] = 0;
@@ -484,7 +484,7 @@ public partial class JuZhiShiGuan : MonoBehaviour
 							labObj.labMenu.iMenuState [6] = 0;
 					}
 
-					if (labObj.labMenu.iMenuState [7] != -1) {
+					if (labObj.labMenu.iMenuState [7] != (int)EnumMenuState.Hide) {
 						labObj.labMenu.iMenuState [7] = 2;
 						if (labObj.intDates [0] == -90)
 							labObj.labMenu.iMenuState [7] = 0;
@@ -494,14 +494,14 @@ public partial class JuZhiShiGuan : MonoBehaviour
 							labObj.labMenu.iMenuState [7] = 0;
 					}
 
-					if (labObj.labMenu.iMenuState [1] != -1) {
-						labObj.labMenu.iMenuState [1] = 1;
+					if (labObj.labMenu.iMenuState [1] != (int)EnumMenuState.Hide) {
+						labObj.labMenu.iMenuState [1] = LabMenu.MENU_STATE_ENABLE;
 						if (!labObj.labRongQi.isDaoZhi && !labObj.labRongQi.isTalmeRel)
 							labObj.labMenu.iMenuState [1] = 0;
 					}
 
-					if (labObj.labMenu.iMenuState [2] != -1) {
-						labObj.labMenu.iMenuState [2] = 1;
+					if (labObj.labMenu.iMenuState [2] != (int)EnumMenuState.Hide) {
+						labObj.labMenu.iMenuState [2] = LabMenu.MENU_STATE_ENABLE;
 						if (labObj.linkedTos.Count > 1)
 							labObj.labMenu.iMenuState [2] = 0;
 						if (labObj.linkedTos.Count == 1 && labObj.linkedTos [0].linkType != "Joint")

@@ -56,7 +56,7 @@ public class LvZhiSP_047 : MonoBehaviour
 		labObj.labMenu.strMenu = new string[2];
 		labObj.labMenu.strMenu[0] = Lab3D.LabObjMenu;
 		labObj.labMenu.iMenuState = new int[2];
-		labObj.labMenu.iMenuState[0] = 1;
+		labObj.labMenu.iMenuState[0] = LabMenu.MENU_STATE_ENABLE;
 		Lab3D.labObjs.Add(labObj);
 	}
 

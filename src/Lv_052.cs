@@ -38,7 +38,7 @@ public class Lv_052 : MonoBehaviour {
         labObj.labMenu.strMenu[0] = "Lv_052";
 
         labObj.labMenu.iMenuState = new int[2];
-        labObj.labMenu.iMenuState[0] = 1;
+        labObj.labMenu.iMenuState[0] = LabMenu.MENU_STATE_ENABLE;
         //</menu>
 
         //<objInit

@@ -30,7 +30,7 @@ public class MuTiaoHuoxin : MonoBehaviour
         //菜单设置
         labObj.labMenu = new LabMenu();
         labObj.labMenu.iCount = 2;
-        labObj.labMenu.iMenuState = new int[2]; labObj.labMenu.iMenuState[0] = 1;
+        labObj.labMenu.iMenuState = new int[2]; labObj.labMenu.iMenuState[0] = LabMenu.MENU_STATE_ENABLE;
         labObj.labMenu.strMenu = new string[2]; labObj.labMenu.strMenu[0] = "复位";
         labObj.labMenu.menuPosition = new Vector3(35, 0, 0);
 

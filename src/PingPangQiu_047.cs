@@ -46,7 +46,7 @@ public class PingPangQiu_047 : MonoBehaviour
         labObj.labMenu.strMenu = new string[2];
         labObj.labMenu.strMenu[0] = "PingPangQiu_047";
         labObj.labMenu.iMenuState = new int[2];
-        labObj.labMenu.iMenuState[0] = 1;
+        labObj.labMenu.iMenuState[0] = LabMenu.MENU_STATE_ENABLE;
         Lab3D.labObjs.Add(labObj);
     }
 

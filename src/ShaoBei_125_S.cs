@@ -323,11 +323,11 @@ public partial class ShaoBei_125_S : MonoBehaviour
         labObj.labMenu.strMenu = new string[7];
         labObj.labMenu.iMenuState = new int[7];
         labObj.labMenu.strMenu[0] = "加液";
-        labObj.labMenu.iMenuState[0] = 1;
+        labObj.labMenu.iMenuState[0] = LabMenu.MENU_STATE_ENABLE;
         labObj.labMenu.strMenu[1] = "倾倒";
-        labObj.labMenu.iMenuState[1] = 1;
+        labObj.labMenu.iMenuState[1] = LabMenu.MENU_STATE_ENABLE;
         labObj.labMenu.strMenu[2] = "使用";
-        labObj.labMenu.iMenuState[2] = 1;
+        labObj.labMenu.iMenuState[2] = LabMenu.MENU_STATE_ENABLE;
         labObj.labMenu.strMenu[3] = "收集";
         labObj.labMenu.iMenuState[3] = 2;
         labObj.labMenu.strMenu[4] = "摇晃";
@@ -655,9 +655,9 @@ public partial class ShaoBei_125_S : MonoBehaviour
             // A state of -1 marks an item as locked, and auto control never overrides it.
             // Otherwise, adding liquid is disabled while pouring, while inverted, or while
             // something is linked onto the beaker.
-            if (labObj.labMenu.iMenuState[0] != -1)
+            if (labObj.labMenu.iMenuState[0] != (int)EnumMenuState.Hide)
             {
-                labObj.labMenu.iMenuState[0] = 1;
+                labObj.labMenu.iMenuState[0] = LabMenu.MENU_STATE_ENABLE;
                 if (labObj.chemContainer.isMiFeng)
                 {
                     labObj.labMenu.iMenuState[0] = 0;
@@ -675,9 +675,9 @@ public partial class ShaoBei_125_S : MonoBehaviour
                     labObj.labMenu.iMenuState[0] = 0;
                 }
             }
-            if (labObj.labMenu.iMenuState[1] != -1)
+            if (labObj.labMenu.iMenuState[1] != (int)EnumMenuState.Hide)
             {
-                labObj.labMenu.iMenuState[1] = 1;
+                labObj.labMenu.iMenuState[1] = LabMenu.MENU_STATE_ENABLE;
                 if (!labObj.labRongQi.isDaoZhi && !labObj.labRongQi.isTalmeRel)
                 {
                     labObj.labMenu.iMenuState[1] = 0;

@@ -241,11 +241,11 @@ public partial class ShiGuang_Link : MonoBehaviour {
         labObj.labMenu.strMenu = new string[10];
         labObj.labMenu.iMenuState = new int[10];
         labObj.labMenu.strMenu[0] = "Menu0";
-        labObj.labMenu.iMenuState[0] = 1;
+        labObj.labMenu.iMenuState[0] = LabMenu.MENU_STATE_ENABLE;
         labObj.labMenu.strMenu[1] = "Menu1";
-        labObj.labMenu.iMenuState[1] = 1;
+        labObj.labMenu.iMenuState[1] = LabMenu.MENU_STATE_ENABLE;
         labObj.labMenu.strMenu[2] = "Menu2";
-        labObj.labMenu.iMenuState[2] = 1;
+        labObj.labMenu.iMenuState[2] = LabMenu.MENU_STATE_ENABLE;
         labObj.labMenu.strMenu[3] = "Menu3";
         labObj.labMenu.iMenuState[3] = 2;
         labObj.labMenu.strMenu[4] = "Menu4";
@@ -427,8 +427,8 @@ public partial class ShiGuang_Link : MonoBehaviour {
         if (labObj.isMenuEnable && labObj.isMenuAutoControl) {
             // A state of -1 marks an item as hidden, and the automatic control leaves it
             // unchanged.
-            if (labObj.labMenu.iMenuState[0] != -1) {
-                labObj.labMenu.iMenuState[0] = 1;
+            if (labObj.labMenu.iMenuState[0] != (int)EnumMenuState.Hide) {
+                labObj.labMenu.iMenuState[0] = LabMenu.MENU_STATE_ENABLE;
                 // Menu item 0 is greyed out while the tube is sealed, pouring, inverted, has
                 // something linked onto it, or is linked to anything other than one YinYong link.
                 if (labObj.chemContainer.isMiFeng || labObj.labRongQi.isTalmeRel || labObj.labRongQi.isDaoZhi
@@ -437,15 +437,15 @@ public partial class ShiGuang_Link : MonoBehaviour {
                     labObj.labMenu.iMenuState[0] = 0;
                 }
             }
-            if (labObj.labMenu.iMenuState[1] != -1) {
-                labObj.labMenu.iMenuState[1] = 1;
+            if (labObj.labMenu.iMenuState[1] != (int)EnumMenuState.Hide) {
+                labObj.labMenu.iMenuState[1] = LabMenu.MENU_STATE_ENABLE;
                 // Menu item 1 is available only while the tube is pouring or inverted.
                 if (!labObj.labRongQi.isDaoZhi && !labObj.labRongQi.isTalmeRel) {
                     labObj.labMenu.iMenuState[1] = 0;
                 }
             }
-            if (labObj.labMenu.iMenuState[2] != -1) {
-                labObj.labMenu.iMenuState[2] = 1;
+            if (labObj.labMenu.iMenuState[2] != (int)EnumMenuState.Hide) {
+                labObj.labMenu.iMenuState[2] = LabMenu.MENU_STATE_ENABLE;
                 // Menu item 2 is greyed out when any link other than a single YinYong link holds
                 // the tube.
                 if (labObj.linkedTos.Count > 1 || (labObj.linkedTos.Count == 1 && labObj.linkedTos[0].linkType != "YinYong")) {

@@ -89,7 +89,7 @@ public class TieDing_S : MonoBehaviour
         labObj.labMenu.strMenu[1] = DyyVDbaRvM1YfIq9il.KX0HrYNeb(19370);
         labObj.labMenu.iMenuState = new int[2];
         // Only the first menu entry's state is set; the second stays at the int default of 0.
-        labObj.labMenu.iMenuState[0] = 1;
+        labObj.labMenu.iMenuState[0] = LabMenu.MENU_STATE_ENABLE;
 
         Lab3D.labObjs.Add(labObj);
     }

@@ -39,7 +39,7 @@ public class TongChem_052 : MonoBehaviour
 		this.labObj.labMenu.strMenu = new string[2];
 		this.labObj.labMenu.strMenu[0] = "初始属性";
 		this.labObj.labMenu.iMenuState = new int[2];
-		this.labObj.labMenu.iMenuState[0] = 1;
+		this.labObj.labMenu.iMenuState[0] = LabMenu.MENU_STATE_ENABLE;
 		Lab3D.labObjs.Add(this.labObj);
 	}
 

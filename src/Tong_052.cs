@@ -68,7 +68,7 @@ public partial class Tong_052: MonoBehaviour
         labObj.labMenu.strMenu = new string[2];
         labObj.labMenu.strMenu[0] = D.d(22171, 82396);
         labObj.labMenu.iMenuState = new int[2];
-        labObj.labMenu.iMenuState[0] = 1;
+        labObj.labMenu.iMenuState[0] = LabMenu.MENU_STATE_ENABLE;
 
         Lab3D.labObjs.Add(labObj);
     }

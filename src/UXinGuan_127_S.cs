@@ -91,15 +91,15 @@ using static Lab3D;
         labObj.labMenu.strMenu = new string[5];
         labObj.labMenu.iMenuState = new int[5];
         labObj.labMenu.strMenu[0] = "取用试管";
-        labObj.labMenu.iMenuState[0] = 1;
+        labObj.labMenu.iMenuState[0] = LabMenu.MENU_STATE_ENABLE;
         labObj.labMenu.strMenu[1] = "使用小烧杯向试管内转移水";
-        labObj.labMenu.iMenuState[1] = 1;
+        labObj.labMenu.iMenuState[1] = LabMenu.MENU_STATE_ENABLE;
         labObj.labMenu.strMenu[2] = "使用药匙向试管内转移药品";
-        labObj.labMenu.iMenuState[2] = -1;
+        labObj.labMenu.iMenuState[2] = (int)EnumMenuState.Hide;
         labObj.labMenu.strMenu[3] = "使用试剂瓶向试管内加药参考视频";
-        labObj.labMenu.iMenuState[3] = -1;
+        labObj.labMenu.iMenuState[3] = (int)EnumMenuState.Hide;
         labObj.labMenu.strMenu[4] = "正确加热试管";
-        labObj.labMenu.iMenuState[4] = -1;
+        labObj.labMenu.iMenuState[4] = (int)EnumMenuState.Hide;
         labObj.settingDialogName = "UXinGuan_127_S";
         Lab3D.labObjs.Add(labObj);
         UpdateLinkByPropertys();
@@ -243,9 +243,9 @@ using static Lab3D;
             {
                 // A state of -1 marks an item as off. The automatic update never touches such
                 // items, so they stay hidden.
-                if (labObj.labMenu.iMenuState[0] != -1)
+                if (labObj.labMenu.iMenuState[0] != (int)EnumMenuState.Hide)
                 {
-                    labObj.labMenu.iMenuState[0] = 1;
+                    labObj.labMenu.iMenuState[0] = LabMenu.MENU_STATE_ENABLE;
                     if (labObj.chemContainer.isMiFeng)
                         labObj.labMenu.iMenuState[0] = 0;
                     if (labObj.labRongQi.isTalmeRel)
@@ -260,9 +260,9 @@ using static Lab3D;
                     if (labObj.linkedTos.Count == 1 && labObj.linkedTos[0].linkType != "lineTo")
                         labObj.labMenu.iMenuState[0] = 0;
                 }
-                if (labObj.labMenu.iMenuState[1] != -1)
+                if (labObj.labMenu.iMenuState[1] != (int)EnumMenuState.Hide)
                 {
-                    labObj.labMenu.iMenuState[1] = 1;
+                    labObj.labMenu.iMenuState[1] = LabMenu.MENU_STATE_ENABLE;
                     // Action 1 is enabled only while the tube is tilted or pouring.
                     if (!labObj.labRongQi.isDaoZhi && !labObj.labRongQi.isTalmeRel)
                         labObj.labMenu.iMenuState[1] = 0;

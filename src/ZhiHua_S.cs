@@ -39,7 +39,7 @@ public class ZhiHua_S : MonoBehaviour
 		this.labObj.labMenu.strMenu = new string[2];
 		this.labObj.labMenu.strMenu[0] = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(32478);
 		this.labObj.labMenu.iMenuState = new int[2];
-		this.labObj.labMenu.iMenuState[0] = 1;
+		this.labObj.labMenu.iMenuState[0] = LabMenu.MENU_STATE_ENABLE;
 		// Registering last means the object is listed only after its limits and menu are filled
 		// in.
 		Lab3D.labObjs.Add(this.labObj);

@@ -255,9 +255,9 @@ public class ZhuiXingPing_Chem : MonoBehaviour
         labObj.labMenu.strMenu = new string[labObj.labMenu.iCount];
         labObj.labMenu.iMenuState = new int[labObj.labMenu.iCount];
         labObj.labMenu.strMenu[0] = KX0HrYNeb(32156);
-        labObj.labMenu.iMenuState[0] = 1;
+        labObj.labMenu.iMenuState[0] = LabMenu.MENU_STATE_ENABLE;
         labObj.labMenu.strMenu[1] = KX0HrYNeb(32264);
-        labObj.labMenu.iMenuState[1] = 1;
+        labObj.labMenu.iMenuState[1] = LabMenu.MENU_STATE_ENABLE;
         labObj.labMenu.strMenu[2] = KX0HrYNeb(32374);
         labObj.labMenu.iMenuState[2] = 2;
         labObj.labMenu.strMenu[3] = KX0HrYNeb(32478);
@@ -267,7 +267,7 @@ public class ZhuiXingPing_Chem : MonoBehaviour
         labObj.labMenu.strMenu[5] = KX0HrYNeb(21320);
         labObj.labMenu.iMenuState[5] = 2;
         labObj.labMenu.strMenu[6] = KX0HrYNeb(50540);
-        labObj.labMenu.iMenuState[6] = 1;
+        labObj.labMenu.iMenuState[6] = LabMenu.MENU_STATE_ENABLE;
         labObj.labMenu.strMenu[7] = KX0HrYNeb(19370);
         labObj.labMenu.iMenuState[7] = 2;
 
@@ -504,9 +504,9 @@ public class ZhuiXingPing_Chem : MonoBehaviour
         {
             // A state of -1 leaves the item alone. Otherwise item 0 is enabled and then disabled
             // if the flask is sealed, pouring, inverted, or has anything linked into it.
-            if (labObj.labMenu.iMenuState[0] != -1)
+            if (labObj.labMenu.iMenuState[0] != (int)EnumMenuState.Hide)
             {
-                labObj.labMenu.iMenuState[0] = 1;
+                labObj.labMenu.iMenuState[0] = LabMenu.MENU_STATE_ENABLE;
                 if (labObj.chemContainer.isMiFeng)
                 {
                     labObj.labMenu.iMenuState[0] = 0;
@@ -527,9 +527,9 @@ public class ZhuiXingPing_Chem : MonoBehaviour
                 }
             }
             // Item 1 is enabled only while the flask is inverted or pouring.
-            if (labObj.labMenu.iMenuState[1] != -1)
+            if (labObj.labMenu.iMenuState[1] != (int)EnumMenuState.Hide)
             {
-                labObj.labMenu.iMenuState[1] = 1;
+                labObj.labMenu.iMenuState[1] = LabMenu.MENU_STATE_ENABLE;
                 if (!labObj.labRongQi.isDaoZhi && !labObj.labRongQi.isTalmeRel)
                 {
                     labObj.labMenu.iMenuState[1] = 0;

@@ -226,8 +226,8 @@ public class _BiaoMianMin_S : MonoBehaviour {
         this.labObj.labMenu.strMenu[5] = "移除";
         this.labObj.labMenu.strMenu[6] = "移除及子孙";
 
-        this.labObj.labMenu.iMenuState[0] = 1;
-        this.labObj.labMenu.iMenuState[1] = 1;
+        this.labObj.labMenu.iMenuState[0] = LabMenu.MENU_STATE_ENABLE;
+        this.labObj.labMenu.iMenuState[1] = LabMenu.MENU_STATE_ENABLE;
         this.labObj.labMenu.iMenuState[2] = 2;
         this.labObj.labMenu.iMenuState[3] = 2;
         this.labObj.labMenu.iMenuState[4] = 2;

@@ -149,10 +149,10 @@ public partial class _Bottle_S : MonoBehaviour
 		labObj.labMenu.strMenu[2] = "专家解析";
 		labObj.labMenu.strMenu[3] = "加热";
 		labObj.labMenu.iMenuState = new int[5];
-		labObj.labMenu.iMenuState[0] = -1;
-		labObj.labMenu.iMenuState[1] = 1;
-		labObj.labMenu.iMenuState[2] = -1;
-		labObj.labMenu.iMenuState[3] = -1;
+		labObj.labMenu.iMenuState[0] = (int)EnumMenuState.Hide;
+		labObj.labMenu.iMenuState[1] = LabMenu.MENU_STATE_ENABLE;
+		labObj.labMenu.iMenuState[2] = (int)EnumMenuState.Hide;
+		labObj.labMenu.iMenuState[3] = (int)EnumMenuState.Hide;
 		labObj.settingDialogName = "alchemyRes/Dialogs/_Bottle_SDlg";
 		Lab3D.labObjs.Add(labObj);
 	}
@@ -291,9 +291,9 @@ public partial class _Bottle_S : MonoBehaviour
 				break;
 			}
 		}
-		if (labObj.isMenuEnable && labObj.isMenuAutoControl && labObj.labMenu.iMenuState[1] != -1)
+		if (labObj.isMenuEnable && labObj.isMenuAutoControl && labObj.labMenu.iMenuState[1] != (int)EnumMenuState.Hide)
 		{
-			labObj.labMenu.iMenuState[1] = 1;
+			labObj.labMenu.iMenuState[1] = LabMenu.MENU_STATE_ENABLE;
 		}
 		labObj.labRongQi.DrawAll(labObj, ref gmeLiquidMesh, ref gmeGasMesh, ref gmeSolidMeshFenMo, ref gmeSolidMeshKeLi);
 		labObj.labRongQi.DrawQiPao(labObj, ref gmePSQiPaoTypeA, ref gmePSQiPaoTypeB);

@@ -118,10 +118,10 @@ public class _ChangJingLouDou_S : MonoBehaviour
 		labObj.labMenu.strMenu[2] = "Level and completely close the watering gas";
 		labObj.labMenu.strMenu[3] = "Close reaction gas pipe";
 		labObj.labMenu.iMenuState = new int[4];
-		labObj.labMenu.iMenuState[0] = 1;
-		labObj.labMenu.iMenuState[1] = 1;
-		labObj.labMenu.iMenuState[2] = 1;
-		labObj.labMenu.iMenuState[3] = 1;
+		labObj.labMenu.iMenuState[0] = LabMenu.MENU_STATE_ENABLE;
+		labObj.labMenu.iMenuState[1] = LabMenu.MENU_STATE_ENABLE;
+		labObj.labMenu.iMenuState[2] = LabMenu.MENU_STATE_ENABLE;
+		labObj.labMenu.iMenuState[3] = LabMenu.MENU_STATE_ENABLE;
 		labObj.settingDialogName = "Float,ChemCanShu,,Change";
 		Lab3D.labObjs.Add(labObj);
 	}

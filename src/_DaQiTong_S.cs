@@ -64,7 +64,7 @@ public class _DaQiTong_S : MonoBehaviour
         labObj.labMenu.strMenu = new string[1];
         labObj.labMenu.iMenuState = new int[1];
         labObj.labMenu.strMenu[0] = "设置";
-        labObj.labMenu.iMenuState[0] = 1;
+        labObj.labMenu.iMenuState[0] = LabMenu.MENU_STATE_ENABLE;
         labObj.settingDialogName = "DialogDaQiTongSetting"; //设置选项时加载设置界面
         Lab3D.labObjs.Add(labObj);
     }

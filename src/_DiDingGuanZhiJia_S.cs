@@ -40,7 +40,7 @@ public class _DiDingGuanZhiJia_S : MonoBehaviour
         labObj.labMenu.iCount = 1;
         labObj.labMenu.iMenuState = new int[1];
         labObj.labMenu.strMenu = new string[1];
-        labObj.labMenu.iMenuState[0] = -1;
+        labObj.labMenu.iMenuState[0] = (int)EnumMenuState.Hide;
         labObj.labMenu.strMenu[0] = "地棺架";
         labObj.labMenu.menuPosition = new Vector3(0, 0, 0);
 

@@ -76,7 +76,7 @@ public partial class _DianDiBan : MonoBehaviour
 		labObj.labMenu.strMenu[0] = "使用电滴板";
 		labObj.labMenu.strMenu[1] = "不使用电滴板";
 		labObj.labMenu.iMenuState = new int[2];
-		labObj.labMenu.iMenuState[0] = 1;
+		labObj.labMenu.iMenuState[0] = LabMenu.MENU_STATE_ENABLE;
         labObj.labMenu.iMenuState[1] = 2;
 		Lab3D.labObjs.Add(labObj);
 	}

@@ -189,8 +189,8 @@ public partial class _FenYeLouDou_S : MonoBehaviour
             labObj.labMenu.iMenuState[1] = 2;
             labObj.labMenu.iMenuState[2] = 2;
             labObj.labMenu.iMenuState[3] = 2;
-            labObj.labMenu.iMenuState[4] = -1;
-            labObj.labMenu.iMenuState[5] = -1;
+            labObj.labMenu.iMenuState[4] = (int)EnumMenuState.Hide;
+            labObj.labMenu.iMenuState[5] = (int)EnumMenuState.Hide;
 
             labObj.settingDialogName = "预留";
 
@@ -765,9 +765,9 @@ public partial class _FenYeLouDou_S : MonoBehaviour
         {
             // Entry 4 is enabled (1) only when the funnel is unsealed, not pouring, not inverted,
             // and has nothing linked onto it.
-            if (labObj.labMenu.iMenuState[4] != -1)
+            if (labObj.labMenu.iMenuState[4] != (int)EnumMenuState.Hide)
             {
-                labObj.labMenu.iMenuState[4] = 1;
+                labObj.labMenu.iMenuState[4] = LabMenu.MENU_STATE_ENABLE;
                 if (labObj.chemContainer.isMiFeng)
                 {
                     labObj.labMenu.iMenuState[4] = 0;
@@ -786,9 +786,9 @@ public partial class _FenYeLouDou_S : MonoBehaviour
                 }
             }
 
-            if (labObj.labMenu.iMenuState[5] != -1)
+            if (labObj.labMenu.iMenuState[5] != (int)EnumMenuState.Hide)
             {
-                labObj.labMenu.iMenuState[5] = 1;
+                labObj.labMenu.iMenuState[5] = LabMenu.MENU_STATE_ENABLE;
                 // Entry 5 is enabled only while the funnel is inverted or pouring.
                 if (!labObj.labRongQi.isDaoZhi && !labObj.labRongQi.isTalmeRel)
                 {

@@ -170,24 +170,24 @@ public class _GanGuo_S : MonoBehaviour
         labObj.labMenu.iMenuState = new int[6];
 
         labObj.labMenu.strMenu[0] = "自动控制";
-        labObj.labMenu.iMenuState[0] = 1;
+        labObj.labMenu.iMenuState[0] = LabMenu.MENU_STATE_ENABLE;
 
         labObj.labMenu.strMenu[1] = "倒置倾倒";
-        labObj.labMenu.iMenuState[1] = 1;
+        labObj.labMenu.iMenuState[1] = LabMenu.MENU_STATE_ENABLE;
 
         labObj.labMenu.strMenu[2] = "加热容器";
         // Items set to -1 are treated as unavailable, and the auto-control block in Update never
         // changes them.
-        labObj.labMenu.iMenuState[2] = -1;
+        labObj.labMenu.iMenuState[2] = (int)EnumMenuState.Hide;
 
         labObj.labMenu.strMenu[3] = "使用滴管";
-        labObj.labMenu.iMenuState[3] = -1;
+        labObj.labMenu.iMenuState[3] = (int)EnumMenuState.Hide;
 
         labObj.labMenu.strMenu[4] = "摇动容器";
-        labObj.labMenu.iMenuState[4] = -1;
+        labObj.labMenu.iMenuState[4] = (int)EnumMenuState.Hide;
 
         labObj.labMenu.strMenu[5] = "使用胶头滴管";
-        labObj.labMenu.iMenuState[5] = -1;
+        labObj.labMenu.iMenuState[5] = (int)EnumMenuState.Hide;
         #endregion
 
         labObj.settingDialogName = "ReagentP_DialogSetting";
@@ -389,9 +389,9 @@ public class _GanGuo_S : MonoBehaviour
         {
             // Auto-control is offered (1) only when the vessel is not sealed, pouring, inverted or
             // linked by another object; otherwise it is greyed out (0).
-            if (labObj.labMenu.iMenuState[0] != -1)
+            if (labObj.labMenu.iMenuState[0] != (int)EnumMenuState.Hide)
             {
-                labObj.labMenu.iMenuState[0] = 1;
+                labObj.labMenu.iMenuState[0] = LabMenu.MENU_STATE_ENABLE;
 
                 if (labObj.chemContainer.isMiFeng)
                 {
@@ -412,9 +412,9 @@ public class _GanGuo_S : MonoBehaviour
             }
 
             // The invert/pour item is active only while the vessel is inverted or pouring.
-            if (labObj.labMenu.iMenuState[1] != -1)
+            if (labObj.labMenu.iMenuState[1] != (int)EnumMenuState.Hide)
             {
-                labObj.labMenu.iMenuState[1] = 1;
+                labObj.labMenu.iMenuState[1] = LabMenu.MENU_STATE_ENABLE;
 
                 if (!labObj.labRongQi.isDaoZhi && !labObj.labRongQi.isTalmeRel)
                 {

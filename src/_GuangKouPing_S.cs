@@ -269,10 +269,10 @@ public class _GuangKouPing_S : MonoBehaviour
         labObj.labMenu.strMenu[3] = DyyVDbaRvM1YfIq9il.KX0HrYNeb(32478);
         // Only the first four menu entries get text and a -1 state; the fifth stays null and 0.
         labObj.labMenu.iMenuState = new int[5];
-        labObj.labMenu.iMenuState[0] = -1;
-        labObj.labMenu.iMenuState[1] = -1;
-        labObj.labMenu.iMenuState[2] = -1;
-        labObj.labMenu.iMenuState[3] = -1;
+        labObj.labMenu.iMenuState[0] = (int)EnumMenuState.Hide;
+        labObj.labMenu.iMenuState[1] = (int)EnumMenuState.Hide;
+        labObj.labMenu.iMenuState[2] = (int)EnumMenuState.Hide;
+        labObj.labMenu.iMenuState[3] = (int)EnumMenuState.Hide;
         labObj.settingDialogName = DyyVDbaRvM1YfIq9il.KX0HrYNeb(32692);
         Lab3D.labObjs.Add(labObj);
     }

@@ -236,13 +236,13 @@ public class _JiQiPing_S : MonoBehaviour
     this.labObj.labMenu.iMenuState = new int[9];
     this.labObj.labMenu.isShowing = false;
     this.labObj.labMenu.strMenu[0] = "固液气体切换";
-    this.labObj.labMenu.iMenuState[0] = 1;
+    this.labObj.labMenu.iMenuState[0] = LabMenu.MENU_STATE_ENABLE;
     this.labObj.labMenu.strMenu[1] = "性质对比";
-    this.labObj.labMenu.iMenuState[1] = 1;
+    this.labObj.labMenu.iMenuState[1] = LabMenu.MENU_STATE_ENABLE;
     this.labObj.labMenu.strMenu[2] = "调取数据";
-    this.labObj.labMenu.iMenuState[2] = 1;
+    this.labObj.labMenu.iMenuState[2] = LabMenu.MENU_STATE_ENABLE;
     this.labObj.labMenu.strMenu[3] = "倾倒液体";
-    this.labObj.labMenu.iMenuState[3] = 1;
+    this.labObj.labMenu.iMenuState[3] = LabMenu.MENU_STATE_ENABLE;
     this.labObj.labMenu.strMenu[4] = "开始滴液";
     // Items 4 to 8 start in state 2, while the auto-control in Update only ever rewrites items 1
     // to 3.
@@ -542,24 +542,24 @@ public class _JiQiPing_S : MonoBehaviour
 
     if (this.labObj.isMenuEnable && this.labObj.isMenuAutoControl)
     {
-      if (this.labObj.labMenu.iMenuState[1] != -1)
+      if (this.labObj.labMenu.iMenuState[1] != (int)EnumMenuState.Hide)
       {
-        this.labObj.labMenu.iMenuState[1] = 1;
+        this.labObj.labMenu.iMenuState[1] = LabMenu.MENU_STATE_ENABLE;
         if (this.labObj.labRongQi.isTalmeRel)
           this.labObj.labMenu.iMenuState[1] = 0;
       }
-      if (this.labObj.labMenu.iMenuState[2] != -1)
+      if (this.labObj.labMenu.iMenuState[2] != (int)EnumMenuState.Hide)
       {
-        this.labObj.labMenu.iMenuState[2] = 1;
+        this.labObj.labMenu.iMenuState[2] = LabMenu.MENU_STATE_ENABLE;
         if (!this.labObj.labRongQi.isDaoZhi && !this.labObj.labRongQi.isTalmeRel)
           this.labObj.labMenu.iMenuState[2] = 0;
       }
-      if (this.labObj.labMenu.iMenuState[3] != -1)
+      if (this.labObj.labMenu.iMenuState[3] != (int)EnumMenuState.Hide)
       {
-        this.labObj.labMenu.iMenuState[3] = 1;
+        this.labObj.labMenu.iMenuState[3] = LabMenu.MENU_STATE_ENABLE;
         if (this.labObj.labRongQi.isDaoZhi)
         {
-          if (this.labObj.labMenu.iMenuState[1] != -1)
+          if (this.labObj.labMenu.iMenuState[1] != (int)EnumMenuState.Hide)
             this.labObj.labMenu.iMenuState[1] = 0;
           this.labObj.labMenu.iMenuState[3] = 0;
         }

@@ -150,9 +150,9 @@ public class _JiaoTouDiGuan_S : MonoBehaviour
         labObj.labMenu.strMenu = new string[4];
         labObj.labMenu.iMenuState = new int[4];
         labObj.labMenu.strMenu[0] = /*设置*/"设置";
-        labObj.labMenu.iMenuState[0] = -1;
+        labObj.labMenu.iMenuState[0] = (int)EnumMenuState.Hide;
         labObj.labMenu.strMenu[1] = /*动力学*/"动力学";
-        labObj.labMenu.iMenuState[1] = -1;
+        labObj.labMenu.iMenuState[1] = (int)EnumMenuState.Hide;
         labObj.settingDialogName = /*设置对话框名*/"dialogYaoChi_S";
         Lab3D.labObjs.Add(labObj);
     }

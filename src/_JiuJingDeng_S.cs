@@ -287,9 +287,9 @@ public class _JiuJingDeng_S : MonoBehaviour
         }
 
         if (iDianRanState == 1 || iDianRanState == 2)
-            labObj.labMenu.iMenuState[0] = -1;
+            labObj.labMenu.iMenuState[0] = (int)EnumMenuState.Hide;
         else
-            labObj.labMenu.iMenuState[0] = 1;
+            labObj.labMenu.iMenuState[0] = LabMenu.MENU_STATE_ENABLE;
 
         if (labObj.linkedBys.Count == 1)
         {

@@ -127,9 +127,9 @@ public class _JiuJingPenDeng_S : MonoBehaviour
 		labObj.labMenu.iMenuState = new int[3];
 		// In iMenuState, 1 offers an item and -1 hides it; Update switches items 0 and 1 to match
 		// the fire state.
-		labObj.labMenu.iMenuState[0] = 1;
-		labObj.labMenu.iMenuState[1] = 1;
-		labObj.labMenu.iMenuState[2] = -1;
+		labObj.labMenu.iMenuState[0] = LabMenu.MENU_STATE_ENABLE;
+		labObj.labMenu.iMenuState[1] = LabMenu.MENU_STATE_ENABLE;
+		labObj.labMenu.iMenuState[2] = (int)EnumMenuState.Hide;
 
 		//增加到场景物件列表
 
@@ -253,13 +253,13 @@ public class _JiuJingPenDeng_S : MonoBehaviour
 
 		if (iDianRanState == 1 || iDianRanState == 2)
 		{
-			labObj.labMenu.iMenuState[0] = -1;
-			labObj.labMenu.iMenuState[1] = 1;
+			labObj.labMenu.iMenuState[0] = (int)EnumMenuState.Hide;
+			labObj.labMenu.iMenuState[1] = LabMenu.MENU_STATE_ENABLE;
 		}
 		else
 		{
-			labObj.labMenu.iMenuState[0] = 1;
-			labObj.labMenu.iMenuState[1] = -1;
+			labObj.labMenu.iMenuState[0] = LabMenu.MENU_STATE_ENABLE;
+			labObj.labMenu.iMenuState[1] = (int)EnumMenuState.Hide;
 		}
 
 		// While the lamp is being dragged in the UI layer, gravity is turned off and the body is

@@ -44,7 +44,7 @@ public partial class _LaZhu_S : MonoBehaviour
         labObj.labMenu.strMenu = new string[2];
         labObj.labMenu.strMenu[0] = "LightLabMenuNormalPoutrude";
         labObj.labMenu.iMenuState = new int[2];
-        labObj.labMenu.iMenuState[0] = 1;
+        labObj.labMenu.iMenuState[0] = LabMenu.MENU_STATE_ENABLE;
         labObj.labMenu.iCount = 2;
         labObj.labMenu.isShowing = false;
 

@@ -237,20 +237,20 @@ public partial class _LiangTong_S : MonoBehaviour
         labObj.labMenu.strMenu = new string[7];
         labObj.labMenu.iMenuState = new int[7];
         labObj.labMenu.strMenu[0] = "是否查看";
-        labObj.labMenu.iMenuState[0] = 1;
+        labObj.labMenu.iMenuState[0] = LabMenu.MENU_STATE_ENABLE;
         labObj.labMenu.strMenu[1] = "试管架 此功能已开启";
-        labObj.labMenu.iMenuState[1] = 1;
+        labObj.labMenu.iMenuState[1] = LabMenu.MENU_STATE_ENABLE;
         labObj.labMenu.strMenu[2] = "点击展示设置";
         // A state of -1 marks an entry that the automatic menu control in Update leaves untouched.
-        labObj.labMenu.iMenuState[2] = -1;
+        labObj.labMenu.iMenuState[2] = (int)EnumMenuState.Hide;
         labObj.labMenu.strMenu[3] = "点击打开设置框";
-        labObj.labMenu.iMenuState[3] = -1;
+        labObj.labMenu.iMenuState[3] = (int)EnumMenuState.Hide;
         labObj.labMenu.strMenu[4] = "加蒸馏水";
-        labObj.labMenu.iMenuState[4] = -1;
+        labObj.labMenu.iMenuState[4] = (int)EnumMenuState.Hide;
         labObj.labMenu.strMenu[5] = "放入沸石";
-        labObj.labMenu.iMenuState[5] = -1;
+        labObj.labMenu.iMenuState[5] = (int)EnumMenuState.Hide;
         labObj.labMenu.strMenu[6] = "打开发泡片";
-        labObj.labMenu.iMenuState[6] = -1;
+        labObj.labMenu.iMenuState[6] = (int)EnumMenuState.Hide;
         labObj.settingDialogName = "SettingDialog";
 
         Lab3D.labObjs.Add(labObj);
@@ -400,9 +400,9 @@ public partial class _LiangTong_S : MonoBehaviour
 
         if (labObj.isMenuEnable && labObj.isMenuAutoControl)
         {
-            if (labObj.labMenu.iMenuState[0] != -1)
+            if (labObj.labMenu.iMenuState[0] != (int)EnumMenuState.Hide)
             {
-                labObj.labMenu.iMenuState[0] = 1;
+                labObj.labMenu.iMenuState[0] = LabMenu.MENU_STATE_ENABLE;
                 if (labObj.chemContainer.isMiFeng)
                     labObj.labMenu.iMenuState[0] = 0;
                 if (labObj.labRongQi.isTalmeRel)
@@ -414,9 +414,9 @@ public partial class _LiangTong_S : MonoBehaviour
             }
 
             // Entry 1 is enabled only while the cylinder is being poured or tipped.
-            if (labObj.labMenu.iMenuState[1] != -1)
+            if (labObj.labMenu.iMenuState[1] != (int)EnumMenuState.Hide)
             {
-                labObj.labMenu.iMenuState[1] = 1;
+                labObj.labMenu.iMenuState[1] = LabMenu.MENU_STATE_ENABLE;
                 if (!labObj.labRongQi.isDaoZhi && !labObj.labRongQi.isTalmeRel)
                     labObj.labMenu.iMenuState[1] = 0;
             }

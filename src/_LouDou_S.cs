@@ -158,17 +158,17 @@ public class _LouDou_S : MonoBehaviour
 		labObj.labMenu.strMenu = new string[6];
 		labObj.labMenu.iMenuState = new int[6];
 		labObj.labMenu.strMenu[0] = StringTable.Get(41576);
-		labObj.labMenu.iMenuState[0] = -1;
+		labObj.labMenu.iMenuState[0] = (int)EnumMenuState.Hide;
 		labObj.labMenu.strMenu[1] = StringTable.Get(41690);
-		labObj.labMenu.iMenuState[1] = -1;
+		labObj.labMenu.iMenuState[1] = (int)EnumMenuState.Hide;
 		labObj.labMenu.strMenu[2] = StringTable.Get(32374);
-		labObj.labMenu.iMenuState[2] = -1;
+		labObj.labMenu.iMenuState[2] = (int)EnumMenuState.Hide;
 		labObj.labMenu.strMenu[3] = StringTable.Get(32478);
-		labObj.labMenu.iMenuState[3] = -1;
+		labObj.labMenu.iMenuState[3] = (int)EnumMenuState.Hide;
 		labObj.labMenu.strMenu[4] = StringTable.Get(21320);
-		labObj.labMenu.iMenuState[4] = -1;
+		labObj.labMenu.iMenuState[4] = (int)EnumMenuState.Hide;
 		labObj.labMenu.strMenu[5] = StringTable.Get(19370);
-		labObj.labMenu.iMenuState[5] = -1;
+		labObj.labMenu.iMenuState[5] = (int)EnumMenuState.Hide;
 		labObj.settingDialogName = StringTable.Get(32692);
 		Lab3D.labObjs.Add(labObj);
 	}
@@ -421,9 +421,9 @@ public class _LouDou_S : MonoBehaviour
 		labObj.chemContainer.isMiFeng = false;
 		if (labObj.isMenuEnable && labObj.isMenuAutoControl)
 		{
-			if (labObj.labMenu.iMenuState[0] != -1)
+			if (labObj.labMenu.iMenuState[0] != (int)EnumMenuState.Hide)
 			{
-				labObj.labMenu.iMenuState[0] = 1;
+				labObj.labMenu.iMenuState[0] = LabMenu.MENU_STATE_ENABLE;
 				if (labObj.chemContainer.isMiFeng)
 				{
 					labObj.labMenu.iMenuState[0] = 0;
@@ -437,9 +437,9 @@ public class _LouDou_S : MonoBehaviour
 					labObj.labMenu.iMenuState[0] = 0;
 				}
 			}
-			if (labObj.labMenu.iMenuState[1] != -1)
+			if (labObj.labMenu.iMenuState[1] != (int)EnumMenuState.Hide)
 			{
-				labObj.labMenu.iMenuState[1] = 1;
+				labObj.labMenu.iMenuState[1] = LabMenu.MENU_STATE_ENABLE;
 				if (!labObj.labRongQi.isDaoZhi && !labObj.labRongQi.isTalmeRel)
 				{
 					labObj.labMenu.iMenuState[1] = 0;

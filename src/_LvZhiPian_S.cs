@@ -68,13 +68,13 @@ public class _LvZhiPian_S : MonoBehaviour
 		labObj.labMenu = new LabMenu();
 		labObj.labMenu.menuPosition = new Vector3(30 * initMeshScale, 30 * initMeshScale, 0);// 位移
 		labObj.labMenu.iMenuState = new int[7];
-		labObj.labMenu.iMenuState[0] = 1;// 料
-		labObj.labMenu.iMenuState[1] = 1;// 液
-		labObj.labMenu.iMenuState[2] = -1;// 气
-		labObj.labMenu.iMenuState[3] = -1;
-		labObj.labMenu.iMenuState[4] = -1;// 排液
-		labObj.labMenu.iMenuState[5] = -1;// 排气
-		labObj.labMenu.iMenuState[6] = -1;// 换瓶
+		labObj.labMenu.iMenuState[0] = LabMenu.MENU_STATE_ENABLE;// 料
+		labObj.labMenu.iMenuState[1] = LabMenu.MENU_STATE_ENABLE;// 液
+		labObj.labMenu.iMenuState[2] = (int)EnumMenuState.Hide;// 气
+		labObj.labMenu.iMenuState[3] = (int)EnumMenuState.Hide;
+		labObj.labMenu.iMenuState[4] = (int)EnumMenuState.Hide;// 排液
+		labObj.labMenu.iMenuState[5] = (int)EnumMenuState.Hide;// 排气
+		labObj.labMenu.iMenuState[6] = (int)EnumMenuState.Hide;// 换瓶
 		labObj.labMenu.iCount = 7;
 		labObj.labMenu.strMenu = new string[7];
 		labObj.labMenu.strMenu[0] = "加 料";                     // 1-加料
@@ -385,11 +385,11 @@ public class _LvZhiPian_S : MonoBehaviour
 			if (labObj.labRongQi.isTalmeRel)
 			{
 				labObj.labMenu.iMenuState[0] = 0;
-				labObj.labMenu.iMenuState[1] = 1;
+				labObj.labMenu.iMenuState[1] = LabMenu.MENU_STATE_ENABLE;
 			}
 			else
 			{
-				labObj.labMenu.iMenuState[0] = 1;
+				labObj.labMenu.iMenuState[0] = LabMenu.MENU_STATE_ENABLE;
 				labObj.labMenu.iMenuState[1] = 0;
 			}
 		}

@@ -100,11 +100,11 @@ public class _LvZhi_S : MonoBehaviour {
         labObj.labMenu.strMenu = new String[3];
         labObj.labMenu.iMenuState = new Int32[3];
         labObj.labMenu.strMenu[0] = "↑↓扩大缩小";
-        labObj.labMenu.iMenuState[0] = -1;
+        labObj.labMenu.iMenuState[0] = (int)EnumMenuState.Hide;
         labObj.labMenu.strMenu[1] = "MENU_ITEM_1";
-        labObj.labMenu.iMenuState[1] = -1;
+        labObj.labMenu.iMenuState[1] = (int)EnumMenuState.Hide;
         labObj.labMenu.strMenu[2] = "重置";
-        labObj.labMenu.iMenuState[2] = -1;
+        labObj.labMenu.iMenuState[2] = (int)EnumMenuState.Hide;
         Lab3D.labObjs.Add(labObj);
     }
     [MethodImpl(MethodImplOptions.NoInlining)]

@@ -146,9 +146,9 @@ public class _MaoXiGuan_S : MonoBehaviour
         labObj.labMenu.strMenu[0] = "销毁物体";
         // Menu state follows the rule above: 0 created and destroyed, 1 created, -1 not created;
         // only the third entry starts at 0.
-        labObj.labMenu.iMenuState[0] = -1;
+        labObj.labMenu.iMenuState[0] = (int)EnumMenuState.Hide;
         labObj.labMenu.strMenu[1] = "毛细管属性";
-        labObj.labMenu.iMenuState[1] = -1;
+        labObj.labMenu.iMenuState[1] = (int)EnumMenuState.Hide;
         labObj.labMenu.strMenu[2] = "开启诱导管";
         labObj.labMenu.iMenuState[2] = 0;
         labObj.settingDialogName = "MaoXiGuanSetting";

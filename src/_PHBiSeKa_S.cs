@@ -45,7 +45,7 @@ public class _PHBiSeKa_S : MonoBehaviour
 
 
         labObj.labMenu.iCount=1;
-        labObj.labMenu.iMenuState[0]=-1;
+        labObj.labMenu.iMenuState[0]=(int)EnumMenuState.Hide;
     
         labObj.position0=transform.position;
         labObj.eulerAngles0=transform.eulerAngles;

@@ -203,9 +203,9 @@ public class _PeiYangMin_S : MonoBehaviour
         labObj.labMenu.strMenu = new string[7];
         labObj.labMenu.iMenuState = new int[7];
         labObj.labMenu.strMenu[0] = "密封";
-        labObj.labMenu.iMenuState[0] = 1;
+        labObj.labMenu.iMenuState[0] = LabMenu.MENU_STATE_ENABLE;
         labObj.labMenu.strMenu[1] = "加热";
-        labObj.labMenu.iMenuState[1] = 1;
+        labObj.labMenu.iMenuState[1] = LabMenu.MENU_STATE_ENABLE;
         labObj.labMenu.strMenu[2] = "溶解";
         labObj.labMenu.iMenuState[2] = 2;
         labObj.labMenu.strMenu[3] = "反应";

@@ -371,9 +371,9 @@ public class _PingDiShaoPing_S : MonoBehaviour
         labObj.labMenu.strMenu = new string[7];
         labObj.labMenu.iMenuState = new int[7];
         labObj.labMenu.strMenu[0] = "查看";
-        labObj.labMenu.iMenuState[0] = 1;
+        labObj.labMenu.iMenuState[0] = LabMenu.MENU_STATE_ENABLE;
         labObj.labMenu.strMenu[1] = "菜单2";
-        labObj.labMenu.iMenuState[1] = 1;
+        labObj.labMenu.iMenuState[1] = LabMenu.MENU_STATE_ENABLE;
         labObj.labMenu.strMenu[2] = "菜单3";
         labObj.labMenu.iMenuState[2] = 2;
         labObj.labMenu.strMenu[3] = "菜单4";
@@ -689,9 +689,9 @@ public class _PingDiShaoPing_S : MonoBehaviour
         {
             // Entry 0 becomes disabled (0) while the flask is sealed, pouring, upside down, or has
             // anything attached.
-            if (labObj.labMenu.iMenuState[0] != -1)
+            if (labObj.labMenu.iMenuState[0] != (int)EnumMenuState.Hide)
             {
-                labObj.labMenu.iMenuState[0] = 1;
+                labObj.labMenu.iMenuState[0] = LabMenu.MENU_STATE_ENABLE;
                 if (labObj.chemContainer.isMiFeng)
                     labObj.labMenu.iMenuState[0] = 0;
                 if (labObj.labRongQi.isTalmeRel)
@@ -701,9 +701,9 @@ public class _PingDiShaoPing_S : MonoBehaviour
                 if (labObj.linkedBys.Count > 0)
                     labObj.labMenu.iMenuState[0] = 0;
             }
-            if (labObj.labMenu.iMenuState[1] != -1)
+            if (labObj.labMenu.iMenuState[1] != (int)EnumMenuState.Hide)
             {
-                labObj.labMenu.iMenuState[1] = 1;
+                labObj.labMenu.iMenuState[1] = LabMenu.MENU_STATE_ENABLE;
                 // Entry 1 is enabled only while the flask is pouring or upside down.
                 if (!labObj.labRongQi.isDaoZhi && !labObj.labRongQi.isTalmeRel)
                     labObj.labMenu.iMenuState[1] = 0;

@@ -185,10 +185,10 @@ public class _QiPuFaShengQiMain_S : MonoBehaviour
 		labObj.labMenu.strMenu[2] = "重做";
 		labObj.labMenu.strMenu[3] = "PVC";
 		labObj.labMenu.iMenuState = new int[4];
-		labObj.labMenu.iMenuState[0] = 1;
-		labObj.labMenu.iMenuState[1] = 1;
-		labObj.labMenu.iMenuState[2] = 1;
-		labObj.labMenu.iMenuState[3] = 1;
+		labObj.labMenu.iMenuState[0] = LabMenu.MENU_STATE_ENABLE;
+		labObj.labMenu.iMenuState[1] = LabMenu.MENU_STATE_ENABLE;
+		labObj.labMenu.iMenuState[2] = LabMenu.MENU_STATE_ENABLE;
+		labObj.labMenu.iMenuState[3] = LabMenu.MENU_STATE_ENABLE;
 		labObj.settingDialogName = "PanelQiPuFaShengQi";
 
 		Lab3D.labObjs.Add(labObj);

@@ -120,9 +120,9 @@ public class _QiPuFaShengQiTop_S : MonoBehaviour
 		this.labObj.labMenu.strMenu[1] = "设置";
 		this.labObj.labMenu.strMenu[2] = "删除";
 		this.labObj.labMenu.iMenuState = new int[3];
-		this.labObj.labMenu.iMenuState[0] = 1;
-		this.labObj.labMenu.iMenuState[1] = 1;
-		this.labObj.labMenu.iMenuState[2] = 1;
+		this.labObj.labMenu.iMenuState[0] = LabMenu.MENU_STATE_ENABLE;
+		this.labObj.labMenu.iMenuState[1] = LabMenu.MENU_STATE_ENABLE;
+		this.labObj.labMenu.iMenuState[2] = LabMenu.MENU_STATE_ENABLE;
 		this.labObj.settingDialogName = "LabObjectChemSetDlg";
 		Lab3D.labObjs.Add(this.labObj);
 	}

@@ -100,13 +100,13 @@ public class _QiQiu_S : MonoBehaviour{
 		labObj.labMenu.iMenuState = new int[7];
 		
 		labObj.labMenu.strMenu[0] = "透明度";
-		labObj.labMenu.iMenuState[0] = -1;
+		labObj.labMenu.iMenuState[0] = (int)EnumMenuState.Hide;
 		
 		labObj.labMenu.strMenu[1] = "阴影";
-		labObj.labMenu.iMenuState[1] = -1;
+		labObj.labMenu.iMenuState[1] = (int)EnumMenuState.Hide;
 		
 		labObj.labMenu.strMenu[2] = "受力";
-		labObj.labMenu.iMenuState[2] = -1;
+		labObj.labMenu.iMenuState[2] = (int)EnumMenuState.Hide;
 		
 		labObj.labMenu.strMenu[3] = "组合";
 		labObj.labMenu.iMenuState[3] = 2;
@@ -323,8 +323,8 @@ public class _QiQiu_S : MonoBehaviour{
 			// A menu entry set to -1 in Awake stays hidden, and this code never changes it.
 			// Otherwise entry 0 is available (1) unless the vessel is sealed, tipped, inverted or
 			// carrying linked objects.
-			if (labObj.labMenu.iMenuState[0] != -1) {
-				labObj.labMenu.iMenuState[0] = 1;
+			if (labObj.labMenu.iMenuState[0] != (int)EnumMenuState.Hide) {
+				labObj.labMenu.iMenuState[0] = LabMenu.MENU_STATE_ENABLE;
 				if (labObj.chemContainer.isMiFeng) {
 					labObj.labMenu.iMenuState[0] = 0;
 				}
@@ -339,8 +339,8 @@ public class _QiQiu_S : MonoBehaviour{
 				}
 			}
 			
-			if (labObj.labMenu.iMenuState[1] != -1) {
-				labObj.labMenu.iMenuState[1] = 1;
+			if (labObj.labMenu.iMenuState[1] != (int)EnumMenuState.Hide) {
+				labObj.labMenu.iMenuState[1] = LabMenu.MENU_STATE_ENABLE;
 				// Entry 1 is available only while the vessel is tipped or inverted.
 				if (!labObj.labRongQi.isDaoZhi && !labObj.labRongQi.isTalmeRel) {
 					labObj.labMenu.iMenuState[1] = 0;

@@ -28,7 +28,7 @@ public class _QiZui_S : MonoBehaviour
         labObj.labMenu.strMenu = new string[1];
         labObj.labMenu.iMenuState = new int[1];
         labObj.labMenu.strMenu[0] = "name_sg";
-        labObj.labMenu.iMenuState[0] = 1;
+        labObj.labMenu.iMenuState[0] = LabMenu.MENU_STATE_ENABLE;
         labObj.labMenu.menuPosition = new Vector3(30f, 30f, 0f);
 
         labObj.gmeObj = gmeObjMain;

@@ -172,7 +172,7 @@ public class _QiuXingGanZaoGuan_S : MonoBehaviour
 
         labObj.labMenu.iMenuState = new int[3];
         // The entries start with state 1 for the first item and 2 for the others.
-        labObj.labMenu.iMenuState[0] = 1;
+        labObj.labMenu.iMenuState[0] = LabMenu.MENU_STATE_ENABLE;
         labObj.labMenu.iMenuState[1] = 2;
         labObj.labMenu.iMenuState[2] = 2;
 

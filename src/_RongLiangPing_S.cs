@@ -231,11 +231,11 @@ public partial class _RongLiangPing_S : MonoBehaviour {
         labObj.labMenu.iMenuState = new int[7];
         labObj.labMenu.isShowing = false;
         labObj.labMenu.strMenu[0] = "放置到杯中";
-        labObj.labMenu.iMenuState[0] = 1;
+        labObj.labMenu.iMenuState[0] = LabMenu.MENU_STATE_ENABLE;
         labObj.labMenu.strMenu[1] = "倾倒";
-        labObj.labMenu.iMenuState[1] = 1;
+        labObj.labMenu.iMenuState[1] = LabMenu.MENU_STATE_ENABLE;
         labObj.labMenu.strMenu[2] = "切换形态";
-        labObj.labMenu.iMenuState[2] = 1;
+        labObj.labMenu.iMenuState[2] = LabMenu.MENU_STATE_ENABLE;
         labObj.labMenu.strMenu[3] = "显示/隐藏压力";
         labObj.labMenu.iMenuState[3] = 2;
         labObj.labMenu.strMenu[4] = "添加刻度";
@@ -454,25 +454,25 @@ public partial class _RongLiangPing_S : MonoBehaviour {
         {
             // A state of -1 is left untouched. Any other state is recomputed every frame from the
             // pouring and inverted flags.
-            if (labObj.labMenu.iMenuState[0] != -1)
+            if (labObj.labMenu.iMenuState[0] != (int)EnumMenuState.Hide)
             {
-                labObj.labMenu.iMenuState[0] = 1;
+                labObj.labMenu.iMenuState[0] = LabMenu.MENU_STATE_ENABLE;
                 if (labObj.labRongQi.isTalmeRel)
                 {
                     labObj.labMenu.iMenuState[0] = 0;
                 }
             }
-            if (labObj.labMenu.iMenuState[1] != -1)
+            if (labObj.labMenu.iMenuState[1] != (int)EnumMenuState.Hide)
             {
-                labObj.labMenu.iMenuState[1] = 1;
+                labObj.labMenu.iMenuState[1] = LabMenu.MENU_STATE_ENABLE;
                 if (!labObj.labRongQi.isDaoZhi && !labObj.labRongQi.isTalmeRel)
                 {
                     labObj.labMenu.iMenuState[1] = 0;
                 }
             }
-            if (labObj.labMenu.iMenuState[2] != -1)
+            if (labObj.labMenu.iMenuState[2] != (int)EnumMenuState.Hide)
             {
-                labObj.labMenu.iMenuState[2] = 1;
+                labObj.labMenu.iMenuState[2] = LabMenu.MENU_STATE_ENABLE;
                 if (labObj.labRongQi.isDaoZhi)
                 {
                     // While inverted, this also turns off item 0, overriding the value set above.

@@ -233,17 +233,17 @@ public class _ShaoBei_50ml : MonoBehaviour {
 		labObj.labMenu.strMenu = new string[7];
 		labObj.labMenu.iMenuState = new int[7];
 		labObj.labMenu.strMenu [0] = "添加火种";
-		labObj.labMenu.iMenuState [0] = 1;
+		labObj.labMenu.iMenuState [0] = LabMenu.MENU_STATE_ENABLE;
 		labObj.labMenu.strMenu [1] = "添加液体";
-		labObj.labMenu.iMenuState [1] = 1;
+		labObj.labMenu.iMenuState [1] = LabMenu.MENU_STATE_ENABLE;
 		labObj.labMenu.strMenu [2] = "添加固体";
-		labObj.labMenu.iMenuState [2] = -1;
+		labObj.labMenu.iMenuState [2] = (int)EnumMenuState.Hide;
 		labObj.labMenu.strMenu [3] = "用药匙添加";
-		labObj.labMenu.iMenuState [3] = -1;
+		labObj.labMenu.iMenuState [3] = (int)EnumMenuState.Hide;
 		labObj.labMenu.strMenu [4] = "装置连接";
-		labObj.labMenu.iMenuState [4] = -1;
+		labObj.labMenu.iMenuState [4] = (int)EnumMenuState.Hide;
 		labObj.labMenu.strMenu [5] = "开始";
-		labObj.labMenu.iMenuState [5] = -1;
+		labObj.labMenu.iMenuState [5] = (int)EnumMenuState.Hide;
 		labObj.settingDialogName = "ShaoBeiSetting";
 
 		// Links are updated once here so other objects can find this beaker's link points before
@@ -732,8 +732,8 @@ public class _ShaoBei_50ml : MonoBehaviour {
 		if (labObj.isMenuEnable && labObj.isMenuAutoControl) {
 			// A state of -1 is never overwritten here. Other items are reset to 1 each frame and
 			// then lowered to 0 by each blocking condition.
-			if (labObj.labMenu.iMenuState [0] != -1) {
-				labObj.labMenu.iMenuState [0] = 1;
+			if (labObj.labMenu.iMenuState [0] != (int)EnumMenuState.Hide) {
+				labObj.labMenu.iMenuState [0] = LabMenu.MENU_STATE_ENABLE;
 				if (labObj.chemContainer.isMiFeng) {
 					labObj.labMenu.iMenuState [0] = 0;
 				}
@@ -747,8 +747,8 @@ public class _ShaoBei_50ml : MonoBehaviour {
 					labObj.labMenu.iMenuState [0] = 0;
 				}
 			}
-			if (labObj.labMenu.iMenuState [1] != -1) {
-				labObj.labMenu.iMenuState [1] = 1;
+			if (labObj.labMenu.iMenuState [1] != (int)EnumMenuState.Hide) {
+				labObj.labMenu.iMenuState [1] = LabMenu.MENU_STATE_ENABLE;
 				// The second item is set to 0 only when the beaker is neither tilted for pouring
 				// nor inverted.
 				if (!labObj.labRongQi.isDaoZhi && !labObj.labRongQi.isTalmeRel) {

@@ -256,7 +256,7 @@ public class _ShaoBei_C : MonoBehaviour
         labObj.labMenu.strMenu[0] = "拖动烧杯          ";
         // Only dragging starts enabled. Update re-derives entries 0 and 1 each frame when auto
         // control is on, and never touches a state of -1.
-        labObj.labMenu.iMenuState[0] = 1;
+        labObj.labMenu.iMenuState[0] = LabMenu.MENU_STATE_ENABLE;
         labObj.labMenu.strMenu[1] = "倾倒清倒滴试剂   ";
         labObj.labMenu.iMenuState[1] = 0;
         labObj.labMenu.strMenu[2] = "取出试剂添加试剂 ";
@@ -470,9 +470,9 @@ public class _ShaoBei_C : MonoBehaviour
 
         if (labObj.isMenuEnable && labObj.isMenuAutoControl)
         {
-            if (labObj.labMenu.iMenuState[0] != -1)
+            if (labObj.labMenu.iMenuState[0] != (int)EnumMenuState.Hide)
             {
-                labObj.labMenu.iMenuState[0] = 1;
+                labObj.labMenu.iMenuState[0] = LabMenu.MENU_STATE_ENABLE;
                 if (labObj.chemContainer.isMiFeng)
                 {
                     labObj.labMenu.iMenuState[0] = 0;
@@ -492,9 +492,9 @@ public class _ShaoBei_C : MonoBehaviour
                 }
             }
 
-            if (labObj.labMenu.iMenuState[1] != -1)
+            if (labObj.labMenu.iMenuState[1] != (int)EnumMenuState.Hide)
             {
-                labObj.labMenu.iMenuState[1] = 1;
+                labObj.labMenu.iMenuState[1] = LabMenu.MENU_STATE_ENABLE;
                 // The pour entry stays enabled only while the beaker is inverted or pouring.
                 if (!labObj.labRongQi.isDaoZhi && !labObj.labRongQi.isTalmeRel)
                 {

@@ -340,9 +340,9 @@ public class _ShaoBei_S : MonoBehaviour
         labObj.labMenu.strMenu = new string[7];
         labObj.labMenu.iMenuState = new int[7];
         labObj.labMenu.strMenu[0] = "info";        //信息
-        labObj.labMenu.iMenuState[0] = 1;
+        labObj.labMenu.iMenuState[0] = LabMenu.MENU_STATE_ENABLE;
         labObj.labMenu.strMenu[1] = "eat";
-        labObj.labMenu.iMenuState[1] = 1;
+        labObj.labMenu.iMenuState[1] = LabMenu.MENU_STATE_ENABLE;
         labObj.labMenu.strMenu[2] = "stir";       //搅拌
         // Menu state 2 is used for items that Update never recomputes. Only items 0 and 1 are
         // recalculated each frame.
@@ -740,11 +740,11 @@ public class _ShaoBei_S : MonoBehaviour
         #region  菜单
         if (labObj.isMenuEnable && labObj.isMenuAutoControl)
         {
-            if (labObj.labMenu.iMenuState[0] != -1)
+            if (labObj.labMenu.iMenuState[0] != (int)EnumMenuState.Hide)
             {
                 // The info item is recomputed each frame unless it is set to -1. It is disabled
                 // while pouring, while isDaoZhi is set, or while something is linked on.
-                labObj.labMenu.iMenuState[0] = 1;
+                labObj.labMenu.iMenuState[0] = LabMenu.MENU_STATE_ENABLE;
                 if (labObj.chemContainer.isMiFeng)
                 {
                     labObj.labMenu.iMenuState[0] = 0;
@@ -763,9 +763,9 @@ public class _ShaoBei_S : MonoBehaviour
                 }
             }
 
-            if (labObj.labMenu.iMenuState[1] != -1)
+            if (labObj.labMenu.iMenuState[1] != (int)EnumMenuState.Hide)
             {
-                labObj.labMenu.iMenuState[1] = 1;
+                labObj.labMenu.iMenuState[1] = LabMenu.MENU_STATE_ENABLE;
                 // Item 1 is only enabled while pouring or while isDaoZhi is set.
                 if (!labObj.labRongQi.isDaoZhi && !labObj.labRongQi.isTalmeRel)
                 {

@@ -71,7 +71,7 @@ public class _ShiGuanSaiAndDaoGuan_S : MonoBehaviour
         labObj.labMenu.strMenu[0] = "界面1";
         labObj.labMenu.iCount = 1;
         labObj.labMenu.iMenuState = new int[1];
-        labObj.labMenu.iMenuState[0] = -1;
+        labObj.labMenu.iMenuState[0] = (int)EnumMenuState.Hide;
         labObj.labMenu.menuPosition = new Vector3(10, 10, 0);
 
 

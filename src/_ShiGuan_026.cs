@@ -318,13 +318,13 @@ public partial class _ShiGuan_026 : MonoBehaviour
 		labObj.labMenu.iMenuState = new int[11];
 		
 		labObj.labMenu.strMenu [0] = "文本框：软管";
-		labObj.labMenu.iMenuState [0] = 1;
+		labObj.labMenu.iMenuState [0] = LabMenu.MENU_STATE_ENABLE;
 		
 		labObj.labMenu.strMenu [1] = "加热更换圈带";
-		labObj.labMenu.iMenuState [1] = 1;
+		labObj.labMenu.iMenuState [1] = LabMenu.MENU_STATE_ENABLE;
 		
 		labObj.labMenu.strMenu [2] = "液体里开始加热";
-		labObj.labMenu.iMenuState [2] = 1;
+		labObj.labMenu.iMenuState [2] = LabMenu.MENU_STATE_ENABLE;
 		
 		labObj.labMenu.strMenu [3] = "导管倾斜25度";
 		labObj.labMenu.iMenuState [3] = 2;
@@ -694,9 +694,9 @@ public partial class _ShiGuan_026 : MonoBehaviour
 		{
 			// -1 marks an item the auto logic leaves alone. Otherwise each item starts from its
 			// default and is dropped to 0 by any blocking condition.
-			if (labObj.labMenu.iMenuState [0] != -1)
+			if (labObj.labMenu.iMenuState [0] != (int)EnumMenuState.Hide)
 			{
-				labObj.labMenu.iMenuState [0] = 1;
+				labObj.labMenu.iMenuState [0] = LabMenu.MENU_STATE_ENABLE;
 				if (labObj.chemContainer.isMiFeng)
 				{
 					labObj.labMenu.iMenuState [0] = 0;
@@ -724,7 +724,7 @@ public partial class _ShiGuan_026 : MonoBehaviour
 				}
 			}
 			
-			if (labObj.labMenu.iMenuState [5] != -1)
+			if (labObj.labMenu.iMenuState [5] != (int)EnumMenuState.Hide)
 			{
 				labObj.labMenu.iMenuState [5] = 2;
 				if (labObj.intDates [0] == 0)
@@ -743,7 +743,7 @@ public partial class _ShiGuan_026 : MonoBehaviour
 				}
 			}
 			
-			if (labObj.labMenu.iMenuState [6] != -1)
+			if (labObj.labMenu.iMenuState [6] != (int)EnumMenuState.Hide)
 			{
 				labObj.labMenu.iMenuState [6] = 2;
 				if (labObj.intDates [0] == -45)
@@ -760,7 +760,7 @@ public partial class _ShiGuan_026 : MonoBehaviour
 				}
 			}
 			
-			if (labObj.labMenu.iMenuState [7] != -1)
+			if (labObj.labMenu.iMenuState [7] != (int)EnumMenuState.Hide)
 			{
 				labObj.labMenu.iMenuState [7] = 2;
 				if (labObj.intDates [0] == -90)
@@ -777,18 +777,18 @@ public partial class _ShiGuan_026 : MonoBehaviour
 				}
 			}
 			
-			if (labObj.labMenu.iMenuState [1] != -1)
+			if (labObj.labMenu.iMenuState [1] != (int)EnumMenuState.Hide)
 			{
-				labObj.labMenu.iMenuState [1] = 1;
+				labObj.labMenu.iMenuState [1] = LabMenu.MENU_STATE_ENABLE;
 				if (!labObj.labRongQi.isDaoZhi && !labObj.labRongQi.isTalmeRel)
 				{
 					labObj.labMenu.iMenuState [1] = 0;
 				}
 			}
 			
-			if (labObj.labMenu.iMenuState [2] != -1)
+			if (labObj.labMenu.iMenuState [2] != (int)EnumMenuState.Hide)
 			{
-				labObj.labMenu.iMenuState [2] = 1;
+				labObj.labMenu.iMenuState [2] = LabMenu.MENU_STATE_ENABLE;
 				if (labObj.linkedTos.Count > 1)
 				{
 					labObj.labMenu.iMenuState [2] = 0;

@@ -287,9 +287,9 @@ public partial class _ShiGuan_031 : MonoBehaviour
 			labObj.labMenu.strMenu[7] = "开位移";
 			labObj.labMenu.strMenu[8] = "开或停止供水";
 			labObj.labMenu.strMenu[9] = "自动控制";
-			labObj.labMenu.iMenuState[0] = 1;
-			labObj.labMenu.iMenuState[1] = 1;
-			labObj.labMenu.iMenuState[2] = 1;
+			labObj.labMenu.iMenuState[0] = LabMenu.MENU_STATE_ENABLE;
+			labObj.labMenu.iMenuState[1] = LabMenu.MENU_STATE_ENABLE;
+			labObj.labMenu.iMenuState[2] = LabMenu.MENU_STATE_ENABLE;
 			labObj.labMenu.iMenuState[3] = 2;
 			labObj.labMenu.iMenuState[4] = 2;
 			labObj.labMenu.iMenuState[5] = 2;
@@ -517,9 +517,9 @@ public partial class _ShiGuan_031 : MonoBehaviour
 			// A menu state of -1 is left alone. Otherwise tilting is allowed (1) only when the
 			// tube is unsealed, not pouring, not upside down, has nothing linked at the mouth, and
 			// has at most one link that is of type "Open".
-			if (labObj.labMenu.iMenuState[0] != -1)
+			if (labObj.labMenu.iMenuState[0] != (int)EnumMenuState.Hide)
 			{
-				labObj.labMenu.iMenuState[0] = 1;
+				labObj.labMenu.iMenuState[0] = LabMenu.MENU_STATE_ENABLE;
 				if (labObj.chemContainer.isMiFeng == true)
 					labObj.labMenu.iMenuState[0] = 0;
 				if (labObj.labRongQi.isTalmeRel == true)
@@ -533,16 +533,16 @@ public partial class _ShiGuan_031 : MonoBehaviour
 				if (labObj.linkedTos.Count == 1 && labObj.linkedTos[0].linkType != "Open")
 					labObj.labMenu.iMenuState[0] = 0;
 			}
-			if (labObj.labMenu.iMenuState[1] != -1)
+			if (labObj.labMenu.iMenuState[1] != (int)EnumMenuState.Hide)
 			{
-				labObj.labMenu.iMenuState[1] = 1;
+				labObj.labMenu.iMenuState[1] = LabMenu.MENU_STATE_ENABLE;
 				// Pushing solid is offered only while the tube is pouring or upside down.
 				if (labObj.labRongQi.isDaoZhi == false && labObj.labRongQi.isTalmeRel == false)
 					labObj.labMenu.iMenuState[1] = 0;
 			}
-			if (labObj.labMenu.iMenuState[2] != -1)
+			if (labObj.labMenu.iMenuState[2] != (int)EnumMenuState.Hide)
 			{
-				labObj.labMenu.iMenuState[2] = 1;
+				labObj.labMenu.iMenuState[2] = LabMenu.MENU_STATE_ENABLE;
 				if (labObj.linkedTos.Count > 1)
 					labObj.labMenu.iMenuState[2] = 0;
 				if (labObj.linkedTos.Count == 1 && labObj.linkedTos[0].linkType != "Open")

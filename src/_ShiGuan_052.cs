@@ -355,27 +355,27 @@ public partial class _ShiGuan_052 : MonoBehaviour
 		labObj.labMenu.strMenu = new string[10];
 		labObj.labMenu.iMenuState = new int[10];
 		labObj.labMenu.strMenu[0] = "装入固体";
-		labObj.labMenu.iMenuState[0] = 1;
+		labObj.labMenu.iMenuState[0] = LabMenu.MENU_STATE_ENABLE;
 		labObj.labMenu.strMenu[1] = "装入液体";
-		labObj.labMenu.iMenuState[1] = 1;
+		labObj.labMenu.iMenuState[1] = LabMenu.MENU_STATE_ENABLE;
 		labObj.labMenu.strMenu[2] = "根据需要打开气体排出口";
-		labObj.labMenu.iMenuState[2] = 1;
+		labObj.labMenu.iMenuState[2] = LabMenu.MENU_STATE_ENABLE;
 		labObj.labMenu.strMenu[3] = "根据需要关闭气体排出口";
 		// A state of -1 hides an entry for good: Update only recomputes entries 0–2 and only when
 		// they are not -1.
-		labObj.labMenu.iMenuState[3] = -1;
+		labObj.labMenu.iMenuState[3] = (int)EnumMenuState.Hide;
 		labObj.labMenu.strMenu[4] = "根据需要打开液体排出口";
-		labObj.labMenu.iMenuState[4] = -1;
+		labObj.labMenu.iMenuState[4] = (int)EnumMenuState.Hide;
 		labObj.labMenu.strMenu[5] = "根据需要关闭液体排出口";
-		labObj.labMenu.iMenuState[5] = -1;
+		labObj.labMenu.iMenuState[5] = (int)EnumMenuState.Hide;
 		labObj.labMenu.strMenu[6] = "清空管内物质";
-		labObj.labMenu.iMenuState[6] = -1;
+		labObj.labMenu.iMenuState[6] = (int)EnumMenuState.Hide;
 		labObj.labMenu.strMenu[7] = "清空管外物质";
-		labObj.labMenu.iMenuState[7] = -1;
+		labObj.labMenu.iMenuState[7] = (int)EnumMenuState.Hide;
 		labObj.labMenu.strMenu[8] = "移离酒精灯火焰";
-		labObj.labMenu.iMenuState[8] = -1;
+		labObj.labMenu.iMenuState[8] = (int)EnumMenuState.Hide;
 		labObj.labMenu.strMenu[9] = "移近酒精灯火焰";
-		labObj.labMenu.iMenuState[9] = -1;
+		labObj.labMenu.iMenuState[9] = (int)EnumMenuState.Hide;
 		labObj.settingDialogName = "试管设置";
 		Lab3D.labObjs.Add(labObj);
 	}
@@ -562,9 +562,9 @@ public partial class _ShiGuan_052 : MonoBehaviour
 		}
 		if (labObj.isMenuEnable && labObj.isMenuAutoControl)
 		{
-			if (labObj.labMenu.iMenuState[0] != -1)
+			if (labObj.labMenu.iMenuState[0] != (int)EnumMenuState.Hide)
 			{
-				labObj.labMenu.iMenuState[0] = 1;
+				labObj.labMenu.iMenuState[0] = LabMenu.MENU_STATE_ENABLE;
 				if (labObj.chemContainer.isMiFeng)
 				{
 					labObj.labMenu.iMenuState[0] = 0;
@@ -590,17 +590,17 @@ public partial class _ShiGuan_052 : MonoBehaviour
 					labObj.labMenu.iMenuState[0] = 0;
 				}
 			}
-			if (labObj.labMenu.iMenuState[1] != -1)
+			if (labObj.labMenu.iMenuState[1] != (int)EnumMenuState.Hide)
 			{
-				labObj.labMenu.iMenuState[1] = 1;
+				labObj.labMenu.iMenuState[1] = LabMenu.MENU_STATE_ENABLE;
 				if (!labObj.labRongQi.isDaoZhi && !labObj.labRongQi.isTalmeRel)
 				{
 					labObj.labMenu.iMenuState[1] = 0;
 				}
 			}
-			if (labObj.labMenu.iMenuState[2] != -1)
+			if (labObj.labMenu.iMenuState[2] != (int)EnumMenuState.Hide)
 			{
-				labObj.labMenu.iMenuState[2] = 1;
+				labObj.labMenu.iMenuState[2] = LabMenu.MENU_STATE_ENABLE;
 				if (labObj.linkedTos.Count > 1)
 				{
 					labObj.labMenu.iMenuState[2] = 0;

@@ -368,11 +368,11 @@ public partial class _ShiGuan_S : MonoBehaviour
         labObj.labMenu.strMenu = new string[11];
         labObj.labMenu.iMenuState = new int[11];
         labObj.labMenu.strMenu[0] = "Y3";
-        labObj.labMenu.iMenuState[0] = 1;
+        labObj.labMenu.iMenuState[0] = LabMenu.MENU_STATE_ENABLE;
         labObj.labMenu.strMenu[1] = "Y4";
-        labObj.labMenu.iMenuState[1] = 1;
+        labObj.labMenu.iMenuState[1] = LabMenu.MENU_STATE_ENABLE;
         labObj.labMenu.strMenu[2] = "Y5";
-        labObj.labMenu.iMenuState[2] = 1;
+        labObj.labMenu.iMenuState[2] = LabMenu.MENU_STATE_ENABLE;
         labObj.labMenu.strMenu[3] = "Y6";
         // States 1 and 2 are the starting values. Update rewrites them each frame when auto
         // control is on, and leaves any entry set to -1 alone.
@@ -640,9 +640,9 @@ public partial class _ShiGuan_S : MonoBehaviour
             // Entry 0 is disabled when the tube is sealed, pouring, upside down, linked by
             // anything, or linked to something other than ChuangTi. Pouring or several links also
             // disable entry 1 and skip the tilt entries.
-            if (labObj.labMenu.iMenuState[0] != -1)
+            if (labObj.labMenu.iMenuState[0] != (int)EnumMenuState.Hide)
             {
-                labObj.labMenu.iMenuState[0] = 1;
+                labObj.labMenu.iMenuState[0] = LabMenu.MENU_STATE_ENABLE;
                 if (labObj.chemContainer.isMiFeng) labObj.labMenu.iMenuState[0] = 0;
                 if (labObj.labRongQi.isTalmeRel)
                 {
@@ -670,37 +670,37 @@ public partial class _ShiGuan_S : MonoBehaviour
             {
                 // A tilt entry is disabled when it matches the tilt already set, or when the tube
                 // has several links.
-                if (labObj.labMenu.iMenuState[5] != -1)
+                if (labObj.labMenu.iMenuState[5] != (int)EnumMenuState.Hide)
                 {
                     labObj.labMenu.iMenuState[5] = 2;
                     if (labObj.intDates[0] == 0) labObj.labMenu.iMenuState[5] = 0;
                     if (labObj.linkedTos.Count > 1) labObj.labMenu.iMenuState[5] = 0;
                 }
-                if (labObj.labMenu.iMenuState[6] != -1)
+                if (labObj.labMenu.iMenuState[6] != (int)EnumMenuState.Hide)
                 {
                     labObj.labMenu.iMenuState[6] = 2;
                     if (labObj.intDates[0] == -45) labObj.labMenu.iMenuState[6] = 0;
                     if (labObj.linkedTos.Count > 1) labObj.labMenu.iMenuState[6] = 0;
                 }
-                if (labObj.labMenu.iMenuState[7] != -1)
+                if (labObj.labMenu.iMenuState[7] != (int)EnumMenuState.Hide)
                 {
                     labObj.labMenu.iMenuState[7] = 2;
                     if (labObj.intDates[0] == -90) labObj.labMenu.iMenuState[7] = 0;
                     if (labObj.linkedTos.Count > 1) labObj.labMenu.iMenuState[7] = 0;
                     if (labObj.linkedTos.Count == 1 && labObj.linkedTos[0].linkType != "ChuangTi") labObj.labMenu.iMenuState[7] = 0;
                 }
-                if (labObj.labMenu.iMenuState[1] != -1)
+                if (labObj.labMenu.iMenuState[1] != (int)EnumMenuState.Hide)
                 {
-                    labObj.labMenu.iMenuState[1] = 1;
+                    labObj.labMenu.iMenuState[1] = LabMenu.MENU_STATE_ENABLE;
                     // Entry 1 is enabled only while the tube is upside down or pouring.
                     if (!labObj.labRongQi.isDaoZhi && !labObj.labRongQi.isTalmeRel) labObj.labMenu.iMenuState[1] = 0;
                 }
             }
             // Entry 2 is checked even when isMenuDone is set. It is disabled by any link other
             // than a single ChuangTi.
-            if (labObj.labMenu.iMenuState[2] != -1)
+            if (labObj.labMenu.iMenuState[2] != (int)EnumMenuState.Hide)
             {
-                labObj.labMenu.iMenuState[2] = 1;
+                labObj.labMenu.iMenuState[2] = LabMenu.MENU_STATE_ENABLE;
                 if (labObj.linkedTos.Count > 1) labObj.labMenu.iMenuState[2] = 0;
                 if (labObj.linkedTos.Count == 1 && labObj.linkedTos[0].linkType != "ChuangTi") labObj.labMenu.iMenuState[2] = 0;
             }

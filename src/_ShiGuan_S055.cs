@@ -368,15 +368,15 @@ public partial class _ShiGuan_S055 : MonoBehaviour
 		labObj.labMenu.strMenu[0] = "khxt00uPbCqQ4";
 		// A state of -1 appears to mark a hidden entry. Update only recalculates entries that are
 		// not -1.
-		labObj.labMenu.iMenuState[0] = -1;
+		labObj.labMenu.iMenuState[0] = (int)EnumMenuState.Hide;
 		labObj.labMenu.strMenu[1] = "khxt00uPbCqQ4";
-		labObj.labMenu.iMenuState[1] = -1;
+		labObj.labMenu.iMenuState[1] = (int)EnumMenuState.Hide;
 		labObj.labMenu.strMenu[2] = "khxt00uPbCqQ4";
-		labObj.labMenu.iMenuState[2] = 1;
+		labObj.labMenu.iMenuState[2] = LabMenu.MENU_STATE_ENABLE;
 		labObj.labMenu.strMenu[3] = "khxt00uPbCqQ4";
-		labObj.labMenu.iMenuState[3] = -1;
+		labObj.labMenu.iMenuState[3] = (int)EnumMenuState.Hide;
 		labObj.labMenu.strMenu[4] = "khxt00uPbCqQ4";
-		labObj.labMenu.iMenuState[4] = -1;
+		labObj.labMenu.iMenuState[4] = (int)EnumMenuState.Hide;
 		labObj.labMenu.strMenu[5] = "khxt00uPbCqQ4";
 		labObj.labMenu.iMenuState[5] = 2;
 		labObj.labMenu.strMenu[6] = "khxt00uPbCqQ4";
@@ -384,9 +384,9 @@ public partial class _ShiGuan_S055 : MonoBehaviour
 		labObj.labMenu.strMenu[7] = "khxt00uPbCqQ4";
 		labObj.labMenu.iMenuState[7] = 2;
 		labObj.labMenu.strMenu[8] = "khxt00uPbCqQ4";
-		labObj.labMenu.iMenuState[8] = -1;
+		labObj.labMenu.iMenuState[8] = (int)EnumMenuState.Hide;
 		labObj.labMenu.strMenu[9] = "khxt00uPbCqQ4";
-		labObj.labMenu.iMenuState[9] = -1;
+		labObj.labMenu.iMenuState[9] = (int)EnumMenuState.Hide;
 
 		labObj.settingDialogName = "khxt00uPbCqQ4";
 		Lab3D.labObjs.Add(labObj);
@@ -622,9 +622,9 @@ public partial class _ShiGuan_S055 : MonoBehaviour
 		//右键菜单
 		if (labObj.isMenuEnable && labObj.isMenuAutoControl)
 		{
-			if (labObj.labMenu.iMenuState[0] != -1)
+			if (labObj.labMenu.iMenuState[0] != (int)EnumMenuState.Hide)
 			{
-				labObj.labMenu.iMenuState[0] = 1;
+				labObj.labMenu.iMenuState[0] = LabMenu.MENU_STATE_ENABLE;
 				if (labObj.chemContainer.isMiFeng)
 					labObj.labMenu.iMenuState[0] = 0;
 				if (labObj.labRongQi.isTalmeRel)
@@ -639,16 +639,16 @@ public partial class _ShiGuan_S055 : MonoBehaviour
 					labObj.labMenu.iMenuState[0] = 0;
 			}
 
-			if (labObj.labMenu.iMenuState[1] != -1)
+			if (labObj.labMenu.iMenuState[1] != (int)EnumMenuState.Hide)
 			{
-				labObj.labMenu.iMenuState[1] = 1;
+				labObj.labMenu.iMenuState[1] = LabMenu.MENU_STATE_ENABLE;
 				if (!labObj.labRongQi.isDaoZhi && !labObj.labRongQi.isTalmeRel)
 					labObj.labMenu.iMenuState[1] = 0;
 			}
 
-			if (labObj.labMenu.iMenuState[2] != -1)
+			if (labObj.labMenu.iMenuState[2] != (int)EnumMenuState.Hide)
 			{
-				labObj.labMenu.iMenuState[2] = 1;
+				labObj.labMenu.iMenuState[2] = LabMenu.MENU_STATE_ENABLE;
 				if (labObj.linkedTos.Count > 1)
 					labObj.labMenu.iMenuState[2] = 0;
 				if (labObj.linkedTos.Count == 1 && labObj.linkedTos[0].linkType != "khxt00uPbCqQ4")
@@ -657,11 +657,11 @@ public partial class _ShiGuan_S055 : MonoBehaviour
 					labObj.labMenu.iMenuState[2] = 0;
 			}
 
-			if (labObj.labMenu.iMenuState[4] != -1)
+			if (labObj.labMenu.iMenuState[4] != (int)EnumMenuState.Hide)
 				labObj.labMenu.iMenuState[4] = 2;
-			if (labObj.labMenu.iMenuState[5] != -1)
+			if (labObj.labMenu.iMenuState[5] != (int)EnumMenuState.Hide)
 				labObj.labMenu.iMenuState[5] = 2;
-			if (labObj.labMenu.iMenuState[6] != -1)
+			if (labObj.labMenu.iMenuState[6] != (int)EnumMenuState.Hide)
 				labObj.labMenu.iMenuState[6] = 2;
 		}
 

@@ -308,27 +308,27 @@ public partial class _ShiGuan_S057 : MonoBehaviour
         labObj.labMenu.strMenu = new string[10];
         labObj.labMenu.iMenuState = new int[10];
         labObj.labMenu.strMenu[0] = L(32156);
-        labObj.labMenu.iMenuState[0] = 1;
+        labObj.labMenu.iMenuState[0] = LabMenu.MENU_STATE_ENABLE;
         labObj.labMenu.strMenu[1] = L(32264);
-        labObj.labMenu.iMenuState[1] = 1;
+        labObj.labMenu.iMenuState[1] = LabMenu.MENU_STATE_ENABLE;
         labObj.labMenu.strMenu[2] = L(50540);
-        labObj.labMenu.iMenuState[2] = 1;
+        labObj.labMenu.iMenuState[2] = LabMenu.MENU_STATE_ENABLE;
         labObj.labMenu.strMenu[3] = L(32374);
         // Entries set to -1 here are never changed by the automatic menu logic in Update. That
         // logic only toggles entries 0 to 2 between 0 and 1.
-        labObj.labMenu.iMenuState[3] = -1;
+        labObj.labMenu.iMenuState[3] = (int)EnumMenuState.Hide;
         labObj.labMenu.strMenu[4] = L(32478);
-        labObj.labMenu.iMenuState[4] = -1;
+        labObj.labMenu.iMenuState[4] = (int)EnumMenuState.Hide;
         labObj.labMenu.strMenu[5] = L(50650);
-        labObj.labMenu.iMenuState[5] = -1;
+        labObj.labMenu.iMenuState[5] = (int)EnumMenuState.Hide;
         labObj.labMenu.strMenu[6] = L(50766);
-        labObj.labMenu.iMenuState[6] = -1;
+        labObj.labMenu.iMenuState[6] = (int)EnumMenuState.Hide;
         labObj.labMenu.strMenu[7] = L(50884);
-        labObj.labMenu.iMenuState[7] = -1;
+        labObj.labMenu.iMenuState[7] = (int)EnumMenuState.Hide;
         labObj.labMenu.strMenu[8] = L(21320);
-        labObj.labMenu.iMenuState[8] = -1;
+        labObj.labMenu.iMenuState[8] = (int)EnumMenuState.Hide;
         labObj.labMenu.strMenu[9] = L(19370);
-        labObj.labMenu.iMenuState[9] = -1;
+        labObj.labMenu.iMenuState[9] = (int)EnumMenuState.Hide;
 
         labObj.settingDialogName = L(32692);
         Lab3D.labObjs.Add(labObj);
@@ -558,9 +558,9 @@ public partial class _ShiGuan_S057 : MonoBehaviour
             // Menu entry 0 is enabled only when the tube is free. It is disabled if the tube is
             // sealed, pouring, inverted, carrying anything, or linked to more than one object or
             // to one of a type other than the allowed one.
-            if (labObj.labMenu.iMenuState[0] != -1)
+            if (labObj.labMenu.iMenuState[0] != (int)EnumMenuState.Hide)
             {
-                labObj.labMenu.iMenuState[0] = 1;
+                labObj.labMenu.iMenuState[0] = LabMenu.MENU_STATE_ENABLE;
                 if (labObj.chemContainer.isMiFeng)
                 {
                     labObj.labMenu.iMenuState[0] = 0;
@@ -587,9 +587,9 @@ public partial class _ShiGuan_S057 : MonoBehaviour
                 }
             }
 
-            if (labObj.labMenu.iMenuState[1] != -1)
+            if (labObj.labMenu.iMenuState[1] != (int)EnumMenuState.Hide)
             {
-                labObj.labMenu.iMenuState[1] = 1;
+                labObj.labMenu.iMenuState[1] = LabMenu.MENU_STATE_ENABLE;
                 // Entry 1 only makes sense while pouring or inverted.
                 if (!labObj.labRongQi.isDaoZhi && !labObj.labRongQi.isTalmeRel)
                 {
@@ -597,9 +597,9 @@ public partial class _ShiGuan_S057 : MonoBehaviour
                 }
             }
 
-            if (labObj.labMenu.iMenuState[2] != -1)
+            if (labObj.labMenu.iMenuState[2] != (int)EnumMenuState.Hide)
             {
-                labObj.labMenu.iMenuState[2] = 1;
+                labObj.labMenu.iMenuState[2] = LabMenu.MENU_STATE_ENABLE;
                 if (labObj.linkedTos.Count > 1)
                 {
                     labObj.labMenu.iMenuState[2] = 0;

@@ -391,11 +391,11 @@ public partial class _ShiGuan_T : MonoBehaviour
 		{
 			// A menu entry set to -1 is left untouched. Any other value is recomputed each frame
 			// as 1 (enabled) or 0 (disabled).
-			if (labObj.labMenu.iMenuState[0] != -1)
+			if (labObj.labMenu.iMenuState[0] != (int)EnumMenuState.Hide)
 			{
 				// Entry 0 is disabled while the tube is sealed, pouring, inverted, linked onto,
 				// linked to more than one thing, or linked through a link of another type.
-				labObj.labMenu.iMenuState[0] = 1;
+				labObj.labMenu.iMenuState[0] = LabMenu.MENU_STATE_ENABLE;
 				if (labObj.chemContainer.isMiFeng)
 				{
 					labObj.labMenu.iMenuState[0] = 0;
@@ -421,18 +421,18 @@ public partial class _ShiGuan_T : MonoBehaviour
 					labObj.labMenu.iMenuState[0] = 0;
 				}
 			}
-			if (labObj.labMenu.iMenuState[1] != -1)
+			if (labObj.labMenu.iMenuState[1] != (int)EnumMenuState.Hide)
 			{
-				labObj.labMenu.iMenuState[1] = 1;
+				labObj.labMenu.iMenuState[1] = LabMenu.MENU_STATE_ENABLE;
 				// Entry 1 is enabled only while the tube is inverted or pouring.
 				if (!labObj.labRongQi.isDaoZhi && !labObj.labRongQi.isTalmeRel)
 				{
 					labObj.labMenu.iMenuState[1] = 0;
 				}
 			}
-			if (labObj.labMenu.iMenuState[2] != -1)
+			if (labObj.labMenu.iMenuState[2] != (int)EnumMenuState.Hide)
 			{
-				labObj.labMenu.iMenuState[2] = 1;
+				labObj.labMenu.iMenuState[2] = LabMenu.MENU_STATE_ENABLE;
 				if (labObj.linkedTos.Count > 1)
 				{
 					labObj.labMenu.iMenuState[2] = 0;

@@ -180,9 +180,9 @@ public class _ShiJiPingDiGuan_S : MonoBehaviour
         labObj.labMenu.iMenuState = new int[3];
         labObj.labMenu.strMenu[0] = Chem0LabMenu.LoadLiquid;
         // Menu state -1 for the two load entries and 0 for reload. The states are read by LabMenu.
-        labObj.labMenu.iMenuState[0] = -1;
+        labObj.labMenu.iMenuState[0] = (int)EnumMenuState.Hide;
         labObj.labMenu.strMenu[1] = Chem0LabMenu.LoadGas;
-        labObj.labMenu.iMenuState[1] = -1;
+        labObj.labMenu.iMenuState[1] = (int)EnumMenuState.Hide;
         labObj.labMenu.strMenu[2] = Chem0LabMenu.SendReload;
         labObj.labMenu.iMenuState[2] = 0;
         //菜单脚本结束

@@ -329,15 +329,15 @@ public class _ShiJiPing_S : MonoBehaviour
 		labObj.labMenu.strMenu = new string[6];
 		labObj.labMenu.iMenuState = new int[6];
 		labObj.labMenu.strMenu[0] = "清倒";
-		labObj.labMenu.iMenuState[0] = 1;
+		labObj.labMenu.iMenuState[0] = LabMenu.MENU_STATE_ENABLE;
 		labObj.labMenu.strMenu[1] = "沉淀";
-		labObj.labMenu.iMenuState[1] = 1;
+		labObj.labMenu.iMenuState[1] = LabMenu.MENU_STATE_ENABLE;
 		labObj.labMenu.strMenu[2] = "干燥";
 		labObj.labMenu.iMenuState[2] = 0;
 		labObj.labMenu.strMenu[3] = "震荡";
-		labObj.labMenu.iMenuState[3] = -1;
+		labObj.labMenu.iMenuState[3] = (int)EnumMenuState.Hide;
 		labObj.labMenu.strMenu[4] = "震摇";
-		labObj.labMenu.iMenuState[4] = -1;
+		labObj.labMenu.iMenuState[4] = (int)EnumMenuState.Hide;
 		labObj.labMenu.strMenu[5] = "密封";
 		labObj.labMenu.iMenuState[5] = 0;
 		labObj.settingDialogName = "试剂瓶设置";
@@ -524,9 +524,9 @@ public class _ShiJiPing_S : MonoBehaviour
 			// A state of -1 marks an item as hidden, and it is never switched back on here.
 			// Otherwise, pouring out is disabled while the bottle is sealed, pouring, upside down
 			// or has anything linked onto it.
-			if (labObj.labMenu.iMenuState[0] != -1)
+			if (labObj.labMenu.iMenuState[0] != (int)EnumMenuState.Hide)
 			{
-				labObj.labMenu.iMenuState[0] = 1;
+				labObj.labMenu.iMenuState[0] = LabMenu.MENU_STATE_ENABLE;
 				if (labObj.chemContainer.isMiFeng)
 				{
 					labObj.labMenu.iMenuState[0] = 0;
@@ -544,9 +544,9 @@ public class _ShiJiPing_S : MonoBehaviour
 					labObj.labMenu.iMenuState[0] = 0;
 				}
 			}
-			if (labObj.labMenu.iMenuState[1] != -1)
+			if (labObj.labMenu.iMenuState[1] != (int)EnumMenuState.Hide)
 			{
-				labObj.labMenu.iMenuState[1] = 1;
+				labObj.labMenu.iMenuState[1] = LabMenu.MENU_STATE_ENABLE;
 				// The sediment item is enabled only while the bottle is upside down or pouring.
 				if (!labObj.labRongQi.isDaoZhi && !labObj.labRongQi.isTalmeRel)
 				{

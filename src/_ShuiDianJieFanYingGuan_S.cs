@@ -316,7 +316,7 @@ public class _ShuiDianJieFanYingGuan_S : MonoBehaviour {
 
             // In auto-control mode, menu item 1 is disabled first and then re-enabled only in the
             // last case below.
-            labObj.labMenu.iMenuState[1] = -1;
+            labObj.labMenu.iMenuState[1] = (int)EnumMenuState.Hide;
 
             // The sealed flag is cleared on the frame it is seen, so menu item 1 stays at -1 for
             // that frame. When the tube is not sealed and not isTalmeRel, item 1 returns to 0.
@@ -349,13 +349,13 @@ public class _ShuiDianJieFanYingGuan_S : MonoBehaviour {
                 if (labObj.linkedTos.Count == 1) {
                     if (gmeLink1.layer != LayerMask.NameToLayer(LayerName.layerNameOnCarry)) {
                         labObj.labMenu.iMenuState[0] = 0;
-                        if (labObj.labMenu.iMenuState[1] != -1 && !labObj.labRongQi.isTalmeRel) {
+                        if (labObj.labMenu.iMenuState[1] != (int)EnumMenuState.Hide && !labObj.labRongQi.isTalmeRel) {
                             labObj.labMenu.iMenuState[1] = 0;
                         }
                     }
                 } else {
                     labObj.labMenu.iMenuState[0] = 0;
-                    if (labObj.labMenu.iMenuState[1] != -1 && !labObj.labRongQi.isTalmeRel) {
+                    if (labObj.labMenu.iMenuState[1] != (int)EnumMenuState.Hide && !labObj.labRongQi.isTalmeRel) {
                         labObj.labMenu.iMenuState[1] = 0;
                     }
                 }
@@ -366,7 +366,7 @@ public class _ShuiDianJieFanYingGuan_S : MonoBehaviour {
                 if (labObj.labRongQi.isDaoZhi) {
 
                     labObj.labMenu.iMenuState[0] = 0;
-                    if (labObj.labMenu.iMenuState[1] != -1) {
+                    if (labObj.labMenu.iMenuState[1] != (int)EnumMenuState.Hide) {
                         labObj.labMenu.iMenuState[1] = 0;
                     }
                 } else {
@@ -375,17 +375,17 @@ public class _ShuiDianJieFanYingGuan_S : MonoBehaviour {
                     if (labObj.linkedTos.Find((nm) => nm.linkNameSW == "faPao") == null) {
                         labObj.labRongQi.isFaMenOpen = false;
                         labObj.labMenu.iMenuState[0] = 0;
-                        if (labObj.labMenu.iMenuState[1] != -1 && !labObj.labRongQi.isTalmeRel) {
+                        if (labObj.labMenu.iMenuState[1] != (int)EnumMenuState.Hide && !labObj.labRongQi.isTalmeRel) {
                             labObj.labMenu.iMenuState[1] = 0;
                         }
                     } else {
                         labObj.labRongQi.isFaMenOpen = true;
                         // A state of -1 is kept as it is, and so is a tube in the isTalmeRel state.
-                        if (labObj.labMenu.iMenuState[1] != -1 && labObj.isMenuEnable && !labObj.labRongQi.isTalmeRel) {
-                            labObj.labMenu.iMenuState[1] = 1;
+                        if (labObj.labMenu.iMenuState[1] != (int)EnumMenuState.Hide && labObj.isMenuEnable && !labObj.labRongQi.isTalmeRel) {
+                            labObj.labMenu.iMenuState[1] = LabMenu.MENU_STATE_ENABLE;
                         }
-                        if (labObj.labMenu.iMenuState[0] != -1 && labObj.isMenuEnable && !labObj.labRongQi.isTalmeRel) {
-                            labObj.labMenu.iMenuState[0] = 1;
+                        if (labObj.labMenu.iMenuState[0] != (int)EnumMenuState.Hide && labObj.isMenuEnable && !labObj.labRongQi.isTalmeRel) {
+                            labObj.labMenu.iMenuState[0] = LabMenu.MENU_STATE_ENABLE;
                         }
                     }
                 }

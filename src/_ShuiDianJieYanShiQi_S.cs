@@ -260,7 +260,7 @@ public class _ShuiDianJieYanShiQi_S : MonoBehaviour
         //如果被选中了，自动显示行为窗口
         if (labObj.isMenuEnable && labObj.isMenuAutoControl)
         {
-            if (labObj.labMenu.iMenuState[0] != -1)
+            if (labObj.labMenu.iMenuState[0] != (int)EnumMenuState.Hide)
             {
                 labObj.labMenu.iMenuState[0] = +1;
                 if (labObj.chemContainer.isMiFeng)
@@ -273,7 +273,7 @@ public class _ShuiDianJieYanShiQi_S : MonoBehaviour
                     labObj.labMenu.iMenuState[0] = 0;
             }
 
-            if (labObj.labMenu.iMenuState[1] != -1)
+            if (labObj.labMenu.iMenuState[1] != (int)EnumMenuState.Hide)
             {
                 labObj.labMenu.iMenuState[1] = +1;
                 // Menu entry 1 is enabled only while the container is inverted or pouring; a state

@@ -187,15 +187,15 @@ public class _SuLiaoPing_S : MonoBehaviour
 
         labObj.labMenu.iMenuState = new int[5];
         //cZhongLiangQi
-        labObj.labMenu.iMenuState[0] = 1;
+        labObj.labMenu.iMenuState[0] = LabMenu.MENU_STATE_ENABLE;
         //cZhongLiangGe
-        labObj.labMenu.iMenuState[1] = 1;
+        labObj.labMenu.iMenuState[1] = LabMenu.MENU_STATE_ENABLE;
         //cQianBi
         labObj.labMenu.iMenuState[2] = 0;
         //cShowName
-        labObj.labMenu.iMenuState[3] = 1;
+        labObj.labMenu.iMenuState[3] = LabMenu.MENU_STATE_ENABLE;
         //cPropertyShowDialog
-        labObj.labMenu.iMenuState[4] = 1;
+        labObj.labMenu.iMenuState[4] = LabMenu.MENU_STATE_ENABLE;
 
         labObj.settingDialogName = "SuLiaoPingDialog";
 

@@ -282,11 +282,11 @@ public class _TiePian_S : MonoBehaviour
         // to 0 each frame.
         if (labObj.isMenuEnable && labObj.isMenuAutoControl)
         {
-            if (labObj.labMenu.iMenuState[0] != -1)
+            if (labObj.labMenu.iMenuState[0] != (int)EnumMenuState.Hide)
             {
                 labObj.labMenu.iMenuState[0] = 0;
             }
-            if (labObj.labMenu.iMenuState[1] != -1)
+            if (labObj.labMenu.iMenuState[1] != (int)EnumMenuState.Hide)
             {
                 labObj.labMenu.iMenuState[1] = 0;
             }

@@ -135,9 +135,9 @@ public class _WaiZhao_S : MonoBehaviour
 		labObj.labMenu.strMenu = new string[3];
 		labObj.labMenu.iMenuState = new int[3];
 		labObj.labMenu.strMenu[0] = "Menu0";
-		labObj.labMenu.iMenuState[0] = 1;
+		labObj.labMenu.iMenuState[0] = LabMenu.MENU_STATE_ENABLE;
 		labObj.labMenu.strMenu[1] = "Menu1";
-		labObj.labMenu.iMenuState[1] = 1;
+		labObj.labMenu.iMenuState[1] = LabMenu.MENU_STATE_ENABLE;
 		labObj.labMenu.strMenu[2] = "Menu2";
 		// Menu item 2 starts in state 2. Update never changes it.
 		labObj.labMenu.iMenuState[2] = 2;
@@ -337,16 +337,16 @@ public class _WaiZhao_S : MonoBehaviour
 		if(labObj.isMenuEnable && labObj.isMenuAutoControl)
 		{
 			// A state of -1 is left untouched, which keeps a disabled item disabled.
-			if(labObj.labMenu.iMenuState[0] != -1)
+			if(labObj.labMenu.iMenuState[0] != (int)EnumMenuState.Hide)
 			{
-				labObj.labMenu.iMenuState[0] = 1;
+				labObj.labMenu.iMenuState[0] = LabMenu.MENU_STATE_ENABLE;
 				if(!labObj.labRongQi.isDaoZhi && !labObj.labRongQi.isTalmeRel)
 					labObj.labMenu.iMenuState[0] = 0;
 			}
 
-			if(labObj.labMenu.iMenuState[1] != -1)
+			if(labObj.labMenu.iMenuState[1] != (int)EnumMenuState.Hide)
 			{
-				labObj.labMenu.iMenuState[1] = 1;
+				labObj.labMenu.iMenuState[1] = LabMenu.MENU_STATE_ENABLE;
 				if(labObj.labRongQi.isDaoZhi)
 					labObj.labMenu.iMenuState[1] = 0;
 				// Item 1 is turned off while an iTween animation is running on the vessel.

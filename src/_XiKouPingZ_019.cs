@@ -244,9 +244,9 @@ public class _XiKouPingZ_019 : MonoBehaviour {
 		labObj.labMenu.strMenu=new string[6];
 		labObj.labMenu.iMenuState=new int[6];
 		labObj.labMenu.strMenu[0]="加热";
-		labObj.labMenu.iMenuState[0]=1;
+		labObj.labMenu.iMenuState[0]=LabMenu.MENU_STATE_ENABLE;
 		labObj.labMenu.strMenu[1]="降温";
-		labObj.labMenu.iMenuState[1]=1;
+		labObj.labMenu.iMenuState[1]=LabMenu.MENU_STATE_ENABLE;
 		labObj.labMenu.strMenu[2]="溶解";
 		labObj.labMenu.iMenuState[2]=2;
 		labObj.labMenu.strMenu[3]="搅拌";
@@ -407,8 +407,8 @@ public class _XiKouPingZ_019 : MonoBehaviour {
 		if(labObj.isMenuEnable && labObj.isMenuAutoControl){
 			// A state of -1 marks an entry the auto control must not touch. Heating is disabled
 			// while the bottle is sealed, pouring, upside down or linked.
-			if(labObj.labMenu.iMenuState[0]!=-1){
-				labObj.labMenu.iMenuState[0]=1;
+			if(labObj.labMenu.iMenuState[0]!=(int)EnumMenuState.Hide){
+				labObj.labMenu.iMenuState[0]=LabMenu.MENU_STATE_ENABLE;
 				if(labObj.chemContainer.isMiFeng){
 					labObj.labMenu.iMenuState[0]=0;
 				}
@@ -422,8 +422,8 @@ public class _XiKouPingZ_019 : MonoBehaviour {
 					labObj.labMenu.iMenuState[0]=0;
 				}
 			}
-			if(labObj.labMenu.iMenuState[1]!=-1){
-				labObj.labMenu.iMenuState[1]=1;
+			if(labObj.labMenu.iMenuState[1]!=(int)EnumMenuState.Hide){
+				labObj.labMenu.iMenuState[1]=LabMenu.MENU_STATE_ENABLE;
 				// The second entry is enabled only while the bottle is tilted or pouring.
 				if(!labObj.labRongQi.isDaoZhi && !labObj.labRongQi.isTalmeRel){
 					labObj.labMenu.iMenuState[1]=0;

@@ -201,13 +201,13 @@ public class _XiLvPing_S : MonoBehaviour
 		labObj.labMenu.strMenu[4] = "导气管";
 		labObj.labMenu.strMenu[5] = "溶液";
 		labObj.labMenu.strMenu[6] = "恢复";
-		labObj.labMenu.iMenuState[0] = 1;
-		labObj.labMenu.iMenuState[1] = 1;
-		labObj.labMenu.iMenuState[2] = -1;
-		labObj.labMenu.iMenuState[3] = -1;
-		labObj.labMenu.iMenuState[4] = -1;
-		labObj.labMenu.iMenuState[5] = -1;
-		labObj.labMenu.iMenuState[6] = -1;
+		labObj.labMenu.iMenuState[0] = LabMenu.MENU_STATE_ENABLE;
+		labObj.labMenu.iMenuState[1] = LabMenu.MENU_STATE_ENABLE;
+		labObj.labMenu.iMenuState[2] = (int)EnumMenuState.Hide;
+		labObj.labMenu.iMenuState[3] = (int)EnumMenuState.Hide;
+		labObj.labMenu.iMenuState[4] = (int)EnumMenuState.Hide;
+		labObj.labMenu.iMenuState[5] = (int)EnumMenuState.Hide;
+		labObj.labMenu.iMenuState[6] = (int)EnumMenuState.Hide;
 
 		labObj.settingDialogName = "SettingDialog";
 
@@ -492,9 +492,9 @@ public class _XiLvPing_S : MonoBehaviour
 		{
 			// Entries set to -1 are never rewritten by this auto logic. Only entries that start at
 			// 0 or 1 in Awake take part, which here means heating and the suction tube.
-			if (labObj.labMenu.iMenuState[0] != -1)
+			if (labObj.labMenu.iMenuState[0] != (int)EnumMenuState.Hide)
 			{
-				labObj.labMenu.iMenuState[0] = 1;// 加热
+				labObj.labMenu.iMenuState[0] = LabMenu.MENU_STATE_ENABLE;// 加热
 				// Heating is turned off when the container is sealed, being poured, inverted, or
 				// has anything linked into it. Any one of these overrides the default of 1.
 				if (labObj.chemContainer.isMiFeng == true)
@@ -515,9 +515,9 @@ public class _XiLvPing_S : MonoBehaviour
 				}
 			}
 
-			if (labObj.labMenu.iMenuState[1] != -1)
+			if (labObj.labMenu.iMenuState[1] != (int)EnumMenuState.Hide)
 			{
-				labObj.labMenu.iMenuState[1] = 1;//吸入管
+				labObj.labMenu.iMenuState[1] = LabMenu.MENU_STATE_ENABLE;//吸入管
 				// The suction-tube entry is switched off unless the container is inverted or being
 				// poured.
 				if (labObj.labRongQi.isDaoZhi == false && labObj.labRongQi.isTalmeRel == false)

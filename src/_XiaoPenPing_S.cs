@@ -132,10 +132,10 @@ public partial class _XiaoPenPing_S : MonoBehaviour
 		labObj.labMenu.strMenu[2] = "截图上传到数据中心";
 		labObj.labMenu.strMenu[3] = "分享实验结果";
 		labObj.labMenu.iMenuState = new int[5];
-		labObj.labMenu.iMenuState[0] = -1;
-		labObj.labMenu.iMenuState[1] = 1;
-		labObj.labMenu.iMenuState[2] = -1;
-		labObj.labMenu.iMenuState[3] = -1;
+		labObj.labMenu.iMenuState[0] = (int)EnumMenuState.Hide;
+		labObj.labMenu.iMenuState[1] = LabMenu.MENU_STATE_ENABLE;
+		labObj.labMenu.iMenuState[2] = (int)EnumMenuState.Hide;
+		labObj.labMenu.iMenuState[3] = (int)EnumMenuState.Hide;
 		labObj.settingDialogName = "ess_PenJi";
 		Lab3D.labObjs.Add(labObj);
 	}

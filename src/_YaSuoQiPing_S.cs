@@ -62,8 +62,8 @@ public class _YaSuoQiPing_S : MonoBehaviour {
         labObj.labMenu = new LabMenu();
         labObj.labMenu.menuPosition = new Vector3(0, 0, 0);
         labObj.labMenu.iMenuState = new int[2];
-        labObj.labMenu.iMenuState[0] = -1;
-        labObj.labMenu.iMenuState[1] = -1;
+        labObj.labMenu.iMenuState[0] = (int)EnumMenuState.Hide;
+        labObj.labMenu.iMenuState[1] = (int)EnumMenuState.Hide;
         labObj.labMenu.iCount = 2;
         labObj.labMenu.strMenu = new string[2];
         labObj.labMenu.strMenu[0] = "·针簧";

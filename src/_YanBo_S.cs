@@ -193,7 +193,7 @@ public class _YanBo_S : MonoBehaviour
         labObj.labMenu.iMenuState = new int[6];
         // Entry 0 starts at 1 and the rest at 2; Update only rewrites entries 0 and 1, and skips
         // either one once it is set to -1.
-        labObj.labMenu.iMenuState[0] = 1;
+        labObj.labMenu.iMenuState[0] = LabMenu.MENU_STATE_ENABLE;
         labObj.labMenu.iMenuState[1] = 2;
         labObj.labMenu.iMenuState[2] = 2;
         labObj.labMenu.iMenuState[3] = 2;
@@ -390,9 +390,9 @@ public class _YanBo_S : MonoBehaviour
 
         if (labObj.isMenuEnable && labObj.isMenuAutoControl)
         {
-            if (labObj.labMenu.iMenuState[0] != -1)
+            if (labObj.labMenu.iMenuState[0] != (int)EnumMenuState.Hide)
             {
-                labObj.labMenu.iMenuState[0] = 1;
+                labObj.labMenu.iMenuState[0] = LabMenu.MENU_STATE_ENABLE;
                 // Pour (entry 0) is made unavailable while pouring, while upside down, or while
                 // linked to a single real link.
                 if (labObj.labRongQi.isTalmeRel)
@@ -409,12 +409,12 @@ public class _YanBo_S : MonoBehaviour
                 }
             }
 
-            if (labObj.labMenu.iMenuState[1] != -1)
+            if (labObj.labMenu.iMenuState[1] != (int)EnumMenuState.Hide)
             {
                 // Entry 1 is set to 1 while pouring or upside down, and to 0 otherwise.
                 if (labObj.labRongQi.isDaoZhi || labObj.labRongQi.isTalmeRel)
                 {
-                    labObj.labMenu.iMenuState[1] = 1;
+                    labObj.labMenu.iMenuState[1] = LabMenu.MENU_STATE_ENABLE;
                 }
                 else
                 {

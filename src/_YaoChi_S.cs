@@ -54,7 +54,7 @@ public class _YaoChi_S : MonoBehaviour
 		labObj.labMenu.strMenu = new string[4];
 		// Only the first menu entry starts with state 1; the others start at 2.
 		labObj.labMenu.strMenu[0] = "取样";
-		labObj.labMenu.iMenuState[0] = 1;
+		labObj.labMenu.iMenuState[0] = LabMenu.MENU_STATE_ENABLE;
 		labObj.labMenu.strMenu[1] = "复位";
 		labObj.labMenu.iMenuState[1] = 2;
 		labObj.labMenu.strMenu[2] = "清空";

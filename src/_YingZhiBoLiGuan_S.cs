@@ -147,11 +147,11 @@ public class _YingZhiBoLiGuan_S : MonoBehaviour
 		labObj.labMenu.strMenu[3] = DyyVDbaRvM1YfIq9il.KX0HrYNeb(21320);
 		labObj.labMenu.strMenu[4] = DyyVDbaRvM1YfIq9il.KX0HrYNeb(19370);
 		labObj.labMenu.iMenuState = new int[5];
-		labObj.labMenu.iMenuState[0] = 1;
-		labObj.labMenu.iMenuState[1] = 1;
-		labObj.labMenu.iMenuState[2] = 1;
-		labObj.labMenu.iMenuState[3] = 1;
-		labObj.labMenu.iMenuState[4] = 1;
+		labObj.labMenu.iMenuState[0] = LabMenu.MENU_STATE_ENABLE;
+		labObj.labMenu.iMenuState[1] = LabMenu.MENU_STATE_ENABLE;
+		labObj.labMenu.iMenuState[2] = LabMenu.MENU_STATE_ENABLE;
+		labObj.labMenu.iMenuState[3] = LabMenu.MENU_STATE_ENABLE;
+		labObj.labMenu.iMenuState[4] = LabMenu.MENU_STATE_ENABLE;
 		labObj.settingDialogName = DyyVDbaRvM1YfIq9il.KX0HrYNeb(32692);
 		Lab3D.labObjs.Add(labObj);
 	}

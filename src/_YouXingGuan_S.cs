@@ -206,7 +206,7 @@ public class _YouXingGuan_S : MonoBehaviour
                 labObj.labMenu.strMenu[1] = "TanTalretec";
                 labObj.labMenu.strMenu[2] = "ChaoZuo";
                 labObj.labMenu.iMenuState = new int[3];
-                labObj.labMenu.iMenuState[0] = 1;
+                labObj.labMenu.iMenuState[0] = LabMenu.MENU_STATE_ENABLE;
                 labObj.labMenu.iMenuState[1] = 2;
                 labObj.labMenu.iMenuState[2] = 2;
             }

@@ -316,9 +316,9 @@ public class _YuanDiShaoPing_S : MonoBehaviour {
 		labMenu.strMenu = new String[7];
 		labMenu.iMenuState = new Int32[7];
 		labMenu.strMenu[0] = "查看放映";
-		labMenu.iMenuState[0] = 1;
+		labMenu.iMenuState[0] = LabMenu.MENU_STATE_ENABLE;
 		labMenu.strMenu[1] = "查看";
-		labMenu.iMenuState[1] = 1;
+		labMenu.iMenuState[1] = LabMenu.MENU_STATE_ENABLE;
 		labMenu.strMenu[2] = "更多设置";
 		labMenu.iMenuState[2] = 2;
 		labMenu.strMenu[3] = "放映";
@@ -554,8 +554,8 @@ public class _YuanDiShaoPing_S : MonoBehaviour {
         // disabled while the flask is sealed, pouring, tipping out a solid or carrying an
         // attachment. Entry 1 is enabled only during pouring or tipping out.
         if (labObj.isMenuEnable && labObj.isMenuAutoControl) {
-			if (labObj.labMenu.iMenuState[0] != -1) {
-				labObj.labMenu.iMenuState[0] = 1;
+			if (labObj.labMenu.iMenuState[0] != (int)EnumMenuState.Hide) {
+				labObj.labMenu.iMenuState[0] = LabMenu.MENU_STATE_ENABLE;
 				if (labObj.chemContainer.isMiFeng) {
 					labObj.labMenu.iMenuState[0] = 0;
 				}
@@ -569,8 +569,8 @@ public class _YuanDiShaoPing_S : MonoBehaviour {
 					labObj.labMenu.iMenuState[0] = 0;
 				}
 			}
-			if (labObj.labMenu.iMenuState[1] != -1) {
-				labObj.labMenu.iMenuState[1] = 1;
+			if (labObj.labMenu.iMenuState[1] != (int)EnumMenuState.Hide) {
+				labObj.labMenu.iMenuState[1] = LabMenu.MENU_STATE_ENABLE;
 				if (!labObj.labRongQi.isDaoZhi && !labObj.labRongQi.isTalmeRel) {
 					labObj.labMenu.iMenuState[1] = 0;
 				}

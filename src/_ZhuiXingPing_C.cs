@@ -264,9 +264,9 @@ public class _ZhuiXingPing_C : MonoBehaviour
         labObj.labMenu.strMenu = new string[7];
         labObj.labMenu.iMenuState = new int[7];
         labObj.labMenu.strMenu[0] = StringUtil.GetString(32156);
-        labObj.labMenu.iMenuState[0] = -1;
+        labObj.labMenu.iMenuState[0] = (int)EnumMenuState.Hide;
         labObj.labMenu.strMenu[1] = StringUtil.GetString(32264);
-        labObj.labMenu.iMenuState[1] = -1;
+        labObj.labMenu.iMenuState[1] = (int)EnumMenuState.Hide;
         labObj.labMenu.strMenu[2] = StringUtil.GetString(32374);
         labObj.labMenu.iMenuState[2] = 2;
         labObj.labMenu.strMenu[3] = StringUtil.GetString(32478);
@@ -276,7 +276,7 @@ public class _ZhuiXingPing_C : MonoBehaviour
         labObj.labMenu.strMenu[5] = StringUtil.GetString(21320);
         labObj.labMenu.iMenuState[5] = 2;
         labObj.labMenu.strMenu[6] = StringUtil.GetString(19370);
-        labObj.labMenu.iMenuState[6] = -1;
+        labObj.labMenu.iMenuState[6] = (int)EnumMenuState.Hide;
 
         labObj.settingDialogName = StringUtil.GetString(32692);
         Lab3D.labObjs.Add(labObj);
@@ -577,9 +577,9 @@ public class _ZhuiXingPing_C : MonoBehaviour
         //判断是否自动控制菜单
         if (labObj.isMenuEnable && labObj.isMenuAutoControl)
         {
-            if (labObj.labMenu.iMenuState[0] != -1)
+            if (labObj.labMenu.iMenuState[0] != (int)EnumMenuState.Hide)
             {
-                labObj.labMenu.iMenuState[0] = 1;
+                labObj.labMenu.iMenuState[0] = LabMenu.MENU_STATE_ENABLE;
                 if (labObj.chemContainer.isMiFeng)
                     labObj.labMenu.iMenuState[0] = 0;
                 if (labObj.labRongQi.isTalmeRel)
@@ -589,9 +589,9 @@ public class _ZhuiXingPing_C : MonoBehaviour
                 if (labObj.linkedBys.Count > 0)
                     labObj.labMenu.iMenuState[0] = 0;
             }
-            if (labObj.labMenu.iMenuState[1] != -1)
+            if (labObj.labMenu.iMenuState[1] != (int)EnumMenuState.Hide)
             {
-                labObj.labMenu.iMenuState[1] = 1;
+                labObj.labMenu.iMenuState[1] = LabMenu.MENU_STATE_ENABLE;
                 if (!labObj.labRongQi.isDaoZhi && !labObj.labRongQi.isTalmeRel)
                     labObj.labMenu.iMenuState[1] = 0;
             }

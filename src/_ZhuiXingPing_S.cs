@@ -279,11 +279,11 @@ public partial class _ZhuiXingPing_S : MonoBehaviour {
 		labObj.labMenu.iMenuState = new int[8];
 
 		labObj.labMenu.strMenu[0] = MyCommon.KX0Str(0x7D9C);
-		labObj.labMenu.iMenuState[0] = 1;
+		labObj.labMenu.iMenuState[0] = LabMenu.MENU_STATE_ENABLE;
 		labObj.labMenu.strMenu[1] = MyCommon.KX0Str(0x7E08);
-		labObj.labMenu.iMenuState[1] = 1;
+		labObj.labMenu.iMenuState[1] = LabMenu.MENU_STATE_ENABLE;
 		labObj.labMenu.strMenu[2] = MyCommon.KX0Str(0xC56C);
-		labObj.labMenu.iMenuState[2] = 1;
+		labObj.labMenu.iMenuState[2] = LabMenu.MENU_STATE_ENABLE;
 		labObj.labMenu.strMenu[3] = MyCommon.KX0Str(0x7E76);
 		labObj.labMenu.iMenuState[3] = 2;
 		labObj.labMenu.strMenu[4] = MyCommon.KX0Str(0x7EDE);
@@ -602,9 +602,9 @@ public partial class _ZhuiXingPing_S : MonoBehaviour {
 		{
 			// A state of -1 is left untouched. Otherwise the item resets to 1 and becomes 0 if any
 			// blocking condition holds.
-			if (labObj.labMenu.iMenuState[0] != -1)
+			if (labObj.labMenu.iMenuState[0] != (int)EnumMenuState.Hide)
 			{
-				labObj.labMenu.iMenuState[0] = 1;
+				labObj.labMenu.iMenuState[0] = LabMenu.MENU_STATE_ENABLE;
 
 				if (labObj.chemContainer.isMiFeng)
 				{
@@ -624,9 +624,9 @@ public partial class _ZhuiXingPing_S : MonoBehaviour {
 				}
 			}
 
-			if (labObj.labMenu.iMenuState[1] != -1)
+			if (labObj.labMenu.iMenuState[1] != (int)EnumMenuState.Hide)
 			{
-				labObj.labMenu.iMenuState[1] = 1;
+				labObj.labMenu.iMenuState[1] = LabMenu.MENU_STATE_ENABLE;
 
 				// Item 1 is available only while upright-inverted or pouring is active.
 				if (!labObj.labRongQi.isDaoZhi && !labObj.labRongQi.isTalmeRel)

@@ -79,7 +79,7 @@ public partial class _mutiao_019_S : MonoBehaviour
 
         labObj.labMenu.iCount = 2;
         labObj.labMenu.iMenuState = new int[2];
-        labObj.labMenu.iMenuState[0] = 1;
+        labObj.labMenu.iMenuState[0] = LabMenu.MENU_STATE_ENABLE;
 
         labObj.labMenu.menuPosition = new Vector3(35, 0, 0);
 

@@ -179,7 +179,7 @@ public partial class chm_FenCeng_FenYeLouDou_S : MonoBehaviour {
         labObj.labMenu.iMenuState[3] = 2;
         labObj.labMenu.strMenu[3] = "清洗结晶水";
         
-        labObj.labMenu.iMenuState[4] = 1;
+        labObj.labMenu.iMenuState[4] = LabMenu.MENU_STATE_ENABLE;
         labObj.labMenu.strMenu[4] = "(3DOnly)分层实验";
 
         labObj.isMenuEnable = true;

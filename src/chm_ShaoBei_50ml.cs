@@ -314,8 +314,8 @@ public class chm_ShaoBei_50ml : MonoBehaviour
         // Seven menu slots are allocated, but only 0 to 5 get values, so slot 6 stays 0 with a
         // null label. Update overwrites slots 0 and 1 unless they are set to -1.
         labObj.labMenu.iMenuState = new int[7];
-        labObj.labMenu.iMenuState[0] = 1;
-        labObj.labMenu.iMenuState[1] = 1;
+        labObj.labMenu.iMenuState[0] = LabMenu.MENU_STATE_ENABLE;
+        labObj.labMenu.iMenuState[1] = LabMenu.MENU_STATE_ENABLE;
         labObj.labMenu.iMenuState[2] = 2;
         labObj.labMenu.iMenuState[3] = 2;
         labObj.labMenu.iMenuState[4] = 2;
@@ -583,9 +583,9 @@ public class chm_ShaoBei_50ml : MonoBehaviour
         {
             // A value of -1 locks a slot. Otherwise slot 0 is enabled unless the beaker is
             // pouring, inverted or has something linked to it.
-            if (labObj.labMenu.iMenuState[0] != -1)
+            if (labObj.labMenu.iMenuState[0] != (int)EnumMenuState.Hide)
             {
-                labObj.labMenu.iMenuState[0] = 1;
+                labObj.labMenu.iMenuState[0] = LabMenu.MENU_STATE_ENABLE;
                 if (labObj.chemContainer.isMiFeng)
                 {
                     labObj.labMenu.iMenuState[0] = 0;
@@ -604,9 +604,9 @@ public class chm_ShaoBei_50ml : MonoBehaviour
                 }
             }
 
-            if (labObj.labMenu.iMenuState[1] != -1)
+            if (labObj.labMenu.iMenuState[1] != (int)EnumMenuState.Hide)
             {
-                labObj.labMenu.iMenuState[1] = 1;
+                labObj.labMenu.iMenuState[1] = LabMenu.MENU_STATE_ENABLE;
                 // Slot 1 is enabled only while the beaker is inverted or pouring.
                 if (!labObj.labRongQi.isDaoZhi && !labObj.labRongQi.isTalmeRel)
                 {

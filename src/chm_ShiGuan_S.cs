@@ -244,11 +244,11 @@ public partial class chm_ShiGuan_S : MonoBehaviour {
         this.labObj.labMenu.strMenu = new string[10];
         this.labObj.labMenu.iMenuState = new int[10];
         this.labObj.labMenu.strMenu[0] = "滴加满";
-        this.labObj.labMenu.iMenuState[0] = 1;
+        this.labObj.labMenu.iMenuState[0] = LabMenu.MENU_STATE_ENABLE;
         this.labObj.labMenu.strMenu[1] = "去掉满";
-        this.labObj.labMenu.iMenuState[1] = 1;
+        this.labObj.labMenu.iMenuState[1] = LabMenu.MENU_STATE_ENABLE;
         this.labObj.labMenu.strMenu[2] = "盖上盖子";
-        this.labObj.labMenu.iMenuState[2] = 1;
+        this.labObj.labMenu.iMenuState[2] = LabMenu.MENU_STATE_ENABLE;
         this.labObj.labMenu.strMenu[3] = "清倒";
         this.labObj.labMenu.iMenuState[3] = 2;
         this.labObj.labMenu.strMenu[4] = "真空蒸发";
@@ -423,8 +423,8 @@ public partial class chm_ShiGuan_S : MonoBehaviour {
         if (this.labObj.isMenuEnable && this.labObj.isMenuAutoControl) {
             // A state of -1 leaves the item outside automatic control. Any other value is
             // recomputed each frame from the current links and pouring.
-            if (this.labObj.labMenu.iMenuState[0] != -1) {
-                this.labObj.labMenu.iMenuState[0] = 1;
+            if (this.labObj.labMenu.iMenuState[0] != (int)EnumMenuState.Hide) {
+                this.labObj.labMenu.iMenuState[0] = LabMenu.MENU_STATE_ENABLE;
                 if (this.labObj.chemContainer.isMiFeng) this.labObj.labMenu.iMenuState[0] = 0;
                 if (this.labObj.labRongQi.isTalmeRel) this.labObj.labMenu.iMenuState[0] = 0;
                 if (this.labObj.labRongQi.isDaoZhi) this.labObj.labMenu.iMenuState[0] = 0;
@@ -434,14 +434,14 @@ public partial class chm_ShiGuan_S : MonoBehaviour {
                 // link greys out the item.
                 if (this.labObj.linkedTos.Count == 1 && this.labObj.linkedTos[0].linkType != "NullAB") this.labObj.labMenu.iMenuState[0] = 0;
             }
-            if (this.labObj.labMenu.iMenuState[1] != -1) {
-                this.labObj.labMenu.iMenuState[1] = 1;
+            if (this.labObj.labMenu.iMenuState[1] != (int)EnumMenuState.Hide) {
+                this.labObj.labMenu.iMenuState[1] = LabMenu.MENU_STATE_ENABLE;
                 if (!this.labObj.labRongQi.isDaoZhi && !this.labObj.labRongQi.isTalmeRel) {
                     this.labObj.labMenu.iMenuState[1] = 0;
                 }
             }
-            if (this.labObj.labMenu.iMenuState[2] != -1) {
-                this.labObj.labMenu.iMenuState[2] = 1;
+            if (this.labObj.labMenu.iMenuState[2] != (int)EnumMenuState.Hide) {
+                this.labObj.labMenu.iMenuState[2] = LabMenu.MENU_STATE_ENABLE;
                 if (this.labObj.linkedTos.Count > 1) this.labObj.labMenu.iMenuState[2] = 0;
                 if (this.labObj.linkedTos.Count == 1 && this.labObj.linkedTos[0].linkType != "NullAB") this.labObj.labMenu.iMenuState[2] = 0;
             }

@@ -131,7 +131,7 @@ public class chm_YaoChi_S : MonoBehaviour
             labObj.labMenu.strMenu = new string[2];
             labObj.labMenu.iMenuState = new int[2];
             labObj.labMenu.strMenu[0] = "Menu";
-            labObj.labMenu.iMenuState[0] = 1;
+            labObj.labMenu.iMenuState[0] = LabMenu.MENU_STATE_ENABLE;
 
             Lab3D.labObjs.Add(labObj);
         }

@@ -118,7 +118,7 @@ public class chm_YaoChi_S_082 : MonoBehaviour
         labObj.labMenu.strMenu[0] = "取样器";
         labObj.labMenu.iMenuState[0] = 2;
         labObj.labMenu.strMenu[1] = "删除";
-        labObj.labMenu.iMenuState[1] = -1;
+        labObj.labMenu.iMenuState[1] = (int)EnumMenuState.Hide;
 
         Lab3D.labObjs.Add(labObj);
     }

@@ -168,9 +168,9 @@ public class chm_chu_006_LvZhiPian : MonoBehaviour {
         labObj.labMenu.strMenu = new string[7];
         labObj.labMenu.iMenuState = new int[7];
         labObj.labMenu.strMenu[0] = "MenuItem0";
-        labObj.labMenu.iMenuState[0] = 1;
+        labObj.labMenu.iMenuState[0] = LabMenu.MENU_STATE_ENABLE;
         labObj.labMenu.strMenu[1] = "MenuItem1";
-        labObj.labMenu.iMenuState[1] = 1;
+        labObj.labMenu.iMenuState[1] = LabMenu.MENU_STATE_ENABLE;
         labObj.labMenu.strMenu[2] = "MenuItem2";
         labObj.labMenu.iMenuState[2] = 2;
         labObj.labMenu.strMenu[3] = "MenuItem3";

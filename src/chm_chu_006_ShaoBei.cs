@@ -263,7 +263,7 @@ public class chm_chu_006_ShaoBei : MonoBehaviour
         labObj.labMenu.strMenu[0] = "40562";
         labObj.labMenu.iMenuState[0] = 0;
         labObj.labMenu.strMenu[1] = "35336";
-        labObj.labMenu.iMenuState[1] = 1;
+        labObj.labMenu.iMenuState[1] = LabMenu.MENU_STATE_ENABLE;
         labObj.labMenu.strMenu[2] = "48522";
         labObj.labMenu.iMenuState[2] = 2;
         labObj.labMenu.strMenu[3] = "10713";
@@ -275,7 +275,7 @@ public class chm_chu_006_ShaoBei : MonoBehaviour
         labObj.labMenu.strMenu[6] = "10871";
         labObj.labMenu.iMenuState[6] = 0;
         labObj.labMenu.strMenu[7] = "10873";
-        labObj.labMenu.iMenuState[7] = 1;
+        labObj.labMenu.iMenuState[7] = LabMenu.MENU_STATE_ENABLE;
         labObj.settingDialogName = "32692";
 
         // Registered at the end of Awake, after all fields are set, so anything that walks labObjs
@@ -620,7 +620,7 @@ public class chm_chu_006_ShaoBei : MonoBehaviour
             }
             else
             {
-                labObj.labMenu.iMenuState[7] = 1;
+                labObj.labMenu.iMenuState[7] = LabMenu.MENU_STATE_ENABLE;
                 labObj.isUseGravity = true;
                 labObj.limitMinEulerAngles = new Vector3(0, 0, 0);
                 gameObject.transform.localEulerAngles = new Vector3(0, 0, 0);
@@ -632,9 +632,9 @@ public class chm_chu_006_ShaoBei : MonoBehaviour
 
         // A state of -1 marks menu item 1 as disabled, and it is left alone. Otherwise the item is
         // 0 only when the vessel is neither inverted nor pouring.
-        if (labObj.isMenuEnable && labObj.isMenuAutoControl && labObj.labMenu.iMenuState[1] != -1)
+        if (labObj.isMenuEnable && labObj.isMenuAutoControl && labObj.labMenu.iMenuState[1] != (int)EnumMenuState.Hide)
         {
-            labObj.labMenu.iMenuState[1] = 1;
+            labObj.labMenu.iMenuState[1] = LabMenu.MENU_STATE_ENABLE;
             if (!labObj.labRongQi.isDaoZhi && !labObj.labRongQi.isTalmeRel)
             {
                 labObj.labMenu.iMenuState[1] = 0;

@@ -91,10 +91,10 @@ public class chm_chu_007_S : MonoBehaviour
                 labShaoBeiDiGuan = labObject as LabObjectChem;
                 // Disables the first three menu entries of this object. -1 is the state value used
                 // here for that.
-                labShaoBeiDiGuan.labMenu.iMenuState[0] = -1;
-                labShaoBeiDiGuan.labMenu.iMenuState[1] = -1;
+                labShaoBeiDiGuan.labMenu.iMenuState[0] = (int)EnumMenuState.Hide;
+                labShaoBeiDiGuan.labMenu.iMenuState[1] = (int)EnumMenuState.Hide;
 
-                labShaoBeiDiGuan.labMenu.iMenuState[2] = -1;
+                labShaoBeiDiGuan.labMenu.iMenuState[2] = (int)EnumMenuState.Hide;
             }
             if (labObject.gmeObj == gmeXiKouPing)
             {

@@ -61,7 +61,7 @@ public class chm_chu_018_S : MonoBehaviour
         // Starts at zero so nothing reacts before Update sees the tube reach 220°.
         labShiGuan.chemContainer.fanYingSpeed = 0;
         labShiGuan.chemContainer.isDissolving = true;
-        labJiQiPing.labMenu.iMenuState[1] = -1;
+        labJiQiPing.labMenu.iMenuState[1] = (int)EnumMenuState.Hide;
     }
 
 

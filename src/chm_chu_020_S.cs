@@ -56,7 +56,7 @@ public class chm_chu_020_S : MonoBehaviour
             if (item.gmeObj == gmeJiQiPing)
             {
                 labJiQiPing = item as LabObjectChem;
-                labJiQiPing.labMenu.iMenuState[1] = -1;//集气瓶添加红磷
+                labJiQiPing.labMenu.iMenuState[1] = (int)EnumMenuState.Hide;//集气瓶添加红磷
             }
             if (item.gmeObj == gmeTieJiaTaiV)
             {

@@ -112,8 +112,8 @@ public partial class chm_chu_021_S : MonoBehaviour
 		this.labShiGuan.labMenu.iMenuState [0] = 0 ;
 		this.labShiGuan.labMenu.iMenuState [1] = 0 ;
 		this.labShiGuan.labMenu.iMenuState [2] = 0 ;
-		this.labShiGuan.labMenu.iMenuState [5] = 1 ;
-		this.labShiGuan.labMenu.iMenuState [7] = 1 ;
+		this.labShiGuan.labMenu.iMenuState [5] = LabMenu.MENU_STATE_ENABLE ;
+		this.labShiGuan.labMenu.iMenuState [7] = LabMenu.MENU_STATE_ENABLE ;
 		this.mukuai_position = MuKuai.transform.position ;
 		this.BiaoQian_Xikouping = Lab3D.GetChildGameObjectStartsWith (this.gmeXiKouPing, "BiaoQian") ;
 	}

@@ -84,16 +84,16 @@ public class chm_chu_025_S : MonoBehaviour
         // Menu entries 0, 1 and 5–7 are hidden on both tubes. These indexes need the menu array
         // built by the lab objects to have at least 8 entries; the 5-entry menu from ShiGuanMenu
         // would throw here.
-        LabShiGuanRuan.labMenu.iMenuState[0] = -1;
-        LabShiGuanRuan.labMenu.iMenuState[1] = -1;
-        LabShiGuanRuan.labMenu.iMenuState[5] = -1;
-        LabShiGuanRuan.labMenu.iMenuState[6] = -1;
-        LabShiGuanRuan.labMenu.iMenuState[7] = -1;
-        LabShiGuanYing.labMenu.iMenuState[0] = -1;
-        LabShiGuanYing.labMenu.iMenuState[1] = -1;
-        LabShiGuanYing.labMenu.iMenuState[5] = -1;
-        LabShiGuanYing.labMenu.iMenuState[6] = -1;
-        LabShiGuanYing.labMenu.iMenuState[7] = -1;
+        LabShiGuanRuan.labMenu.iMenuState[0] = (int)EnumMenuState.Hide;
+        LabShiGuanRuan.labMenu.iMenuState[1] = (int)EnumMenuState.Hide;
+        LabShiGuanRuan.labMenu.iMenuState[5] = (int)EnumMenuState.Hide;
+        LabShiGuanRuan.labMenu.iMenuState[6] = (int)EnumMenuState.Hide;
+        LabShiGuanRuan.labMenu.iMenuState[7] = (int)EnumMenuState.Hide;
+        LabShiGuanYing.labMenu.iMenuState[0] = (int)EnumMenuState.Hide;
+        LabShiGuanYing.labMenu.iMenuState[1] = (int)EnumMenuState.Hide;
+        LabShiGuanYing.labMenu.iMenuState[5] = (int)EnumMenuState.Hide;
+        LabShiGuanYing.labMenu.iMenuState[6] = (int)EnumMenuState.Hide;
+        LabShiGuanYing.labMenu.iMenuState[7] = (int)EnumMenuState.Hide;
     }
 
     void Update()
@@ -229,7 +229,7 @@ public class chm_chu_025_S : MonoBehaviour
         Lab.labMenu.strMenu = new string[5];
         Lab.labMenu.iMenuState = new int[5];
         Lab.labMenu.strMenu[0] = "重新实验";
-        Lab.labMenu.iMenuState[0] = 1;
+        Lab.labMenu.iMenuState[0] = LabMenu.MENU_STATE_ENABLE;
         Lab.labMenu.strMenu[1] = "查看动画";
         Lab.labMenu.iMenuState[1] = 2;
         Lab.labMenu.strMenu[2] = "查看记录";

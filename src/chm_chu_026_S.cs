@@ -133,15 +133,15 @@ public class chm_chu_026_S : MonoBehaviour
         PsY = PsYin.GetComponent<ParticleSystem>();
         // This must run after the loop, because both tube lookups have to be filled before their
         // menu state arrays are written.
-        LabShiGuanRuan.labMenu.iMenuState[0] = -1;
-        LabShiGuanRuan.labMenu.iMenuState[1] = -1;
-        LabShiGuanRuan.labMenu.iMenuState[2] = 1;
+        LabShiGuanRuan.labMenu.iMenuState[0] = (int)EnumMenuState.Hide;
+        LabShiGuanRuan.labMenu.iMenuState[1] = (int)EnumMenuState.Hide;
+        LabShiGuanRuan.labMenu.iMenuState[2] = LabMenu.MENU_STATE_ENABLE;
         LabShiGuanRuan.labMenu.iMenuState[5] = 0;
         LabShiGuanRuan.labMenu.iMenuState[6] = 0;
         LabShiGuanRuan.labMenu.iMenuState[7] = 0;
-        LabShiGuanYing.labMenu.iMenuState[0] = -1;
-        LabShiGuanYing.labMenu.iMenuState[1] = -1;
-        LabShiGuanYing.labMenu.iMenuState[2] = 1;
+        LabShiGuanYing.labMenu.iMenuState[0] = (int)EnumMenuState.Hide;
+        LabShiGuanYing.labMenu.iMenuState[1] = (int)EnumMenuState.Hide;
+        LabShiGuanYing.labMenu.iMenuState[2] = LabMenu.MENU_STATE_ENABLE;
         LabShiGuanYing.labMenu.iMenuState[5] = 0;
         LabShiGuanYing.labMenu.iMenuState[6] = 0;
         LabShiGuanYing.labMenu.iMenuState[7] = 0;

@@ -86,7 +86,7 @@ public class chm_chu_030_S : MonoBehaviour
                 initCuSO4Mass = labZhuixingPingCuSO4.chemContainer.yp_mol[labZhuixingPingCuSO4.chemContainer.GetYPIndex("liu_suan_tong")];
                 labZhuixingPingCuSO4.chemContainer.AddYP_By_ml(DyyVDbaRvM1YfIq9il.KX0HrYNeb(31698), 80f);
                 // Disables menu entry 6 for the copper sulfate flask.
-                labZhuixingPingCuSO4.labMenu.iMenuState[6] = -1;
+                labZhuixingPingCuSO4.labMenu.iMenuState[6] = (int)EnumMenuState.Hide;
                 gmeCuSO4Body = Lab3D.GetChildGameObjectByName(gmeZhuixingPingCuSO4, DyyVDbaRvM1YfIq9il.KX0HrYNeb(53218));
                 labZhuixingPingCuSO4.isMenuEnable = false;
             }

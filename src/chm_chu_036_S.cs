@@ -60,7 +60,7 @@ public class chm_chu_036_S : MonoBehaviour
         // Re-applied every frame, so any other code setting these menu entries is overridden on
         // the next frame.
         LabJiQiPing.labMenu.iMenuState[0] = 0;
-        LabJiQiPing.labMenu.iMenuState[3] = -1;
+        LabJiQiPing.labMenu.iMenuState[3] = (int)EnumMenuState.Hide;
 
         bool test = false;
         // The pour point must be low enough and within 0.0425 either side of the beaker's centre

@@ -55,7 +55,7 @@ public partial class chm_chu_038_NieZi : MonoBehaviour
         this.labObj.labMenu.strMenu = new string[this.labObj.labMenu.iCount];
         this.labObj.labMenu.strMenu[0] = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(102746);
         this.labObj.labMenu.iMenuState = new int[this.labObj.labMenu.iCount];
-        this.labObj.labMenu.iMenuState[0] = 1;
+        this.labObj.labMenu.iMenuState[0] = LabMenu.MENU_STATE_ENABLE;
         Lab3D.labObjs.Add(this.labObj);
     }
 
@@ -146,7 +146,7 @@ public partial class chm_chu_038_NieZi : MonoBehaviour
 
         // An iMenuState of -1 keeps the first menu entry fixed; otherwise it shows 0 while open
         // and 2 while closed.
-        if (this.labObj.isMenuEnable && this.labObj.isMenuAutoControl && this.labObj.labMenu.iMenuState[0] != -1)
+        if (this.labObj.isMenuEnable && this.labObj.isMenuAutoControl && this.labObj.labMenu.iMenuState[0] != (int)EnumMenuState.Hide)
         {
             this.labObj.labMenu.iMenuState[0] = 2;
             if (this.labObj.isSongKaiIng)

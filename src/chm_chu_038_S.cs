@@ -59,20 +59,20 @@ public class chm_chu_038_S : MonoBehaviour
 				LabJiQiPing1.chemContainer.ClearYP();
 				LabJiQiPing1.chemContainer.AddYP ("He", 0.025f);
 				// Setting the first four menu states to -1 locks those menu items for this jar.
-				LabJiQiPing1.labMenu.iMenuState[0] = -1;
-				LabJiQiPing1.labMenu.iMenuState[1] = -1;
-				LabJiQiPing1.labMenu.iMenuState[2] = -1;
-				LabJiQiPing1.labMenu.iMenuState[3] = -1;
+				LabJiQiPing1.labMenu.iMenuState[0] = (int)EnumMenuState.Hide;
+				LabJiQiPing1.labMenu.iMenuState[1] = (int)EnumMenuState.Hide;
+				LabJiQiPing1.labMenu.iMenuState[2] = (int)EnumMenuState.Hide;
+				LabJiQiPing1.labMenu.iMenuState[3] = (int)EnumMenuState.Hide;
 			}
 			if (lab.gmeObj == gmeJiQiPing2)
 			{
 				LabJiQiPing2 = lab as LabObjectChem;
 				LabJiQiPing2.chemContainer.ClearYP();
 				LabJiQiPing2.chemContainer.AddYP ("He", 0.025f);
-				LabJiQiPing2.labMenu.iMenuState[0] = -1;
-				LabJiQiPing2.labMenu.iMenuState[1] = -1;
-				LabJiQiPing2.labMenu.iMenuState[2] = -1;
-				LabJiQiPing2.labMenu.iMenuState[3] = -1;
+				LabJiQiPing2.labMenu.iMenuState[0] = (int)EnumMenuState.Hide;
+				LabJiQiPing2.labMenu.iMenuState[1] = (int)EnumMenuState.Hide;
+				LabJiQiPing2.labMenu.iMenuState[2] = (int)EnumMenuState.Hide;
+				LabJiQiPing2.labMenu.iMenuState[3] = (int)EnumMenuState.Hide;
 			}
 			if (lab.gmeObj == gmeNieZi038)
 			{

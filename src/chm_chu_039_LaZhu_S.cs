@@ -107,7 +107,7 @@ public partial class chm_chu_039_LaZhu_S : MonoBehaviour
 		labObj.labMenu.strMenu = new string[2]; //L
 		labObj.labMenu.strMenu[0] = "stop";
 		labObj.labMenu.iMenuState = new int[2];
-		labObj.labMenu.iMenuState[0] = 1; //L
+		labObj.labMenu.iMenuState[0] = LabMenu.MENU_STATE_ENABLE; //L
 		labObj.labMenu.isShowing = false; //L
 
 		Lab3D.labObjs.Add(labObj);

@@ -60,7 +60,7 @@ public class chm_chu_039_MuTiao : MonoBehaviour
         labObj.labMenu.strMenu = new string[2];
         labObj.labMenu.strMenu[0] = Strings.Menu.溶液.检测溶液;
         labObj.labMenu.iMenuState = new int[2];
-        labObj.labMenu.iMenuState[0] = 1;
+        labObj.labMenu.iMenuState[0] = LabMenu.MENU_STATE_ENABLE;
         //右键菜单显示的位置
         labObj.labMenu.menuPosition = new Vector3(35, 0, 0);
         labObj.labMenu.iCount = 2;

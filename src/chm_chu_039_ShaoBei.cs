@@ -240,9 +240,9 @@ public class chm_chu_039_ShaoBei : MonoBehaviour {
 		labObj.labMenu.strMenu = new string[7];
 		labObj.labMenu.iMenuState = new int[7];
 		labObj.labMenu.strMenu [0] = KX0HrYNeb (32156);
-		labObj.labMenu.iMenuState [0] = 1;
+		labObj.labMenu.iMenuState [0] = LabMenu.MENU_STATE_ENABLE;
 		labObj.labMenu.strMenu [1] = KX0HrYNeb (32264);
-		labObj.labMenu.iMenuState [1] = 1;
+		labObj.labMenu.iMenuState [1] = LabMenu.MENU_STATE_ENABLE;
 		labObj.labMenu.strMenu [2] = KX0HrYNeb (32374);
 		labObj.labMenu.iMenuState [2] = 2;
 		labObj.labMenu.strMenu [3] = KX0HrYNeb (32478);
@@ -496,8 +496,8 @@ public class chm_chu_039_ShaoBei : MonoBehaviour {
 			// A value of -1 keeps a menu entry out of automatic control. Otherwise, entry 0 is
 			// disabled while the beaker is tipping or inverted, or while something is linked to
 			// it.
-			if (labObj.labMenu.iMenuState [0] != -1) {
-				labObj.labMenu.iMenuState [0] = 1;
+			if (labObj.labMenu.iMenuState [0] != (int)EnumMenuState.Hide) {
+				labObj.labMenu.iMenuState [0] = LabMenu.MENU_STATE_ENABLE;
 				if (labObj.chemContainer.isMiFeng) {
 					labObj.labMenu.iMenuState [0] = 0;
 				}
@@ -511,8 +511,8 @@ public class chm_chu_039_ShaoBei : MonoBehaviour {
 					labObj.labMenu.iMenuState [0] = 0;
 				}
 			}
-			if (labObj.labMenu.iMenuState [1] != -1) {
-				labObj.labMenu.iMenuState [1] = 1;
+			if (labObj.labMenu.iMenuState [1] != (int)EnumMenuState.Hide) {
+				labObj.labMenu.iMenuState [1] = LabMenu.MENU_STATE_ENABLE;
 				// Entry 1 is enabled only while the beaker is inverted or tipping.
 				if (!labObj.labRongQi.isDaoZhi && !labObj.labRongQi.isTalmeRel) {
 					labObj.labMenu.iMenuState [1] = 0;

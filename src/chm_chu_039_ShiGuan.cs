@@ -414,9 +414,9 @@ public partial class chm_chu_039_ShiGuan : MonoBehaviour
 		labObj.labMenu.strMenu[0] = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(32156);
 		// Menu states: -1 means the entry is left as it is by the auto control in Update. The
 		// other values are rewritten every frame.
-		labObj.labMenu.iMenuState[0] = 1;
+		labObj.labMenu.iMenuState[0] = LabMenu.MENU_STATE_ENABLE;
 		labObj.labMenu.strMenu[1] = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(32264);
-		labObj.labMenu.iMenuState[1] = 1;
+		labObj.labMenu.iMenuState[1] = LabMenu.MENU_STATE_ENABLE;
 		labObj.labMenu.strMenu[2] = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(50650);
 		labObj.labMenu.iMenuState[2] = 2;
 		labObj.labMenu.strMenu[3] = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(50766);
@@ -642,12 +642,12 @@ public partial class chm_chu_039_ShiGuan : MonoBehaviour
 		}
 		if (labObj.isMenuEnable && labObj.isMenuAutoControl)
 		{
-			if (labObj.labMenu.iMenuState[0] != -1)
+			if (labObj.labMenu.iMenuState[0] != (int)EnumMenuState.Hide)
 			{
 				// The first entry is enabled only when the tube is not sealed, not pouring, not
 				// inverted, has nothing attached to it, and is held by at most one link of the
 				// matching type.
-				labObj.labMenu.iMenuState[0] = 1;
+				labObj.labMenu.iMenuState[0] = LabMenu.MENU_STATE_ENABLE;
 				if (labObj.chemContainer.isMiFeng)
 				{
 					labObj.labMenu.iMenuState[0] = 0;
@@ -673,7 +673,7 @@ public partial class chm_chu_039_ShiGuan : MonoBehaviour
 					labObj.labMenu.iMenuState[0] = 0;
 				}
 			}
-			if (labObj.labMenu.iMenuState[2] != -1)
+			if (labObj.labMenu.iMenuState[2] != (int)EnumMenuState.Hide)
 			{
 				labObj.labMenu.iMenuState[2] = 2;
 				// The entry that sets a given angle is disabled when the tube is already at that
@@ -683,7 +683,7 @@ public partial class chm_chu_039_ShiGuan : MonoBehaviour
 					labObj.labMenu.iMenuState[2] = 0;
 				}
 			}
-			if (labObj.labMenu.iMenuState[3] != -1)
+			if (labObj.labMenu.iMenuState[3] != (int)EnumMenuState.Hide)
 			{
 				labObj.labMenu.iMenuState[3] = 2;
 				if (labObj.intDates[0] == -45)
@@ -691,9 +691,9 @@ public partial class chm_chu_039_ShiGuan : MonoBehaviour
 					labObj.labMenu.iMenuState[3] = 0;
 				}
 			}
-			if (labObj.labMenu.iMenuState[1] != -1)
+			if (labObj.labMenu.iMenuState[1] != (int)EnumMenuState.Hide)
 			{
-				labObj.labMenu.iMenuState[1] = 1;
+				labObj.labMenu.iMenuState[1] = LabMenu.MENU_STATE_ENABLE;
 				if (!labObj.labRongQi.isDaoZhi && !labObj.labRongQi.isTalmeRel)
 				{
 					labObj.labMenu.iMenuState[1] = 0;

@@ -405,9 +405,9 @@ public partial class chm_chu_040_NeiDan : MonoBehaviour
         {
             // An entry of -1 is left untouched. Otherwise it starts at 1, and any blocking
             // condition below drops it to 0.
-            if (labObj.labMenu.iMenuState[0] != -1)
+            if (labObj.labMenu.iMenuState[0] != (int)EnumMenuState.Hide)
             {
-                labObj.labMenu.iMenuState[0] = 1;
+                labObj.labMenu.iMenuState[0] = LabMenu.MENU_STATE_ENABLE;
                 if (labObj.chemContainer.isMiFeng)
                     labObj.labMenu.iMenuState[0] = 0;
                 if (labObj.labRongQi.isTalmeRel)
@@ -423,16 +423,16 @@ public partial class chm_chu_040_NeiDan : MonoBehaviour
                 if (labObj.linkedTos.Count == 1 && labObj.linkedTos[0].linkType != LabType.LT_JingMiLianJie)
                     labObj.labMenu.iMenuState[0] = 0;
             }
-            if (labObj.labMenu.iMenuState[1] != -1)
+            if (labObj.labMenu.iMenuState[1] != (int)EnumMenuState.Hide)
             {
-                labObj.labMenu.iMenuState[1] = 1;
+                labObj.labMenu.iMenuState[1] = LabMenu.MENU_STATE_ENABLE;
                 // This entry is available only while inverted or pouring.
                 if (!labObj.labRongQi.isDaoZhi && !labObj.labRongQi.isTalmeRel)
                     labObj.labMenu.iMenuState[1] = 0;
             }
-            if (labObj.labMenu.iMenuState[2] != -1)
+            if (labObj.labMenu.iMenuState[2] != (int)EnumMenuState.Hide)
             {
-                labObj.labMenu.iMenuState[2] = 1;
+                labObj.labMenu.iMenuState[2] = LabMenu.MENU_STATE_ENABLE;
                 if (labObj.linkedTos.Count > 1)
                     labObj.labMenu.iMenuState[2] = 0;
                 if (labObj.linkedTos.Count == 1 && labObj.linkedTos[0].linkType != LabType.LT_JingMiLianJie)

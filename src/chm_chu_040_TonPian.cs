@@ -158,9 +158,9 @@ public class chm_chu_040_TonPian : MonoBehaviour
         labObj.labMenu.strMenu = new string[2];
         labObj.labMenu.iMenuState = new int[2];
         labObj.labMenu.strMenu[0] = qiShuYin(32478);
-        labObj.labMenu.iMenuState[0] = 1;
+        labObj.labMenu.iMenuState[0] = LabMenu.MENU_STATE_ENABLE;
         labObj.labMenu.strMenu[1] = qiShuYin(32584);
-        labObj.labMenu.iMenuState[1] = 1;
+        labObj.labMenu.iMenuState[1] = LabMenu.MENU_STATE_ENABLE;
 
         #region "绑定事件处理方法"
         Lab3D.labObjs.Add(labObj);

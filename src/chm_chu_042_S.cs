@@ -68,25 +68,25 @@ public class chm_chu_042_S : MonoBehaviour {
                 labXiLvPing.chemContainer.fanYingSpeed = 10;
                 gmeXLPPenShui = Lab3D.GetChildGameObjectByName(gmeXiLvPing, "气口");
                 // Setting a menu slot to -1 hides that menu entry for this object.
-                labXiLvPing.labMenu.iMenuState[0] = -1;
-                labXiLvPing.labMenu.iMenuState[1] = -1;
+                labXiLvPing.labMenu.iMenuState[0] = (int)EnumMenuState.Hide;
+                labXiLvPing.labMenu.iMenuState[1] = (int)EnumMenuState.Hide;
             } else if (labObj.gmeObj == gmeShiGuan) {
                 labShiGuan = labObj as LabObjectChem;
                 labShiGuan.chemContainer.AddYP_By_g("碳酸钙", 25.956f);
                 labShiGuan.chemContainer.AddYP_By_g(ChemCommon.yp_shui.symbol, 36);
-                labShiGuan.labMenu.iMenuState[0] = -1;
-                labShiGuan.labMenu.iMenuState[1] = -1;
-                labShiGuan.labMenu.iMenuState[2] = -1;
-                labShiGuan.labMenu.iMenuState[5] = -1;
-                labShiGuan.labMenu.iMenuState[6] = -1;
-                labShiGuan.labMenu.iMenuState[7] = -1;
+                labShiGuan.labMenu.iMenuState[0] = (int)EnumMenuState.Hide;
+                labShiGuan.labMenu.iMenuState[1] = (int)EnumMenuState.Hide;
+                labShiGuan.labMenu.iMenuState[2] = (int)EnumMenuState.Hide;
+                labShiGuan.labMenu.iMenuState[5] = (int)EnumMenuState.Hide;
+                labShiGuan.labMenu.iMenuState[6] = (int)EnumMenuState.Hide;
+                labShiGuan.labMenu.iMenuState[7] = (int)EnumMenuState.Hide;
             } else if (labObj.gmeObj == gmeFeiZhi) {
                 labFeiZhi = labObj as LabObjectChem;
             } else if (labObj.gmeObj == gmeZhengFaMin) {
                 labZhengFaMin = labObj as LabObjectChem;
                 scriptPsTest = gmeZhengFaMin.GetComponent<ParticleTestLiquid>();
-                labZhengFaMin.labMenu.iMenuState[0] = -1;
-                labZhengFaMin.labMenu.iMenuState[1] = -1;
+                labZhengFaMin.labMenu.iMenuState[0] = (int)EnumMenuState.Hide;
+                labZhengFaMin.labMenu.iMenuState[1] = (int)EnumMenuState.Hide;
             } else if (labObj.gmeObj == gmeDaoGuanXiangPi) {
                 labDaoGuanXiangPi = labObj;
 

@@ -57,9 +57,9 @@ public class chm_chu_044_S : MonoBehaviour
             {
                 labShiGuan = labObj as LabObjectChem;
                 // -1 switches off these menu entries for the test tube.
-                labShiGuan.labMenu.iMenuState[2] = -1; /* 试管状态 */
-                labShiGuan.labMenu.iMenuState[0] = -1;
-                labShiGuan.labMenu.iMenuState[1] = -1;
+                labShiGuan.labMenu.iMenuState[2] = (int)EnumMenuState.Hide; /* 试管状态 */
+                labShiGuan.labMenu.iMenuState[0] = (int)EnumMenuState.Hide;
+                labShiGuan.labMenu.iMenuState[1] = (int)EnumMenuState.Hide;
             }
             if (labObj.gmeObj == gmeJiaoTouDiGuan)
             {
@@ -73,9 +73,9 @@ public class chm_chu_044_S : MonoBehaviour
             if (labObj.gmeObj == gmeShaoBei)
             {
                 labShaoBei = labObj as LabObjectChem;
-                labShaoBei.labMenu.iMenuState[0] = -1; /* 烧杯状态 */
-                labShaoBei.labMenu.iMenuState[1] = -1; /* 烧杯状态 */
-                labShaoBei.labMenu.iMenuState[2] = -1; /* 烧杯状态 */
+                labShaoBei.labMenu.iMenuState[0] = (int)EnumMenuState.Hide; /* 烧杯状态 */
+                labShaoBei.labMenu.iMenuState[1] = (int)EnumMenuState.Hide; /* 烧杯状态 */
+                labShaoBei.labMenu.iMenuState[2] = (int)EnumMenuState.Hide; /* 烧杯状态 */
                 labShaoBei.chemContainer.AddYP_By_ml(Strings.NaClChemFormula, 45);
             }
         }

@@ -76,8 +76,8 @@ public class chm_chu_045_S : MonoBehaviour
             {
                 labShaoBei = labObject as LabObjectChem;
                 // These two beaker menu entries are disabled for this experiment.
-                labShaoBei.labMenu.iMenuState[0] = -1;
-                labShaoBei.labMenu.iMenuState[1] = -1;
+                labShaoBei.labMenu.iMenuState[0] = (int)EnumMenuState.Hide;
+                labShaoBei.labMenu.iMenuState[1] = (int)EnumMenuState.Hide;
             }
             if (labObject.gmeObj == gmeDaoGuan1)
             {

@@ -62,7 +62,7 @@ public class chm_chu_046 : MonoBehaviour
             {
                 LabShiGuanB = obj as LabObjectChem;
                 LabShiGuanB.labMenu.strMenu[9] = "粉碎";
-                LabShiGuanB.labMenu.iMenuState[9] = 1;
+                LabShiGuanB.labMenu.iMenuState[9] = LabMenu.MENU_STATE_ENABLE;
             }
         }
 
@@ -97,7 +97,7 @@ public class chm_chu_046 : MonoBehaviour
         }
         else
         {
-            LabShiGuanB.labMenu.iMenuState[9] = 1;
+            LabShiGuanB.labMenu.iMenuState[9] = LabMenu.MENU_STATE_ENABLE;
         }
 
         // An upside-down tube that is not pouring is locked at exactly 180° on z.

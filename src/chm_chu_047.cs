@@ -37,17 +37,17 @@ public class chm_chu_047 : MonoBehaviour
                 labShaoBei2.chemContainer.AddYP_By_ml(Scripts.I18N.I18N.Translate("HCl"),30);
                 // Menu slots 0 to 2 are set to -1 on both beakers after filling them with 30 ml of
                 // HCl here and 60 ml of Na₂CO₃ below.
-                labShaoBei2.labMenu.iMenuState[0] = -1;
-                labShaoBei2.labMenu.iMenuState[1] = -1;
-                labShaoBei2.labMenu.iMenuState[2] = -1;
+                labShaoBei2.labMenu.iMenuState[0] = (int)EnumMenuState.Hide;
+                labShaoBei2.labMenu.iMenuState[1] = (int)EnumMenuState.Hide;
+                labShaoBei2.labMenu.iMenuState[2] = (int)EnumMenuState.Hide;
             }
             else if (mObj.gmeObj == gmeShaoBei1)
             {
                 labShaoBei1 = mObj as LabObjectChem;
                 labShaoBei1.chemContainer.AddYP_By_ml(Scripts.I18N.I18N.Translate("Na₂CO₃"), 60);
-                labShaoBei1.labMenu.iMenuState[0] = -1;
-                labShaoBei1.labMenu.iMenuState[1] = -1;
-                labShaoBei1.labMenu.iMenuState[2] = -1;
+                labShaoBei1.labMenu.iMenuState[0] = (int)EnumMenuState.Hide;
+                labShaoBei1.labMenu.iMenuState[1] = (int)EnumMenuState.Hide;
+                labShaoBei1.labMenu.iMenuState[2] = (int)EnumMenuState.Hide;
             }
         }
         // This must match the scene name that CXSY reloads.

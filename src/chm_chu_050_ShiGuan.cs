@@ -272,11 +272,11 @@ public partial class chm_chu_050_ShiGuan : MonoBehaviour
 		labObj.labMenu.iMenuState = new int[10];
 
 		labObj.labMenu.strMenu[0] = "DH_03_operation";
-		labObj.labMenu.iMenuState[0] = 1;
+		labObj.labMenu.iMenuState[0] = LabMenu.MENU_STATE_ENABLE;
 		labObj.labMenu.strMenu[1] = "chong";
-		labObj.labMenu.iMenuState[1] = 1;
+		labObj.labMenu.iMenuState[1] = LabMenu.MENU_STATE_ENABLE;
 		labObj.labMenu.strMenu[2] = "DH_ZD";
-		labObj.labMenu.iMenuState[2] = 1;
+		labObj.labMenu.iMenuState[2] = LabMenu.MENU_STATE_ENABLE;
 		labObj.labMenu.strMenu[3] = "DH_003_gunjun";
 		labObj.labMenu.iMenuState[3] = 2;
 		labObj.labMenu.strMenu[4] = "DH_003_waiguan";
@@ -543,9 +543,9 @@ public partial class chm_chu_050_ShiGuan : MonoBehaviour
 		{
 			// A state of -1 is left untouched. Otherwise the item starts enabled and any blocking
 			// condition drops it to 0.
-			if (labObj.labMenu.iMenuState[0] != -1)
+			if (labObj.labMenu.iMenuState[0] != (int)EnumMenuState.Hide)
 			{
-				labObj.labMenu.iMenuState[0] = 1;
+				labObj.labMenu.iMenuState[0] = LabMenu.MENU_STATE_ENABLE;
 
 				if (labObj.chemContainer.isMiFeng)
 				{
@@ -575,9 +575,9 @@ public partial class chm_chu_050_ShiGuan : MonoBehaviour
 				}
 			}
 
-			if (labObj.labMenu.iMenuState[1] != -1)
+			if (labObj.labMenu.iMenuState[1] != (int)EnumMenuState.Hide)
 			{
-				labObj.labMenu.iMenuState[1] = 1;
+				labObj.labMenu.iMenuState[1] = LabMenu.MENU_STATE_ENABLE;
 
 				// Item 1 is only offered while the tube is upright-tilted or pouring.
 				if (!labObj.labRongQi.isDaoZhi && !labObj.labRongQi.isTalmeRel)
@@ -586,9 +586,9 @@ public partial class chm_chu_050_ShiGuan : MonoBehaviour
 				}
 			}
 
-			if (labObj.labMenu.iMenuState[2] != -1)
+			if (labObj.labMenu.iMenuState[2] != (int)EnumMenuState.Hide)
 			{
-				labObj.labMenu.iMenuState[2] = 1;
+				labObj.labMenu.iMenuState[2] = LabMenu.MENU_STATE_ENABLE;
 
 				if (labObj.linkedTos.Count > 1)
 				{

@@ -280,9 +280,9 @@ public class chm_chu_051_ShaoBei : MonoBehaviour
         labObj.labMenu.strMenu = new string[7];
         labObj.labMenu.iMenuState = new int[7];
         labObj.labMenu.strMenu[0] = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(32156);
-        labObj.labMenu.iMenuState[0] = 1;
+        labObj.labMenu.iMenuState[0] = LabMenu.MENU_STATE_ENABLE;
         labObj.labMenu.strMenu[1] = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(32264);
-        labObj.labMenu.iMenuState[1] = 1;
+        labObj.labMenu.iMenuState[1] = LabMenu.MENU_STATE_ENABLE;
         labObj.labMenu.strMenu[2] = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(32374);
         labObj.labMenu.iMenuState[2] = 2;
         labObj.labMenu.strMenu[3] = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(32478);
@@ -560,8 +560,8 @@ public class chm_chu_051_ShaoBei : MonoBehaviour
             // A state of -1 leaves the entry untouched. Otherwise the entry is re-enabled each
             // frame and then disabled if the beaker is pouring, inverted, or has objects linked to
             // it.
-            if (labObj.labMenu.iMenuState[0] != -1) {
-                labObj.labMenu.iMenuState[0] = 1;
+            if (labObj.labMenu.iMenuState[0] != (int)EnumMenuState.Hide) {
+                labObj.labMenu.iMenuState[0] = LabMenu.MENU_STATE_ENABLE;
                 if (labObj.chemContainer.isMiFeng) {
                     labObj.labMenu.iMenuState[0] = 0;
                 }
@@ -579,8 +579,8 @@ public class chm_chu_051_ShaoBei : MonoBehaviour
                 }
             }
 
-            if (labObj.labMenu.iMenuState[1] != -1) {
-                labObj.labMenu.iMenuState[1] = 1;
+            if (labObj.labMenu.iMenuState[1] != (int)EnumMenuState.Hide) {
+                labObj.labMenu.iMenuState[1] = LabMenu.MENU_STATE_ENABLE;
                 // Entry 1 is enabled only while the beaker is pouring or inverted.
                 if (!labObj.labRongQi.isDaoZhi && !labObj.labRongQi.isTalmeRel) {
                     labObj.labMenu.iMenuState[1] = 0;

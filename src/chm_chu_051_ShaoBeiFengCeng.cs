@@ -262,9 +262,9 @@ public class chm_chu_051_ShaoBeiFengCeng : MonoBehaviour
       labObj.labMenu.strMenu = new string[7];
       labObj.labMenu.iMenuState = new int[7];
       labObj.labMenu.strMenu[0] = "东道";
-      labObj.labMenu.iMenuState[0] = 1;
+      labObj.labMenu.iMenuState[0] = LabMenu.MENU_STATE_ENABLE;
       labObj.labMenu.strMenu[1] = "东道+西道";
-      labObj.labMenu.iMenuState[1] = 1;
+      labObj.labMenu.iMenuState[1] = LabMenu.MENU_STATE_ENABLE;
       labObj.labMenu.strMenu[2] = "全道";
       labObj.labMenu.iMenuState[2] = 2;
       labObj.labMenu.strMenu[3] = "停止出气";
@@ -505,9 +505,9 @@ public class chm_chu_051_ShaoBeiFengCeng : MonoBehaviour
         // A state of -1 excludes an entry from auto control. Otherwise, 1 means enabled and 0
         // means disabled. Entry 0 is disabled while the beaker is pouring, inverted, or has
         // anything linked onto it.
-        if (labObj.labMenu.iMenuState[0] != -1)
+        if (labObj.labMenu.iMenuState[0] != (int)EnumMenuState.Hide)
         {
-          labObj.labMenu.iMenuState[0] = 1;
+          labObj.labMenu.iMenuState[0] = LabMenu.MENU_STATE_ENABLE;
           if (labObj.chemContainer.isMiFeng)
           {
             labObj.labMenu.iMenuState[0] = 0;
@@ -525,9 +525,9 @@ public class chm_chu_051_ShaoBeiFengCeng : MonoBehaviour
             labObj.labMenu.iMenuState[0] = 0;
           }
         }
-        if (labObj.labMenu.iMenuState[1] != -1)
+        if (labObj.labMenu.iMenuState[1] != (int)EnumMenuState.Hide)
         {
-          labObj.labMenu.iMenuState[1] = 1;
+          labObj.labMenu.iMenuState[1] = LabMenu.MENU_STATE_ENABLE;
           // Entry 1 is enabled only while the beaker is pouring or inverted.
           if (!labObj.labRongQi.isDaoZhi && !labObj.labRongQi.isTalmeRel)
           {

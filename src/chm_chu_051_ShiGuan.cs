@@ -292,9 +292,9 @@ public partial class chm_chu_051_ShiGuan : MonoBehaviour
 			vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(21320),
 			null};
 		labObj.labMenu.iMenuState = new int[10];
-		labObj.labMenu.iMenuState[0] = 1;
-		labObj.labMenu.iMenuState[1] = 1;
-		labObj.labMenu.iMenuState[2] = 1;
+		labObj.labMenu.iMenuState[0] = LabMenu.MENU_STATE_ENABLE;
+		labObj.labMenu.iMenuState[1] = LabMenu.MENU_STATE_ENABLE;
+		labObj.labMenu.iMenuState[2] = LabMenu.MENU_STATE_ENABLE;
 		labObj.labMenu.iMenuState[3] = 2;
 		labObj.labMenu.iMenuState[4] = 2;
 		labObj.labMenu.iMenuState[5] = 2;
@@ -604,9 +604,9 @@ public partial class chm_chu_051_ShiGuan : MonoBehaviour
 		{
 			// A state of -1 is left alone. Other states are recomputed each frame, and 0 disables
 			// the entry.
-			if (labObj.labMenu.iMenuState[0] != -1)
+			if (labObj.labMenu.iMenuState[0] != (int)EnumMenuState.Hide)
 			{
-				labObj.labMenu.iMenuState[0] = 1;
+				labObj.labMenu.iMenuState[0] = LabMenu.MENU_STATE_ENABLE;
 				if (labObj.chemContainer.isMiFeng)
 					labObj.labMenu.iMenuState[0] = 0;
 				if (labObj.labRongQi.isTalmeRel)
@@ -622,15 +622,15 @@ public partial class chm_chu_051_ShiGuan : MonoBehaviour
 				if (labObj.linkedTos.Count == 1 && labObj.linkedTos[0].linkType != vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(2940))
 					labObj.labMenu.iMenuState[0] = 0;
 			}
-			if (labObj.labMenu.iMenuState[1] != -1)
+			if (labObj.labMenu.iMenuState[1] != (int)EnumMenuState.Hide)
 			{
-				labObj.labMenu.iMenuState[1] = 1;
+				labObj.labMenu.iMenuState[1] = LabMenu.MENU_STATE_ENABLE;
 				if (!labObj.labRongQi.isDaoZhi && !labObj.labRongQi.isTalmeRel)
 					labObj.labMenu.iMenuState[1] = 0;
 			}
-			if (labObj.labMenu.iMenuState[2] != -1)
+			if (labObj.labMenu.iMenuState[2] != (int)EnumMenuState.Hide)
 			{
-				labObj.labMenu.iMenuState[2] = 1;
+				labObj.labMenu.iMenuState[2] = LabMenu.MENU_STATE_ENABLE;
 				if (labObj.linkedTos.Count > 1)
 					labObj.labMenu.iMenuState[2] = 0;
 				if (labObj.linkedTos.Count == 1 && labObj.linkedTos[0].linkType != vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(2940))

@@ -68,9 +68,9 @@ public class chm_chu_052_S : MonoBehaviour
                 labShaoBeiDiGuan = obj as LabObjectChem;
                 // Setting the first three menu states of this object to -1 changes which menu
                 // entries it offers.
-                labShaoBeiDiGuan.labMenu.iMenuState[0] = -1;
-                labShaoBeiDiGuan.labMenu.iMenuState[1] = -1;
-                labShaoBeiDiGuan.labMenu.iMenuState[2] = -1;
+                labShaoBeiDiGuan.labMenu.iMenuState[0] = (int)EnumMenuState.Hide;
+                labShaoBeiDiGuan.labMenu.iMenuState[1] = (int)EnumMenuState.Hide;
+                labShaoBeiDiGuan.labMenu.iMenuState[2] = (int)EnumMenuState.Hide;
             }
         }
     }

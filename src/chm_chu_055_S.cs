@@ -61,7 +61,7 @@ public class chm_chu_055_S : MonoBehaviour
                 labShiGuan.chemContainer.AddYP("homoharringtonine", 0.4f);
                 labShiGuan.chemContainer.AddYP("SodiumHydroxide", 0.00001f);
                 // Menu entry 7 of the test tube is set to -1 here, before any frame runs.
-                labShiGuan.labMenu.iMenuState[7] = -1;
+                labShiGuan.labMenu.iMenuState[7] = (int)EnumMenuState.Hide;
             }
             if (labObj.gmeObj == gmeShiGuanInside)
             {

@@ -49,23 +49,23 @@ public class chm_chu_057_S : MonoBehaviour {
 				labShaoBei1.chemContainer.AddYP_By_ml (ChemCommon.yp_shui.symbol, 60);	
 				// Setting a menu state to -1 turns that entry off; beakers 1 and 2 lose entries 0
 				// to 2, and beaker 3 loses only entry 2.
-				labShaoBei1.labMenu.iMenuState [0] = -1;
-				labShaoBei1.labMenu.iMenuState [1] = -1;
-				labShaoBei1.labMenu.iMenuState [2] = -1;
+				labShaoBei1.labMenu.iMenuState [0] = (int)EnumMenuState.Hide;
+				labShaoBei1.labMenu.iMenuState [1] = (int)EnumMenuState.Hide;
+				labShaoBei1.labMenu.iMenuState [2] = (int)EnumMenuState.Hide;
 				continue;
 			}	
 			if (labobj.gmeObj == gmeShaoBei2) {
 				labShaoBei2 = labobj as LabObjectChem;
 				labShaoBei2.chemContainer.AddYP_By_ml ("油", 60);
-				labShaoBei2.labMenu.iMenuState [0] = -1;
-				labShaoBei2.labMenu.iMenuState [1] = -1;
-				labShaoBei2.labMenu.iMenuState [2] = -1;
+				labShaoBei2.labMenu.iMenuState [0] = (int)EnumMenuState.Hide;
+				labShaoBei2.labMenu.iMenuState [1] = (int)EnumMenuState.Hide;
+				labShaoBei2.labMenu.iMenuState [2] = (int)EnumMenuState.Hide;
 				continue;
 			}
 			if (labobj.gmeObj == gmeShaoBei3) {
 				labShaoBei3 = labobj as LabObjectChem;
 				labShaoBei3.chemContainer.AddYP_By_ml (ChemCommon.yp_shui.symbol, 60);
-				labShaoBei3.labMenu.iMenuState [2] = -1;
+				labShaoBei3.labMenu.iMenuState [2] = (int)EnumMenuState.Hide;
 				continue;
 			}
 		}

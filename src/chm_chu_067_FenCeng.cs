@@ -253,9 +253,9 @@ public class chm_chu_067_FenCeng : MonoBehaviour
 		labObj.labMenu.iMenuState = new int[7];
 
 		labObj.labMenu.strMenu [0] = "属性";
-		labObj.labMenu.iMenuState [0] = 1;
+		labObj.labMenu.iMenuState [0] = LabMenu.MENU_STATE_ENABLE;
 		labObj.labMenu.strMenu [1] = "操作";
-		labObj.labMenu.iMenuState [1] = 1;
+		labObj.labMenu.iMenuState [1] = LabMenu.MENU_STATE_ENABLE;
 		labObj.labMenu.strMenu [2] = "PH试纸";
 		labObj.labMenu.iMenuState [2] = 2;
 		labObj.labMenu.strMenu [3] = "pH计";
@@ -548,8 +548,8 @@ public class chm_chu_067_FenCeng : MonoBehaviour
 		if (labObj.isMenuEnable && labObj.isMenuAutoControl) {
 			// A menu state of -1 is left untouched. Otherwise the entry is re-enabled each frame
 			// and greyed to 0 while the vessel is pouring, inverted, or carrying linked objects.
-			if (labObj.labMenu.iMenuState [0] != -1) {
-				labObj.labMenu.iMenuState [0] = 1;
+			if (labObj.labMenu.iMenuState [0] != (int)EnumMenuState.Hide) {
+				labObj.labMenu.iMenuState [0] = LabMenu.MENU_STATE_ENABLE;
 
 				if (labObj.chemContainer.isMiFeng) {
 					labObj.labMenu.iMenuState [0] = 0;
@@ -565,8 +565,8 @@ public class chm_chu_067_FenCeng : MonoBehaviour
 				}
 			}
 
-			if (labObj.labMenu.iMenuState [1] != -1) {
-				labObj.labMenu.iMenuState [1] = 1;
+			if (labObj.labMenu.iMenuState [1] != (int)EnumMenuState.Hide) {
+				labObj.labMenu.iMenuState [1] = LabMenu.MENU_STATE_ENABLE;
 
 				// Item 1 is available only during pouring or inversion, the reverse of item 0.
 				if (!labObj.labRongQi.isDaoZhi && !labObj.labRongQi.isTalmeRel) {

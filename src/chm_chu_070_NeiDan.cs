@@ -548,9 +548,9 @@ public partial class chm_chu_070_NeiDan : MonoBehaviour
 		// 菜单状态
 		if (labObj.isMenuEnable && labObj.isMenuAutoControl)
 		{
-			if (labObj.labMenu.iMenuState[0] != -1)
+			if (labObj.labMenu.iMenuState[0] != (int)EnumMenuState.Hide)
 			{
-				labObj.labMenu.iMenuState[0] = 1;
+				labObj.labMenu.iMenuState[0] = LabMenu.MENU_STATE_ENABLE;
 				if (labObj.chemContainer.isMiFeng) labObj.labMenu.iMenuState[0] = 0;
 				if (labObj.labRongQi.isTalmeRel) labObj.labMenu.iMenuState[0] = 0;
 				if (labObj.labRongQi.isDaoZhi) labObj.labMenu.iMenuState[0] = 0;
@@ -559,15 +559,15 @@ public partial class chm_chu_070_NeiDan : MonoBehaviour
 				if (labObj.linkedTos.Count == 1 && labObj.linkedTos[0].linkType != "连接属性类型_吸力以") labObj.labMenu.iMenuState[0] = 0;
 			}
 
-			if (labObj.labMenu.iMenuState[1] != -1)
+			if (labObj.labMenu.iMenuState[1] != (int)EnumMenuState.Hide)
 			{
-				labObj.labMenu.iMenuState[1] = 1;
+				labObj.labMenu.iMenuState[1] = LabMenu.MENU_STATE_ENABLE;
 				if (!labObj.labRongQi.isDaoZhi && !labObj.labRongQi.isTalmeRel) labObj.labMenu.iMenuState[1] = 0;
 			}
 
-			if (labObj.labMenu.iMenuState[2] != -1)
+			if (labObj.labMenu.iMenuState[2] != (int)EnumMenuState.Hide)
 			{
-				labObj.labMenu.iMenuState[2] = 1;
+				labObj.labMenu.iMenuState[2] = LabMenu.MENU_STATE_ENABLE;
 				if (labObj.linkedTos.Count > 1) labObj.labMenu.iMenuState[2] = 0;
 				if (labObj.linkedTos.Count == 1 && labObj.linkedTos[0].linkType != "连接属性类型_吸力以") labObj.labMenu.iMenuState[2] = 0;
 			}

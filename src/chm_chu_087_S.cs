@@ -72,7 +72,7 @@ public class chm_chu_087_S : MonoBehaviour
                 {
                     if (i != 10)
                     {
-                        labShiGuan.labMenu.iMenuState[i] = -1;
+                        labShiGuan.labMenu.iMenuState[i] = (int)EnumMenuState.Hide;
                     }
                 }
             }
@@ -109,7 +109,7 @@ public class chm_chu_087_S : MonoBehaviour
                 {
                     if (i != 4 && i != 3)
                     {
-                        labObj.labMenu.iMenuState[i] = -1;
+                        labObj.labMenu.iMenuState[i] = (int)EnumMenuState.Hide;
                     }
                 }
 

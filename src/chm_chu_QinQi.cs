@@ -48,7 +48,7 @@ public class chm_chu_QinQi : MonoBehaviour
         labObj.labMenu.strMenu = new string[2];
         labObj.labMenu.strMenu[0] = "盛洗";
         labObj.labMenu.iMenuState = new int[2];
-        labObj.labMenu.iMenuState[0] = 1;
+        labObj.labMenu.iMenuState[0] = LabMenu.MENU_STATE_ENABLE;
 
         Lab3D.labObjs.Add(labObj);
 
@@ -248,7 +248,7 @@ public class chm_chu_QinQi : MonoBehaviour
         }
         else
         {
-            labObj.labMenu.iMenuState[0] = 1;
+            labObj.labMenu.iMenuState[0] = LabMenu.MENU_STATE_ENABLE;
         }
 
         if (labObj.linkedBys.Count == 1)

@@ -218,8 +218,8 @@ public class chm_chu_ShaoBei_S : MonoBehaviour
 		labObj.labMenu.iMenuState[4]=2;
 		labObj.labMenu.iMenuState[3]=2;
 		labObj.labMenu.iMenuState[2]=2;
-		labObj.labMenu.iMenuState[1]=1;
-		labObj.labMenu.iMenuState[0]=1;
+		labObj.labMenu.iMenuState[1]=LabMenu.MENU_STATE_ENABLE;
+		labObj.labMenu.iMenuState[0]=LabMenu.MENU_STATE_ENABLE;
 		// The menu offset grows with the body scale. At initMeshScale = 2 it sits at (60, 60, 0).
 		labObj.labMenu.menuPosition = new Vector3 (30 * initMeshScale, 30 * initMeshScale, 0);
 		labObj.labRongQi = new LabRongQi ();
@@ -839,9 +839,9 @@ public class chm_chu_ShaoBei_S : MonoBehaviour
 
 				// A -1 in entry 0 hands the enabled state to entry 1. Otherwise entry 0 is just
 				// switched off.
-				if (labObj.labMenu.iMenuState[0] == -1)
+				if (labObj.labMenu.iMenuState[0] == (int)EnumMenuState.Hide)
 				{
-					labObj.labMenu.iMenuState[1] = 1;
+					labObj.labMenu.iMenuState[1] = LabMenu.MENU_STATE_ENABLE;
 
 				}else
 				{
@@ -867,9 +867,9 @@ public class chm_chu_ShaoBei_S : MonoBehaviour
 			else
 			{
 				// When nothing is linked and entry 1 is at -1, entry 0 is enabled again.
-				if (labObj.labMenu.iMenuState[1] == -1)
+				if (labObj.labMenu.iMenuState[1] == (int)EnumMenuState.Hide)
 				{
-					labObj.labMenu.iMenuState[0] = 1;
+					labObj.labMenu.iMenuState[0] = LabMenu.MENU_STATE_ENABLE;
 
 				}						
 			}

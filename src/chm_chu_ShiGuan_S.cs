@@ -299,21 +299,21 @@ public partial class chm_chu_ShiGuan_S : MonoBehaviour
         labObj.labMenu.strMenu = new string[10];
         labObj.labMenu.iMenuState = new int[10];
         labObj.labMenu.strMenu[0] = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(32156);
-        labObj.labMenu.iMenuState[0] = 1;
+        labObj.labMenu.iMenuState[0] = LabMenu.MENU_STATE_ENABLE;
         labObj.labMenu.strMenu[1] = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(32264);
-        labObj.labMenu.iMenuState[1] = 1;
+        labObj.labMenu.iMenuState[1] = LabMenu.MENU_STATE_ENABLE;
         labObj.labMenu.strMenu[2] = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(50540);
-        labObj.labMenu.iMenuState[2] = 1;
+        labObj.labMenu.iMenuState[2] = LabMenu.MENU_STATE_ENABLE;
         labObj.labMenu.strMenu[3] = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(32374);
         labObj.labMenu.iMenuState[3] = 2;
         labObj.labMenu.strMenu[4] = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(32478);
         labObj.labMenu.iMenuState[4] = 2;
         labObj.labMenu.strMenu[5] = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(50650);
-        labObj.labMenu.iMenuState[5] = 1;
+        labObj.labMenu.iMenuState[5] = LabMenu.MENU_STATE_ENABLE;
         labObj.labMenu.strMenu[6] = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(50766);
         labObj.labMenu.iMenuState[6] = 2;
         labObj.labMenu.strMenu[7] = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(50884);
-        labObj.labMenu.iMenuState[7] = 1;
+        labObj.labMenu.iMenuState[7] = LabMenu.MENU_STATE_ENABLE;
         labObj.labMenu.strMenu[8] = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(21320);
         labObj.labMenu.iMenuState[8] = 2;
 
@@ -621,9 +621,9 @@ public partial class chm_chu_ShiGuan_S : MonoBehaviour
         {
             // A state of -1 means the entry is pinned by other code and is not auto-managed.
             // Otherwise the entry is enabled by default, and each blocking condition sets it to 0.
-            if (labObj.labMenu.iMenuState[0] != -1)
+            if (labObj.labMenu.iMenuState[0] != (int)EnumMenuState.Hide)
             {
-                labObj.labMenu.iMenuState[0] = 1;
+                labObj.labMenu.iMenuState[0] = LabMenu.MENU_STATE_ENABLE;
                 if (labObj.chemContainer.isMiFeng)
                 {
                     labObj.labMenu.iMenuState[0] = 0;
@@ -652,9 +652,9 @@ public partial class chm_chu_ShiGuan_S : MonoBehaviour
                 }
             }
 
-            if (labObj.labMenu.iMenuState[1] != -1)
+            if (labObj.labMenu.iMenuState[1] != (int)EnumMenuState.Hide)
             {
-                labObj.labMenu.iMenuState[1] = 1;
+                labObj.labMenu.iMenuState[1] = LabMenu.MENU_STATE_ENABLE;
                 // Entry 1 is available only while the tube is upside down or pouring.
                 if (!labObj.labRongQi.isDaoZhi && !labObj.labRongQi.isTalmeRel)
                 {
@@ -662,9 +662,9 @@ public partial class chm_chu_ShiGuan_S : MonoBehaviour
                 }
             }
 
-            if (labObj.labMenu.iMenuState[2] != -1)
+            if (labObj.labMenu.iMenuState[2] != (int)EnumMenuState.Hide)
             {
-                labObj.labMenu.iMenuState[2] = 1;
+                labObj.labMenu.iMenuState[2] = LabMenu.MENU_STATE_ENABLE;
                 if (labObj.linkedTos.Count > 1)
                 {
                     labObj.labMenu.iMenuState[2] = 0;

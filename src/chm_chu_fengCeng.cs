@@ -225,11 +225,11 @@ public partial class chm_chu_fengCeng : MonoBehaviour
         // The menu is sized for 10 entries, but only 0 to 8 are filled. In Update only entries 0
         // to 2 change automatically.
         labObj.labMenu.strMenu[0] = "移出";
-        labObj.labMenu.iMenuState[0] = 1;
+        labObj.labMenu.iMenuState[0] = LabMenu.MENU_STATE_ENABLE;
         labObj.labMenu.strMenu[1] = "加热";
-        labObj.labMenu.iMenuState[1] = 1;
+        labObj.labMenu.iMenuState[1] = LabMenu.MENU_STATE_ENABLE;
         labObj.labMenu.strMenu[2] = "盖盖";
-        labObj.labMenu.iMenuState[2] = 1;
+        labObj.labMenu.iMenuState[2] = LabMenu.MENU_STATE_ENABLE;
         labObj.labMenu.strMenu[3] = "看物质成分";
         labObj.labMenu.iMenuState[3] = 2;
         labObj.labMenu.strMenu[4] = "操作记录";
@@ -536,9 +536,9 @@ public partial class chm_chu_fengCeng : MonoBehaviour
         // automatic update.
         if (labObj.isMenuEnable && labObj.isMenuAutoControl)
         {
-            if (labObj.labMenu.iMenuState[0] != -1)
+            if (labObj.labMenu.iMenuState[0] != (int)EnumMenuState.Hide)
             {
-                labObj.labMenu.iMenuState[0] = 1;
+                labObj.labMenu.iMenuState[0] = LabMenu.MENU_STATE_ENABLE;
                 if (labObj.chemContainer.isMiFeng) labObj.labMenu.iMenuState[0] = 0;
                 if (labObj.labRongQi.isTalmeRel) labObj.labMenu.iMenuState[0] = 0;
                 if (labObj.labRongQi.isDaoZhi) labObj.labMenu.iMenuState[0] = 0;
@@ -546,14 +546,14 @@ public partial class chm_chu_fengCeng : MonoBehaviour
                 if (labObj.linkedTos.Count > 1) labObj.labMenu.iMenuState[0] = 0;
                 if (labObj.linkedTos.Count == 1 && labObj.linkedTos[0].linkType != "chm_chu_shi_guan") labObj.labMenu.iMenuState[0] = 0;
             }
-            if (labObj.labMenu.iMenuState[1] != -1)
+            if (labObj.labMenu.iMenuState[1] != (int)EnumMenuState.Hide)
             {
-                labObj.labMenu.iMenuState[1] = 1;
+                labObj.labMenu.iMenuState[1] = LabMenu.MENU_STATE_ENABLE;
                 if (labObj.labRongQi.isDaoZhi || labObj.labRongQi.isTalmeRel) labObj.labMenu.iMenuState[1] = 0;
             }
-            if (labObj.labMenu.iMenuState[2] != -1)
+            if (labObj.labMenu.iMenuState[2] != (int)EnumMenuState.Hide)
             {
-                labObj.labMenu.iMenuState[2] = 1;
+                labObj.labMenu.iMenuState[2] = LabMenu.MENU_STATE_ENABLE;
                 if (labObj.linkedTos.Count > 1) labObj.labMenu.iMenuState[2] = 0;
                 if (labObj.linkedTos.Count == 1 && labObj.linkedTos[0].linkType != "chm_chu_shi_guan") labObj.labMenu.iMenuState[2] = 0;
             }

@@ -138,7 +138,7 @@ public class chm_chu_lazhu_006 : MonoBehaviour {
 		}
 
 		if (gmeFire.GetComponent<ParticleSystem> ().isPlaying) {
-			labObj.labMenu.iMenuState [0] = 1;
+			labObj.labMenu.iMenuState [0] = LabMenu.MENU_STATE_ENABLE;
 		} else {
 			labObj.labMenu.iMenuState [0] = 0;
 		}

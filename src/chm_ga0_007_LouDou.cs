@@ -169,9 +169,9 @@ public class chm_ga0_007_LouDou : MonoBehaviour
         labObj.labMenu.strMenu=new string[6];
         labObj.labMenu.iMenuState=new int[6];
         labObj.labMenu.strMenu[0]="请选择链接容器";
-        labObj.labMenu.iMenuState[0]=1;
+        labObj.labMenu.iMenuState[0]=LabMenu.MENU_STATE_ENABLE;
         labObj.labMenu.strMenu[1]="升/分";
-        labObj.labMenu.iMenuState[1]=1;
+        labObj.labMenu.iMenuState[1]=LabMenu.MENU_STATE_ENABLE;
         labObj.labMenu.strMenu[2]="是";
         labObj.labMenu.iMenuState[2]=2;
         labObj.labMenu.strMenu[3]="MPa";

@@ -141,10 +141,10 @@ public class chm_ga0_007_LouDou_New : MonoBehaviour
                 labObj.labMenu.iMenuState = new int[6];
                 labObj.labMenu.strMenu = new string[6];
 
-                labObj.labMenu.iMenuState[0] = 1;
+                labObj.labMenu.iMenuState[0] = LabMenu.MENU_STATE_ENABLE;
                 labObj.labMenu.strMenu[0] = "拿 起";
 
-                labObj.labMenu.iMenuState[1] = 1;
+                labObj.labMenu.iMenuState[1] = LabMenu.MENU_STATE_ENABLE;
                 labObj.labMenu.strMenu[1] = "删 除";
 
                 labObj.labMenu.iMenuState[2] = 2;

@@ -110,7 +110,7 @@ public class chm_gao_001_S : MonoBehaviour {
                     LabBoLiBangFree = tmpIter as LabObjectChem;
                     gmeBoLiLiuShui = Lab3D.GetChildGameObjectByName(gmeBoLiBangFree, "LiuShui");
                     gmeQDBoLi = Lab3D.GetChildGameObjectByName(gmeBoLiBangFree, "QDBoLi1");
-                    tmpIter.labMenu.iMenuState[0] = -1;
+                    tmpIter.labMenu.iMenuState[0] = (int)EnumMenuState.Hide;
                     break;
                 case var expression when expression == gmeGuangKouPin:
                     LabGuangKouPin = tmpIter as LabObjectChem;

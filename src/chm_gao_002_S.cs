@@ -100,7 +100,7 @@ public class chm_gao_002_S : MonoBehaviour
                         continue;
                     }
 
-                    labObj.labMenu.iMenuState[i] = -1;
+                    labObj.labMenu.iMenuState[i] = (int)EnumMenuState.Hide;
                 }
 
                 labShiGuan.chemContainer.AddYP_By_g(Lab3D.YP_Ba, 0.42f);

@@ -113,7 +113,7 @@ public class chm_gao_003_S : MonoBehaviour
             {
                 for (int i = 3; i < labObj.labMenu.iCount; i++)
                 {
-                    labObj.labMenu.iMenuState[i] = -1;
+                    labObj.labMenu.iMenuState[i] = (int)EnumMenuState.Hide;
                 }
                 labShiGuanWeiZhengLiu = labObj as LabObjectChem;
                 labShiGuanWeiZhengLiu.chemContainer.AddYP("H2O", 0.4f);
@@ -124,7 +124,7 @@ public class chm_gao_003_S : MonoBehaviour
             {
                 for (int i = 3; i < labObj.labMenu.iCount; i++)
                 {
-                    labObj.labMenu.iMenuState[i] = -1;
+                    labObj.labMenu.iMenuState[i] = (int)EnumMenuState.Hide;
                 }
                 labShiGuanZhengLiu = labObj as LabObjectChem;
                 continue;

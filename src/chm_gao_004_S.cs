@@ -90,7 +90,7 @@ public partial class chm_gao_004_S : MonoBehaviour
 				{
 					// All funnel menu states start at -1; the drain check in Update later sets
 					// items 4 and up to 1.
-					item.labMenu.iMenuState[i] = -1;
+					item.labMenu.iMenuState[i] = (int)EnumMenuState.Hide;
 				}
 				labFenYeLD = item as LabObjectChem;
 				gmeSlider_VR = Lab3D.GetChildGameObjectStartsWith(gmeFenYeLD, "Slider_VR");
@@ -533,7 +533,7 @@ public partial class chm_gao_004_S : MonoBehaviour
 					{
 						if (i >= 4)
 						{
-							labFenYeLD.labMenu.iMenuState[i] = 1;
+							labFenYeLD.labMenu.iMenuState[i] = LabMenu.MENU_STATE_ENABLE;
 						}
 					}
 				}
@@ -543,7 +543,7 @@ public partial class chm_gao_004_S : MonoBehaviour
 				canShowPoPMenu = false;
 				for (int j = 0; j < labFenYeLD.labMenu.iCount; j++)
 				{
-					labFenYeLD.labMenu.iMenuState[j] = -1;
+					labFenYeLD.labMenu.iMenuState[j] = (int)EnumMenuState.Hide;
 				}
 			}
 		}

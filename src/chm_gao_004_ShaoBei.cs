@@ -356,17 +356,17 @@ public class chm_gao_004_ShaoBei : MonoBehaviour
             // A menu state of -1 is never overwritten. Otherwise entry 0 is enabled only when the
             // beaker is not sealed, not pouring, not being poured into and has nothing linked onto
             // it.
-            if (labObj.labMenu.iMenuState[0] != -1)
+            if (labObj.labMenu.iMenuState[0] != (int)EnumMenuState.Hide)
             {
-                labObj.labMenu.iMenuState[0] = 1;
+                labObj.labMenu.iMenuState[0] = LabMenu.MENU_STATE_ENABLE;
                 if (labObj.chemContainer.isMiFeng) labObj.labMenu.iMenuState[0] = 0;
                 if (labObj.labRongQi.isTalmeRel) labObj.labMenu.iMenuState[0] = 0;
                 if (labObj.labRongQi.isDaoZhi) labObj.labMenu.iMenuState[0] = 0;
                 if (labObj.linkedBys.Count > 0) labObj.labMenu.iMenuState[0] = 0;
             }
-            if (labObj.labMenu.iMenuState[1] != -1)
+            if (labObj.labMenu.iMenuState[1] != (int)EnumMenuState.Hide)
             {
-                labObj.labMenu.iMenuState[1] = 1;
+                labObj.labMenu.iMenuState[1] = LabMenu.MENU_STATE_ENABLE;
                 // Entry 1 is enabled only while the beaker is pouring or being poured into.
                 if (!labObj.labRongQi.isDaoZhi && !labObj.labRongQi.isTalmeRel) labObj.labMenu.iMenuState[1] = 0;
             }

@@ -62,9 +62,9 @@ public class chm_gao_006_BoLiBang : MonoBehaviour
 		labObj.labMenu.strMenu = new string[3];
 		labObj.labMenu.iMenuState = new int[3];
 		labObj.labMenu.strMenu[0] = "参考用量";
-		labObj.labMenu.iMenuState[0] = -1;//1:按钮按下状态 0:按钮正常状态 -1:不是按钮
+		labObj.labMenu.iMenuState[0] = (int)EnumMenuState.Hide;//1:按钮按下状态 0:按钮正常状态 -1:不是按钮
 		labObj.labMenu.strMenu[1] = "颜色状态";
-		labObj.labMenu.iMenuState[1] = -1;//1:按钮按下状态 0:按钮正常状态 -1:不是按钮
+		labObj.labMenu.iMenuState[1] = (int)EnumMenuState.Hide;//1:按钮按下状态 0:按钮正常状态 -1:不是按钮
 		labObj.labMenu.strMenu[2] = "显示残留液";
 		labObj.labMenu.iMenuState[2] = 2;
 

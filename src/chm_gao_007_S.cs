@@ -87,7 +87,7 @@ public partial class chm_gao_007_S : MonoBehaviour
                 // Menu entries from index 2 onward are disabled for the beakers. Only the first
                 // two stay usable.
                 for (int i = 2; i < labObj.labMenu.iCount; i++) {//for
-                    labObj.labMenu.iMenuState[i] = -1;
+                    labObj.labMenu.iMenuState[i] = (int)EnumMenuState.Hide;
                 }
             }
 

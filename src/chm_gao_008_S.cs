@@ -69,7 +69,7 @@ public class chm_gao_008_S : MonoBehaviour
                     {
                         continue;
                     }
-                    labObj.labMenu.iMenuState[i] = -1;
+                    labObj.labMenu.iMenuState[i] = (int)EnumMenuState.Hide;
                 }
 
                 labShiGuan1 = labObj as LabObjectChem;
@@ -88,7 +88,7 @@ public class chm_gao_008_S : MonoBehaviour
                     {
                         continue;
                     }
-                    labObj.labMenu.iMenuState[i] = -1;
+                    labObj.labMenu.iMenuState[i] = (int)EnumMenuState.Hide;
                 }
 
                 labShiGuan2 = labObj as LabObjectChem;

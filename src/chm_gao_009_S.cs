@@ -70,7 +70,7 @@ public class chm_gao_009_S : MonoBehaviour
                     // stay in their default state.
                     if (i != 10 && i != 4)
                     {
-                        labObj.labMenu.iMenuState[i] = -1;
+                        labObj.labMenu.iMenuState[i] = (int)EnumMenuState.Hide;
                     }
                 }
 

@@ -89,7 +89,7 @@ public class chm_gao_010_S : MonoBehaviour
                 {
                     if (i != 4 && i != 10)
                     {
-                        item.labMenu.iMenuState[i] = -1;
+                        item.labMenu.iMenuState[i] = (int)EnumMenuState.Hide;
                     }
                 }
                 labShiGuan_1 = item as LabObjectChem;
@@ -107,7 +107,7 @@ public class chm_gao_010_S : MonoBehaviour
                 {
                     if (i != 4 && i != 10)
                     {
-                        item.labMenu.iMenuState[i] = -1;
+                        item.labMenu.iMenuState[i] = (int)EnumMenuState.Hide;
                     }
                 }
                 labShiGuan_2 = item as LabObjectChem;
@@ -129,7 +129,7 @@ public class chm_gao_010_S : MonoBehaviour
                 {
                     if (i != 4 && i != 10)
                     {
-                        item.labMenu.iMenuState[i] = -1;
+                        item.labMenu.iMenuState[i] = (int)EnumMenuState.Hide;
                     }
                 }
                 labShiGuan_3 = item as LabObjectChem;

@@ -58,7 +58,7 @@ public class chm_gao_011_S : MonoBehaviour
                 {
                     // Setting every entry to -1 locks the bottle's whole menu, so the preset
                     // reagent cannot be changed by the user.
-                    lab.labMenu.iMenuState[i] = -1;   //菜单不可点击
+                    lab.labMenu.iMenuState[i] = (int)EnumMenuState.Hide;   //菜单不可点击
                 }
                 // Cast with "as" yields null if the object is not a LabObjectChem, so the next
                 // line would then throw.

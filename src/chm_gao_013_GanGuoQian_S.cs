@@ -49,7 +49,7 @@ public class chm_gao_013_GanGuoQian_S : MonoBehaviour
 		labObj.labMenu.strMenu = new string[1];
 		labObj.labMenu.iMenuState = new int[1];
 		labObj.labMenu.strMenu[0] = Strings.KX0HrYNeb(19370);
-		labObj.labMenu.iMenuState[0] = -1;
+		labObj.labMenu.iMenuState[0] = (int)EnumMenuState.Hide;
 		labObj.settingDialogName = "";
 		// Registration happens in Awake so the scene list holds this object before any Start runs.
 		Lab3D.labObjs.Add(labObj);

@@ -362,11 +362,11 @@ public partial class chm_gao_015_ShiGuan : MonoBehaviour
         labObj.labMenu.strMenu = new string[10];
         labObj.labMenu.iMenuState = new int[10];
         labObj.labMenu.strMenu[0] = "FireButton"; //"开始加热";
-        labObj.labMenu.iMenuState[0] = 1;
+        labObj.labMenu.iMenuState[0] = LabMenu.MENU_STATE_ENABLE;
         labObj.labMenu.strMenu[1] = "ShakeButton"; //摇晃";
-        labObj.labMenu.iMenuState[1] = 1;
+        labObj.labMenu.iMenuState[1] = LabMenu.MENU_STATE_ENABLE;
         labObj.labMenu.strMenu[2] = "ClearChenDianButton"; //倒出沉淀
-        labObj.labMenu.iMenuState[2] = 1;
+        labObj.labMenu.iMenuState[2] = LabMenu.MENU_STATE_ENABLE;
         labObj.labMenu.strMenu[3] = "ClearShiJiButton"; //倒出试剂
         // Menu states used here are -1, which auto control leaves alone, and 0, 1 or 2. Update
         // rewrites every entry that is not -1 on each frame.
@@ -380,7 +380,7 @@ public partial class chm_gao_015_ShiGuan : MonoBehaviour
         labObj.labMenu.strMenu[7] = "TalmeRelButton";//倒出洁液";
         labObj.labMenu.iMenuState[7] = 2;
         labObj.labMenu.strMenu[8] = "SettingButton";
-        labObj.labMenu.iMenuState[8] = -1;
+        labObj.labMenu.iMenuState[8] = (int)EnumMenuState.Hide;
         labObj.settingDialogName = "ShiGuanSettingDialog";
 
         Lab3D.labObjs.Add(labObj);
@@ -625,9 +625,9 @@ public partial class chm_gao_015_ShiGuan : MonoBehaviour
             // Each button is first reset to its available state, then forced to 0 by any blocking
             // condition. Being linked to one object by type 1050 is the only link that does not
             // block.
-            if (labObj.labMenu.iMenuState[0] != -1) //FireButton
+            if (labObj.labMenu.iMenuState[0] != (int)EnumMenuState.Hide) //FireButton
             {
-                labObj.labMenu.iMenuState[0] = 1;
+                labObj.labMenu.iMenuState[0] = LabMenu.MENU_STATE_ENABLE;
                 if (labObj.chemContainer.isMiFeng)
                     labObj.labMenu.iMenuState[0] = 0;
                 if (labObj.labRongQi.isTalmeRel)
@@ -643,7 +643,7 @@ public partial class chm_gao_015_ShiGuan : MonoBehaviour
                 if (labObj.linkedTos.Count == 1 && labObj.linkedTos[0].linkType != "1050")
                     labObj.labMenu.iMenuState[0] = 0;
             }
-            if (labObj.labMenu.iMenuState[5] != -1) //ChaoButton
+            if (labObj.labMenu.iMenuState[5] != (int)EnumMenuState.Hide) //ChaoButton
             {
                 labObj.labMenu.iMenuState[5] = 2;
                 if (labObj.intDates[0] == 0)
@@ -653,7 +653,7 @@ public partial class chm_gao_015_ShiGuan : MonoBehaviour
                 if (labObj.linkedTos.Count == 1 && labObj.linkedTos[0].linkType != "1050")
                     labObj.labMenu.iMenuState[5] = 0;
             }
-            if (labObj.labMenu.iMenuState[6] != -1) //ChenDianButton
+            if (labObj.labMenu.iMenuState[6] != (int)EnumMenuState.Hide) //ChenDianButton
             {
                 labObj.labMenu.iMenuState[6] = 2;
                 if (labObj.intDates[0] == -45)
@@ -663,7 +663,7 @@ public partial class chm_gao_015_ShiGuan : MonoBehaviour
                 if (labObj.linkedTos.Count == 1 && labObj.linkedTos[0].linkType != "1050")
                     labObj.labMenu.iMenuState[6] = 0;
             }
-            if (labObj.labMenu.iMenuState[7] != -1) //TalmeRelButton
+            if (labObj.labMenu.iMenuState[7] != (int)EnumMenuState.Hide) //TalmeRelButton
             {
                 labObj.labMenu.iMenuState[7] = 2;
                 if (labObj.intDates[0] == -90)
@@ -673,16 +673,16 @@ public partial class chm_gao_015_ShiGuan : MonoBehaviour
                 if (labObj.linkedTos.Count == 1 && labObj.linkedTos[0].linkType != "1050")
                     labObj.labMenu.iMenuState[7] = 0;
             }
-            if (labObj.labMenu.iMenuState[1] != -1) //ShakeButton
+            if (labObj.labMenu.iMenuState[1] != (int)EnumMenuState.Hide) //ShakeButton
             {
-                labObj.labMenu.iMenuState[1] = 1;
+                labObj.labMenu.iMenuState[1] = LabMenu.MENU_STATE_ENABLE;
                 // Shake stays available only while the tube is upside down or pouring.
                 if (!labObj.labRongQi.isDaoZhi && !labObj.labRongQi.isTalmeRel)
                     labObj.labMenu.iMenuState[1] = 0;
             }
-            if (labObj.labMenu.iMenuState[2] != -1) //ClearChenDianButton
+            if (labObj.labMenu.iMenuState[2] != (int)EnumMenuState.Hide) //ClearChenDianButton
             {
-                labObj.labMenu.iMenuState[2] = 1;
+                labObj.labMenu.iMenuState[2] = LabMenu.MENU_STATE_ENABLE;
                 if (labObj.linkedTos.Count > 1)
                     labObj.labMenu.iMenuState[2] = 0;
                 if (labObj.linkedTos.Count == 1 && labObj.linkedTos[0].linkType != "1050")

@@ -238,17 +238,17 @@ public class chm_gao_015_ZhengFaMin : MonoBehaviour
         // Menu states: 1 and 0 are switched every frame in Update for items 0 and 1 when auto
         // control is on. Items set to -1 are never touched there.
         labObj.labMenu.strMenu[0] = "盛装EZ";
-        labObj.labMenu.iMenuState[0] = 1;
+        labObj.labMenu.iMenuState[0] = LabMenu.MENU_STATE_ENABLE;
         labObj.labMenu.strMenu[1] = "倒液化水";
-        labObj.labMenu.iMenuState[1] = 1;
+        labObj.labMenu.iMenuState[1] = LabMenu.MENU_STATE_ENABLE;
         labObj.labMenu.strMenu[2] = "挥发气化水";
-        labObj.labMenu.iMenuState[2] = -1;
+        labObj.labMenu.iMenuState[2] = (int)EnumMenuState.Hide;
         labObj.labMenu.strMenu[3] = "挥发溴甲烷";
-        labObj.labMenu.iMenuState[3] = -1;
+        labObj.labMenu.iMenuState[3] = (int)EnumMenuState.Hide;
         labObj.labMenu.strMenu[4] = "挥发EZ";
-        labObj.labMenu.iMenuState[4] = -1;
+        labObj.labMenu.iMenuState[4] = (int)EnumMenuState.Hide;
         labObj.labMenu.strMenu[5] = "容器到达上限";
-        labObj.labMenu.iMenuState[5] = -1;
+        labObj.labMenu.iMenuState[5] = (int)EnumMenuState.Hide;
 
         Lab3D.labObjs.Add(labObj);
     }
@@ -416,9 +416,9 @@ public class chm_gao_015_ZhengFaMin : MonoBehaviour
         //菜单状态
         if (labObj.isMenuEnable && labObj.isMenuAutoControl)
         {
-            if (labObj.labMenu.iMenuState[0] != -1)
+            if (labObj.labMenu.iMenuState[0] != (int)EnumMenuState.Hide)
             {
-                labObj.labMenu.iMenuState[0] = 1;
+                labObj.labMenu.iMenuState[0] = LabMenu.MENU_STATE_ENABLE;
                 // Item 0 becomes unavailable while the dish is pouring, inverted, or has something
                 // linked onto it.
                 if (labObj.labRongQi.isTalmeRel || labObj.labRongQi.isDaoZhi || labObj.linkedBys.Count > 0)
@@ -426,9 +426,9 @@ public class chm_gao_015_ZhengFaMin : MonoBehaviour
                     labObj.labMenu.iMenuState[0] = 0;
                 }
             }
-            if (labObj.labMenu.iMenuState[1] != -1)
+            if (labObj.labMenu.iMenuState[1] != (int)EnumMenuState.Hide)
             {
-                labObj.labMenu.iMenuState[1] = 1;
+                labObj.labMenu.iMenuState[1] = LabMenu.MENU_STATE_ENABLE;
                 // Item 1 is enabled only while the dish is pouring or inverted.
                 if (!labObj.labRongQi.isDaoZhi && !labObj.labRongQi.isTalmeRel)
                 {

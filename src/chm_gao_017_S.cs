@@ -98,7 +98,7 @@ public class chm_gao_017_S : MonoBehaviour
                 // its menu.
                 for (count = 0; count < item.labMenu.iCount; count++)
                 {
-                    item.labMenu.iMenuState[count] = -1;
+                    item.labMenu.iMenuState[count] = (int)EnumMenuState.Hide;
                 }
                 labShiGuan = item as LabObjectChem;
                 labShiGuan.chemContainer.AddYP("ShiJi", 0.05f);
@@ -108,7 +108,7 @@ public class chm_gao_017_S : MonoBehaviour
                 // The water bottle keeps only its first two menu entries enabled.
                 for (count1 = 2; count1 < item.labMenu.iCount; count1++)
                 {
-                    item.labMenu.iMenuState[count1] = -1;
+                    item.labMenu.iMenuState[count1] = (int)EnumMenuState.Hide;
                 }
                 labShiJiPingH2O = item as LabObjectChem;
                 labShiJiPingH2O.chemContainer.AddYP("H2O", 2f);

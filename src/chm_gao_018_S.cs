@@ -163,7 +163,7 @@ public class chm_gao_018_S : MonoBehaviour
 				{
 					if (k != 2 && k != 5 && k != 7)
 					{
-						labObject.labMenu.iMenuState[k] = -1;
+						labObject.labMenu.iMenuState[k] = (int)EnumMenuState.Hide;
 					}
 				}
 			}

@@ -60,7 +60,7 @@ public class chm_gao_020_S : MonoBehaviour
                     // to -1.
                     if (i == 4 || i == 10)
                         continue;
-                    a.labMenu.iMenuState[i] = -1;
+                    a.labMenu.iMenuState[i] = (int)EnumMenuState.Hide;
                 }
                 labShiGuan = a as LabObjectChem;
             }else if (a.gmeObj == gmeLiangTong)
@@ -68,7 +68,7 @@ public class chm_gao_020_S : MonoBehaviour
                 // Only the first three measuring cylinder entries (0 to 2) keep their state.
                 for (int i = 3; i < a.labMenu.iCount; i++)
                 {
-                    a.labMenu.iMenuState[i] = -1;
+                    a.labMenu.iMenuState[i] = (int)EnumMenuState.Hide;
                 }
                 labLiangTong = a as LabObjectChem;
                 labLiangTong.labRongQi.speedXiShuQD = speedQD;

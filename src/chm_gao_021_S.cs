@@ -61,7 +61,7 @@ public class chm_gao_021_S : MonoBehaviour
                     }
                     // This is the same loop as in the other tube's branch, so both tubes always
                     // end up with an identical menu layout.
-                    item.labMenu.iMenuState[i] = -1;
+                    item.labMenu.iMenuState[i] = (int)EnumMenuState.Hide;
                 }
                 //加入溶液
                 labShiGuan2.chemContainer.AddYP(DyyVDbaRvM1YfIq9il.KX0HrYNeb(112356), 0.01f);
@@ -80,7 +80,7 @@ public class chm_gao_021_S : MonoBehaviour
                     {
                         continue;
                     }
-                    item.labMenu.iMenuState[i] = -1;
+                    item.labMenu.iMenuState[i] = (int)EnumMenuState.Hide;
                 }
                 //加入溶液
                 labShiGuan1.chemContainer.AddYP(DyyVDbaRvM1YfIq9il.KX0HrYNeb(112356), 0.01f);

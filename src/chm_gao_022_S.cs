@@ -90,7 +90,7 @@ public class chm_gao_022_S : MonoBehaviour
 				{
 					// Test tubes get -1 for every menu entry while bottles get 0, so the tubes
 					// start with a different menu state than the bottles.
-					current.labMenu.iMenuState[i] = -1;
+					current.labMenu.iMenuState[i] = (int)EnumMenuState.Hide;
 				}
 				labShiGuan1 = current as LabObjectChem;
 			}
@@ -98,7 +98,7 @@ public class chm_gao_022_S : MonoBehaviour
 			{
 				for (int i = 0; i < current.labMenu.iCount; i++)
 				{
-					current.labMenu.iMenuState[i] = -1;
+					current.labMenu.iMenuState[i] = (int)EnumMenuState.Hide;
 				}
 				labShiGuan2 = current as LabObjectChem;
 			}

@@ -92,7 +92,7 @@ public class chm_gao_023_S : MonoBehaviour
                     // one not marked -1 at the start.
                     if (i != 2)
                     {
-                        v.labMenu.iMenuState[i] = -1;
+                        v.labMenu.iMenuState[i] = (int)EnumMenuState.Hide;
                     }
                 }
             }
@@ -106,7 +106,7 @@ public class chm_gao_023_S : MonoBehaviour
                 {
                     if (i != 2)
                     {
-                        v.labMenu.iMenuState[i] = -1;
+                        v.labMenu.iMenuState[i] = (int)EnumMenuState.Hide;
                     }
                 }
                 // liquid is only assigned when gmeShiGuan_2 is found in Lab3D.labObjs; LateUpdate

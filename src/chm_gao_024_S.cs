@@ -37,7 +37,7 @@ public class chm_gao_024_S : MonoBehaviour
                 // tube 2 keeps three.
                 for (int i = 2; i < labObject.labMenu.iCount; i++)
                 {
-                    labObject.labMenu.iMenuState[i] = -1;
+                    labObject.labMenu.iMenuState[i] = (int)EnumMenuState.Hide;
                 }
                 this.labShiGuan1 = labObject as LabObjectChem;
                 this.liquid1 = Lab3D.GetChildGameObjectByName(this.gmeShiGuan1, "Liquid3D");
@@ -46,7 +46,7 @@ public class chm_gao_024_S : MonoBehaviour
             {
                 for (int j = 3; j < labObject.labMenu.iCount; j++)
                 {
-                    labObject.labMenu.iMenuState[j] = -1;
+                    labObject.labMenu.iMenuState[j] = (int)EnumMenuState.Hide;
                 }
                 this.labShiGuan2 = labObject as LabObjectChem;
                 // The speed multiplier and the slow reaction speed of 0.01 are the resting values

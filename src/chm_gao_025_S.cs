@@ -47,14 +47,14 @@ public class chm_gao_025_S : MonoBehaviour
             for (int i = 0; i < item.labMenu.iCount; i++)
             {
                 if (null != item.labMenu.gmeItem[i])
-                    item.labMenu.iMenuState[i] = -1;
+                    item.labMenu.iMenuState[i] = (int)EnumMenuState.Hide;
             }
             // This writes indices 0 and 1 regardless of iCount, so every lab object's gmeItem and
             // iMenuState need at least two entries.
             for (int i = 0; i < 2; i++)
             {
                 if (null != item.labMenu.gmeItem[i])
-                    item.labMenu.iMenuState[i] = -1;
+                    item.labMenu.iMenuState[i] = (int)EnumMenuState.Hide;
             }
 
         }

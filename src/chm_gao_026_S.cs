@@ -80,7 +80,7 @@ public class chm_gao_026_S : MonoBehaviour
                     {
                         continue;
                     }
-                    item.labMenu.iMenuState[j] = -1;
+                    item.labMenu.iMenuState[j] = (int)EnumMenuState.Hide;
                 }
                 // Automatic reaction is off, and only the three equations added below are attached
                 // to the tube.

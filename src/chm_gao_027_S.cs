@@ -52,7 +52,7 @@ public class chm_gao_027_S : MonoBehaviour {
             {
                 for (int num2 = 0; num2 < current.labMenu.iCount; num2++)
                 {
-                    current.labMenu.iMenuState[num2] = -1;
+                    current.labMenu.iMenuState[num2] = (int)EnumMenuState.Hide;
                 }
                 labShiGuan1 = current as LabObjectChem;
                 labShiGuan1.chemContainer.AddYP_By_ml(StringEncrypt.decStr(31698), 20f);
@@ -61,7 +61,7 @@ public class chm_gao_027_S : MonoBehaviour {
             {
                 for (int num3 = 0; num3 < current.labMenu.iCount; num3++)
                 {
-                    current.labMenu.iMenuState[num3] = -1;
+                    current.labMenu.iMenuState[num3] = (int)EnumMenuState.Hide;
                 }
                 labShiGuan2 = current as LabObjectChem;
                 labShiGuan2.chemContainer.AddYP_By_ml(StringEncrypt.decStr(31698), 20f);

@@ -46,7 +46,7 @@ public class chm_gao_029_S : MonoBehaviour
             {
                 for (int i = 0; i < labObj.labMenu.iCount; i++)
                 {
-                    labObj.labMenu.iMenuState[i] = -1;
+                    labObj.labMenu.iMenuState[i] = (int)EnumMenuState.Hide;
                 }
                 labGuangKouPing = labObj as LabObjectChem;
                 // Only the wide-mouth bottle gets 20 ml of distilled water at start, and its menu

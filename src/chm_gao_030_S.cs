@@ -58,7 +58,7 @@ public class chm_gao_030_S : MonoBehaviour
                 // Every menu entry of the bottle is set to -1, so all its menu items start in that
                 // state.
                 for (int i = 0; i < iObj.labMenu.iCount; i++)
-                    iObj.labMenu.iMenuState[i] = -1;
+                    iObj.labMenu.iMenuState[i] = (int)EnumMenuState.Hide;
 
                 // The as cast gives null if the object is not a LabObjectChem, and the next line
                 // would then throw.

@@ -69,7 +69,7 @@ public class chm_gao_031_S : MonoBehaviour
                 // is set to -1.
                 for (int i = 0; i < iObj.labMenu.iCount; i++)
                     if (i != 10 && i != 4)
-                        iObj.labMenu.iMenuState[i] = -1;
+                        iObj.labMenu.iMenuState[i] = (int)EnumMenuState.Hide;
 
                 labHCl = iObj as LabObjectChem;
                 labHCl.chemContainer.AddYP("HCl", 0.05f);
@@ -79,7 +79,7 @@ public class chm_gao_031_S : MonoBehaviour
             {
                 for (int i = 0; i < iObj.labMenu.iCount; i++)
                     if (i != 10 && i != 4)
-                        iObj.labMenu.iMenuState[i] = -1;
+                        iObj.labMenu.iMenuState[i] = (int)EnumMenuState.Hide;
 
                 labNaCl = iObj as LabObjectChem;
                 // The NaCl object is filled with NaOH, not NaCl, plus water.
@@ -90,7 +90,7 @@ public class chm_gao_031_S : MonoBehaviour
             {
                 for (int i = 0; i < iObj.labMenu.iCount; i++)
                     if (i != 10 && i != 4)
-                        iObj.labMenu.iMenuState[i] = -1;
+                        iObj.labMenu.iMenuState[i] = (int)EnumMenuState.Hide;
 
                 labNa2CO3 = iObj as LabObjectChem;
                 // Na2CO3 starts at 0.001, a smaller amount than the other solutes, with the same
@@ -102,7 +102,7 @@ public class chm_gao_031_S : MonoBehaviour
             {
                 for (int i = 0; i < iObj.labMenu.iCount; i++)
                     if (i != 10 && i != 4)
-                        iObj.labMenu.iMenuState[i] = -1;
+                        iObj.labMenu.iMenuState[i] = (int)EnumMenuState.Hide;
 
                 labH2O = iObj as LabObjectChem;
                 // The H2O object gets NaOH as well, the same 0.02 and 0.2 amounts as the NaCl
@@ -114,7 +114,7 @@ public class chm_gao_031_S : MonoBehaviour
             {
                 for (int i = 0; i < iObj.labMenu.iCount; i++)
                     if (i != 10 && i != 4)
-                        iObj.labMenu.iMenuState[i] = -1;
+                        iObj.labMenu.iMenuState[i] = (int)EnumMenuState.Hide;
 
                 labH2O_zl = iObj as LabObjectChem;
                 labH2O_zl.chemContainer.AddYP("H2O", 0.2f);

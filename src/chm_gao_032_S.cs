@@ -85,7 +85,7 @@ public class chm_gao_032_S : MonoBehaviour
                 // source used by the drip.
                 for (int i = 0; i < item.labMenu.iCount; i++)
                 {
-                    item.labMenu.iMenuState[i]=-1;
+                    item.labMenu.iMenuState[i]=(int)EnumMenuState.Hide;
                 }
 
                 labShaoBei.chemContainer.AddYP("HCl", 5f);

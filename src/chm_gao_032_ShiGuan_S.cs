@@ -318,27 +318,27 @@ public partial class chm_gao_032_ShiGuan_S : MonoBehaviour
         this.labObj.labMenu.strMenu = new string[10];
         this.labObj.labMenu.iMenuState = new int[10];
         this.labObj.labMenu.strMenu[0] = "开 始";
-        this.labObj.labMenu.iMenuState[0] = 1;
+        this.labObj.labMenu.iMenuState[0] = LabMenu.MENU_STATE_ENABLE;
         this.labObj.labMenu.strMenu[3] = "停";
-        this.labObj.labMenu.iMenuState[3] = 1;
+        this.labObj.labMenu.iMenuState[3] = LabMenu.MENU_STATE_ENABLE;
         this.labObj.labMenu.strMenu[1] = "正 向";
-        this.labObj.labMenu.iMenuState[1] = 1;
+        this.labObj.labMenu.iMenuState[1] = LabMenu.MENU_STATE_ENABLE;
         this.labObj.labMenu.strMenu[2] = "反 向";
-        this.labObj.labMenu.iMenuState[2] = 1;
+        this.labObj.labMenu.iMenuState[2] = LabMenu.MENU_STATE_ENABLE;
         this.labObj.labMenu.strMenu[4] = "重置";
         // State -1 marks an item as hidden; Update only rewrites items whose state is not -1, so
         // items 4..9 stay off permanently.
-        this.labObj.labMenu.iMenuState[4] = -1;
+        this.labObj.labMenu.iMenuState[4] = (int)EnumMenuState.Hide;
         this.labObj.labMenu.strMenu[5] = "整 铛";
-        this.labObj.labMenu.iMenuState[5] = -1;
+        this.labObj.labMenu.iMenuState[5] = (int)EnumMenuState.Hide;
         this.labObj.labMenu.strMenu[6] = "终 铛";
-        this.labObj.labMenu.iMenuState[6] = -1;
+        this.labObj.labMenu.iMenuState[6] = (int)EnumMenuState.Hide;
         this.labObj.labMenu.strMenu[7] = "清 倒";
-        this.labObj.labMenu.iMenuState[7] = -1;
+        this.labObj.labMenu.iMenuState[7] = (int)EnumMenuState.Hide;
         this.labObj.labMenu.strMenu[8] = "一 出";
-        this.labObj.labMenu.iMenuState[8] = -1;
+        this.labObj.labMenu.iMenuState[8] = (int)EnumMenuState.Hide;
         this.labObj.labMenu.strMenu[9] = "重 做";
-        this.labObj.labMenu.iMenuState[9] = -1;
+        this.labObj.labMenu.iMenuState[9] = (int)EnumMenuState.Hide;
 
         this.labObj.settingDialogName = "chm_gao_032_SGOD_Setting";
         Lab3D.labObjs.Add(labObj);
@@ -589,9 +589,9 @@ public partial class chm_gao_032_ShiGuan_S : MonoBehaviour
         {
             // Each menu item is set to enabled and then turned off by any blocking condition, so
             // the last matching rule does not matter; any one disables it.
-            if (labObj.labMenu.iMenuState[0] != -1)
+            if (labObj.labMenu.iMenuState[0] != (int)EnumMenuState.Hide)
             {
-                labObj.labMenu.iMenuState[0] = 1;
+                labObj.labMenu.iMenuState[0] = LabMenu.MENU_STATE_ENABLE;
                 if (labObj.chemContainer.isMiFeng)
                     labObj.labMenu.iMenuState[0] = 0;
                 if (labObj.labRongQi.isTalmeRel)
@@ -606,14 +606,14 @@ public partial class chm_gao_032_ShiGuan_S : MonoBehaviour
                     labObj.labMenu.iMenuState[0] = 0;
             }
 
-            if (labObj.labMenu.iMenuState[3] != -1)
+            if (labObj.labMenu.iMenuState[3] != (int)EnumMenuState.Hide)
             {
-                labObj.labMenu.iMenuState[3] = 1;
+                labObj.labMenu.iMenuState[3] = LabMenu.MENU_STATE_ENABLE;
                 if (labObj.labRongQi.isDaoZhi)
                 {
                     // An upside-down tube cannot be turned upside down again, so that item is
                     // greyed out too.
-                    if (labObj.labMenu.iMenuState[2] != -1)
+                    if (labObj.labMenu.iMenuState[2] != (int)EnumMenuState.Hide)
                         labObj.labMenu.iMenuState[2] = 0;
                     labObj.labMenu.iMenuState[3] = 0;
                 }
@@ -623,16 +623,16 @@ public partial class chm_gao_032_ShiGuan_S : MonoBehaviour
                     labObj.labMenu.iMenuState[3] = 0;
             }
 
-            if (labObj.labMenu.iMenuState[1] != -1)
+            if (labObj.labMenu.iMenuState[1] != (int)EnumMenuState.Hide)
             {
-                labObj.labMenu.iMenuState[1] = 1;
+                labObj.labMenu.iMenuState[1] = LabMenu.MENU_STATE_ENABLE;
                 if (!labObj.labRongQi.isDaoZhi && !labObj.labRongQi.isTalmeRel)
                     labObj.labMenu.iMenuState[1] = 0;
             }
 
-            if (labObj.labMenu.iMenuState[2] != -1)
+            if (labObj.labMenu.iMenuState[2] != (int)EnumMenuState.Hide)
             {
-                labObj.labMenu.iMenuState[2] = 1;
+                labObj.labMenu.iMenuState[2] = LabMenu.MENU_STATE_ENABLE;
                 if (labObj.chemContainer.isMiFeng)
                     labObj.labMenu.iMenuState[2] = 0;
                 if (labObj.linkedTos.Count > 1)

@@ -285,15 +285,15 @@ public partial class chm_gao_033_ShiGuan_S : MonoBehaviour
         labObj.labMenu.strMenu = new string[10];
         labObj.labMenu.iMenuState = new int[10];
         labObj.labMenu.strMenu [3] = "fml_132";
-        labObj.labMenu.iMenuState[3] = 1;
+        labObj.labMenu.iMenuState[3] = LabMenu.MENU_STATE_ENABLE;
         labObj.labMenu.strMenu [0] = "fml_133";
-        labObj.labMenu.iMenuState[0] = 1;
+        labObj.labMenu.iMenuState[0] = LabMenu.MENU_STATE_ENABLE;
         labObj.labMenu.strMenu [1] = "fml_131";
-        labObj.labMenu.iMenuState[1] = 1;
+        labObj.labMenu.iMenuState[1] = LabMenu.MENU_STATE_ENABLE;
         labObj.labMenu.strMenu [2] = "fml_129";
         // Entry 2 starts at -1. Update never overwrites a -1 with another state, so this entry
         // stays in that state unless other code changes it.
-        labObj.labMenu.iMenuState[2] = -1;
+        labObj.labMenu.iMenuState[2] = (int)EnumMenuState.Hide;
         labObj.settingDialogName = "dlgSettingShiGuan";
 
         Lab3D.labObjs.Add(labObj);
@@ -508,9 +508,9 @@ public partial class chm_gao_033_ShiGuan_S : MonoBehaviour
         {
             // Entry 3 starts as available. Each blocking condition (sealed, pouring, inverted,
             // anything linked into it, or links other than a single mouth link) sets it to 0.
-            if (labObj.labMenu.iMenuState[3] != -1)
+            if (labObj.labMenu.iMenuState[3] != (int)EnumMenuState.Hide)
             {
-                labObj.labMenu.iMenuState[3] = 1;
+                labObj.labMenu.iMenuState[3] = LabMenu.MENU_STATE_ENABLE;
                 if (labObj.chemContainer.isMiFeng)
                     labObj.labMenu.iMenuState[3] = 0;
                 if (labObj.labRongQi.isTalmeRel)
@@ -528,27 +528,27 @@ public partial class chm_gao_033_ShiGuan_S : MonoBehaviour
             // than -1 where they should come back once the condition clears.
             if (labObj.linkedTos.Count > 1)
             {
-                labObj.labMenu.iMenuState[0] = -1;
+                labObj.labMenu.iMenuState[0] = (int)EnumMenuState.Hide;
             }
             else
             {
-                labObj.labMenu.iMenuState[0] = 1;
+                labObj.labMenu.iMenuState[0] = LabMenu.MENU_STATE_ENABLE;
                 if (labObj.labRongQi.isDaoZhi)
                 {
-                    if (labObj.labMenu.iMenuState[2] != -1)
+                    if (labObj.labMenu.iMenuState[2] != (int)EnumMenuState.Hide)
                         labObj.labMenu.iMenuState[2] = 0;
                     labObj.labMenu.iMenuState[0] = 0;
                 }
             }
-            if (labObj.labMenu.iMenuState[1] != -1)
+            if (labObj.labMenu.iMenuState[1] != (int)EnumMenuState.Hide)
             {
-                labObj.labMenu.iMenuState[1] = 1;
+                labObj.labMenu.iMenuState[1] = LabMenu.MENU_STATE_ENABLE;
                 if (!labObj.labRongQi.isDaoZhi && !labObj.labRongQi.isTalmeRel)
                     labObj.labMenu.iMenuState[1] = 0;
             }
-            if (labObj.labMenu.iMenuState[2] != -1)
+            if (labObj.labMenu.iMenuState[2] != (int)EnumMenuState.Hide)
             {
-                labObj.labMenu.iMenuState[2] = 1;
+                labObj.labMenu.iMenuState[2] = LabMenu.MENU_STATE_ENABLE;
                 if (labObj.linkedTos.Count > 1)
                     labObj.labMenu.iMenuState[2] = 0;
                 if (labObj.linkedTos.Count == 1 && labObj.linkedTos[0].linkType != "linkToShiGuanKou")

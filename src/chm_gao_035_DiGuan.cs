@@ -176,7 +176,7 @@ public class chm_gao_035_DiGuan : MonoBehaviour
             }
         else
             {
-            labObj.labMenu.iMenuState[0] = 1;
+            labObj.labMenu.iMenuState[0] = LabMenu.MENU_STATE_ENABLE;
             }
         labObj.labRongQi.DrawAll(labObj, ref gmeLiquidMesh,
             ref gmeGasMesh,

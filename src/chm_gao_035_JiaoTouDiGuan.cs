@@ -125,9 +125,9 @@ public class chm_gao_035_JiaoTouDiGuan : MonoBehaviour
 		labObj.labMenu.strMenu = new string[4];
 		labObj.labMenu.iMenuState = new int[4];
 		labObj.labMenu.strMenu[0] = DyyVDbaRvM1YfIq9il.KX0HrYNeb(38758);
-		labObj.labMenu.iMenuState[0] = 1;
+		labObj.labMenu.iMenuState[0] = LabMenu.MENU_STATE_ENABLE;
 		labObj.labMenu.strMenu[1] = DyyVDbaRvM1YfIq9il.KX0HrYNeb(114820);
-		labObj.labMenu.iMenuState[1] = 1;
+		labObj.labMenu.iMenuState[1] = LabMenu.MENU_STATE_ENABLE;
 		labObj.settingDialogName = DyyVDbaRvM1YfIq9il.KX0HrYNeb(32692);
 		Lab3D.labObjs.Add(labObj);
 	}

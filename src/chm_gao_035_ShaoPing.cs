@@ -342,9 +342,9 @@ public class chm_gao_035_ShaoPing : MonoBehaviour
 
         // Entry 0 starts at -1. Update only rewrites states 1 and 2, and only while they are not
         // -1.
-        labObj.labMenu.iMenuState[0] = -1;
-        labObj.labMenu.iMenuState[1] = 1;
-        labObj.labMenu.iMenuState[2] = 1;
+        labObj.labMenu.iMenuState[0] = (int)EnumMenuState.Hide;
+        labObj.labMenu.iMenuState[1] = LabMenu.MENU_STATE_ENABLE;
+        labObj.labMenu.iMenuState[2] = LabMenu.MENU_STATE_ENABLE;
         labObj.labMenu.iMenuState[3] = 0;
         labObj.labMenu.iMenuState[4] = 2;
         labObj.labMenu.iMenuState[5] = 2;
@@ -587,16 +587,16 @@ public class chm_gao_035_ShaoPing : MonoBehaviour
         // control. A -1 state is left as it is.
         if (labObj.isMenuEnable && labObj.isMenuAutoControl)
         {
-            if (labObj.labMenu.iMenuState[1] != -1)
+            if (labObj.labMenu.iMenuState[1] != (int)EnumMenuState.Hide)
             {
-                labObj.labMenu.iMenuState[1] = 1;
+                labObj.labMenu.iMenuState[1] = LabMenu.MENU_STATE_ENABLE;
                 if (!labObj.labRongQi.isDaoZhi && !labObj.labRongQi.isTalmeRel)
                     labObj.labMenu.iMenuState[1] = 0;
             }
 
-            if (labObj.labMenu.iMenuState[2] != -1)
+            if (labObj.labMenu.iMenuState[2] != (int)EnumMenuState.Hide)
             {
-                labObj.labMenu.iMenuState[2] = 1;
+                labObj.labMenu.iMenuState[2] = LabMenu.MENU_STATE_ENABLE;
                 if (labObj.labRongQi.isDaoZhi) labObj.labMenu.iMenuState[2] = 0;
             }
         }

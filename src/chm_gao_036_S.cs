@@ -54,7 +54,7 @@ public class chm_gao_036_S : MonoBehaviour
                 {
                     if (i == 0 || i == 1)
                         continue;
-                    item.labMenu.iMenuState[i] = -1;
+                    item.labMenu.iMenuState[i] = (int)EnumMenuState.Hide;
                 }
 
                 labShiGuan.chemContainer.AddYP("H2O", 2f);

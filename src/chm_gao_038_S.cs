@@ -127,7 +127,7 @@ public class chm_gao_038_S : MonoBehaviour {
                 // of each reagent bottle's menu.
                 for (int i = 2; i < labObj.labMenu.iCount; i++)
                 {
-                    labObj.labMenu.iMenuState[i] = -1;
+                    labObj.labMenu.iMenuState[i] = (int)EnumMenuState.Hide;
                 }
                 labShiJiPing1 = labObj as LabObjectChem;
                 // AddYP_By_ml takes millilitres, while AddYP takes the amount in the container's
@@ -145,7 +145,7 @@ public class chm_gao_038_S : MonoBehaviour {
             {
                 for (int i = 2; i < labObj.labMenu.iCount; i++)
                 {
-                    labObj.labMenu.iMenuState[i] = -1;
+                    labObj.labMenu.iMenuState[i] = (int)EnumMenuState.Hide;
                 }
                 labShiJiPing2 = labObj as LabObjectChem;
                 labShiJiPing2.chemContainer.AddYP_By_ml(ReagentA, 50);
@@ -160,7 +160,7 @@ public class chm_gao_038_S : MonoBehaviour {
             {
                 for (int i = 2; i < labObj.labMenu.iCount; i++)
                 {
-                    labObj.labMenu.iMenuState[i] = -1;
+                    labObj.labMenu.iMenuState[i] = (int)EnumMenuState.Hide;
                 }
                 labShiJiPing3 = labObj as LabObjectChem;
                 labShiJiPing3.chemContainer.AddYP(ReagentC, .5f);

@@ -180,9 +180,9 @@ public partial class chm_gao_038_ShiGuanFenCeng_S : MonoBehaviour {
 		labObj.labMenu.iMenuState [7] = -2;
 		labObj.labMenu.iMenuState [4] = -2;
 		labObj.labMenu.iMenuState [3] = -2;
-		labObj.labMenu.iMenuState [2] = -1;
-		labObj.labMenu.iMenuState [0] = -1;
-		labObj.labMenu.iMenuState [1] = -1;
+		labObj.labMenu.iMenuState [2] = (int)EnumMenuState.Hide;
+		labObj.labMenu.iMenuState [0] = (int)EnumMenuState.Hide;
+		labObj.labMenu.iMenuState [1] = (int)EnumMenuState.Hide;
 		labObj.labMenu.iMenuState [8] = -2;
 		labObj.labMenu.iMenuState [6] = -2;
 		labObj.labMenu.iMenuState [5] = -2;
@@ -410,8 +410,8 @@ public partial class chm_gao_038_ShiGuanFenCeng_S : MonoBehaviour {
 
 			// Move is refused while the tube is sealed, pouring, inverted, carrying something, or
 			// linked by anything other than one plain Link.
-			if (labObj.labMenu.iMenuState [0] != -1) {
-				labObj.labMenu.iMenuState [0] = 1;
+			if (labObj.labMenu.iMenuState [0] != (int)EnumMenuState.Hide) {
+				labObj.labMenu.iMenuState [0] = LabMenu.MENU_STATE_ENABLE;
 				if (labObj.chemContainer.isMiFeng) {
 					labObj.labMenu.iMenuState [0] = 0;
 				}
@@ -432,7 +432,7 @@ public partial class chm_gao_038_ShiGuanFenCeng_S : MonoBehaviour {
 				}
 			}
 
-			if (labObj.labMenu.iMenuState [5] != -1) {
+			if (labObj.labMenu.iMenuState [5] != (int)EnumMenuState.Hide) {
 				labObj.labMenu.iMenuState [5] = 2;
 				if (labObj.intDates [0] == 0) {
 					labObj.labMenu.iMenuState [5] = 0;
@@ -445,7 +445,7 @@ public partial class chm_gao_038_ShiGuanFenCeng_S : MonoBehaviour {
 				}
 			}
 
-			if (labObj.labMenu.iMenuState [6] != -1) {
+			if (labObj.labMenu.iMenuState [6] != (int)EnumMenuState.Hide) {
 				labObj.labMenu.iMenuState [6] = 2;
 				if (labObj.intDates [0] == -45) {
 					labObj.labMenu.iMenuState [6] = 0;
@@ -458,15 +458,15 @@ public partial class chm_gao_038_ShiGuanFenCeng_S : MonoBehaviour {
 				}
 			}
 
-			if (labObj.labMenu.iMenuState [1] != -1) {
-				labObj.labMenu.iMenuState [1] = 1;
+			if (labObj.labMenu.iMenuState [1] != (int)EnumMenuState.Hide) {
+				labObj.labMenu.iMenuState [1] = LabMenu.MENU_STATE_ENABLE;
 				if (!labObj.labRongQi.isDaoZhi && !labObj.labRongQi.isTalmeRel) {
 					labObj.labMenu.iMenuState [1] = 0;
 				}
 			}
 
-			if (labObj.labMenu.iMenuState [2] != -1) {
-				labObj.labMenu.iMenuState [2] = 1;
+			if (labObj.labMenu.iMenuState [2] != (int)EnumMenuState.Hide) {
+				labObj.labMenu.iMenuState [2] = LabMenu.MENU_STATE_ENABLE;
 				if (labObj.linkedTos.Count > 1) {
 					labObj.labMenu.iMenuState [2] = 0;
 				}

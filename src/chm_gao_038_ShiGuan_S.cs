@@ -370,34 +370,34 @@ public partial class chm_gao_038_ShiGuan_S : MonoBehaviour
         labObj.labMenu.iCount = 10;
         labObj.labMenu.strMenu = new string[10];
         labObj.labMenu.iMenuState = new int[10];
-        labObj.labMenu.iMenuState[0] = -1;
+        labObj.labMenu.iMenuState[0] = (int)EnumMenuState.Hide;
         labObj.labMenu.strMenu[0] = "测量";
 
-        labObj.labMenu.iMenuState[1] = -1;
+        labObj.labMenu.iMenuState[1] = (int)EnumMenuState.Hide;
         labObj.labMenu.strMenu[1] = "发生器";
 
-        labObj.labMenu.iMenuState[2] = 1;
+        labObj.labMenu.iMenuState[2] = LabMenu.MENU_STATE_ENABLE;
         labObj.labMenu.strMenu[2] = "摇晃";
 
-        labObj.labMenu.iMenuState[3] = -1;
+        labObj.labMenu.iMenuState[3] = (int)EnumMenuState.Hide;
         labObj.labMenu.strMenu[3] = "气体搅拌器";
 
-        labObj.labMenu.iMenuState[4] = -1;
+        labObj.labMenu.iMenuState[4] = (int)EnumMenuState.Hide;
         labObj.labMenu.strMenu[4] = "倒置";
 
-        labObj.labMenu.iMenuState[5] = -1;
+        labObj.labMenu.iMenuState[5] = (int)EnumMenuState.Hide;
         labObj.labMenu.strMenu[5] = "振荡";
 
-        labObj.labMenu.iMenuState[6] = -1;
+        labObj.labMenu.iMenuState[6] = (int)EnumMenuState.Hide;
         labObj.labMenu.strMenu[6] = "分液漏斗";
 
-        labObj.labMenu.iMenuState[7] = -1;
+        labObj.labMenu.iMenuState[7] = (int)EnumMenuState.Hide;
         labObj.labMenu.strMenu[7] = "设置沸石";
 
-        labObj.labMenu.iMenuState[8] = -1;
+        labObj.labMenu.iMenuState[8] = (int)EnumMenuState.Hide;
         labObj.labMenu.strMenu[8] = "疏水活栓";
 
-        labObj.labMenu.iMenuState[9] = -1;
+        labObj.labMenu.iMenuState[9] = (int)EnumMenuState.Hide;
         labObj.labMenu.strMenu[9] = "重置";
 
         labObj.settingDialogName = "menu_chem_guantongshili_jiansuqi";
@@ -861,9 +861,9 @@ public partial class chm_gao_038_ShiGuan_S : MonoBehaviour
             // Menu entries set to -1 in Awake are never changed here. Otherwise an entry is set to
             // 1 or 2 and then forced to 0 by any blocking condition, and later checks cannot undo
             // an earlier 0.
-            if (labObj.labMenu.iMenuState[0] != -1)
+            if (labObj.labMenu.iMenuState[0] != (int)EnumMenuState.Hide)
             {
-                labObj.labMenu.iMenuState[0] = 1;
+                labObj.labMenu.iMenuState[0] = LabMenu.MENU_STATE_ENABLE;
 
                 if (labObj.chemContainer.isMiFeng)
                 {
@@ -896,7 +896,7 @@ public partial class chm_gao_038_ShiGuan_S : MonoBehaviour
                 }
             }
 
-            if (labObj.labMenu.iMenuState[5] != -1)
+            if (labObj.labMenu.iMenuState[5] != (int)EnumMenuState.Hide)
             {
                 labObj.labMenu.iMenuState[5] = 2;
 
@@ -916,7 +916,7 @@ public partial class chm_gao_038_ShiGuan_S : MonoBehaviour
                 }
             }
 
-            if (labObj.labMenu.iMenuState[6] != -1)
+            if (labObj.labMenu.iMenuState[6] != (int)EnumMenuState.Hide)
             {
                 labObj.labMenu.iMenuState[6] = 2;
 
@@ -936,9 +936,9 @@ public partial class chm_gao_038_ShiGuan_S : MonoBehaviour
                 }
             }
 
-            if (labObj.labMenu.iMenuState[1] != -1)
+            if (labObj.labMenu.iMenuState[1] != (int)EnumMenuState.Hide)
             {
-                labObj.labMenu.iMenuState[1] = 1;
+                labObj.labMenu.iMenuState[1] = LabMenu.MENU_STATE_ENABLE;
 
                 if (!labObj.labRongQi.isDaoZhi && !labObj.labRongQi.isTalmeRel)
                 {
@@ -946,9 +946,9 @@ public partial class chm_gao_038_ShiGuan_S : MonoBehaviour
                 }
             }
 
-            if (labObj.labMenu.iMenuState[2] != -1)
+            if (labObj.labMenu.iMenuState[2] != (int)EnumMenuState.Hide)
             {
-                labObj.labMenu.iMenuState[2] = 1;
+                labObj.labMenu.iMenuState[2] = LabMenu.MENU_STATE_ENABLE;
 
                 if (labObj.linkedTos.Count > 1)
                 {

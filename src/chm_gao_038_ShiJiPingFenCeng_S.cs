@@ -193,9 +193,9 @@ public class chm_gao_038_ShiJiPingFenCeng_S : MonoBehaviour
         labObj.labMenu.strMenu[0] = "滴液";
         // Menu states set to -1 are left alone by the automatic menu update in Update; the ones at
         // -2 are not touched there either, since only entries 0 and 1 are handled.
-        labObj.labMenu.iMenuState[0] = -1;
+        labObj.labMenu.iMenuState[0] = (int)EnumMenuState.Hide;
         labObj.labMenu.strMenu[1] = "滴液";
-        labObj.labMenu.iMenuState[1] = -1;
+        labObj.labMenu.iMenuState[1] = (int)EnumMenuState.Hide;
         labObj.labMenu.strMenu[2] = "滴液";
         labObj.labMenu.iMenuState[2] = -2;
         labObj.labMenu.strMenu[3] = "升降";
@@ -435,9 +435,9 @@ public class chm_gao_038_ShiJiPingFenCeng_S : MonoBehaviour
         {
             // Entry 0 is enabled only when the container is unsealed, upright, not pouring and has
             // nothing linked on it; any of these sets it to 0.
-            if (labObj.labMenu.iMenuState[0] != -1)
+            if (labObj.labMenu.iMenuState[0] != (int)EnumMenuState.Hide)
             {
-                labObj.labMenu.iMenuState[0] = 1;
+                labObj.labMenu.iMenuState[0] = LabMenu.MENU_STATE_ENABLE;
                 if (labObj.chemContainer.isMiFeng)
                     labObj.labMenu.iMenuState[0] = 0;
                 if (labObj.labRongQi.isTalmeRel)
@@ -448,9 +448,9 @@ public class chm_gao_038_ShiJiPingFenCeng_S : MonoBehaviour
                     labObj.labMenu.iMenuState[0] = 0;
             }
 
-            if (labObj.labMenu.iMenuState[1] != -1)
+            if (labObj.labMenu.iMenuState[1] != (int)EnumMenuState.Hide)
             {
-                labObj.labMenu.iMenuState[1] = 1;
+                labObj.labMenu.iMenuState[1] = LabMenu.MENU_STATE_ENABLE;
                 // Entry 1 is the reverse case: it is enabled only while the container is pouring
                 // or inverted.
                 if (!labObj.labRongQi.isDaoZhi && !labObj.labRongQi.isTalmeRel)

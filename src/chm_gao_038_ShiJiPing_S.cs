@@ -288,9 +288,9 @@ public class chm_gao_038_ShiJiPing_S : MonoBehaviour {
 		labObj.labMenu.strMenu=new string[6];
 		labObj.labMenu.iMenuState=new int[6];
 		labObj.labMenu.strMenu[0]=vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(32156);
-		labObj.labMenu.iMenuState[0]=1;
+		labObj.labMenu.iMenuState[0]=LabMenu.MENU_STATE_ENABLE;
 		labObj.labMenu.strMenu[1]=vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(32264);
-		labObj.labMenu.iMenuState[1]=1;
+		labObj.labMenu.iMenuState[1]=LabMenu.MENU_STATE_ENABLE;
 		labObj.labMenu.strMenu[2]=vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(32374);
 		labObj.labMenu.iMenuState[2]=2;
 		labObj.labMenu.strMenu[3]=vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(32478);
@@ -528,8 +528,8 @@ public class chm_gao_038_ShiJiPing_S : MonoBehaviour {
 		// vessel is sealed, pouring, inverted or linked, and entry 1 is switched to 0 unless the
 		// vessel is pouring or inverted.
 		if (labObj.isMenuEnable && labObj.isMenuAutoControl) {
-			if (labObj.labMenu.iMenuState[0] != -1) {
-				labObj.labMenu.iMenuState[0] = 1;
+			if (labObj.labMenu.iMenuState[0] != (int)EnumMenuState.Hide) {
+				labObj.labMenu.iMenuState[0] = LabMenu.MENU_STATE_ENABLE;
 				if (labObj.chemContainer.isMiFeng) {
 					labObj.labMenu.iMenuState[0] = 0;
 				}
@@ -543,8 +543,8 @@ public class chm_gao_038_ShiJiPing_S : MonoBehaviour {
 					labObj.labMenu.iMenuState[0] = 0;
 				}
 			}
-			if (labObj.labMenu.iMenuState[1] != -1) {
-				labObj.labMenu.iMenuState[1] = 1;
+			if (labObj.labMenu.iMenuState[1] != (int)EnumMenuState.Hide) {
+				labObj.labMenu.iMenuState[1] = LabMenu.MENU_STATE_ENABLE;
 				if (!labObj.labRongQi.isDaoZhi && !labObj.labRongQi.isTalmeRel) {
 					labObj.labMenu.iMenuState[1] = 0;
 				}

@@ -152,7 +152,7 @@ public class chm_gao_039_S : MonoBehaviour
                     // Every test tube menu entry except index 10 is set to -1.
                     if (i != 10)
                     {
-                        lab.labMenu.iMenuState[i] = -1;
+                        lab.labMenu.iMenuState[i] = (int)EnumMenuState.Hide;
                     }
                 }
             }
@@ -164,7 +164,7 @@ public class chm_gao_039_S : MonoBehaviour
                 {
                     if (i != 10)
                     {
-                        lab.labMenu.iMenuState[i] = -1;
+                        lab.labMenu.iMenuState[i] = (int)EnumMenuState.Hide;
                     }
                 }
             }
@@ -176,7 +176,7 @@ public class chm_gao_039_S : MonoBehaviour
                 {
                     if (i != 10)
                     {
-                        lab.labMenu.iMenuState[i] = -1;
+                        lab.labMenu.iMenuState[i] = (int)EnumMenuState.Hide;
                     }
                 }
             }
@@ -189,7 +189,7 @@ public class chm_gao_039_S : MonoBehaviour
                 // On the measuring cylinders only menu entries 0 and 1 keep their state.
                 for (int i = 2; i < lab.labMenu.iCount; i++)
                 {
-                    lab.labMenu.iMenuState[i] = -1;
+                    lab.labMenu.iMenuState[i] = (int)EnumMenuState.Hide;
                 }
             }
             else
@@ -200,7 +200,7 @@ public class chm_gao_039_S : MonoBehaviour
                 labLiangTong2.labRongQi.speedXiShuQD = 5f;
                 for (int i = 2; i < lab.labMenu.iCount; i++)
                 {
-                    lab.labMenu.iMenuState[i] = -1;
+                    lab.labMenu.iMenuState[i] = (int)EnumMenuState.Hide;
                 }
             }
 

@@ -256,13 +256,13 @@ public class chm_gao_040_JiQiPing : MonoBehaviour
 		labObj.labMenu.iMenuState = new int[9];
 		labObj.labMenu.isShowing = false;
 		labObj.labMenu.strMenu [0] = "揭托盘";
-		labObj.labMenu.iMenuState [0] = 1;
+		labObj.labMenu.iMenuState [0] = LabMenu.MENU_STATE_ENABLE;
 		labObj.labMenu.strMenu [1] = "悬挂铜棒";
-		labObj.labMenu.iMenuState [1] = 1;
+		labObj.labMenu.iMenuState [1] = LabMenu.MENU_STATE_ENABLE;
 		labObj.labMenu.strMenu [2] = "悬挂冰块";
-		labObj.labMenu.iMenuState [2] = 1;
+		labObj.labMenu.iMenuState [2] = LabMenu.MENU_STATE_ENABLE;
 		labObj.labMenu.strMenu [3] = "悬挂铁架台";
-		labObj.labMenu.iMenuState [3] = 1;
+		labObj.labMenu.iMenuState [3] = LabMenu.MENU_STATE_ENABLE;
 		labObj.labMenu.strMenu [4] = "悬挂橡胶excel";
 		labObj.labMenu.iMenuState [4] = 2;
 		labObj.labMenu.strMenu [5] = "悬挂玻璃baldeContent";
@@ -585,22 +585,22 @@ public class chm_gao_040_JiQiPing : MonoBehaviour
 		}
 
 		if (labObj.isMenuEnable && labObj.isMenuAutoControl) {
-			if (labObj.labMenu.iMenuState [1] != -1) {
-				labObj.labMenu.iMenuState [1] = 1;
+			if (labObj.labMenu.iMenuState [1] != (int)EnumMenuState.Hide) {
+				labObj.labMenu.iMenuState [1] = LabMenu.MENU_STATE_ENABLE;
 				if (labObj.labRongQi.isTalmeRel) {
 					labObj.labMenu.iMenuState [1] = 0;
 				}
 			}
-			if (labObj.labMenu.iMenuState [2] != -1) {
-				labObj.labMenu.iMenuState [2] = 1;
+			if (labObj.labMenu.iMenuState [2] != (int)EnumMenuState.Hide) {
+				labObj.labMenu.iMenuState [2] = LabMenu.MENU_STATE_ENABLE;
 				if (!labObj.labRongQi.isDaoZhi && !labObj.labRongQi.isTalmeRel) {
 					labObj.labMenu.iMenuState [2] = 0;
 				}
 			}
-			if (labObj.labMenu.iMenuState [3] != -1) {
-				labObj.labMenu.iMenuState [3] = 1;
+			if (labObj.labMenu.iMenuState [3] != (int)EnumMenuState.Hide) {
+				labObj.labMenu.iMenuState [3] = LabMenu.MENU_STATE_ENABLE;
 				if (labObj.labRongQi.isDaoZhi) {
-					if (labObj.labMenu.iMenuState [1] != -1) {
+					if (labObj.labMenu.iMenuState [1] != (int)EnumMenuState.Hide) {
 						labObj.labMenu.iMenuState [1] = 0;
 					}
 					labObj.labMenu.iMenuState [3] = 0;

@@ -51,7 +51,7 @@ public class chm_gao_040_S : MonoBehaviour
                 {
                     if ( j == 3 || j == 6 )
                         continue;
-                    labObject.labMenu.iMenuState[ j ] = -1;
+                    labObject.labMenu.iMenuState[ j ] = (int)EnumMenuState.Hide;
                 }
             }
             if ( labObject.gmeObj == gmePeiYangMin )
@@ -71,7 +71,7 @@ public class chm_gao_040_S : MonoBehaviour
                 // Every menu entry on this bottle is set to -1, with no exceptions.
                 for ( j = 0; j < labObject.labMenu.iCount; j++ )
                 {
-                    labObject.labMenu.iMenuState[ j ] = -1;
+                    labObject.labMenu.iMenuState[ j ] = (int)EnumMenuState.Hide;
                 }
                 labGuangKouPing = labObject as LabObjectChem;
                 labGuangKouPing.chemContainer.AddYP ( "HCl", 0.3f );

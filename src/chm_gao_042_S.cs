@@ -118,7 +118,7 @@ public class chm_gao_042_S : MonoBehaviour {
                 // usable.
                 for (int i = 2; i < item.labMenu.iCount; i++)
                 {
-                    item.labMenu.iMenuState[i] = -1;
+                    item.labMenu.iMenuState[i] = (int)EnumMenuState.Hide;
                 }
 
                 labYanBo = item as LabObjectChem;

@@ -79,7 +79,7 @@ public class chm_gao_043_S : MonoBehaviour
             {
                 labShaoBei = labObj as LabObjectChem;
                 // Every beaker menu entry starts at -1.
-                for (int i = 0; i < labShaoBei.labMenu.iCount; i++) { labShaoBei.labMenu.iMenuState[i] = -1; }
+                for (int i = 0; i < labShaoBei.labMenu.iCount; i++) { labShaoBei.labMenu.iMenuState[i] = (int)EnumMenuState.Hide; }
                 boLiBangInShaoBei = Lab3D.GetChildGameObjectByName(gmeShaobei, "boLiBang");
                 boLiBangInShaoBei.SetActive(false);
             }
@@ -88,14 +88,14 @@ public class chm_gao_043_S : MonoBehaviour
                 labLiangTong2 = labObj as LabObjectChem;
                 // Entries from index 2 up start at -1, which leaves the first two entries as they
                 // are.
-                for (int i = 2; i < labLiangTong2.labMenu.iCount; i++) { labLiangTong2.labMenu.iMenuState[i] = -1; }
+                for (int i = 2; i < labLiangTong2.labMenu.iCount; i++) { labLiangTong2.labMenu.iMenuState[i] = (int)EnumMenuState.Hide; }
                 labLiangTong2.labRongQi.speedXiShuQD = 5f;
 				liangTong_2 = gmeLiangTong2.GetComponent<_LiangTong_S>();
             }
 			else if(labObj.gmeObj == gmeLiangTong)
 			{
 				labLiangTong = labObj as LabObjectChem;
-				for (int i = 2; i < labLiangTong.labMenu.iCount; i++) { labLiangTong.labMenu.iMenuState[i] = -1; }
+				for (int i = 2; i < labLiangTong.labMenu.iCount; i++) { labLiangTong.labMenu.iMenuState[i] = (int)EnumMenuState.Hide; }
                 labLiangTong.labRongQi.speedXiShuQD = 5f;
 				liangTong_1 = gmeLiangTong.GetComponent<_LiangTong_S>();
 			}

@@ -44,7 +44,7 @@ void Start()
                 labShiGuan_1 = labObj as LabObjectChem;
                 for (int i = 0; i < labObj.labMenu.iCount; i++)
                 {
-                    labObj.labMenu.iMenuState[i] = -1;
+                    labObj.labMenu.iMenuState[i] = (int)EnumMenuState.Hide;
                 }
                 // Halving happens once per Start, so it uses whatever base speed the container had
                 // before the first Update replaces it with a fixed value.
@@ -54,7 +54,7 @@ void Start()
             {
                 for (int i = 0; i < labObj.labMenu.iCount; i++)
                 {
-                    labObj.labMenu.iMenuState[i] = -1;
+                    labObj.labMenu.iMenuState[i] = (int)EnumMenuState.Hide;
                 }
                 labShiGuan_2 = labObj as LabObjectChem;
                 labShiGuan_2.chemContainer.fanYingSpeed = labShiGuan_2.chemContainer.fanYingSpeed * 0.5f;
@@ -63,7 +63,7 @@ void Start()
             {
                 for (int i = 0; i < labObj.labMenu.iCount; i++)
                 {
-                    labObj.labMenu.iMenuState[i] = -1;
+                    labObj.labMenu.iMenuState[i] = (int)EnumMenuState.Hide;
                 }
                 labShiGuan_3 = labObj as LabObjectChem;
                 labShiGuan_3.chemContainer.fanYingSpeed = labShiGuan_3.chemContainer.fanYingSpeed * 0.5f;
@@ -93,7 +93,7 @@ void Start()
                 // loops.
                 for (int i = 2; i < labXiKouPing.labMenu.iCount; i++)
                 {
-                    labXiKouPing.labMenu.iMenuState[i] = -1;
+                    labXiKouPing.labMenu.iMenuState[i] = (int)EnumMenuState.Hide;
                 }
             }
         }

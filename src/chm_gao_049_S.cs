@@ -290,7 +290,7 @@ public class chm_gao_049_S : MonoBehaviour
             f1 = true;
 
             // Locks the tube's first menu entry while the reaction is possible.
-            labobj.labMenu.iMenuState[0] = -1;
+            labobj.labMenu.iMenuState[0] = (int)EnumMenuState.Hide;
 
             if (labobj.chemContainer.fanYingSpeed != 0)
             {

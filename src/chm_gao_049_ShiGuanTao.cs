@@ -249,16 +249,16 @@ public class chm_gao_049_ShiGuanTao : MonoBehaviour
 		labObj.labMenu.strMenu[9] = LabTypesWWW.LABMENU_DETACH;
 		
 		// Only the first three entries are enabled (1). The rest are -1.
-		labObj.labMenu.iMenuState[0] = 1;
-		labObj.labMenu.iMenuState[1] = 1;
-		labObj.labMenu.iMenuState[2] = 1;
-		labObj.labMenu.iMenuState[3] = -1;
-		labObj.labMenu.iMenuState[4] = -1;
-		labObj.labMenu.iMenuState[5] = -1;
-		labObj.labMenu.iMenuState[6] = -1;
-		labObj.labMenu.iMenuState[7] = -1;
-		labObj.labMenu.iMenuState[8] = -1;
-		labObj.labMenu.iMenuState[9] = -1;
+		labObj.labMenu.iMenuState[0] = LabMenu.MENU_STATE_ENABLE;
+		labObj.labMenu.iMenuState[1] = LabMenu.MENU_STATE_ENABLE;
+		labObj.labMenu.iMenuState[2] = LabMenu.MENU_STATE_ENABLE;
+		labObj.labMenu.iMenuState[3] = (int)EnumMenuState.Hide;
+		labObj.labMenu.iMenuState[4] = (int)EnumMenuState.Hide;
+		labObj.labMenu.iMenuState[5] = (int)EnumMenuState.Hide;
+		labObj.labMenu.iMenuState[6] = (int)EnumMenuState.Hide;
+		labObj.labMenu.iMenuState[7] = (int)EnumMenuState.Hide;
+		labObj.labMenu.iMenuState[8] = (int)EnumMenuState.Hide;
+		labObj.labMenu.iMenuState[9] = (int)EnumMenuState.Hide;
 		
 		labObj.settingDialogName = LabTypesWWW.TYPE_GAO + "_" + LabTypesWWW.DIALOG_PRE_SGT;
 		

@@ -75,7 +75,7 @@ public class chm_gao_050_S : MonoBehaviour
             {
                 for (int i = 0; i < iItem.labMenu.iCount; i++)
                 {
-                    iItem.labMenu.iMenuState[i] = -1;
+                    iItem.labMenu.iMenuState[i] = (int)EnumMenuState.Hide;
                 }
                 labShiGuan = iItem as LabObjectChem;
                 //移动

@@ -312,17 +312,17 @@ public partial class chm_gao_050_ShiGuan_S : MonoBehaviour
 		labObj.labMenu.strMenu[8] = "高度尺子开关";
 		labObj.labMenu.strMenu[9] = "仪器倾倒选项";
 		labObj.labMenu.strMenu[10] = "重力开关";
-		labObj.labMenu.iMenuState[0] = 1;
-		labObj.labMenu.iMenuState[1] = 1;
-		labObj.labMenu.iMenuState[2] = 1;
-		labObj.labMenu.iMenuState[3] = -1;
-		labObj.labMenu.iMenuState[4] = -1;
-		labObj.labMenu.iMenuState[5] = -1;
-		labObj.labMenu.iMenuState[6] = -1;
-		labObj.labMenu.iMenuState[7] = -1;
-		labObj.labMenu.iMenuState[8] = -1;
-		labObj.labMenu.iMenuState[9] = -1;
-		labObj.labMenu.iMenuState[10] = -1;
+		labObj.labMenu.iMenuState[0] = LabMenu.MENU_STATE_ENABLE;
+		labObj.labMenu.iMenuState[1] = LabMenu.MENU_STATE_ENABLE;
+		labObj.labMenu.iMenuState[2] = LabMenu.MENU_STATE_ENABLE;
+		labObj.labMenu.iMenuState[3] = (int)EnumMenuState.Hide;
+		labObj.labMenu.iMenuState[4] = (int)EnumMenuState.Hide;
+		labObj.labMenu.iMenuState[5] = (int)EnumMenuState.Hide;
+		labObj.labMenu.iMenuState[6] = (int)EnumMenuState.Hide;
+		labObj.labMenu.iMenuState[7] = (int)EnumMenuState.Hide;
+		labObj.labMenu.iMenuState[8] = (int)EnumMenuState.Hide;
+		labObj.labMenu.iMenuState[9] = (int)EnumMenuState.Hide;
+		labObj.labMenu.iMenuState[10] = (int)EnumMenuState.Hide;
 		labObj.settingDialogName = "ChemBaseSettingDialog";
 		Lab3D.labObjs.Add(labObj);
 		#endregion
@@ -576,17 +576,17 @@ public partial class chm_gao_050_ShiGuan_S : MonoBehaviour
 		{
 			// An entry at -1 is left untouched. Other entries are recomputed each frame to 1 or 0
 			// from the current state.
-			if (labObj.labMenu.iMenuState[1] != -1)
+			if (labObj.labMenu.iMenuState[1] != (int)EnumMenuState.Hide)
 			{
-				labObj.labMenu.iMenuState[1] = 1;
+				labObj.labMenu.iMenuState[1] = LabMenu.MENU_STATE_ENABLE;
 				if (labObj.labRongQi.isDaoZhi)
 				{
 					labObj.labMenu.iMenuState[1] = 0;
 				}
 			}
-			if (labObj.labMenu.iMenuState[2] != -1)
+			if (labObj.labMenu.iMenuState[2] != (int)EnumMenuState.Hide)
 			{
-				labObj.labMenu.iMenuState[2] = 1;
+				labObj.labMenu.iMenuState[2] = LabMenu.MENU_STATE_ENABLE;
 				if (!labObj.labRongQi.isDaoZhi && !labObj.labRongQi.isTalmeRel)
 				{
 					labObj.labMenu.iMenuState[2] = 0;

@@ -68,7 +68,7 @@ public class chm_gao_051_S : MonoBehaviour
 				// are left as they are.
 				for (int t = 2; t < labTemp.labMenu.iCount; t++)
 				{
-					labTemp.labMenu.iMenuState[t] = -1;
+					labTemp.labMenu.iMenuState[t] = (int)EnumMenuState.Hide;
 				}
 				labShiJiPing1 = labTemp as LabObjectChem;
 				// AddYP and AddYP_By_ml are separate calls, so amounts here and in the droppers
@@ -88,7 +88,7 @@ public class chm_gao_051_S : MonoBehaviour
 			{
 				for (int t = 2; t < labTemp.labMenu.iCount; t++)
 				{
-					labTemp.labMenu.iMenuState[t] = -1;
+					labTemp.labMenu.iMenuState[t] = (int)EnumMenuState.Hide;
 				}
 				labShiJiPing2 = labTemp as LabObjectChem;
 				labShiJiPing2.chemContainer.AddYP("YaoPin2", 0.1f);
@@ -105,7 +105,7 @@ public class chm_gao_051_S : MonoBehaviour
 			{
 				for (int t = 2; t < labTemp.labMenu.iCount; t++)
 				{
-					labTemp.labMenu.iMenuState[t] = -1;
+					labTemp.labMenu.iMenuState[t] = (int)EnumMenuState.Hide;
 				}
 				labShiJiPing3 = labTemp as LabObjectChem;
 				// Third flask gets water only, 50 by ml.

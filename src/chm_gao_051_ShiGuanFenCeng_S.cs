@@ -222,9 +222,9 @@ public partial class chm_gao_051_ShiGuanFenCeng_S : MonoBehaviour
         labObj.labMenu.iMenuState = new int[10];
         // State -1 marks a menu item that Update is allowed to recompute; -2 items are never
         // touched by the auto-control block below.
-        labObj.labMenu.iMenuState[0] = -1;
-        labObj.labMenu.iMenuState[1] = -1;
-        labObj.labMenu.iMenuState[2] = -1;
+        labObj.labMenu.iMenuState[0] = (int)EnumMenuState.Hide;
+        labObj.labMenu.iMenuState[1] = (int)EnumMenuState.Hide;
+        labObj.labMenu.iMenuState[2] = (int)EnumMenuState.Hide;
         labObj.labMenu.iMenuState[3] = -2;
         labObj.labMenu.iMenuState[4] = -2;
         labObj.labMenu.iMenuState[5] = -2;
@@ -455,7 +455,7 @@ public partial class chm_gao_051_ShiGuanFenCeng_S : MonoBehaviour
 
         if (labObj.isMenuEnable && labObj.isMenuAutoControl)
         {
-            if (labObj.labMenu.iMenuState[0] != -1)
+            if (labObj.labMenu.iMenuState[0] != (int)EnumMenuState.Hide)
             {
                 // The item is available (1) only when the tube is free: not sealed, not pouring or
                 // inverted, nothing attached to it, and linked to nothing except a single
@@ -464,19 +464,19 @@ public partial class chm_gao_051_ShiGuanFenCeng_S : MonoBehaviour
                     || labObj.linkedBys.Count > 0 || labObj.linkedTos.Count > 1
                     || (labObj.linkedTos.Count == 1 && labObj.linkedTos[0].linkType != "KeLiSuan1")) ? 0 : 1;
             }
-            if (labObj.labMenu.iMenuState[5] != -1)
+            if (labObj.labMenu.iMenuState[5] != (int)EnumMenuState.Hide)
             {
                 labObj.labMenu.iMenuState[5] = (labObj.intDates[0] == 0 || labObj.linkedTos.Count > 1) ? 0 : 2;
             }
-            if (labObj.labMenu.iMenuState[6] != -1)
+            if (labObj.labMenu.iMenuState[6] != (int)EnumMenuState.Hide)
             {
                 labObj.labMenu.iMenuState[6] = (labObj.intDates[0] == -45 || labObj.linkedTos.Count > 1) ? 0 : 2;
             }
-            if (labObj.labMenu.iMenuState[1] != -1)
+            if (labObj.labMenu.iMenuState[1] != (int)EnumMenuState.Hide)
             {
                 labObj.labMenu.iMenuState[1] = (labObj.labRongQi.isDaoZhi || labObj.labRongQi.isTalmeRel) ? 1 : 0;
             }
-            if (labObj.labMenu.iMenuState[2] != -1)
+            if (labObj.labMenu.iMenuState[2] != (int)EnumMenuState.Hide)
             {
                 labObj.labMenu.iMenuState[2] = (labObj.linkedTos.Count > 1
                     || (labObj.linkedTos.Count == 1 && labObj.linkedTos[0].linkType != "KeLiSuan1")) ? 0 : 1;

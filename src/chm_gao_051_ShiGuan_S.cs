@@ -289,34 +289,34 @@ public partial class chm_gao_051_ShiGuan_S : MonoBehaviour
         labObj.labMenu.iMenuState = new int[10];
 
         labObj.labMenu.strMenu[0] = "切换清倒";
-        labObj.labMenu.iMenuState[0] = -1;
+        labObj.labMenu.iMenuState[0] = (int)EnumMenuState.Hide;
 
         labObj.labMenu.strMenu[1] = "加液体";
-        labObj.labMenu.iMenuState[1] = -1;
+        labObj.labMenu.iMenuState[1] = (int)EnumMenuState.Hide;
 
         labObj.labMenu.strMenu[2] = "加固体";
-        labObj.labMenu.iMenuState[2] = 1;
+        labObj.labMenu.iMenuState[2] = LabMenu.MENU_STATE_ENABLE;
 
         labObj.labMenu.strMenu[3] = "常温加热";
-        labObj.labMenu.iMenuState[3] = -1;
+        labObj.labMenu.iMenuState[3] = (int)EnumMenuState.Hide;
 
         labObj.labMenu.strMenu[4] = "沸水加热";
-        labObj.labMenu.iMenuState[4] = -1;
+        labObj.labMenu.iMenuState[4] = (int)EnumMenuState.Hide;
 
         labObj.labMenu.strMenu[5] = "起数点";
-        labObj.labMenu.iMenuState[5] = -1;
+        labObj.labMenu.iMenuState[5] = (int)EnumMenuState.Hide;
 
         labObj.labMenu.strMenu[6] = "导气管";
-        labObj.labMenu.iMenuState[6] = -1;
+        labObj.labMenu.iMenuState[6] = (int)EnumMenuState.Hide;
 
         labObj.labMenu.strMenu[7] = "分层";
-        labObj.labMenu.iMenuState[7] = -1;
+        labObj.labMenu.iMenuState[7] = (int)EnumMenuState.Hide;
 
         labObj.labMenu.strMenu[8] = "密封";
-        labObj.labMenu.iMenuState[8] = -1;
+        labObj.labMenu.iMenuState[8] = (int)EnumMenuState.Hide;
 
         labObj.labMenu.strMenu[9] = "输出内部成份";
-        labObj.labMenu.iMenuState[9] = -1;
+        labObj.labMenu.iMenuState[9] = (int)EnumMenuState.Hide;
 
         labObj.settingDialogName = "ShiGuanSettingsDlg";
 
@@ -608,9 +608,9 @@ public partial class chm_gao_051_ShiGuan_S : MonoBehaviour
         {
             // A menu entry starting at -1 is left hidden. Otherwise 1 means enabled and 0 means
             // greyed out, and the last matching condition wins.
-            if (labObj.labMenu.iMenuState[0] != -1)
+            if (labObj.labMenu.iMenuState[0] != (int)EnumMenuState.Hide)
             {
-                labObj.labMenu.iMenuState[0] = 1;
+                labObj.labMenu.iMenuState[0] = LabMenu.MENU_STATE_ENABLE;
                 if (labObj.chemContainer.isMiFeng)
                 {
                     labObj.labMenu.iMenuState[0] = 0;
@@ -637,7 +637,7 @@ public partial class chm_gao_051_ShiGuan_S : MonoBehaviour
                 }
             }
 
-            if (labObj.labMenu.iMenuState[5] != -1)
+            if (labObj.labMenu.iMenuState[5] != (int)EnumMenuState.Hide)
             {
                 labObj.labMenu.iMenuState[5] = 2;
                 if (labObj.intDates[0] == 0)
@@ -650,7 +650,7 @@ public partial class chm_gao_051_ShiGuan_S : MonoBehaviour
                 }
             }
 
-            if (labObj.labMenu.iMenuState[6] != -1)
+            if (labObj.labMenu.iMenuState[6] != (int)EnumMenuState.Hide)
             {
                 labObj.labMenu.iMenuState[6] = 2;
                 if (labObj.intDates[0] == -45)
@@ -663,9 +663,9 @@ public partial class chm_gao_051_ShiGuan_S : MonoBehaviour
                 }
             }
 
-            if (labObj.labMenu.iMenuState[1] != -1)
+            if (labObj.labMenu.iMenuState[1] != (int)EnumMenuState.Hide)
             {
-                labObj.labMenu.iMenuState[1] = 1;
+                labObj.labMenu.iMenuState[1] = LabMenu.MENU_STATE_ENABLE;
                 // Adding liquid is greyed out unless the tube is inverted or pouring.
                 if (!labObj.labRongQi.isDaoZhi && !labObj.labRongQi.isTalmeRel)
                 {
@@ -673,9 +673,9 @@ public partial class chm_gao_051_ShiGuan_S : MonoBehaviour
                 }
             }
 
-            if (labObj.labMenu.iMenuState[2] != -1)
+            if (labObj.labMenu.iMenuState[2] != (int)EnumMenuState.Hide)
             {
-                labObj.labMenu.iMenuState[2] = 1;
+                labObj.labMenu.iMenuState[2] = LabMenu.MENU_STATE_ENABLE;
                 if (labObj.linkedTos.Count > 1)
                 {
                     labObj.labMenu.iMenuState[2] = 0;

@@ -224,9 +224,9 @@ public class chm_gao_051_ShiJiPingFenCeng_S : MonoBehaviour
         // Entries set to -1 here are left alone by the per-frame menu logic in Update. Only
         // entries with any other value are recomputed there.
         labObj.labMenu.strMenu[0] = "打开\\关闭试管";
-        labObj.labMenu.iMenuState[0] = -1;
+        labObj.labMenu.iMenuState[0] = (int)EnumMenuState.Hide;
         labObj.labMenu.strMenu[1] = "稀释\\浓缩";
-        labObj.labMenu.iMenuState[1] = -1;
+        labObj.labMenu.iMenuState[1] = (int)EnumMenuState.Hide;
         labObj.labMenu.strMenu[2] = "更改浓度";
         labObj.labMenu.iMenuState[2] = -2;
         labObj.labMenu.strMenu[3] = "翻转";
@@ -426,11 +426,11 @@ public class chm_gao_051_ShiJiPingFenCeng_S : MonoBehaviour
 
         if (labObj.isMenuEnable && labObj.isMenuAutoControl)
         {
-            if (labObj.labMenu.iMenuState[0] != -1)
+            if (labObj.labMenu.iMenuState[0] != (int)EnumMenuState.Hide)
             {
                 // Entry 0 is available (1) unless the bottle is sealed, pouring, inverted or has
                 // something linked in. Any one of these sets it to 0.
-                labObj.labMenu.iMenuState[0] = 1;
+                labObj.labMenu.iMenuState[0] = LabMenu.MENU_STATE_ENABLE;
 
                 if (labObj.chemContainer.isMiFeng) labObj.labMenu.iMenuState[0] = 0;
                 if (labObj.labRongQi.isTalmeRel) labObj.labMenu.iMenuState[0] = 0;
@@ -438,9 +438,9 @@ public class chm_gao_051_ShiJiPingFenCeng_S : MonoBehaviour
                 if (labObj.linkedBys.Count > 0) labObj.labMenu.iMenuState[0] = 0;
             }
 
-            if (labObj.labMenu.iMenuState[1] != -1)
+            if (labObj.labMenu.iMenuState[1] != (int)EnumMenuState.Hide)
             {
-                labObj.labMenu.iMenuState[1] = 1;
+                labObj.labMenu.iMenuState[1] = LabMenu.MENU_STATE_ENABLE;
 
                 // Entry 1 is enabled only while the bottle is inverted or pouring.
                 if (!labObj.labRongQi.isDaoZhi && !labObj.labRongQi.isTalmeRel) labObj.labMenu.iMenuState[1] = 0;

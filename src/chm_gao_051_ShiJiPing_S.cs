@@ -341,9 +341,9 @@ public class chm_gao_051_ShiJiPing_S : MonoBehaviour {
         labObj.labMenu.strMenu = new string[6];
         labObj.labMenu.iMenuState = new int[6];
         labObj.labMenu.strMenu[0] = "显微化";
-        labObj.labMenu.iMenuState[0] = 1;
+        labObj.labMenu.iMenuState[0] = LabMenu.MENU_STATE_ENABLE;
         labObj.labMenu.strMenu[1] = "红外化";
-        labObj.labMenu.iMenuState[1] = 1;
+        labObj.labMenu.iMenuState[1] = LabMenu.MENU_STATE_ENABLE;
         labObj.labMenu.strMenu[2] = "生成马赫图";
         labObj.labMenu.iMenuState[2] = 2;
         labObj.labMenu.strMenu[3] = "生成分子式";
@@ -586,9 +586,9 @@ public class chm_gao_051_ShiJiPing_S : MonoBehaviour {
         // upside down.
         if (labObj.isMenuEnable && labObj.isMenuAutoControl)
         {
-            if (labObj.labMenu.iMenuState[0] != -1)
+            if (labObj.labMenu.iMenuState[0] != (int)EnumMenuState.Hide)
             {
-                labObj.labMenu.iMenuState[0] = 1;
+                labObj.labMenu.iMenuState[0] = LabMenu.MENU_STATE_ENABLE;
                 if (labObj.chemContainer.isMiFeng)
                 {
                     labObj.labMenu.iMenuState[0] = 0;
@@ -607,9 +607,9 @@ public class chm_gao_051_ShiJiPing_S : MonoBehaviour {
                 }
             }
 
-            if (labObj.labMenu.iMenuState[1] != -1)
+            if (labObj.labMenu.iMenuState[1] != (int)EnumMenuState.Hide)
             {
-                labObj.labMenu.iMenuState[1] = 1;
+                labObj.labMenu.iMenuState[1] = LabMenu.MENU_STATE_ENABLE;
                 if (!labObj.labRongQi.isDaoZhi && !labObj.labRongQi.isTalmeRel)
                 {
                     labObj.labMenu.iMenuState[1] = 0;

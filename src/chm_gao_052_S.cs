@@ -115,7 +115,7 @@ public class chm_gao_052_S : MonoBehaviour
             {
                 labShiGuan2 = labObject as LabObjectChem;
                 // Disables the first menu entry of tube 2.
-                labShiGuan2.labMenu.iMenuState[0] = -1;
+                labShiGuan2.labMenu.iMenuState[0] = (int)EnumMenuState.Hide;
             }
             else if (labObject.gmeObj == gmeXiKouPing)
             {

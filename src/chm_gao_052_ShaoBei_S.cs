@@ -372,17 +372,17 @@ public class chm_gao_052_ShaoBei_S : MonoBehaviour
         //菜单标题与最初的开启状态
         labObj.labMenu.strMenu[0] = "  属性(&E)";
         // A state of 1 shows the item enabled and -1 keeps it out of the automatic update below.
-        labObj.labMenu.iMenuState[0] = 1;
+        labObj.labMenu.iMenuState[0] = LabMenu.MENU_STATE_ENABLE;
         labObj.labMenu.strMenu[1] = "  参考点转换(&R)";
-        labObj.labMenu.iMenuState[1] = 1;
+        labObj.labMenu.iMenuState[1] = LabMenu.MENU_STATE_ENABLE;
         labObj.labMenu.strMenu[2] = "  关闭动力学(&S)";
-        labObj.labMenu.iMenuState[2] = -1;
+        labObj.labMenu.iMenuState[2] = (int)EnumMenuState.Hide;
         labObj.labMenu.strMenu[3] = "  关闭父子关系(&F)";
-        labObj.labMenu.iMenuState[3] = -1;
+        labObj.labMenu.iMenuState[3] = (int)EnumMenuState.Hide;
         labObj.labMenu.strMenu[4] = "  关闭提示文字(&D)";
-        labObj.labMenu.iMenuState[4] = -1;
+        labObj.labMenu.iMenuState[4] = (int)EnumMenuState.Hide;
         labObj.labMenu.strMenu[5] = "！制作实验方案(&M)";
-        labObj.labMenu.iMenuState[5] = -1;
+        labObj.labMenu.iMenuState[5] = (int)EnumMenuState.Hide;
 
         //准备<<加载实验对话框名称>>
         labObj.settingDialogName = "chm_gao_XXX_ShaoBei_C";
@@ -629,9 +629,9 @@ public class chm_gao_052_ShaoBei_S : MonoBehaviour
         {
             // Items set to -1 are never touched; otherwise the properties item is greyed out while
             // sealed, pouring, inverted or carrying other objects.
-            if (labObj.labMenu.iMenuState[0] != -1)
+            if (labObj.labMenu.iMenuState[0] != (int)EnumMenuState.Hide)
             {
-                labObj.labMenu.iMenuState[0] = 1;
+                labObj.labMenu.iMenuState[0] = LabMenu.MENU_STATE_ENABLE;
                 if (labObj.chemContainer.isMiFeng)
                 {
                     labObj.labMenu.iMenuState[0] = 0;
@@ -649,10 +649,10 @@ public class chm_gao_052_ShaoBei_S : MonoBehaviour
                     labObj.labMenu.iMenuState[0] = 0;
                 }
             }
-            if (labObj.labMenu.iMenuState[1] != -1)
+            if (labObj.labMenu.iMenuState[1] != (int)EnumMenuState.Hide)
             {
                 // The reference-point item is available only while pouring or inverted.
-                labObj.labMenu.iMenuState[1] = 1;
+                labObj.labMenu.iMenuState[1] = LabMenu.MENU_STATE_ENABLE;
                 if (!labObj.labRongQi.isDaoZhi && !labObj.labRongQi.isTalmeRel)
                 {
                     labObj.labMenu.iMenuState[1] = 0;

@@ -307,39 +307,39 @@ public partial class chm_gao_052_ShiGuan_S : MonoBehaviour
         labObj.labMenu.iMenuState = new int[11];
 
         labObj.labMenu.strMenu[0] = "传送";
-        labObj.labMenu.iMenuState[0] = 1;
+        labObj.labMenu.iMenuState[0] = LabMenu.MENU_STATE_ENABLE;
 
         labObj.labMenu.strMenu[1] = "体积";
-        labObj.labMenu.iMenuState[1] = 1;
+        labObj.labMenu.iMenuState[1] = LabMenu.MENU_STATE_ENABLE;
 
         labObj.labMenu.strMenu[2] = "震荡";
-        labObj.labMenu.iMenuState[2] = 1;
+        labObj.labMenu.iMenuState[2] = LabMenu.MENU_STATE_ENABLE;
 
         labObj.labMenu.strMenu[3] = "禁用换色";
         // A state of -1 is treated by Update as a locked state: entry 2 is only auto-toggled while
         // it is not -1.
-        labObj.labMenu.iMenuState[3] = -1;
+        labObj.labMenu.iMenuState[3] = (int)EnumMenuState.Hide;
 
         labObj.labMenu.strMenu[4] = "禁用气泡";
-        labObj.labMenu.iMenuState[4] = -1;
+        labObj.labMenu.iMenuState[4] = (int)EnumMenuState.Hide;
 
         labObj.labMenu.strMenu[5] = "禁用震动";
-        labObj.labMenu.iMenuState[5] = -1;
+        labObj.labMenu.iMenuState[5] = (int)EnumMenuState.Hide;
 
         labObj.labMenu.strMenu[6] = "禁用放电";
-        labObj.labMenu.iMenuState[6] = -1;
+        labObj.labMenu.iMenuState[6] = (int)EnumMenuState.Hide;
 
         labObj.labMenu.strMenu[7] = "禁用燃烧";
-        labObj.labMenu.iMenuState[7] = -1;
+        labObj.labMenu.iMenuState[7] = (int)EnumMenuState.Hide;
 
         labObj.labMenu.strMenu[8] = "禁用沉淀";
-        labObj.labMenu.iMenuState[8] = -1;
+        labObj.labMenu.iMenuState[8] = (int)EnumMenuState.Hide;
 
         labObj.labMenu.strMenu[9] = "禁用冒烟";
-        labObj.labMenu.iMenuState[9] = -1;
+        labObj.labMenu.iMenuState[9] = (int)EnumMenuState.Hide;
 
         labObj.labMenu.strMenu[10] = "禁用密封";
-        labObj.labMenu.iMenuState[10] = -1;
+        labObj.labMenu.iMenuState[10] = (int)EnumMenuState.Hide;
 
 
         labObj.labMenu.iCount = 11;
@@ -725,7 +725,7 @@ public partial class chm_gao_052_ShiGuan_S : MonoBehaviour
             // otherwise.
             if (labObj.linkedTos.Count > 1)
             {
-                labObj.labMenu.iMenuState[1] = -1;
+                labObj.labMenu.iMenuState[1] = (int)EnumMenuState.Hide;
             }
             else if (labObj.labRongQi.isDaoZhi)
             {
@@ -733,14 +733,14 @@ public partial class chm_gao_052_ShiGuan_S : MonoBehaviour
             }
             else
             {
-                labObj.labMenu.iMenuState[1] = 1;
+                labObj.labMenu.iMenuState[1] = LabMenu.MENU_STATE_ENABLE;
             }
 
-            if (labObj.labMenu.iMenuState[2] != -1)
+            if (labObj.labMenu.iMenuState[2] != (int)EnumMenuState.Hide)
             {
                 if (labObj.labRongQi.isDaoZhi || labObj.labRongQi.isTalmeRel)
                 {
-                    labObj.labMenu.iMenuState[2] = 1;
+                    labObj.labMenu.iMenuState[2] = LabMenu.MENU_STATE_ENABLE;
                 }
                 else
                 {

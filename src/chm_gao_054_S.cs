@@ -61,7 +61,7 @@ public class chm_gao_054_S : MonoBehaviour
                 // while the funnel and stand get 0.
                 for (c = 0; c < item.labMenu.iCount; c++)
                 {
-                    item.labMenu.iMenuState[c] = -1;
+                    item.labMenu.iMenuState[c] = (int)EnumMenuState.Hide;
                 }
                 labShiGuan = item as LabObjectChem;
                 labShiGuan.chemContainer.AddYP("硫化钠溶液", 0.3f);
@@ -73,7 +73,7 @@ public class chm_gao_054_S : MonoBehaviour
                 int d = 0;
                 for (d = 0; d < item.labMenu.iCount; d++)
                 {
-                    item.labMenu.iMenuState[d] = -1;
+                    item.labMenu.iMenuState[d] = (int)EnumMenuState.Hide;
                 }
                 labYuanDiShaoPing = item as LabObjectChem;
                 labYuanDiShaoPing.chemContainer.AddYP("碳酸钠溶液", 0.1f);

@@ -85,7 +85,7 @@ public class chm_gao_056_S : MonoBehaviour {
 				// three usable.
 				for(int i=3;i<labObject.labMenu.iCount;i++)
 				{
-					labObject.labMenu.iMenuState[i]=-1;
+					labObject.labMenu.iMenuState[i]=(int)EnumMenuState.Hide;
 				}
 				labShiGuan=labObject as LabObjectChem;
 				labShiGuan.chemContainer.AddYP_By_ml("H2O",5);
@@ -165,7 +165,7 @@ public class chm_gao_056_S : MonoBehaviour {
 			{
 				for(int i=3;i<labObject.labMenu.iCount;i++)
 				{
-					labObject.labMenu.iMenuState[i]=-1;
+					labObject.labMenu.iMenuState[i]=(int)EnumMenuState.Hide;
 				}
 				labShiGuan2=labObject as LabObjectChem;
 			}

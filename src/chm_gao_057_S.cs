@@ -56,7 +56,7 @@ public class chm_gao_057_S : MonoBehaviour
                 // Every menu entry of the beaker is disabled by setting its state to -1.
                 for (int c = 0; c < labObj.labMenu.iCount; c++)
                 {
-                    labObj.labMenu.iMenuState[c] = -1;
+                    labObj.labMenu.iMenuState[c] = (int)EnumMenuState.Hide;
                 }
                 labShaoBei = labObj as LabObjectChem;
                 labShaoBei.chemContainer.AddYP_By_ml("", 100);
@@ -67,7 +67,7 @@ public class chm_gao_057_S : MonoBehaviour
                 // stay usable.
                 for (int d = 2; d < labObj.labMenu.iCount; d++)
                 {
-                    labObj.labMenu.iMenuState[d] = -1;
+                    labObj.labMenu.iMenuState[d] = (int)EnumMenuState.Hide;
                 }
                 labShiGuan = labObj as LabObjectChem;
                 // Both test tubes share the same reaction speed so either one can be used for the
@@ -78,7 +78,7 @@ public class chm_gao_057_S : MonoBehaviour
             {
                 for (int f = 2; f < labObj.labMenu.iCount; f++)
                 {
-                    labObj.labMenu.iMenuState[f] = -1;
+                    labObj.labMenu.iMenuState[f] = (int)EnumMenuState.Hide;
                 }
                 labShiGuan2 = labObj as LabObjectChem;
                 labShiGuan2.chemContainer.fanYingSpeed = 0.1f;
@@ -87,7 +87,7 @@ public class chm_gao_057_S : MonoBehaviour
             {
                 for (int g = 2; g < labObj.labMenu.iCount; g++)
                 {
-                    labObj.labMenu.iMenuState[g] = -1;
+                    labObj.labMenu.iMenuState[g] = (int)EnumMenuState.Hide;
                 }
                 labLiangTong = labObj as LabObjectChem;
             }
@@ -95,7 +95,7 @@ public class chm_gao_057_S : MonoBehaviour
             {
                 for (int h = 0; h < labObj.labMenu.iCount; h++)
                 {
-                    labObj.labMenu.iMenuState[h] = -1;
+                    labObj.labMenu.iMenuState[h] = (int)EnumMenuState.Hide;
                 }
                 labShiJiPingHCl = labObj as LabObjectChem;
                 labShiJiPingHCl.chemContainer.AddYP("铝粉", 0.02f);
@@ -107,7 +107,7 @@ public class chm_gao_057_S : MonoBehaviour
             {
                 for (int i = 0; i < labObj.labMenu.iCount; i++)
                 {
-                    labObj.labMenu.iMenuState[i] = -1;
+                    labObj.labMenu.iMenuState[i] = (int)EnumMenuState.Hide;
                 }
                 labShiJiPingNaOH = labObj as LabObjectChem;
                 labShiJiPingNaOH.chemContainer.AddYP("", 0.1f);
@@ -130,7 +130,7 @@ public class chm_gao_057_S : MonoBehaviour
             {
                 for (int j = 0; j < labObj.labMenu.iCount; j++)
                 {
-                    labObj.labMenu.iMenuState[j] = -1;
+                    labObj.labMenu.iMenuState[j] = (int)EnumMenuState.Hide;
                 }
                 labShiJiPingZheTang = labObj as LabObjectChem;
                 labShiJiPingZheTang.chemContainer.AddYP("蔗糖", 0.05f);
@@ -146,7 +146,7 @@ public class chm_gao_057_S : MonoBehaviour
             {
                 for (int l = 0; l < labObj.labMenu.iCount; l++)
                 {
-                    labObj.labMenu.iMenuState[l] = -1;
+                    labObj.labMenu.iMenuState[l] = (int)EnumMenuState.Hide;
                 }
                 labShiJiPingCuO2H2 = labObj as LabObjectChem;
                 labShiJiPingCuO2H2.chemContainer.AddYP("", 0.1f);
@@ -172,7 +172,7 @@ public class chm_gao_057_S : MonoBehaviour
             {
                 for (int m = 2; m < labObj.labMenu.iCount; m++)
                 {
-                    labObj.labMenu.iMenuState[m] = -1;
+                    labObj.labMenu.iMenuState[m] = (int)EnumMenuState.Hide;
                 }
                 labLiangTong2 = labObj as LabObjectChem;
             }

@@ -367,25 +367,25 @@ public partial class chm_gao_057_ShiGuan_S : MonoBehaviour
         labObj.labMenu.strMenu = new string[labObj.labMenu.iCount];
         labObj.labMenu.iMenuState = new int[labObj.labMenu.iCount];
         labObj.labMenu.strMenu[0] = "静置";
-        labObj.labMenu.iMenuState[0] = 1;
+        labObj.labMenu.iMenuState[0] = LabMenu.MENU_STATE_ENABLE;
         labObj.labMenu.strMenu[1] = "加热";
-        labObj.labMenu.iMenuState[1] = 1;
+        labObj.labMenu.iMenuState[1] = LabMenu.MENU_STATE_ENABLE;
         labObj.labMenu.strMenu[2] = "震荡";
-        labObj.labMenu.iMenuState[2] = 1;
+        labObj.labMenu.iMenuState[2] = LabMenu.MENU_STATE_ENABLE;
         labObj.labMenu.strMenu[3] = "蜜封";
         // The menu states here are only the initial values; Update recomputes states 0, 1, 2, 5
         // and 6 each frame unless they are -1, and states that are -1 stay disabled.
-        labObj.labMenu.iMenuState[3] = -1;
+        labObj.labMenu.iMenuState[3] = (int)EnumMenuState.Hide;
         labObj.labMenu.strMenu[4] = "取出";
         labObj.labMenu.iMenuState[4] = 2;
         labObj.labMenu.strMenu[5] = "倒出";
-        labObj.labMenu.iMenuState[5] = -1;
+        labObj.labMenu.iMenuState[5] = (int)EnumMenuState.Hide;
         labObj.labMenu.strMenu[6] = "清空";
-        labObj.labMenu.iMenuState[6] = -1;
+        labObj.labMenu.iMenuState[6] = (int)EnumMenuState.Hide;
         labObj.labMenu.strMenu[7] = "";
-        labObj.labMenu.iMenuState[7] = -1;
+        labObj.labMenu.iMenuState[7] = (int)EnumMenuState.Hide;
         labObj.labMenu.strMenu[8] = "";
-        labObj.labMenu.iMenuState[8] = -1;
+        labObj.labMenu.iMenuState[8] = (int)EnumMenuState.Hide;
         labObj.labMenu.strMenu[9] = "";
         labObj.labMenu.iMenuState[9] = 2;
 
@@ -716,9 +716,9 @@ public partial class chm_gao_057_ShiGuan_S : MonoBehaviour
 
         if (labObj.isMenuEnable && labObj.isMenuAutoControl)
         {
-            if (labObj.labMenu.iMenuState[0] != -1)
+            if (labObj.labMenu.iMenuState[0] != (int)EnumMenuState.Hide)
             {
-                labObj.labMenu.iMenuState[0] = 1;
+                labObj.labMenu.iMenuState[0] = LabMenu.MENU_STATE_ENABLE;
                 if (labObj.chemContainer.isMiFeng)
                     labObj.labMenu.iMenuState[0] = 0;
                 if (labObj.labRongQi.isTalmeRel)
@@ -735,7 +735,7 @@ public partial class chm_gao_057_ShiGuan_S : MonoBehaviour
                     labObj.labMenu.iMenuState[0] = 0;
             }
 
-            if (labObj.labMenu.iMenuState[5] != -1)
+            if (labObj.labMenu.iMenuState[5] != (int)EnumMenuState.Hide)
             {
                 labObj.labMenu.iMenuState[5] = 2;
                 // Pouring is offered only when the tube is tilted away from the upright position.
@@ -747,7 +747,7 @@ public partial class chm_gao_057_ShiGuan_S : MonoBehaviour
                     labObj.labMenu.iMenuState[5] = 0;
             }
 
-            if (labObj.labMenu.iMenuState[6] != -1)   //清空
+            if (labObj.labMenu.iMenuState[6] != (int)EnumMenuState.Hide)   //清空
             {
                 labObj.labMenu.iMenuState[6] = 2;
                 // Emptying is disabled at -45; another branch clears the liquid at -95.
@@ -759,16 +759,16 @@ public partial class chm_gao_057_ShiGuan_S : MonoBehaviour
                     labObj.labMenu.iMenuState[6] = 0;
             }
 
-            if (labObj.labMenu.iMenuState[1] != -1)
+            if (labObj.labMenu.iMenuState[1] != (int)EnumMenuState.Hide)
             {
-                labObj.labMenu.iMenuState[1] = 1;
+                labObj.labMenu.iMenuState[1] = LabMenu.MENU_STATE_ENABLE;
                 if (labObj.labRongQi.isDaoZhi || labObj.labRongQi.isTalmeRel)
                     labObj.labMenu.iMenuState[1] = 0;
             }
 
-            if (labObj.labMenu.iMenuState[2] != -1)
+            if (labObj.labMenu.iMenuState[2] != (int)EnumMenuState.Hide)
             {
-                labObj.labMenu.iMenuState[2] = 1;
+                labObj.labMenu.iMenuState[2] = LabMenu.MENU_STATE_ENABLE;
                 if (labObj.linkedTos.Count > 1)
                     labObj.labMenu.iMenuState[2] = 0;
                 if (labObj.linkedTos.Count == 1 && labObj.linkedTos[0].linkType != "桌边")

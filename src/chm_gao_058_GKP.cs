@@ -257,10 +257,10 @@ public class chm_gao_058_GKP : MonoBehaviour {
         labObj.labMenu.strMenu[2] = "原位悬浮";
         labObj.labMenu.strMenu[3] = "解除水选";
         labObj.labMenu.iMenuState = new int[5];
-        labObj.labMenu.iMenuState[0] = 1;
-        labObj.labMenu.iMenuState[1] = 1;
+        labObj.labMenu.iMenuState[0] = LabMenu.MENU_STATE_ENABLE;
+        labObj.labMenu.iMenuState[1] = LabMenu.MENU_STATE_ENABLE;
         labObj.labMenu.iMenuState[2] = 0;
-        labObj.labMenu.iMenuState[3] = 1;
+        labObj.labMenu.iMenuState[3] = LabMenu.MENU_STATE_ENABLE;
         labObj.settingDialogName = "DialogGKPSetting";
 
 		Lab3D.labObjs.Add(labObj);

@@ -163,10 +163,10 @@ public class chm_gao_058_LvZhi_2 : MonoBehaviour
             labObj.labMenu.strMenu[3] = "XiSG";
             labObj.labMenu.strMenu[4] = "InSY";
             labObj.labMenu.iMenuState = new int[5];
-            labObj.labMenu.iMenuState[0] = -1;
+            labObj.labMenu.iMenuState[0] = (int)EnumMenuState.Hide;
             labObj.labMenu.iMenuState[1] = 2;
-            labObj.labMenu.iMenuState[2] = -1;
-            labObj.labMenu.iMenuState[3] = -1;
+            labObj.labMenu.iMenuState[2] = (int)EnumMenuState.Hide;
+            labObj.labMenu.iMenuState[3] = (int)EnumMenuState.Hide;
             labObj.labMenu.iMenuState[4] = 2;
             labObj.labMenu.menuPosition = new Vector3(30, 30, 0);
             labObj.labMenu.iCount = 5;

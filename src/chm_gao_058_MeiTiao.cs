@@ -73,9 +73,9 @@ public class chm_gao_058_MeiTiao : MonoBehaviour
         labObj.labMenu.isShowing = false;
         labObj.labMenu.iCount = 3;
         labObj.labMenu.iMenuState = new int[3];
-        labObj.labMenu.iMenuState[0] = -1;
-        labObj.labMenu.iMenuState[1] = -1;
-        labObj.labMenu.iMenuState[2] = -1;
+        labObj.labMenu.iMenuState[0] = (int)EnumMenuState.Hide;
+        labObj.labMenu.iMenuState[1] = (int)EnumMenuState.Hide;
+        labObj.labMenu.iMenuState[2] = (int)EnumMenuState.Hide;
         labObj.labMenu.menuPosition = new Vector3(30.0f, 30.0f, 0);
         labObj.limitMaxPosition = new Vector3(Lab3D.labScene.desktopMax.x - 0.0f, Lab3D.labScene.desktopMax.y, Lab3D.labScene.desktopMax.z - 0.0f);
         labObj.limitMinPosition = new Vector3(Lab3D.labScene.desktopMin.x + 0.0f, Lab3D.labScene.desktopMin.y + 0.005f, Lab3D.labScene.desktopMin.z + 0.0f);

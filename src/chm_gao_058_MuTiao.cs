@@ -64,8 +64,8 @@ public partial class chm_gao_058_MuTiao : MonoBehaviour
         labObj.labMenu.strMenu[1] = "显示名字";
         labObj.labMenu.strMenu[2] = "删除";
         labObj.labMenu.iMenuState = new int[3];
-        labObj.labMenu.iMenuState[0] = 1;
-        labObj.labMenu.iMenuState[1] = 1;
+        labObj.labMenu.iMenuState[0] = LabMenu.MENU_STATE_ENABLE;
+        labObj.labMenu.iMenuState[1] = LabMenu.MENU_STATE_ENABLE;
         labObj.labMenu.iMenuState[2] = 0;
 
         Lab3D.labObjs.Add(labObj);

@@ -221,7 +221,7 @@ using UnityEngine.EventSystems;
                     labMuTiao = labObj;
                     // The first menu entry is set to -1 rather than 0, a state different from the
                     // entries switched off elsewhere.
-                    labMuTiao.labMenu.iMenuState[0] = -1;
+                    labMuTiao.labMenu.iMenuState[0] = (int)EnumMenuState.Hide;
                 }
             }
 

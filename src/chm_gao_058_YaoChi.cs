@@ -87,7 +87,7 @@ public class chm_gao_058_YaoChi : MonoBehaviour
         labObj.labMenu.strMenu = new string[4];
         labObj.labMenu.iMenuState = new int[4];
         labObj.labMenu.strMenu[0] = "拿起";
-        labObj.labMenu.iMenuState[0] = 1; //拿起和放开0隐藏，1显示
+        labObj.labMenu.iMenuState[0] = LabMenu.MENU_STATE_ENABLE; //拿起和放开0隐藏，1显示
         labObj.labMenu.strMenu[1] = "开始";
         labObj.labMenu.iMenuState[1] = 0;
         labObj.labMenu.strMenu[2] = "疏通";

@@ -91,7 +91,7 @@ public partial class chm_gao_060_S : MonoBehaviour
                 labShaoBei = labObj as LabObjectChem;
                 for (int i = 0; i < labObj.labMenu.iCount; i++)
                 {
-                    labObj.labMenu.iMenuState[i] = -1;
+                    labObj.labMenu.iMenuState[i] = (int)EnumMenuState.Hide;
                 }
             }
             else if (labObj.gmeObj == gmeShiGuan)
@@ -103,7 +103,7 @@ public partial class chm_gao_060_S : MonoBehaviour
                     {
                         continue;
                     }
-                    labObj.labMenu.iMenuState[i] = -1;
+                    labObj.labMenu.iMenuState[i] = (int)EnumMenuState.Hide;
                 }
                 psChenDian_ShiGuan = Lab3D.GetChildGameObjectByName(gmeShiGuan, "psChenDian1").GetComponent<ParticleSystem>();
             }
@@ -112,7 +112,7 @@ public partial class chm_gao_060_S : MonoBehaviour
                 labLiangTong = labObj as LabObjectChem;
                 for (int i = 2; i < labObj.labMenu.iCount; i++)
                 {
-                    labObj.labMenu.iMenuState[i] = -1;
+                    labObj.labMenu.iMenuState[i] = (int)EnumMenuState.Hide;
                 }
             }
             else if (labObj.gmeObj == gmeLiangTong2)
@@ -120,7 +120,7 @@ public partial class chm_gao_060_S : MonoBehaviour
                 labLiangTong2 = labObj as LabObjectChem;
                 for (int i = 2; i < labObj.labMenu.iCount; i++)
                 {
-                    labObj.labMenu.iMenuState[i] = -1;
+                    labObj.labMenu.iMenuState[i] = (int)EnumMenuState.Hide;
                 }
             }
             else if (labObj.gmeObj == gmeShiJiPingAgNO3)
@@ -128,7 +128,7 @@ public partial class chm_gao_060_S : MonoBehaviour
                 labShiJiPingAgNO3 = labObj as LabObjectChem;
                 for (int i = 0; i < labObj.labMenu.iCount; i++)
                 {
-                    labObj.labMenu.iMenuState[i] = -1;
+                    labObj.labMenu.iMenuState[i] = (int)EnumMenuState.Hide;
                 }
 
             }
@@ -141,7 +141,7 @@ public partial class chm_gao_060_S : MonoBehaviour
                 labShiJiPingNH4OH = labObj as LabObjectChem;
                 for (int i = 0; i < labObj.labMenu.iCount; i++)
                 {
-                    labObj.labMenu.iMenuState[i] = -1;
+                    labObj.labMenu.iMenuState[i] = (int)EnumMenuState.Hide;
                 }
             }
             else if (labObj.gmeObj == gmeShiJiPingDiGuanNH4OH)
@@ -154,7 +154,7 @@ public partial class chm_gao_060_S : MonoBehaviour
                 labShiJiPingPuTaoTang = labObj as LabObjectChem;
                 for (int i = 0; i < labObj.labMenu.iCount; i++)
                 {
-                    labObj.labMenu.iMenuState[i] = -1;
+                    labObj.labMenu.iMenuState[i] = (int)EnumMenuState.Hide;
                 }
             }
             else if (labObj.gmeObj == gmeShiJiPingDiGuanPuTaoTang)

@@ -364,27 +364,27 @@ public partial class chm_gao_060_ShiGuan_S : MonoBehaviour
         labObj.labMenu.strMenu = new string[11];
         labObj.labMenu.iMenuState = new int[11];
         labObj.labMenu.strMenu[0] = "ShowYinCang";
-        labObj.labMenu.iMenuState[0] = 1;
+        labObj.labMenu.iMenuState[0] = LabMenu.MENU_STATE_ENABLE;
         labObj.labMenu.strMenu[1] = "AddCapacity";
-        labObj.labMenu.iMenuState[1] = 1;
+        labObj.labMenu.iMenuState[1] = LabMenu.MENU_STATE_ENABLE;
         labObj.labMenu.strMenu[2] = "SubCapacity";
-        labObj.labMenu.iMenuState[2] = 1;
+        labObj.labMenu.iMenuState[2] = LabMenu.MENU_STATE_ENABLE;
         labObj.labMenu.strMenu[3] = "WeiJian";
-        labObj.labMenu.iMenuState[3] = -1;
+        labObj.labMenu.iMenuState[3] = (int)EnumMenuState.Hide;
         labObj.labMenu.strMenu[4] = "ZhouXuan";
-        labObj.labMenu.iMenuState[4] = 1;
+        labObj.labMenu.iMenuState[4] = LabMenu.MENU_STATE_ENABLE;
         labObj.labMenu.strMenu[5] = "QieHuan";
-        labObj.labMenu.iMenuState[5] = -1;
+        labObj.labMenu.iMenuState[5] = (int)EnumMenuState.Hide;
         labObj.labMenu.strMenu[6] = "FanZhuan";
-        labObj.labMenu.iMenuState[6] = -1;
+        labObj.labMenu.iMenuState[6] = (int)EnumMenuState.Hide;
         labObj.labMenu.strMenu[7] = "";
-        labObj.labMenu.iMenuState[7] = -1;
+        labObj.labMenu.iMenuState[7] = (int)EnumMenuState.Hide;
         labObj.labMenu.strMenu[8] = "";
-        labObj.labMenu.iMenuState[8] = -1;
+        labObj.labMenu.iMenuState[8] = (int)EnumMenuState.Hide;
         labObj.labMenu.strMenu[9] = "HuiFu";
-        labObj.labMenu.iMenuState[9] = 1;
+        labObj.labMenu.iMenuState[9] = LabMenu.MENU_STATE_ENABLE;
         labObj.labMenu.strMenu[10] = "ClearAll";
-        labObj.labMenu.iMenuState[10] = 1;
+        labObj.labMenu.iMenuState[10] = LabMenu.MENU_STATE_ENABLE;
 
         labObj.settingDialogName = "GasContainerSetting";
 
@@ -646,9 +646,9 @@ public partial class chm_gao_060_ShiGuan_S : MonoBehaviour
 
         if (labObj.isMenuEnable && labObj.isMenuAutoControl)
         {
-            if (labObj.labMenu.iMenuState[3] != -1)
+            if (labObj.labMenu.iMenuState[3] != (int)EnumMenuState.Hide)
             {
-                labObj.labMenu.iMenuState[3] = 1;
+                labObj.labMenu.iMenuState[3] = LabMenu.MENU_STATE_ENABLE;
                 if (labObj.chemContainer.isMiFeng) labObj.labMenu.iMenuState[3] = 0;
                 if (labObj.labRongQi.isTalmeRel) labObj.labMenu.iMenuState[3] = 0;
                 if (labObj.labRongQi.isDaoZhi) labObj.labMenu.iMenuState[3] = 0;
@@ -657,7 +657,7 @@ public partial class chm_gao_060_ShiGuan_S : MonoBehaviour
                 if (labObj.linkedTos.Count == 1 && labObj.linkedTos[0].linkType != "Kb") labObj.labMenu.iMenuState[3] = 0;
             }
 
-            if (labObj.labMenu.iMenuState[5] != -1)
+            if (labObj.labMenu.iMenuState[5] != (int)EnumMenuState.Hide)
             {
                 labObj.labMenu.iMenuState[5] = 2;
                 if (labObj.intDates[0] == 0) labObj.labMenu.iMenuState[5] = 0;
@@ -665,7 +665,7 @@ public partial class chm_gao_060_ShiGuan_S : MonoBehaviour
                 if (labObj.linkedTos.Count == 2 && labObj.linkedTos[0].linkType != "Kb") labObj.labMenu.iMenuState[5] = 0;
             }
 
-            if (labObj.labMenu.iMenuState[6] != -1)
+            if (labObj.labMenu.iMenuState[6] != (int)EnumMenuState.Hide)
             {
                 labObj.labMenu.iMenuState[6] = 2;
                 if (labObj.intDates[0] == -45) labObj.labMenu.iMenuState[6] = 0;
@@ -673,15 +673,15 @@ public partial class chm_gao_060_ShiGuan_S : MonoBehaviour
                 if (labObj.linkedTos.Count == 2 && labObj.linkedTos[0].linkType != "Kb") labObj.labMenu.iMenuState[6] = 0;
             }
 
-            if (labObj.labMenu.iMenuState[1] != -1)
+            if (labObj.labMenu.iMenuState[1] != (int)EnumMenuState.Hide)
             {
-                labObj.labMenu.iMenuState[1] = 1;
+                labObj.labMenu.iMenuState[1] = LabMenu.MENU_STATE_ENABLE;
                 if (!labObj.labRongQi.isDaoZhi && !labObj.labRongQi.isTalmeRel) labObj.labMenu.iMenuState[1] = 0;
             }
 
-            if (labObj.labMenu.iMenuState[2] != -1)
+            if (labObj.labMenu.iMenuState[2] != (int)EnumMenuState.Hide)
             {
-                labObj.labMenu.iMenuState[2] = 1;
+                labObj.labMenu.iMenuState[2] = LabMenu.MENU_STATE_ENABLE;
                 if (labObj.linkedTos.Count > 1) labObj.labMenu.iMenuState[2] = 0;
                 if (labObj.linkedTos.Count == 1 && labObj.linkedTos[0].linkType != "Kb") labObj.labMenu.iMenuState[2] = 0;
                 if (isInShaoBei)

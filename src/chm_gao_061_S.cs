@@ -69,7 +69,7 @@ public class chm_gao_061_S : MonoBehaviour
                 // The first tube keeps only menu entries 0–2.
                 for (int i = 3; i < labObj.labMenu.iCount; i++)
                 {
-                    labObj.labMenu.iMenuState[i] = -1;
+                    labObj.labMenu.iMenuState[i] = (int)EnumMenuState.Hide;
                 }
                 labShiGuan = labObj as LabObjectChem;
                 labShiGuan.chemContainer.AddYP_By_ml("H2O", 5);
@@ -83,7 +83,7 @@ public class chm_gao_061_S : MonoBehaviour
                 for (int i = 0; i < labObj.labMenu.iCount; i++)
                 {
                     if (i == 2) continue;
-                    labObj.labMenu.iMenuState[i] = -1;
+                    labObj.labMenu.iMenuState[i] = (int)EnumMenuState.Hide;
                 }
                 labShiGuan2 = labObj as LabObjectChem;
                 labShiGuan2.chemContainer.AddYP_By_ml("H2O", 5);

@@ -92,7 +92,7 @@ public class chm_gao_062_S : MonoBehaviour
                 for (i = 0; i < labObj.labMenu.iCount; i++)
                 {
                     if (i != 2)
-                        labObj.labMenu.iMenuState[i] = -1;
+                        labObj.labMenu.iMenuState[i] = (int)EnumMenuState.Hide;
                 }
                 labShiGuan = labObj as LabObjectChem;
                 // Both tubes look up a child named PSShaoBeiChenDianTypeA, so each tube's prefab
@@ -115,7 +115,7 @@ public class chm_gao_062_S : MonoBehaviour
                 for (i = 0; i < labObj.labMenu.iCount; i++)
                 {
                     if (i != 2)
-                        labObj.labMenu.iMenuState[i] = -1;
+                        labObj.labMenu.iMenuState[i] = (int)EnumMenuState.Hide;
                 }
                 labShiGuan2 = labObj as LabObjectChem;
                 psShiGuanChenDianTypeA = Lab3D.GetChildGameObjectByName(gmeShiGuan2, "PSShaoBeiChenDianTypeA").GetComponent<ParticleSystem>();
@@ -140,7 +140,7 @@ public class chm_gao_062_S : MonoBehaviour
                 // Only the first two menu items stay usable; items from index 2 onward are locked.
                 for (i = 2; i < labObj.labMenu.iCount; i++)
                 {
-                    labObj.labMenu.iMenuState[i] = -1;
+                    labObj.labMenu.iMenuState[i] = (int)EnumMenuState.Hide;
                 }
             }
            

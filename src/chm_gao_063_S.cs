@@ -81,7 +81,7 @@ public class chm_gao_063_S : MonoBehaviour
                     {
                         continue;
                     }
-                    item.labMenu.iMenuState[i] = -1;//-1关闭菜单选项内容
+                    item.labMenu.iMenuState[i] = (int)EnumMenuState.Hide;//-1关闭菜单选项内容
                 }
                 labShiGuan = item as LabObjectChem;
                 labShiGuan.chemContainer.AddYP_By_ml(DyyVDbaRvM1YfIq9il.KX0HrYNeb(31698), 5);

@@ -68,7 +68,7 @@ public class chm_gao_065_S : MonoBehaviour
 					// Every menu entry except index 2 is disabled with -1.
 					if (i != 2)
 					{
-						labObj.labMenu.iMenuState[i] = -1;
+						labObj.labMenu.iMenuState[i] = (int)EnumMenuState.Hide;
 					}
 				}
 				labShiGuan1 = labObj as LabObjectChem;

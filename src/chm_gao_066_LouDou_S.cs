@@ -121,14 +121,14 @@ public class chm_gao_066_LouDou_S : MonoBehaviour {
 			labObj.labMenu.strMenu[5]=vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(32478);
 			labObj.labMenu.strMenu[6]=vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(21320);
 			labObj.labMenu.strMenu[7]=vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(19370);
-			labObj.labMenu.iMenuState[0]=-1;
-			labObj.labMenu.iMenuState[1]=-1;
-			labObj.labMenu.iMenuState[2]=-1;
-			labObj.labMenu.iMenuState[3]=-1;
-			labObj.labMenu.iMenuState[4]=-1;
-			labObj.labMenu.iMenuState[5]=-1;
-			labObj.labMenu.iMenuState[6]=-1;
-			labObj.labMenu.iMenuState[7]=-1;
+			labObj.labMenu.iMenuState[0]=(int)EnumMenuState.Hide;
+			labObj.labMenu.iMenuState[1]=(int)EnumMenuState.Hide;
+			labObj.labMenu.iMenuState[2]=(int)EnumMenuState.Hide;
+			labObj.labMenu.iMenuState[3]=(int)EnumMenuState.Hide;
+			labObj.labMenu.iMenuState[4]=(int)EnumMenuState.Hide;
+			labObj.labMenu.iMenuState[5]=(int)EnumMenuState.Hide;
+			labObj.labMenu.iMenuState[6]=(int)EnumMenuState.Hide;
+			labObj.labMenu.iMenuState[7]=(int)EnumMenuState.Hide;
 		labObj.settingDialogName=vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(32692);
 		Lab3D.labObjs.Add(labObj);
 
@@ -398,8 +398,8 @@ public class chm_gao_066_LouDou_S : MonoBehaviour {
 		// The funnel is never sealed, so the seal test on menu item 0 never disables it.
 		labObj.chemContainer.isMiFeng=false;
 		if (labObj.isMenuEnable && labObj.isMenuAutoControl) {
-			if (labObj.labMenu.iMenuState[0]!=-1) {
-				labObj.labMenu.iMenuState[0]=1;
+			if (labObj.labMenu.iMenuState[0]!=(int)EnumMenuState.Hide) {
+				labObj.labMenu.iMenuState[0]=LabMenu.MENU_STATE_ENABLE;
 				if (labObj.chemContainer.isMiFeng)labObj.labMenu.iMenuState[0]=0;
 				if (labObj.labRongQi.isTalmeRel)labObj.labMenu.iMenuState[0]=0;
 				if (labObj.labRongQi.isDaoZhi)labObj.labMenu.iMenuState[0]=0;
@@ -408,8 +408,8 @@ public class chm_gao_066_LouDou_S : MonoBehaviour {
 				// only when that link is of this one type.
 				if (labObj.linkedTos.Count==1 && labObj.linkedTos[0].linkType!=vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(2940))labObj.labMenu.iMenuState[0]=0;
 			}
-			if (labObj.labMenu.iMenuState[1]!=-1) {
-				labObj.labMenu.iMenuState[1]=1;
+			if (labObj.labMenu.iMenuState[1]!=(int)EnumMenuState.Hide) {
+				labObj.labMenu.iMenuState[1]=LabMenu.MENU_STATE_ENABLE;
 				if (!labObj.labRongQi.isDaoZhi && !labObj.labRongQi.isTalmeRel)labObj.labMenu.iMenuState[1]=0;
 			}
 		}

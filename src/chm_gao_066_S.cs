@@ -196,7 +196,7 @@ public class chm_gao_066_S : MonoBehaviour
                 // stay in their default state.
                 for (int i = 0; i < myLabObject.labMenu.iCount; i++)
                     if (i >= 2)
-                        myLabObject.labMenu.iMenuState[i] = -1;
+                        myLabObject.labMenu.iMenuState[i] = (int)EnumMenuState.Hide;
                 labShaoBei2 = (LabObjectChem)myLabObject;
             }
             else if (myLabObject.gmeObj == gmeYaSuoQiPing1)
@@ -250,9 +250,9 @@ public class chm_gao_066_S : MonoBehaviour
         labDaoGuan1.linkByPropertys[1].isEnable = false;
 
         //先倒溶液
-        labLouDou.labMenu.iMenuState[0] = 1;
+        labLouDou.labMenu.iMenuState[0] = LabMenu.MENU_STATE_ENABLE;
         // Both of the funnel's first two menu entries start set to 1.
-        labLouDou.labMenu.iMenuState[1] = 1;
+        labLouDou.labMenu.iMenuState[1] = LabMenu.MENU_STATE_ENABLE;
 
         labShaoBei1.chemContainer.fanYingSpeed = 10;
 

@@ -86,7 +86,7 @@ public class chm_gao_067_S : MonoBehaviour
             {
                 for (int j = 0; j < b.labMenu.iCount; j++)
                 {
-                    b.labMenu.iMenuState[j] = -1;
+                    b.labMenu.iMenuState[j] = (int)EnumMenuState.Hide;
                 }
                 labShiGuan_1 = b as LabObjectChem;
                 labShiGuan_1.chemContainer.AddYP(ChemCalc.formulaH2O, 1.2f);
@@ -98,7 +98,7 @@ public class chm_gao_067_S : MonoBehaviour
             {
                 for (int j = 0; j < b.labMenu.iCount; j++)
                 {
-                    b.labMenu.iMenuState[j] = -1;
+                    b.labMenu.iMenuState[j] = (int)EnumMenuState.Hide;
                 }
                 labShiGuan_2 = b as LabObjectChem;
                 labShiGuan_2.chemContainer.AddYP(ChemCalc.formulaH2O, 1.2f);
@@ -110,7 +110,7 @@ public class chm_gao_067_S : MonoBehaviour
             {
                 for (int j = 0; j < b.labMenu.iCount; j++)
                 {
-                    b.labMenu.iMenuState[j] = -1;
+                    b.labMenu.iMenuState[j] = (int)EnumMenuState.Hide;
                 }
                 labShiGuan_3 = b as LabObjectChem;
                 labShiGuan_3.chemContainer.AddYP(ChemCalc.formulaH2O, 1.2f);

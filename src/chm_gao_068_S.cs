@@ -36,7 +36,7 @@ public class chm_gao_068_S : MonoBehaviour {
 			if (lo.gmeObj == gmeShaoBei1) {
 				// Disables menu entries from index 2 up; the test tube below keeps entries 0 to 2.
 				for (int j = 2; j < lo.labMenu.iCount; j++) {
-					lo.labMenu.iMenuState [j] = -1;
+					lo.labMenu.iMenuState [j] = (int)EnumMenuState.Hide;
 				}
 				labShaoBei1 = lo as LabObjectChem;
 				labShaoBei1.chemContainer.AddYP_By_ml ("H2O", 20);
@@ -45,7 +45,7 @@ public class chm_gao_068_S : MonoBehaviour {
 				labShaoBei1.labRongQi.speedXiShuQD = 1;
 			} else if (lo.gmeObj == gmeShaoBei2) {
 				for (int j = 2; j < lo.labMenu.iCount; j++) {
-					lo.labMenu.iMenuState [j] = -1;
+					lo.labMenu.iMenuState [j] = (int)EnumMenuState.Hide;
 				}
 				labShaoBei2 = lo as LabObjectChem;
 				labShaoBei2.labRongQi.speedXiShuQD = 1;
@@ -84,7 +84,7 @@ public class chm_gao_068_S : MonoBehaviour {
 				labLouDou.isMenuEnable = false;
 			} else if (lo.gmeObj == gmeShiGuan) {
 				for (int j = 3; j < lo.labMenu.iCount; j++) {
-					lo.labMenu.iMenuState [j] = -1;
+					lo.labMenu.iMenuState [j] = (int)EnumMenuState.Hide;
 				}
 				labShiGuan = lo as LabObjectChem;
 				labShiGuan.chemContainer.fanYingSpeed = 0;

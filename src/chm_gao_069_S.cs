@@ -78,7 +78,7 @@ public class chm_gao_069_S : MonoBehaviour
 			// containers.
 			for (int iState = 0; iState < labObj.labMenu.iCount; iState++)
 			{
-				labObj.labMenu.iMenuState[iState] = -1;
+				labObj.labMenu.iMenuState[iState] = (int)EnumMenuState.Hide;
 			}
 		}
 

@@ -79,7 +79,7 @@ public class chm_gao_073_S : MonoBehaviour {
                     {
                         continue;
                     }
-                    labObj.labMenu.iMenuState[i] = -1;
+                    labObj.labMenu.iMenuState[i] = (int)EnumMenuState.Hide;
                 }
                 labShiGuan1 = labObj as LabObjectChem;
                 // The reaction is held at zero until CheckShiGuan detects calcium oxide and
@@ -94,7 +94,7 @@ public class chm_gao_073_S : MonoBehaviour {
                     {
                         continue;
                     }
-                    labObj.labMenu.iMenuState[i] = -1;
+                    labObj.labMenu.iMenuState[i] = (int)EnumMenuState.Hide;
                 }
                 labShiGuan2 = labObj as LabObjectChem;
                 labShiGuan2.chemContainer.fanYingSpeed = 0f;
@@ -107,7 +107,7 @@ public class chm_gao_073_S : MonoBehaviour {
                     {
                         continue;
                     }
-                    labObj.labMenu.iMenuState[i] = -1;
+                    labObj.labMenu.iMenuState[i] = (int)EnumMenuState.Hide;
                 }
                 labShiGuan3 = labObj as LabObjectChem;
                 labShiGuan3.chemContainer.fanYingSpeed = 0f;
@@ -120,7 +120,7 @@ public class chm_gao_073_S : MonoBehaviour {
                     {
                         continue;
                     }
-                    labObj.labMenu.iMenuState[i] = -1;
+                    labObj.labMenu.iMenuState[i] = (int)EnumMenuState.Hide;
                 }
                 labShiGuan4 = labObj as LabObjectChem;
                 labShiGuan4.chemContainer.fanYingSpeed = 0f;
@@ -133,7 +133,7 @@ public class chm_gao_073_S : MonoBehaviour {
                     {
                         continue;
                     }
-                    labObj.labMenu.iMenuState[i] = -1;
+                    labObj.labMenu.iMenuState[i] = (int)EnumMenuState.Hide;
                 }
                 labShiGuan5 = labObj as LabObjectChem;
                 labShiGuan5.chemContainer.fanYingSpeed = 0f;
@@ -146,7 +146,7 @@ public class chm_gao_073_S : MonoBehaviour {
                     {
                         continue;
                     }
-                    labObj.labMenu.iMenuState[i] = -1;
+                    labObj.labMenu.iMenuState[i] = (int)EnumMenuState.Hide;
                 }
                 labShiGuan6 = labObj as LabObjectChem;
                 labShiGuan6.chemContainer.fanYingSpeed = 0f;

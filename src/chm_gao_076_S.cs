@@ -144,7 +144,7 @@ public class chm_gao_076_S : MonoBehaviour
 				int n = 0;
 				while(n<mat.labMenu.iCount)
 				{
-					mat.labMenu.iMenuState[n]=-1;
+					mat.labMenu.iMenuState[n]=(int)EnumMenuState.Hide;
 					n++;
 				}
 			}
@@ -155,7 +155,7 @@ public class chm_gao_076_S : MonoBehaviour
 				int n = 0;
 				while(n<mat.labMenu.iCount)
 				{
-					mat.labMenu.iMenuState[n]=-1;
+					mat.labMenu.iMenuState[n]=(int)EnumMenuState.Hide;
 					n++;
 				}
 			}
@@ -168,7 +168,7 @@ public class chm_gao_076_S : MonoBehaviour
 				int n = 2;
 				while(n<mat.labMenu.iCount)
 				{
-					mat.labMenu.iMenuState[n]=-1;
+					mat.labMenu.iMenuState[n]=(int)EnumMenuState.Hide;
 					n++;
 				}
 			}
@@ -179,7 +179,7 @@ public class chm_gao_076_S : MonoBehaviour
 				int n = 2;
 				while(n<mat.labMenu.iCount)
 				{
-					mat.labMenu.iMenuState[n]=-1;
+					mat.labMenu.iMenuState[n]=(int)EnumMenuState.Hide;
 					n++;
 				}
 			}

@@ -103,14 +103,14 @@ public class chm_gao_077_S : MonoBehaviour
                 // On the cylinders only the first two menu entries stay usable; the rest are
                 // disabled with -1.
                 for (int i = 2; i < obj.labMenu.iCount; i++)
-                    obj.labMenu.iMenuState[i] = -1;
+                    obj.labMenu.iMenuState[i] = (int)EnumMenuState.Hide;
                 labLiangTong3 = obj as LabObjectChem;
                 continue;
             }
             if (obj.gmeObj == gmeLiangTong2)
             {
                 for (int i = 2; i < obj.labMenu.iCount; i++)
-                    obj.labMenu.iMenuState[i] = -1;
+                    obj.labMenu.iMenuState[i] = (int)EnumMenuState.Hide;
                 labLiangTong2 = obj as LabObjectChem;
                 continue;
             }
@@ -119,7 +119,7 @@ public class chm_gao_077_S : MonoBehaviour
                 // Tubes keep their first three menu entries. Auto reaction and speed start off
                 // here and CheckState sets the speed from temperature every frame.
                 for (int i = 3; i < obj.labMenu.iCount; i++)
-                    obj.labMenu.iMenuState[i] = -1;
+                    obj.labMenu.iMenuState[i] = (int)EnumMenuState.Hide;
                 labShiGuan = obj as LabObjectChem;
                 labShiGuan.chemContainer.fanYingSpeed = 0f;
                 labShiGuan.chemContainer.isAutoFanYing = false;
@@ -129,7 +129,7 @@ public class chm_gao_077_S : MonoBehaviour
             if (obj.gmeObj == gmeShiGuan2)
             {
                 for (int i = 3; i < obj.labMenu.iCount; i++)
-                    obj.labMenu.iMenuState[i] = -1;
+                    obj.labMenu.iMenuState[i] = (int)EnumMenuState.Hide;
                 labShiGuan2 = obj as LabObjectChem;
                 labShiGuan2.chemContainer.isAutoFanYing = false;
                 labShiGuan2.chemContainer.fanYingSpeed = 0f;
@@ -139,7 +139,7 @@ public class chm_gao_077_S : MonoBehaviour
             if (obj.gmeObj == gmeShiGuan3)
             {
                 for (int i = 3; i < obj.labMenu.iCount; i++)
-                    obj.labMenu.iMenuState[i] = -1;
+                    obj.labMenu.iMenuState[i] = (int)EnumMenuState.Hide;
                 labShiGuan3 = obj as LabObjectChem;
                 labShiGuan3.chemContainer.isAutoFanYing = false;
                 labShiGuan3.chemContainer.fanYingSpeed = 0f;
@@ -149,7 +149,7 @@ public class chm_gao_077_S : MonoBehaviour
             if (obj.gmeObj == gmeShiGuan4)
             {
                 for (int i = 3; i < obj.labMenu.iCount; i++)
-                    obj.labMenu.iMenuState[i] = -1;
+                    obj.labMenu.iMenuState[i] = (int)EnumMenuState.Hide;
                 labShiGuan4 = obj as LabObjectChem;
                 labShiGuan4.chemContainer.isAutoFanYing = false;
                 labShiGuan4.chemContainer.fanYingSpeed = 0f;

@@ -117,7 +117,7 @@ public class chm_gao_078_S : MonoBehaviour
                 // their state.
                 for (int i = 2; i < labObj.labMenu.iCount; i++)
                 {
-                    labObj.labMenu.iMenuState[i] = -1;
+                    labObj.labMenu.iMenuState[i] = (int)EnumMenuState.Hide;
                 }
                 labShiGuan = labObj as LabObjectChem;
                 // Reaction speed is zero, so colour and timing come from CheckState rather than
@@ -128,7 +128,7 @@ public class chm_gao_078_S : MonoBehaviour
             {
                 for (int i = 2; i < labObj.labMenu.iCount; i++)
                 {
-                    labObj.labMenu.iMenuState[i] = -1;
+                    labObj.labMenu.iMenuState[i] = (int)EnumMenuState.Hide;
                 }
                 labShiGuan2 = labObj as LabObjectChem;
                 labShiGuan2.chemContainer.fanYingSpeed = 0f;
@@ -137,7 +137,7 @@ public class chm_gao_078_S : MonoBehaviour
             {
                 for (int i = 2; i < labObj.labMenu.iCount; i++)
                 {
-                    labObj.labMenu.iMenuState[i] = -1;
+                    labObj.labMenu.iMenuState[i] = (int)EnumMenuState.Hide;
                 }
                 labShiGuan3 = labObj as LabObjectChem;
                 labShiGuan3.chemContainer.fanYingSpeed = 0f;
@@ -146,7 +146,7 @@ public class chm_gao_078_S : MonoBehaviour
             {
                 for (int i = 2; i < labObj.labMenu.iCount; i++)
                 {
-                    labObj.labMenu.iMenuState[i] = -1;
+                    labObj.labMenu.iMenuState[i] = (int)EnumMenuState.Hide;
                 }
                 labShiGuan4 = labObj as LabObjectChem;
                 labShiGuan4.chemContainer.fanYingSpeed = 0f;
@@ -155,7 +155,7 @@ public class chm_gao_078_S : MonoBehaviour
             {
                 for (int i = 2; i < labObj.labMenu.iCount; i++)
                 {
-                    labObj.labMenu.iMenuState[i] = -1;
+                    labObj.labMenu.iMenuState[i] = (int)EnumMenuState.Hide;
                 }
                 labLiangTong2 = labObj as LabObjectChem;
             }
@@ -163,7 +163,7 @@ public class chm_gao_078_S : MonoBehaviour
             {
                 for (int i = 2; i < labObj.labMenu.iCount; i++)
                 {
-                    labObj.labMenu.iMenuState[i] = -1;
+                    labObj.labMenu.iMenuState[i] = (int)EnumMenuState.Hide;
                 }
                 labLiangTong3 = labObj as LabObjectChem;
             }

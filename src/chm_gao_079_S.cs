@@ -103,7 +103,7 @@ public class chm_gao_079_S : MonoBehaviour
                 {
                     if (j != 2)
                     {
-                        labObj.labMenu.iMenuState[j] = -1;
+                        labObj.labMenu.iMenuState[j] = (int)EnumMenuState.Hide;
                     }
                 }
                 labShiGuan = labObj as LabObjectChem;
@@ -114,7 +114,7 @@ public class chm_gao_079_S : MonoBehaviour
                 {
                     if (j != 2)
                     {
-                        labObj.labMenu.iMenuState[j] = -1;
+                        labObj.labMenu.iMenuState[j] = (int)EnumMenuState.Hide;
                     }
                 }
                 labShiGuan2 = labObj as LabObjectChem;
@@ -125,7 +125,7 @@ public class chm_gao_079_S : MonoBehaviour
                 // -1.
                 for (int j = 2; j < labObj.labMenu.iCount; j++)
                 {
-                    labObj.labMenu.iMenuState[j] = -1;
+                    labObj.labMenu.iMenuState[j] = (int)EnumMenuState.Hide;
                 }
                 labLiangTong1 = labObj as LabObjectChem;
             }
@@ -133,7 +133,7 @@ public class chm_gao_079_S : MonoBehaviour
             {
                 for (int j = 2; j < labObj.labMenu.iCount; j++)
                 {
-                    labObj.labMenu.iMenuState[j] = -1;
+                    labObj.labMenu.iMenuState[j] = (int)EnumMenuState.Hide;
                 }
                 labLiangTong2 = labObj as LabObjectChem;
             }
@@ -141,7 +141,7 @@ public class chm_gao_079_S : MonoBehaviour
             {
                 for (int j = 2; j < labObj.labMenu.iCount; j++)
                 {
-                    labObj.labMenu.iMenuState[j] = -1;
+                    labObj.labMenu.iMenuState[j] = (int)EnumMenuState.Hide;
                 }
                 labLiangTong3 = labObj as LabObjectChem;
             }

@@ -128,7 +128,7 @@ public class chm_gao_080_S : MonoBehaviour
                 // The measuring cylinders keep only their first two menu entries.
                 for (int i = 2; i < lab.labMenu.iCount; i++)
                 {
-                    lab.labMenu.iMenuState[i] = -1;
+                    lab.labMenu.iMenuState[i] = (int)EnumMenuState.Hide;
                 }
                 labLiangTong1 = lab as LabObjectChem;
             }
@@ -136,7 +136,7 @@ public class chm_gao_080_S : MonoBehaviour
             {
                 for (int i = 2; i < lab.labMenu.iCount; i++)
                 {
-                    lab.labMenu.iMenuState[i] = -1;
+                    lab.labMenu.iMenuState[i] = (int)EnumMenuState.Hide;
                 }
                 labLiangTong2 = lab as LabObjectChem;
             }
@@ -146,7 +146,7 @@ public class chm_gao_080_S : MonoBehaviour
                 // taken by other tools.
                 for (int i = 0; i < lab.labMenu.iCount; i++)
                 {
-                    lab.labMenu.iMenuState[i] = -1;
+                    lab.labMenu.iMenuState[i] = (int)EnumMenuState.Hide;
                 }
                 labGuangKouPing = lab as LabObjectChem;
 
@@ -166,7 +166,7 @@ public class chm_gao_080_S : MonoBehaviour
                     {
                         continue;
                     }
-                    lab.labMenu.iMenuState[i] = -1;
+                    lab.labMenu.iMenuState[i] = (int)EnumMenuState.Hide;
                 }
                 labShiGuan = lab as LabObjectChem;
                 // Dissolving is switched on so the added reagents react in the tubes.
@@ -180,7 +180,7 @@ public class chm_gao_080_S : MonoBehaviour
                     {
                         continue;
                     }
-                    lab.labMenu.iMenuState[i] = -1;
+                    lab.labMenu.iMenuState[i] = (int)EnumMenuState.Hide;
                 }
                 labShiGuan2 = lab as LabObjectChem;
                 labShiGuan2.chemContainer.isDissolving = true;

@@ -130,7 +130,7 @@ public class chm_gao_082_S : MonoBehaviour {
 				{
 					if (d != 2)
 					{
-						lab_obj_i.labMenu.iMenuState[d] = -1;
+						lab_obj_i.labMenu.iMenuState[d] = (int)EnumMenuState.Hide;
 					}
 				}
 				labShiGuan = lab_obj_i as LabObjectChem;
@@ -141,7 +141,7 @@ public class chm_gao_082_S : MonoBehaviour {
 				{
 					if (d != 2)
 					{
-						lab_obj_i.labMenu.iMenuState[d] = -1;
+						lab_obj_i.labMenu.iMenuState[d] = (int)EnumMenuState.Hide;
 					}
 				}
 				labShiGuan2 = lab_obj_i as LabObjectChem;
@@ -152,7 +152,7 @@ public class chm_gao_082_S : MonoBehaviour {
 				// are set to -1.
 				for (int c = 2; c < lab_obj_i.labMenu.iCount; c++)
 				{
-					lab_obj_i.labMenu.iMenuState[c] = -1;
+					lab_obj_i.labMenu.iMenuState[c] = (int)EnumMenuState.Hide;
 				}
 				labLiangTong = lab_obj_i as LabObjectChem;
 			}

@@ -131,7 +131,7 @@ public class chm_gao_083_S : MonoBehaviour {
                 //IO完成后将可交互属性设置为false
                 for (int j = 3; j < labObject.labMenu.iCount; j++)
                 {
-                    labObject.labMenu.iMenuState[j] = -1;
+                    labObject.labMenu.iMenuState[j] = (int)EnumMenuState.Hide;
                 }
                 labShiGuan = labObject as LabObjectChem;
                 labShiGuan.chemContainer.AddYP_By_ml(DyyVDbaRvM1YfIq9il.KX0HrYNeb(31698), 5f);
@@ -145,7 +145,7 @@ public class chm_gao_083_S : MonoBehaviour {
                 {
                     if (j != 2)
                     {
-                        labObject.labMenu.iMenuState[j] = -1;
+                        labObject.labMenu.iMenuState[j] = (int)EnumMenuState.Hide;
                     }
                 }
                 labShiGuan2 = labObject as LabObjectChem;
@@ -156,7 +156,7 @@ public class chm_gao_083_S : MonoBehaviour {
                 {
                     if (j != 2)
                     {
-                        labObject.labMenu.iMenuState[j] = -1;
+                        labObject.labMenu.iMenuState[j] = (int)EnumMenuState.Hide;
                     }
                 }
                 labShiGuan3 = labObject as LabObjectChem;
@@ -166,7 +166,7 @@ public class chm_gao_083_S : MonoBehaviour {
                 // Menu items 0 and 1 stay usable.
                 for (int j = 2; j < labObject.labMenu.iCount; j++)
                 {
-                    labObject.labMenu.iMenuState[j] = -1;
+                    labObject.labMenu.iMenuState[j] = (int)EnumMenuState.Hide;
                 }
                 labLiangTong = labObject as LabObjectChem;
             }

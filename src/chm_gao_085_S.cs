@@ -143,7 +143,7 @@ public class chm_gao_085_S : MonoBehaviour
                 // Setting every menu state to -1 locks all of this tube's menu entries.
                 for (int c = 0; c < item.labMenu.iCount; c++)
                 {
-                    item.labMenu.iMenuState[c] = -1;
+                    item.labMenu.iMenuState[c] = (int)EnumMenuState.Hide;
                 }
                 labShiGuan = item as LabObjectChem;
             }
@@ -151,7 +151,7 @@ public class chm_gao_085_S : MonoBehaviour
             {
                 for (int c = 0; c < item.labMenu.iCount; c++)
                 {
-                    item.labMenu.iMenuState[c] = -1;
+                    item.labMenu.iMenuState[c] = (int)EnumMenuState.Hide;
                 }
                 labShiGuan2 = item as LabObjectChem;
             }
@@ -161,7 +161,7 @@ public class chm_gao_085_S : MonoBehaviour
                 // the rest are locked.
                 for (int c = 2; c < item.labMenu.iCount; c++)
                 {
-                    item.labMenu.iMenuState[c] = -1;
+                    item.labMenu.iMenuState[c] = (int)EnumMenuState.Hide;
                 }
                 labLiangTong2 = item as LabObjectChem;
                 // This value is 5, while the bottles above use 1.
@@ -171,7 +171,7 @@ public class chm_gao_085_S : MonoBehaviour
             {
                 for (int c = 2; c < item.labMenu.iCount; c++)
                 {
-                    item.labMenu.iMenuState[c] = -1;
+                    item.labMenu.iMenuState[c] = (int)EnumMenuState.Hide;
                 }
                 labLiangTong = item as LabObjectChem;
                 labLiangTong.labRongQi.speedXiShuQD = 5f;

@@ -111,7 +111,7 @@ public class chm_gao_089_S : MonoBehaviour
                 // user cannot open its actions.
                 for (int i = 0; i < labObj.labMenu.iCount; i++)
                 {
-                    labObj.labMenu.iMenuState[i] = -1;
+                    labObj.labMenu.iMenuState[i] = (int)EnumMenuState.Hide;
                 }
                 labShiGuan = labObj as LabObjectChem;
                 // Each tube starts with 0.005 of H2CO3, the same value CheckShiGuan divides by, so
@@ -123,7 +123,7 @@ public class chm_gao_089_S : MonoBehaviour
             {
                 for (int i = 0; i < labObj.labMenu.iCount; i++)
                 {
-                    labObj.labMenu.iMenuState[i] = -1;
+                    labObj.labMenu.iMenuState[i] = (int)EnumMenuState.Hide;
                 }
                 labShiGuan2 = labObj as LabObjectChem;
                 labShiGuan2.chemContainer.AddYP("H2CO3", 0.005f);
@@ -133,7 +133,7 @@ public class chm_gao_089_S : MonoBehaviour
             {
                 for (int i = 0; i < labObj.labMenu.iCount; i++)
                 {
-                    labObj.labMenu.iMenuState[i] = -1;
+                    labObj.labMenu.iMenuState[i] = (int)EnumMenuState.Hide;
                 }
                 labShiGuan3 = labObj as LabObjectChem;
                 labShiGuan3.chemContainer.AddYP("H2CO3", 0.005f);

@@ -224,7 +224,7 @@ public class chm_gao_090_S : MonoBehaviour
 					{
 						continue;
 					}
-					lab.labMenu.iMenuState[i] = -1;
+					lab.labMenu.iMenuState[i] = (int)EnumMenuState.Hide;
 				}
 				labShiGuan = lab as LabObjectChem;
 				psChenDian = Lab3D.GetChildGameObjectByName(gmeShiGuan, "VFX_jiaSudanSuan").GetComponent<ParticleSystem>();

@@ -97,7 +97,7 @@ public class chm_gao_091_S : MonoBehaviour
                     {
                         continue;
                     }
-                    labObj.labMenu.iMenuState[i] = -1;
+                    labObj.labMenu.iMenuState[i] = (int)EnumMenuState.Hide;
                 }
                 labShiGuan1 = labObj as LabObjectChem;
 

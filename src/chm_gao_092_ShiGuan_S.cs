@@ -324,25 +324,25 @@ public partial class chm_gao_092_ShiGuan_S : MonoBehaviour
         labObj.labMenu.iMenuState = new int[10];
 
         labObj.labMenu.strMenu[0] = "倾倒";
-        labObj.labMenu.iMenuState[0] = -1;
+        labObj.labMenu.iMenuState[0] = (int)EnumMenuState.Hide;
         labObj.labMenu.strMenu[1] = "直放";
-        labObj.labMenu.iMenuState[1] = -1;
+        labObj.labMenu.iMenuState[1] = (int)EnumMenuState.Hide;
         labObj.labMenu.strMenu[2] = "正挡";
-        labObj.labMenu.iMenuState[2] = 1;
+        labObj.labMenu.iMenuState[2] = LabMenu.MENU_STATE_ENABLE;
         labObj.labMenu.strMenu[3] = "移入";
-        labObj.labMenu.iMenuState[3] = -1;
+        labObj.labMenu.iMenuState[3] = (int)EnumMenuState.Hide;
         labObj.labMenu.strMenu[4] = "移出";
-        labObj.labMenu.iMenuState[4] = -1;
+        labObj.labMenu.iMenuState[4] = (int)EnumMenuState.Hide;
         labObj.labMenu.strMenu[5] = "蒸馏";
-        labObj.labMenu.iMenuState[5] = -1;
+        labObj.labMenu.iMenuState[5] = (int)EnumMenuState.Hide;
         labObj.labMenu.strMenu[6] = "蒸发";
-        labObj.labMenu.iMenuState[6] = -1;
+        labObj.labMenu.iMenuState[6] = (int)EnumMenuState.Hide;
         labObj.labMenu.strMenu[7] = "密封";
-        labObj.labMenu.iMenuState[7] = -1;
+        labObj.labMenu.iMenuState[7] = (int)EnumMenuState.Hide;
         labObj.labMenu.strMenu[8] = "解除密封";
-        labObj.labMenu.iMenuState[8] = -1;
+        labObj.labMenu.iMenuState[8] = (int)EnumMenuState.Hide;
         labObj.labMenu.strMenu[9] = "删除";
-        labObj.labMenu.iMenuState[9] = -1;
+        labObj.labMenu.iMenuState[9] = (int)EnumMenuState.Hide;
 
         labObj.settingDialogName = "ShiGuan";
 
@@ -590,9 +590,9 @@ public partial class chm_gao_092_ShiGuan_S : MonoBehaviour
         // Each visible entry starts enabled and is switched off by any blocking condition.
         if (labObj.isMenuEnable && labObj.isMenuAutoControl)
         {
-            if (labObj.labMenu.iMenuState[0] != -1)
+            if (labObj.labMenu.iMenuState[0] != (int)EnumMenuState.Hide)
             {
-                labObj.labMenu.iMenuState[0] = 1;
+                labObj.labMenu.iMenuState[0] = LabMenu.MENU_STATE_ENABLE;
                 if (labObj.chemContainer.isMiFeng) labObj.labMenu.iMenuState[0] = 0;
                 if (labObj.labRongQi.isTalmeRel) labObj.labMenu.iMenuState[0] = 0;
                 if (labObj.labRongQi.isDaoZhi) labObj.labMenu.iMenuState[0] = 0;
@@ -603,7 +603,7 @@ public partial class chm_gao_092_ShiGuan_S : MonoBehaviour
                 if (labObj.linkedTos.Count == 1 && labObj.linkedTos[0].linkType != "LD") labObj.labMenu.iMenuState[0] = 0;
             }
 
-            if (labObj.labMenu.iMenuState[5] != -1)
+            if (labObj.labMenu.iMenuState[5] != (int)EnumMenuState.Hide)
             {
                 labObj.labMenu.iMenuState[5] = 2;
                 if (labObj.intDates[0] == 0) labObj.labMenu.iMenuState[5] = 0;
@@ -613,7 +613,7 @@ public partial class chm_gao_092_ShiGuan_S : MonoBehaviour
                 if (labObj.linkedTos.Count == 2 && labObj.linkedTos[0].linkType != "LD") labObj.labMenu.iMenuState[5] = 0;
             }
 
-            if (labObj.labMenu.iMenuState[6] != -1)
+            if (labObj.labMenu.iMenuState[6] != (int)EnumMenuState.Hide)
             {
                 labObj.labMenu.iMenuState[6] = 2;
                 if (labObj.intDates[0] == -45) labObj.labMenu.iMenuState[6] = 0;
@@ -621,15 +621,15 @@ public partial class chm_gao_092_ShiGuan_S : MonoBehaviour
                 if (labObj.linkedTos.Count == 2 && labObj.linkedTos[0].linkType != "LD") labObj.labMenu.iMenuState[6] = 0;
             }
 
-            if (labObj.labMenu.iMenuState[1] != -1)
+            if (labObj.labMenu.iMenuState[1] != (int)EnumMenuState.Hide)
             {
-                labObj.labMenu.iMenuState[1] = 1;
+                labObj.labMenu.iMenuState[1] = LabMenu.MENU_STATE_ENABLE;
                 if (!labObj.labRongQi.isDaoZhi && !labObj.labRongQi.isTalmeRel) labObj.labMenu.iMenuState[1] = 0;
             }
 
-            if (labObj.labMenu.iMenuState[2] != -1)
+            if (labObj.labMenu.iMenuState[2] != (int)EnumMenuState.Hide)
             {
-                labObj.labMenu.iMenuState[2] = 1;
+                labObj.labMenu.iMenuState[2] = LabMenu.MENU_STATE_ENABLE;
                 if (labObj.linkedTos.Count > 1) labObj.labMenu.iMenuState[2] = 0;
                 if (labObj.linkedTos.Count == 1 && labObj.linkedTos[0].linkType != "LD") labObj.labMenu.iMenuState[2] = 0;
             }

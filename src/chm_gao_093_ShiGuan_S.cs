@@ -341,25 +341,25 @@ public partial class chm_gao_093_ShiGuan_S : MonoBehaviour
         labObj.labMenu.strMenu = new string[10];
         labObj.labMenu.iMenuState = new int[10];
         labObj.labMenu.strMenu[0] = "调整试管松紧";
-        labObj.labMenu.iMenuState[0] = -1;
+        labObj.labMenu.iMenuState[0] = (int)EnumMenuState.Hide;
         labObj.labMenu.strMenu[1] = "拖动玻璃棒";
-        labObj.labMenu.iMenuState[1] = -1;
+        labObj.labMenu.iMenuState[1] = (int)EnumMenuState.Hide;
         labObj.labMenu.strMenu[2] = "搅拌";
-        labObj.labMenu.iMenuState[2] = 1;
+        labObj.labMenu.iMenuState[2] = LabMenu.MENU_STATE_ENABLE;
         labObj.labMenu.strMenu[3] = "加热";
-        labObj.labMenu.iMenuState[3] = -1;
+        labObj.labMenu.iMenuState[3] = (int)EnumMenuState.Hide;
         labObj.labMenu.strMenu[4] = "冰冻";
-        labObj.labMenu.iMenuState[4] = -1;
+        labObj.labMenu.iMenuState[4] = (int)EnumMenuState.Hide;
         labObj.labMenu.strMenu[5] = "清洗";
-        labObj.labMenu.iMenuState[5] = -1;
+        labObj.labMenu.iMenuState[5] = (int)EnumMenuState.Hide;
         labObj.labMenu.strMenu[6] = "过滤";
-        labObj.labMenu.iMenuState[6] = -1;
+        labObj.labMenu.iMenuState[6] = (int)EnumMenuState.Hide;
         labObj.labMenu.strMenu[7] = "测量";
-        labObj.labMenu.iMenuState[7] = -1;
+        labObj.labMenu.iMenuState[7] = (int)EnumMenuState.Hide;
         labObj.labMenu.strMenu[8] = "删除物体";
-        labObj.labMenu.iMenuState[8] = -1;
+        labObj.labMenu.iMenuState[8] = (int)EnumMenuState.Hide;
         labObj.labMenu.strMenu[9] = "信息";
-        labObj.labMenu.iMenuState[9] = -1;
+        labObj.labMenu.iMenuState[9] = (int)EnumMenuState.Hide;
         labObj.settingDialogName = "SettingDialog_cylindricalBeaker";
 
         Lab3D.labObjs.Add(labObj);
@@ -601,9 +601,9 @@ public partial class chm_gao_093_ShiGuan_S : MonoBehaviour
         {
             // Menu slots marked -1 stay hidden; the rest are re-evaluated each frame, and any one
             // blocking condition sets the slot to 0.
-            if (labObj.labMenu.iMenuState[0] != -1)
+            if (labObj.labMenu.iMenuState[0] != (int)EnumMenuState.Hide)
             {
-                labObj.labMenu.iMenuState[0] = 1;
+                labObj.labMenu.iMenuState[0] = LabMenu.MENU_STATE_ENABLE;
                 if (labObj.chemContainer.isMiFeng) labObj.labMenu.iMenuState[0] = 0;
                 if (labObj.labRongQi.isTalmeRel) labObj.labMenu.iMenuState[0] = 0;
                 if (labObj.labRongQi.isDaoZhi) labObj.labMenu.iMenuState[0] = 0;
@@ -611,28 +611,28 @@ public partial class chm_gao_093_ShiGuan_S : MonoBehaviour
                 if (labObj.linkedTos.Count > 1) labObj.labMenu.iMenuState[0] = 0;
                 if ((labObj.linkedTos.Count == 1) && (labObj.linkedTos[0].linkType != "有孔物体")) labObj.labMenu.iMenuState[0] = 0;
             }
-            if (labObj.labMenu.iMenuState[5] != -1)
+            if (labObj.labMenu.iMenuState[5] != (int)EnumMenuState.Hide)
             {
                 labObj.labMenu.iMenuState[5] = 2;
                 if (labObj.intDates[0] == 0) labObj.labMenu.iMenuState[5] = 0;
                 if (labObj.linkedTos.Count > 1) labObj.labMenu.iMenuState[5] = 0;
                 if ((labObj.linkedTos.Count == 2) && (labObj.linkedTos[0].linkType != "有孔物体")) labObj.labMenu.iMenuState[5] = 0;
             }
-            if (labObj.labMenu.iMenuState[6] != -1)
+            if (labObj.labMenu.iMenuState[6] != (int)EnumMenuState.Hide)
             {
                 labObj.labMenu.iMenuState[6] = 2;
                 if (labObj.intDates[0] == -45) labObj.labMenu.iMenuState[6] = 0;
                 if (labObj.linkedTos.Count > 1) labObj.labMenu.iMenuState[6] = 0;
                 if ((labObj.linkedTos.Count == 2) && (labObj.linkedTos[0].linkType != "有孔物体")) labObj.labMenu.iMenuState[6] = 0;
             }
-            if (labObj.labMenu.iMenuState[1] != -1)
+            if (labObj.labMenu.iMenuState[1] != (int)EnumMenuState.Hide)
             {
-                labObj.labMenu.iMenuState[1] = 1;
+                labObj.labMenu.iMenuState[1] = LabMenu.MENU_STATE_ENABLE;
                 if (!labObj.labRongQi.isDaoZhi && !labObj.labRongQi.isTalmeRel) labObj.labMenu.iMenuState[1] = 0;
             }
-            if (labObj.labMenu.iMenuState[2] != -1)
+            if (labObj.labMenu.iMenuState[2] != (int)EnumMenuState.Hide)
             {
-                labObj.labMenu.iMenuState[2] = 1;
+                labObj.labMenu.iMenuState[2] = LabMenu.MENU_STATE_ENABLE;
                 if (labObj.linkedTos.Count > 1) labObj.labMenu.iMenuState[2] = 0;
                 if ((labObj.linkedTos.Count == 1) && (labObj.linkedTos[0].linkType != "有孔物体")) labObj.labMenu.iMenuState[2] = 0;
             }

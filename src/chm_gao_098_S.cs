@@ -59,7 +59,7 @@ public class chm_gao_098_S : MonoBehaviour
                 // usable.
                 for (int i = 2; i < item.labMenu.iCount; i++)
                 {
-                    item.labMenu.iMenuState[i] = -1;
+                    item.labMenu.iMenuState[i] = (int)EnumMenuState.Hide;
                 }
                 labLiangTong = item as LabObjectChem;
 
@@ -72,7 +72,7 @@ public class chm_gao_098_S : MonoBehaviour
                 labShiJiPing1.labRongQi.speedXiShuQD = 5;
                 for (int i = 2; i < item.labMenu.iCount; i++)
                 {
-                    item.labMenu.iMenuState[i] = -1;
+                    item.labMenu.iMenuState[i] = (int)EnumMenuState.Hide;
                 }
             }
             else if (item.gmeObj == gmeShiJiPingDiGuan1)
@@ -91,7 +91,7 @@ public class chm_gao_098_S : MonoBehaviour
                 labShaoBei1.labRongQi.speedXiShuQD = 5;
                 for (int i = 2; i < item.labMenu.iCount; i++)
                 {
-                    item.labMenu.iMenuState[i] = -1;
+                    item.labMenu.iMenuState[i] = (int)EnumMenuState.Hide;
                 }
             }
             else if (item.gmeObj == gmeShaoBei2)
@@ -102,7 +102,7 @@ public class chm_gao_098_S : MonoBehaviour
                 labShaoBei2.labRongQi.speedXiShuQD = 5;
                 for (int i = 2; i < item.labMenu.iCount; i++)
                 {
-                    item.labMenu.iMenuState[i] = -1;
+                    item.labMenu.iMenuState[i] = (int)EnumMenuState.Hide;
                 }
             }
             else if (item.gmeObj == gmeShaoBei3)
@@ -113,7 +113,7 @@ public class chm_gao_098_S : MonoBehaviour
                 labShaoBei3.labRongQi.speedXiShuQD = 5;
                 for (int i = 2; i < item.labMenu.iCount; i++)
                 {
-                    item.labMenu.iMenuState[i] = -1;
+                    item.labMenu.iMenuState[i] = (int)EnumMenuState.Hide;
                 }
             }
             else if (item.gmeObj == gmeTieJiaTai)

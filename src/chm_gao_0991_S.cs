@@ -94,7 +94,7 @@ public class chm_gao_0991_S : MonoBehaviour
 
             for (int iState = 0; iState < labObj.labMenu.iCount; iState++)
             {
-                labObj.labMenu.iMenuState[iState] = -1;
+                labObj.labMenu.iMenuState[iState] = (int)EnumMenuState.Hide;
             }
         }
         // Prompt texts here come from _StringDatasDic keys, not from languagesDic as in the other

@@ -78,7 +78,7 @@ public class chm_gao_099_S : MonoBehaviour {
                 // usable. The beaker below has all entries disabled.
                 for (int i = 2; i < item.labMenu.iCount; i++)
                 {
-                    item.labMenu.iMenuState[i] = -1;
+                    item.labMenu.iMenuState[i] = (int)EnumMenuState.Hide;
                 }
                 labYanBo = item as LabObjectChem;
                 gmeSuiYe = Lab3D.GetChildGameObjectByName(gmeYanBo, "烟雾");
@@ -92,7 +92,7 @@ public class chm_gao_099_S : MonoBehaviour {
             {
                 for (int i = 0; i < item.labMenu.iCount; i++)
                 {
-                    item.labMenu.iMenuState[i] = -1;
+                    item.labMenu.iMenuState[i] = (int)EnumMenuState.Hide;
                 }
                 labShaoBei = item as LabObjectChem;
             }
@@ -100,7 +100,7 @@ public class chm_gao_099_S : MonoBehaviour {
             {
                 for (int i = 2; i < item.labMenu.iCount; i++)
                 {
-                    item.labMenu.iMenuState[i] = -1;
+                    item.labMenu.iMenuState[i] = (int)EnumMenuState.Hide;
                 }
                 labLiangTong = item as LabObjectChem;
             }
@@ -108,7 +108,7 @@ public class chm_gao_099_S : MonoBehaviour {
             {
                 for (int i = 2; i < item.labMenu.iCount; i++)
                 {
-                    item.labMenu.iMenuState[i] = -1;
+                    item.labMenu.iMenuState[i] = (int)EnumMenuState.Hide;
                 }
                 labShiJiPing1 = item as LabObjectChem;
                 // The bottle starts with 60 mL of "3422" and the dropper with 2 mL, against the

@@ -50,7 +50,7 @@ public class chm_gao_101_S : MonoBehaviour {
             else if (lab.gmeObj == gmeShiJiPing1) {
                 v = 2;
                 while (v < lab.labMenu.iCount) {
-                    lab.labMenu.iMenuState[v] = -1;
+                    lab.labMenu.iMenuState[v] = (int)EnumMenuState.Hide;
                     v++;
                 }
                 labShiJiPing1 = lab as LabObjectChem;
@@ -67,7 +67,7 @@ public class chm_gao_101_S : MonoBehaviour {
             } else if (lab.gmeObj == gmeShiJiPing2) {
                 v = 2;
                 while (v < lab.labMenu.iCount) {
-                    lab.labMenu.iMenuState[v] = -1;
+                    lab.labMenu.iMenuState[v] = (int)EnumMenuState.Hide;
                     v++;
                 }
                 labShiJiPing2 = lab as LabObjectChem;
@@ -85,7 +85,7 @@ public class chm_gao_101_S : MonoBehaviour {
             } else if (lab.gmeObj == gmeShiJiPing3) {
                 v = 2;
                 while (v < lab.labMenu.iCount) {
-                    lab.labMenu.iMenuState[v] = -1;
+                    lab.labMenu.iMenuState[v] = (int)EnumMenuState.Hide;
                     v++;
                 }
                 labShiJiPing3 = lab as LabObjectChem;
@@ -99,14 +99,14 @@ public class chm_gao_101_S : MonoBehaviour {
             else if (lab.gmeObj == gmeLiangTong1) {
                 v = 2;
                 while (v < lab.labMenu.iCount) {
-                    lab.labMenu.iMenuState[v] = -1;
+                    lab.labMenu.iMenuState[v] = (int)EnumMenuState.Hide;
                     v++;
                 }
                 labLiangTong1 = lab as LabObjectChem;
             } else if (lab.gmeObj == gmeLiangTong2) {
                 v = 2;
                 while (v < lab.labMenu.iCount) {
-                    lab.labMenu.iMenuState[v] = -1;
+                    lab.labMenu.iMenuState[v] = (int)EnumMenuState.Hide;
                     v++;
                 }
                 labLiangTong2 = lab as LabObjectChem;

@@ -91,7 +91,7 @@ public class chm_gao_102_S : MonoBehaviour {
                     // Every menu entry except index 2 is disabled on tubes 1 to 3; -1 marks an
                     // entry as disabled in iMenuState.
                     if (k == 2) continue;
-                    labObj.labMenu.iMenuState[k] = -1;
+                    labObj.labMenu.iMenuState[k] = (int)EnumMenuState.Hide;
                 }
                 labShiGuan1 = labObj as LabObjectChem;
                 // fanYingSpeed is 0.1 on the empty tubes but 0.01 on tube 6, so tube 6 reacts ten
@@ -103,7 +103,7 @@ public class chm_gao_102_S : MonoBehaviour {
                 for (int k = 0; k < labObj.labMenu.iCount; k++)
                 {
                     if (k == 2) continue;
-                    labObj.labMenu.iMenuState[k] = -1;
+                    labObj.labMenu.iMenuState[k] = (int)EnumMenuState.Hide;
                 }
                 labShiGuan2 = labObj as LabObjectChem;
                 labShiGuan2.chemContainer.fanYingSpeed = 0.1f;
@@ -113,7 +113,7 @@ public class chm_gao_102_S : MonoBehaviour {
                 for (int k = 0; k < labObj.labMenu.iCount; k++)
                 {
                     if (k == 2) continue;
-                    labObj.labMenu.iMenuState[k] = -1;
+                    labObj.labMenu.iMenuState[k] = (int)EnumMenuState.Hide;
                 }
                 labShiGuan3 = labObj as LabObjectChem;
                 labShiGuan3.chemContainer.fanYingSpeed = 0.1f;
@@ -124,7 +124,7 @@ public class chm_gao_102_S : MonoBehaviour {
                 // display-only.
                 for (int k = 0; k < labObj.labMenu.iCount; k++)
                 {
-                    labObj.labMenu.iMenuState[k] = -1;
+                    labObj.labMenu.iMenuState[k] = (int)EnumMenuState.Hide;
                 }
                 labShiGuan5 = labObj as LabObjectChem;
                 labShiGuan5.chemContainer.AddYP(YaoPinType.shui_20, 1);
@@ -133,7 +133,7 @@ public class chm_gao_102_S : MonoBehaviour {
             {
                 for (int k = 0; k < labObj.labMenu.iCount; k++)
                 {
-                    labObj.labMenu.iMenuState[k] = -1;
+                    labObj.labMenu.iMenuState[k] = (int)EnumMenuState.Hide;
                 }
                 labShiGuan6 = labObj as LabObjectChem;
                 labShiGuan6.chemContainer.AddYP(YaoPinType.shui_20, 0.2f);
@@ -149,7 +149,7 @@ public class chm_gao_102_S : MonoBehaviour {
                 // iCount is 2 or less.
                 for (int k = 2; k < labObj.labMenu.iCount; k++)
                 {
-                    labObj.labMenu.iMenuState[k] = -1;
+                    labObj.labMenu.iMenuState[k] = (int)EnumMenuState.Hide;
                 }
                 labShiJiPing1 = labObj as LabObjectChem;
                 labShiJiPing1.chemContainer.AddYP_By_ml(YaoPinType.shui, 50);
@@ -168,7 +168,7 @@ public class chm_gao_102_S : MonoBehaviour {
             {
                 for (int k = 2; k < labObj.labMenu.iCount; k++)
                 {
-                    labObj.labMenu.iMenuState[k] = -1;
+                    labObj.labMenu.iMenuState[k] = (int)EnumMenuState.Hide;
                 }
                 labShiJiPing2 = labObj as LabObjectChem;
                 // Bottle 2 and its dropper hold lvFangBao alone with no solvent added, unlike the
@@ -185,7 +185,7 @@ public class chm_gao_102_S : MonoBehaviour {
             {
                 for (int k = 2; k < labObj.labMenu.iCount; k++)
                 {
-                    labObj.labMenu.iMenuState[k] = -1;
+                    labObj.labMenu.iMenuState[k] = (int)EnumMenuState.Hide;
                 }
                 labShiJiPing3 = labObj as LabObjectChem;
                 labShiJiPing3.chemContainer.AddYP_By_ml(YaoPinType.shui_20, 50);
@@ -202,7 +202,7 @@ public class chm_gao_102_S : MonoBehaviour {
             {
                 for (int k = 2; k < labObj.labMenu.iCount; k++)
                 {
-                    labObj.labMenu.iMenuState[k] = -1;
+                    labObj.labMenu.iMenuState[k] = (int)EnumMenuState.Hide;
                 }
                 labShiJiPing4 = labObj as LabObjectChem;
                 labShiJiPing4.chemContainer.AddYP_By_ml(YaoPinType.shui_20, 50);
@@ -219,7 +219,7 @@ public class chm_gao_102_S : MonoBehaviour {
             {
                 for (int k = 2; k < labObj.labMenu.iCount; k++)
                 {
-                    labObj.labMenu.iMenuState[k] = -1;
+                    labObj.labMenu.iMenuState[k] = (int)EnumMenuState.Hide;
                 }
                 labShiJiPing5 = labObj as LabObjectChem;
                 labShiJiPing5.chemContainer.AddYP_By_ml(YaoPinType.shui_20, 50);

@@ -55,7 +55,7 @@ public class chm_gao_103_S : MonoBehaviour
                 for (int i = 0; i < labObj.labMenu.iCount; i++)
                 {
                     // -1 is written into every menu state of the flask.
-                    labObj.labMenu.iMenuState[i] = -1;
+                    labObj.labMenu.iMenuState[i] = (int)EnumMenuState.Hide;
                 }
 
                 labShaoPing = labObj as LabObjectChem;

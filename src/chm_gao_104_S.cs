@@ -57,7 +57,7 @@ public class chm_gao_104_S : MonoBehaviour
                     // set to -1.
                     if (i != 2)
                     {
-                        item.labMenu.iMenuState[i] = -1;
+                        item.labMenu.iMenuState[i] = (int)EnumMenuState.Hide;
                     }
                 }
                 // If the matched object is not a LabObjectChem, the cast gives null and the next
@@ -73,7 +73,7 @@ public class chm_gao_104_S : MonoBehaviour
                 // set to -1.
                 for (int i = 2; i < item.labMenu.iCount; i++)
                 {
-                    item.labMenu.iMenuState[i] = -1;
+                    item.labMenu.iMenuState[i] = (int)EnumMenuState.Hide;
                 }
                 labShiJiPing1 = item as LabObjectChem;
                 labShiJiPing1.chemContainer.AddYP_By_ml(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(31698), 50f);
@@ -94,7 +94,7 @@ public class chm_gao_104_S : MonoBehaviour
             {
                 for (int i = 2; i < item.labMenu.iCount; i++)
                 {
-                    item.labMenu.iMenuState[i] = -1;
+                    item.labMenu.iMenuState[i] = (int)EnumMenuState.Hide;
                 }
                 labShiJiPing2 = item as LabObjectChem;
                 labShiJiPing2.chemContainer.AddYP_By_ml(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(93170), 50f);

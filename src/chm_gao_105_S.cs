@@ -100,7 +100,7 @@ public class chm_gao_105_S : MonoBehaviour
                     // -1.
                     if (i != 2)
                     {
-                        lab.labMenu.iMenuState[i] = -1;
+                        lab.labMenu.iMenuState[i] = (int)EnumMenuState.Hide;
                     }
                 }
                 labShiGuan = lab as LabObjectChem;
@@ -118,7 +118,7 @@ public class chm_gao_105_S : MonoBehaviour
                 // two stay usable.
                 for (int i = 2; i < lab.labMenu.iCount; i++)
                 {
-                    lab.labMenu.iMenuState[i] = -1;
+                    lab.labMenu.iMenuState[i] = (int)EnumMenuState.Hide;
                 }
                 labLiangTong = lab as LabObjectChem;
             }

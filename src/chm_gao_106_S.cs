@@ -102,7 +102,7 @@ public class chm_gao_106_S : MonoBehaviour
                         continue;
                     }
 
-                    v.labMenu.iMenuState[i] = -1;
+                    v.labMenu.iMenuState[i] = (int)EnumMenuState.Hide;
 
                 }
 

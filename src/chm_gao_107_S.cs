@@ -132,23 +132,23 @@ public class chm_gao_107_S : MonoBehaviour {
 		for (int i = 0; i < labShiGuan.labMenu.iCount; i++) {
 			// Menu entry 2 stays usable on the tube; every other entry is set to -1.
 			if (i == 2) continue;
-			labShiGuan.labMenu.iMenuState [i] = -1;
+			labShiGuan.labMenu.iMenuState [i] = (int)EnumMenuState.Hide;
 		}
 		for (int i = 0; i < labShiJiPingAgNO3.labMenu.iCount; i++) {
-			labShiJiPingAgNO3.labMenu.iMenuState [i] = -1;
+			labShiJiPingAgNO3.labMenu.iMenuState [i] = (int)EnumMenuState.Hide;
 		}
 		for (int i = 0; i < labShiJiPingNH4OH.labMenu.iCount; i++) {
-			labShiJiPingNH4OH.labMenu.iMenuState [i] = -1;
+			labShiJiPingNH4OH.labMenu.iMenuState [i] = (int)EnumMenuState.Hide;
 		}
 		for (int i = 0; i < labShiJiPingPuTaoTang.labMenu.iCount; i++) {
-			labShiJiPingPuTaoTang.labMenu.iMenuState [i] = -1;
+			labShiJiPingPuTaoTang.labMenu.iMenuState [i] = (int)EnumMenuState.Hide;
 		}
 		for (int i = 0; i < labShaoBei.labMenu.iCount; i++) {
-			labShaoBei.labMenu.iMenuState [i] = -1;
+			labShaoBei.labMenu.iMenuState [i] = (int)EnumMenuState.Hide;
 		}
 		// The measuring cylinder keeps its first two menu entries; the rest are set to -1.
 		for (int i = 2; i < labLiangTong.labMenu.iCount; i++) {
-			labLiangTong.labMenu.iMenuState [i] = -1;
+			labLiangTong.labMenu.iMenuState [i] = (int)EnumMenuState.Hide;
 		}
 
 		_MessageTiShi_S._instance.ShowMessage (Lab3D.languagesDic["ksdsdk"], Lab3D.languagesDic["ddt"]);

@@ -79,7 +79,7 @@ public class chm_gao_108_S : MonoBehaviour
                     {
                         continue;
                     }
-                    labObj.labMenu.iMenuState[i] = -1;
+                    labObj.labMenu.iMenuState[i] = (int)EnumMenuState.Hide;
                 }
                 liqMaterial = Lab3D.GetChildGameObjectByName(gmeShiGuan, "LiqQD").GetComponent<MeshRenderer>().material;
                 psChenDian = Lab3D.GetChildGameObjectByName(gmeShiGuan, "psChenDian").GetComponent<ParticleSystem>();
@@ -104,7 +104,7 @@ public class chm_gao_108_S : MonoBehaviour
                 // The first two entries of the graduated cylinder's menu stay enabled.
                 for (int i = 2; i < labObj.labMenu.iCount; i++)
                 {
-                    labObj.labMenu.iMenuState[i] = -1;
+                    labObj.labMenu.iMenuState[i] = (int)EnumMenuState.Hide;
                 }
             }
             else if (labObj.gmeObj == gmeLiangTong2)
@@ -112,7 +112,7 @@ public class chm_gao_108_S : MonoBehaviour
                 labLiangTong2 = labObj as LabObjectChem;
                 for (int i = 2; i < labObj.labMenu.iCount; i++)
                 {
-                    labObj.labMenu.iMenuState[i] = -1;
+                    labObj.labMenu.iMenuState[i] = (int)EnumMenuState.Hide;
                 }
             }
             else if (labObj.gmeObj == gmeShiJiPingAgNO3)
@@ -120,7 +120,7 @@ public class chm_gao_108_S : MonoBehaviour
                 labShiJiPingAgNO3 = labObj as LabObjectChem;
                 for (int i = 0; i < labObj.labMenu.iCount; i++)
                 {
-                    labObj.labMenu.iMenuState[i] = -1;
+                    labObj.labMenu.iMenuState[i] = (int)EnumMenuState.Hide;
                 }
                 labShiJiPingAgNO3.chemContainer.AddYP_By_g("AgNO3", 5);
                 labShiJiPingAgNO3.chemContainer.AddYP_By_ml("H2O", 45);
@@ -139,7 +139,7 @@ public class chm_gao_108_S : MonoBehaviour
                 labShiJiPingNH4OH = labObj as LabObjectChem;
                 for (int i = 0; i < labObj.labMenu.iCount; i++)
                 {
-                    labObj.labMenu.iMenuState[i] = -1;
+                    labObj.labMenu.iMenuState[i] = (int)EnumMenuState.Hide;
                 }
                 labShiJiPingNH4OH.chemContainer.AddYP("NH3.H2O", 1);
                 labShiJiPingNH4OH.chemContainer.AddYP_By_ml("H2O", 50);
@@ -156,7 +156,7 @@ public class chm_gao_108_S : MonoBehaviour
                 labShiJiPingPuTaoTang = labObj as LabObjectChem;
                 for (int i = 0; i < labObj.labMenu.iCount; i++)
                 {
-                    labObj.labMenu.iMenuState[i] = -1;
+                    labObj.labMenu.iMenuState[i] = (int)EnumMenuState.Hide;
                 }
                 labShiJiPingPuTaoTang.chemContainer.AddYP_By_ml("H2O", 50);
             }

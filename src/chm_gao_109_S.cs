@@ -62,7 +62,7 @@ public class chm_gao_109_S : MonoBehaviour
                 while (i < o.labMenu.iCount)
                 {                    
                     // Setting every menu state of the test tube to -1 before it is filled.
-                    o.labMenu.iMenuState[i] = -1;
+                    o.labMenu.iMenuState[i] = (int)EnumMenuState.Hide;
                     i += 1;
                 }
                 labShiGuan = o as LabObjectChem;

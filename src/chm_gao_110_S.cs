@@ -65,7 +65,7 @@ public class chm_gao_110_S : MonoBehaviour
                 // would then fail on it.
                 for (int c = 0; c < obj.labMenu.iCount; c++)
                 {
-                    obj.labMenu.iMenuState[c] = -1;
+                    obj.labMenu.iMenuState[c] = (int)EnumMenuState.Hide;
                 }
                 labShiGuan1 = obj as LabObjectChem;
             }
@@ -73,7 +73,7 @@ public class chm_gao_110_S : MonoBehaviour
             {
                 for (int c = 0; c < obj.labMenu.iCount; c++)
                 {
-                    obj.labMenu.iMenuState[c] = -1;
+                    obj.labMenu.iMenuState[c] = (int)EnumMenuState.Hide;
                 }
                 labShiGuan2 = obj as LabObjectChem;
             }
@@ -81,7 +81,7 @@ public class chm_gao_110_S : MonoBehaviour
             {
                 for (int c = 0; c < obj.labMenu.iCount; c++)
                 {
-                    obj.labMenu.iMenuState[c] = -1;
+                    obj.labMenu.iMenuState[c] = (int)EnumMenuState.Hide;
                 }
                 labShiGuan3 = obj as LabObjectChem;
             }

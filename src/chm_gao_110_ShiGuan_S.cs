@@ -654,9 +654,9 @@ public partial class chm_gao_110_ShiGuan_S : MonoBehaviour
         {
             // -1 means the entry is hidden and is left alone. 0 disables an entry and 1 or 2
             // enables it. Each check below can only lower the value.
-            if (labObj.labMenu.iMenuState[0] != -1)
+            if (labObj.labMenu.iMenuState[0] != (int)EnumMenuState.Hide)
             {
-                labObj.labMenu.iMenuState[0] = 1;
+                labObj.labMenu.iMenuState[0] = LabMenu.MENU_STATE_ENABLE;
                 if (labObj.chemContainer.isMiFeng) labObj.labMenu.iMenuState[0] = 0;
                 if (labObj.labRongQi.isTalmeRel) labObj.labMenu.iMenuState[0] = 0;
                 if (labObj.labRongQi.isDaoZhi) labObj.labMenu.iMenuState[0] = 0;
@@ -666,7 +666,7 @@ public partial class chm_gao_110_ShiGuan_S : MonoBehaviour
             }
 
             //微调
-            if (labObj.labMenu.iMenuState[5] != -1)
+            if (labObj.labMenu.iMenuState[5] != (int)EnumMenuState.Hide)
             {
                 labObj.labMenu.iMenuState[5] = 2;
                 if (labObj.intDates[0] == 0) labObj.labMenu.iMenuState[5] = 0;
@@ -674,7 +674,7 @@ public partial class chm_gao_110_ShiGuan_S : MonoBehaviour
                 if (labObj.linkedTos.Count == 2 && labObj.linkedTos[0].linkType != "equalPosition") labObj.labMenu.iMenuState[5] = 0;
             }
 
-            if (labObj.labMenu.iMenuState[6] != -1)
+            if (labObj.labMenu.iMenuState[6] != (int)EnumMenuState.Hide)
             {
                 labObj.labMenu.iMenuState[6] = 2;
                 if (labObj.intDates[0] == -45) labObj.labMenu.iMenuState[6] = 0;
@@ -682,15 +682,15 @@ public partial class chm_gao_110_ShiGuan_S : MonoBehaviour
                 if (labObj.linkedTos.Count == 2 && labObj.linkedTos[0].linkType != "equalPosition") labObj.labMenu.iMenuState[6] = 0;
             }
 
-            if (labObj.labMenu.iMenuState[1] != -1)
+            if (labObj.labMenu.iMenuState[1] != (int)EnumMenuState.Hide)
             {
-                labObj.labMenu.iMenuState[1] = 1;
+                labObj.labMenu.iMenuState[1] = LabMenu.MENU_STATE_ENABLE;
                 if (!labObj.labRongQi.isDaoZhi && !labObj.labRongQi.isTalmeRel) labObj.labMenu.iMenuState[1] = 0;
             }
 
-            if (labObj.labMenu.iMenuState[2] != -1)
+            if (labObj.labMenu.iMenuState[2] != (int)EnumMenuState.Hide)
             {
-                labObj.labMenu.iMenuState[2] = 1;
+                labObj.labMenu.iMenuState[2] = LabMenu.MENU_STATE_ENABLE;
                 if (labObj.linkedTos.Count > 1) labObj.labMenu.iMenuState[2] = 0;
                 if (labObj.linkedTos.Count == 1 && labObj.linkedTos[0].linkType != "equalPosition") labObj.labMenu.iMenuState[2] = 0;
             }

@@ -84,7 +84,7 @@ public class chm_gao_111_S : MonoBehaviour {
                 {
                     if (j != 2)
                     {
-                        labObj.labMenu.iMenuState[j] = -1;
+                        labObj.labMenu.iMenuState[j] = (int)EnumMenuState.Hide;
                     }
                 }
                 labShiGuan2 = labObj as LabObjectChem;
@@ -102,7 +102,7 @@ public class chm_gao_111_S : MonoBehaviour {
             {
                 for (int j = 2; j < labObj.labMenu.iCount; j++)
                 {
-                    labObj.labMenu.iMenuState[j] = -1;
+                    labObj.labMenu.iMenuState[j] = (int)EnumMenuState.Hide;
                 }
                 labLiangTong = labObj as LabObjectChem;
             }
@@ -110,7 +110,7 @@ public class chm_gao_111_S : MonoBehaviour {
             {
                 for (int j = 2; j < labObj.labMenu.iCount; j++)
                 {
-                    labObj.labMenu.iMenuState[j] = -1;
+                    labObj.labMenu.iMenuState[j] = (int)EnumMenuState.Hide;
                 }
                 labLiangTong2 = labObj as LabObjectChem;
             }
@@ -120,7 +120,7 @@ public class chm_gao_111_S : MonoBehaviour {
                 {
                     if (j >= 2)
                     {
-                        labObj.labMenu.iMenuState[j] = -1;
+                        labObj.labMenu.iMenuState[j] = (int)EnumMenuState.Hide;
                     }
                 }
                 labShiJiPingAgNO3 = labObj as LabObjectChem;
@@ -134,7 +134,7 @@ public class chm_gao_111_S : MonoBehaviour {
                 {
                     if (j >= 2)
                     {
-                        labObj.labMenu.iMenuState[j] = -1;
+                        labObj.labMenu.iMenuState[j] = (int)EnumMenuState.Hide;
                     }
                 }
                 labShiJiPingNH4OH = labObj as LabObjectChem;
@@ -148,7 +148,7 @@ public class chm_gao_111_S : MonoBehaviour {
                 {
                     if (j >= 2)
                     {
-                        labObj.labMenu.iMenuState[j] = -1;
+                        labObj.labMenu.iMenuState[j] = (int)EnumMenuState.Hide;
                     }
                 }
                 labShiJiPingPuTaoTang = labObj as LabObjectChem;
@@ -159,7 +159,7 @@ public class chm_gao_111_S : MonoBehaviour {
             {
                 for (int j = 0; j < labObj.labMenu.iCount; j++)
                 {
-                    labObj.labMenu.iMenuState[j] = -1;
+                    labObj.labMenu.iMenuState[j] = (int)EnumMenuState.Hide;
                 }
                 labShaoBei = labObj as LabObjectChem;
                 labShaoBei.chemContainer.AddYP_By_ml("H2O", 70f);
@@ -416,7 +416,7 @@ public class chm_gao_111_S : MonoBehaviour {
                     {
                         if (i != 2)
                         {
-                            labObj.labMenu.iMenuState[i] = -1;
+                            labObj.labMenu.iMenuState[i] = (int)EnumMenuState.Hide;
                         }
                     }
                     labShiGuan = labObj as LabObjectChem;
@@ -439,7 +439,7 @@ public class chm_gao_111_S : MonoBehaviour {
                     {
                         if (i >= 2)
                         {
-                            labObj.labMenu.iMenuState[i] = -1;
+                            labObj.labMenu.iMenuState[i] = (int)EnumMenuState.Hide;
                         }
                     }
                     labShiJiPingNaOH = labObj as LabObjectChem;
@@ -454,7 +454,7 @@ public class chm_gao_111_S : MonoBehaviour {
                     {
                         if (i >= 2)
                         {
-                            labObj.labMenu.iMenuState[i] = -1;
+                            labObj.labMenu.iMenuState[i] = (int)EnumMenuState.Hide;
                         }
                     }
                     labShiJiPingCuSO4 = labObj as LabObjectChem;

@@ -114,7 +114,7 @@ public class chm_gao_112_S : MonoBehaviour
 				for (int i = 0; i < lab.labMenu.iCount; i++) {
 					if (i == 2)
 						continue;
-					lab.labMenu.iMenuState [i] = -1;
+					lab.labMenu.iMenuState [i] = (int)EnumMenuState.Hide;
 				}
 
 				labShiGuan = lab as LabObjectChem;
@@ -137,7 +137,7 @@ public class chm_gao_112_S : MonoBehaviour
 				for (int i = 0; i < lab.labMenu.iCount; i++) {
 					if (i == 2)
 						continue;
-					lab.labMenu.iMenuState [i] = -1;
+					lab.labMenu.iMenuState [i] = (int)EnumMenuState.Hide;
 				}
 
 				labShiGuan2 = lab as LabObjectChem;
@@ -156,17 +156,17 @@ public class chm_gao_112_S : MonoBehaviour
 			else if (lab.gmeObj == gmeLiangTong) {
 				// Entries from index 2 up are disabled; the first two stay available.
 				for (int i = 2; i < lab.labMenu.iCount; i++) {
-					lab.labMenu.iMenuState [i] = -1;
+					lab.labMenu.iMenuState [i] = (int)EnumMenuState.Hide;
 				}
 				labLiangTong = lab as LabObjectChem;
 			} else if (lab.gmeObj == gmeLiangTong2) {
 				for (int i = 2; i < lab.labMenu.iCount; i++) {
-					lab.labMenu.iMenuState [i] = -1;
+					lab.labMenu.iMenuState [i] = (int)EnumMenuState.Hide;
 				}
 				labLiangTong2 = lab as LabObjectChem;
 			}else if (lab.gmeObj == gmeShiJiPingAgNO3) {
 				for (int i = 2; i < lab.labMenu.iCount; i++) {
-					lab.labMenu.iMenuState [i] = -1;
+					lab.labMenu.iMenuState [i] = (int)EnumMenuState.Hide;
 				}
 
 				labShiJiPingAgNO3 = lab as LabObjectChem;
@@ -177,7 +177,7 @@ public class chm_gao_112_S : MonoBehaviour
 				labShiJiPingAgNO3.labRongQi.speedXiShuQD = 2f;
 			} else if (lab.gmeObj == gmeShiJiPingNH4OH) {
 				for (int i = 2; i < lab.labMenu.iCount; i++) {
-					lab.labMenu.iMenuState [i] = -1;
+					lab.labMenu.iMenuState [i] = (int)EnumMenuState.Hide;
 				}
 
                 labShiJiPingNH4OH = lab as LabObjectChem;
@@ -188,7 +188,7 @@ public class chm_gao_112_S : MonoBehaviour
 				labShiJiPingNH4OH.labRongQi.speedXiShuQD = 2f;
 			} else if (lab.gmeObj == gmeShiJiPingPuTaoTang) {
 				for (int i = 2; i < lab.labMenu.iCount; i++) {
-					lab.labMenu.iMenuState [i] = -1;
+					lab.labMenu.iMenuState [i] = (int)EnumMenuState.Hide;
 				}
 
 				labShiJiPingPuTaoTang = lab as LabObjectChem;
@@ -198,7 +198,7 @@ public class chm_gao_112_S : MonoBehaviour
 			}else if (lab.gmeObj == gmeShiJiPingXiuShui) {
 				// Every menu entry is disabled for this bottle, unlike the other reagent bottles.
 				for (int i = 0; i < lab.labMenu.iCount; i++) {
-					lab.labMenu.iMenuState [i] = -1;
+					lab.labMenu.iMenuState [i] = (int)EnumMenuState.Hide;
 				}
 				labShiJiPingXiuShui = lab as LabObjectChem;
 				labShiJiPingXiuShui.chemContainer.AddYP("C6H12O6", 0.1f);

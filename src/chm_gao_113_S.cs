@@ -36,7 +36,7 @@ public class chm_gao_113_S : MonoBehaviour
                 //hide menu
                 for (int i = 3; i < labObj.labMenu.iCount; i++)
                 {
-                    labObj.labMenu.iMenuState[i] = -1;
+                    labObj.labMenu.iMenuState[i] = (int)EnumMenuState.Hide;
                 }
                 labShiGuan1 = labObj as LabObjectChem;
                 labShiGuan1.labRongQi.speedXiShuQD = 2;
@@ -53,7 +53,7 @@ public class chm_gao_113_S : MonoBehaviour
                 //hide menu
                 for (int i = 3; i < labObj.labMenu.iCount; i++)
                 {
-                    labObj.labMenu.iMenuState[i] = -1;
+                    labObj.labMenu.iMenuState[i] = (int)EnumMenuState.Hide;
                 }
                 labShiGuan2 = labObj as LabObjectChem;
                 labShiGuan2.labRongQi.speedXiShuQD = 2;
@@ -69,7 +69,7 @@ public class chm_gao_113_S : MonoBehaviour
                 //hide menu
                 for (int i = 3; i < labObj.labMenu.iCount; i++)
                 {
-                    labObj.labMenu.iMenuState[i] = -1;
+                    labObj.labMenu.iMenuState[i] = (int)EnumMenuState.Hide;
                 }
                 labShiGuan3 = labObj as LabObjectChem;
                 labShiGuan3.labRongQi.speedXiShuQD = 2;
@@ -85,7 +85,7 @@ public class chm_gao_113_S : MonoBehaviour
                 //hide menu
                 for (int i = 3; i < labObj.labMenu.iCount; i++)
                 {
-                    labObj.labMenu.iMenuState[i] = -1;
+                    labObj.labMenu.iMenuState[i] = (int)EnumMenuState.Hide;
                 }
                 labShiGuan4 = labObj as LabObjectChem;
                 labShiGuan4.labRongQi.speedXiShuQD = 2;
@@ -101,7 +101,7 @@ public class chm_gao_113_S : MonoBehaviour
                 //hide menu
                 for (int i = 0; i < labObj.labMenu.iCount; i++)
                 {
-                    labObj.labMenu.iMenuState[i] = -1;
+                    labObj.labMenu.iMenuState[i] = (int)EnumMenuState.Hide;
                 }
                 labShaoBei = labObj as LabObjectChem;
                 labShaoBei.chemContainer.AddYP_By_ml("ff_H2O", 70f);

@@ -55,7 +55,7 @@ public class chm_gao_114_S : MonoBehaviour {
 			if (labObj.gmeObj == gmeShiGuan1) { 
 				// Entries from index 2 on are disabled; the first two menu entries stay usable.
 				for (int index = 2; index < labObj.labMenu.iCount; index++) { 
-					labObj.labMenu.iMenuState[index] = -1; 
+					labObj.labMenu.iMenuState[index] = (int)EnumMenuState.Hide; 
 				} 
 				labShiGuan1 = labObj as LabObjectChem; 
 				labShiGuan1.labRongQi.speedXiShuQD = 2; 
@@ -63,7 +63,7 @@ public class chm_gao_114_S : MonoBehaviour {
 			}
 			if (labObj.gmeObj == gmeShiGuan2) { 
 				for (int index = 2; index < labObj.labMenu.iCount; index++) { 
-					labObj.labMenu.iMenuState[index] = -1; 
+					labObj.labMenu.iMenuState[index] = (int)EnumMenuState.Hide; 
 				} 
 				labShiGuan2 = labObj as LabObjectChem; 
 				labShiGuan2.labRongQi.speedXiShuQD = 2; 
@@ -71,7 +71,7 @@ public class chm_gao_114_S : MonoBehaviour {
 			} 
 			if (labObj.gmeObj == gmeShiGuan3) { 
 				for (int index = 2; index < labObj.labMenu.iCount; index++) { 
-					labObj.labMenu.iMenuState[index] = -1; 
+					labObj.labMenu.iMenuState[index] = (int)EnumMenuState.Hide; 
 				} 
 				labShiGuan3 = labObj as LabObjectChem; 
 				labShiGuan3.labRongQi.speedXiShuQD = 2; 
@@ -79,7 +79,7 @@ public class chm_gao_114_S : MonoBehaviour {
 			} 
 			if (labObj.gmeObj == gmeShiGuan4) { 
 				for (int index = 2; index < labObj.labMenu.iCount; index++) { 
-					labObj.labMenu.iMenuState[index] = -1; 
+					labObj.labMenu.iMenuState[index] = (int)EnumMenuState.Hide; 
 				} 
 				labShiGuan4 = labObj as LabObjectChem; 
 				labShiGuan4.labRongQi.speedXiShuQD = 2; 
@@ -89,7 +89,7 @@ public class chm_gao_114_S : MonoBehaviour {
 				// Every menu entry of the beaker and the wide-mouth bottle is disabled, so they
 				// cannot be used from a menu.
 				for (int index = 0; index < labObj.labMenu.iCount; index++) { 
-					labObj.labMenu.iMenuState[index] = -1; 
+					labObj.labMenu.iMenuState[index] = (int)EnumMenuState.Hide; 
 				} 
 				labShaoBei = labObj as LabObjectChem; 
 				labShaoBei.chemContainer.AddYP_By_ml ("亴賊亳賊賉亵亱貐賍賁", 70); 
@@ -97,7 +97,7 @@ public class chm_gao_114_S : MonoBehaviour {
 			}
 			if (labObj.gmeObj == gmeGuangKouPing) { 
 				for (int index = 0; index < labObj.labMenu.iCount; index++) { 
-					labObj.labMenu.iMenuState[index] = -1; 
+					labObj.labMenu.iMenuState[index] = (int)EnumMenuState.Hide; 
 				} 
 				labGuangKouPing = labObj as LabObjectChem; 
 				labGuangKouPing.chemContainer.AddYP_By_ml ("亹賔乹乾乽乻乱乱乶乿乳亄亇賍賁", 20f); 

@@ -68,7 +68,7 @@ public partial class chm_gao_115_S : MonoBehaviour
             {
                 for (int i = 0; i < tempObj.labMenu.iCount; i++)
                 {
-                    tempObj.labMenu.iMenuState[i] = -1;
+                    tempObj.labMenu.iMenuState[i] = (int)EnumMenuState.Hide;
                 }
                 labShiGuan1 = tempObj as LabObjectChem;
                 labShiGuan1.labRongQi.speedXiShuQD =2;
@@ -82,7 +82,7 @@ public partial class chm_gao_115_S : MonoBehaviour
             {
                 for (int i = 0; i < tempObj.labMenu.iCount; i++)
                 {
-                    tempObj.labMenu.iMenuState[i] = -1;
+                    tempObj.labMenu.iMenuState[i] = (int)EnumMenuState.Hide;
                 }
                 labShaoBei = tempObj as LabObjectChem;
                 labShaoBei.chemContainer.AddYP_By_ml("H2O", 70);
@@ -96,7 +96,7 @@ public partial class chm_gao_115_S : MonoBehaviour
             {
                 for (int i = 0; i < tempObj.labMenu.iCount; i++)
                 {
-                    tempObj.labMenu.iMenuState[i] = -1;
+                    tempObj.labMenu.iMenuState[i] = (int)EnumMenuState.Hide;
                 }
                 labGuangKouPing = tempObj as LabObjectChem;
                 labGuangKouPing.chemContainer.AddYP_By_ml("", 20);

@@ -89,14 +89,14 @@ public class chm_gao_116_S : MonoBehaviour{
 				// Menu entries from index 3 up are disabled (-1) on both test tubes. The
 				// wide-mouth bottle below has every entry disabled.
 				for (int c = 3; c < labObject.labMenu.iCount; ++c) {
-					labObject.labMenu.iMenuState[c] = -1;
+					labObject.labMenu.iMenuState[c] = (int)EnumMenuState.Hide;
 				}
 				labShiGuan1 = labObject as LabObjectChem;
 				labShiGuan1.labRongQi.speedXiShuQD = 2;
 				psChenDian_ShiGuan1 = (Lab3D.GetChildGameObjectByName(gmeShiGuan1, "chenDian").GetComponent<ParticleSystem>());
 			} else if (labObject.gmeObj == gmeShiGuan2) {
 				for (int d = 3; d < labObject.labMenu.iCount; ++d) {
-					labObject.labMenu.iMenuState[d] = -1;
+					labObject.labMenu.iMenuState[d] = (int)EnumMenuState.Hide;
 				}
 				labShiGuan2 = labObject as LabObjectChem;
 				labShiGuan2.labRongQi.speedXiShuQD = 2;
@@ -109,7 +109,7 @@ public class chm_gao_116_S : MonoBehaviour{
 				labLiangTong2.chemContainer.isAutoFanYing = false;
 			} else if (labObject.gmeObj == gmeGuangKouPing) {
 				for (int f = 0; f < labObject.labMenu.iCount; ++f) {
-					labObject.labMenu.iMenuState[f] = -1;
+					labObject.labMenu.iMenuState[f] = (int)EnumMenuState.Hide;
 				}
 				labGuangKouPing = labObject as LabObjectChem;
 				labGuangKouPing.chemContainer.AddYP_By_ml("火焰", 20);

@@ -116,7 +116,7 @@ public class chm_gao_117_S : MonoBehaviour
 			{
 				for (int i = 3; i < labObj.labMenu.iCount; i++)
 				{
-					labObj.labMenu.iMenuState[i] = -1;
+					labObj.labMenu.iMenuState[i] = (int)EnumMenuState.Hide;
 				}
 				labShiGuan1 = (labObj as LabObjectChem);
 				labShiGuan1.labRongQi.speedXiShuQD = 2f;
@@ -125,7 +125,7 @@ public class chm_gao_117_S : MonoBehaviour
 			{
 				for (int i = 3; i < labObj.labMenu.iCount; i++)
 				{
-					labObj.labMenu.iMenuState[i] = -1;
+					labObj.labMenu.iMenuState[i] = (int)EnumMenuState.Hide;
 				}
 				labShiGuan2 = (labObj as LabObjectChem);
 				labShiGuan2.labRongQi.speedXiShuQD = 2f;
@@ -134,7 +134,7 @@ public class chm_gao_117_S : MonoBehaviour
 			{
 				for (int i = 3; i < labObj.labMenu.iCount; i++)
 				{
-					labObj.labMenu.iMenuState[i] = -1;
+					labObj.labMenu.iMenuState[i] = (int)EnumMenuState.Hide;
 				}
 				labShiGuan3 = (labObj as LabObjectChem);
 				labShiGuan3.labRongQi.speedXiShuQD = 2f;
@@ -143,7 +143,7 @@ public class chm_gao_117_S : MonoBehaviour
 			{
 				for (int i = 0; i < labObj.labMenu.iCount; i++)
 				{
-					labObj.labMenu.iMenuState[i] = -1;
+					labObj.labMenu.iMenuState[i] = (int)EnumMenuState.Hide;
 				}
 				labShaoBei = (labObj as LabObjectChem);
 				labShaoBei.chemContainer.AddYP_By_ml(DyyVDbaRvM1YfIq9il.KX0HrYNeb(31698), 70f);
@@ -152,7 +152,7 @@ public class chm_gao_117_S : MonoBehaviour
 			{
 				for (int i = 3; i < labObj.labMenu.iCount; i++)
 				{
-					labObj.labMenu.iMenuState[i] = -1;
+					labObj.labMenu.iMenuState[i] = (int)EnumMenuState.Hide;
 				}
 				labZhuiXingPing = (labObj as LabObjectChem);
 				labZhuiXingPing.chemContainer.AddYP_By_ml(DyyVDbaRvM1YfIq9il.KX0HrYNeb(31698), 50f);
@@ -175,7 +175,7 @@ public class chm_gao_117_S : MonoBehaviour
 			{
 				for (int i = 0; i < labObj.labMenu.iCount; i++)
 				{
-					labObj.labMenu.iMenuState[i] = -1;
+					labObj.labMenu.iMenuState[i] = (int)EnumMenuState.Hide;
 				}
 				labGuangKouPing = (labObj as LabObjectChem);
 				labGuangKouPing.chemContainer.AddYP_By_ml(DyyVDbaRvM1YfIq9il.KX0HrYNeb(135196), 20f);

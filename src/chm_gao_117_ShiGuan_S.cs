@@ -349,11 +349,11 @@ public partial class chm_gao_117_ShiGuan_S : MonoBehaviour
 		labObj.labMenu.iMenuState = new int[11];
 
 		labObj.labMenu.strMenu[0] = "±‡º≠";
-		labObj.labMenu.iMenuState[0] = 1;
+		labObj.labMenu.iMenuState[0] = LabMenu.MENU_STATE_ENABLE;
 		labObj.labMenu.strMenu[1] = "≈®∂»";
-		labObj.labMenu.iMenuState[1] = 1;
+		labObj.labMenu.iMenuState[1] = LabMenu.MENU_STATE_ENABLE;
 		labObj.labMenu.strMenu[2] = "◊∞“∫";
-		labObj.labMenu.iMenuState[2] = 1;
+		labObj.labMenu.iMenuState[2] = LabMenu.MENU_STATE_ENABLE;
 		labObj.labMenu.strMenu[3] = "÷µª˙";
 		labObj.labMenu.iMenuState[3] = 2;
 		labObj.labMenu.strMenu[4] = "«Â¡ﬂ";
@@ -700,9 +700,9 @@ public partial class chm_gao_117_ShiGuan_S : MonoBehaviour
 
 		if (labObj.isMenuEnable && labObj.isMenuAutoControl)
 		{
-			if (labObj.labMenu.iMenuState[0] != -1)
+			if (labObj.labMenu.iMenuState[0] != (int)EnumMenuState.Hide)
 			{
-				labObj.labMenu.iMenuState[0] = 1;
+				labObj.labMenu.iMenuState[0] = LabMenu.MENU_STATE_ENABLE;
 
 				if (labObj.chemContainer.isMiFeng)
 				{
@@ -730,7 +730,7 @@ public partial class chm_gao_117_ShiGuan_S : MonoBehaviour
 				}
 			}
 
-			if (labObj.labMenu.iMenuState[5] != -1)
+			if (labObj.labMenu.iMenuState[5] != (int)EnumMenuState.Hide)
 			{
 				labObj.labMenu.iMenuState[5] = 2;
 
@@ -748,7 +748,7 @@ public partial class chm_gao_117_ShiGuan_S : MonoBehaviour
 				}
 			}
 
-			if (labObj.labMenu.iMenuState[6] != -1)
+			if (labObj.labMenu.iMenuState[6] != (int)EnumMenuState.Hide)
 			{
 				labObj.labMenu.iMenuState[6] = 2;
 
@@ -766,7 +766,7 @@ public partial class chm_gao_117_ShiGuan_S : MonoBehaviour
 				}
 			}
 
-			if (labObj.labMenu.iMenuState[7] != -1)
+			if (labObj.labMenu.iMenuState[7] != (int)EnumMenuState.Hide)
 			{
 				labObj.labMenu.iMenuState[7] = 2;
 
@@ -784,9 +784,9 @@ public partial class chm_gao_117_ShiGuan_S : MonoBehaviour
 				}
 			}
 
-			if (labObj.labMenu.iMenuState[1] != -1)
+			if (labObj.labMenu.iMenuState[1] != (int)EnumMenuState.Hide)
 			{
-				labObj.labMenu.iMenuState[1] = 1;
+				labObj.labMenu.iMenuState[1] = LabMenu.MENU_STATE_ENABLE;
 
 				if (!labObj.labRongQi.isDaoZhi && !labObj.labRongQi.isTalmeRel)
 				{
@@ -794,9 +794,9 @@ public partial class chm_gao_117_ShiGuan_S : MonoBehaviour
 				}
 			}
 
-			if (labObj.labMenu.iMenuState[2] != -1)
+			if (labObj.labMenu.iMenuState[2] != (int)EnumMenuState.Hide)
 			{
-				labObj.labMenu.iMenuState[2] = 1;
+				labObj.labMenu.iMenuState[2] = LabMenu.MENU_STATE_ENABLE;
 
 				if (labObj.linkedTos.Count > 1)
 				{

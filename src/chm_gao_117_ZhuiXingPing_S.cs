@@ -273,11 +273,11 @@ public partial class chm_gao_117_ZhuiXingPing_S : MonoBehaviour
 		labObj.labMenu.strMenu = new String[8];
 		labObj.labMenu.iMenuState = new int[8];
 		labObj.labMenu.strMenu[0] = "打开开关";
-		labObj.labMenu.iMenuState[0] = 1;
+		labObj.labMenu.iMenuState[0] = LabMenu.MENU_STATE_ENABLE;
 		labObj.labMenu.strMenu[1] = "关闭开关";
-		labObj.labMenu.iMenuState[1] = 1;
+		labObj.labMenu.iMenuState[1] = LabMenu.MENU_STATE_ENABLE;
 		labObj.labMenu.strMenu[2] = "设置量程";
-		labObj.labMenu.iMenuState[2] = 1; //仪器菜单中的设置量程单独处理，这个参数留在这就可以了
+		labObj.labMenu.iMenuState[2] = LabMenu.MENU_STATE_ENABLE; //仪器菜单中的设置量程单独处理，这个参数留在这就可以了
 		labObj.labMenu.strMenu[3] = "开始振荡";
 		labObj.labMenu.iMenuState[3] = 2;
 		labObj.labMenu.strMenu[4] = "排气";
@@ -546,9 +546,9 @@ public partial class chm_gao_117_ZhuiXingPing_S : MonoBehaviour
             // A state of -1 is left untouched, so an externally disabled entry stays disabled.
             // Otherwise entry 0 is enabled only when the flask is unsealed, upright, not pouring
             // and has nothing linked to it.
-            if (labObj.labMenu.iMenuState[0] != -1)
+            if (labObj.labMenu.iMenuState[0] != (int)EnumMenuState.Hide)
             {
-                labObj.labMenu.iMenuState[0] = 1;
+                labObj.labMenu.iMenuState[0] = LabMenu.MENU_STATE_ENABLE;
                 if (labObj.chemContainer.isMiFeng)
                 {
                     labObj.labMenu.iMenuState[0] = 0;
@@ -567,9 +567,9 @@ public partial class chm_gao_117_ZhuiXingPing_S : MonoBehaviour
                 }
             }
 
-            if (labObj.labMenu.iMenuState[1] != -1)
+            if (labObj.labMenu.iMenuState[1] != (int)EnumMenuState.Hide)
             {
-                labObj.labMenu.iMenuState[1] = 1;
+                labObj.labMenu.iMenuState[1] = LabMenu.MENU_STATE_ENABLE;
                 // Entry 1 is enabled only while the flask is inverted or pouring.
                 if (!labObj.labRongQi.isDaoZhi && !labObj.labRongQi.isTalmeRel)
                 {

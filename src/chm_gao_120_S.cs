@@ -85,7 +85,7 @@ public class chm_gao_120_S : MonoBehaviour
                 // Every beaker menu entry is set to -1.
                 for (int i = 0; i < labObj.labMenu.iCount; i++)
                 {
-                    labObj.labMenu.iMenuState[i] = -1;
+                    labObj.labMenu.iMenuState[i] = (int)EnumMenuState.Hide;
                 }
 
                 labShaoBei = labObj as LabObjectChem;

@@ -521,7 +521,7 @@ public class chm_gao_125_S : MonoBehaviour
 					// beakers use 0 from index 2.
 					for (int d = 3; d < item.labMenu.iCount; d++)
 					{
-						item.labMenu.iMenuState[d] = -1;
+						item.labMenu.iMenuState[d] = (int)EnumMenuState.Hide;
 					}
 					labShaoBei_2 = item as LabObjectChem;
 					labShaoBei_2.chemContainer.AddYP(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(73514), 0.0125f);

@@ -276,25 +276,25 @@
       labObj.labMenu.strMenu = new string[10];
       labObj.labMenu.iMenuState = new int[10];
       labObj.labMenu.strMenu[0] = "静止";
-      labObj.labMenu.iMenuState[0] = -1;
+      labObj.labMenu.iMenuState[0] = (int)EnumMenuState.Hide;
       labObj.labMenu.strMenu[1] = "停止倒置";
-      labObj.labMenu.iMenuState[1] = -1;
+      labObj.labMenu.iMenuState[1] = (int)EnumMenuState.Hide;
       labObj.labMenu.strMenu[2] = "导质";
-      labObj.labMenu.iMenuState[2] = 1;
+      labObj.labMenu.iMenuState[2] = LabMenu.MENU_STATE_ENABLE;
       labObj.labMenu.strMenu[3] = "倒置";
-      labObj.labMenu.iMenuState[3] = -1;
+      labObj.labMenu.iMenuState[3] = (int)EnumMenuState.Hide;
       labObj.labMenu.strMenu[4] = "真空倒置";
-      labObj.labMenu.iMenuState[4] = -1;
+      labObj.labMenu.iMenuState[4] = (int)EnumMenuState.Hide;
       labObj.labMenu.strMenu[5] = "震荡";
-      labObj.labMenu.iMenuState[5] = -1;
+      labObj.labMenu.iMenuState[5] = (int)EnumMenuState.Hide;
       labObj.labMenu.strMenu[6] = "检查气密性";
-      labObj.labMenu.iMenuState[6] = -1;
+      labObj.labMenu.iMenuState[6] = (int)EnumMenuState.Hide;
       labObj.labMenu.strMenu[7] = "插入多个一次性注射器";
-      labObj.labMenu.iMenuState[7] = -1;
+      labObj.labMenu.iMenuState[7] = (int)EnumMenuState.Hide;
       labObj.labMenu.strMenu[8] = "移去多个一次性注射器";
-      labObj.labMenu.iMenuState[8] = -1;
+      labObj.labMenu.iMenuState[8] = (int)EnumMenuState.Hide;
       labObj.labMenu.strMenu[9] = "自由倒置";
-      labObj.labMenu.iMenuState[9] = -1;
+      labObj.labMenu.iMenuState[9] = (int)EnumMenuState.Hide;
       labObj.settingDialogName = "whu_huaxue_shiguan";
       Lab3D.labObjs.Add(labObj);
     }
@@ -501,8 +501,8 @@
       // Menu entries that start at -1 are never rewritten here. Only entries already set to
       // something else get their state recomputed from the seal, tilt and link conditions.
       if (labObj.isMenuEnable && labObj.isMenuAutoControl) {
-        if (labObj.labMenu.iMenuState[0] != -1) {
-          labObj.labMenu.iMenuState[0] = 1;
+        if (labObj.labMenu.iMenuState[0] != (int)EnumMenuState.Hide) {
+          labObj.labMenu.iMenuState[0] = LabMenu.MENU_STATE_ENABLE;
           if (labObj.chemContainer.isMiFeng)
             labObj.labMenu.iMenuState[0] = 0;
           if (labObj.labRongQi.isTalmeRel)
@@ -516,7 +516,7 @@
           if (labObj.linkedTos.Count == 1 && labObj.linkedTos[0].linkType != "fixed")
             labObj.labMenu.iMenuState[0] = 0;
         }
-        if (labObj.labMenu.iMenuState[5] != -1) {
+        if (labObj.labMenu.iMenuState[5] != (int)EnumMenuState.Hide) {
           labObj.labMenu.iMenuState[5] = 2;
           if (labObj.intDates[0] == 0)
             labObj.labMenu.iMenuState[5] = 0;
@@ -525,7 +525,7 @@
           if (labObj.linkedTos.Count == 2 && labObj.linkedTos[0].linkType != "fixed")
             labObj.labMenu.iMenuState[5] = 0;
         }
-        if (labObj.labMenu.iMenuState[6] != -1) {
+        if (labObj.labMenu.iMenuState[6] != (int)EnumMenuState.Hide) {
           labObj.labMenu.iMenuState[6] = 2;
           if (labObj.intDates[0] == -45)
             labObj.labMenu.iMenuState[6] = 0;
@@ -534,13 +534,13 @@
           if (labObj.linkedTos.Count == 2 && labObj.linkedTos[0].linkType != "fixed")
             labObj.labMenu.iMenuState[6] = 0;
         }
-        if (labObj.labMenu.iMenuState[1] != -1) {
-          labObj.labMenu.iMenuState[1] = 1;
+        if (labObj.labMenu.iMenuState[1] != (int)EnumMenuState.Hide) {
+          labObj.labMenu.iMenuState[1] = LabMenu.MENU_STATE_ENABLE;
           if (!labObj.labRongQi.isDaoZhi && !labObj.labRongQi.isTalmeRel)
             labObj.labMenu.iMenuState[1] = 0;
         }
-        if (labObj.labMenu.iMenuState[2] != -1) {
-          labObj.labMenu.iMenuState[2] = 1;
+        if (labObj.labMenu.iMenuState[2] != (int)EnumMenuState.Hide) {
+          labObj.labMenu.iMenuState[2] = LabMenu.MENU_STATE_ENABLE;
           if (labObj.linkedTos.Count > 1)
             labObj.labMenu.iMenuState[2] = 0;
           if (labObj.linkedTos.Count == 1 && labObj.linkedTos[0].linkType != "fixed")

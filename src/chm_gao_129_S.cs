@@ -251,25 +251,25 @@ public class chm_gao_129_S : MonoBehaviour
                 // three stay usable. For the beaker below the cutoff is index 2.
                 for (int i = 3; i < labObj.labMenu.iCount; i++)//禁用部分菜单
                 {
-                    labObj.labMenu.iMenuState[i] = -1;
+                    labObj.labMenu.iMenuState[i] = (int)EnumMenuState.Hide;
                 }
                 labZhuiXingPing.labRongQi.speedXiShuQD = 1;
             }
             else if (labObj.gmeObj == gmeLouDou)
             {
-                labLouDou.labMenu.iMenuState[0] = 1;
-                labLouDou.labMenu.iMenuState[1] = 1;
+                labLouDou.labMenu.iMenuState[0] = LabMenu.MENU_STATE_ENABLE;
+                labLouDou.labMenu.iMenuState[1] = LabMenu.MENU_STATE_ENABLE;
             }
             else if (labObj.gmeObj == gmeLouDou2)
             {
-                labLouDou2.labMenu.iMenuState[0] = 1;
-                labLouDou2.labMenu.iMenuState[1] = 1;
+                labLouDou2.labMenu.iMenuState[0] = LabMenu.MENU_STATE_ENABLE;
+                labLouDou2.labMenu.iMenuState[1] = LabMenu.MENU_STATE_ENABLE;
             }
             else if (labObj.gmeObj == gmeShaoBei)
             {
                 for (int i = 2; i < labObj.labMenu.iCount; i++)//禁用部分菜单
                 {
-                    labObj.labMenu.iMenuState[i] = -1;
+                    labObj.labMenu.iMenuState[i] = (int)EnumMenuState.Hide;
                 }
                 labShaoBei.chemContainer.AddYP_By_ml("chemYp_H2O", 120);
             }

@@ -128,7 +128,7 @@ public class chm_gao_136_S : MonoBehaviour
                     // three entries are left as they were.
                     if (i > 2)
                     {
-                        o.labMenu.iMenuState[i] = -1;
+                        o.labMenu.iMenuState[i] = (int)EnumMenuState.Hide;
                     }
                 }
                 labZhuiXingPing = o as LabObjectChem;

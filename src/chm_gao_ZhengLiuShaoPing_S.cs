@@ -356,8 +356,8 @@ public class chm_gao_ZhengLiuShaoPing_S : MonoBehaviour
             labMenu1.menuPosition = new Vector3(30 * initMeshScale, 30 * initMeshScale, 0);
             labMenu1.iCount = 7;
             labMenu1.iMenuState = new int[labMenu1.iCount];
-            labMenu1.iMenuState[0] = 1;   
-            labMenu1.iMenuState[1] = 1;
+            labMenu1.iMenuState[0] = LabMenu.MENU_STATE_ENABLE;   
+            labMenu1.iMenuState[1] = LabMenu.MENU_STATE_ENABLE;
             labMenu1.iMenuState[2] = 2;
             labMenu1.iMenuState[3] = 2;
             labMenu1.iMenuState[4] = 2;
@@ -568,9 +568,9 @@ public class chm_gao_ZhengLiuShaoPing_S : MonoBehaviour
             // Items set to -1 are never touched here, so they stay disabled. Item 0 is enabled
             // only when the flask is unsealed, not pouring, not upside down and has nothing linked
             // into it.
-            if (labObj.labMenu.iMenuState[0] != -1)
+            if (labObj.labMenu.iMenuState[0] != (int)EnumMenuState.Hide)
             {
-                labObj.labMenu.iMenuState[0] = 1;
+                labObj.labMenu.iMenuState[0] = LabMenu.MENU_STATE_ENABLE;
                 if (labObj.chemContainer.isMiFeng)
                     labObj.labMenu.iMenuState[0] = 0;
                 if (labObj.labRongQi.isTalmeRel)
@@ -581,9 +581,9 @@ public class chm_gao_ZhengLiuShaoPing_S : MonoBehaviour
                     labObj.labMenu.iMenuState[0] = 0;
             }
 
-            if (labObj.labMenu.iMenuState[1] != -1)
+            if (labObj.labMenu.iMenuState[1] != (int)EnumMenuState.Hide)
             {
-                labObj.labMenu.iMenuState[1] = 1;
+                labObj.labMenu.iMenuState[1] = LabMenu.MENU_STATE_ENABLE;
                 // Item 1 is the reverse case: it is enabled only while the flask is pouring or
                 // upside down.
                 if (!labObj.labRongQi.isDaoZhi && !labObj.labRongQi.isTalmeRel)

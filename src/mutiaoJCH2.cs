@@ -85,7 +85,7 @@ public partial class mutiaoJCH2 : MonoBehaviour
 			labObj.labMenu.strMenu = new string[2];
 			labObj.labMenu.strMenu[0] = "取出合金碎块";
 			labObj.labMenu.iMenuState = new int[2];
-			labObj.labMenu.iMenuState[0] = 1;
+			labObj.labMenu.iMenuState[0] = LabMenu.MENU_STATE_ENABLE;
 		}
 
 		Lab3D.labObjs.Add(labObj);
