@@ -54,7 +54,7 @@ public class ChemicalS_S : MonoBehaviour {
         // The lookup assumes AddYP has already created this entry; otherwise the index would be
         // -1.
         labObj.chemContainer.iType[labObj.chemContainer.GetYPIndex("火焰燃烧")] =1;
-        labObj.chemContainer.iHeatingType = 0;
+        labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_NO;
 
         labObj.chemContainer.fanYingSpeed = 0.1f;
         
@@ -73,9 +73,9 @@ public class ChemicalS_S : MonoBehaviour {
         {
             // Playing only when heating type is still 0 means ignition happens once; after it is
             // set to 3, crossing the threshold again does not restart the flame.
-            if (labObj.chemContainer.iHeatingType == 0 && !psFireS.isPlaying)
+            if (labObj.chemContainer.iHeatingType == LabChem.HEATING_TYPE_NO && !psFireS.isPlaying)
                 psFireS.Play();
-            labObj.chemContainer.iHeatingType = 3;
+            labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_HOT;
         }
 
         float v = 0;
@@ -138,19 +138,19 @@ public class ChemicalS_S : MonoBehaviour {
             {
                 psFireS.startSize = 0.03f + 0.01f * v;
                 psFireS.startColor = new Color(0 / 255f, 46 / 255f * v, 137 / 255f * v, 163 / 255f * v);
-                labObj.chemContainer.iHeatingType = 3;
+                labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_HOT;
             }
             else if (v > 0.1f)
             {
                 psFireS.startSize = 0.03f;
                 psFireS.startColor = new Color(0 / 255f, 7 / 255f, 137 / 255f, 26 / 255f);
-                labObj.chemContainer.iHeatingType = 0;
+                labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_NO;
             }
             else
             {
                 // At 10 percent oxygen or less the flame keeps playing but stops heating.
                 psFireS.Play();
-                labObj.chemContainer.iHeatingType = 0;
+                labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_NO;
             }
         }
 
@@ -165,7 +165,7 @@ public class ChemicalS_S : MonoBehaviour {
         // A sample submerged in liquid is put out each frame whatever the temperature.
         if (labObj.chemContainer.isInParentLiquid)
         {
-            labObj.chemContainer.iHeatingType = 0;
+            labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_NO;
             psFireS.Stop();
         }
     }

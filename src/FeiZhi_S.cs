@@ -75,7 +75,7 @@ public partial class FeiZhi_S : MonoBehaviour
 		labObj.chemContainer.AddYP("二氧化氮四氧化二氮", 0.1f);
 		labObj.chemContainer.fMaxV = 1f;
 		labObj.chemContainer.iType[labObj.chemContainer.GetYPIndex("二氧化氮四氧化二氮")] = 1;
-		labObj.chemContainer.iHeatingType = 0;
+		labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_NO;
 		gmeSmoke = Lab3D.GetChildGameObjectStartsWith(gameObject, "火焰_Smoke");
 		mat_Body = gmeBodyCube.GetComponent<MeshRenderer>().material;
 		gmeSmoke.GetComponent<ParticleSystem>().Stop();
@@ -246,11 +246,11 @@ public partial class FeiZhi_S : MonoBehaviour
 			}
 			if (iHeatingType_HC == 3f)
 			{
-				labObj.chemContainer.iHeatingType = 3;
+				labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_HOT;
 			}
 			else
 			{
-				labObj.chemContainer.iHeatingType = 0;
+				labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_NO;
 			}
 		}
 		// Small burning flames also run the speed check so that moving the sample too fast can

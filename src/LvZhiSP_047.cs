@@ -67,7 +67,7 @@ public class LvZhiSP_047 : MonoBehaviour
 		labObj.chemContainer.AddYP("Zn", 0.05f);
 		labObj.chemContainer.fMaxV = 1f;
 		labObj.chemContainer.iType[labObj.chemContainer.GetYPIndex("Zn")] = 1;
-		labObj.chemContainer.iHeatingType = 0;
+		labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_NO;
 		gmeGanGuoQian = Lab3D.GetChildGameObjectStartsWith(base.gameObject, "ganguoqian");
 		gmeSmoke = Lab3D.GetChildGameObjectStartsWith(base.gameObject, "Smoke");
 		gmeSmoke.GetComponent<ParticleSystem>().Stop();
@@ -99,7 +99,7 @@ public class LvZhiSP_047 : MonoBehaviour
 			{
 				labObj.chemContainer.isInParentLiquid = true;
 				gmeFire.GetComponent<ParticleSystem>().Stop();
-				labObj.chemContainer.iHeatingType = 0;
+				labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_NO;
 				for (int k = 0; k < labObjectChem2.chemContainer.yp.Count; k++)
 				{
 					// Liquid is taken up only while this piece holds no liquid volume, at 0.01 mol
@@ -157,7 +157,7 @@ public class LvZhiSP_047 : MonoBehaviour
 			// Outside any container the piece burns in open air at 21% oxygen.
 			o2Ratio = 0.21f;
 		}
-		if (labObj.chemContainer.iHeatingType == 3)
+		if (labObj.chemContainer.iHeatingType == LabChem.HEATING_TYPE_HOT)
 		{
 			if (o2Ratio > 0.22)
 			{
@@ -174,13 +174,13 @@ public class LvZhiSP_047 : MonoBehaviour
 				// At 3% oxygen or less the flame goes out and smoke starts; heating type 0 keeps
 				// this branch from running again.
 				gmeSmoke.GetComponent<ParticleSystem>().Play();
-				labObj.chemContainer.iHeatingType = 0;
+				labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_NO;
 				gmeFire.GetComponent<ParticleSystem>().Stop();
 			}
 		}
 		if (znMol <= 0f)
 		{
-			labObj.chemContainer.iHeatingType = 0;
+			labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_NO;
 			gmeFire.SetActive(value: false);
 		}
 		if (base.gameObject.layer == LayerMask.NameToLayer("FreeObject") && Lab3D.mouseState == MouseState.MouseDown)
@@ -235,7 +235,7 @@ public class LvZhiSP_047 : MonoBehaviour
 			if (labObj.chemContainer.wendu > 220f && !gmeFire.activeInHierarchy)
 			{
 				gmeFire.SetActive(value: true);
-				labObj.chemContainer.iHeatingType = 3;
+				labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_HOT;
 				labObj.chemContainer.isAutoFanYingNeedUpdate = true;
 			}
 		}
@@ -246,7 +246,7 @@ public class LvZhiSP_047 : MonoBehaviour
 	{
 		if (other.gameObject.name.Equals("Fire"))
 		{
-			labObj.chemContainer.iHeatingType = 3;
+			labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_HOT;
 			smokeTime += Time.deltaTime;
 			// The burner must touch the piece for at least 1 s in total before the flame shows;
 			// the timer is not cleared when contact ends.

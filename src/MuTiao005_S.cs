@@ -79,7 +79,7 @@ public partial class MuTiao005_S : MonoBehaviour
         labObj.chemContainer.AddYP(HC_CONSTS.C2H5OH, 0.1f);
         labObj.chemContainer.fMaxV = 1;
         labObj.chemContainer.iType[labObj.chemContainer.GetYPIndex(HC_CONSTS.C2H5OH)] = 1;
-        labObj.chemContainer.iHeatingType = 0;
+        labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_NO;
 
         gmeSmoke = Lab3D.GetChildGameObjectStartsWith(gameObject, "yan");
         gmeSmoke.GetComponent<ParticleSystem>().Stop();
@@ -288,11 +288,11 @@ public partial class MuTiao005_S : MonoBehaviour
 
             if (iHeatingType_HC == 3)
             {
-                labObj.chemContainer.iHeatingType = 3;
+                labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_HOT;
             }
             else
             {
-                labObj.chemContainer.iHeatingType = 0;
+                labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_NO;
             }
         }
 

@@ -83,7 +83,7 @@ public partial class MuTiao029_S : MonoBehaviour{
         labObj.chemContainer.AddYP("qi",0.1f);
         labObj.chemContainer.fMaxV=1;
         labObj.chemContainer.iType[labObj.chemContainer.GetYPIndex("qi")] =1;
-        labObj.chemContainer.iHeatingType = 0;
+        labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_NO;
         // Smoke stays stopped until the flame goes out.
         gmeSmoke = Lab3D.GetChildGameObjectStartsWith(this.gameObject,"ParticleSystem_Smoke_S021");
         gmeSmoke.GetComponent<ParticleSystem>().Stop();
@@ -285,11 +285,11 @@ public partial class MuTiao029_S : MonoBehaviour{
             // of the frame.
             if(iHeatingType_HC == 3)
             {
-                labObj.chemContainer.iHeatingType = 3;
+                labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_HOT;
             }
             else
             {
-                labObj.chemContainer.iHeatingType = 0;
+                labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_NO;
             }
         }
 

@@ -77,7 +77,7 @@ public class MuTiaoHuoxin : MonoBehaviour
         // as real oxygen.
         labObj.chemContainer.iType[labObj.chemContainer.GetYPIndex("O2")] = 1;
 
-        labObj.chemContainer.iHeatingType = 3;
+        labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_HOT;
 
         //烟雾开始停止
         gmeSmoke = Lab3D.GetChildGameObjectStartsWith(this.gameObject, "Smoke");
@@ -189,7 +189,7 @@ public class MuTiaoHuoxin : MonoBehaviour
                 // with no smoke, and no container is kept.
                 if (!isOverCut && isInAxis)
                 {
-                    labObj.chemContainer.iHeatingType = 0;
+                    labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_NO;
                     gmeHuoXin.GetComponent<MeshRenderer>().material.color = new Color(0.1f, 0.1f, 0.1f);
                     gmeFire.GetComponent<ParticleSystem>().Stop();
                     labObj.parentName = "";
@@ -265,7 +265,7 @@ public class MuTiaoHuoxin : MonoBehaviour
             fNongDu = 0.21f;
             // iHeatingType 3 marks a lit splint; once it is set to 0 the splint stops burning
             // down.
-            if (labObj.chemContainer.iHeatingType == 3)
+            if (labObj.chemContainer.iHeatingType == LabChem.HEATING_TYPE_HOT)
             {
                 var iYP = labObj.chemContainer.GetYPIndex("O2");
                 if (labObj.chemContainer.yp_mol[iYP] > 0.0002f)
@@ -283,11 +283,11 @@ public class MuTiaoHuoxin : MonoBehaviour
         {
             // Smoke starts only on the frame the flame changes from lit to out, not on every later
             // frame.
-            if (labObj.chemContainer.iHeatingType == 3)
+            if (labObj.chemContainer.iHeatingType == LabChem.HEATING_TYPE_HOT)
             {
                 gmeSmoke.GetComponent<ParticleSystem>().Play();
             }
-            labObj.chemContainer.iHeatingType = 0;
+            labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_NO;
             gmeHuoXin.GetComponent<MeshRenderer>().material.color = new Color(0.1f, 0.1f, 0.1f);
             gmeFire.GetComponent<ParticleSystem>().Stop();
         }

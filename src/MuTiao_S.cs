@@ -86,7 +86,7 @@ public partial class MuTiao_S : MonoBehaviour {
         labObj.chemContainer.AddYP("乙醇", 0.1f);
         labObj.chemContainer.fMaxV = 1f;
         labObj.chemContainer.iType[labObj.chemContainer.GetYPIndex("乙醇")] = 1;
-        labObj.chemContainer.iHeatingType = 0;
+        labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_NO;
         gmeSmoke = Lab3D.GetChildGameObjectStartsWith(base.gameObject, "火焰水蒸气");
         gmeSmoke.GetComponent<ParticleSystem>().Stop();
     }
@@ -279,9 +279,9 @@ public partial class MuTiao_S : MonoBehaviour {
             // The container heating type is what other apparatus read to know whether this lamp is
             // heating.
             if (iHeatingType_HC == 3f) {
-                labObj.chemContainer.iHeatingType = 3;
+                labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_HOT;
             } else {
-                labObj.chemContainer.iHeatingType = 0;
+                labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_NO;
             }
         }
         // A flame at base size or smaller, but not zero, can be blown out by moving the lamp

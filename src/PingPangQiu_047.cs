@@ -56,7 +56,7 @@ public class PingPangQiu_047 : MonoBehaviour
         labObj.chemContainer.AddYP("H2", 0.05f);
         labObj.chemContainer.fMaxV = 1;
         labObj.chemContainer.iType[labObj.chemContainer.GetYPIndex("H2")] = 1;
-        labObj.chemContainer.iHeatingType = 0;
+        labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_NO;
 
         gmeGanGuoQian = Lab3D.GetChildGameObjectStartsWith(gameObject, "GanGuoQian");
         gmeSmoke = Lab3D.GetChildGameObjectStartsWith(gameObject, "Smoke");
@@ -98,7 +98,7 @@ public class PingPangQiu_047 : MonoBehaviour
                     if (labObj.chemContainer.wendu > 100 && labObj.chemContainer.wendu < 180)
                     {
                         gmeSmokePingPang.SetActive(true);
-                        labObj.chemContainer.iHeatingType = 3;
+                        labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_HOT;
                         labObj.chemContainer.isAutoFanYingNeedUpdate = true;
                     }
                     else if (labObj.chemContainer.wendu > 180 && !gmeFire.activeInHierarchy)
@@ -143,7 +143,7 @@ public class PingPangQiu_047 : MonoBehaviour
                 labObj.chemContainer.isInParentLiquid = true;
                 // Submerging puts the flame out and ends heating.
                 gmeFire.GetComponent<ParticleSystem>().Stop();
-                labObj.chemContainer.iHeatingType = 0;
+                labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_NO;
                 // Each gas in the container with a positive amount is taken up at 0.01 mol per
                 // second, scaled by frame time. This happens only while the ball holds no liquid.
                 for (int i = 0; i < rongQiObj.chemContainer.yp.Count; i++)
@@ -205,7 +205,7 @@ public class PingPangQiu_047 : MonoBehaviour
             }
         }
 
-        if (labObj.chemContainer.iHeatingType == 3)
+        if (labObj.chemContainer.iHeatingType == LabChem.HEATING_TYPE_HOT)
         {
             ParticleSystem.MainModule mMain = gmeFire.GetComponent<ParticleSystem>().main;
             // Above 0.22 oxygen the flame grows with the oxygen excess. At v = 1.0 and full H2 the
@@ -221,7 +221,7 @@ public class PingPangQiu_047 : MonoBehaviour
             else
             {
                 gmeSmoke.GetComponent<ParticleSystem>().Play();
-                labObj.chemContainer.iHeatingType = 0;
+                labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_NO;
                 gmeFire.GetComponent<ParticleSystem>().Stop();
             }
         }
@@ -229,7 +229,7 @@ public class PingPangQiu_047 : MonoBehaviour
         // Once the H2 is used up, fire and smoke are switched off whatever the oxygen level.
         if (kongqi <= 0)
         {
-            labObj.chemContainer.iHeatingType = 0;
+            labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_NO;
             gmeFire.SetActive(false);
             gmeSmokePingPang.SetActive(false);
         }
@@ -289,7 +289,7 @@ public class PingPangQiu_047 : MonoBehaviour
     {
         if (other.gameObject.name.Equals("Chip_19_Yao_CuW4O4_"))
         {
-            labObj.chemContainer.iHeatingType = 3;
+            labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_HOT;
             if (!gmeSmokePingPang.activeInHierarchy)
             {
                 gmeSmokePingPang.SetActive(true);

@@ -47,7 +47,7 @@ public class _HuoChaiWithTieSi_S : MonoBehaviour
         labObj.chemContainer.isMiFeng = true;
         labObj.chemContainer.AddYP("O2_g", 0.02f);
         labObj.chemContainer.iType[labObj.chemContainer.GetYPIndex("O2_g")] = 1;
-        labObj.chemContainer.iHeatingType = 0;
+        labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_NO;
         gmeHuoXin.SetActive(false);//把火芯务先隐藏
         gmeSmoke = Lab3D.GetChildGameObjectStartsWith(this.gameObject, "fSmoke");
         if (Lab3D.GetChildGameObjectStartsWith(this.gameObject, "HuoChaiTou") != null)
@@ -64,13 +64,13 @@ public class _HuoChaiWithTieSi_S : MonoBehaviour
         float o2_temp = 0;
 
         //火力
-        if (labObj.chemContainer.iHeatingType == 0)
+        if (labObj.chemContainer.iHeatingType == LabChem.HEATING_TYPE_NO)
         {
             // Ignition happens once when heated past 300 while unlit; iHeatingType 3 marks the
             // burning state checked below.
             if (labObj.chemContainer.wendu > 300f)
             {
-                labObj.chemContainer.iHeatingType = 3;
+                labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_HOT;
                 gmeHuoXin.SetActive(true);
                 gmeHuoXin.GetComponent<MeshRenderer>().material.color = new Color(1f, 156f / 1020f, 24f / 255f, 1f);
                 gmeFire.GetComponent<ParticleSystem>().Play();
@@ -124,7 +124,7 @@ public class _HuoChaiWithTieSi_S : MonoBehaviour
         if (daoguan == null)
         {
             o2_temp = 0.21f;
-            if (labObj.chemContainer.iHeatingType == 3)
+            if (labObj.chemContainer.iHeatingType == LabChem.HEATING_TYPE_HOT)
             {
                 int o2Index = labObj.chemContainer.GetYPIndex("O2_g");
                 if (labObj.chemContainer.yp_mol[o2Index] > 0.0002f)
@@ -167,11 +167,11 @@ public class _HuoChaiWithTieSi_S : MonoBehaviour
         else
         {
             //熄了
-            if (labObj.chemContainer.iHeatingType == 3)
+            if (labObj.chemContainer.iHeatingType == LabChem.HEATING_TYPE_HOT)
             {
                 gmeSmoke.GetComponent<ParticleSystem>().Play();
             }
-            labObj.chemContainer.iHeatingType = 0;
+            labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_NO;
             gmeHuoXin.GetComponent<MeshRenderer>().material.color = new Color(0.1f, 0.1f, 0.1f);
             gmeFire.GetComponent<ParticleSystem>().Stop();
         }
@@ -182,9 +182,9 @@ public class _HuoChaiWithTieSi_S : MonoBehaviour
         {
             //熄灭处理
             labObj.chemContainer.yp_mol[labObj.chemContainer.GetYPIndex("O2_g")] = 0.0002f;
-            if (labObj.chemContainer.iHeatingType == 3)
+            if (labObj.chemContainer.iHeatingType == LabChem.HEATING_TYPE_HOT)
             {
-                labObj.chemContainer.iHeatingType = 0;
+                labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_NO;
                 gmeSmoke.GetComponent<ParticleSystem>().Play();
             }
             // The fire object is deactivated here, and nothing in this class turns it back on.

@@ -59,7 +59,7 @@ public partial class _HuoChai_S : MonoBehaviour
         labObj.parentName = "";
         labObj.prefabName = "chm_gao_044";
         labObj.chemContainer.isMiFeng = true;
-        labObj.chemContainer.iHeatingType = 0;
+        labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_NO;
         labObj.chemContainer.ClearYP();
         // 0.02 mol of "Fire" is the full, unburnt match. The body and ember sizes in Update are
         // scaled against this same 0.02, so both places must change together.
@@ -144,7 +144,7 @@ public partial class _HuoChai_S : MonoBehaviour
                             // as burnt out and cannot light anything.
                             if (labObj.chemContainer.yp_mol[labObj.chemContainer.GetYPIndex("Fire")] > 0.0002)
                             {
-                                labObj.chemContainer.iHeatingType = 3;
+                                labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_HOT;
                                 GameObject gmeEffect = hitGame.gameObject;
                                 // Only a target in state 1 is lit. Moving it to state 2 makes this
                                 // happen once, not on every frame the flame stays above it.
@@ -212,7 +212,7 @@ public partial class _HuoChai_S : MonoBehaviour
 
 
                                 gmeEffect.GetComponent<chm_chu_039_LaZhu_S>().iDianRanState = 2;
-                                labObj.chemContainer.iHeatingType = 3;
+                                labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_HOT;
                                 // The target's effect starts only while this match's own flame is
                                 // playing. An unlit match just marks the target's state.
                                 if (gmeFire.GetComponent<ParticleSystem>().isPlaying)
@@ -232,7 +232,7 @@ public partial class _HuoChai_S : MonoBehaviour
 
 
                             gmeEffect.GetComponent<_JiuJingDeng_S>().iDianRanState = 2;
-                            labObj.chemContainer.iHeatingType = 3;
+                            labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_HOT;
                             if (gmeFire.GetComponent<ParticleSystem>().isPlaying)
                             {
                                 gmeEffect.GetComponent<ParticleSystem>().Play();
@@ -245,7 +245,7 @@ public partial class _HuoChai_S : MonoBehaviour
 
 
                             gmeEffect.GetComponent<chm_chu_MuTiao>().iDianRanState = 2;
-                            labObj.chemContainer.iHeatingType = 3;
+                            labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_HOT;
                             if (gmeFire.GetComponent<ParticleSystem>().isPlaying)
                             {
                                 gmeEffect.GetComponent<ParticleSystem>().Play();
@@ -263,7 +263,7 @@ public partial class _HuoChai_S : MonoBehaviour
                                 {
                                     GameObject gmeEffect = hitGame.gameObject;
                                     gmeEffect.GetComponent<ParticleSystem>().Play();
-                                    labObj.chemContainer.iHeatingType = 3;
+                                    labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_HOT;
                                 }
                             }
                         }
@@ -341,7 +341,7 @@ public partial class _HuoChai_S : MonoBehaviour
                     // In state 2 the flame is shrunk to 0.003, and smoke is started only if the
                     // flame is already burning.
                     gmeFire.transform.localScale = new Vector3(0.003f, 0.003f, 0.003f);
-                    labObj.chemContainer.iHeatingType = 3;
+                    labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_HOT;
                     if (gmeFire.GetComponent<ParticleSystem>().isPlaying)
                     {
                         gmeSmoke.GetComponent<ParticleSystem>().Play();
@@ -351,7 +351,7 @@ public partial class _HuoChai_S : MonoBehaviour
                 {
                     if (labObj.chemContainer.yp_mol[labObj.chemContainer.GetYPIndex("Fire")] > 0.0002)
                     {
-                        labObj.chemContainer.iHeatingType = 3;
+                        labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_HOT;
                     }
                     else
                     {
@@ -382,7 +382,7 @@ public partial class _HuoChai_S : MonoBehaviour
                 // heating stops.
                 if (l < 0.0000000001)
                 {
-                    labObj.chemContainer.iHeatingType = 0;
+                    labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_NO;
                     gmeFire.GetComponent<ParticleSystem>().Stop();
                     return;
                 }
@@ -428,7 +428,7 @@ public partial class _HuoChai_S : MonoBehaviour
                     if (ffff == 0.0f)
                     {
                         f2 = 0.21f;
-                        if (labObj.chemContainer.iHeatingType == 3)
+                        if (labObj.chemContainer.iHeatingType == LabChem.HEATING_TYPE_HOT)
                         {
                             // The size is 0.05 * (f2 - 0.21) + 0.03, which is exactly 0.03 when f2
                             // = 0.21. For example, f2 = 0.11 gives 0.025.
@@ -488,7 +488,7 @@ public partial class _HuoChai_S : MonoBehaviour
                                 // At or below a ratio of 0.15 the particle size follows the same
                                 // linear formula. For example, f2 = 0.05 gives 0.022.
                                 gmeFire.GetComponent<ParticleSystem>().startSize = 0.05f * (f2 - 0.21f) + 0.03f;
-                                if (labObj.chemContainer.iHeatingType == 3)
+                                if (labObj.chemContainer.iHeatingType == LabChem.HEATING_TYPE_HOT)
                                 {
                                     gmeFire.transform.localScale = new Vector3(0.05f * (f2 - 0.21f) + 0.03f, 0.05f * (f2 - 0.21f) + 0.03f, 0.05f * (f2 - 0.21f) + 0.03f);
                                 }
@@ -510,7 +510,7 @@ public partial class _HuoChai_S : MonoBehaviour
                 {
                     // Outside a liquid, f2 is still 0.21, so an actively heating flame is held at
                     // size 0.03.
-                    if (labObj.chemContainer.iHeatingType == 3)
+                    if (labObj.chemContainer.iHeatingType == LabChem.HEATING_TYPE_HOT)
                     {
                         gmeFire.transform.localScale = new Vector3(0.05f * (f2 - 0.21f) + 0.03f, 0.05f * (f2 - 0.21f) + 0.03f, 0.05f * (f2 - 0.21f) + 0.03f);
                     }

@@ -204,7 +204,7 @@ public partial class _LaZhu_S : MonoBehaviour
             {
                 labObj.chemContainer.isInParentLiquid = true;
 
-                labObj.chemContainer.iHeatingType = 0;
+                labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_NO;
                 gmeFire.GetComponent<ParticleSystem>().Stop();
             }
         }
@@ -254,11 +254,11 @@ public partial class _LaZhu_S : MonoBehaviour
         if (fpersent < 0.06f)
         {//含氧量小于一定值
             // Smoke only plays when the candle was burning with heating type 3.
-            if (labObj.chemContainer.iHeatingType == 3)
+            if (labObj.chemContainer.iHeatingType == LabChem.HEATING_TYPE_HOT)
             {
                 gmeSmoke.GetComponent<ParticleSystem>().Play();
             }
-            labObj.chemContainer.iHeatingType = 0;
+            labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_NO;
             gmeFire.GetComponent<ParticleSystem>().Stop();
             gmeFire.SetActive(false);
             // Resetting the state lets the match animation run again on the next light request.

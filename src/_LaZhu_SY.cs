@@ -69,7 +69,7 @@ public class _LaZhu_SY : MonoBehaviour
         // iHeatingType 3 marks the candle as burning; Update drops it to 0 once the flame is put
         // out, and smoke only starts on that 3-to-0 change.
         labObj.chemContainer.isMiFeng = true;
-        labObj.chemContainer.iHeatingType = 3;
+        labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_HOT;
         // Takes the first child whose name starts with "S" as the smoke; without such a child the
         // Stop call below throws.
         gmeSmoke= Lab3D.GetChildGameObjectStartsWith(gameObject, "S");
@@ -133,7 +133,7 @@ public class _LaZhu_SY : MonoBehaviour
             // no smoke, since iHeatingType is cleared first.
             if (bInside)
             {
-                labObj.chemContainer.iHeatingType = 0;
+                labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_NO;
                 gmeFire.GetComponent<ParticleSystem>().Stop();
                 labObj.parentName = "";
                 lo = null;
@@ -168,9 +168,9 @@ public class _LaZhu_SY : MonoBehaviour
             }
             if (fpersent < 0.06f)
             {
-                if (labObj.chemContainer.iHeatingType == 3)
+                if (labObj.chemContainer.iHeatingType == LabChem.HEATING_TYPE_HOT)
                     gmeSmoke.GetComponent<ParticleSystem>().Play();
-                labObj.chemContainer.iHeatingType = 0;
+                labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_NO;
                 // The flame shrinks by 0.15 per second, so from 0.027 it reaches zero in about
                 // 0.18 s and is then stopped.
                 if (gmeFire.GetComponent<ParticleSystem>().startSize > 0.0f)

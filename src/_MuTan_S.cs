@@ -56,7 +56,7 @@ public class _MuTan_S : MonoBehaviour
         labObj.chemContainer.AddYP("MNO2", 0.2f);
         labObj.chemContainer.iType[labObj.chemContainer.GetYPIndex("MNO2")] = 1;
         labObj.chemContainer.fanYingSpeed = 3;
-        labObj.chemContainer.iHeatingType = 0;
+        labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_NO;
         psFlare.Stop();
         psSparks.Stop();
     }
@@ -165,9 +165,9 @@ public class _MuTan_S : MonoBehaviour
             // burning its temperature is held at 400 or more.
             if (F > 0.001f && labObj.chemContainer.wendu > 400)
             {
-                labObj.chemContainer.iHeatingType = 3;
+                labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_HOT;
             }
-            if (labObj.chemContainer.iHeatingType == 3 && labObj.chemContainer.wendu < 400)
+            if (labObj.chemContainer.iHeatingType == LabChem.HEATING_TYPE_HOT && labObj.chemContainer.wendu < 400)
             {
                 labObj.chemContainer.wendu = 400;
             }
@@ -180,7 +180,7 @@ public class _MuTan_S : MonoBehaviour
             gmeCubeMuTan1.GetComponent<MeshRenderer>().material.color = new Color(r, b, 0);
             gmeCubeMuTan2.GetComponent<MeshRenderer>().material.color = new Color(r, b, 0);
         }
-        else if (labObj.chemContainer.iHeatingType != 3)
+        else if (labObj.chemContainer.iHeatingType != LabChem.HEATING_TYPE_HOT)
         {
             gmeCubeMuTan1.GetComponent<MeshRenderer>().material.color = new Color(0.0706f, 0.0706f, 0.0706f);
             gmeCubeMuTan2.GetComponent<MeshRenderer>().material.color = new Color(0.0706f, 0.0706f, 0.0706f);
@@ -238,7 +238,7 @@ public class _MuTan_S : MonoBehaviour
         // it reignite later, and under 10 percent also puts the charcoal out.
         if (O2MolRate > 0.3f)
         {
-            if (labObj.chemContainer.iHeatingType == 3 && psFlare.isPlaying == false)
+            if (labObj.chemContainer.iHeatingType == LabChem.HEATING_TYPE_HOT && psFlare.isPlaying == false)
             {
                 psFlare.Play();
                 psSparks.Play();
@@ -246,7 +246,7 @@ public class _MuTan_S : MonoBehaviour
         }
         else if (O2MolRate > 0.1f)
         {
-            if (labObj.chemContainer.iHeatingType == 3)
+            if (labObj.chemContainer.iHeatingType == LabChem.HEATING_TYPE_HOT)
             {
                 psFlare.Stop();
                 psSparks.Stop();
@@ -254,12 +254,12 @@ public class _MuTan_S : MonoBehaviour
         }
         else
         {
-            if (labObj.chemContainer.iHeatingType == 3)
+            if (labObj.chemContainer.iHeatingType == LabChem.HEATING_TYPE_HOT)
             {
                 psFlare.Stop();
                 psSparks.Stop();
             }
-            labObj.chemContainer.iHeatingType = 0;
+            labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_NO;
         }
 
         //燃尽
@@ -268,7 +268,7 @@ public class _MuTan_S : MonoBehaviour
             // Fuel is held at a small floor rather than zero so the block keeps a tiny size and
             // the burn-out check stays true.
             labObj.chemContainer.yp_mol[labObj.chemContainer.GetYPIndex("MNO2")] = 0.0002f;
-            labObj.chemContainer.iHeatingType = 0;
+            labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_NO;
             psFlare.Stop();
             psSparks.Stop();
         }

@@ -55,7 +55,7 @@ public class _MuTiaoDuan_S : MonoBehaviour
         labObj.chemContainer.isMiFeng = true;
         labObj.chemContainer.AddYP("钠(或钾)", 0.02f);
         labObj.chemContainer.iType[labObj.chemContainer.GetYPIndex("钠(或钾)")] = 1;
-        labObj.chemContainer.iHeatingType = 0;
+        labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_NO;
 
         gmeHuoXin.SetActive(false);
         gmeSmoke = Lab3D.GetChildGameObjectStartsWith(gameObject, "No20_HuoChai01_Smoke");
@@ -74,9 +74,9 @@ public class _MuTiaoDuan_S : MonoBehaviour
     {
         // Ignites once, when the contents pass 300 degrees while unheated; type 3 marks the
         // burning state checked below.
-        if (labObj.chemContainer.iHeatingType == 0 && labObj.chemContainer.wendu > 300)
+        if (labObj.chemContainer.iHeatingType == LabChem.HEATING_TYPE_NO && labObj.chemContainer.wendu > 300)
         {
-            labObj.chemContainer.iHeatingType = 3;
+            labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_HOT;
             gmeHuoXin.SetActive(true);
             gmeHuoXin.GetComponent<MeshRenderer>().material.color = new Color(1.0f, 0.15294118f, 0.09411765f, 1.0f);
             gmeFire.GetComponent<ParticleSystem>().Play();
@@ -149,7 +149,7 @@ public class _MuTiaoDuan_S : MonoBehaviour
             // In open air the share is taken as 0.21 and the strip only burns down here; inside a
             // container it is not consumed by this script.
             dchemO2 = 0.21f;
-            if (labObj.chemContainer.iHeatingType == 3)
+            if (labObj.chemContainer.iHeatingType == LabChem.HEATING_TYPE_HOT)
             {
                 int iNa = labObj.chemContainer.GetYPIndex("钠(或钾)");
                 // Burns 0.002 mol per second, stopping once at or below the 0.0002 floor.
@@ -171,9 +171,9 @@ public class _MuTiaoDuan_S : MonoBehaviour
         else
         {
             // Smoke only when an actual flame is extinguished, not every frame while already out.
-            if (labObj.chemContainer.iHeatingType == 3)
+            if (labObj.chemContainer.iHeatingType == LabChem.HEATING_TYPE_HOT)
                 gmeSmoke.GetComponent<ParticleSystem>().Play();
-            labObj.chemContainer.iHeatingType = 0;
+            labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_NO;
             gmeHuoXin.GetComponent<MeshRenderer>().material.color = new Color(0.1f, 0.1f, 0.1f);
             gmeFire.GetComponent<ParticleSystem>().Stop();
         }
@@ -183,9 +183,9 @@ public class _MuTiaoDuan_S : MonoBehaviour
         if (labObj.chemContainer.yp_mol[labObj.chemContainer.GetYPIndex("钠(或钾)")] <= 0.0002f)
         {
             labObj.chemContainer.yp_mol[labObj.chemContainer.GetYPIndex("钠(或钾)")] = 0.0002f;
-            if (labObj.chemContainer.iHeatingType == 3)
+            if (labObj.chemContainer.iHeatingType == LabChem.HEATING_TYPE_HOT)
             {
-                labObj.chemContainer.iHeatingType = 0;
+                labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_NO;
                 gmeSmoke.GetComponent<ParticleSystem>().Play();
             }
             gmeFire.SetActive(false);

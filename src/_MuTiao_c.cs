@@ -73,7 +73,7 @@ public class _MuTiao_c : MonoBehaviour
 
         labObj.chemContainer.iType[labObj.chemContainer.GetYPIndex(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(38060))] = 1;
 
-        labObj.chemContainer.iHeatingType = 3;
+        labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_HOT;
 
         gmeSmoke.GetComponent<ParticleSystem>().Stop();
     }
@@ -228,11 +228,11 @@ public class _MuTiao_c : MonoBehaviour
         // source only while lit.
         if (iHeatingType_HC == 3)
         {
-            labObj.chemContainer.iHeatingType = 3;
+            labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_HOT;
         }
         else
         {
-            labObj.chemContainer.iHeatingType = 0;
+            labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_NO;
         }
     }
 

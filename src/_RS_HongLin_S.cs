@@ -212,7 +212,7 @@ public class _RS_HongLin_S : MonoBehaviour
 		labObj.chemContainer.AddYP(DyyVDbaRvM1YfIq9il.KX0HrYNeb(46862), 0.04f);
 		labObj.chemContainer.iType[labObj.chemContainer.GetYPIndex(DyyVDbaRvM1YfIq9il.KX0HrYNeb(46862))] = 1;
 		labObj.chemContainer.fanYingSpeed = 0.05f;
-		labObj.chemContainer.iHeatingType = 0;
+		labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_NO;
 		psParticleSteam.Stop();
 		labObj.gmeObj.transform.position = labObj.position0;
 		labObj.gmeObj.transform.rotation = Quaternion.identity;
@@ -272,11 +272,11 @@ public class _RS_HongLin_S : MonoBehaviour
 		// lighting rather than every frame while hot.
 		if (labObj.chemContainer.wendu > 400f)
 		{
-			if (labObj.chemContainer.iHeatingType == 0)
+			if (labObj.chemContainer.iHeatingType == LabChem.HEATING_TYPE_NO)
 			{
 				psFire_P.Play();
 			}
-			labObj.chemContainer.iHeatingType = 3;
+			labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_HOT;
 		}
 		string oldParentName = labObj.parentName;
 		float fQD = 0f;
@@ -338,7 +338,7 @@ public class _RS_HongLin_S : MonoBehaviour
 		// heavy smoke at 75 per second. Above 0.05 it gives dim burning with smoke at 30 per
 		// second. At 0.05 or below it goes out and resets to state 0, so it must be reheated past
 		// 400 to relight.
-		if (labObj.chemContainer.iHeatingType == 3)
+		if (labObj.chemContainer.iHeatingType == LabChem.HEATING_TYPE_HOT)
 		{
 			if (ratio > 0.22f)
 			{
@@ -372,7 +372,7 @@ public class _RS_HongLin_S : MonoBehaviour
 			}
 			else
 			{
-				labObj.chemContainer.iHeatingType = 0;
+				labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_NO;
 				gmePointLight.GetComponent<Light>().enabled = false;
 				psFire_P.Stop();
 				psFlare_P.Stop();
@@ -383,7 +383,7 @@ public class _RS_HongLin_S : MonoBehaviour
 		// left to the oxygen bands or the immersion check.
 		if (!(labObj.chemContainer.yp_mol[labObj.chemContainer.GetYPIndex(DyyVDbaRvM1YfIq9il.KX0HrYNeb(46862))] > 0.0))
 		{
-			labObj.chemContainer.iHeatingType = 0;
+			labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_NO;
 			gmePointLight.GetComponent<Light>().enabled = false;
 			psFire_P.Stop();
 		}
@@ -391,7 +391,7 @@ public class _RS_HongLin_S : MonoBehaviour
 		// it overrides them in the same frame.
 		if (labObj.chemContainer.isInParentLiquid)
 		{
-			labObj.chemContainer.iHeatingType = 0;
+			labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_NO;
 			gmePointLight.GetComponent<Light>().enabled = false;
 			psFire_P.Stop();
 			psFlare_P.Stop();
@@ -399,7 +399,7 @@ public class _RS_HongLin_S : MonoBehaviour
 		}
 		// While burning, the temperature is held at 400. That keeps the wendu > 400 check above
 		// from passing next frame, and the reset above then takes effect.
-		if (labObj.chemContainer.iHeatingType == 3)
+		if (labObj.chemContainer.iHeatingType == LabChem.HEATING_TYPE_HOT)
 		{
 			labObj.chemContainer.wendu = 400f;
 		}

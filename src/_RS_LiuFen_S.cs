@@ -197,7 +197,7 @@ public class _RS_LiuFen_S : MonoBehaviour
         labObj.chemContainer.iType[labObj.chemContainer.GetYPIndex("H2O")] = 1;
         labObj.chemContainer.AddYP("H2", 0f);
         labObj.chemContainer.iType[labObj.chemContainer.GetYPIndex("H2")] = 1;
-        labObj.chemContainer.iHeatingType = 0;
+        labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_NO;
         psParticleSteam.Stop();
         // The transform is reset from the values saved in Awake, then clamped, before the first
         // Update runs.
@@ -252,11 +252,11 @@ public class _RS_LiuFen_S : MonoBehaviour
         // crossing, while the heating type is still 0. Type 3 then marks the sample as burning.
         if (labObj.chemContainer.wendu > 350f)
         {
-            if (labObj.chemContainer.iHeatingType == 0)
+            if (labObj.chemContainer.iHeatingType == LabChem.HEATING_TYPE_NO)
             {
                 psFireS.Play();
             }
-            labObj.chemContainer.iHeatingType = 3;
+            labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_HOT;
         }
 
         LabObjectChem parentObj = null;
@@ -344,7 +344,7 @@ public class _RS_LiuFen_S : MonoBehaviour
             }
             else
             {
-                labObj.chemContainer.iHeatingType = 0;
+                labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_NO;
                 gmePointLight.GetComponent<UnityEngine.Light>().enabled = false;
                 psFireS.Stop();
                 psFlare.Stop();
@@ -355,7 +355,7 @@ public class _RS_LiuFen_S : MonoBehaviour
         // index lookup returns -1 here.
         if (!(labObj.chemContainer.yp_mol[labObj.chemContainer.GetYPIndex("H2O")] + labObj.chemContainer.yp_mol[labObj.chemContainer.GetYPIndex("H2")] > 0d))
         {
-            labObj.chemContainer.iHeatingType = 0;
+            labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_NO;
             gmePointLight.GetComponent<UnityEngine.Light>().enabled = false;
             psFireS.Stop();
         }
@@ -363,14 +363,14 @@ public class _RS_LiuFen_S : MonoBehaviour
         // oxygen share.
         if (labObj.chemContainer.isInParentLiquid)
         {
-            labObj.chemContainer.iHeatingType = 0;
+            labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_NO;
             gmePointLight.GetComponent<UnityEngine.Light>().enabled = false;
             psFireS.Stop();
             psFlare.Stop();
         }
         // While burning, the temperature is pinned at 400, which keeps it above the 350 ignition
         // threshold on the next frame.
-        if (labObj.chemContainer.iHeatingType == 3)
+        if (labObj.chemContainer.iHeatingType == LabChem.HEATING_TYPE_HOT)
         {
             labObj.chemContainer.wendu = 400f;
         }

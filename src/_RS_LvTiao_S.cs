@@ -94,7 +94,7 @@ public class _RS_LvTiao_S : MonoBehaviour
 		//------ 容器参数 ------
         labObj.chemContainer.isMiFeng = true;
 		labObj.chemContainer.fMaxV = 1f;
-        labObj.chemContainer.iHeatingType = 0;
+        labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_NO;
         labObj.chemContainer.ClearYP();
         //------ 物理参数 ------
         labObj.mass = 0.01f;
@@ -228,7 +228,7 @@ public class _RS_LvTiao_S : MonoBehaviour
         {
             if ((labObj.chemContainer.yp_mol[labObj.chemContainer.GetYPIndex("Zn(s)")] > 0) && (labObj.chemContainer.wendu > 300.0f))
             {
-                labObj.chemContainer.iHeatingType = 3;
+                labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_HOT;
                 // The effects are started only on the transition from not burning. Later frames
                 // only add a smoke system if its gas fraction rises above 0.10.
                 if (iHeatingType_Mg == 0)
@@ -325,11 +325,11 @@ public class _RS_LvTiao_S : MonoBehaviour
         //------------------------------------------
         if (iHeatingType_Mg == 3)
         {
-            labObj.chemContainer.iHeatingType = 3;
+            labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_HOT;
         }
         else
         {
-            labObj.chemContainer.iHeatingType = 0;
+            labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_NO;
         }
         if (iHeatingType_Mg == 3)
         {

@@ -104,7 +104,7 @@ public class _RS_MeiTiao_S : MonoBehaviour
         iHeatingType_Mg = 0;
         labObj.chemContainer.isMiFeng = true;
         labObj.chemContainer.fMaxV = 1f;
-        labObj.chemContainer.iHeatingType = 0;
+        labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_NO;
         labObj.chemContainer.ClearYP();
         labObj.mass = 0.010f;
         labObj.chemContainer.AddYP("Mg", 0.05f);
@@ -246,7 +246,7 @@ public class _RS_MeiTiao_S : MonoBehaviour
         {
             if (labObj.chemContainer.yp_mol[labObj.chemContainer.GetYPIndex("Mg")] > 0f && labObj.chemContainer.wendu > 300f)
             {
-                labObj.chemContainer.iHeatingType = 3;
+                labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_HOT;
                 // The effects are started only on the step from not burning to burning; the small
                 // starting sizes are then grown by the isPSStarting ramp below.
                 if (iHeatingType_Mg == 0)
@@ -367,11 +367,11 @@ public class _RS_MeiTiao_S : MonoBehaviour
 
         if (iHeatingType_Mg == 3)
         {
-            labObj.chemContainer.iHeatingType = 3;
+            labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_HOT;
         }
         else
         {
-            labObj.chemContainer.iHeatingType = 0;
+            labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_NO;
         }
         // While burning the temperature is held at 310, just above the 300 ignition limit, so the
         // ribbon keeps burning until the gas or the metal runs out.

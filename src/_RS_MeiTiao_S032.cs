@@ -133,7 +133,7 @@ public class _RS_MeiTiao_S032 : MonoBehaviour
 		iHeatingType_Mg = 0;
 		labObj.chemContainer.isMiFeng = true;
 		labObj.chemContainer.fMaxV = 5E-05f;
-		labObj.chemContainer.iHeatingType = 0;
+		labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_NO;
 		labObj.chemContainer.ClearYP();
 		labObj.mass = 0.01f;
 		// 0.05 mol is the full-length amount; Update divides the current Mg by 0.05 to get the
@@ -270,7 +270,7 @@ public class _RS_MeiTiao_S032 : MonoBehaviour
 		{
 			if (labObj.chemContainer.yp_mol[labObj.chemContainer.GetYPIndex("Mg")] > 0f && labObj.chemContainer.wendu > 300f)
 			{
-				labObj.chemContainer.iHeatingType = 3;
+				labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_HOT;
 				// Effects start only on the transition from not burning. They begin small and are
 				// ramped up below.
 				if (iHeatingType_Mg == 0)
@@ -434,11 +434,11 @@ public class _RS_MeiTiao_S032 : MonoBehaviour
 		}
 		if (iHeatingType_Mg == 3)
 		{
-			labObj.chemContainer.iHeatingType = 3;
+			labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_HOT;
 		}
 		else
 		{
-			labObj.chemContainer.iHeatingType = 0;
+			labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_NO;
 		}
 		if (iHeatingType_Mg == 3)
 		{

@@ -97,7 +97,7 @@ public partial class _RS_MuTan_S : MonoBehaviour
 
 		labObj.chemContainer.isMiFeng = true;
 		labObj.chemContainer.fMaxV = 1;
-		labObj.chemContainer.iHeatingType = 0;
+		labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_NO;
 
 		qQianBi1 = gmeQianBi1.transform.rotation;
 		qQianBi2 = gmeQianBi2.transform.rotation;
@@ -269,7 +269,7 @@ public partial class _RS_MuTan_S : MonoBehaviour
 		if (qiTiNongDu > 0.3f)
 		{
 			labObj.chemContainer.fanYingSpeed = 2.0f;
-			if (labObj.chemContainer.iHeatingType == 3)
+			if (labObj.chemContainer.iHeatingType == LabChem.HEATING_TYPE_HOT)
 			{
 				if (psFlare.isPlaying == false)
 				{
@@ -283,7 +283,7 @@ public partial class _RS_MuTan_S : MonoBehaviour
 			if (qiTiNongDu > 0.03f)
 			{
 				labObj.chemContainer.fanYingSpeed = 0.5f;
-				if (labObj.chemContainer.iHeatingType == 3)
+				if (labObj.chemContainer.iHeatingType == LabChem.HEATING_TYPE_HOT)
 				{
 					psFlare.Stop();
 					psSparks.Stop();
@@ -291,23 +291,23 @@ public partial class _RS_MuTan_S : MonoBehaviour
 			}
 			else
 			{
-				if (labObj.chemContainer.iHeatingType == 3)
+				if (labObj.chemContainer.iHeatingType == LabChem.HEATING_TYPE_HOT)
 				{
 					psFlare.Stop();
 					psSparks.Stop();
 				}
-				labObj.chemContainer.iHeatingType = 0;
+				labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_NO;
 			}
 		}
 
 		if (labObj.chemContainer.wendu > 300.0f)
 		{
 			if (belowHeatingChuZiLiZhaoV > 0 && labObj.chemContainer.wendu > 400.0f)
-				labObj.chemContainer.iHeatingType = 3;
+				labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_HOT;
 			if (belowHeatingChuZiLiZhaoV <= 0)
-				labObj.chemContainer.iHeatingType = 0;
+				labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_NO;
 			// While burning, the temperature is held at 400 or above.
-			if (labObj.chemContainer.iHeatingType == 3 && labObj.chemContainer.wendu < 400)
+			if (labObj.chemContainer.iHeatingType == LabChem.HEATING_TYPE_HOT && labObj.chemContainer.wendu < 400)
 				labObj.chemContainer.wendu = 400;
 
 			// Glow level rises from 0 at 270 degrees to 1 at 470; for example 370 gives 0.5.
@@ -315,9 +315,9 @@ public partial class _RS_MuTan_S : MonoBehaviour
 			if (liqigaodu > 1.0f)
 				liqigaodu = 1.0f;
 
-			if (belowHeatingChuZiLiZhaoV > 0 && labObj.chemContainer.iHeatingType == 3 && qiTiNongDu > 0.3f)
+			if (belowHeatingChuZiLiZhaoV > 0 && labObj.chemContainer.iHeatingType == LabChem.HEATING_TYPE_HOT && qiTiNongDu > 0.3f)
 				liqigaodu = 1.0f;
-			else if (belowHeatingChuZiLiZhaoV > 0 && labObj.chemContainer.iHeatingType == 3 && qiTiNongDu <= 0.21f && qiTiNongDu > 0.03f)
+			else if (belowHeatingChuZiLiZhaoV > 0 && labObj.chemContainer.iHeatingType == LabChem.HEATING_TYPE_HOT && qiTiNongDu <= 0.21f && qiTiNongDu > 0.03f)
 				liqigaodu = liqigaodu * (qiTiNongDu - 0.03f) / 0.18f;
 			else if (qiTiNongDu <= 0.03f || belowHeatingChuZiLiZhaoV == 0)
 				liqigaodu = 0;
@@ -331,7 +331,7 @@ public partial class _RS_MuTan_S : MonoBehaviour
 		}
 		else
 		{
-			if (labObj.chemContainer.iHeatingType != 3)
+			if (labObj.chemContainer.iHeatingType != LabChem.HEATING_TYPE_HOT)
 			{
 				gmeCubeMuTan1.GetComponent<MeshRenderer>().material.color = new Color(0.102f, 0.102f, 0.102f);
 				gmeCubeMuTan2.GetComponent<MeshRenderer>().material.color = new Color(0.102f, 0.102f, 0.102f);
@@ -343,7 +343,7 @@ public partial class _RS_MuTan_S : MonoBehaviour
 		if (labObj.chemContainer.yp_mol[labObj.chemContainer.GetYPIndex("p002_cao_chuzilizhao")] <= 0)
 		{
 			labObj.chemContainer.yp_mol[labObj.chemContainer.GetYPIndex("p002_cao_chuzilizhao")] = 0;
-			labObj.chemContainer.iHeatingType = 0;
+			labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_NO;
 
 			psFlare.Stop();
 			psSparks.Stop();

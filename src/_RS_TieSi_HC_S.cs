@@ -99,7 +99,7 @@ public partial class _RS_TieSi_HC_S : MonoBehaviour
         iHeatingType_HC = 0;
         labObj.chemContainer.isMiFeng = true;
         labObj.chemContainer.fMaxV = 1;
-        labObj.chemContainer.iHeatingType = 0;
+        labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_NO;
         labObj.chemContainer.ClearYP();
         labObj.mass = 0.01f;
         labObj.chemContainer.AddYP("09N_氩气", 0.01f);
@@ -478,7 +478,7 @@ public partial class _RS_TieSi_HC_S : MonoBehaviour
         // and also needs to be heated by the match or, with chloride, to be above 200.
         if (fOxygenDiv > 0.3f || fClDiv > 0.1f)
         {
-            if (labObj.chemContainer.iHeatingType == 3 || (fClDiv > 0.1f && labObj.chemContainer.wendu > 200))
+            if (labObj.chemContainer.iHeatingType == LabChem.HEATING_TYPE_HOT || (fClDiv > 0.1f && labObj.chemContainer.wendu > 200))
             {
                 if (labObj.chemContainer.yp_mol[labObj.chemContainer.GetYPIndex("09N_氩气")] > 0)
                 {
@@ -497,7 +497,7 @@ public partial class _RS_TieSi_HC_S : MonoBehaviour
                     psSparks.Play();
                 }
 
-                if (fClDiv > 0.1f && (labObj.chemContainer.wendu > 200 || labObj.chemContainer.iHeatingType == 3))
+                if (fClDiv > 0.1f && (labObj.chemContainer.wendu > 200 || labObj.chemContainer.iHeatingType == LabChem.HEATING_TYPE_HOT))
                 {
                     psSmoke_FeCl3.Play();
                 }
@@ -541,11 +541,11 @@ public partial class _RS_TieSi_HC_S : MonoBehaviour
         // The container reports heating while either the match or the wire burns.
         if (iHeatingType_HC == 3 || iHeatingType_TS == 3)
         {
-            labObj.chemContainer.iHeatingType = 3;
+            labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_HOT;
         }
         else
         {
-            labObj.chemContainer.iHeatingType = 0;
+            labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_NO;
         }
 
         // Link properties are refreshed both before and after the position is fixed so linked

@@ -108,7 +108,7 @@ public partial class _RS_TieSi_S : MonoBehaviour
 
         labObj.chemContainer.isMiFeng = true;
         labObj.chemContainer.fMaxV = 1;
-        labObj.chemContainer.iHeatingType = 0;
+        labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_NO;
         labObj.chemContainer.ClearYP();
         labObj.mass = 0.01f;
         labObj.chemContainer.AddYP("氯化铁", 0.01f);
@@ -352,7 +352,7 @@ public partial class _RS_TieSi_S : MonoBehaviour
         {
             // A Bunsen heating type of 3 lights the wire in either gas. GAS_B alone is enough once
             // the wire is above 200 degrees.
-            if (labObj.chemContainer.iHeatingType == 3 || (fRateB > 0.1f && labObj.chemContainer.wendu > 200))
+            if (labObj.chemContainer.iHeatingType == LabChem.HEATING_TYPE_HOT || (fRateB > 0.1f && labObj.chemContainer.wendu > 200))
             {
                 if (labObj.chemContainer.yp_mol[labObj.chemContainer.GetYPIndex("氯化铁")] > 0)
                     iHeatingType_TS = 3;
@@ -365,7 +365,7 @@ public partial class _RS_TieSi_S : MonoBehaviour
                     psSparks.Play();
                 }
 
-                if (fRateB > 0.1f && (labObj.chemContainer.wendu > 200 || labObj.chemContainer.iHeatingType == 3))
+                if (fRateB > 0.1f && (labObj.chemContainer.wendu > 200 || labObj.chemContainer.iHeatingType == LabChem.HEATING_TYPE_HOT))
                 {
                     psSmoke_FeCl3.Play();
                 }
@@ -406,9 +406,9 @@ public partial class _RS_TieSi_S : MonoBehaviour
         // The container is marked as heated while either the wire or the crucible flag is 3. This
         // feeds back into the burn condition on the next frame.
         if (iHeatingType_HC == 3 || iHeatingType_TS == 3)
-            labObj.chemContainer.iHeatingType = 3;
+            labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_HOT;
         else
-            labObj.chemContainer.iHeatingType = 0;
+            labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_NO;
 
         // The link property refresh runs before and after the position fixes, so linked objects
         // see both the pre-clamp and final positions.

@@ -88,7 +88,7 @@ public class _RS_TongSi_S : MonoBehaviour
 		iHeatingType_Cu = 0;
 		labObj.chemContainer.isMiFeng = true;
 		labObj.chemContainer.fMaxV = 1f;
-		labObj.chemContainer.iHeatingType = 0;
+		labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_NO;
 		labObj.chemContainer.ClearYP();
 		labObj.mass = 0.01f;
 		labObj.chemContainer.AddYP("热能J", 0.01f);
@@ -272,7 +272,7 @@ public class _RS_TongSi_S : MonoBehaviour
 		{
 			if (labObj.chemContainer.yp_mol[labObj.chemContainer.GetYPIndex("热能J")] > 0f && labObj.chemContainer.wendu > 200f)
 			{
-				labObj.chemContainer.iHeatingType = 3;
+				labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_HOT;
 				if (iHeatingType_Cu == 0)
 				{
 					psFlare.Play();
@@ -301,11 +301,11 @@ public class _RS_TongSi_S : MonoBehaviour
 		}
 		if (iHeatingType_Cu == 3)
 		{
-			labObj.chemContainer.iHeatingType = 3;
+			labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_HOT;
 		}
 		else
 		{
-			labObj.chemContainer.iHeatingType = 0;
+			labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_NO;
 		}
 		if (iHeatingType_Cu == 3)
 		{

@@ -72,7 +72,7 @@ public partial class _TieSiA_S : MonoBehaviour
 		labObj.chemContainer.isMiFeng = true;
 		labObj.chemContainer.AddYP("yp_Fe3O4", 0.02f);
 		psFlare.Stop();
-		labObj.chemContainer.iHeatingType = 0;
+		labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_NO;
 		labObj.chemContainer.iType[labObj.chemContainer.GetYPIndex("yp_Fe3O4")] = 1;
 	}
 
@@ -242,35 +242,35 @@ public partial class _TieSiA_S : MonoBehaviour
 		{
 			// Burning needs the splint object to be in heating type 3. Particles start only on the
 			// transition from 0, so they aren't restarted every frame.
-			if (scriptMuTiaoDuan.labObj.chemContainer.iHeatingType == 3)
+			if (scriptMuTiaoDuan.labObj.chemContainer.iHeatingType == LabChem.HEATING_TYPE_HOT)
 			{
-				if (labObj.chemContainer.iHeatingType == 0)
+				if (labObj.chemContainer.iHeatingType == LabChem.HEATING_TYPE_NO)
 				{
 					psFlare.Play();
 					psSparks.Play();
 				}
-				labObj.chemContainer.iHeatingType = 3;
+				labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_HOT;
 			}
 		}
 		else
 		{
 			// The oxide object appears only when burning actually stops, not at startup.
-			if (labObj.chemContainer.iHeatingType == 3 && gmeFe3O4 != null)
+			if (labObj.chemContainer.iHeatingType == LabChem.HEATING_TYPE_HOT && gmeFe3O4 != null)
 			{
 				gmeFe3O4.SetActive(value: true);
 			}
-			labObj.chemContainer.iHeatingType = 0;
+			labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_NO;
 			psFlare.Stop();
 			psSparks.Stop();
 		}
 		if (!(labObj.chemContainer.yp_mol[labObj.chemContainer.GetYPIndex("yp_Fe3O4")] > 0.0002f))
 		{
 			labObj.chemContainer.yp_mol[labObj.chemContainer.GetYPIndex("yp_Fe3O4")] = 0.0002f;
-			if (labObj.chemContainer.iHeatingType == 3 && gmeFe3O4 != null)
+			if (labObj.chemContainer.iHeatingType == LabChem.HEATING_TYPE_HOT && gmeFe3O4 != null)
 			{
 				gmeFe3O4.SetActive(value: true);
 			}
-			labObj.chemContainer.iHeatingType = 0;
+			labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_NO;
 			psFlare.Stop();
 			psSparks.Stop();
 		}

@@ -157,7 +157,7 @@ public class _ZH_LvPian_S052 : MonoBehaviour
 
         labObj.chemContainer.fMaxV = 1;
 
-        labObj.chemContainer.iHeatingType = 0;
+        labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_NO;
 
         labObj.chemContainer.ClearYP();
 

@@ -121,7 +121,7 @@ public class _ZH_MeiTiao_S052 : MonoBehaviour {
         //  ========================================================  实验用物属性
         labObj.chemContainer.isMiFeng = true;
         labObj.chemContainer.fMaxV = 1f;
-        labObj.chemContainer.iHeatingType = 0;
+        labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_NO;
         //  ========================================================  工作属性
         labObj.chemContainer.ClearYP();
         // This overrides the rigidbody mass read in Awake; Update recomputes it each frame anyway.

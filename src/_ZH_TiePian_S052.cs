@@ -117,7 +117,7 @@ public class _ZH_TiePian_S052 : MonoBehaviour
 		}
 		labObj.chemContainer.isMiFeng = true;
 		labObj.chemContainer.fMaxV = 1f;
-		labObj.chemContainer.iHeatingType = 0;
+		labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_NO;
 		labObj.chemContainer.ClearYP();
 		labObj.mass = 0.01f;
 		// The sample amount set here is the 0.05 reference that Update divides by when scaling, so

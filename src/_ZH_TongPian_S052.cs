@@ -119,7 +119,7 @@ public class _ZH_TongPian_S052 : MonoBehaviour
         }
         labObj.chemContainer.isMiFeng = true;
         labObj.chemContainer.fMaxV = 1f;
-        labObj.chemContainer.iHeatingType = 0;
+        labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_NO;
         labObj.chemContainer.ClearYP();
         // This mass is overwritten on the first Update, which recomputes it from the rigidbody,
         // solids and linked objects.

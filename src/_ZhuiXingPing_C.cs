@@ -297,7 +297,7 @@ public class _ZhuiXingPing_C : MonoBehaviour
         psFlare_P.Stop();
         psSmoke_P2O5.Stop();
 
-        labObj.chemContainer.iHeatingType = 0;
+        labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_NO;
         Lab3D.psWorlds.Add(psSmoke_P2O5);
 
         int i = 0;
@@ -682,9 +682,9 @@ public class _ZhuiXingPing_C : MonoBehaviour
             //温度控制火焰
             if (labObj.chemContainer.wendu > 40)
             {
-                if (labObj.chemContainer.iHeatingType == 0)
+                if (labObj.chemContainer.iHeatingType == LabChem.HEATING_TYPE_NO)
                     psFire_P.Play();
-                labObj.chemContainer.iHeatingType = 3;
+                labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_HOT;
             }
 
             float sma = 0f;
@@ -704,7 +704,7 @@ public class _ZhuiXingPing_C : MonoBehaviour
             // Burning has three levels by that share: above 0.22 light, flare and smoke at rate
             // 75; above 0.1 no light or flare and smoke at rate 30; at or below 0.1 everything
             // stops and heating returns to 0.
-            if (labObj.chemContainer.iHeatingType == 3)
+            if (labObj.chemContainer.iHeatingType == LabChem.HEATING_TYPE_HOT)
             {
                 if (sma > 0.22f)
                 {
@@ -734,7 +734,7 @@ public class _ZhuiXingPing_C : MonoBehaviour
                 }
                 else
                 {
-                    labObj.chemContainer.iHeatingType = 0;
+                    labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_NO;
                     gmePointLight.GetComponent<Light>().enabled = false;
                     psFire_P.Stop();
                     psFlare_P.Stop();
@@ -749,7 +749,7 @@ public class _ZhuiXingPing_C : MonoBehaviour
         {
             if (labObj.chemContainer.yp_mol[labObj.chemContainer.GetYPIndex(StringUtil.GetString(101766))] <= 0)
             {
-                labObj.chemContainer.iHeatingType = 0;
+                labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_NO;
                 gmePointLight.GetComponent<Light>().enabled = false;
                 psFire_P.Stop();
             }
@@ -759,7 +759,7 @@ public class _ZhuiXingPing_C : MonoBehaviour
         // overrides the gas checks above.
         if (labObj.chemContainer.isInParentLiquid)
         {
-            labObj.chemContainer.iHeatingType = 0;
+            labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_NO;
             gmePointLight.GetComponent<Light>().enabled = false;
             psFire_P.Stop();
             psFlare_P.Stop();
@@ -768,7 +768,7 @@ public class _ZhuiXingPing_C : MonoBehaviour
 
         // While heating type 3 holds, temperature is pinned at 400 every frame, which keeps the
         // above-40 branch true next frame.
-        if (labObj.chemContainer.iHeatingType == 3)
+        if (labObj.chemContainer.iHeatingType == LabChem.HEATING_TYPE_HOT)
         {
             labObj.chemContainer.wendu = 400;
         }

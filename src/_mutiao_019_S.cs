@@ -95,7 +95,7 @@ public partial class _mutiao_019_S : MonoBehaviour
         labObj.chemContainer.isMiFeng = true;
 
         labObj.chemContainer.fanYingSpeed = 0.7f;
-        labObj.chemContainer.iHeatingType = 0;
+        labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_NO;
         labObj.chemContainer.fMaxV = 0.0001f;
         labObj.chemContainer.isMiFeng = true;
 
@@ -198,7 +198,7 @@ public partial class _mutiao_019_S : MonoBehaviour
         {
             // While in liquid the splint stops heating, its tip darkens, and all further burning
             // logic is skipped for this frame.
-            labObj.chemContainer.iHeatingType = 0;
+            labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_NO;
             gmeHuoXin.GetComponent<MeshRenderer>().material.color = new Color(0.1f, 0.1f, 0.1f);
             gmeFire.GetComponent<ParticleSystem>().Stop();
             return;
@@ -349,11 +349,11 @@ public partial class _mutiao_019_S : MonoBehaviour
 
         if (iHeatingType_HC == 3)
         {
-            labObj.chemContainer.iHeatingType = 3;
+            labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_HOT;
         }
         else
         {
-            labObj.chemContainer.iHeatingType = 0;
+            labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_NO;
         }
 
         // Only a small, still-burning flame can be blown out by fast movement; an enlarged flame

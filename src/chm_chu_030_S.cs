@@ -225,7 +225,7 @@ public class chm_chu_030_S : MonoBehaviour
 
 			// When the flask cools below 300 under heating type 3, the glowing tip is hidden so it
 			// cannot ignite the flask again.
-			if (!isFirstFire && labZhuixingPingP4.chemContainer.iHeatingType == 3 && labZhuixingPingP4.chemContainer.wendu < 300f)
+			if (!isFirstFire && labZhuixingPingP4.chemContainer.iHeatingType == LabChem.HEATING_TYPE_HOT && labZhuixingPingP4.chemContainer.wendu < 300f)
 			{
 				daoGuanRedKou1.SetActive(false);
 			}
@@ -248,7 +248,7 @@ public class chm_chu_030_S : MonoBehaviour
 				isFirstFire = false;
 			}
 
-			if (!isFirstFire && labZhuixingPingP4.chemContainer.iHeatingType == 3 && labZhuixingPingP4.chemContainer.wendu < 300f)
+			if (!isFirstFire && labZhuixingPingP4.chemContainer.iHeatingType == LabChem.HEATING_TYPE_HOT && labZhuixingPingP4.chemContainer.wendu < 300f)
 			{
 				daoGuanRedKou2.SetActive(false);
 			}
@@ -270,7 +270,7 @@ public class chm_chu_030_S : MonoBehaviour
 					gmeQiQiuBie.SetActive(false);
 					gmeQiQiuBao.SetActive(true);
 				}
-				else if (labZhuixingPingP4.chemContainer.iHeatingType == 3)
+				else if (labZhuixingPingP4.chemContainer.iHeatingType == LabChem.HEATING_TYPE_HOT)
 				{
 					fP4ActTime += Time.deltaTime;
 					gmeQiQiuBaoBody.transform.localEulerAngles = new Vector3(0f, 0f, fP4ActTime * 3f);
@@ -280,7 +280,7 @@ public class chm_chu_030_S : MonoBehaviour
 					// rotation 30, scale (0.7, 1, 0.8), x offset 0.00055 * 30 / 52.85 ≈ 0.00031.
 					gmeQiQiuBaoBody.transform.localPosition = new Vector3(0.00055f * (fP4ActTime * 3f / 52.85f), gmeQiQiuBaoBody.transform.localPosition.y, gmeQiQiuBaoBody.transform.localPosition.z);
 				}
-				else if (labZhuixingPingP4.chemContainer.iHeatingType == 0)
+				else if (labZhuixingPingP4.chemContainer.iHeatingType == LabChem.HEATING_TYPE_NO)
 				{
 					// Resets the balloon animation clock when heating stops, so the next heating
 					// starts the shrink from the beginning.

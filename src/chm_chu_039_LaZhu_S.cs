@@ -212,7 +212,7 @@ public partial class chm_chu_039_LaZhu_S : MonoBehaviour
 			else
 			{
 				labObj.chemContainer.isInParentLiquid = true;
-				labObj.chemContainer.iHeatingType = 0;
+				labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_NO;
 
 				gmeFire.GetComponent<ParticleSystem>().Stop();
 			}
@@ -271,12 +271,12 @@ public partial class chm_chu_039_LaZhu_S : MonoBehaviour
 		// 氧气不足熄灭
 		if (o2Persent < 0.06f)
 		{
-			if (labObj.chemContainer.iHeatingType == 3)
+			if (labObj.chemContainer.iHeatingType == LabChem.HEATING_TYPE_HOT)
 			{
 				gmeSmoke.GetComponent<ParticleSystem>().Play();
 			}
 
-			labObj.chemContainer.iHeatingType = 0;
+			labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_NO;
 			gmeFire.GetComponent<ParticleSystem>().Stop();
 		}
 

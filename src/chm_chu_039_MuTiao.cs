@@ -101,7 +101,7 @@ public class chm_chu_039_MuTiao : MonoBehaviour
         labObj.chemContainer.fMaxV = 1f;
 
         labObj.chemContainer.iType[labObj.chemContainer.GetYPIndex(Strings.ChemYPName.HCl)] = 1;
-        labObj.chemContainer.iHeatingType = 0;
+        labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_NO;
 
         gmeSmoke = Lab3D.GetChildGameObjectStartsWith(this.gameObject, Strings.ChildObjName.木条.烟雾);
         gmeSmoke.GetComponent<ParticleSystem>().Stop();
@@ -205,7 +205,7 @@ public class chm_chu_039_MuTiao : MonoBehaviour
                 else if (isInAxis)
                 {
                     //火焰伸入容器液面以下，熄灭
-                    labObj.chemContainer.iHeatingType = 0;
+                    labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_NO;
                     gmeHuoXin.GetComponent<MeshRenderer>().material.color = new Color(0.1f, 0.1f, 0.1f);
                     gmeFire.GetComponent<ParticleSystem>().Stop();
                     labObj.parentName = "";
@@ -279,11 +279,11 @@ public class chm_chu_039_MuTiao : MonoBehaviour
         else
         {
             //含量太低，木条熄灭
-            if (labObj.chemContainer.iHeatingType == 3)
+            if (labObj.chemContainer.iHeatingType == LabChem.HEATING_TYPE_HOT)
             {
                 gmeSmoke.GetComponent<ParticleSystem>().Play();
             }
-            labObj.chemContainer.iHeatingType = 0;
+            labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_NO;
             gmeHuoXin.GetComponent<MeshRenderer>().material.color = new Color(0.1f, 0.1f, 0.1f);
             gmeFire.GetComponent<ParticleSystem>().Stop();
             iDianRanState = 3;

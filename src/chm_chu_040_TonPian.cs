@@ -342,11 +342,11 @@ public class chm_chu_040_TonPian : MonoBehaviour
             && labObj.chemContainer.GetYPIndex(qiShuYin(97700)) != -1
             && labObj.chemContainer.yp_mol[labObj.chemContainer.GetYPIndex(qiShuYin(97700))] > 0)
         {
-            if (labObj.chemContainer.iHeatingType == 0)
+            if (labObj.chemContainer.iHeatingType == LabChem.HEATING_TYPE_NO)
             {
                 psFire_P.Play();
             }
-            labObj.chemContainer.iHeatingType = 3;
+            labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_HOT;
         }
 
         if (labObj.chemContainer.GetYPIndex(qiShuYin(97700)) != -1)
@@ -425,7 +425,7 @@ public class chm_chu_040_TonPian : MonoBehaviour
                 }
             }
 
-            if (labObj.chemContainer.iHeatingType == 3)
+            if (labObj.chemContainer.iHeatingType == LabChem.HEATING_TYPE_HOT)
             {
                 labObj.chemContainer.wendu = 500;
                 if (labO2Lamp != null)
@@ -460,7 +460,7 @@ public class chm_chu_040_TonPian : MonoBehaviour
                     }
                     else
                     {
-                        labObj.chemContainer.iHeatingType = 0;
+                        labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_NO;
                         labObj.chemContainer.wendu = 40;
                         gmePointLight.GetComponent<Light>().enabled = false;
                         psFire_P.Stop();
@@ -480,14 +480,14 @@ public class chm_chu_040_TonPian : MonoBehaviour
                     labObj.chemContainer.fanYingSpeed = 10f;
                     if (labObj.chemContainer.yp_mol[labObj.chemContainer.GetYPIndex(qiShuYin(46862))] <= 0)
                     {
-                        labObj.chemContainer.iHeatingType = 0;
+                        labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_NO;
                         gmePointLight.GetComponent<Light>().enabled = false;
                         psFire_P.Stop();
                     }
                 }
                 else
                 {
-                    labObj.chemContainer.iHeatingType = 0;
+                    labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_NO;
                     gmePointLight.GetComponent<Light>().enabled = false;
                     psFire_P.Stop();
                 }
@@ -502,7 +502,7 @@ public class chm_chu_040_TonPian : MonoBehaviour
 
         // While burning, the temperature is held at 500. If fcs has entries, 0.0001 mol of oxygen
         // is added each frame.
-        if (labObj.chemContainer.iHeatingType == 3)
+        if (labObj.chemContainer.iHeatingType == LabChem.HEATING_TYPE_HOT)
         {
             labObj.chemContainer.wendu = 500;
             if (labObj.chemContainer.fcs.Count > 0)
@@ -536,7 +536,7 @@ public class chm_chu_040_TonPian : MonoBehaviour
         // treated as not heating, whatever was set above.
         if (!psFire_P.isPlaying)
         {
-            labObj.chemContainer.iHeatingType = 0;
+            labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_NO;
         }
 
         // Links are refreshed before and after positioning and clamping, so linked objects read

@@ -118,7 +118,7 @@ public class chm_chu_040_canbefired : MonoBehaviour
         else if (name.StartsWith("chm_chu_044_tanci"))
         {
             // The hot plate reaches the lamp level only for heating type 3.
-            if (labObjChem != null && labObjChem.chemContainer.iHeatingType == 3) fHeart = 500;
+            if (labObjChem != null && labObjChem.chemContainer.iHeatingType == LabChem.HEATING_TYPE_HOT) fHeart = 500;
             else fHeart = 80;
             isHeart = true;
         }

@@ -270,7 +270,7 @@ public class chm_chu_042_S : MonoBehaviour {
             if (Lab3D.GetChildGameObjectStartsWith(gmeFeiZhi, "贴图").GetComponent<ParticleSystem>().isPlaying) {
                 gmeFeiZhi.transform.Find("碰撞体").GetComponent<Collider>().enabled = false;
             }
-            if (labFeiZhi.chemContainer.iHeatingType == 3) {
+            if (labFeiZhi.chemContainer.iHeatingType == LabChem.HEATING_TYPE_HOT) {
                 labZhengFaMin.chemContainer.ClearYP();
                 LabRongQi.initGasDX(labZhengFaMin.chemContainer);
             }

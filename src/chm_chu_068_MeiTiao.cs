@@ -75,7 +75,7 @@ public class chm_chu_068_MeiTiao : MonoBehaviour
 		gmePS.transform.SetParent(null);
 		labObj.chemContainer.ClearYP();
 		labObj.chemContainer.AddYP("y¼2", 0.03f);
-		labObj.chemContainer.iHeatingType = 0;
+		labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_NO;
 		labObj.chemContainer.iType[labObj.chemContainer.GetYPIndex("y¼2")] = 1;
 		labObj.chemContainer.fMaxV = 1;
 		labObj.chemContainer.isMiFeng = true;

@@ -93,7 +93,7 @@ public partial class chm_chu_068_TieSi : MonoBehaviour
 
         labObj.chemContainer.fMaxV = 1;
 
-        labObj.chemContainer.iHeatingType = 0;
+        labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_NO;
 
         // 初始化化学容器
         labObj.chemContainer.ClearYP();

@@ -126,7 +126,7 @@ public partial class chm_chu_076_TieDing : MonoBehaviour
         labObj.gmeObj.transform.localScale = labObj.scale0;
 
         labObj.chemContainer.isMiFeng = true;
-        labObj.chemContainer.iHeatingType = 0;
+        labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_NO;
         labObj.chemContainer.ClearYP();
         labObj.mass = 0.01f;
         // The initial amount of H₂ depends on the length of the first frame; the type set on the

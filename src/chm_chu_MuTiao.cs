@@ -80,7 +80,7 @@ public partial class chm_chu_MuTiao : MonoBehaviour
         labObj.chemContainer.isMiFeng = true;
         labObj.chemContainer.AddYP("\u9171\u7CBE", 0.1f);
         labObj.chemContainer.iType[labObj.chemContainer.GetYPIndex("\u9171\u7CBE")] = 1;
-        labObj.chemContainer.iHeatingType = 3;
+        labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_HOT;
         gmeSmoke = Lab3D.GetChildGameObjectStartsWith(this.gameObject, "\u70DF");
         gmeSmoke.GetComponent<ParticleSystem>().Stop();
     }
@@ -194,7 +194,7 @@ public partial class chm_chu_MuTiao : MonoBehaviour
             // against the vessel.
             if (inAxis)
             {
-                labObj.chemContainer.iHeatingType = 0;
+                labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_NO;
                 gmeHuoXin.GetComponent<MeshRenderer>().material.color = new Color(0.1f, 0.1f, 0.1f);//\u706B\u5FC3\u4F1A\u53D8\u6697
                 gmeFire.GetComponent<ParticleSystem>().Stop();
                 labObj.parentName = "";
@@ -232,7 +232,7 @@ public partial class chm_chu_MuTiao : MonoBehaviour
             // In open air the share is fixed at 21%, and fuel burns at 0.0005 mol per second. From
             // the full 0.1 mol that lasts about 200 seconds.
             fpersent = 0.21f;
-            if (labObj.chemContainer.iHeatingType == 3)
+            if (labObj.chemContainer.iHeatingType == LabChem.HEATING_TYPE_HOT)
             {
                 int iFuel = labObj.chemContainer.GetYPIndex("\u9171\u7CBE");
                 if (labObj.chemContainer.yp_mol[iFuel] > 0f)
@@ -257,12 +257,12 @@ public partial class chm_chu_MuTiao : MonoBehaviour
         }
         else
         {
-            if (labObj.chemContainer.iHeatingType == 3)
+            if (labObj.chemContainer.iHeatingType == LabChem.HEATING_TYPE_HOT)
             {
                 gmeSmoke.GetComponent<ParticleSystem>().Play();
             }
             iDianRanState = -1;
-            labObj.chemContainer.iHeatingType = 0;
+            labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_NO;
             gmeHuoXin.GetComponent<MeshRenderer>().material.color = new Color(0.1f, 0.1f, 0.1f);//\u706B\u5FC3\u4F1A\u53D8\u6697
             gmeFire.GetComponent<ParticleSystem>().Stop();
         }

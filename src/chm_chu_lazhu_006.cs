@@ -98,7 +98,7 @@ public class chm_chu_lazhu_006 : MonoBehaviour {
 		// iHeatingType 3 is the heating-balance state; 0 is set when the candle reaches the
 		// trough.
 		labObj.chemContainer.isMiFeng = true;
-		labObj.chemContainer.iHeatingType = 3; //加热平衡状态  -1表示随温度的下降而蒸发
+		labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_HOT; //加热平衡状态  -1表示随温度的下降而蒸发
 
 		gmeSmoke = Lab3D.GetChildGameObjectStartsWith (gameObject, "Po.03_zeyangsuchangping_Smoke_17.63.03");
 		gmeSmoke.GetComponent<ParticleSystem> ().Stop ();
@@ -209,7 +209,7 @@ public class chm_chu_lazhu_006 : MonoBehaviour {
 			if (gmedot.transform.position.x > gmeShuiCao.transform.position.x - 0.0966f
 				&& gmedot.transform.position.x < gmeShuiCao.transform.position.x + 0.0966f
 				&& gmedot.transform.position.y < 0.0598f) {
-				labObj.chemContainer.iHeatingType = 0;
+				labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_NO;
 				gmeFire.GetComponent<ParticleSystem> ().Stop ();
 				gmeSmoke.GetComponent<ParticleSystem> ().Stop ();
 			} else {

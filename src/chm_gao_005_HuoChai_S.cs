@@ -134,7 +134,7 @@ public partial class chm_gao_005_HuoChai_S : MonoBehaviour
         // an amount in its chemContainer.
         labObj.chemContainer.isMiFeng = true;
         labObj.chemContainer.fMaxV = 1f;
-        labObj.chemContainer.iHeatingType = 0;
+        labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_NO;
         labObj.chemContainer.ClearYP();
         labObj.chemContainer.AddYP("NO", 0.02f);
         // Marks the match's own "NO" entry with type 1; the 0.02 added just above is the full,
@@ -231,7 +231,7 @@ public partial class chm_gao_005_HuoChai_S : MonoBehaviour
             // Detaching from the box each frame keeps the transform.parent == null branch below
             // active for the whole time the match is lit.
             gameObject.transform.parent = null;
-            labObj.chemContainer.iHeatingType = 3;
+            labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_HOT;
             gmeHuoXin.SetActive(true);
             if (!gmeFire.GetComponent<ParticleSystem>().isPlaying)
             {
@@ -248,7 +248,7 @@ public partial class chm_gao_005_HuoChai_S : MonoBehaviour
             }
         }
 
-        if (labObj.chemContainer.iHeatingType == 3)
+        if (labObj.chemContainer.iHeatingType == LabChem.HEATING_TYPE_HOT)
         {
             if (gameObject.layer == LayerMask.NameToLayer("Platform") && Lab3D.mouseState == MouseState.MouseDown)
             {
@@ -327,7 +327,7 @@ public partial class chm_gao_005_HuoChai_S : MonoBehaviour
                 if (!gmeSmoke.GetComponent<ParticleSystem>().isPlaying)
                 {
                     iDianRanState = -1;
-                    labObj.chemContainer.iHeatingType = 0;
+                    labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_NO;
                     gmeHuoXin.transform.GetChild(0).GetComponent<MeshRenderer>().material.SetColor("_Color", new Color(0f, 0f, 0f, 1f));
                     gmeSmoke.GetComponent<ParticleSystem>().Play();
                 }
@@ -393,7 +393,7 @@ public partial class chm_gao_005_HuoChai_S : MonoBehaviour
             else
             {
                 num4 = 0.21f;
-                if (labObj.chemContainer.iHeatingType == 3)
+                if (labObj.chemContainer.iHeatingType == LabChem.HEATING_TYPE_HOT)
                 {
                     int noIndex = labObj.chemContainer.GetYPIndex("NO");
                     if (labObj.chemContainer.yp_mol[noIndex] > 0.0002f)
@@ -430,17 +430,17 @@ public partial class chm_gao_005_HuoChai_S : MonoBehaviour
             // below 0.15 a burning match goes out.
             if (num4 > 0.22)
             {
-                labObj.chemContainer.iHeatingType = 3;
+                labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_HOT;
                 gmeFire.GetComponent<ParticleSystem>().startSize = 0.05f * (num4 - 0.21f) + 0.03f;
             }
             else if (num4 > 0.15)
             {
                 gmeFire.GetComponent<ParticleSystem>().startSize = 0.03f;
             }
-            else if (labObj.chemContainer.iHeatingType == 3)
+            else if (labObj.chemContainer.iHeatingType == LabChem.HEATING_TYPE_HOT)
             {
                 gmeSmoke.SetActive(true);
-                labObj.chemContainer.iHeatingType = 0;
+                labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_NO;
                 gmeHuoXin.transform.GetChild(0).GetComponent<MeshRenderer>().material.SetColor("_Color", new Color(0f, 0f, 0f, 1f));
                 gmeFire.GetComponent<ParticleSystem>().Stop();
                 if (!gmeSmoke.GetComponent<ParticleSystem>().isPlaying)
@@ -457,9 +457,9 @@ public partial class chm_gao_005_HuoChai_S : MonoBehaviour
             if (labObj.chemContainer.yp_mol[labObj.chemContainer.GetYPIndex("NO")] <= 0.0002f)
             {
                 labObj.chemContainer.yp_mol[labObj.chemContainer.GetYPIndex("NO")] = 0.0002f;
-                if (labObj.chemContainer.iHeatingType == 3)
+                if (labObj.chemContainer.iHeatingType == LabChem.HEATING_TYPE_HOT)
                 {
-                    labObj.chemContainer.iHeatingType = 0;
+                    labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_NO;
                     gmeSmoke.SetActive(true);
                     if (gmeFire.GetComponent<ParticleSystem>().isPlaying)
                     {

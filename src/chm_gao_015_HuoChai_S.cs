@@ -105,7 +105,7 @@ public partial class chm_gao_015_HuoChai_S : MonoBehaviour {
 		// stick, and type 1 keeps it as a fixed component.
 		labObj.chemContainer.isMiFeng = true;
 		labObj.chemContainer.fMaxV = 1f;
-		labObj.chemContainer.iHeatingType = 0;
+		labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_NO;
 		labObj.chemContainer.ClearYP ();
 		labObj.chemContainer.AddYP ("h2o(l)", 0.02f);
 		labObj.chemContainer.iType [labObj.chemContainer.GetYPIndex ("h2o(l)")] = 1;
@@ -174,7 +174,7 @@ public partial class chm_gao_015_HuoChai_S : MonoBehaviour {
 		// as a heat source (type 3), and given a charred head.
 		if (iDianRanState == 2) {
 			gameObject.transform.parent = null;
-			labObj.chemContainer.iHeatingType = 3;
+			labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_HOT;
 			gmeHuoXin.SetActive (true);
 			if (!gmeFire.GetComponent <ParticleSystem> ().isPlaying) {
 				gmeFire.GetComponent <ParticleSystem> ().Play ();
@@ -189,7 +189,7 @@ public partial class chm_gao_015_HuoChai_S : MonoBehaviour {
 			}
 		}
 
-		if (labObj.chemContainer.iHeatingType == 3) {
+		if (labObj.chemContainer.iHeatingType == LabChem.HEATING_TYPE_HOT) {
 			// While the match is being dragged, the tilt limit on x is lifted and the flame is
 			// turned to point up.
 			if (gameObject.layer == LayerMask.NameToLayer ("CHMLayer") && Lab3D.mouseState == MouseState.MouseDown) {
@@ -248,7 +248,7 @@ public partial class chm_gao_015_HuoChai_S : MonoBehaviour {
 				gmeSmoke.SetActive (true);
 				if (!gmeSmoke.GetComponent <ParticleSystem> ().isPlaying) {
 					iDianRanState = -1;
-					labObj.chemContainer.iHeatingType = 0;
+					labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_NO;
 					gmeHuoXin.transform.GetChild (0).GetComponent <MeshRenderer> ().material.SetColor (Lab3D.propertyColor,
 						new Color (0 / 255f, 0 / 255f, 0 / 255f, 255 / 255f));
 					gmeSmoke.GetComponent <ParticleSystem> ().Play ();
@@ -349,7 +349,7 @@ public partial class chm_gao_015_HuoChai_S : MonoBehaviour {
 				}
 			} else {
 				fQiTiRatio = 0.21f;
-				if (labObj.chemContainer.iHeatingType == 3) {
+				if (labObj.chemContainer.iHeatingType == LabChem.HEATING_TYPE_HOT) {
 					int iWater = labObj.chemContainer.GetYPIndex ("h2o(l)");
 					if (labObj.chemContainer.yp_mol [iWater] > 0.0002f) {
 						// Burning in open air uses up the 0.02 mol of water that stands for the
@@ -381,15 +381,15 @@ public partial class chm_gao_015_HuoChai_S : MonoBehaviour {
 			}
 
 			if (fQiTiRatio > 0.22) {
-				labObj.chemContainer.iHeatingType = 3;
+				labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_HOT;
 				// Flame size goes up linearly with the excess over air, for example 0.05 * (0.41 -
 				// 0.21) + 0.03 = 0.04 at a 41% share.
 				gmeFire.GetComponent <ParticleSystem> ().startSize = 0.05f * (fQiTiRatio - 0.21f) + 0.03f;
 			} else if (fQiTiRatio > 0.15) {
 				gmeFire.GetComponent <ParticleSystem> ().startSize = 0.03f;
-			} else if (labObj.chemContainer.iHeatingType == 3) {
+			} else if (labObj.chemContainer.iHeatingType == LabChem.HEATING_TYPE_HOT) {
 				gmeSmoke.SetActive (true);
-				labObj.chemContainer.iHeatingType = 0;
+				labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_NO;
 				gmeHuoXin.transform.GetChild (0).GetComponent <MeshRenderer> ().material.SetColor (Lab3D.propertyColor,
 					new Color (0 / 255f, 0 / 255f, 0 / 255f, 255 / 255f));
 				gmeFire.GetComponent <ParticleSystem> ().Stop ();
@@ -404,8 +404,8 @@ public partial class chm_gao_015_HuoChai_S : MonoBehaviour {
 			// the scale above zero and puts the match out if it was lit.
 			if (!(labObj.chemContainer.yp_mol [labObj.chemContainer.GetYPIndex ("h2o(l)")] > 0.0002f)) {
 				labObj.chemContainer.yp_mol [labObj.chemContainer.GetYPIndex ("h2o(l)")] = 0.0002f;
-				if (labObj.chemContainer.iHeatingType == 3) {
-					labObj.chemContainer.iHeatingType = 0;
+				if (labObj.chemContainer.iHeatingType == LabChem.HEATING_TYPE_HOT) {
+					labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_NO;
 					gmeSmoke.SetActive (true);
 					if (gmeFire.GetComponent <ParticleSystem> ().isPlaying) {
 						gmeFire.GetComponent <ParticleSystem> ().startSize = 0f;

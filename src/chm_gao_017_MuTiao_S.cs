@@ -77,7 +77,7 @@ public partial class chm_gao_017_MuTiao_S : MonoBehaviour
         labObj.chemContainer.fMaxV = 1.0f;
         // Marks the wood entry as type 1 in the container.
         labObj.chemContainer.iType[labObj.chemContainer.GetYPIndex("木条")] = 1;
-        labObj.chemContainer.iHeatingType = 0;
+        labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_NO;
         gmeSmoke = Lab3D.GetChildGameObjectStartsWith(gameObject, "fire_smoke");
         gmeSmoke.GetComponent<ParticleSystem>().Stop();
     }
@@ -268,11 +268,11 @@ public partial class chm_gao_017_MuTiao_S : MonoBehaviour
             // Passes the current heating state on to the container each frame.
             if (iHeatingType_HC == 3f)
             {
-                labObj.chemContainer.iHeatingType = 3;
+                labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_HOT;
             }
             else
             {
-                labObj.chemContainer.iHeatingType = 0;
+                labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_NO;
             }
         }
 
@@ -281,7 +281,7 @@ public partial class chm_gao_017_MuTiao_S : MonoBehaviour
         {
             iDianRanState = -1;
             iHeatingType_HC = 0;
-            labObj.chemContainer.iHeatingType = 0;
+            labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_NO;
             gmeHuoXin.GetComponent<MeshRenderer>().material.color = new Color(0.1f, 0.1f, 0.1f);
             gmeFire.GetComponent<ParticleSystem>().Stop();
         }

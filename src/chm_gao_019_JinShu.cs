@@ -105,7 +105,7 @@ public class chm_gao_019_JinShu : MonoBehaviour
 
         labObj.chemContainer.fMaxV = 1;
 
-        labObj.chemContainer.iHeatingType = 0;
+        labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_NO;
 
         // Clearing before adding keeps the container at exactly one substance, the oxide coating,
         // which GetYPIndex then finds.

@@ -159,7 +159,7 @@ public partial class chm_gao_019_TiSi : MonoBehaviour
         iHeatingType_HC = 0;
         labObj.chemContainer.isMiFeng = true;
         labObj.chemContainer.fMaxV = 1;
-        labObj.chemContainer.iHeatingType = 0;
+        labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_NO;
         labObj.chemContainer.ClearYP();
         labObj.mass = 0.01f;
         labObj.chemContainer.AddYP("TiO2", 0.01f);

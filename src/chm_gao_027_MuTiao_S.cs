@@ -105,7 +105,7 @@ public partial class chm_gao_027_MuTiao_S : MonoBehaviour
         labObj.chemContainer.iType[labObj.chemContainer.GetYPIndex("C")] = 1;
 
         strHint1 = Lab3D.languagesDic["strHi28"];//木头
-        labObj.chemContainer.iHeatingType = 0;
+        labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_NO;
         labObj.chemContainer.fMaxV = 1;
         strHint2 = Lab3D.languagesDic["MouseWood"];
         strHint3 = Lab3D.languagesDic["strHi20"];//燃烧
@@ -387,11 +387,11 @@ public partial class chm_gao_027_MuTiao_S : MonoBehaviour
 
             if (iHeatingType_HC == 3)
             {
-                labObj.chemContainer.iHeatingType = 3;// 设置这块为复合热源
+                labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_HOT;// 设置这块为复合热源
             }
             else
             {
-                labObj.chemContainer.iHeatingType = 0;
+                labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_NO;
             }
         }
 
@@ -400,7 +400,7 @@ public partial class chm_gao_027_MuTiao_S : MonoBehaviour
         {//燃烧的木条浸入液体中，火焰熄灭
             iDianRanState = -1;
             iHeatingType_HC = 0;
-            labObj.chemContainer.iHeatingType = 0;
+            labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_NO;
             gmeHuoXin.GetComponent<MeshRenderer>().material.color = new Color(0.1f, 0.1f, 0.1f);
             gmeFire.GetComponent<ParticleSystem>().Stop();
         }

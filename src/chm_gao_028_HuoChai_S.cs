@@ -94,7 +94,7 @@ public partial class chm_gao_028_HuoChai_S : MonoBehaviour
 
         labObj.chemContainer.fMaxV = 1f;//最大混合后体积
 
-        labObj.chemContainer.iHeatingType = 0;
+        labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_NO;
 
         labObj.chemContainer.ClearYP();
         // The head starts with 0.02 mol of fuel. Body length, head position and burn time all
@@ -191,7 +191,7 @@ public partial class chm_gao_028_HuoChai_S : MonoBehaviour
             // This runs every frame while in state 2. Detaching from the parent is what enables
             // the burn block further down.
             base.gameObject.transform.parent = null;
-            labObj.chemContainer.iHeatingType = 3;
+            labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_HOT;
             gmeHuoXin.SetActive(true);
             if (gmeFire.GetComponent<ParticleSystem>().isPlaying == false)
             {
@@ -213,7 +213,7 @@ public partial class chm_gao_028_HuoChai_S : MonoBehaviour
             }
         }
 
-        if (labObj.chemContainer.iHeatingType == 3)
+        if (labObj.chemContainer.iHeatingType == LabChem.HEATING_TYPE_HOT)
         {
             // While held (Default layer, mouse state 1), allow tipping the match down and turn the
             // flame to match.
@@ -294,7 +294,7 @@ public partial class chm_gao_028_HuoChai_S : MonoBehaviour
                     // Set only while the smoke has not started yet, so the burn-out is applied
                     // once.
                     iDianRanState = -1;
-                    labObj.chemContainer.iHeatingType = 0;
+                    labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_NO;
                     gmeHuoXin.transform.GetChild(0).GetComponent<MeshRenderer>().material.SetColor("_Color", new Color(0f, 0f, 0f, 1f));
                     gmeSmoke.GetComponent<ParticleSystem>().Play();
                 }
@@ -363,7 +363,7 @@ public partial class chm_gao_028_HuoChai_S : MonoBehaviour
             {
                 // Open air is taken as 21 % oxygen, which falls in the normal-flame band below.
                 fO2 = 0.21f;
-                if (labObj.chemContainer.iHeatingType == 3)
+                if (labObj.chemContainer.iHeatingType == LabChem.HEATING_TYPE_HOT)
                 {
                     int t = labObj.chemContainer.GetYPIndex("potass_dichromate");
                     if (labObj.chemContainer.yp_mol[t] > 0.0002f)
@@ -415,17 +415,17 @@ public partial class chm_gao_028_HuoChai_S : MonoBehaviour
             // spent head. At 50 % the flame size is 0.05 × 0.29 + 0.03 = 0.0445.
             if (fO2 > 0.22)
             {
-                labObj.chemContainer.iHeatingType = 3;
+                labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_HOT;
                 gmeFire.GetComponent<ParticleSystem>().startSize = 0.05f * (fO2 - 0.21f) + 0.03f;
             }
             else if (fO2 > 0.15)
             {
                 gmeFire.GetComponent<ParticleSystem>().startSize = 0.03f;
             }
-            else if (labObj.chemContainer.iHeatingType == 3)
+            else if (labObj.chemContainer.iHeatingType == LabChem.HEATING_TYPE_HOT)
             {
                 gmeSmoke.SetActive(true);
-                labObj.chemContainer.iHeatingType = 0;
+                labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_NO;
                 gmeHuoXin.transform.GetChild(0).GetComponent<MeshRenderer>().material.SetColor("_Color", new Color(0f, 0f, 0f, 1f));
                 gmeFire.GetComponent<ParticleSystem>().Stop();
                 if (gmeSmoke.GetComponent<ParticleSystem>().isPlaying == false)
@@ -441,9 +441,9 @@ public partial class chm_gao_028_HuoChai_S : MonoBehaviour
             if (!(labObj.chemContainer.yp_mol[labObj.chemContainer.GetYPIndex("potass_dichromate")] > 0.0002f))
             {
                 labObj.chemContainer.yp_mol[labObj.chemContainer.GetYPIndex("potass_dichromate")] = 0.0002f;
-                if (labObj.chemContainer.iHeatingType == 3)
+                if (labObj.chemContainer.iHeatingType == LabChem.HEATING_TYPE_HOT)
                 {
-                    labObj.chemContainer.iHeatingType = 0;
+                    labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_NO;
                     gmeSmoke.SetActive(true);
                     if (gmeFire.GetComponent<ParticleSystem>().isPlaying)
                     {

@@ -130,7 +130,7 @@ public class chm_gao_040_NaShape : MonoBehaviour
                 parentLabObjChem.chemContainer.AddYP("NaCl", -0.001f * Time.deltaTime);
                 // Scale shrinks 0.001 per second, so a 0.007 pellet burns for about 7 s.
                 base.transform.localScale -= Vector3.one * 0.001f * Time.deltaTime;
-                parentLabObjChem.chemContainer.iHeatingType = 3;
+                parentLabObjChem.chemContainer.iHeatingType = LabChem.HEATING_TYPE_HOT;
                 parentLabObjChem.chemContainer.AddYP("NaCl", 0.1f * Time.deltaTime);
             }
             else

@@ -75,7 +75,7 @@ public class chm_gao_044_JinShuPian : MonoBehaviour
         labObj.gmeObj.transform.localScale = labObj.scale0;
         labObj.chemContainer.isMiFeng = true;
         labObj.chemContainer.fMaxV = 1f;
-        labObj.chemContainer.iHeatingType = 0;
+        labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_NO;
         Lab3D.FixPosition(labObj);
         Lab3D.FixVelocity(labObj);
         UpdateLinkByPropertys();

@@ -77,7 +77,7 @@ public class chm_gao_045_JinShuPian : MonoBehaviour {
         labObj.gmeObj.transform.localScale = labObj.scale0;
         labObj.chemContainer.isMiFeng = true;
         labObj.chemContainer.fMaxV = 1;
-        labObj.chemContainer.iHeatingType = 0;
+        labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_NO;
         Lab3D.FixPosition(labObj);
         // The Start steps reapply the spawn transform so position, rotation and scale match the
         // values captured in Awake before limits and links are enforced.

@@ -78,7 +78,7 @@ public partial class chm_gao_050_HuoChai_S : MonoBehaviour
         // fuel lookup below depends on this entry existing.
         labObj.chemContainer.isMiFeng = true;
         labObj.chemContainer.fMaxV = 1f;
-        labObj.chemContainer.iHeatingType = 0;
+        labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_NO;
         labObj.chemContainer.ClearYP();
         labObj.chemContainer.AddYP("H2ORongJFH", 0.02f);
         labObj.chemContainer.iType[labObj.chemContainer.GetYPIndex("H2ORongJFH")] = 1;
@@ -194,7 +194,7 @@ public partial class chm_gao_050_HuoChai_S : MonoBehaviour
             // Detaching from the box parent also enables the fuel, oxygen and water logic below,
             // which runs only when there is no parent.
             transform.parent = null;
-            labObj.chemContainer.iHeatingType = 3;
+            labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_HOT;
             gmeHuoXin.SetActive(true);
             if (!gmeFire.GetComponent<ParticleSystem>().isPlaying)
             {
@@ -213,7 +213,7 @@ public partial class chm_gao_050_HuoChai_S : MonoBehaviour
             }
         }
 
-        if (labObj.chemContainer.iHeatingType == 3)
+        if (labObj.chemContainer.iHeatingType == LabChem.HEATING_TYPE_HOT)
         {
             // While this object is on the "PouZhu" layer and mouseState is 1, the lower angle
             // limit on x is released and the flame is turned upright.
@@ -288,7 +288,7 @@ public partial class chm_gao_050_HuoChai_S : MonoBehaviour
                 if (!gmeSmoke.GetComponent<ParticleSystem>().isPlaying)
                 {
                     iDianRanState = -1;
-                    labObj.chemContainer.iHeatingType = 0;
+                    labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_NO;
                     gmeHuoXin.transform.GetChild(0).GetComponent<MeshRenderer>().material.SetColor("_Color",
                         new Color(0f, 0f, 0f, 1f));
                     gmeSmoke.GetComponent<ParticleSystem>().Play();
@@ -343,7 +343,7 @@ public partial class chm_gao_050_HuoChai_S : MonoBehaviour
             {
                 // With no enclosing container, the match is treated as being in air at 21% oxygen.
                 o2Rate = 0.21f;
-                if (labObj.chemContainer.iHeatingType == 3)
+                if (labObj.chemContainer.iHeatingType == LabChem.HEATING_TYPE_HOT)
                 {
                     int indexFuel = labObj.chemContainer.GetYPIndex("H2ORongJFH");
                     // Consumption stops at 0.0002, the same floor the fuel is clamped to below, so
@@ -414,7 +414,7 @@ public partial class chm_gao_050_HuoChai_S : MonoBehaviour
 
             if (o2Rate > 0.22)
             {
-                labObj.chemContainer.iHeatingType = 3;
+                labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_HOT;
                 // Flame size grows with oxygen share above air. At 31% oxygen, startSize is 0.05 *
                 // 0.10 + 0.03 = 0.035. Above 22% this also relights the match, because
                 // iHeatingType is set back to 3.
@@ -424,10 +424,10 @@ public partial class chm_gao_050_HuoChai_S : MonoBehaviour
             {
                 gmeFire.GetComponent<ParticleSystem>().startSize = 0.03f;
             }
-            else if (labObj.chemContainer.iHeatingType == 3)
+            else if (labObj.chemContainer.iHeatingType == LabChem.HEATING_TYPE_HOT)
             {
                 gmeSmoke.SetActive(true);
-                labObj.chemContainer.iHeatingType = 0;
+                labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_NO;
                 gmeHuoXin.transform.GetChild(0).GetComponent<MeshRenderer>().material.SetColor("_Color",
                     new Color(0f, 0f, 0f, 1f));
                 gmeFire.GetComponent<ParticleSystem>().Stop();
@@ -445,9 +445,9 @@ public partial class chm_gao_050_HuoChai_S : MonoBehaviour
             if (!(labObj.chemContainer.yp_mol[labObj.chemContainer.GetYPIndex("H2ORongJFH")] > 0.0002f))
             {
                 labObj.chemContainer.yp_mol[labObj.chemContainer.GetYPIndex("H2ORongJFH")] = 0.0002f;
-                if (labObj.chemContainer.iHeatingType == 3)
+                if (labObj.chemContainer.iHeatingType == LabChem.HEATING_TYPE_HOT)
                 {
-                    labObj.chemContainer.iHeatingType = 0;
+                    labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_NO;
                     gmeSmoke.SetActive(true);
                     if (gmeFire.GetComponent<ParticleSystem>().isPlaying)
                     {

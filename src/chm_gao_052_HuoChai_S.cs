@@ -144,7 +144,7 @@ public partial class chm_gao_052_HuoChai_S : MonoBehaviour {
 		// the body relative to this starting amount.
 		labObj.chemContainer.fMaxV = 1.0f;
 
-		labObj.chemContainer.iHeatingType = 0;
+		labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_NO;
 
         labObj.chemContainer.ClearYP();
 
@@ -289,7 +289,7 @@ public partial class chm_gao_052_HuoChai_S : MonoBehaviour {
 			// all of the burning logic further below.
 			this.gameObject.transform.parent = null;
 
-			labObj.chemContainer.iHeatingType = 3;
+			labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_HOT;
 
 			gmeHuoXin.SetActive(true);
 
@@ -308,7 +308,7 @@ public partial class chm_gao_052_HuoChai_S : MonoBehaviour {
 			}
 		}
 
-		if (labObj.chemContainer.iHeatingType == 3) {
+		if (labObj.chemContainer.iHeatingType == LabChem.HEATING_TYPE_HOT) {
 
 			if (this.gameObject.layer == LayerMask.NameToLayer("GuiLayer") && Lab3D.mouseState == MouseState.MouseDown) {
 
@@ -405,7 +405,7 @@ public partial class chm_gao_052_HuoChai_S : MonoBehaviour {
 
 					iDianRanState = -1;
 
-					labObj.chemContainer.iHeatingType = 0;
+					labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_NO;
 
 					gmeHuoXin.transform.GetChild(0).GetComponent<MeshRenderer>().material.SetColor("_BaseColor", new Color(0f, 0f, 0f, 1f));
 
@@ -490,7 +490,7 @@ public partial class chm_gao_052_HuoChai_S : MonoBehaviour {
 				// 0.030 band, so open air neither grows nor kills the flame.
 				fO2 = 0.21f;
 
-				if (labObj.chemContainer.iHeatingType == 3) {
+				if (labObj.chemContainer.iHeatingType == LabChem.HEATING_TYPE_HOT) {
 
 					int iH2S = labObj.chemContainer.GetYPIndex("H2S");
 
@@ -540,7 +540,7 @@ public partial class chm_gao_052_HuoChai_S : MonoBehaviour {
 			// size 0.030. At 0.15 or below a burning match goes out.
 			if (fO2 > 0.22) {
 
-				labObj.chemContainer.iHeatingType = 3;
+				labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_HOT;
 
 				gmeFire.GetComponent<ParticleSystem>().startSize = 0.05f * (fO2 - 0.21f) + 0.03f;
 			}
@@ -548,12 +548,12 @@ public partial class chm_gao_052_HuoChai_S : MonoBehaviour {
 
 				gmeFire.GetComponent<ParticleSystem>().startSize = 0.030f;
 			}
-			else if (labObj.chemContainer.iHeatingType == 3) {
+			else if (labObj.chemContainer.iHeatingType == LabChem.HEATING_TYPE_HOT) {
 
 				//缺氧熄灭
 				gmeSmoke.SetActive(true);
 
-				labObj.chemContainer.iHeatingType = 0;
+				labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_NO;
 
 				gmeHuoXin.transform.GetChild(0).GetComponent<MeshRenderer>().material.SetColor("_BaseColor", new Color(0f, 0f, 0f, 1f));
 
@@ -574,9 +574,9 @@ public partial class chm_gao_052_HuoChai_S : MonoBehaviour {
 
 				labObj.chemContainer.yp_mol[labObj.chemContainer.GetYPIndex("H2S")] = 0.0002f;
 
-				if (labObj.chemContainer.iHeatingType == 3) {
+				if (labObj.chemContainer.iHeatingType == LabChem.HEATING_TYPE_HOT) {
 
-					labObj.chemContainer.iHeatingType = 0;
+					labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_NO;
 
 					gmeSmoke.SetActive(true);
 

@@ -322,13 +322,13 @@ public class chm_gao_058_LvZhi : MonoBehaviour
         // can finish.
         if (psFlare.isPlaying)
         {
-            labObj.chemContainer.iHeatingType = 3;
+            labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_HOT;
             labObj.chemContainer.wendu = 1000f;
         }
 
         // The reaction needs heating type 3 at 800 degrees or more, plus both named reagents above
         // zero moles. A playing flare also counts, so the sequence continues once started.
-        if (labObj.chemContainer.iHeatingType == 3 && labObj.chemContainer.wendu >= 800f)
+        if (labObj.chemContainer.iHeatingType == LabChem.HEATING_TYPE_HOT && labObj.chemContainer.wendu >= 800f)
         {
             float molA = 0f;
             float molB = 0f;
@@ -494,7 +494,7 @@ public class chm_gao_058_LvZhi : MonoBehaviour
                     psFlare_2.Stop();
                     gmePointLight.GetComponent<Light>().enabled = false;
                 }
-                labObj.chemContainer.iHeatingType = 0;
+                labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_NO;
                 labObj.chemContainer.wendu = 200f;
             }
 
@@ -529,7 +529,7 @@ public class chm_gao_058_LvZhi : MonoBehaviour
                     psSparks.Stop();
                     psFlare_2.Stop();
                     gmePointLight.GetComponent<Light>().enabled = false;
-                    labObj.chemContainer.iHeatingType = 0;
+                    labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_NO;
                     labObj.chemContainer.wendu = 200f;
                 }
             }

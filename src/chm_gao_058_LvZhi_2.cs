@@ -374,12 +374,12 @@ public class chm_gao_058_LvZhi_2 : MonoBehaviour
         // source is gone. Without it the timed sequence would stop halfway.
         if (psFlare.isPlaying)
         {
-            labObj.chemContainer.iHeatingType = 3;
+            labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_HOT;
             labObj.chemContainer.wendu = 1000;
             base.gameObject.layer = LayerMask.NameToLayer("modelun");
         }
 
-        if (labObj.chemContainer.iHeatingType == 3 && labObj.chemContainer.wendu >= 800)
+        if (labObj.chemContainer.iHeatingType == LabChem.HEATING_TYPE_HOT && labObj.chemContainer.wendu >= 800)
         {
             float val_lvgaozhi = 0;
             float val_danmu = 0;
@@ -551,7 +551,7 @@ public class chm_gao_058_LvZhi_2 : MonoBehaviour
                     psSparks.Stop();
                     psFlare_2.Stop();
                     gmePointLight.GetComponent<Light>().enabled = false;
-                    labObj.chemContainer.iHeatingType = 0;
+                    labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_NO;
                     labObj.chemContainer.wendu = 200;
                 }
             }

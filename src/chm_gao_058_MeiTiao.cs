@@ -124,7 +124,7 @@ public class chm_gao_058_MeiTiao : MonoBehaviour
         iHeatingType_Mg = 0;
         labObj.chemContainer.isMiFeng = true;
         labObj.chemContainer.fMaxV = 1f;
-        labObj.chemContainer.iHeatingType = 0;
+        labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_NO;
         labObj.chemContainer.ClearYP();
         labObj.mass = 0.01f;
         labObj.chemContainer.AddYP("Mg", 0.05f);
@@ -266,7 +266,7 @@ public class chm_gao_058_MeiTiao : MonoBehaviour
         {
             if (labObj.chemContainer.yp_mol[labObj.chemContainer.GetYPIndex("Mg")] > 0f && labObj.chemContainer.wendu > 150f)
             {
-                labObj.chemContainer.iHeatingType = 3;
+                labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_HOT;
                 // Only the change from not burning starts the effects, seeding the flare small so
                 // the ramp below can grow it.
                 if (iHeatingType_Mg == 0)
@@ -405,11 +405,11 @@ public class chm_gao_058_MeiTiao : MonoBehaviour
 
         if (iHeatingType_Mg == 3)
         {
-            labObj.chemContainer.iHeatingType = 3;
+            labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_HOT;
         }
         else
         {
-            labObj.chemContainer.iHeatingType = 0;
+            labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_NO;
         }
         // Burning holds the ribbon at 310, above the 150 ignition threshold, so it keeps burning
         // until the gas or the Mg runs out.
@@ -537,7 +537,7 @@ public class chm_gao_058_MeiTiao : MonoBehaviour
                     if (labObjChem.chemContainer.GetYPIndex("") != -1 && labObjChem.chemContainer.GetYPIndex("B11360") != -1)
                     {
                         labObjChem.chemContainer.wendu = 800f;
-                        labObjChem.chemContainer.iHeatingType = 3;
+                        labObjChem.chemContainer.iHeatingType = LabChem.HEATING_TYPE_HOT;
                         if (psFlare.isPlaying)
                         {
                             isPSStoping = true;
@@ -547,7 +547,7 @@ public class chm_gao_058_MeiTiao : MonoBehaviour
                 else if (iHeatingType_Mg == 0)
                 {
                     labObjChem.chemContainer.wendu = 20f;
-                    labObjChem.chemContainer.iHeatingType = 0;
+                    labObjChem.chemContainer.iHeatingType = LabChem.HEATING_TYPE_NO;
                 }
             }
         }

@@ -78,7 +78,7 @@ public partial class chm_gao_058_MuTiao : MonoBehaviour
         labObj.chemContainer.AddYP("G_WEI_087_Gao", 0.1f);
         labObj.chemContainer.fMaxV = 1.0f;
         labObj.chemContainer.iType[labObj.chemContainer.GetYPIndex("G_WEI_087_Gao")] = 1;
-        labObj.chemContainer.iHeatingType = 0;
+        labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_NO;
         gmeSmoke = Lab3D.GetChildGameObjectStartsWith(gameObject, "gmeSmoke");
         gmeSmoke.GetComponent<ParticleSystem>().Stop();
     }
@@ -281,11 +281,11 @@ public partial class chm_gao_058_MuTiao : MonoBehaviour
             // can treat it as a heat source.
             if (iHeatingType_HC == 3f)
             {
-                labObj.chemContainer.iHeatingType = 3;
+                labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_HOT;
             }
             else
             {
-                labObj.chemContainer.iHeatingType = 0;
+                labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_NO;
             }
         }
 

@@ -97,7 +97,7 @@ public class chm_gao_120_JinShuPian: MonoBehaviour
         Lab3D.FixPosition(labObj);
         Lab3D.FixVelocity(labObj);
 
-        labObj.chemContainer.iHeatingType = 0;
+        labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_NO;
         labObj.chemContainer.fMaxV = 1;
         labObj.chemContainer.isMiFeng = true;
         UpdateLinkByPropertys();

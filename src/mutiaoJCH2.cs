@@ -105,7 +105,7 @@ public partial class mutiaoJCH2 : MonoBehaviour
 			labObj.chemContainer.GetYPIndex("Me NH42 2 CO3 aq")] = 1;
 
 		//固体
-		labObj.chemContainer.iHeatingType = 0;
+		labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_NO;
 
 		gmeSmoke = Lab3D.GetChildGameObjectStartsWith(gameObject, "Smoke");
 
@@ -211,7 +211,7 @@ public partial class mutiaoJCH2 : MonoBehaviour
 		//燃烧中
 		if (iDianRanState == 2)
 		{
-			labObj.chemContainer.iHeatingType = 3;
+			labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_HOT;
 
 			//设置物体位置
 			float h = labObj.chemContainer.yp_mol[labObj.chemContainer.GetYPIndex("Me NH42 2 CO3 aq")];
@@ -268,7 +268,7 @@ public partial class mutiaoJCH2 : MonoBehaviour
 						}
 
 						//伸入液体中熄灭
-						labObj.chemContainer.iHeatingType = 0;
+						labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_NO;
 						gmeHuoXin.GetComponent<MeshRenderer>().material.color = new Color(0.1f, 0.1f, 0.1f);
 						gmeFire.GetComponent<ParticleSystem>().Stop();
 						labObj.parentName = "";
@@ -355,7 +355,7 @@ public partial class mutiaoJCH2 : MonoBehaviour
 				//空气中
 				percent = 0.21f;
 
-				if (labObj.chemContainer.iHeatingType == 3 && _canberanshao)
+				if (labObj.chemContainer.iHeatingType == LabChem.HEATING_TYPE_HOT && _canberanshao)
 				{
 					int iIndex = labObj.chemContainer.GetYPIndex("Me NH42 2 CO3 aq");
 
@@ -392,12 +392,12 @@ public partial class mutiaoJCH2 : MonoBehaviour
 			//氧气不足时熄灭
 			if (percent < 0.1f)
 			{
-				if (labObj.chemContainer.iHeatingType == 3)
+				if (labObj.chemContainer.iHeatingType == LabChem.HEATING_TYPE_HOT)
 				{
 					gmeSmoke.GetComponent<ParticleSystem>().Play();
 				}
 
-				labObj.chemContainer.iHeatingType = 0;
+				labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_NO;
 				gmeHuoXin.GetComponent<MeshRenderer>().material.color = new Color(0.1f, 0.1f, 0.1f);
 				gmeFire.GetComponent<ParticleSystem>().Stop();
 			}
@@ -406,7 +406,7 @@ public partial class mutiaoJCH2 : MonoBehaviour
 			{
 				//氧气充足火越燃越旺
 				gmeFire.GetComponent<ParticleSystem>().startSize = 0.05f * (percent - 0.21f) + 0.03f;
-				labObj.chemContainer.iHeatingType = 3;
+				labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_HOT;
 			}
 			else if (percent > 0.03f)
 			{
@@ -416,7 +416,7 @@ public partial class mutiaoJCH2 : MonoBehaviour
 			else
 			{
 				iDianRanState = -1;
-				labObj.chemContainer.iHeatingType = 0;
+				labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_NO;
 				gmeHuoXin.GetComponent<MeshRenderer>().material.color = new Color(0.1f, 0.1f, 0.1f);
 				gmeFire.GetComponent<ParticleSystem>().Stop();
 			}

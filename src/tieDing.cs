@@ -69,7 +69,7 @@ public partial class tieDing : MonoBehaviour
 	{
 		this.labObj.mass = 0.01f;
 		this.labObj.chemContainer.fMaxV = 1f;
-		this.labObj.chemContainer.iHeatingType = 0;
+		this.labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_NO;
 		this.labObj.chemContainer.ClearYP();
 		this.labObj.chemContainer.AddYP("酒精", 0.01f);
 		this.labObj.chemContainer.isMiFeng = true;
