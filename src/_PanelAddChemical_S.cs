@@ -595,7 +595,7 @@ public class _PanelAddChemical_S : MonoBehaviour
         int index = ChemCommon.allyp_symbol_to_index(symbol);
         if (index == -1)
         {
-            Lab3D.ShowMessageBox("提示", symbol + "：试剂不存在！", 0, null);
+            Lab3D.ShowMessageBox("提示", symbol + "：试剂不存在！", MessageBoxButton.OK, null);
             return;
         }
 
@@ -606,7 +606,7 @@ public class _PanelAddChemical_S : MonoBehaviour
         if (!float.TryParse(goInputField.GetComponent<Text>().text, out f))
         {
             InputField inputField = Lab3D.GetChildGameObjectByName(gameObject, "InputFieldTianJiaTiJi").GetComponent<InputField>();
-            Lab3D.ShowMessageBox("提示", "请输入数字！", 0, inputField);
+            Lab3D.ShowMessageBox("提示", "请输入数字！", MessageBoxButton.OK, inputField);
             return;
         }
 
@@ -641,7 +641,7 @@ public class _PanelAddChemical_S : MonoBehaviour
             // and changes nothing.
             if (tmpChemContainer.yp.Count >= 300)
             {
-                Lab3D.ShowMessageBox("提示", "试剂瓶空间已满!!!", 0, null);
+                Lab3D.ShowMessageBox("提示", "试剂瓶空间已满!!!", MessageBoxButton.OK, null);
                 return;
             }
             tmpChemContainer.yp.Add(ChemCommon.all_yp[index]);
@@ -676,7 +676,7 @@ public class _PanelAddChemical_S : MonoBehaviour
         int index = ChemCommon.allyp_symbol_to_index(symbol, strPostfix);
         if (index == -1)
         {
-            Lab3D.ShowMessageBox("提示", symbol + "：试剂不存在！", 0, null);
+            Lab3D.ShowMessageBox("提示", symbol + "：试剂不存在！", MessageBoxButton.OK, null);
             return;
         }
 
@@ -686,7 +686,7 @@ public class _PanelAddChemical_S : MonoBehaviour
         if (!float.TryParse(goInputField.GetComponent<Text>().text, out d))
         {
             InputField inputField = Lab3D.GetChildGameObjectByName(gameObject, "InputFieldTianJiaZhiLiang").GetComponent<InputField>();
-            Lab3D.ShowMessageBox("提示", "请输入数字！", 0, inputField);
+            Lab3D.ShowMessageBox("提示", "请输入数字！", MessageBoxButton.OK, inputField);
             return;
         }
 
@@ -715,7 +715,7 @@ public class _PanelAddChemical_S : MonoBehaviour
         {
             if (tmpChemContainer.yp.Count >= 300)
             {
-                Lab3D.ShowMessageBox("提示", "试剂瓶空间已满!!!", 0, null);
+                Lab3D.ShowMessageBox("提示", "试剂瓶空间已满!!!", MessageBoxButton.OK, null);
                 return;
             }
             tmpChemContainer.yp.Add(ChemCommon.all_yp[index]);
@@ -745,7 +745,7 @@ public class _PanelAddChemical_S : MonoBehaviour
         int index = ChemCommon.allyp_symbol_to_index(symbol);
         if (index == -1)
         {
-            Lab3D.ShowMessageBox("提示", symbol + "：试剂不存在！", 0, null);
+            Lab3D.ShowMessageBox("提示", symbol + "：试剂不存在！", MessageBoxButton.OK, null);
             return;
         }
 
@@ -755,7 +755,7 @@ public class _PanelAddChemical_S : MonoBehaviour
         if (!float.TryParse(goInputField.GetComponent<Text>().text, out mol))
         {
             InputField inputField = Lab3D.GetChildGameObjectByName(gameObject, "InputFieldTianJiaMol").GetComponent<InputField>();
-            Lab3D.ShowMessageBox("提示", "请输入数字！", 0, inputField);
+            Lab3D.ShowMessageBox("提示", "请输入数字！", MessageBoxButton.OK, inputField);
             return;
         }
 
@@ -782,7 +782,7 @@ public class _PanelAddChemical_S : MonoBehaviour
         {
             if (tmpChemContainer.yp.Count >= 300)
             {
-                Lab3D.ShowMessageBox("提示", "试剂瓶空间已满!!!", 0, null);
+                Lab3D.ShowMessageBox("提示", "试剂瓶空间已满!!!", MessageBoxButton.OK, null);
                 return;
             }
             tmpChemContainer.yp.Add(ChemCommon.all_yp[index]);
@@ -814,7 +814,7 @@ public class _PanelAddChemical_S : MonoBehaviour
         int index = ChemCommon.allyp_symbol_to_index(symbol);
         if (index == -1)
         {
-            Lab3D.ShowMessageBox("提示", symbol + "：试剂不存在！", 0, null);
+            Lab3D.ShowMessageBox("提示", symbol + "：试剂不存在！", MessageBoxButton.OK, null);
             return;
         }
 
@@ -828,7 +828,7 @@ public class _PanelAddChemical_S : MonoBehaviour
         if (!float.TryParse(goInputFieldFS.GetComponent<Text>().text, out bh))
         {
             InputField inputFieldFS = Lab3D.GetChildGameObjectByName(gameObject, "InputFieldTianJiaChongZhuanYongFenShu").GetComponent<InputField>();
-            Lab3D.ShowMessageBox("提示", "请输入数字！", 0, inputFieldFS);
+            Lab3D.ShowMessageBox("提示", "请输入数字！", MessageBoxButton.OK, inputFieldFS);
             return;
         }
         // bh must lie in [0, 100). At 100 the water part would be zero, and outside this range one
@@ -836,13 +836,13 @@ public class _PanelAddChemical_S : MonoBehaviour
         if ((bh >= 100) || (bh < 0))
         {
             InputField inputFieldFS = Lab3D.GetChildGameObjectByName(gameObject, "InputFieldTianJiaChongZhuanYongFenShu").GetComponent<InputField>();
-            Lab3D.ShowMessageBox("提示", "请输入数字！", 0, inputFieldFS);
+            Lab3D.ShowMessageBox("提示", "请输入数字！", MessageBoxButton.OK, inputFieldFS);
             return;
         }
         if (!float.TryParse(goInputField.GetComponent<Text>().text, out f))
         {
             InputField inputField = Lab3D.GetChildGameObjectByName(gameObject, "InputFieldTianJiaRongYeZhiLiang").GetComponent<InputField>();
-            Lab3D.ShowMessageBox("提示", "请输入数字！", 0, inputField);
+            Lab3D.ShowMessageBox("提示", "请输入数字！", MessageBoxButton.OK, inputField);
             return;
         }
 
@@ -865,7 +865,7 @@ public class _PanelAddChemical_S : MonoBehaviour
         {
             if (tmpChemContainer.yp.Count >= 300)
             {
-                Lab3D.ShowMessageBox("提示", "试剂瓶空间已满!!!", 0, null);
+                Lab3D.ShowMessageBox("提示", "试剂瓶空间已满!!!", MessageBoxButton.OK, null);
                 return;
             }
             tmpChemContainer.yp.Add(ChemCommon.yp_shui);
@@ -890,7 +890,7 @@ public class _PanelAddChemical_S : MonoBehaviour
         {
             if (tmpChemContainer.yp.Count >= 300)
             {
-                Lab3D.ShowMessageBox("提示", "试剂瓶空间已满!!!", 0, null);
+                Lab3D.ShowMessageBox("提示", "试剂瓶空间已满!!!", MessageBoxButton.OK, null);
                 return;
             }
             tmpChemContainer.yp.Add(ChemCommon.all_yp[index]);
@@ -921,7 +921,7 @@ public class _PanelAddChemical_S : MonoBehaviour
         int index = ChemCommon.allyp_symbol_to_index(symbol);
         if (index == -1)
         {
-            Lab3D.ShowMessageBox("提示", symbol + "：试剂不存在！", 0, null);
+            Lab3D.ShowMessageBox("提示", symbol + "：试剂不存在！", MessageBoxButton.OK, null);
             return;
         }
 
@@ -934,13 +934,13 @@ public class _PanelAddChemical_S : MonoBehaviour
         if (!float.TryParse(goInputFieldND.GetComponent<Text>().text, out nd))
         {
             InputField inputFieldND = Lab3D.GetChildGameObjectByName(gameObject, "InputFieldTianJiaMolND").GetComponent<InputField>();
-            Lab3D.ShowMessageBox("提示", "请输入数字！", 0, inputFieldND);
+            Lab3D.ShowMessageBox("提示", "请输入数字！", MessageBoxButton.OK, inputFieldND);
             return;
         }
         if (!float.TryParse(goInputField.GetComponent<Text>().text, out tiji))
         {
             InputField inputField = Lab3D.GetChildGameObjectByName(gameObject, "InputFieldTianJiaRongYeTiJi").GetComponent<InputField>();
-            Lab3D.ShowMessageBox("提示", "请输入数字！", 0, inputField);
+            Lab3D.ShowMessageBox("提示", "请输入数字！", MessageBoxButton.OK, inputField);
             return;
         }
 
@@ -960,7 +960,7 @@ public class _PanelAddChemical_S : MonoBehaviour
         {
             if (tmpChemContainer.yp.Count >= 300)
             {
-                Lab3D.ShowMessageBox("提示", "试剂瓶空间已满!!!", 0, null);
+                Lab3D.ShowMessageBox("提示", "试剂瓶空间已满!!!", MessageBoxButton.OK, null);
                 return;
             }
             tmpChemContainer.yp.Add(ChemCommon.yp_shui);
@@ -987,7 +987,7 @@ public class _PanelAddChemical_S : MonoBehaviour
         {
             if (tmpChemContainer.yp.Count >= 300)
             {
-                Lab3D.ShowMessageBox("提示", "试剂瓶空间已满!!!", 0, null);
+                Lab3D.ShowMessageBox("提示", "试剂瓶空间已满!!!", MessageBoxButton.OK, null);
                 return;
             }
             tmpChemContainer.yp.Add(ChemCommon.all_yp[index]);

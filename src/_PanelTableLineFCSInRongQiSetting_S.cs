@@ -86,7 +86,7 @@ public class _PanelTableLineFCSInRongQiSetting_S : MonoBehaviour{
             if (float.TryParse(textInPutFieldSpeed.GetComponent<Text>().text, out speedF) == false)
             {
                 do { field = gmeInputFieldSpeed.GetComponent<InputField>(); } while (false);
-                do { Lab3D.ShowMessageBox("提示", "请输入一个正确的流速！", 0, field); } while (false);
+                do { Lab3D.ShowMessageBox("提示", "请输入一个正确的流速！", MessageBoxButton.OK, field); } while (false);
                 return;
             }
         } while (false);
@@ -97,7 +97,7 @@ public class _PanelTableLineFCSInRongQiSetting_S : MonoBehaviour{
             if (speedF < 0)
             {
                 do { field = gmeInputFieldSpeed.GetComponent<InputField>(); } while (false);
-                do { Lab3D.ShowMessageBox("提示", "请输入一个正确的流速！", 0, field); } while (false);
+                do { Lab3D.ShowMessageBox("提示", "请输入一个正确的流速！", MessageBoxButton.OK, field); } while (false);
                 return;
             }
         } while (false);

@@ -80,7 +80,7 @@ public class _PanelTableLineInRongQiSetting_S : MonoBehaviour {
             {
                 InputField field;
                 do { field = gmeInputFieldMol.GetComponent<InputField>(); } while (false);
-                do { Lab3D.ShowMessageBox("提示", "请输入一个正确的量！", 0, field); } while (false);
+                do { Lab3D.ShowMessageBox("提示", "请输入一个正确的量！", MessageBoxButton.OK, field); } while (false);
                 return;
             }
         } while (false);
@@ -121,7 +121,7 @@ public class _PanelTableLineInRongQiSetting_S : MonoBehaviour {
             {
                 InputField field;
                 do { field = gmeInputFieldZhiLiang.GetComponent<InputField>(); } while (false);
-                do { Lab3D.ShowMessageBox("提示", "请输入一个正确的量！", 0, field); } while (false);
+                do { Lab3D.ShowMessageBox("提示", "请输入一个正确的量！", MessageBoxButton.OK, field); } while (false);
                 return;
             }
         } while (false);

@@ -346,7 +346,7 @@ public class _RongQiSetting_S : MonoBehaviour
 		// then trimmed to empty and is not rejected again.
 		if (ShowNameInputField.text == "")
 		{
-			Lab3D.ShowMessageBox("错误", "名称不能为空！", 0, ShowNameInputField);
+			Lab3D.ShowMessageBox("错误", "名称不能为空！", MessageBoxButton.OK, ShowNameInputField);
 			return false;
 		}
 		ShowNameInputField.text = ShowNameInputField.text.Trim();
@@ -354,61 +354,61 @@ public class _RongQiSetting_S : MonoBehaviour
 		// Their meaning elsewhere is not shown here.
 		if (ShowNameInputField.text.StartsWith("Shadow "))
 		{
-			Lab3D.ShowMessageBox("错误", "名称的开头不合法！", 0, ShowNameInputField);
+			Lab3D.ShowMessageBox("错误", "名称的开头不合法！", MessageBoxButton.OK, ShowNameInputField);
 			ShowNameInputField.ActivateInputField();
 			return false;
 		}
 		if (ShowNameInputField.text.StartsWith("Mirror "))
 		{
-			Lab3D.ShowMessageBox("错误", "名称的开头不合法！", 0, ShowNameInputField);
+			Lab3D.ShowMessageBox("错误", "名称的开头不合法！", MessageBoxButton.OK, ShowNameInputField);
 			ShowNameInputField.ActivateInputField();
 			return false;
 		}
 		if (ShowNameInputField.text.StartsWith("在试管"))
 		{
-			Lab3D.ShowMessageBox("错误", "名称的开头不合法！", 0, ShowNameInputField);
+			Lab3D.ShowMessageBox("错误", "名称的开头不合法！", MessageBoxButton.OK, ShowNameInputField);
 			ShowNameInputField.ActivateInputField();
 			return false;
 		}
 		if (ShowNameInputField.text.StartsWith("在烧杯"))
 		{
-			Lab3D.ShowMessageBox("错误", "名称的开头不合法！", 0, ShowNameInputField);
+			Lab3D.ShowMessageBox("错误", "名称的开头不合法！", MessageBoxButton.OK, ShowNameInputField);
 			ShowNameInputField.ActivateInputField();
 			return false;
 		}
 		if (ShowNameInputField.text.StartsWith("在锥形瓶"))
 		{
-			Lab3D.ShowMessageBox("错误", "名称的开头不合法！", 0, ShowNameInputField);
+			Lab3D.ShowMessageBox("错误", "名称的开头不合法！", MessageBoxButton.OK, ShowNameInputField);
 			ShowNameInputField.ActivateInputField();
 			return false;
 		}
 		if (ShowNameInputField.text.StartsWith("在量筒"))
 		{
-			Lab3D.ShowMessageBox("错误", "名称的开头不合法！", 0, ShowNameInputField);
+			Lab3D.ShowMessageBox("错误", "名称的开头不合法！", MessageBoxButton.OK, ShowNameInputField);
 			ShowNameInputField.ActivateInputField();
 			return false;
 		}
 		if (ShowNameInputField.text.StartsWith("在广口瓶"))
 		{
-			Lab3D.ShowMessageBox("错误", "名称的开头不合法！", 0, ShowNameInputField);
+			Lab3D.ShowMessageBox("错误", "名称的开头不合法！", MessageBoxButton.OK, ShowNameInputField);
 			ShowNameInputField.ActivateInputField();
 			return false;
 		}
 		if (ShowNameInputField.text.StartsWith("第"))
 		{
-			Lab3D.ShowMessageBox("错误", "名称的开头不合法！", 0, ShowNameInputField);
+			Lab3D.ShowMessageBox("错误", "名称的开头不合法！", MessageBoxButton.OK, ShowNameInputField);
 			ShowNameInputField.ActivateInputField();
 			return false;
 		}
 		if (ShowNameInputField.text.StartsWith("孔"))
 		{
-			Lab3D.ShowMessageBox("错误", "名称的开头不合法！", 0, ShowNameInputField);
+			Lab3D.ShowMessageBox("错误", "名称的开头不合法！", MessageBoxButton.OK, ShowNameInputField);
 			ShowNameInputField.ActivateInputField();
 			return false;
 		}
 		if (ShowNameInputField.text.StartsWith("号"))
 		{
-			Lab3D.ShowMessageBox("错误", "名称的开头不合法！", 0, ShowNameInputField);
+			Lab3D.ShowMessageBox("错误", "名称的开头不合法！", MessageBoxButton.OK, ShowNameInputField);
 			ShowNameInputField.ActivateInputField();
 			return false;
 		}
@@ -416,103 +416,103 @@ public class _RongQiSetting_S : MonoBehaviour
 		// and inner spaces are all refused. Every check uses the same error message.
 		if (ShowNameInputField.text.Contains("\\"))
 		{
-			Lab3D.ShowMessageBox("错误", "名称中不能有特殊字符！", 0, ShowNameInputField);
+			Lab3D.ShowMessageBox("错误", "名称中不能有特殊字符！", MessageBoxButton.OK, ShowNameInputField);
 			ShowNameInputField.ActivateInputField();
 			return false;
 		}
 		if (ShowNameInputField.text.Contains("/"))
 		{
-			Lab3D.ShowMessageBox("错误", "名称中不能有特殊字符！", 0, ShowNameInputField);
+			Lab3D.ShowMessageBox("错误", "名称中不能有特殊字符！", MessageBoxButton.OK, ShowNameInputField);
 			ShowNameInputField.ActivateInputField();
 			return false;
 		}
 		if (ShowNameInputField.text.Contains(":"))
 		{
-			Lab3D.ShowMessageBox("错误", "名称中不能有特殊字符！", 0, ShowNameInputField);
+			Lab3D.ShowMessageBox("错误", "名称中不能有特殊字符！", MessageBoxButton.OK, ShowNameInputField);
 			ShowNameInputField.ActivateInputField();
 			return false;
 		}
 		if (ShowNameInputField.text.Contains("*"))
 		{
-			Lab3D.ShowMessageBox("错误", "名称中不能有特殊字符！", 0, ShowNameInputField);
+			Lab3D.ShowMessageBox("错误", "名称中不能有特殊字符！", MessageBoxButton.OK, ShowNameInputField);
 			ShowNameInputField.ActivateInputField();
 			return false;
 		}
 		if (ShowNameInputField.text.Contains("?"))
 		{
-			Lab3D.ShowMessageBox("错误", "名称中不能有特殊字符！", 0, ShowNameInputField);
+			Lab3D.ShowMessageBox("错误", "名称中不能有特殊字符！", MessageBoxButton.OK, ShowNameInputField);
 			ShowNameInputField.ActivateInputField();
 			return false;
 		}
 		if (ShowNameInputField.text.Contains("\""))
 		{
-			Lab3D.ShowMessageBox("错误", "名称中不能有特殊字符！", 0, ShowNameInputField);
+			Lab3D.ShowMessageBox("错误", "名称中不能有特殊字符！", MessageBoxButton.OK, ShowNameInputField);
 			ShowNameInputField.ActivateInputField();
 			return false;
 		}
 		if (ShowNameInputField.text.Contains("<"))
 		{
-			Lab3D.ShowMessageBox("错误", "名称中不能有特殊字符！", 0, ShowNameInputField);
+			Lab3D.ShowMessageBox("错误", "名称中不能有特殊字符！", MessageBoxButton.OK, ShowNameInputField);
 			ShowNameInputField.ActivateInputField();
 			return false;
 		}
 		if (ShowNameInputField.text.Contains(">"))
 		{
-			Lab3D.ShowMessageBox("错误", "名称中不能有特殊字符！", 0, ShowNameInputField);
+			Lab3D.ShowMessageBox("错误", "名称中不能有特殊字符！", MessageBoxButton.OK, ShowNameInputField);
 			ShowNameInputField.ActivateInputField();
 			return false;
 		}
 		if (ShowNameInputField.text.Contains("|"))
 		{
-			Lab3D.ShowMessageBox("错误", "名称中不能有特殊字符！", 0, ShowNameInputField);
+			Lab3D.ShowMessageBox("错误", "名称中不能有特殊字符！", MessageBoxButton.OK, ShowNameInputField);
 			ShowNameInputField.ActivateInputField();
 			return false;
 		}
 		if (ShowNameInputField.text.Contains("、"))
 		{
-			Lab3D.ShowMessageBox("错误", "名称中不能有特殊字符！", 0, ShowNameInputField);
+			Lab3D.ShowMessageBox("错误", "名称中不能有特殊字符！", MessageBoxButton.OK, ShowNameInputField);
 			ShowNameInputField.ActivateInputField();
 			return false;
 		}
 		if (ShowNameInputField.text.Contains("（"))
 		{
-			Lab3D.ShowMessageBox("错误", "名称中不能有特殊字符！", 0, ShowNameInputField);
+			Lab3D.ShowMessageBox("错误", "名称中不能有特殊字符！", MessageBoxButton.OK, ShowNameInputField);
 			ShowNameInputField.ActivateInputField();
 			return false;
 		}
 		if (ShowNameInputField.text.Contains("）"))
 		{
-			Lab3D.ShowMessageBox("错误", "名称中不能有特殊字符！", 0, ShowNameInputField);
+			Lab3D.ShowMessageBox("错误", "名称中不能有特殊字符！", MessageBoxButton.OK, ShowNameInputField);
 			ShowNameInputField.ActivateInputField();
 			return false;
 		}
 		if (ShowNameInputField.text.Contains("("))
 		{
-			Lab3D.ShowMessageBox("错误", "名称中不能有特殊字符！", 0, ShowNameInputField);
+			Lab3D.ShowMessageBox("错误", "名称中不能有特殊字符！", MessageBoxButton.OK, ShowNameInputField);
 			ShowNameInputField.ActivateInputField();
 			return false;
 		}
 		if (ShowNameInputField.text.Contains(")"))
 		{
-			Lab3D.ShowMessageBox("错误", "名称中不能有特殊字符！", 0, ShowNameInputField);
+			Lab3D.ShowMessageBox("错误", "名称中不能有特殊字符！", MessageBoxButton.OK, ShowNameInputField);
 			ShowNameInputField.ActivateInputField();
 			return false;
 		}
 		if (ShowNameInputField.text.Contains(","))
 		{
-			Lab3D.ShowMessageBox("错误", "名称中不能有特殊字符！", 0, ShowNameInputField);
+			Lab3D.ShowMessageBox("错误", "名称中不能有特殊字符！", MessageBoxButton.OK, ShowNameInputField);
 			ShowNameInputField.ActivateInputField();
 			return false;
 		}
 		if (ShowNameInputField.text.Contains("，"))
 		{
-			Lab3D.ShowMessageBox("错误", "名称中不能有特殊字符！", 0, ShowNameInputField);
+			Lab3D.ShowMessageBox("错误", "名称中不能有特殊字符！", MessageBoxButton.OK, ShowNameInputField);
 			ShowNameInputField.ActivateInputField();
 			return false;
 		}
 		if (ShowNameInputField.text.Contains(" "))
 		{
-			Lab3D.ShowMessageBox("错误", "名称中不能有特殊字符！", 0, ShowNameInputField);
+			Lab3D.ShowMessageBox("错误", "名称中不能有特殊字符！", MessageBoxButton.OK, ShowNameInputField);
 			ShowNameInputField.ActivateInputField();
 			return false;
 		}
@@ -521,7 +521,7 @@ public class _RongQiSetting_S : MonoBehaviour
 		{
 			if (Lab3D.labObjs[i] != labObj && ShowNameInputField.text == Lab3D.labObjs[i].showName)
 			{
-				Lab3D.ShowMessageBox("错误", "名称重复！", 0, ShowNameInputField);
+				Lab3D.ShowMessageBox("错误", "名称重复！", MessageBoxButton.OK, ShowNameInputField);
 				ShowNameInputField.ActivateInputField();
 				return false;
 			}
