@@ -45,9 +45,9 @@ public class CengXiZhiTiao : MonoBehaviour
 		linkToProperty.linkNameSW = "XOSYys4ry60=";
 		linkToProperty.isStrong = true;
 		linkToProperty.position = new Vector3(0f, 0f, 0f);
-		linkToProperty.xRevType = 1;
-		linkToProperty.yRevType = 1;
-		linkToProperty.zRevType = 1;
+		linkToProperty.xRevType = Lab3D.RevType.DingDian;
+		linkToProperty.yRevType = Lab3D.RevType.DingDian;
+		linkToProperty.zRevType = Lab3D.RevType.DingDian;
 		linkToProperty.rangeMin.x = 0f;
 		linkToProperty.rangeMin.y = -0.12f;
 		linkToProperty._rangeMin.x = -0.005f;

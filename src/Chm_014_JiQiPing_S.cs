@@ -188,11 +188,11 @@ public class Chm_014_JiQiPing_S : MonoBehaviour
         ltp.linkType = "<linkToType1>";
         ltp.linkNameSW = "<linkToName>";
         ltp.position = new Vector3(0, 0, 0);
-        ltp.xRevType = 1;
+        ltp.xRevType = Lab3D.RevType.DingDian;
         ltp.rangeMin.x = 0;
-        ltp.yRevType = 1;
+        ltp.yRevType = Lab3D.RevType.DingDian;
         ltp.rangeMin.y = 0;
-        ltp.zRevType = 1;
+        ltp.zRevType = Lab3D.RevType.DingDian;
         ltp.rangeMin.z = 0;
         labObj.linkToPropertys.Add(ltp);
 
@@ -200,7 +200,7 @@ public class Chm_014_JiQiPing_S : MonoBehaviour
         ltp.linkType = "<linkToType2>";
         ltp.linkNameSW = "<linkToName>";
         ltp.position = new Vector3(0, 0, 0);
-        ltp.yRevType = 1;
+        ltp.yRevType = Lab3D.RevType.DingDian;
         ltp.ryRevType = 1;
         ltp.rangeMin.y = 0;
         // The two smaller sizes get a larger ry value than the two larger ones.
@@ -218,7 +218,7 @@ public class Chm_014_JiQiPing_S : MonoBehaviour
         ltp.linkType = "<linkToType3>";
         ltp.linkNameSW = "<linkToName>";
         ltp.position = new Vector3(0, 0, 0);
-        ltp.yRevType = 1;
+        ltp.yRevType = Lab3D.RevType.DingDian;
         ltp.rangeMin.y = 0;
         labObj.linkToPropertys.Add(ltp);
 
@@ -226,7 +226,7 @@ public class Chm_014_JiQiPing_S : MonoBehaviour
         ltp.linkType = "<linkToType4>";
         ltp.linkNameSW = "<linkToName>";
         ltp.position = new Vector3(0, 0, 0);
-        ltp.yRevType = 1;
+        ltp.yRevType = Lab3D.RevType.DingDian;
         ltp.rangeMin.y = 0;
         labObj.linkToPropertys.Add(ltp);
 

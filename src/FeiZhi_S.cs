@@ -50,11 +50,11 @@ public partial class FeiZhi_S : MonoBehaviour
 		linkToProperty.linkType = "试管";
 		linkToProperty.linkNameSW = "试管";
 		linkToProperty.position = new Vector3(0f, 0f, 0f);
-		linkToProperty.xRevType = 1;
+		linkToProperty.xRevType = Lab3D.RevType.DingDian;
 		linkToProperty.rangeMin.x = -0.001f;
-		linkToProperty.yRevType = 1;
+		linkToProperty.yRevType = Lab3D.RevType.DingDian;
 		linkToProperty.rangeMin.y = 0f;
-		linkToProperty.zRevType = 1;
+		linkToProperty.zRevType = Lab3D.RevType.DingDian;
 		linkToProperty.rangeMin.z = 0f;
 		labObj.linkToPropertys.Add(linkToProperty);
 		Lab3D.AddTCBoxA(labObj, "试管");

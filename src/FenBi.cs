@@ -43,11 +43,11 @@ public class FenBi : MonoBehaviour
 		linkToProperty.linkType = "v";
 		linkToProperty.linkNameSW = "v";
 		linkToProperty.position = new Vector3(0f, 0f, 0f);
-		linkToProperty.xRevType = 1;
+		linkToProperty.xRevType = Lab3D.RevType.DingDian;
 		linkToProperty.rangeMin.x = 0f;
-		linkToProperty.yRevType = 1;
+		linkToProperty.yRevType = Lab3D.RevType.DingDian;
 		linkToProperty.rangeMin.y = 0.002f;
-		linkToProperty.zRevType = 1;
+		linkToProperty.zRevType = Lab3D.RevType.DingDian;
 		linkToProperty.rangeMin.z = 0f;
 		// Other objects may link within -0.02 to 0.03 on y relative to this object's position.
 		linkToProperty._rangeMin.y = -0.02f;

@@ -119,9 +119,9 @@ public partial class JianZuiDaoGuan1 : MonoBehaviour
             lp._rangeMin.y = 0f;
             lp._rangeMax.y = 0.03f;
             lp.position = new Vector3(0, 0, 0);
-            lp.xRevType = 1;
-            lp.yRevType = 2;
-            lp.zRevType = 1;
+            lp.xRevType = Lab3D.RevType.DingDian;
+            lp.yRevType = Lab3D.RevType.HuaDong;
+            lp.zRevType = Lab3D.RevType.DingDian;
             lp.isStrong = true;
             lp.linkNameSW = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(34042);
             lp.linkType = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(22362);
@@ -129,9 +129,9 @@ public partial class JianZuiDaoGuan1 : MonoBehaviour
             lp = new Lab3D.LinkToProperty();
             lp.rangeMin = new Vector3(0, 0, 0);
             lp.position = new Vector3(0, 0, 0);
-            lp.xRevType = 1;
-            lp.yRevType = 1;
-            lp.zRevType = 1;
+            lp.xRevType = Lab3D.RevType.DingDian;
+            lp.yRevType = Lab3D.RevType.DingDian;
+            lp.zRevType = Lab3D.RevType.DingDian;
             // End 1 links out under the name and type of its own link-by entry.
             lp.linkNameSW = labObj.linkByPropertys[0].linkNameSW;
             lp.linkType = labObj.linkByPropertys[0].linkType;
@@ -139,9 +139,9 @@ public partial class JianZuiDaoGuan1 : MonoBehaviour
             lp = new Lab3D.LinkToProperty();
             lp.rangeMin = new Vector3(0, 0, 0);
             lp.position = new Vector3(0, 0, 0);
-            lp.xRevType = 1;
-            lp.yRevType = 1;
-            lp.zRevType = 1;
+            lp.xRevType = Lab3D.RevType.DingDian;
+            lp.yRevType = Lab3D.RevType.DingDian;
+            lp.zRevType = Lab3D.RevType.DingDian;
             lp.linkNameSW = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(33742);
             lp.linkType = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(20524);
             labObj.linkToPropertys.Add(lp);

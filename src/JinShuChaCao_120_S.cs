@@ -96,9 +96,9 @@ public class JinShuChaCao_120_S : MonoBehaviour
         Lab3D.LinkToProperty linkToProperty = new Lab3D.LinkToProperty();
         linkToProperty.linkType = "插入";
         linkToProperty.linkNameSW = "";     //联动对方的名字
-        linkToProperty.xRevType = 1;
-        linkToProperty.yRevType = 1;
-        linkToProperty.zRevType = 1;
+        linkToProperty.xRevType = Lab3D.RevType.DingDian;
+        linkToProperty.yRevType = Lab3D.RevType.DingDian;
+        linkToProperty.zRevType = Lab3D.RevType.DingDian;
         linkToProperty.rangeMin = new Vector3(0, 0.0724f, 0f); //范围最小位置
         // Vertical insertion window of -0.04 to 0.07 around the part; only Y of the hidden range
         // fields is set here.

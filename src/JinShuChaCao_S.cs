@@ -89,9 +89,9 @@ public class JinShuChaCao_S : MonoBehaviour
         toPropertys.position = gameObject.transform.position;
         // The static link point is offset 0.091 upward from this part's origin.
         toPropertys.rangeMin = new Vector3(0f, 0.091f, 0f);
-        toPropertys.xRevType = 1;
-        toPropertys.yRevType = 1;
-        toPropertys.zRevType = 1;
+        toPropertys.xRevType = Lab3D.RevType.DingDian;
+        toPropertys.yRevType = Lab3D.RevType.DingDian;
+        toPropertys.zRevType = Lab3D.RevType.DingDian;
         labObj.linkToPropertys.Add(toPropertys);
 
         Lab3D.AddTCBoxA(labObj, "MaterialLib/01Shiny_Metal/MetalAlloy-C302");

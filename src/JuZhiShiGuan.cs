@@ -162,9 +162,9 @@ public partial class JuZhiShiGuan : MonoBehaviour
 			linkToProperty.isCheckByColliderTrigger = true;
 			labObj.linkToPropertys.Add (linkToProperty);
 
-			labObj.linkToPropertys.Add (new Lab3D.LinkToProperty (){ linkType = "Cylinder", linkNameSW = "1JuZhi", position = base.gameObject.transform.position, xRevType = 1, yRevType = 1, zRevType = 1, rangeMin = new Vector3 (0, 0, 0), isCheckByColliderTrigger = false });
+			labObj.linkToPropertys.Add (new Lab3D.LinkToProperty (){ linkType = "Cylinder", linkNameSW = "1JuZhi", position = base.gameObject.transform.position, xRevType = Lab3D.RevType.DingDian, yRevType = Lab3D.RevType.DingDian, zRevType = Lab3D.RevType.DingDian, rangeMin = new Vector3 (0, 0, 0), isCheckByColliderTrigger = false });
 
-			labObj.linkToPropertys.Add (new Lab3D.LinkToProperty (){ linkType = "point", linkNameSW = "1JuZhi", position = base.gameObject.transform.position, xRevType = 1, yRevType = 1, zRevType = 1, rangeMin = new Vector3 (0, 0, 0), isCheckByColliderTrigger = true });
+			labObj.linkToPropertys.Add (new Lab3D.LinkToProperty (){ linkType = "point", linkNameSW = "1JuZhi", position = base.gameObject.transform.position, xRevType = Lab3D.RevType.DingDian, yRevType = Lab3D.RevType.DingDian, zRevType = Lab3D.RevType.DingDian, rangeMin = new Vector3 (0, 0, 0), isCheckByColliderTrigger = true });
 
 			Lab3D.AddTCBoxA (labObj, "linkToCenter");
 

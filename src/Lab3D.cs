@@ -965,11 +965,11 @@ public static partial class Lab3D
 			// RevType 1 pins the axis to the partner point plus rangeMin. RevType 2 clamps the
 			// offset into [rangeMin, rangeMax], for example an offset of 0.3 with range [-0.1,
 			// 0.2] becomes 0.2. RevType 0 leaves the axis free.
-			if(linkToProperty.xRevType == 1)
+			if(linkToProperty.xRevType == RevType.DingDian)
 			{
 				vect3CheckPoint = new Vector3(vect3XZ.x + linkToProperty.rangeMin.x, vect3CheckPoint.y, vect3CheckPoint.z);
 			}
-			else if(linkToProperty.xRevType == 2)
+			else if(linkToProperty.xRevType == RevType.HuaDong)
 			{
 				if(vect3CheckPoint.x - vect3XZ.x < linkToProperty.rangeMin.x)
 				{
@@ -980,11 +980,11 @@ public static partial class Lab3D
 					vect3CheckPoint = new Vector3(vect3XZ.x + linkToProperty.rangeMax.x, vect3CheckPoint.y, vect3CheckPoint.z);
 				}
 			}
-			if(linkToProperty.yRevType == 1)
+			if(linkToProperty.yRevType == RevType.DingDian)
 			{
 				vect3CheckPoint = new Vector3(vect3CheckPoint.x, vect3XZ.y + linkToProperty.rangeMin.y, vect3CheckPoint.z);
 			}
-			else if(linkToProperty.yRevType == 2)
+			else if(linkToProperty.yRevType == RevType.HuaDong)
 			{
 				if(vect3CheckPoint.y - vect3XZ.y < linkToProperty.rangeMin.y)
 				{
@@ -995,11 +995,11 @@ public static partial class Lab3D
 					vect3CheckPoint = new Vector3(vect3CheckPoint.x, vect3XZ.y + linkToProperty.rangeMax.y, vect3CheckPoint.z);
 				}
 			}
-			if(linkToProperty.zRevType == 1)
+			if(linkToProperty.zRevType == RevType.DingDian)
 			{
 				vect3CheckPoint = new Vector3(vect3CheckPoint.x, vect3CheckPoint.y, vect3XZ.z + linkToProperty.rangeMin.z);
 			}
-			else if(linkToProperty.zRevType == 2)
+			else if(linkToProperty.zRevType == RevType.HuaDong)
 			{
 				if(vect3CheckPoint.z - vect3XZ.z < linkToProperty.rangeMin.z)
 				{
@@ -1049,7 +1049,7 @@ public static partial class Lab3D
 		linkToProperty.xRevType = 0;
 		linkToProperty.yRevType = 0;
 		// The z offset is pinned to the partner's z plus 0, while x and y stay free.
-		linkToProperty.zRevType = 1;
+		linkToProperty.zRevType = RevType.DingDian;
 		linkToProperty.rangeMin.z = 0;
 		labObj.linkToPropertys.Add(linkToProperty);
 		return labObj;

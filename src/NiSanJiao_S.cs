@@ -92,11 +92,11 @@ public class NiSanJiao_S : MonoBehaviour
         iLinkToProperty.linkType = Lab3D.typeTG;
         iLinkToProperty.linkNameSW = "lwcr";
         iLinkToProperty.position = new Vector3(0, 0, 0);
-        iLinkToProperty.xRevType = 1;
+        iLinkToProperty.xRevType = Lab3D.RevType.DingDian;
         iLinkToProperty.rangeMin.x = 0.0f;
-        iLinkToProperty.yRevType = 1;
+        iLinkToProperty.yRevType = Lab3D.RevType.DingDian;
         iLinkToProperty.rangeMin.y = 0.0f;
-        iLinkToProperty.zRevType = 1;
+        iLinkToProperty.zRevType = Lab3D.RevType.DingDian;
         iLinkToProperty.rangeMin.z = 0.0f;
         labObj.linkToPropertys.Add(iLinkToProperty);
 

@@ -276,9 +276,9 @@ public class RuanGuan_ : MonoBehaviour
         linkTo.linkType = LinkTypeMain;
         linkTo.linkNameSW = ObjectTypeName;
         linkTo.position = new Vector3(0f, 0f, 0f);
-        linkTo.xRevType = 1;
-        linkTo.yRevType = 2;
-        linkTo.zRevType = 1;
+        linkTo.xRevType = Lab3D.RevType.DingDian;
+        linkTo.yRevType = Lab3D.RevType.HuaDong;
+        linkTo.zRevType = Lab3D.RevType.DingDian;
         linkTo.rangeMin.x = 0f;
         if (mlType == ModelTypeSingle || mlType == ModelTypeDouble)
         {
@@ -295,9 +295,9 @@ public class RuanGuan_ : MonoBehaviour
         linkTo.linkType = LinkTypeEnd;
         linkTo.linkNameSW = LinkToCenter1Name;
         linkTo.position = new Vector3(0f, 0f, 0f);
-        linkTo.xRevType = 1;
-        linkTo.yRevType = 1;
-        linkTo.zRevType = 1;
+        linkTo.xRevType = Lab3D.RevType.DingDian;
+        linkTo.yRevType = Lab3D.RevType.DingDian;
+        linkTo.zRevType = Lab3D.RevType.DingDian;
         linkTo.rangeMin.x = 0f;
         linkTo.rangeMin.y = 0f;
         linkTo.rangeMin.z = 0f;
@@ -307,9 +307,9 @@ public class RuanGuan_ : MonoBehaviour
         linkTo.linkType = LinkTypeEnd;
         linkTo.linkNameSW = LinkToCenter2Name;
         linkTo.position = new Vector3(0f, 0f, 0f);
-        linkTo.xRevType = 1;
-        linkTo.yRevType = 1;
-        linkTo.zRevType = 1;
+        linkTo.xRevType = Lab3D.RevType.DingDian;
+        linkTo.yRevType = Lab3D.RevType.DingDian;
+        linkTo.zRevType = Lab3D.RevType.DingDian;
         linkTo.rangeMin.x = 0f;
         linkTo.rangeMin.y = 0f;
         linkTo.rangeMin.z = 0f;

@@ -205,9 +205,9 @@ public class RuanGuan_084 : MonoBehaviour
             linkType = KX0HrYNeb(22362),
             linkNameSW = KX0HrYNeb(34042),
             position = new Vector3(0, 0, 0),
-            xRevType = 1,
-            yRevType = 2,
-            zRevType = 1
+            xRevType = Lab3D.RevType.DingDian,
+            yRevType = Lab3D.RevType.HuaDong,
+            zRevType = Lab3D.RevType.DingDian
         };
         // The first link-to entry's y range is later rewritten by Update to follow the tube's
         // span.
@@ -228,9 +228,9 @@ public class RuanGuan_084 : MonoBehaviour
             linkType = KX0HrYNeb(20524),
             linkNameSW = KX0HrYNeb(33712),
             position = new Vector3(0, 0, 0),
-            xRevType = 1,
-            yRevType = 1,
-            zRevType = 1,
+            xRevType = Lab3D.RevType.DingDian,
+            yRevType = Lab3D.RevType.DingDian,
+            zRevType = Lab3D.RevType.DingDian,
             rangeMin = new Vector3(0, 0, 0)
         };
         labObj.linkToPropertys.Add(linkToProperty);
@@ -240,9 +240,9 @@ public class RuanGuan_084 : MonoBehaviour
             linkType = KX0HrYNeb(20524),
             linkNameSW = KX0HrYNeb(33742),
             position = new Vector3(0, 0, 0),
-            xRevType = 1,
-            yRevType = 1,
-            zRevType = 1,
+            xRevType = Lab3D.RevType.DingDian,
+            yRevType = Lab3D.RevType.DingDian,
+            zRevType = Lab3D.RevType.DingDian,
             rangeMin = new Vector3(0, 0, 0)
         };
         labObj.linkToPropertys.Add(linkToProperty);

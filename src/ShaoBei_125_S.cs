@@ -243,11 +243,11 @@ public partial class ShaoBei_125_S : MonoBehaviour
         ltpThis.linkType = "xz";
         ltpThis.linkNameSW = "Body";
         ltpThis.position = new Vector3(0f, 0f, 0f);
-        ltpThis.xRevType = 1;
+        ltpThis.xRevType = Lab3D.RevType.DingDian;
         ltpThis.rangeMin.x = 0.0f;
-        ltpThis.yRevType = 1;
+        ltpThis.yRevType = Lab3D.RevType.DingDian;
         ltpThis.rangeMin.y = 0.0f;
-        ltpThis.zRevType = 1;
+        ltpThis.zRevType = Lab3D.RevType.DingDian;
         ltpThis.rangeMin.z = 0.0f;
         labObj.linkToPropertys.Add(ltpThis);
 
@@ -255,7 +255,7 @@ public partial class ShaoBei_125_S : MonoBehaviour
         ltpThis.linkType = "y";
         ltpThis.linkNameSW = "Body";
         ltpThis.position = new Vector3(0f, 0f, 0f);
-        ltpThis.yRevType = 1;
+        ltpThis.yRevType = Lab3D.RevType.DingDian;
         ltpThis.ryRevType = 1;
         ltpThis.rangeMin.y = 0.0f;
         // The smallest beaker sits 0.02 higher on a "y" link than the other sizes, which use 0.01.
@@ -273,7 +273,7 @@ public partial class ShaoBei_125_S : MonoBehaviour
         ltpThis.linkType = "z";
         ltpThis.linkNameSW = "Body";
         ltpThis.position = new Vector3(0f, 0f, 0f);
-        ltpThis.yRevType = 1;
+        ltpThis.yRevType = Lab3D.RevType.DingDian;
         ltpThis.rangeMin.y = 0.0f;
         labObj.linkToPropertys.Add(ltpThis);
 
@@ -281,11 +281,11 @@ public partial class ShaoBei_125_S : MonoBehaviour
         ltpThis.linkType = "a";
         ltpThis.linkNameSW = "Body";
         ltpThis.position = new Vector3(0f, 0f, 0f);
-        ltpThis.xRevType = 1;
+        ltpThis.xRevType = Lab3D.RevType.DingDian;
         ltpThis.rangeMin.x = 0.0f;
-        ltpThis.yRevType = 1;
+        ltpThis.yRevType = Lab3D.RevType.DingDian;
         ltpThis.rangeMin.y = 0.0f;
-        ltpThis.zRevType = 1;
+        ltpThis.zRevType = Lab3D.RevType.DingDian;
         ltpThis.rangeMin.z = 0.0f;
         labObj.linkToPropertys.Add(ltpThis);
 
@@ -293,11 +293,11 @@ public partial class ShaoBei_125_S : MonoBehaviour
         ltpThis.linkType = "b";
         ltpThis.linkNameSW = "Body";
         ltpThis.position = new Vector3(0f, 0f, 0f);
-        ltpThis.xRevType = 1;
+        ltpThis.xRevType = Lab3D.RevType.DingDian;
         ltpThis.rangeMin.x = 0.0f;
-        ltpThis.yRevType = 1;
+        ltpThis.yRevType = Lab3D.RevType.DingDian;
         ltpThis.rangeMin.y = 0.0f;
-        ltpThis.zRevType = 1;
+        ltpThis.zRevType = Lab3D.RevType.DingDian;
         ltpThis.rangeMin.z = 0.0f;
         labObj.linkToPropertys.Add(ltpThis);
 
@@ -305,7 +305,7 @@ public partial class ShaoBei_125_S : MonoBehaviour
         ltpThis.linkType = "ay";
         ltpThis.linkNameSW = "Body";
         ltpThis.position = new Vector3(0f, 0f, 0f);
-        ltpThis.yRevType = 1;
+        ltpThis.yRevType = Lab3D.RevType.DingDian;
         ltpThis.rangeMin.y = 0.0f;
         labObj.linkToPropertys.Add(ltpThis);
 

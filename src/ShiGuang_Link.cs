@@ -191,7 +191,7 @@ public partial class ShiGuang_Link : MonoBehaviour {
         linkToProperty.linkType = "XingMan";
         linkToProperty.linkNameSW = "LinkToCenter";
         linkToProperty.position = this.gameObject.transform.position;
-        linkToProperty.yRevType = 2;
+        linkToProperty.yRevType = Lab3D.RevType.HuaDong;
         if (linkRangeY > 0) {
             linkToProperty.rangeMin.y = -linkRangeY;
             linkToProperty.rangeMax.y = linkRangeY;
@@ -207,7 +207,7 @@ public partial class ShiGuang_Link : MonoBehaviour {
         linkToProperty.linkType = "XingManB";
         linkToProperty.linkNameSW = "LinkToCenter";
         linkToProperty.position = this.gameObject.transform.position;
-        linkToProperty.yRevType = 2;
+        linkToProperty.yRevType = Lab3D.RevType.HuaDong;
         if (linkRangeY > 0) {
             linkToProperty.rangeMin.y = -linkRangeY;
             linkToProperty.rangeMax.y = linkRangeY;
@@ -223,9 +223,9 @@ public partial class ShiGuang_Link : MonoBehaviour {
         linkToProperty.linkType = "YiChu";
         linkToProperty.linkNameSW = "LinkToYiChu";
         linkToProperty.position = this.gameObject.transform.position;
-        linkToProperty.xRevType = 1;
-        linkToProperty.yRevType = 1;
-        linkToProperty.zRevType = 1;
+        linkToProperty.xRevType = Lab3D.RevType.DingDian;
+        linkToProperty.yRevType = Lab3D.RevType.DingDian;
+        linkToProperty.zRevType = Lab3D.RevType.DingDian;
         linkToProperty.rangeMin = new Vector3(0, 0, 0);
         linkToProperty.isCheckByColliderTrigger = false;
         labObj.linkToPropertys.Add(linkToProperty);

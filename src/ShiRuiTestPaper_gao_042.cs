@@ -88,7 +88,7 @@ public class ShiRuiTestPaper_gao_042  :MonoBehaviour
             linkToPropertys_.linkType = "螺杆打开杯";
             linkToPropertys_.linkNameSW = "螺杆打开杯";
             linkToPropertys_.position = new Vector3(0, 0, 0);
-            linkToPropertys_.yRevType = 1;
+            linkToPropertys_.yRevType = Lab3D.RevType.DingDian;
             linkToPropertys_.rangeMin.y = 0;
             labObj.linkToPropertys.Add(linkToPropertys_);
         }

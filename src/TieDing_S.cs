@@ -52,14 +52,14 @@ public class TieDing_S : MonoBehaviour
         linkToProperty.linkType = DyyVDbaRvM1YfIq9il.KX0HrYNeb(19002);
         linkToProperty.linkNameSW = DyyVDbaRvM1YfIq9il.KX0HrYNeb(22250);
         linkToProperty.position = new Vector3(0, 0, 0);
-        linkToProperty.xRevType = 2;
+        linkToProperty.xRevType = Lab3D.RevType.HuaDong;
         // For this link type the attach point may slide ±0.028 along x; y and z use only a
         // minimum.
         linkToProperty.rangeMin.x = -0.028f;
         linkToProperty.rangeMax.x = 0.028f;
-        linkToProperty.yRevType = 1;
+        linkToProperty.yRevType = Lab3D.RevType.DingDian;
         linkToProperty.rangeMin.y = 0.011f;
-        linkToProperty.zRevType = 1;
+        linkToProperty.zRevType = Lab3D.RevType.DingDian;
         linkToProperty.rangeMin.z = 0.04f;
         labObj.linkToPropertys.Add(linkToProperty);
 
@@ -68,11 +68,11 @@ public class TieDing_S : MonoBehaviour
         linkToProperty.linkType = DyyVDbaRvM1YfIq9il.KX0HrYNeb(95946);
         linkToProperty.linkNameSW = DyyVDbaRvM1YfIq9il.KX0HrYNeb(22250);
         linkToProperty.position = new Vector3(0, 0, 0);
-        linkToProperty.xRevType = 1;
+        linkToProperty.xRevType = Lab3D.RevType.DingDian;
         linkToProperty.rangeMin.x = 0;
-        linkToProperty.yRevType = 1;
+        linkToProperty.yRevType = Lab3D.RevType.DingDian;
         linkToProperty.rangeMin.y = 0;
-        linkToProperty.zRevType = 1;
+        linkToProperty.zRevType = Lab3D.RevType.DingDian;
         linkToProperty.rangeMin.z = 0;
         labObj.linkToPropertys.Add(linkToProperty);
 

@@ -57,9 +57,9 @@ public class ZhiShuiJia_014 : MonoBehaviour
             p.linkType = DyyVDbaRvM1YfIq9il.KX0HrYNeb(34042);
             p.linkNameSW = DyyVDbaRvM1YfIq9il.KX0HrYNeb(84396);
             p.position = gmeObjMain.transform.position;
-            p.xRevType = 1;
-            p.yRevType = 1;
-            p.zRevType = 1;
+            p.xRevType = Lab3D.RevType.DingDian;
+            p.yRevType = Lab3D.RevType.DingDian;
+            p.zRevType = Lab3D.RevType.DingDian;
             p.rangeMin.x = 0;
             p.rangeMin.y = 0;
             p.rangeMin.z = 0;
@@ -71,9 +71,9 @@ public class ZhiShuiJia_014 : MonoBehaviour
             p.linkType = DyyVDbaRvM1YfIq9il.KX0HrYNeb(84446);
             p.linkNameSW = DyyVDbaRvM1YfIq9il.KX0HrYNeb(84396);
             p.position = gmeObjMain.transform.position;
-            p.xRevType = 1;
-            p.yRevType = 1;
-            p.zRevType = 1;
+            p.xRevType = Lab3D.RevType.DingDian;
+            p.yRevType = Lab3D.RevType.DingDian;
+            p.zRevType = Lab3D.RevType.DingDian;
             p.rangeMin.x = 0;
             p.rangeMin.y = 0;
             p.rangeMin.z = 0;

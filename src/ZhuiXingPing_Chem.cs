@@ -165,11 +165,11 @@ public class ZhuiXingPing_Chem : MonoBehaviour
         linkToProperty.linkType = KX0HrYNeb(19648);
         linkToProperty.linkNameSW = KX0HrYNeb(31082);
         linkToProperty.position = new Vector3(0, 0, 0);
-        linkToProperty.xRevType = 1;
+        linkToProperty.xRevType = Lab3D.RevType.DingDian;
         linkToProperty.rangeMin.x = 0;
-        linkToProperty.yRevType = 1;
+        linkToProperty.yRevType = Lab3D.RevType.DingDian;
         linkToProperty.rangeMin.y = 0;
-        linkToProperty.zRevType = 1;
+        linkToProperty.zRevType = Lab3D.RevType.DingDian;
         linkToProperty.rangeMin.z = 0;
         labObj.linkToPropertys.Add(linkToProperty);
 
@@ -177,7 +177,7 @@ public class ZhuiXingPing_Chem : MonoBehaviour
         linkToProperty.linkType = KX0HrYNeb(19002);
         linkToProperty.linkNameSW = KX0HrYNeb(31082);
         linkToProperty.position = new Vector3(0, 0, 0);
-        linkToProperty.yRevType = 1;
+        linkToProperty.yRevType = Lab3D.RevType.DingDian;
         linkToProperty.ryRevType = 1;
         linkToProperty.rangeMin.y = 0;
         if (mlType == KX0HrYNeb(40562))
@@ -195,7 +195,7 @@ public class ZhuiXingPing_Chem : MonoBehaviour
         linkToProperty.linkType = KX0HrYNeb(19610);
         linkToProperty.linkNameSW = KX0HrYNeb(31082);
         linkToProperty.position = new Vector3(0, 0, 0);
-        linkToProperty.yRevType = 1;
+        linkToProperty.yRevType = Lab3D.RevType.DingDian;
         linkToProperty.rangeMin.y = 0;
         labObj.linkToPropertys.Add(linkToProperty);
 
@@ -203,11 +203,11 @@ public class ZhuiXingPing_Chem : MonoBehaviour
         linkToProperty.linkType = KX0HrYNeb(20812);
         linkToProperty.linkNameSW = KX0HrYNeb(31082);
         linkToProperty.position = new Vector3(0, 0, 0);
-        linkToProperty.xRevType = 1;
+        linkToProperty.xRevType = Lab3D.RevType.DingDian;
         linkToProperty.rangeMin.x = 0;
-        linkToProperty.yRevType = 1;
+        linkToProperty.yRevType = Lab3D.RevType.DingDian;
         linkToProperty.rangeMin.y = 0;
-        linkToProperty.zRevType = 1;
+        linkToProperty.zRevType = Lab3D.RevType.DingDian;
         linkToProperty.rangeMin.z = 0;
         labObj.linkToPropertys.Add(linkToProperty);
 
@@ -215,11 +215,11 @@ public class ZhuiXingPing_Chem : MonoBehaviour
         linkToProperty.linkType = KX0HrYNeb(20844);
         linkToProperty.linkNameSW = KX0HrYNeb(31082);
         linkToProperty.position = new Vector3(0, 0, 0);
-        linkToProperty.xRevType = 1;
+        linkToProperty.xRevType = Lab3D.RevType.DingDian;
         linkToProperty.rangeMin.x = 0;
-        linkToProperty.yRevType = 1;
+        linkToProperty.yRevType = Lab3D.RevType.DingDian;
         linkToProperty.rangeMin.y = 0;
-        linkToProperty.zRevType = 1;
+        linkToProperty.zRevType = Lab3D.RevType.DingDian;
         linkToProperty.rangeMin.z = 0;
         labObj.linkToPropertys.Add(linkToProperty);
 
@@ -227,11 +227,11 @@ public class ZhuiXingPing_Chem : MonoBehaviour
         linkToProperty.linkType = KX0HrYNeb(20206);
         linkToProperty.linkNameSW = KX0HrYNeb(31082);
         linkToProperty.position = new Vector3(0, 0, 0);
-        linkToProperty.xRevType = 1;
+        linkToProperty.xRevType = Lab3D.RevType.DingDian;
         linkToProperty.rangeMin.x = 0;
-        linkToProperty.yRevType = 1;
+        linkToProperty.yRevType = Lab3D.RevType.DingDian;
         linkToProperty.rangeMin.y = 0;
-        linkToProperty.zRevType = 1;
+        linkToProperty.zRevType = Lab3D.RevType.DingDian;
         linkToProperty.rangeMin.z = 0;
         labObj.linkToPropertys.Add(linkToProperty);
 
@@ -239,7 +239,7 @@ public class ZhuiXingPing_Chem : MonoBehaviour
         linkToProperty.linkType = KX0HrYNeb(19632);
         linkToProperty.linkNameSW = KX0HrYNeb(31082);
         linkToProperty.position = new Vector3(0, 0, 0);
-        linkToProperty.yRevType = 1;
+        linkToProperty.yRevType = Lab3D.RevType.DingDian;
         linkToProperty.rangeMin.y = 0;
         labObj.linkToPropertys.Add(linkToProperty);
 

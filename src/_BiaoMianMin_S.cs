@@ -134,11 +134,11 @@ public class _BiaoMianMin_S : MonoBehaviour {
         linkToTemp.linkType = "toLink19648";
         linkToTemp.linkNameSW = "Moo";
         linkToTemp.position = new Vector3(0, 0, 0);
-        linkToTemp.xRevType = 1;
+        linkToTemp.xRevType = Lab3D.RevType.DingDian;
         linkToTemp.rangeMin.x = 0;
-        linkToTemp.yRevType = 1;
+        linkToTemp.yRevType = Lab3D.RevType.DingDian;
         linkToTemp.rangeMin.y = 0;
-        linkToTemp.zRevType = 1;
+        linkToTemp.zRevType = Lab3D.RevType.DingDian;
         linkToTemp.rangeMin.z = 0;
         this.labObj.linkToPropertys.Add(linkToTemp);
 
@@ -146,7 +146,7 @@ public class _BiaoMianMin_S : MonoBehaviour {
         linkToTemp.linkType = "toJuzi";
         linkToTemp.linkNameSW = "Moo";
         linkToTemp.position = new Vector3(0, 0, 0);
-        linkToTemp.yRevType = 1;
+        linkToTemp.yRevType = Lab3D.RevType.DingDian;
         linkToTemp.ryRevType = 1;
         linkToTemp.rangeMin.y = 0.002f;
         this.labObj.linkToPropertys.Add(linkToTemp);
@@ -155,7 +155,7 @@ public class _BiaoMianMin_S : MonoBehaviour {
         linkToTemp.linkType = "toLink19610";
         linkToTemp.linkNameSW = "Moo";
         linkToTemp.position = new Vector3(0, 0, 0);
-        linkToTemp.yRevType = 1;
+        linkToTemp.yRevType = Lab3D.RevType.DingDian;
         linkToTemp.rangeMin.y = 0;
         this.labObj.linkToPropertys.Add(linkToTemp);
 
@@ -163,11 +163,11 @@ public class _BiaoMianMin_S : MonoBehaviour {
         linkToTemp.linkType = "toLink20812";
         linkToTemp.linkNameSW = "Moo";
         linkToTemp.position = new Vector3(0, 0, 0);
-        linkToTemp.xRevType = 1;
+        linkToTemp.xRevType = Lab3D.RevType.DingDian;
         linkToTemp.rangeMin.x = 0;
-        linkToTemp.yRevType = 1;
+        linkToTemp.yRevType = Lab3D.RevType.DingDian;
         linkToTemp.rangeMin.y = -0.0018f;
-        linkToTemp.zRevType = 1;
+        linkToTemp.zRevType = Lab3D.RevType.DingDian;
         linkToTemp.rangeMin.z = 0;
         this.labObj.linkToPropertys.Add(linkToTemp);
 
@@ -175,11 +175,11 @@ public class _BiaoMianMin_S : MonoBehaviour {
         linkToTemp.linkType = "toLink20844";
         linkToTemp.linkNameSW = "Moo";
         linkToTemp.position = new Vector3(0, 0, 0);
-        linkToTemp.xRevType = 1;
+        linkToTemp.xRevType = Lab3D.RevType.DingDian;
         linkToTemp.rangeMin.x = 0;
-        linkToTemp.yRevType = 1;
+        linkToTemp.yRevType = Lab3D.RevType.DingDian;
         linkToTemp.rangeMin.y = -0.004f;
-        linkToTemp.zRevType = 1;
+        linkToTemp.zRevType = Lab3D.RevType.DingDian;
         linkToTemp.rangeMin.z = 0;
         this.labObj.linkToPropertys.Add(linkToTemp);
 
@@ -187,11 +187,11 @@ public class _BiaoMianMin_S : MonoBehaviour {
         linkToTemp.linkType = "toPaoBan";
         linkToTemp.linkNameSW = "linkName31132";
         linkToTemp.position = new Vector3(0, 0, 0);
-        linkToTemp.xRevType = 1;
+        linkToTemp.xRevType = Lab3D.RevType.DingDian;
         linkToTemp.rangeMin.x = 0f;
-        linkToTemp.yRevType = 1;
+        linkToTemp.yRevType = Lab3D.RevType.DingDian;
         linkToTemp.rangeMin.y = -0.006f;
-        linkToTemp.zRevType = 1;
+        linkToTemp.zRevType = Lab3D.RevType.DingDian;
         linkToTemp.rangeMin.z = 0;
         this.labObj.linkToPropertys.Add(linkToTemp);
 
@@ -199,7 +199,7 @@ public class _BiaoMianMin_S : MonoBehaviour {
         linkToTemp.linkType = "toLink19632";
         linkToTemp.linkNameSW = "Moo";
         linkToTemp.position = new Vector3(0, 0, 0);
-        linkToTemp.yRevType = 1;
+        linkToTemp.yRevType = Lab3D.RevType.DingDian;
         linkToTemp.rangeMin.y = 0;
         this.labObj.linkToPropertys.Add(linkToTemp);
 

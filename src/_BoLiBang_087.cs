@@ -52,9 +52,9 @@ public class _BoLiBang_087 : MonoBehaviour
 		linkToProperty.linkType = "同步位置";
 		linkToProperty.linkNameSW = "烧瓶";
 		linkToProperty.position = gameObject.transform.position;
-		linkToProperty.xRevType = 1;
-		linkToProperty.yRevType = 1;
-		linkToProperty.zRevType = 1;
+		linkToProperty.xRevType = Lab3D.RevType.DingDian;
+		linkToProperty.yRevType = Lab3D.RevType.DingDian;
+		linkToProperty.zRevType = Lab3D.RevType.DingDian;
 		linkToProperty.rangeMin = new Vector3(0f, 0f, 0f);
 		linkToProperty.isCheckByColliderTrigger = false;
 		labObj.linkToPropertys.Add(linkToProperty);

@@ -86,9 +86,9 @@ public class _BoLiBang_S : MonoBehaviour {
 		// the rod.
 		Lab3D.LinkToProperty linkProperty = new Lab3D.LinkToProperty();
 		linkProperty.linkType = Lab3D.LinkX;
-		linkProperty.yRevType = 1;
-		linkProperty.xRevType = 1;
-		linkProperty.zRevType = 1;
+		linkProperty.yRevType = Lab3D.RevType.DingDian;
+		linkProperty.xRevType = Lab3D.RevType.DingDian;
+		linkProperty.zRevType = Lab3D.RevType.DingDian;
 		linkProperty.linkNameSW = "CengFenQi1";
 		linkProperty.position = gameObject.transform.position;
 		linkProperty.rangeMin = new Vector3(0, 0, 0);

@@ -34,9 +34,9 @@ public class _BottlePinGai_S : MonoBehaviour
 			labObj.limitEXType = ConstLimit.LIMIT_FIXED;
 			labObj.limitMinEulerAngles = new Vector3(0, 0, 0);
 			Lab3D.LinkToProperty linkToProperty = new Lab3D.LinkToProperty();
-			linkToProperty.xRevType = 1;
-			linkToProperty.yRevType = 1;
-			linkToProperty.zRevType = 1;
+			linkToProperty.xRevType = Lab3D.RevType.DingDian;
+			linkToProperty.yRevType = Lab3D.RevType.DingDian;
+			linkToProperty.zRevType = Lab3D.RevType.DingDian;
 			linkToProperty.linkNameSW = "SolderCollider";
 			linkToProperty.linkType = "Rigidbody";
 			linkToProperty.isStrong = true;

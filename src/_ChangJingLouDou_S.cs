@@ -92,9 +92,9 @@ public class _ChangJingLouDou_S : MonoBehaviour
 		labObjectChemLinkToProperty.linkType = "Free";
 		labObjectChemLinkToProperty.linkNameSW = "FrontBottomPlane";
 		labObjectChemLinkToProperty.position = new Vector3(0f, 0f, 0f);
-		labObjectChemLinkToProperty.xRevType = 1;
-		labObjectChemLinkToProperty.yRevType = 2;
-		labObjectChemLinkToProperty.zRevType = 1;
+		labObjectChemLinkToProperty.xRevType = Lab3D.RevType.DingDian;
+		labObjectChemLinkToProperty.yRevType = Lab3D.RevType.HuaDong;
+		labObjectChemLinkToProperty.zRevType = Lab3D.RevType.DingDian;
 		// The link point can move only along y, between -0.19 and 0.
 		labObjectChemLinkToProperty.rangeMin.x = 0f;
 		labObjectChemLinkToProperty.rangeMin.y = -0.19f;

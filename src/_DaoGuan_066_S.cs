@@ -223,9 +223,9 @@ public class _DaoGuan_066_S : MonoBehaviour
         linkToProperty.linkType = "LinkToProperty";
         linkToProperty.linkNameSW = "DaoGuan";
         linkToProperty.position = new Vector3(0f, 0f, 0f);
-        linkToProperty.xRevType = 1;
-        linkToProperty.yRevType = 2;
-        linkToProperty.zRevType = 1;
+        linkToProperty.xRevType = Lab3D.RevType.DingDian;
+        linkToProperty.yRevType = Lab3D.RevType.HuaDong;
+        linkToProperty.zRevType = Lab3D.RevType.DingDian;
         linkToProperty.rangeMin.x = 0f;
         // Only the Cuboid starts with a y range on its body link, from 0 to 0.03. Update keeps
         // rewriting it from the vertical arm.
@@ -244,9 +244,9 @@ public class _DaoGuan_066_S : MonoBehaviour
         linkToProperty.linkType = "LinkByProperty";
         linkToProperty.linkNameSW = "LinkToCenter1";
         linkToProperty.position = new Vector3(0f, 0f, 0f);
-        linkToProperty.xRevType = 1;
-        linkToProperty.yRevType = 1;
-        linkToProperty.zRevType = 1;
+        linkToProperty.xRevType = Lab3D.RevType.DingDian;
+        linkToProperty.yRevType = Lab3D.RevType.DingDian;
+        linkToProperty.zRevType = Lab3D.RevType.DingDian;
         linkToProperty.rangeMin.x = 0f;
         linkToProperty.rangeMin.y = 0f;
         linkToProperty.rangeMin.z = 0f;
@@ -256,9 +256,9 @@ public class _DaoGuan_066_S : MonoBehaviour
         linkToProperty.linkType = "LinkByProperty";
         linkToProperty.linkNameSW = "LinkToCenter2";
         linkToProperty.position = new Vector3(0f, 0f, 0f);
-        linkToProperty.xRevType = 1;
-        linkToProperty.yRevType = 1;
-        linkToProperty.zRevType = 1;
+        linkToProperty.xRevType = Lab3D.RevType.DingDian;
+        linkToProperty.yRevType = Lab3D.RevType.DingDian;
+        linkToProperty.zRevType = Lab3D.RevType.DingDian;
         linkToProperty.rangeMin.x = 0f;
         linkToProperty.rangeMin.y = 0f;
         linkToProperty.rangeMin.z = 0f;

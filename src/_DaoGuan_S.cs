@@ -242,9 +242,9 @@ public class _DaoGuan_S : MonoBehaviour
         linkToProperty.linkType = "PropinLinkBox";
         linkToProperty.linkNameSW = "ProPin";
         linkToProperty.position = new Vector3(0f, 0f, 0f);
-        linkToProperty.xRevType = 1;
-        linkToProperty.yRevType = 2;
-        linkToProperty.zRevType = 1;
+        linkToProperty.xRevType = Lab3D.RevType.DingDian;
+        linkToProperty.yRevType = Lab3D.RevType.HuaDong;
+        linkToProperty.zRevType = Lab3D.RevType.DingDian;
         linkToProperty.rangeMin.x = 0f;
         // The PropinLinkBox slot is 0.03 tall at first. Update resizes it from the tube's shape.
         if (mlType == "DaoGuan_2.5" || mlType == "JiGuan_2.5")
@@ -262,9 +262,9 @@ public class _DaoGuan_S : MonoBehaviour
         linkToProperty.linkType = "DaoGuanLinkBox";
         linkToProperty.linkNameSW = "PropinLink";
         linkToProperty.position = new Vector3(0f, 0f, 0f);
-        linkToProperty.xRevType = 1;
-        linkToProperty.yRevType = 1;
-        linkToProperty.zRevType = 1;
+        linkToProperty.xRevType = Lab3D.RevType.DingDian;
+        linkToProperty.yRevType = Lab3D.RevType.DingDian;
+        linkToProperty.zRevType = Lab3D.RevType.DingDian;
         linkToProperty.rangeMin.x = 0f;
         linkToProperty.rangeMin.y = 0f;
         linkToProperty.rangeMin.z = 0f;
@@ -274,9 +274,9 @@ public class _DaoGuan_S : MonoBehaviour
         linkToProperty.linkType = "DaoGuanLinkBox";
         linkToProperty.linkNameSW = "ForetopLink";
         linkToProperty.position = new Vector3(0f, 0f, 0f);
-        linkToProperty.xRevType = 1;
-        linkToProperty.yRevType = 1;
-        linkToProperty.zRevType = 1;
+        linkToProperty.xRevType = Lab3D.RevType.DingDian;
+        linkToProperty.yRevType = Lab3D.RevType.DingDian;
+        linkToProperty.zRevType = Lab3D.RevType.DingDian;
         linkToProperty.rangeMin.x = 0f;
         linkToProperty.rangeMin.y = 0f;
         linkToProperty.rangeMin.z = 0f;

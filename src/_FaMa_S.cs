@@ -95,11 +95,11 @@ public class _FaMa_S : MonoBehaviour
             ltp.linkType = "simulation";
             ltp.linkNameSW = "simulation";
             ltp.position = new Vector3(0.0f,0.0f,0.0f);
-            ltp.xRevType = 1;
+            ltp.xRevType = Lab3D.RevType.DingDian;
             ltp.rangeMin.x = 0.0f;
-            ltp.yRevType = 1;
+            ltp.yRevType = Lab3D.RevType.DingDian;
             ltp.rangeMin.y = 0.0f;
-            ltp.zRevType = 1;
+            ltp.zRevType = Lab3D.RevType.DingDian;
             ltp.rangeMin.z = 0.0f;
         }
         else if(labObj.name.StartsWith("magnetByWarp"))
@@ -107,11 +107,11 @@ public class _FaMa_S : MonoBehaviour
             ltp.linkType = "magnetByWarp";
             ltp.linkNameSW = "magnetByWarp";
             ltp.position = new Vector3(0.0f,0.0f,0.0f);
-            ltp.xRevType = 1;
+            ltp.xRevType = Lab3D.RevType.DingDian;
             ltp.rangeMin.x = 0.0f;
-            ltp.yRevType = 1;
+            ltp.yRevType = Lab3D.RevType.DingDian;
             ltp.rangeMin.y = 0.0f;
-            ltp.zRevType = 1;
+            ltp.zRevType = Lab3D.RevType.DingDian;
             ltp.rangeMin.z = 0.0f;
         }
         else if(labObj.name.StartsWith("deZiXian"))
@@ -119,11 +119,11 @@ public class _FaMa_S : MonoBehaviour
             ltp.linkType = "deZiXian";
             ltp.linkNameSW = "deZiXian";
             ltp.position = new Vector3(0.0f,0.0f,0.0f);
-            ltp.xRevType = 1;
+            ltp.xRevType = Lab3D.RevType.DingDian;
             ltp.rangeMin.x = 0.0f;
-            ltp.yRevType = 1;
+            ltp.yRevType = Lab3D.RevType.DingDian;
             ltp.rangeMin.y = 0.0f;
-            ltp.zRevType = 1;
+            ltp.zRevType = Lab3D.RevType.DingDian;
             ltp.rangeMin.z = 0.0f;
         }
         else if(labObj.name.StartsWith("guiJiKY"))
@@ -131,11 +131,11 @@ public class _FaMa_S : MonoBehaviour
             ltp.linkType = "guiJiKY";
             ltp.linkNameSW = "guiJiKY";
             ltp.position = new Vector3(0.0f,0.0f,0.0f);
-            ltp.xRevType = 1;
+            ltp.xRevType = Lab3D.RevType.DingDian;
             ltp.rangeMin.x = 0.0f;
-            ltp.yRevType = 1;
+            ltp.yRevType = Lab3D.RevType.DingDian;
             ltp.rangeMin.y = 0.0f;
-            ltp.zRevType = 1;
+            ltp.zRevType = Lab3D.RevType.DingDian;
             ltp.rangeMin.z = 0.0f;
         }
         else if(labObj.name.StartsWith("guiJiYJ1"))
@@ -143,11 +143,11 @@ public class _FaMa_S : MonoBehaviour
             ltp.linkType = "guiJiYJ1";
             ltp.linkNameSW = "guiJiYJ1";
             ltp.position = new Vector3(0.0f,0.0f,0.0f);
-            ltp.xRevType = 1;
+            ltp.xRevType = Lab3D.RevType.DingDian;
             ltp.rangeMin.x = 0.0f;
-            ltp.yRevType = 1;
+            ltp.yRevType = Lab3D.RevType.DingDian;
             ltp.rangeMin.y = 0.0f;
-            ltp.zRevType = 1;
+            ltp.zRevType = Lab3D.RevType.DingDian;
             ltp.rangeMin.z = 0.0f;
         }
         // This first link entry uses the piece's own type as its link type, with all three axes at
@@ -161,58 +161,58 @@ public class _FaMa_S : MonoBehaviour
         if(labObj.name.StartsWith("simulation"))
         {
             ltp.linkNameSW = "simulation";
-            ltp.xRevType = 2;
+            ltp.xRevType = Lab3D.RevType.HuaDong;
             // On x the link range is symmetric about zero, here ±0.0206, which gives 0.0412 of
             // sliding width. The half-width changes per piece type below.
             ltp.rangeMin.x = -0.0206f;
             ltp.rangeMax.x = 0.0206f;
-            ltp.yRevType = 1;
+            ltp.yRevType = Lab3D.RevType.DingDian;
             ltp.rangeMin.y = 0.0f;
-            ltp.zRevType = 1;
+            ltp.zRevType = Lab3D.RevType.DingDian;
             ltp.rangeMin.z = 0.01f;
         }
         else if(labObj.name.StartsWith("magnetByWarp"))
         {
             ltp.linkNameSW = "magnetByWarp";
-            ltp.xRevType = 2;
+            ltp.xRevType = Lab3D.RevType.HuaDong;
             ltp.rangeMin.x = -0.023f;
             ltp.rangeMax.x = 0.023f;
-            ltp.yRevType = 1;
+            ltp.yRevType = Lab3D.RevType.DingDian;
             ltp.rangeMin.y = 0.0f;
-            ltp.zRevType = 1;
+            ltp.zRevType = Lab3D.RevType.DingDian;
             ltp.rangeMin.z = 0.01f;
         }
         else if(labObj.name.StartsWith("deZiXian"))
         {
             ltp.linkNameSW = "deZiXian";
-            ltp.xRevType = 2;
+            ltp.xRevType = Lab3D.RevType.HuaDong;
             ltp.rangeMin.x = -0.028f;
             ltp.rangeMax.x = 0.028f;
-            ltp.yRevType = 1;
+            ltp.yRevType = Lab3D.RevType.DingDian;
             ltp.rangeMin.y = 0.0f;
-            ltp.zRevType = 1;
+            ltp.zRevType = Lab3D.RevType.DingDian;
             ltp.rangeMin.z = 0.0f;
         }
         else if(labObj.name.StartsWith("guiJiKY"))
         {
             ltp.linkNameSW = "guiJiKY";
-            ltp.xRevType = 2;
+            ltp.xRevType = Lab3D.RevType.HuaDong;
             ltp.rangeMin.x = -0.028f;
             ltp.rangeMax.x = 0.028f;
-            ltp.yRevType = 1;
+            ltp.yRevType = Lab3D.RevType.DingDian;
             ltp.rangeMin.y = 0.0f;
-            ltp.zRevType = 1;
+            ltp.zRevType = Lab3D.RevType.DingDian;
             ltp.rangeMin.z = -0.01f;
         }
         else if(labObj.name.StartsWith("guiJiYJ1"))
         {
             ltp.linkNameSW = "guiJiYJ1";
-            ltp.xRevType = 2;
+            ltp.xRevType = Lab3D.RevType.HuaDong;
             ltp.rangeMin.x = -0.03f;
             ltp.rangeMax.x = 0.03f;
-            ltp.yRevType = 1;
+            ltp.yRevType = Lab3D.RevType.DingDian;
             ltp.rangeMin.y = 0.0f;
-            ltp.zRevType = 1;
+            ltp.zRevType = Lab3D.RevType.DingDian;
             ltp.rangeMin.z = -0.01f;
         }
         labObj.linkToPropertys.Add(ltp);        

@@ -90,7 +90,7 @@ public class _FenTaiTestPaper_S : MonoBehaviour
 		linkToProperty.linkType = "滴管用";
 		linkToProperty.linkNameSW = "PengTongInPenShui";
 		linkToProperty.position = new Vector3(0f, 0f, 0f);
-		linkToProperty.yRevType = 1;
+		linkToProperty.yRevType = Lab3D.RevType.DingDian;
 		linkToProperty.rangeMin.y = 0f;
 		labObject.linkToPropertys.Add(linkToProperty);
 		Lab3D.AddTCBoxA(labObj, "PengTongInPenShui");

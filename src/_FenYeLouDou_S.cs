@@ -133,9 +133,9 @@ public partial class _FenYeLouDou_S : MonoBehaviour
             linkToProPerty.linkType = "需要连接到";
             linkToProPerty.linkNameSW = "$标记点$jalkz";
             linkToProPerty.position = new Vector3(0, 0, 0);
-            linkToProPerty.xRevType = 1;
-            linkToProPerty.yRevType = 1;
-            linkToProPerty.zRevType = 1;
+            linkToProPerty.xRevType = Lab3D.RevType.DingDian;
+            linkToProPerty.yRevType = Lab3D.RevType.DingDian;
+            linkToProPerty.zRevType = Lab3D.RevType.DingDian;
             linkToProPerty.rangeMin.x = 0;
             linkToProPerty.rangeMin.y = 0;
             linkToProPerty.rangeMin.z = 0;
@@ -150,9 +150,9 @@ public partial class _FenYeLouDou_S : MonoBehaviour
             linkToProPerty.linkNameSW = "$标记点$jalkz";
             linkToProPerty.position = new Vector3(0, 0, 0);
 
-            linkToProPerty.xRevType = 1;
-            linkToProPerty.yRevType = 2;
-            linkToProPerty.zRevType = 1;
+            linkToProPerty.xRevType = Lab3D.RevType.DingDian;
+            linkToProPerty.yRevType = Lab3D.RevType.HuaDong;
+            linkToProPerty.zRevType = Lab3D.RevType.DingDian;
             linkToProPerty.rangeMin.x = 0;
             // The second link only accepts targets whose height lies in the 0.1088 to 0.1588 band.
             linkToProPerty.rangeMin.y = 0.1088f;

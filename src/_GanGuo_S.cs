@@ -142,13 +142,13 @@ public class _GanGuo_S : MonoBehaviour
 
         linkToProperty.position = new Vector3(0, 0, 0);
 
-        linkToProperty.xRevType = 1;
+        linkToProperty.xRevType = Lab3D.RevType.DingDian;
         linkToProperty.rangeMin.x = 0;
 
-        linkToProperty.yRevType = 1;
+        linkToProperty.yRevType = Lab3D.RevType.DingDian;
         linkToProperty.rangeMin.y = 0;
 
-        linkToProperty.zRevType = 1;
+        linkToProperty.zRevType = Lab3D.RevType.DingDian;
         linkToProperty.rangeMin.z = 0;
 
         labObj.linkToPropertys.Add(linkToProperty);

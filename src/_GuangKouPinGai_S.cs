@@ -147,9 +147,9 @@ public class _GuangKouPinGai_S : MonoBehaviour
 		linkToProperty.linkNameSW = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(35522);
 		linkToProperty.isStrong = true;
 		linkToProperty.position = new Vector3(0f, 0f, 0f);
-		linkToProperty.xRevType = 1;
-		linkToProperty.yRevType = 1;
-		linkToProperty.zRevType = 1;
+		linkToProperty.xRevType = Lab3D.RevType.DingDian;
+		linkToProperty.yRevType = Lab3D.RevType.DingDian;
+		linkToProperty.zRevType = Lab3D.RevType.DingDian;
 		linkToProperty.rangeMin.x = 0f;
 		linkToProperty.rangeMin.y = 0f;
 		linkToProperty.rangeMin.z = 0f;

@@ -186,11 +186,11 @@ public class _JiQiPing_S : MonoBehaviour
     linkToProperty.linkType = "MoveOnXYsmall";
     linkToProperty.linkNameSW = "_ShiJi_Fangzheng";
     linkToProperty.position = new Vector3(0.0f, 0.0f, 0.0f);
-    linkToProperty.xRevType = 1;
+    linkToProperty.xRevType = Lab3D.RevType.DingDian;
     linkToProperty.rangeMin.x = 0.0f;
-    linkToProperty.yRevType = 1;
+    linkToProperty.yRevType = Lab3D.RevType.DingDian;
     linkToProperty.rangeMin.y = 0.0f;
-    linkToProperty.zRevType = 1;
+    linkToProperty.zRevType = Lab3D.RevType.DingDian;
     linkToProperty.rangeMin.z = 0.0f;
     this.labObj.linkToPropertys.Add(linkToProperty);
 
@@ -198,7 +198,7 @@ public class _JiQiPing_S : MonoBehaviour
     linkToProperty.linkType = "RotateOnZ";
     linkToProperty.linkNameSW = "_ShiJi_Fangzheng";
     linkToProperty.position = new Vector3(0.0f, 0.0f, 0.0f);
-    linkToProperty.yRevType = 1;
+    linkToProperty.yRevType = Lab3D.RevType.DingDian;
     linkToProperty.ryRevType = 1;
     linkToProperty.rangeMin.y = 0.0f;
     // The two smaller variants use a larger ry (0.02) than the two larger ones (0.01).
@@ -212,7 +212,7 @@ public class _JiQiPing_S : MonoBehaviour
     linkToProperty.linkType = "MoveOnY";
     linkToProperty.linkNameSW = "_ShiJi_Fangzheng";
     linkToProperty.position = new Vector3(0.0f, 0.0f, 0.0f);
-    linkToProperty.yRevType = 1;
+    linkToProperty.yRevType = Lab3D.RevType.DingDian;
     linkToProperty.rangeMin.y = 0.0f;
     this.labObj.linkToPropertys.Add(linkToProperty);
 
@@ -220,7 +220,7 @@ public class _JiQiPing_S : MonoBehaviour
     linkToProperty.linkType = "LimitMoveOnY";
     linkToProperty.linkNameSW = "_ShiJi_Fangzheng";
     linkToProperty.position = new Vector3(0.0f, 0.0f, 0.0f);
-    linkToProperty.yRevType = 1;
+    linkToProperty.yRevType = Lab3D.RevType.DingDian;
     linkToProperty.rangeMin.y = 0.0f;
     this.labObj.linkToPropertys.Add(linkToProperty);
 

@@ -107,7 +107,7 @@ public class _JianShiDiDingGuan_S : MonoBehaviour
         // The link point is the world position of gmeLinkToCenter. It is refreshed every frame,
         // with a vertical tolerance of plus or minus 0.2.
         linkToProperty.position = gmeLinkToCenter.transform.position;
-        linkToProperty.yRevType = 2;
+        linkToProperty.yRevType = Lab3D.RevType.HuaDong;
         linkToProperty.rangeMin.y = -0.2f;
         linkToProperty.rangeMax.y = 0.2f;
         linkToProperty._rangeMin.y = -0.2f;

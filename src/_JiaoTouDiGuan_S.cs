@@ -102,9 +102,9 @@ public class _JiaoTouDiGuan_S : MonoBehaviour
         link.linkNameSW = "swLink1";
         link.isStrong = true;
         link.position = new Vector3(0, 0, 0);
-        link.xRevType = 1;
-        link.yRevType = 2;
-        link.zRevType = 1;
+        link.xRevType = Lab3D.RevType.DingDian;
+        link.yRevType = Lab3D.RevType.HuaDong;
+        link.zRevType = Lab3D.RevType.DingDian;
         link.rangeMin.x = 0;
         // The link's vertical range runs from -0.12 up to 0 relative to the link point.
         link.rangeMin.y = -0.12f;
@@ -119,9 +119,9 @@ public class _JiaoTouDiGuan_S : MonoBehaviour
         link.linkNameSW = "swLink1";
         link.isStrong = true;
         link.position = new Vector3(0, 0, 0);
-        link.xRevType = 1;
-        link.yRevType = 2;
-        link.zRevType = 1;
+        link.xRevType = Lab3D.RevType.DingDian;
+        link.yRevType = Lab3D.RevType.HuaDong;
+        link.zRevType = Lab3D.RevType.DingDian;
         link.rangeMin.x = 0;
         link.rangeMin.y = 0.0024f;
         link.rangeMax.y = 0;
@@ -134,9 +134,9 @@ public class _JiaoTouDiGuan_S : MonoBehaviour
         link.linkType = "LinkTypeB";
         link.linkNameSW = "swLink1";
         link.position = base.gameObject.transform.position;
-        link.xRevType = 1;
-        link.yRevType = 1;
-        link.zRevType = 1;
+        link.xRevType = Lab3D.RevType.DingDian;
+        link.yRevType = Lab3D.RevType.DingDian;
+        link.zRevType = Lab3D.RevType.DingDian;
         link.rangeMin = new Vector3(0, 0, 0);
         link.isCheckByColliderTrigger = false;
         labObj.linkToPropertys.Add(link);

@@ -45,7 +45,7 @@ public class _JiuJingDengGai_S : MonoBehaviour
 		linkToProperty.linkType = "TC到台";
 		linkToProperty.linkNameSW = "酒精灯盖";
 		linkToProperty.position = new Vector3(0f, 0f, 0f);
-		linkToProperty.yRevType = 1;
+		linkToProperty.yRevType = Lab3D.RevType.DingDian;
 		linkToProperty.ryRevType = 1;
 		linkToProperty.rangeMin.y = 0f;
 		linkToProperty.ry = 0.01f;
@@ -55,11 +55,11 @@ public class _JiuJingDengGai_S : MonoBehaviour
 		linkToProperty2.linkNameSW = "酒精灯盖";
 		linkToProperty2.isStrong = true;
 		linkToProperty2.position = new Vector3(0f, 0f, 0f);
-		linkToProperty2.xRevType = 1;
+		linkToProperty2.xRevType = Lab3D.RevType.DingDian;
 		linkToProperty2.rangeMin.x = 0f;
-		linkToProperty2.zRevType = 1;
+		linkToProperty2.zRevType = Lab3D.RevType.DingDian;
 		linkToProperty2.rangeMin.z = 0f;
-		linkToProperty2.yRevType = 1;
+		linkToProperty2.yRevType = Lab3D.RevType.DingDian;
 		// The "TC到turn" link is strong and restricts y to the given offsets below the linked part.
 		linkToProperty2.rangeMin.y = -0.043f;
 		linkToProperty2._rangeMin.y = -0.122999996f;
@@ -69,21 +69,21 @@ public class _JiuJingDengGai_S : MonoBehaviour
 		linkToProperty3.linkType = "TC到主体";
 		linkToProperty3.linkNameSW = "酒精灯盖";
 		linkToProperty3.position = new Vector3(0f, 0f, 0f);
-		linkToProperty3.yRevType = 1;
+		linkToProperty3.yRevType = Lab3D.RevType.DingDian;
 		linkToProperty3.rangeMin.y = 0f;
 		labObj.linkToPropertys.Add(linkToProperty3);
 		Lab3D.LinkToProperty linkToProperty4 = new Lab3D.LinkToProperty();
 		linkToProperty4.linkType = "TC到器材";
 		linkToProperty4.linkNameSW = "酒精灯盖";
 		linkToProperty4.position = new Vector3(0f, 0f, 0f);
-		linkToProperty4.yRevType = 1;
+		linkToProperty4.yRevType = Lab3D.RevType.DingDian;
 		linkToProperty4.rangeMin.y = 0f;
 		labObj.linkToPropertys.Add(linkToProperty4);
 		Lab3D.LinkToProperty linkToProperty5 = new Lab3D.LinkToProperty();
 		linkToProperty5.linkType = "TC结构盒";
 		linkToProperty5.linkNameSW = "TC结构盒";
 		linkToProperty5.position = new Vector3(0f, 0f, 0f);
-		linkToProperty5.yRevType = 1;
+		linkToProperty5.yRevType = Lab3D.RevType.DingDian;
 		linkToProperty5.rangeMin.y = 0f;
 		labObj.linkToPropertys.Add(linkToProperty5);
 		Lab3D.AddTCBoxA(labObj, "酒精灯盖");

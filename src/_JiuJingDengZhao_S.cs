@@ -33,7 +33,7 @@ public class _JiuJingDengZhao_S : MonoBehaviour
 		linkToProperty.linkType = "Prefab";
 		linkToProperty.linkNameSW = "JiuJingDengZhao";
 		linkToProperty.position = new Vector3(0f, 0f, 0f);
-		linkToProperty.yRevType = 1;
+		linkToProperty.yRevType = Lab3D.RevType.DingDian;
 		linkToProperty.ryRevType = 1;
 		linkToProperty.rangeMin.y = 0f;
 		linkToProperty.ry = 0.01f;
@@ -43,11 +43,11 @@ public class _JiuJingDengZhao_S : MonoBehaviour
 		linkToProperty.linkNameSW = "JiuJingDengZhao";
 		linkToProperty.isStrong = true;
 		linkToProperty.position = new Vector3(0f, 0f, 0f);
-		linkToProperty.xRevType = 1;
+		linkToProperty.xRevType = Lab3D.RevType.DingDian;
 		linkToProperty.rangeMin.x = 0f;
-		linkToProperty.zRevType = 1;
+		linkToProperty.zRevType = Lab3D.RevType.DingDian;
 		linkToProperty.rangeMin.z = 0f;
-		linkToProperty.yRevType = 1;
+		linkToProperty.yRevType = Lab3D.RevType.DingDian;
 		linkToProperty.rangeMin.y = -0.048f;
 		// The only strong attachment point, with an extra vertical window of -0.123 to -0.038 next
 		// to its own minimum of -0.048.
@@ -58,21 +58,21 @@ public class _JiuJingDengZhao_S : MonoBehaviour
 		linkToProperty.linkType = "TriggerEnter";
 		linkToProperty.linkNameSW = "JiuJingDengZhao";
 		linkToProperty.position = new Vector3(0f, 0f, 0f);
-		linkToProperty.yRevType = 1;
+		linkToProperty.yRevType = Lab3D.RevType.DingDian;
 		linkToProperty.rangeMin.y = 0f;
 		this.labObj.linkToPropertys.Add(linkToProperty);
 		linkToProperty = new Lab3D.LinkToProperty();
 		linkToProperty.linkType = "LinkType4";
 		linkToProperty.linkNameSW = "JiuJingDengZhao";
 		linkToProperty.position = new Vector3(0f, 0f, 0f);
-		linkToProperty.yRevType = 1;
+		linkToProperty.yRevType = Lab3D.RevType.DingDian;
 		linkToProperty.rangeMin.y = 0f;
 		this.labObj.linkToPropertys.Add(linkToProperty);
 		linkToProperty = new Lab3D.LinkToProperty();
 		linkToProperty.linkType = "LinkType5";
 		linkToProperty.linkNameSW = "JiuJingDengZhao";
 		linkToProperty.position = new Vector3(0f, 0f, 0f);
-		linkToProperty.yRevType = 1;
+		linkToProperty.yRevType = Lab3D.RevType.DingDian;
 		linkToProperty.rangeMin.y = 0f;
 		this.labObj.linkToPropertys.Add(linkToProperty);
 		this.labObj.limitEXType = ConstLimit.LIMIT_FIXED;

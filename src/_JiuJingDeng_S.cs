@@ -104,7 +104,7 @@ public class _JiuJingDeng_S : MonoBehaviour
         linkToProperty.position = new Vector3(0, 0, 0);
         linkToProperty.rangeMin.y = 0;
         linkToProperty.ryRevType = 1;
-        linkToProperty.yRevType = 1;
+        linkToProperty.yRevType = Lab3D.RevType.DingDian;
         linkToProperty.ry = 0.01f;
         labObj.linkToPropertys.Add(linkToProperty);
         linkToProperty = new Lab3D.LinkToProperty();
@@ -112,13 +112,13 @@ public class _JiuJingDeng_S : MonoBehaviour
         linkToProperty.linkNameSW = Lab3D.flagPosition;
         linkToProperty.position = new Vector3(0, 0, 0);
         linkToProperty.rangeMin.y = 0;
-        linkToProperty.yRevType = 1;
+        linkToProperty.yRevType = Lab3D.RevType.DingDian;
         labObj.linkToPropertys.Add(linkToProperty);
         linkToProperty = new Lab3D.LinkToProperty();        
         linkToProperty.linkType = "Light";
         linkToProperty.linkNameSW = Lab3D.flagPosition;
         linkToProperty.position = new Vector3(0, 0, 0);
-        linkToProperty.yRevType = 1;
+        linkToProperty.yRevType = Lab3D.RevType.DingDian;
         linkToProperty.rangeMin.y = 0;
         labObj.linkToPropertys.Add(linkToProperty);
 

@@ -77,7 +77,7 @@ public class _JiuJingPenDeng_S : MonoBehaviour
 		linkToProperty.linkType = "LBOX";
 		linkToProperty.linkNameSW = "_JiuJingPenDeng_S";
 		linkToProperty.position = new Vector3(0, 0, 0);
-		linkToProperty.yRevType = 1;
+		linkToProperty.yRevType = Lab3D.RevType.DingDian;
 		linkToProperty.ryRevType = 1;
 		linkToProperty.rangeMin.y = 0;
 		linkToProperty.ry = 0.010f;
@@ -87,7 +87,7 @@ public class _JiuJingPenDeng_S : MonoBehaviour
 		linkToProperty.linkType = "LBOX";
 		linkToProperty.linkNameSW = "_JiuJingPenDeng_S";
 		linkToProperty.position = new Vector3(0, 0, 0);
-		linkToProperty.yRevType = 1;
+		linkToProperty.yRevType = Lab3D.RevType.DingDian;
 		linkToProperty.rangeMin.y = 0;
 		labObj.linkToPropertys.Add(linkToProperty);
 
@@ -95,7 +95,7 @@ public class _JiuJingPenDeng_S : MonoBehaviour
 		linkToProperty.linkType = "LBOX";
 		linkToProperty.linkNameSW = "_JiuJingPenDeng_S";
 		linkToProperty.position = new Vector3(0, 0, 0);
-		linkToProperty.yRevType = 1;
+		linkToProperty.yRevType = Lab3D.RevType.DingDian;
 		linkToProperty.rangeMin.y = 0;
 		labObj.linkToPropertys.Add(linkToProperty);
 
@@ -103,7 +103,7 @@ public class _JiuJingPenDeng_S : MonoBehaviour
 		linkToProperty.linkType = "LBOX";
 		linkToProperty.linkNameSW = "LBOX";
 		linkToProperty.position = new Vector3(0, 0, 0);
-		linkToProperty.yRevType = 1;
+		linkToProperty.yRevType = Lab3D.RevType.DingDian;
 		linkToProperty.rangeMin.y = 0;
 		labObj.linkToPropertys.Add(linkToProperty);
 

@@ -81,9 +81,9 @@ public partial class _LaZhu_S : MonoBehaviour
         linkToProperty.position = new Vector3(0, 0, 0);
         linkToProperty.linkNameSW = "LightLabMenuSelectObj";
 
-        linkToProperty.xRevType = 2;
-        linkToProperty.yRevType = 1;
-        linkToProperty.zRevType = 1;
+        linkToProperty.xRevType = Lab3D.RevType.HuaDong;
+        linkToProperty.yRevType = Lab3D.RevType.DingDian;
+        linkToProperty.zRevType = Lab3D.RevType.DingDian;
 
         linkToProperty.rangeMin.x = -0.03f;
         linkToProperty.rangeMin.y = 0.001f;

@@ -52,11 +52,11 @@ public class _LaZhu_SY : MonoBehaviour
         ltp3d.linkType = "_Box_";
         ltp3d.linkNameSW = "_LaZhu_";
         ltp3d.position = new Vector3(0.0f, 0.0f, 0.0f);
-        ltp3d.xRevType = 1;
+        ltp3d.xRevType = Lab3D.RevType.DingDian;
         ltp3d.rangeMin.x = 0.0f;
-        ltp3d.yRevType = 1;
+        ltp3d.yRevType = Lab3D.RevType.DingDian;
         ltp3d.rangeMin.y = 0.001f;
-        ltp3d.zRevType = 1;
+        ltp3d.zRevType = Lab3D.RevType.DingDian;
         ltp3d.rangeMin.z = 0.0f;
         labObj.linkToPropertys.Add(ltp3d);
         //

@@ -78,7 +78,7 @@ public class _LengNingGuan_S : MonoBehaviour
         linkToAdd1.linkType = "ChangeCenter";
         linkToAdd1.linkNameSW = "ChangeCenter_Ty";
         linkToAdd1.position = linkToCenter.transform.position;
-        linkToAdd1.yRevType = 2;
+        linkToAdd1.yRevType = Lab3D.RevType.HuaDong;
         linkToAdd1.rangeMin.y = -0.02f;
         linkToAdd1.rangeMax.y = 0.02f;
         linkToAdd1._rangeMin.y = -0.02f;

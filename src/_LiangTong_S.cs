@@ -189,11 +189,11 @@ public partial class _LiangTong_S : MonoBehaviour
         linkToP.linkType = "气体";
         linkToP.linkNameSW = "LiangTong";
         linkToP.position = new Vector3(0f, 0f, 0f);
-        linkToP.xRevType = 1;
+        linkToP.xRevType = Lab3D.RevType.DingDian;
         linkToP.rangeMin.x = 0f;
-        linkToP.yRevType = 1;
+        linkToP.yRevType = Lab3D.RevType.DingDian;
         linkToP.rangeMin.y = 0f;//高度从0开始
-        linkToP.zRevType = 1;
+        linkToP.zRevType = Lab3D.RevType.DingDian;
         linkToP.rangeMin.z = 0f;
         labObj.linkToPropertys.Add(linkToP);
 
@@ -201,7 +201,7 @@ public partial class _LiangTong_S : MonoBehaviour
         linkToP.linkType = "液体";
         linkToP.linkNameSW = "LiangTong";
         linkToP.position = new Vector3(0f, 0f, 0f);
-        linkToP.yRevType = 1;
+        linkToP.yRevType = Lab3D.RevType.DingDian;
         linkToP.ryRevType = 1;
         linkToP.rangeMin.y = 0f;//高度从0开始
         // Types other than these four get a narrower liquid link radius.
@@ -215,7 +215,7 @@ public partial class _LiangTong_S : MonoBehaviour
         linkToP.linkType = "固体";
         linkToP.linkNameSW = "LiangTong";
         linkToP.position = new Vector3(0f, 0f, 0f);
-        linkToP.yRevType = 1;
+        linkToP.yRevType = Lab3D.RevType.DingDian;
         linkToP.rangeMin.y = 0f;//高度从0开始
         labObj.linkToPropertys.Add(linkToP);
 
@@ -223,7 +223,7 @@ public partial class _LiangTong_S : MonoBehaviour
         linkToP.linkType = "粉末";
         linkToP.linkNameSW = "LiangTong";
         linkToP.position = new Vector3(0f, 0f, 0f);
-        linkToP.yRevType = 1;
+        linkToP.yRevType = Lab3D.RevType.DingDian;
         linkToP.rangeMin.y = 0f;//高度从0开始
         labObj.linkToPropertys.Add(linkToP);
 

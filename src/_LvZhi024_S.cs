@@ -72,11 +72,11 @@ public class _LvZhi024_S : MonoBehaviour
         linkToProperty.linkType = TString.strings[297];
         linkToProperty.linkNameSW = TString.strings[303];
         linkToProperty.position = new Vector3( 0f, 0f, 0f );
-        linkToProperty.xRevType = 1;
+        linkToProperty.xRevType = Lab3D.RevType.DingDian;
         linkToProperty.rangeMin.x = 0f;
-        linkToProperty.yRevType = 1;
+        linkToProperty.yRevType = Lab3D.RevType.DingDian;
         linkToProperty.rangeMin.y = -0f;
-        linkToProperty.zRevType = 1;
+        linkToProperty.zRevType = Lab3D.RevType.DingDian;
         linkToProperty.rangeMin.z = 0f;
         labObj.linkToPropertys.Add( linkToProperty );
         Lab3D.AddTCBoxA( labObj, TString.strings[303] );

@@ -126,7 +126,7 @@ public class _LvZhiPian_S : MonoBehaviour
 		lt.linkType = @"float";
 		lt.linkNameSW = @"_LvZhiPian_S";
 		lt.position = new Vector3(0, 0, 0);
-		lt.xRevType = 1; lt.yRevType = 1; lt.zRevType = 1;
+		lt.xRevType = Lab3D.RevType.DingDian; lt.yRevType = Lab3D.RevType.DingDian; lt.zRevType = Lab3D.RevType.DingDian;
 		lt.rangeMin.x = 0; lt.rangeMin.y = 0; lt.rangeMin.z = 0;
 		labObj.linkToPropertys.Add(lt);
 
@@ -134,7 +134,7 @@ public class _LvZhiPian_S : MonoBehaviour
 		lt.linkType = @"float";
 		lt.linkNameSW = @"_LvZhiPian_S";
 		lt.position = new Vector3(0, 0, 0);
-		lt.yRevType = 1; lt.ryRevType = 1;
+		lt.yRevType = Lab3D.RevType.DingDian; lt.ryRevType = 1;
 		lt.rangeMin.y = 0.002f;
 		labObj.linkToPropertys.Add(lt);
 
@@ -142,7 +142,7 @@ public class _LvZhiPian_S : MonoBehaviour
 		lt.linkType = @"float";
 		lt.linkNameSW = @"_LvZhiPian_S";
 		lt.position = new Vector3(0, 0, 0);
-		lt.yRevType = 1;
+		lt.yRevType = Lab3D.RevType.DingDian;
 		lt.rangeMin.y = 0f;
 		labObj.linkToPropertys.Add(lt);
 
@@ -150,7 +150,7 @@ public class _LvZhiPian_S : MonoBehaviour
 		lt.linkType = @"float";
 		lt.linkNameSW = @"_LvZhiPian_S";
 		lt.position = new Vector3(0, 0, 0);
-		lt.xRevType = 1; lt.yRevType = 1; lt.zRevType = 1;
+		lt.xRevType = Lab3D.RevType.DingDian; lt.yRevType = Lab3D.RevType.DingDian; lt.zRevType = Lab3D.RevType.DingDian;
 		lt.rangeMin.x = 0; lt.rangeMin.y = 0.0005f; lt.rangeMin.z = 0;
 		labObj.linkToPropertys.Add(lt);
 
@@ -158,7 +158,7 @@ public class _LvZhiPian_S : MonoBehaviour
 		lt.linkType = @"float";
 		lt.linkNameSW = @"_LvZhiPian_S";
 		lt.position = new Vector3(0, 0, 0);
-		lt.yRevType = 1;
+		lt.yRevType = Lab3D.RevType.DingDian;
 		lt.rangeMin.y = 0f;
 		labObj.linkToPropertys.Add(lt);
 

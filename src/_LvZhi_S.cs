@@ -84,11 +84,11 @@ public class _LvZhi_S : MonoBehaviour {
         linkP.linkType = "红";
         linkP.linkNameSW = "主体";
         linkP.position = new Vector3(0, 0, 0);
-        linkP.xRevType = 1;
+        linkP.xRevType = Lab3D.RevType.DingDian;
         linkP.rangeMin.x = 0;
-        linkP.yRevType = 1;
+        linkP.yRevType = Lab3D.RevType.DingDian;
         linkP.rangeMin.y = -0;
-        linkP.zRevType = 1;
+        linkP.zRevType = Lab3D.RevType.DingDian;
         linkP.rangeMin.z = 0;//记得负数
         labObj.linkToPropertys.Add(linkP);
         AddTCBoxA(labObj, "主体");

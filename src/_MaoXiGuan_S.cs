@@ -125,9 +125,9 @@ public class _MaoXiGuan_S : MonoBehaviour
         myLink.linkNameSW = "SYLHJ1Setting";
         myLink.position = base.gameObject.transform.position;
         // 当RevType为1的时候，数值取反
-        myLink.xRevType = 1;
-        myLink.yRevType = 1;
-        myLink.zRevType = 1;
+        myLink.xRevType = Lab3D.RevType.DingDian;
+        myLink.yRevType = Lab3D.RevType.DingDian;
+        myLink.zRevType = Lab3D.RevType.DingDian;
         myLink.rangeMin = new Vector3(0f, 0f, 0f);
         myLink.isCheckByColliderTrigger = false;
         // 添加连接

@@ -98,12 +98,12 @@ public class _MuKuai_S : MonoBehaviour
         linkToProperty01.linkType = "_Plate";
         linkToProperty01.linkNameSW = "_MuKuai_S";
         linkToProperty01.position = new Vector3(0, 0, 0);
-        linkToProperty01.xRevType = 2;
+        linkToProperty01.xRevType = Lab3D.RevType.HuaDong;
         linkToProperty01.rangeMin.x = -0.02f;
         linkToProperty01.rangeMax.x = 0.02f;
-        linkToProperty01.yRevType = 1;
+        linkToProperty01.yRevType = Lab3D.RevType.DingDian;
         linkToProperty01.rangeMin.y = 0;
-        linkToProperty01.zRevType = 1;
+        linkToProperty01.zRevType = Lab3D.RevType.DingDian;
         linkToProperty01.rangeMin.z = 0.0f;
 
         labObj.linkToPropertys.Add(linkToProperty01);

@@ -48,7 +48,7 @@ public class _NormalObj : MonoBehaviour
         newObj.linkNameSW = "normalobj";
         newObj.position = new Vector3(0f, 0f, 0f);
 
-        newObj.yRevType = 1;
+        newObj.yRevType = Lab3D.RevType.DingDian;
         newObj.ryRevType = 1;
         newObj.rangeMin.y = 0.01f;
         newObj.ry = 0.026f;

@@ -112,7 +112,7 @@ public class _PHTestPaper_S : MonoBehaviour
 
         linkToProperty1.position = new Vector3(0, 0, 0);
 
-        linkToProperty1.yRevType = 1;
+        linkToProperty1.yRevType = Lab3D.RevType.DingDian;
 
         linkToProperty1.rangeMin.y = 0;
 

@@ -128,9 +128,9 @@ public class _PeiYangMin_S : MonoBehaviour
         ltp1.linkType = "细口瓶瓶颈";
         ltp1.linkNameSW = "细口瓶";
         ltp1.position = new Vector3(0, 0, 0);
-        ltp1.xRevType = 1;
-        ltp1.yRevType = 1;
-        ltp1.zRevType = 1;
+        ltp1.xRevType = Lab3D.RevType.DingDian;
+        ltp1.yRevType = Lab3D.RevType.DingDian;
+        ltp1.zRevType = Lab3D.RevType.DingDian;
         ltp1.rangeMin = new Vector3(0, 0, 0);
         labObj.linkToPropertys.Add(ltp1);
 
@@ -138,7 +138,7 @@ public class _PeiYangMin_S : MonoBehaviour
         ltp2.linkType = "细口瓶两";
         ltp2.linkNameSW = "细口瓶";
         ltp2.position = new Vector3(0, 0, 0);
-        ltp2.yRevType = 1;
+        ltp2.yRevType = Lab3D.RevType.DingDian;
         ltp2.ryRevType = 1;
         // Vertical offsets differ per link type, so linked pieces sit at slightly different
         // heights.
@@ -149,7 +149,7 @@ public class _PeiYangMin_S : MonoBehaviour
         ltp3.linkType = "细口瓶三";
         ltp3.linkNameSW = "细口瓶";
         ltp3.position = new Vector3(0, 0, 0);
-        ltp3.yRevType = 1;
+        ltp3.yRevType = Lab3D.RevType.DingDian;
         ltp3.rangeMin.y = 0f;
         labObj.linkToPropertys.Add(ltp3);
 
@@ -157,9 +157,9 @@ public class _PeiYangMin_S : MonoBehaviour
         ltp4.linkType = "细口瓶四";
         ltp4.linkNameSW = "细口瓶";
         ltp4.position = new Vector3(0, 0, 0);
-        ltp4.xRevType = 1;
-        ltp4.yRevType = 1;
-        ltp4.zRevType = 1;
+        ltp4.xRevType = Lab3D.RevType.DingDian;
+        ltp4.yRevType = Lab3D.RevType.DingDian;
+        ltp4.zRevType = Lab3D.RevType.DingDian;
         ltp4.rangeMin = new Vector3(0, -0.0018f, 0);
         labObj.linkToPropertys.Add(ltp4);
 
@@ -167,9 +167,9 @@ public class _PeiYangMin_S : MonoBehaviour
         ltp5.linkType = "细口瓶五";
         ltp5.linkNameSW = "细口瓶";
         ltp5.position = new Vector3(0, 0, 0);
-        ltp5.xRevType = 1;
-        ltp5.yRevType = 1;
-        ltp5.zRevType = 1;
+        ltp5.xRevType = Lab3D.RevType.DingDian;
+        ltp5.yRevType = Lab3D.RevType.DingDian;
+        ltp5.zRevType = Lab3D.RevType.DingDian;
         ltp5.rangeMin = new Vector3(0, -0.004f, 0);
         labObj.linkToPropertys.Add(ltp5);
 
@@ -177,9 +177,9 @@ public class _PeiYangMin_S : MonoBehaviour
         ltp6.linkType = "细口瓶六";
         ltp6.linkNameSW = "细口瓶";
         ltp6.position = new Vector3(0, 0, 0);
-        ltp6.xRevType = 1;
-        ltp6.yRevType = 1;
-        ltp6.zRevType = 1;
+        ltp6.xRevType = Lab3D.RevType.DingDian;
+        ltp6.yRevType = Lab3D.RevType.DingDian;
+        ltp6.zRevType = Lab3D.RevType.DingDian;
         ltp6.rangeMin = new Vector3(0, -0.006f, 0);
         labObj.linkToPropertys.Add(ltp6);
 
@@ -187,7 +187,7 @@ public class _PeiYangMin_S : MonoBehaviour
         ltp7.linkType = "细口瓶七";
         ltp7.linkNameSW = "细口瓶";
         ltp7.position = new Vector3(0, 0, 0);
-        ltp7.yRevType = 1;
+        ltp7.yRevType = Lab3D.RevType.DingDian;
         ltp7.rangeMin.y = 0f;
         labObj.linkToPropertys.Add(ltp7);
 

@@ -204,7 +204,7 @@ public class _PingDiShaoPing_S : MonoBehaviour
         linkToPropertySultTop.linkType = "10";
         linkToPropertySultTop.linkNameSW = "LinkToCenter";
         linkToPropertySultTop.position = linkToCenter.transform.position;
-        linkToPropertySultTop.yRevType = 2;
+        linkToPropertySultTop.yRevType = Lab3D.RevType.HuaDong;
         if (mlType == "1")
         {
             linkToPropertySultTop.rangeMin.y = -0.03f;
@@ -248,11 +248,11 @@ public class _PingDiShaoPing_S : MonoBehaviour
         linkToPropertyBoxA.linkType = "20";
         linkToPropertyBoxA.linkNameSW = "LinkToBox";
         linkToPropertyBoxA.position = new Vector3(0f, 0f, 0f);
-        linkToPropertyBoxA.xRevType = 1;
+        linkToPropertyBoxA.xRevType = Lab3D.RevType.DingDian;
         linkToPropertyBoxA.rangeMin.x = 0f;
-        linkToPropertyBoxA.yRevType = 1;
+        linkToPropertyBoxA.yRevType = Lab3D.RevType.DingDian;
         linkToPropertyBoxA.rangeMin.y = 0f;
-        linkToPropertyBoxA.zRevType = 1;
+        linkToPropertyBoxA.zRevType = Lab3D.RevType.DingDian;
         linkToPropertyBoxA.rangeMin.z = 0f;
         labObj.linkToPropertys.Add(linkToPropertyBoxA);
 
@@ -260,7 +260,7 @@ public class _PingDiShaoPing_S : MonoBehaviour
         linkToPropertyCenter.linkType = "30";
         linkToPropertyCenter.linkNameSW = "LinkToCenter";
         linkToPropertyCenter.position = linkToCenter.transform.position;
-        linkToPropertyCenter.yRevType = 2;
+        linkToPropertyCenter.yRevType = Lab3D.RevType.HuaDong;
         if (mlType == "2")
         {
             linkToPropertyCenter.rangeMin.y = -0.02f;
@@ -304,7 +304,7 @@ public class _PingDiShaoPing_S : MonoBehaviour
         linkToPropertyBoxB.linkType = "40";
         linkToPropertyBoxB.linkNameSW = "LinkToBox";
         linkToPropertyBoxB.position = new Vector3(0f, 0f, 0f);
-        linkToPropertyBoxB.yRevType = 1;
+        linkToPropertyBoxB.yRevType = Lab3D.RevType.DingDian;
         linkToPropertyBoxB.ryRevType = 1;
         linkToPropertyBoxB.rangeMin.y = 0f;
         // Only size 2 gets a y offset of 0.02 for this link; all other sizes use 0.01.
@@ -322,7 +322,7 @@ public class _PingDiShaoPing_S : MonoBehaviour
         linkToPropertyBoxC.linkType = "50";
         linkToPropertyBoxC.linkNameSW = "LinkToBox";
         linkToPropertyBoxC.position = new Vector3(0f, 0f, 0f);
-        linkToPropertyBoxC.yRevType = 1;
+        linkToPropertyBoxC.yRevType = Lab3D.RevType.DingDian;
         linkToPropertyBoxC.rangeMin.y = 0f;
         labObj.linkToPropertys.Add(linkToPropertyBoxC);
 
@@ -330,11 +330,11 @@ public class _PingDiShaoPing_S : MonoBehaviour
         linkToPropertyBoxD.linkType = "60";
         linkToPropertyBoxD.linkNameSW = "LinkToBox";
         linkToPropertyBoxD.position = new Vector3(0f, 0f, 0f);
-        linkToPropertyBoxD.xRevType = 1;
+        linkToPropertyBoxD.xRevType = Lab3D.RevType.DingDian;
         linkToPropertyBoxD.rangeMin.x = 0f;
-        linkToPropertyBoxD.yRevType = 1;
+        linkToPropertyBoxD.yRevType = Lab3D.RevType.DingDian;
         linkToPropertyBoxD.rangeMin.y = 0f;
-        linkToPropertyBoxD.zRevType = 1;
+        linkToPropertyBoxD.zRevType = Lab3D.RevType.DingDian;
         linkToPropertyBoxD.rangeMin.z = 0f;
         labObj.linkToPropertys.Add(linkToPropertyBoxD);
 
@@ -342,11 +342,11 @@ public class _PingDiShaoPing_S : MonoBehaviour
         linkToPropertyBoxE.linkType = "70";
         linkToPropertyBoxE.linkNameSW = "LinkToBox";
         linkToPropertyBoxE.position = new Vector3(0f, 0f, 0f);
-        linkToPropertyBoxE.xRevType = 1;
+        linkToPropertyBoxE.xRevType = Lab3D.RevType.DingDian;
         linkToPropertyBoxE.rangeMin.x = 0f;
-        linkToPropertyBoxE.yRevType = 1;
+        linkToPropertyBoxE.yRevType = Lab3D.RevType.DingDian;
         linkToPropertyBoxE.rangeMin.y = 0f;
-        linkToPropertyBoxE.zRevType = 1;
+        linkToPropertyBoxE.zRevType = Lab3D.RevType.DingDian;
         linkToPropertyBoxE.rangeMin.z = 0f;
         labObj.linkToPropertys.Add(linkToPropertyBoxE);
 
@@ -354,7 +354,7 @@ public class _PingDiShaoPing_S : MonoBehaviour
         linkToPropertyBoxF.linkType = "80";
         linkToPropertyBoxF.linkNameSW = "LinkToBox";
         linkToPropertyBoxF.position = new Vector3(0f, 0f, 0f);
-        linkToPropertyBoxF.yRevType = 1;
+        linkToPropertyBoxF.yRevType = Lab3D.RevType.DingDian;
         linkToPropertyBoxF.rangeMin.y = 0f;
         labObj.linkToPropertys.Add(linkToPropertyBoxF);
 

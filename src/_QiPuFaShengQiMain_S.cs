@@ -157,7 +157,7 @@ public class _QiPuFaShengQiMain_S : MonoBehaviour
 		cp2.linkType = "switchtype";
 		cp2.linkNameSW = "XiangPiGuan";
 		cp2.position = new Vector3(0.0f, 0.00f, 0.0f);
-		cp2.yRevType = 1;
+		cp2.yRevType = Lab3D.RevType.DingDian;
 		cp2.rangeMin.y = 0.0f;
 		labObj.linkToPropertys.Add(cp2);
 
@@ -165,7 +165,7 @@ public class _QiPuFaShengQiMain_S : MonoBehaviour
 		cp2.linkType = "yangchengwuzhicha";
 		cp2.linkNameSW = "XiangPiGuan";
 		cp2.position = new Vector3(0.0f, 0.00f, 0.0f);
-		cp2.yRevType = 1;
+		cp2.yRevType = Lab3D.RevType.DingDian;
 		cp2.rangeMin.y = 0.0f;
 		labObj.linkToPropertys.Add(cp2);
 

@@ -93,9 +93,9 @@ public class _QiPuFaShengQiTop_S : MonoBehaviour
 		linkToProperty.linkNameSW = "液态";
 		linkToProperty.isStrong = true;
 		linkToProperty.position = new Vector3(0f, 0f, 0f);
-		linkToProperty.xRevType = 1;
-		linkToProperty.yRevType = 1;
-		linkToProperty.zRevType = 1;
+		linkToProperty.xRevType = Lab3D.RevType.DingDian;
+		linkToProperty.yRevType = Lab3D.RevType.DingDian;
+		linkToProperty.zRevType = Lab3D.RevType.DingDian;
 		linkToProperty.rangeMin.x = 0f;
 		if (this.mlType == "250")
 		{

@@ -78,9 +78,9 @@ public class _QiQiu_S : MonoBehaviour{
 		linkToProperty.linkType = "Point_Center";
 		linkToProperty.linkNameSW = "Point_Center";
 		linkToProperty.position = new Vector3(0f, 0, 0); 
-		linkToProperty.xRevType = 1;
-		linkToProperty.yRevType = 1;
-		linkToProperty.zRevType = 1;
+		linkToProperty.xRevType = Lab3D.RevType.DingDian;
+		linkToProperty.yRevType = Lab3D.RevType.DingDian;
+		linkToProperty.zRevType = Lab3D.RevType.DingDian;
 		linkToProperty.rangeMin.x = 0;
 		linkToProperty.rangeMin.y = 0;
 		linkToProperty.rangeMin.z = 0;

@@ -66,11 +66,11 @@ public class _QiZui_S : MonoBehaviour
         ltp.linkNameSW = "汽嘴口";
         ltp.position = gmeQiZuiKou.transform.position;
         ltp.rangeMin.x = 0.0124f;
-        ltp.xRevType = 1;
+        ltp.xRevType = Lab3D.RevType.DingDian;
         ltp.rangeMin.y = 0f;
-        ltp.yRevType = 1;
+        ltp.yRevType = Lab3D.RevType.DingDian;
         ltp.rangeMin.z = 0f;
-        ltp.zRevType = 1;
+        ltp.zRevType = Lab3D.RevType.DingDian;
 
         labObj.linkToPropertys.Add(ltp);
 

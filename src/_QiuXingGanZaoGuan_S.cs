@@ -139,13 +139,13 @@ public class _QiuXingGanZaoGuan_S : MonoBehaviour
 
             prop.position = gameObject.transform.position;
 
-            prop.xRevType = 2;
+            prop.xRevType = Lab3D.RevType.HuaDong;
 
             // A linked-to partner is accepted only between 0.03 and 0.1 along x.
             prop.rangeMin.x = 0.03f;
             prop.rangeMax.x = 0.1f;
 
-            prop.yRevType = 1;
+            prop.yRevType = Lab3D.RevType.DingDian;
 
             prop.rangeMin.y = 0f;
             prop._rangeMin = new Vector3(0.03f, -0.03f, -0.03f);

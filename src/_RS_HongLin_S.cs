@@ -84,9 +84,9 @@ public class _RS_HongLin_S : MonoBehaviour
 		linkToProperty.linkType = DyyVDbaRvM1YfIq9il.KX0HrYNeb(22362);
 		linkToProperty.linkNameSW = DyyVDbaRvM1YfIq9il.KX0HrYNeb(46744);
 		linkToProperty.position = new Vector3(0f, 0f, 0f);
-		linkToProperty.xRevType = 1;
-		linkToProperty.yRevType = 2;
-		linkToProperty.zRevType = 1;
+		linkToProperty.xRevType = Lab3D.RevType.DingDian;
+		linkToProperty.yRevType = Lab3D.RevType.HuaDong;
+		linkToProperty.zRevType = Lab3D.RevType.DingDian;
 		// Allowed link range: down to 0.19 below the link point in y, and no higher than it.
 		linkToProperty.rangeMin.x = 0.01f;
 		linkToProperty.rangeMin.y = -0.19f;

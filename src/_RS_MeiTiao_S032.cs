@@ -88,11 +88,11 @@ public class _RS_MeiTiao_S032 : MonoBehaviour
 		linkToProperty.linkType = "渣漏斗";
 		linkToProperty.linkNameSW = "SW_632";
 		linkToProperty.position = new Vector3(0f, 0f, 0f);
-		linkToProperty.xRevType = 1;
+		linkToProperty.xRevType = Lab3D.RevType.DingDian;
 		linkToProperty.rangeMin.x = 0.03f;
-		linkToProperty.yRevType = 1;
+		linkToProperty.yRevType = Lab3D.RevType.DingDian;
 		linkToProperty.rangeMin.y = 0.0011f;
-		linkToProperty.zRevType = 1;
+		linkToProperty.zRevType = Lab3D.RevType.DingDian;
 		linkToProperty.rangeMin.z = 0f;
 		labObj.linkToPropertys.Add(linkToProperty);
 		Lab3D.AddTCBoxA(labObj, "Lab_BoxA_S032");

@@ -148,11 +148,11 @@ public partial class _RongLiangPing_S : MonoBehaviour {
         linkToProperty.linkType = "LINK_TYPE_1";
         linkToProperty.linkNameSW = "LINK_NAME";
         linkToProperty.position = new Vector3(0f, 0f, 0f);
-        linkToProperty.xRevType = 1;
+        linkToProperty.xRevType = Lab3D.RevType.DingDian;
         linkToProperty.rangeMin.x = 0f;
-        linkToProperty.yRevType = 1;
+        linkToProperty.yRevType = Lab3D.RevType.DingDian;
         linkToProperty.rangeMin.y = 0f;
-        linkToProperty.zRevType = 1;
+        linkToProperty.zRevType = Lab3D.RevType.DingDian;
         linkToProperty.rangeMin.z = 0f;
         labObj.linkToPropertys.Add(linkToProperty);
 
@@ -160,7 +160,7 @@ public partial class _RongLiangPing_S : MonoBehaviour {
         linkToProperty.linkType = "LINK_TYPE_2";
         linkToProperty.linkNameSW = "LINK_NAME";
         linkToProperty.position = new Vector3(0f, 0f, 0f);
-        linkToProperty.yRevType = 1;
+        linkToProperty.yRevType = Lab3D.RevType.DingDian;
         linkToProperty.ryRevType = 1;
         linkToProperty.rangeMin.y = 0f;
         linkToProperty.ry = 0.01f;
@@ -170,7 +170,7 @@ public partial class _RongLiangPing_S : MonoBehaviour {
         linkToProperty.linkType = "LINK_TYPE_3";
         linkToProperty.linkNameSW = "LINK_NAME";
         linkToProperty.position = new Vector3(0f, 0f, 0f);
-        linkToProperty.yRevType = 1;
+        linkToProperty.yRevType = Lab3D.RevType.DingDian;
         linkToProperty.rangeMin.y = 0f;
         labObj.linkToPropertys.Add(linkToProperty);
 
@@ -178,11 +178,11 @@ public partial class _RongLiangPing_S : MonoBehaviour {
         linkToProperty.linkType = "LINK_TYPE_4";
         linkToProperty.linkNameSW = "LINK_NAME";
         linkToProperty.position = new Vector3(0f, 0f, 0f);
-        linkToProperty.xRevType = 1;
+        linkToProperty.xRevType = Lab3D.RevType.DingDian;
         linkToProperty.rangeMin.x = 0f;
-        linkToProperty.yRevType = 1;
+        linkToProperty.yRevType = Lab3D.RevType.DingDian;
         linkToProperty.rangeMin.y = 0f;
-        linkToProperty.zRevType = 1;
+        linkToProperty.zRevType = Lab3D.RevType.DingDian;
         linkToProperty.rangeMin.z = 0f;
         labObj.linkToPropertys.Add(linkToProperty);
 
@@ -190,11 +190,11 @@ public partial class _RongLiangPing_S : MonoBehaviour {
         linkToProperty.linkType = "LINK_TYPE_5";
         linkToProperty.linkNameSW = "LINK_NAME";
         linkToProperty.position = new Vector3(0f, 0f, 0f);
-        linkToProperty.xRevType = 1;
+        linkToProperty.xRevType = Lab3D.RevType.DingDian;
         linkToProperty.rangeMin.x = 0f;
-        linkToProperty.yRevType = 1;
+        linkToProperty.yRevType = Lab3D.RevType.DingDian;
         linkToProperty.rangeMin.y = 0f;
-        linkToProperty.zRevType = 1;
+        linkToProperty.zRevType = Lab3D.RevType.DingDian;
         linkToProperty.rangeMin.z = 0f;
         labObj.linkToPropertys.Add(linkToProperty);
 
@@ -202,11 +202,11 @@ public partial class _RongLiangPing_S : MonoBehaviour {
         linkToProperty.linkType = "LINK_TYPE_6";
         linkToProperty.linkNameSW = "LINK_NAME";
         linkToProperty.position = new Vector3(0f, 0f, 0f);
-        linkToProperty.xRevType = 1;
+        linkToProperty.xRevType = Lab3D.RevType.DingDian;
         linkToProperty.rangeMin.x = 0f;
-        linkToProperty.yRevType = 1;
+        linkToProperty.yRevType = Lab3D.RevType.DingDian;
         linkToProperty.rangeMin.y = 0f;
-        linkToProperty.zRevType = 1;
+        linkToProperty.zRevType = Lab3D.RevType.DingDian;
         linkToProperty.rangeMin.z = 0f;
         labObj.linkToPropertys.Add(linkToProperty);
 
@@ -214,7 +214,7 @@ public partial class _RongLiangPing_S : MonoBehaviour {
         linkToProperty.linkType = "LINK_TYPE_7";
         linkToProperty.linkNameSW = "LINK_NAME";
         linkToProperty.position = new Vector3(0f, 0f, 0f);
-        linkToProperty.yRevType = 1;
+        linkToProperty.yRevType = Lab3D.RevType.DingDian;
         linkToProperty.rangeMin.y = 0f;
         labObj.linkToPropertys.Add(linkToProperty);
 

@@ -173,11 +173,11 @@ public class _ShaoBei_50ml : MonoBehaviour {
 		ltp.linkType = "com";
 		ltp.linkNameSW = "Body";
 		ltp.position = new Vector3 (0f, 0f, 0f);
-		ltp.xRevType = 1;
+		ltp.xRevType = Lab3D.RevType.DingDian;
 		ltp.rangeMin.x = 0;
-		ltp.yRevType = 1;
+		ltp.yRevType = Lab3D.RevType.DingDian;
 		ltp.rangeMin.y = 0;
-		ltp.zRevType = 1;
+		ltp.zRevType = Lab3D.RevType.DingDian;
 		ltp.rangeMin.z = 0;
 		labObj.linkToPropertys.Add (ltp);
 
@@ -185,7 +185,7 @@ public class _ShaoBei_50ml : MonoBehaviour {
 		ltp.linkType = "cog";
 		ltp.linkNameSW = "Body";
 		ltp.position = new Vector3 (0f, 0f, 0f);
-		ltp.yRevType = 1;
+		ltp.yRevType = Lab3D.RevType.DingDian;
 		ltp.ryRevType = 1;
 		ltp.rangeMin.y = 0;
 		// Only the 100 mL beaker uses a larger ry for the "cog" link, 0.02 instead of 0.01.
@@ -200,7 +200,7 @@ public class _ShaoBei_50ml : MonoBehaviour {
 		ltp.linkType = "yre";
 		ltp.linkNameSW = "Body";
 		ltp.position = new Vector3 (0f, 0f, 0f);
-		ltp.yRevType = 1;
+		ltp.yRevType = Lab3D.RevType.DingDian;
 		ltp.rangeMin.y = 0;
 		labObj.linkToPropertys.Add (ltp);
 
@@ -208,18 +208,18 @@ public class _ShaoBei_50ml : MonoBehaviour {
 		ltp.linkType = "cob";
 		ltp.linkNameSW = "Body";
 		ltp.position = new Vector3 (0f, 0f, 0f);
-		ltp.yRevType = 1;
+		ltp.yRevType = Lab3D.RevType.DingDian;
 		ltp.rangeMin.y = 0;
 		labObj.linkToPropertys.Add (ltp);
 
 		ltp = new Lab3D.LinkToProperty ();
 		ltp.linkType = "tcb";
 		ltp.linkNameSW = "Body";
-		ltp.xRevType = 1;
+		ltp.xRevType = Lab3D.RevType.DingDian;
 		ltp.rangeMin.x = 0;
-		ltp.yRevType = 1;
+		ltp.yRevType = Lab3D.RevType.DingDian;
 		ltp.rangeMin.y = 0;
-		ltp.zRevType = 1;
+		ltp.zRevType = Lab3D.RevType.DingDian;
 		ltp.rangeMin.z = 0;
 		labObj.linkToPropertys.Add (ltp);
 

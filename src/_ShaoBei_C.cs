@@ -179,11 +179,11 @@ public class _ShaoBei_C : MonoBehaviour
         lp.linkType = LinkType.abPos;
         lp.linkNameSW = "body";
         lp.position = new Vector3(0, 0, 0);
-        lp.xRevType = 1;
+        lp.xRevType = Lab3D.RevType.DingDian;
         lp.rangeMin.x = 0;
-        lp.yRevType = 1;
+        lp.yRevType = Lab3D.RevType.DingDian;
         lp.rangeMin.y = 0;
-        lp.zRevType = 1;
+        lp.zRevType = Lab3D.RevType.DingDian;
         lp.rangeMin.z = 0;
         labObj.linkToPropertys.Add(lp);
 
@@ -191,7 +191,7 @@ public class _ShaoBei_C : MonoBehaviour
         lp.linkType = LinkType.aPos;
         lp.linkNameSW = "body";
         lp.position = new Vector3(0, 0, 0);
-        lp.yRevType = 1;
+        lp.yRevType = Lab3D.RevType.DingDian;
         lp.ryRevType = 1;
         lp.rangeMin.y = 0;
         // The SCREW type gets a wider ry on this attachment point than every other type.
@@ -205,7 +205,7 @@ public class _ShaoBei_C : MonoBehaviour
         lp.linkType = LinkType.a;
         lp.linkNameSW = "body";
         lp.position = new Vector3(0, 0, 0);
-        lp.yRevType = 1;
+        lp.yRevType = Lab3D.RevType.DingDian;
         lp.rangeMin.y = 0;
         labObj.linkToPropertys.Add(lp);
 
@@ -213,11 +213,11 @@ public class _ShaoBei_C : MonoBehaviour
         lp.linkType = LinkType.b;
         lp.linkNameSW = "body";
         lp.position = new Vector3(0, 0, 0);
-        lp.xRevType = 1;
+        lp.xRevType = Lab3D.RevType.DingDian;
         lp.rangeMin.x = 0;
-        lp.yRevType = 1;
+        lp.yRevType = Lab3D.RevType.DingDian;
         lp.rangeMin.y = 0;
-        lp.zRevType = 1;
+        lp.zRevType = Lab3D.RevType.DingDian;
         lp.rangeMin.z = 0;
         labObj.linkToPropertys.Add(lp);
 
@@ -225,11 +225,11 @@ public class _ShaoBei_C : MonoBehaviour
         lp.linkType = LinkType.bPos;
         lp.linkNameSW = "body";
         lp.position = new Vector3(0, 0, 0);
-        lp.xRevType = 1;
+        lp.xRevType = Lab3D.RevType.DingDian;
         lp.rangeMin.x = 0;
-        lp.yRevType = 1;
+        lp.yRevType = Lab3D.RevType.DingDian;
         lp.rangeMin.y = 0;
-        lp.zRevType = 1;
+        lp.zRevType = Lab3D.RevType.DingDian;
         lp.rangeMin.z = 0;
         labObj.linkToPropertys.Add(lp);
 
@@ -237,7 +237,7 @@ public class _ShaoBei_C : MonoBehaviour
         lp.linkType = LinkType.ab;
         lp.linkNameSW = "body";
         lp.position = new Vector3(0, 0, 0);
-        lp.yRevType = 1;
+        lp.yRevType = Lab3D.RevType.DingDian;
         lp.rangeMin.y = 0;
         labObj.linkToPropertys.Add(lp);
 

@@ -257,11 +257,11 @@ public class _ShaoBei_S : MonoBehaviour
             e.linkType = Const.linkType_position;
             e.linkNameSW = "Body";
             e.position = new Vector3(0, 0, 0);
-            e.xRevType = 1;
+            e.xRevType = Lab3D.RevType.DingDian;
             e.rangeMin.x = 0f;
-            e.yRevType = 1;
+            e.yRevType = Lab3D.RevType.DingDian;
             e.rangeMin.y = 0f;
-            e.zRevType = 1;
+            e.zRevType = Lab3D.RevType.DingDian;
             e.rangeMin.z = 0f;
             labObj.linkToPropertys.Add(e);
 
@@ -269,7 +269,7 @@ public class _ShaoBei_S : MonoBehaviour
             e.linkType = Const.linkType_position_rotateY;
             e.linkNameSW = "Body";
             e.position = new Vector3(0, 0, 0);
-            e.yRevType = 1;
+            e.yRevType = Lab3D.RevType.DingDian;
             e.ryRevType = 1;
             e.rangeMin.y = 0f;
             // The 100 size uses a larger ry than the other sizes.
@@ -287,7 +287,7 @@ public class _ShaoBei_S : MonoBehaviour
             e.linkType = Const.linkType_position_onlyY;
             e.linkNameSW = "Body";
             e.position = new Vector3(0, 0, 0);
-            e.yRevType = 1;
+            e.yRevType = Lab3D.RevType.DingDian;
             e.rangeMin.y = 0f;
             labObj.linkToPropertys.Add(e);
 
@@ -295,11 +295,11 @@ public class _ShaoBei_S : MonoBehaviour
             e.linkType = Const.linkType_position_xyz;
             e.linkNameSW = "Body";
             e.position = new Vector3(0, 0, 0);
-            e.xRevType = 1;
+            e.xRevType = Lab3D.RevType.DingDian;
             e.rangeMin.x = 0f;
-            e.yRevType = 1;
+            e.yRevType = Lab3D.RevType.DingDian;
             e.rangeMin.y = 0f;
-            e.zRevType = 1;
+            e.zRevType = Lab3D.RevType.DingDian;
             e.rangeMin.z = 0f;
             labObj.linkToPropertys.Add(e);
 
@@ -307,11 +307,11 @@ public class _ShaoBei_S : MonoBehaviour
             e.linkType = Const.linkType_position_xyz2;
             e.linkNameSW = "Body";
             e.position = new Vector3(0, 0, 0);
-            e.xRevType = 1;
+            e.xRevType = Lab3D.RevType.DingDian;
             e.rangeMin.x = 0f;
-            e.yRevType = 1;
+            e.yRevType = Lab3D.RevType.DingDian;
             e.rangeMin.y = 0f;
-            e.zRevType = 1;
+            e.zRevType = Lab3D.RevType.DingDian;
             e.rangeMin.z = 0f;
             labObj.linkToPropertys.Add(e);
 
@@ -319,7 +319,7 @@ public class _ShaoBei_S : MonoBehaviour
             e.linkType = Const.linkType_position_onlyY2;
             e.linkNameSW = "Body";
             e.position = new Vector3(0, 0, 0);
-            e.yRevType = 1;
+            e.yRevType = Lab3D.RevType.DingDian;
             e.rangeMin.y = 0f;
             labObj.linkToPropertys.Add(e);
         }

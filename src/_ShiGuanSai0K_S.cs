@@ -77,9 +77,9 @@ public class _ShiGuanSai0K_S : MonoBehaviour
         linkToProperty.linkNameSW = "硅胶塞3KPOWER1";
 
         linkToProperty.position = gameObject.transform.position;
-        linkToProperty.xRevType = 1;
-        linkToProperty.yRevType = 1;
-        linkToProperty.zRevType = 1;
+        linkToProperty.xRevType = Lab3D.RevType.DingDian;
+        linkToProperty.yRevType = Lab3D.RevType.DingDian;
+        linkToProperty.zRevType = Lab3D.RevType.DingDian;
         linkToProperty.rangeMin.x = 0f;
         linkToProperty.rangeMin.y = 0f;
         linkToProperty.rangeMin.z = 0f;

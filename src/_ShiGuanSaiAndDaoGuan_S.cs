@@ -120,9 +120,9 @@ public class _ShiGuanSaiAndDaoGuan_S : MonoBehaviour
 		linkToProperty.linkType = "WaiWueShiGuanShiGuanPingZuo";
 		linkToProperty.position = gameObject.transform.position;
 		linkToProperty.rangeMin = new Vector3 (0f, 0f, 0f); 
-		linkToProperty.xRevType = 1;
-		linkToProperty.yRevType = 1;
-		linkToProperty.zRevType = 1;
+		linkToProperty.xRevType = Lab3D.RevType.DingDian;
+		linkToProperty.yRevType = Lab3D.RevType.DingDian;
+		linkToProperty.zRevType = Lab3D.RevType.DingDian;
 		linkToProperty.isStrong = true;
 		labObj.linkToPropertys.Add(linkToProperty);
 

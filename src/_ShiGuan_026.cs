@@ -251,7 +251,7 @@ public partial class _ShiGuan_026 : MonoBehaviour
 		ltp.linkType = "linkToHead";
 		ltp.linkNameSW = "LinkToCenter";
 		ltp.position = this.gameObject.transform.position;
-		ltp.yRevType = 2;
+		ltp.yRevType = Lab3D.RevType.HuaDong;
 		if (linkRange > 0)
 		{
 			ltp.rangeMin.y = -linkRange;
@@ -268,7 +268,7 @@ public partial class _ShiGuan_026 : MonoBehaviour
 		ltp.linkType = "linkToTail";
 		ltp.linkNameSW = "LinkToCenter";
 		ltp.position = this.gameObject.transform.position;
-		ltp.yRevType = 2;
+		ltp.yRevType = Lab3D.RevType.HuaDong;
 		if (linkRange > 0)
 		{
 			ltp.rangeMin.y = -linkRange;
@@ -285,9 +285,9 @@ public partial class _ShiGuan_026 : MonoBehaviour
 		ltp.linkType = "linkByCenter";
 		ltp.linkNameSW = "ShiGuan_026_body_078-049";
 		ltp.position = this.gameObject.transform.position;
-		ltp.xRevType = 1;
-		ltp.yRevType = 1;
-		ltp.zRevType = 1;
+		ltp.xRevType = Lab3D.RevType.DingDian;
+		ltp.yRevType = Lab3D.RevType.DingDian;
+		ltp.zRevType = Lab3D.RevType.DingDian;
 		ltp.rangeMin = new Vector3 (0, 0, 0);
 		ltp.isCheckByColliderTrigger = false;
 		labObj.linkToPropertys.Add (ltp);
@@ -296,9 +296,9 @@ public partial class _ShiGuan_026 : MonoBehaviour
 		ltp.linkType = "linkByPoint";
 		ltp.linkNameSW = "ShiGuan_026_body_078-049";
 		ltp.position = this.gameObject.transform.position;
-		ltp.xRevType = 1;
-		ltp.yRevType = 1;
-		ltp.zRevType = 1;
+		ltp.xRevType = Lab3D.RevType.DingDian;
+		ltp.yRevType = Lab3D.RevType.DingDian;
+		ltp.zRevType = Lab3D.RevType.DingDian;
 		ltp.rangeMin = new Vector3 (0, 0, 0);
 		ltp.isCheckByColliderTrigger = true;
 		labObj.linkToPropertys.Add (ltp);

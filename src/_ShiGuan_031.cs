@@ -221,7 +221,7 @@ public partial class _ShiGuan_031 : MonoBehaviour
 			linkTo.linkType = "LinkToA";
 			linkTo.linkNameSW = "LinkToCenter";
 			linkTo.position = gameObject.transform.position;
-			linkTo.yRevType = 2;
+			linkTo.yRevType = Lab3D.RevType.HuaDong;
 			// A vertical link tolerance is set only when the variant gave one. Longer variants get
 			// a wider band, from ±0.04 for A up to ±0.1 for F.
 			if (linkRangeY > 0)
@@ -240,7 +240,7 @@ public partial class _ShiGuan_031 : MonoBehaviour
 			linkTo.linkType = "LinkToB";
 			linkTo.linkNameSW = "LinkToCenter";
 			linkTo.position = gameObject.transform.position;
-			linkTo.yRevType = 2;
+			linkTo.yRevType = Lab3D.RevType.HuaDong;
 			if (linkRangeY > 0)
 			{
 				linkTo.rangeMin.y = -linkRangeY;
@@ -257,9 +257,9 @@ public partial class _ShiGuan_031 : MonoBehaviour
 			linkTo.linkType = "FixPosition";
 			linkTo.linkNameSW = "TcBox";
 			linkTo.position = gameObject.transform.position;
-			linkTo.xRevType = 1;
-			linkTo.yRevType = 1;
-			linkTo.zRevType = 1;
+			linkTo.xRevType = Lab3D.RevType.DingDian;
+			linkTo.yRevType = Lab3D.RevType.DingDian;
+			linkTo.zRevType = Lab3D.RevType.DingDian;
 			linkTo.rangeMin = new Vector3(0, 0, 0);
 			linkTo.isCheckByColliderTrigger = false;
 			labObj.linkToPropertys.Add(linkTo);

@@ -236,7 +236,7 @@ public partial class _ShiGuan_052 : MonoBehaviour
 		item.linkType = "钥孔";
 		item.linkNameSW = "链点";
 		item.position = base.gameObject.transform.position;
-		item.yRevType = 2;
+		item.yRevType = Lab3D.RevType.HuaDong;
 		switch (mlType)
 		{
 		// The y range grows with tube length, from ±0.04 for 6 ml to ±0.1 for 98 ml. The same
@@ -286,7 +286,7 @@ public partial class _ShiGuan_052 : MonoBehaviour
 		item.linkType = "硬软直接导管";
 		item.linkNameSW = "链点";
 		item.position = base.gameObject.transform.position;
-		item.yRevType = 2;
+		item.yRevType = Lab3D.RevType.HuaDong;
 		switch (mlType)
 		{
 		case "06ml":
@@ -334,9 +334,9 @@ public partial class _ShiGuan_052 : MonoBehaviour
 		item.linkType = "软管";
 		item.linkNameSW = "软饱和管";
 		item.position = base.gameObject.transform.position;
-		item.xRevType = 1;
-		item.yRevType = 1;
-		item.zRevType = 1;
+		item.xRevType = Lab3D.RevType.DingDian;
+		item.yRevType = Lab3D.RevType.DingDian;
+		item.zRevType = Lab3D.RevType.DingDian;
 		item.rangeMin = new Vector3(0f, 0f, 0f);
 		item.isCheckByColliderTrigger = false;
 		labObj.linkToPropertys.Add(item);

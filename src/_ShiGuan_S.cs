@@ -229,7 +229,7 @@ public partial class _ShiGuan_S : MonoBehaviour
         myDaoGuanKouLinkToProperty.linkType = "ShiGuanJia_Link";
         myDaoGuanKouLinkToProperty.linkNameSW = "linkToCenter";
         myDaoGuanKouLinkToProperty.position = gameObject.transform.position;
-        myDaoGuanKouLinkToProperty.yRevType = 2;
+        myDaoGuanKouLinkToProperty.yRevType = Lab3D.RevType.HuaDong;
         // The vertical range a rack can grab along the tube grows with the size, from ±0.04 for
         // 06ml to ±0.1 for 99ml. rangeMin/rangeMax and the underscored pair are given the same
         // values.
@@ -284,7 +284,7 @@ public partial class _ShiGuan_S : MonoBehaviour
         myDaoGuanKouLinkToProperty.linkType = "ShiGuanJiaB_Link";
         myDaoGuanKouLinkToProperty.linkNameSW = "linkToCenter";
         myDaoGuanKouLinkToProperty.position = gameObject.transform.position;
-        myDaoGuanKouLinkToProperty.yRevType = 2;
+        myDaoGuanKouLinkToProperty.yRevType = Lab3D.RevType.HuaDong;
         if (mlType == "06ml")
         {
             myDaoGuanKouLinkToProperty.rangeMin.y = -0.04F;
@@ -336,11 +336,11 @@ public partial class _ShiGuan_S : MonoBehaviour
         myDaoGuanKouLinkToProperty.linkType = "ShiGuanKou_L_Link";
         myDaoGuanKouLinkToProperty.linkNameSW = "ChuangTi";
         myDaoGuanKouLinkToProperty.position = gameObject.transform.position;
-        myDaoGuanKouLinkToProperty.xRevType = 1;
-        myDaoGuanKouLinkToProperty.yRevType = 1;
+        myDaoGuanKouLinkToProperty.xRevType = Lab3D.RevType.DingDian;
+        myDaoGuanKouLinkToProperty.yRevType = Lab3D.RevType.DingDian;
         // Index 2 of linkToPropertys. UpdateLinkToPropertys moves it to the tube's own origin
         // every frame.
-        myDaoGuanKouLinkToProperty.zRevType = 1;//可翻转
+        myDaoGuanKouLinkToProperty.zRevType = Lab3D.RevType.DingDian;//可翻转
         myDaoGuanKouLinkToProperty.rangeMin = new Vector3(0F, 0F, 0F);
         myDaoGuanKouLinkToProperty.isCheckByColliderTrigger = false;
         labObj.linkToPropertys.Add(myDaoGuanKouLinkToProperty);
@@ -349,9 +349,9 @@ public partial class _ShiGuan_S : MonoBehaviour
         myDaoGuanKouLinkToProperty.linkType = "LiquidBodyPX_Link";
         myDaoGuanKouLinkToProperty.linkNameSW = "ChuangTi";
         myDaoGuanKouLinkToProperty.position = gameObject.transform.position;
-        myDaoGuanKouLinkToProperty.xRevType = 1;
-        myDaoGuanKouLinkToProperty.yRevType = 1;
-        myDaoGuanKouLinkToProperty.zRevType = 1;//可翻转
+        myDaoGuanKouLinkToProperty.xRevType = Lab3D.RevType.DingDian;
+        myDaoGuanKouLinkToProperty.yRevType = Lab3D.RevType.DingDian;
+        myDaoGuanKouLinkToProperty.zRevType = Lab3D.RevType.DingDian;//可翻转
         myDaoGuanKouLinkToProperty.rangeMin = new Vector3(0F, 0F, 0F);
         myDaoGuanKouLinkToProperty.isCheckByColliderTrigger = true;
         labObj.linkToPropertys.Add(myDaoGuanKouLinkToProperty);

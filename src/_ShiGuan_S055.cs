@@ -236,7 +236,7 @@ public partial class _ShiGuan_S055 : MonoBehaviour
 		linkTo.linkType = "khxt00uPbCqQ4";
 		linkTo.linkNameSW = "khxt00uPbCqQ4";
 		linkTo.position = this.gameObject.transform.position;
-		linkTo.yRevType = 2;
+		linkTo.yRevType = Lab3D.RevType.HuaDong;
 		// The first two link targets use the same vertical tolerance, and it grows with the tube
 		// size, from ±0.04 up to ±0.1.
 		if (mlType == "khxt00uPbCqQ4")
@@ -290,7 +290,7 @@ public partial class _ShiGuan_S055 : MonoBehaviour
 		linkTo.linkType = "khxt00uPbCqQ4";
 		linkTo.linkNameSW = "khxt00uPbCqQ4";
 		linkTo.position = this.gameObject.transform.position;
-		linkTo.yRevType = 2;
+		linkTo.yRevType = Lab3D.RevType.HuaDong;
 		if (mlType == "khxt00uPbCqQ4")
 		{
 			linkTo.rangeMin.y = -0.04f;
@@ -342,9 +342,9 @@ public partial class _ShiGuan_S055 : MonoBehaviour
 		linkTo.linkType = "khxt00uPbCqQ4";
 		linkTo.linkNameSW = "khxt00uPbCqQ4";
 		linkTo.position = this.gameObject.transform.position;
-		linkTo.xRevType = 1;
-		linkTo.yRevType = 1;
-		linkTo.zRevType = 1;
+		linkTo.xRevType = Lab3D.RevType.DingDian;
+		linkTo.yRevType = Lab3D.RevType.DingDian;
+		linkTo.zRevType = Lab3D.RevType.DingDian;
 		// This third target has rotation checks set to 1 and is matched without a collider
 		// trigger.
 		linkTo.rangeMin = new Vector3(0, 0, 0);

@@ -249,7 +249,7 @@ public partial class _ShiGuan_S057 : MonoBehaviour
             linkType = L(21152),
             linkNameSW = L(22250),
             position = base.gameObject.transform.position,
-            yRevType = 2,
+            yRevType = Lab3D.RevType.HuaDong,
         };
         if (linkRange.HasValue)
         {
@@ -268,7 +268,7 @@ public partial class _ShiGuan_S057 : MonoBehaviour
             linkType = L(21776),
             linkNameSW = L(22250),
             position = base.gameObject.transform.position,
-            yRevType = 2,
+            yRevType = Lab3D.RevType.HuaDong,
         };
         if (linkRange.HasValue)
         {
@@ -289,9 +289,9 @@ public partial class _ShiGuan_S057 : MonoBehaviour
             linkType = L(31258),
             linkNameSW = L(21866),
             position = base.gameObject.transform.position,
-            xRevType = 1,
-            yRevType = 1,
-            zRevType = 1,
+            xRevType = Lab3D.RevType.DingDian,
+            yRevType = Lab3D.RevType.DingDian,
+            zRevType = Lab3D.RevType.DingDian,
             rangeMin = new Vector3(0.00f, 0.00f, 0.00f),
             isCheckByColliderTrigger = false,
         });

@@ -156,9 +156,9 @@ public class _ShiJiPingDiGuan_S : MonoBehaviour
         linkToCenterProperty.linkNameSW = Chem0Prefab.C02_ShiJiPing;
         linkToCenterProperty.isStrong = true;
         linkToCenterProperty.position = new Vector3(0, 0, 0);
-        linkToCenterProperty.xRevType = 1;
-        linkToCenterProperty.yRevType = 1;
-        linkToCenterProperty.zRevType = 1;
+        linkToCenterProperty.xRevType = Lab3D.RevType.DingDian;
+        linkToCenterProperty.yRevType = Lab3D.RevType.DingDian;
+        linkToCenterProperty.zRevType = Lab3D.RevType.DingDian;
         linkToCenterProperty.rangeMin.x = 0f;
         // rangeMin.y and the _rangeMin/_rangeMax pair give the vertical window the centre link
         // accepts. For example, -0.105 to -0.025 is a 0.08 band below the link point.

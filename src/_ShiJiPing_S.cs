@@ -283,11 +283,11 @@ public class _ShiJiPing_S : MonoBehaviour
 		linkTo.linkType = "放置";
 		linkTo.linkNameSW = "瓶口";
 		linkTo.position = new Vector3(0, 0, 0);
-		linkTo.xRevType = 1;
+		linkTo.xRevType = Lab3D.RevType.DingDian;
 		linkTo.rangeMin.x = 0;
-		linkTo.yRevType = 1;
+		linkTo.yRevType = Lab3D.RevType.DingDian;
 		linkTo.rangeMin.y = 0;
-		linkTo.zRevType = 1;
+		linkTo.zRevType = Lab3D.RevType.DingDian;
 		linkTo.rangeMin.z = 0;
 		labObj.linkToPropertys.Add(linkTo);
 
@@ -295,7 +295,7 @@ public class _ShiJiPing_S : MonoBehaviour
 		linkTo.linkType = "倾倒";
 		linkTo.linkNameSW = "瓶口";
 		linkTo.position = new Vector3(0, 0, 0);
-		linkTo.yRevType = 1;
+		linkTo.yRevType = Lab3D.RevType.DingDian;
 		linkTo.ryRevType = 1;
 		linkTo.rangeMin.y = 0;
 		linkTo.ry = 0.02f;
@@ -305,7 +305,7 @@ public class _ShiJiPing_S : MonoBehaviour
 		linkTo.linkType = "夹持";
 		linkTo.linkNameSW = "瓶口";
 		linkTo.position = new Vector3(0, 0, 0);
-		linkTo.yRevType = 1;
+		linkTo.yRevType = Lab3D.RevType.DingDian;
 		linkTo.rangeMin.y = 0;
 		labObj.linkToPropertys.Add(linkTo);
 
@@ -313,7 +313,7 @@ public class _ShiJiPing_S : MonoBehaviour
 		linkTo.linkType = "盖塞";
 		linkTo.linkNameSW = "瓶口";
 		linkTo.position = new Vector3(0, 0, 0);
-		linkTo.yRevType = 1;
+		linkTo.yRevType = Lab3D.RevType.DingDian;
 		linkTo.rangeMin.y = 0;
 		labObj.linkToPropertys.Add(linkTo);
 

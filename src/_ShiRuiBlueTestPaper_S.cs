@@ -87,7 +87,7 @@ public class _ShiRuiBlueTestPaper_S : MonoBehaviour
 		linkToProperty.linkType = "Point";
 		linkToProperty.linkNameSW = "TC_Terminal";
 		linkToProperty.position = new Vector3(0f, 0f, 0f);
-		linkToProperty.yRevType = 1;
+		linkToProperty.yRevType = Lab3D.RevType.DingDian;
 		linkToProperty.rangeMin.y = 0f;
 		labObj.linkToPropertys.Add(linkToProperty);
 		Lab3D.AddTCBoxA(labObj, "TC_Terminal");

@@ -56,7 +56,7 @@ public class _ShiRuiRedTestPaper_S : MonoBehaviour
 		linkToProperty.linkType = "位置关联";
 		linkToProperty.linkNameSW = "试纸显示平面";
 		linkToProperty.position = new Vector3(0f, 0f, 0f);
-		linkToProperty.yRevType = 1;
+		linkToProperty.yRevType = Lab3D.RevType.DingDian;
 		linkToProperty.rangeMin.y = 0f;
 		this.labObj.linkToPropertys.Add(linkToProperty);
 		Lab3D.AddTCBoxA(this.labObj, "试纸显示平面");

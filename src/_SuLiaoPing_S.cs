@@ -150,17 +150,17 @@ public class _SuLiaoPing_S : MonoBehaviour
 
         linkToPropTA.position = new Vector3(0, 0, 0);
 
-        linkToPropTA.xRevType = 1;
+        linkToPropTA.xRevType = Lab3D.RevType.DingDian;
 
         linkToPropTA.rangeMin.x = 0.0f;
 
-        linkToPropTA.yRevType = 1;  //连接瓶子瓶口朝上
+        linkToPropTA.yRevType = Lab3D.RevType.DingDian;  //连接瓶子瓶口朝上
 
         // The link-to entry gets a minimum height so that a collision does not snap it onto a
         // target from a distance.
         linkToPropTA.rangeMin.y = -0.029f;       //指定最低高度，避免被碰撞隔空错误吸附
 
-        linkToPropTA.zRevType = 1;
+        linkToPropTA.zRevType = Lab3D.RevType.DingDian;
 
         linkToPropTA.rangeMin.z = 0.0f;
 

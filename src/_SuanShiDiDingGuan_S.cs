@@ -135,7 +135,7 @@ public class _SuanShiDiDingGuan_S : MonoBehaviour
         linkToProperty.linkType = Lab3D.TYPE_LINK_ALONE;
 		linkToProperty.linkNameSW = "Scale0Text";
         linkToProperty.position = gmeLinkToCenter.transform.position;
-        linkToProperty.yRevType = 2;
+        linkToProperty.yRevType = Lab3D.RevType.HuaDong;
 		// The link accepts a vertical offset within plus or minus 0.2.
 		linkToProperty.rangeMin.y = -0.2f;
 		linkToProperty.rangeMax.y = 0.2f;

@@ -115,9 +115,9 @@ public class _WenDuJi200_S : MonoBehaviour
         linkToPro.rangeMax.y = 0.13f;
         linkToPro.rangeMin.y = -0.13f;
         linkToPro.rangeMin.x = 0f;
-        linkToPro.xRevType = 1;
-        linkToPro.yRevType = 2;
-        linkToPro.zRevType = 1;
+        linkToPro.xRevType = Lab3D.RevType.DingDian;
+        linkToPro.yRevType = Lab3D.RevType.HuaDong;
+        linkToPro.zRevType = Lab3D.RevType.DingDian;
         labObj.linkToPropertys.Add(linkToPro);
 
         Lab3D.AddTCBoxA(labObj, "温度显示控制");

@@ -138,9 +138,9 @@ public class _WenDuJi_S : MonoBehaviour {
 			p.linkType = "quanxiangKD";
 			p.linkNameSW = "KD";
 			p.position  = new Vector3 (0f, 0f, 0);
-			p.xRevType = 1;
-			p.yRevType = 2;
-			p.zRevType = 1;
+			p.xRevType = Lab3D.RevType.DingDian;
+			p.yRevType = Lab3D.RevType.HuaDong;
+			p.zRevType = Lab3D.RevType.DingDian;
 			//位置线性约束间距离0 表示无限制
 			p.rangeMin.x = 0;
 			// The link may slide only ±0.13 along Y; 0 on X and Z means no limit there.

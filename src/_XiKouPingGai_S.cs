@@ -136,9 +136,9 @@ public class _XiKouPingGai_S : MonoBehaviour
         linkToProperty.linkNameSW = "地名海报";
         linkToProperty.isStrong = true;
         linkToProperty.position = new Vector3(0, 0, 0);
-        linkToProperty.xRevType = 1;
-        linkToProperty.yRevType = 1;
-        linkToProperty.zRevType = 1;
+        linkToProperty.xRevType = Lab3D.RevType.DingDian;
+        linkToProperty.yRevType = Lab3D.RevType.DingDian;
+        linkToProperty.zRevType = Lab3D.RevType.DingDian;
         linkToProperty.rangeMin.x = 0;
         linkToProperty.rangeMin.y = 0;
         linkToProperty.rangeMin.z = 0;

@@ -200,11 +200,11 @@ public class _XiKouPingZ_019 : MonoBehaviour {
 		linkToPropertyTemp.linkType="LINKS_Follow";
 		linkToPropertyTemp.linkNameSW="_link";
 		linkToPropertyTemp.position=new Vector3(0.0f,0.0f,0.0f);
-		linkToPropertyTemp.xRevType=1;
+		linkToPropertyTemp.xRevType=Lab3D.RevType.DingDian;
 		linkToPropertyTemp.rangeMin.x=0.0f;
-		linkToPropertyTemp.yRevType=1;
+		linkToPropertyTemp.yRevType=Lab3D.RevType.DingDian;
 		linkToPropertyTemp.rangeMin.y=0.0f;
-		linkToPropertyTemp.zRevType=1;
+		linkToPropertyTemp.zRevType=Lab3D.RevType.DingDian;
 		linkToPropertyTemp.rangeMin.z=0.0f;
 		labObj.linkToPropertys.Add(linkToPropertyTemp);
 		//
@@ -212,7 +212,7 @@ public class _XiKouPingZ_019 : MonoBehaviour {
 		linkToPropertyTemp.linkType="LINKS_MicroFollow";
 		linkToPropertyTemp.linkNameSW="_link";
 		linkToPropertyTemp.position=new Vector3(0.0f,0.0f,0.0f);
-		linkToPropertyTemp.yRevType=1;
+		linkToPropertyTemp.yRevType=Lab3D.RevType.DingDian;
 		linkToPropertyTemp.ryRevType=1;
 		linkToPropertyTemp.rangeMin.y=0.0f;
 		linkToPropertyTemp.ry=0.02f;
@@ -222,7 +222,7 @@ public class _XiKouPingZ_019 : MonoBehaviour {
 		linkToPropertyTemp.linkType="LINKS_TypeC";
 		linkToPropertyTemp.linkNameSW="_link";
 		linkToPropertyTemp.position=new Vector3(0.0f,0.0f,0.0f);
-		linkToPropertyTemp.yRevType=1;
+		linkToPropertyTemp.yRevType=Lab3D.RevType.DingDian;
 		linkToPropertyTemp.rangeMin.y=0.0f;
 		labObj.linkToPropertys.Add(linkToPropertyTemp);
 		//
@@ -230,7 +230,7 @@ public class _XiKouPingZ_019 : MonoBehaviour {
 		linkToPropertyTemp.linkType="LINKS_TypeD";
 		linkToPropertyTemp.linkNameSW="_link";
 		linkToPropertyTemp.position=new Vector3(0.0f,0.0f,0.0f);
-		linkToPropertyTemp.yRevType=1;
+		linkToPropertyTemp.yRevType=Lab3D.RevType.DingDian;
 		linkToPropertyTemp.rangeMin.y=0.0f;
 		labObj.linkToPropertys.Add(linkToPropertyTemp);
 		//

@@ -163,7 +163,7 @@ public class _XiLvPing_S : MonoBehaviour
 		xl0Link1.linkType = "加热装置005";
 		xl0Link1.linkNameSW = "LinkByCenter";
 		xl0Link1.position = new Vector3(0, 0, 0);
-		xl0Link1.yRevType = 1;
+		xl0Link1.yRevType = Lab3D.RevType.DingDian;
 		xl0Link1.ryRevType = 1;
 		xl0Link1.rangeMin.y = 0.01f;
 		xl0Link1.ry = 0.026f;
@@ -173,7 +173,7 @@ public class _XiLvPing_S : MonoBehaviour
 		xl0Link2.linkType = "吸入管009";
 		xl0Link2.linkNameSW = "LinkByCenter";
 		xl0Link2.position = new Vector3(0, 0, 0);
-		xl0Link2.yRevType = 1;
+		xl0Link2.yRevType = Lab3D.RevType.DingDian;
 		xl0Link2.rangeMin.y = 0f;
 		labObj.linkToPropertys.Add(xl0Link2);
 
@@ -182,7 +182,7 @@ public class _XiLvPing_S : MonoBehaviour
 		xl3Link1.linkType = "固化装置005";
 		xl3Link1.linkNameSW = "LinkByCenter";
 		xl3Link1.position = new Vector3(0, 0, 0);
-		xl3Link1.yRevType = 1;
+		xl3Link1.yRevType = Lab3D.RevType.DingDian;
 		xl3Link1.rangeMin.y = 0f;
 		labObj.linkToPropertys.Add(xl3Link1);
 

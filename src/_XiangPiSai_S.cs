@@ -164,9 +164,9 @@ public class _XiangPiSai_S : MonoBehaviour {
 		linkToProperty1.linkType = Lab3D.LabXPSLinkTo;
 		linkToProperty1.linkNameSW = Lab3D.LabNoName;
 		linkToProperty1.position = gmeObjMain.transform.position;
-		linkToProperty1.xRevType = 1;
-		linkToProperty1.yRevType = 1;
-		linkToProperty1.zRevType = 1;
+		linkToProperty1.xRevType = Lab3D.RevType.DingDian;
+		linkToProperty1.yRevType = Lab3D.RevType.DingDian;
+		linkToProperty1.zRevType = Lab3D.RevType.DingDian;
 
 		linkToProperty1.rangeMin.x = 0;
 		linkToProperty1.rangeMin.y = 0;
@@ -180,9 +180,9 @@ public class _XiangPiSai_S : MonoBehaviour {
 		linkToProperty2.linkType = Lab3D.LabXXXX;
 		linkToProperty2.linkNameSW = Lab3D.LabNoName;
 		linkToProperty2.position = gmeObjMain.transform.position;
-		linkToProperty2.xRevType = 1;
-		linkToProperty2.yRevType = 1;
-		linkToProperty2.zRevType = 1;
+		linkToProperty2.xRevType = Lab3D.RevType.DingDian;
+		linkToProperty2.yRevType = Lab3D.RevType.DingDian;
+		linkToProperty2.zRevType = Lab3D.RevType.DingDian;
 
 		linkToProperty2.rangeMin.x = 0;
 		linkToProperty2.rangeMin.y = 0;

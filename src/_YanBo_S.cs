@@ -99,11 +99,11 @@ public class _YanBo_S : MonoBehaviour
         linkTemp.linkType = "Roof";
         linkTemp.linkNameSW = "YanBoChemContainer";
         linkTemp.position = new Vector3(0, 0, 0);
-        linkTemp.xRevType = 1;
+        linkTemp.xRevType = Lab3D.RevType.DingDian;
         linkTemp.rangeMin.x = 0;
-        linkTemp.yRevType = 1;
+        linkTemp.yRevType = Lab3D.RevType.DingDian;
         linkTemp.rangeMin.y = 0;
-        linkTemp.zRevType = 1;
+        linkTemp.zRevType = Lab3D.RevType.DingDian;
         linkTemp.rangeMin.z = 0;
         labObj.linkToPropertys.Add(linkTemp);
 
@@ -111,7 +111,7 @@ public class _YanBo_S : MonoBehaviour
         linkTemp.linkType = "Scale40";
         linkTemp.linkNameSW = "YanBoChemContainer";
         linkTemp.position = new Vector3(0, 0, 0);
-        linkTemp.yRevType = 1;
+        linkTemp.yRevType = Lab3D.RevType.DingDian;
         linkTemp.ryRevType = 1;
         linkTemp.rangeMin.y = 0;
         linkTemp.ry = 0.01f;
@@ -121,7 +121,7 @@ public class _YanBo_S : MonoBehaviour
         linkTemp.linkType = "ScaleZero";
         linkTemp.linkNameSW = "YanBoChemContainer";
         linkTemp.position = new Vector3(0, 0, 0);
-        linkTemp.yRevType = 1;
+        linkTemp.yRevType = Lab3D.RevType.DingDian;
         linkTemp.rangeMin.y = 0;
         labObj.linkToPropertys.Add(linkTemp);
 
@@ -129,11 +129,11 @@ public class _YanBo_S : MonoBehaviour
         linkTemp.linkType = "Container";
         linkTemp.linkNameSW = "YanBoChemContainer";
         linkTemp.position = new Vector3(0, 0, 0);
-        linkTemp.xRevType = 1;
+        linkTemp.xRevType = Lab3D.RevType.DingDian;
         linkTemp.rangeMin.x = 0;
-        linkTemp.yRevType = 1;
+        linkTemp.yRevType = Lab3D.RevType.DingDian;
         linkTemp.rangeMin.y = -0.0018f;
-        linkTemp.zRevType = 1;
+        linkTemp.zRevType = Lab3D.RevType.DingDian;
         linkTemp.rangeMin.z = 0;
         labObj.linkToPropertys.Add(linkTemp);
 
@@ -141,11 +141,11 @@ public class _YanBo_S : MonoBehaviour
         linkTemp.linkType = "WaterArea";
         linkTemp.linkNameSW = "YanBoChemContainer";
         linkTemp.position = new Vector3(0, 0, 0);
-        linkTemp.xRevType = 1;
+        linkTemp.xRevType = Lab3D.RevType.DingDian;
         linkTemp.rangeMin.x = 0;
-        linkTemp.yRevType = 1;
+        linkTemp.yRevType = Lab3D.RevType.DingDian;
         linkTemp.rangeMin.y = -0.007f;
-        linkTemp.zRevType = 1;
+        linkTemp.zRevType = Lab3D.RevType.DingDian;
         linkTemp.rangeMin.z = 0;
         labObj.linkToPropertys.Add(linkTemp);
 
@@ -153,11 +153,11 @@ public class _YanBo_S : MonoBehaviour
         linkTemp.linkType = "Mouth";
         linkTemp.linkNameSW = "YanBoChemContainer";
         linkTemp.position = new Vector3(0, 0, 0);
-        linkTemp.xRevType = 1;
+        linkTemp.xRevType = Lab3D.RevType.DingDian;
         linkTemp.rangeMin.x = 0;
-        linkTemp.yRevType = 1;
+        linkTemp.yRevType = Lab3D.RevType.DingDian;
         linkTemp.rangeMin.y = -0.013f;
-        linkTemp.zRevType = 1;
+        linkTemp.zRevType = Lab3D.RevType.DingDian;
         linkTemp.rangeMin.z = 0;
         labObj.linkToPropertys.Add(linkTemp);
 
@@ -165,7 +165,7 @@ public class _YanBo_S : MonoBehaviour
         linkTemp.linkType = "Mouth0";
         linkTemp.linkNameSW = "YanBoChemContainer";
         linkTemp.position = new Vector3(0, 0, 0);
-        linkTemp.yRevType = 1;
+        linkTemp.yRevType = Lab3D.RevType.DingDian;
         linkTemp.rangeMin.y = 0;
         labObj.linkToPropertys.Add(linkTemp);
 

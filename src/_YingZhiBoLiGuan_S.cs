@@ -124,10 +124,10 @@ public class _YingZhiBoLiGuan_S : MonoBehaviour
 		linkToProperty.linkType = DyyVDbaRvM1YfIq9il.KX0HrYNeb(21776);
 		linkToProperty.linkNameSW = DyyVDbaRvM1YfIq9il.KX0HrYNeb(22250);
 		linkToProperty.position = base.gameObject.transform.position;
-		linkToProperty.xRevType = 2;
+		linkToProperty.xRevType = Lab3D.RevType.HuaDong;
 		linkToProperty.rangeMin.x = -0.1f;
 		linkToProperty.rangeMax.x = 0.1f;
-		linkToProperty.yRevType = 1;
+		linkToProperty.yRevType = Lab3D.RevType.DingDian;
 		linkToProperty.rangeMin.y = 0f;
 		// These are a second, wider set of ranges kept apart from rangeMin and rangeMax above.
 		linkToProperty._rangeMin = new Vector3(-0.09f, -0.03f, -0.03f);

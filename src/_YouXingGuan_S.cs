@@ -130,11 +130,11 @@ public class _YouXingGuan_S : MonoBehaviour
                     lt.linkType = "solid_pipe";
                     lt.linkNameSW = "linkToCenter1";
                     lt.position = linkToCenter1.transform.position;
-                    lt.xRevType = 1;
+                    lt.xRevType = Lab3D.RevType.DingDian;
                     // The y window -0.035 to 0.045 is not centred. It also sits inside the wider
                     // ±0.09 kept in _rangeMin and _rangeMax.
                     lt.rangeMin.x = 0;
-                    lt.yRevType = 2;
+                    lt.yRevType = Lab3D.RevType.HuaDong;
                     lt.rangeMin.y = -0.035f;
                     lt.rangeMax.y = 0.045f;
                     lt._rangeMin = new Vector3(-0, -0.09f, -0);
@@ -148,9 +148,9 @@ public class _YouXingGuan_S : MonoBehaviour
                     lt.linkType = "node";
                     lt.linkNameSW = "linkToCenter1";
                     lt.position = linkToCenter1.transform.position;
-                    lt.xRevType = 1;
+                    lt.xRevType = Lab3D.RevType.DingDian;
                     lt.rangeMin.x = 0;
-                    lt.yRevType = 2;
+                    lt.yRevType = Lab3D.RevType.HuaDong;
                     lt.rangeMin.y = -0.035f;
                     lt.rangeMax.y = 0.045f;
                     lt._rangeMin = new Vector3(-0, -0.09f, -0);
@@ -164,9 +164,9 @@ public class _YouXingGuan_S : MonoBehaviour
                     lt.linkType = "solid_pipe";
                     lt.linkNameSW = "linkToCenter2";
                     lt.position = linkToCenter2.transform.position;
-                    lt.xRevType = 1;
+                    lt.xRevType = Lab3D.RevType.DingDian;
                     lt.rangeMin.x = 0;
-                    lt.yRevType = 2;
+                    lt.yRevType = Lab3D.RevType.HuaDong;
                     lt.rangeMin.y = -0.035f;
                     lt.rangeMax.y = 0.045f;
                     lt._rangeMin = new Vector3(-0, -0.09f, -0);
@@ -180,9 +180,9 @@ public class _YouXingGuan_S : MonoBehaviour
                     lt.linkType = "node";
                     lt.linkNameSW = "linkToCenter2";
                     lt.position = linkToCenter2.transform.position;
-                    lt.xRevType = 1;
+                    lt.xRevType = Lab3D.RevType.DingDian;
                     lt.rangeMin.x = 0;
-                    lt.yRevType = 2;
+                    lt.yRevType = Lab3D.RevType.HuaDong;
                     lt.rangeMin.y = -0.035f;
                     lt.rangeMax.y = 0.045f;
                     lt._rangeMin = new Vector3(-0, -0.09f, -0);

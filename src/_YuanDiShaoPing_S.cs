@@ -190,11 +190,11 @@ public class _YuanDiShaoPing_S : MonoBehaviour {
 		linkToProperty.linkType = "FM_DM";
 		linkToProperty.linkNameSW = "TVC";
 		linkToProperty.position = new Vector3(0, 0, 0);
-		linkToProperty.xRevType = 1;
+		linkToProperty.xRevType = Lab3D.RevType.DingDian;
 		linkToProperty.rangeMin.x = 0f;
-		linkToProperty.yRevType = 1;
+		linkToProperty.yRevType = Lab3D.RevType.DingDian;
 		linkToProperty.rangeMin.y = 0f;
-		linkToProperty.zRevType = 1;
+		linkToProperty.zRevType = Lab3D.RevType.DingDian;
 		linkToProperty.rangeMin.z = 0f;
 		labObj.linkToPropertys.Add(linkToProperty);
 
@@ -203,7 +203,7 @@ public class _YuanDiShaoPing_S : MonoBehaviour {
 		linkToProperty.linkType = "Bottle1_Socket";
 		linkToProperty.linkNameSW = "linkToCenter";
 		linkToProperty.position = linkToCenter.transform.position;
-		linkToProperty.yRevType = 2;
+		linkToProperty.yRevType = Lab3D.RevType.HuaDong;
 		// The socket slide range grows with variant size, from -0.03..0.02 up to -0.06..0.06. For
 		// "1" only, the underscored maximum (0.05) differs from rangeMax (0.045).
 		if (mlType == "0.01") {
@@ -241,7 +241,7 @@ public class _YuanDiShaoPing_S : MonoBehaviour {
 		linkToProperty.linkType = "FM_JQP";
 		linkToProperty.linkNameSW = "linkToCenter";
 		linkToProperty.position = linkToCenter.transform.position;
-		linkToProperty.yRevType = 2;
+		linkToProperty.yRevType = Lab3D.RevType.HuaDong;
 		if (mlType == "0.01") {
 			linkToProperty.rangeMin.y = -0.03f;
 			linkToProperty.rangeMax.y = 0.02f;
@@ -277,7 +277,7 @@ public class _YuanDiShaoPing_S : MonoBehaviour {
 		linkToProperty.linkType = "FM_RG";
 		linkToProperty.linkNameSW = "TVC";
 		linkToProperty.position = new Vector3(0, 0, 0);
-		linkToProperty.yRevType = 1;
+		linkToProperty.yRevType = Lab3D.RevType.DingDian;
 		linkToProperty.ryRevType = 1;
 		linkToProperty.rangeMin.y = 0f;
 		if (mlType == "0.02") {
@@ -292,7 +292,7 @@ public class _YuanDiShaoPing_S : MonoBehaviour {
 		linkToProperty.linkType = "FM_Socket";
 		linkToProperty.linkNameSW = "TVC";
 		linkToProperty.position = new Vector3(0, 0, 0);
-		linkToProperty.yRevType = 1;
+		linkToProperty.yRevType = Lab3D.RevType.DingDian;
 		linkToProperty.rangeMin.y = 0f;
 		labObj.linkToPropertys.Add(linkToProperty);
 
@@ -301,7 +301,7 @@ public class _YuanDiShaoPing_S : MonoBehaviour {
 		linkToProperty.linkType = "FM_XJS";
 		linkToProperty.linkNameSW = "TVC";
 		linkToProperty.position = new Vector3(0, 0, 0);
-		linkToProperty.yRevType = 1;
+		linkToProperty.yRevType = Lab3D.RevType.DingDian;
 		linkToProperty.rangeMin.y = 0f;
 		labObj.linkToPropertys.Add(linkToProperty);
 

@@ -87,9 +87,9 @@ public class _ZH_LvPian_S052 : MonoBehaviour
         linkToProperty.rangeMin.x = 0.03f;
         linkToProperty.rangeMin.y = 0.0011f;
         linkToProperty.rangeMin.z = 0.0f;
-        linkToProperty.xRevType = 1;
-        linkToProperty.yRevType = 1;
-        linkToProperty.zRevType = 1;
+        linkToProperty.xRevType = Lab3D.RevType.DingDian;
+        linkToProperty.yRevType = Lab3D.RevType.DingDian;
+        linkToProperty.zRevType = Lab3D.RevType.DingDian;
         labObj.linkToPropertys.Add(linkToProperty);
 
 
@@ -100,9 +100,9 @@ public class _ZH_LvPian_S052 : MonoBehaviour
         linkToProperty.rangeMin.x = 0.0f;
         linkToProperty.rangeMin.y = 0.003f;
         linkToProperty.rangeMin.z = 0.0f;
-        linkToProperty.xRevType = 1;
-        linkToProperty.yRevType = 1;
-        linkToProperty.zRevType = 1;
+        linkToProperty.xRevType = Lab3D.RevType.DingDian;
+        linkToProperty.yRevType = Lab3D.RevType.DingDian;
+        linkToProperty.zRevType = Lab3D.RevType.DingDian;
         labObj.linkToPropertys.Add(linkToProperty);
 
 

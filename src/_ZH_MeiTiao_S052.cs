@@ -63,11 +63,11 @@ public class _ZH_MeiTiao_S052 : MonoBehaviour {
         linkToProperty.linkType = "Position";//
         linkToProperty.linkNameSW = "麦条";//
         linkToProperty.position = new Vector3(0,0, 0);  
-        linkToProperty.xRevType = 1;
+        linkToProperty.xRevType = Lab3D.RevType.DingDian;
         linkToProperty.rangeMin.x = 0.03f;
-        linkToProperty.yRevType = 1;
+        linkToProperty.yRevType = Lab3D.RevType.DingDian;
         linkToProperty.rangeMin.y = 0.0011f;
-        linkToProperty.zRevType = 1;
+        linkToProperty.zRevType = Lab3D.RevType.DingDian;
         linkToProperty.rangeMin.z = 0f;
         labObj.linkToPropertys.Add(linkToProperty);
 
@@ -75,11 +75,11 @@ public class _ZH_MeiTiao_S052 : MonoBehaviour {
         linkToProperty.linkType = "Position";//
         linkToProperty.linkNameSW = "麦条";//
         linkToProperty.position = new Vector3(0,0, 0);  
-        linkToProperty.xRevType = 1;
+        linkToProperty.xRevType = Lab3D.RevType.DingDian;
         linkToProperty.rangeMin.x = 0f;
-        linkToProperty.yRevType = 1;
+        linkToProperty.yRevType = Lab3D.RevType.DingDian;
         linkToProperty.rangeMin.y = 0.003f;
-        linkToProperty.zRevType = 1;
+        linkToProperty.zRevType = Lab3D.RevType.DingDian;
         linkToProperty.rangeMin.z = 0f;
         labObj.linkToPropertys.Add(linkToProperty);
         //  ========================================================  工具载入

@@ -62,11 +62,11 @@ public class _ZH_TiePian_S052 : MonoBehaviour
 		linkToProperty.linkType = DyyVDbaRvM1YfIq9il.KX0HrYNeb(19648);
 		linkToProperty.linkNameSW = DyyVDbaRvM1YfIq9il.KX0HrYNeb(63338);
 		linkToProperty.position = new Vector3(0f, 0f, 0f);
-		linkToProperty.xRevType = 1;
+		linkToProperty.xRevType = Lab3D.RevType.DingDian;
 		linkToProperty.rangeMin.x = 0.03f;
-		linkToProperty.yRevType = 1;
+		linkToProperty.yRevType = Lab3D.RevType.DingDian;
 		linkToProperty.rangeMin.y = 0.0011f;
-		linkToProperty.zRevType = 1;
+		linkToProperty.zRevType = Lab3D.RevType.DingDian;
 		linkToProperty.rangeMin.z = 0f;
 		labObj.linkToPropertys.Add(linkToProperty);
 
@@ -74,11 +74,11 @@ public class _ZH_TiePian_S052 : MonoBehaviour
 		linkToProperty.linkType = DyyVDbaRvM1YfIq9il.KX0HrYNeb(104394);
 		linkToProperty.linkNameSW = DyyVDbaRvM1YfIq9il.KX0HrYNeb(104546);
 		linkToProperty.position = new Vector3(0f, 0f, 0f);
-		linkToProperty.xRevType = 1;
+		linkToProperty.xRevType = Lab3D.RevType.DingDian;
 		linkToProperty.rangeMin.x = 0f;
-		linkToProperty.yRevType = 1;
+		linkToProperty.yRevType = Lab3D.RevType.DingDian;
 		linkToProperty.rangeMin.y = 0.003f;
-		linkToProperty.zRevType = 1;
+		linkToProperty.zRevType = Lab3D.RevType.DingDian;
 		linkToProperty.rangeMin.z = 0f;
 		labObj.linkToPropertys.Add(linkToProperty);
 

@@ -81,9 +81,9 @@ public class _ZH_TongPian_S052 : MonoBehaviour
         linkToProperty = new Lab3D.LinkToProperty();
         linkToProperty.linkType = "++虚拟移动";
         linkToProperty.linkNameSW = "TCBoxColl";
-        linkToProperty.xRevType = 1;
-        linkToProperty.yRevType = 1;
-        linkToProperty.zRevType = 1;
+        linkToProperty.xRevType = Lab3D.RevType.DingDian;
+        linkToProperty.yRevType = Lab3D.RevType.DingDian;
+        linkToProperty.zRevType = Lab3D.RevType.DingDian;
         linkToProperty.rangeMin.x = 0.03f;
         linkToProperty.rangeMin.y = 0.0011f;
         linkToProperty.rangeMin.z = 0f;
@@ -92,9 +92,9 @@ public class _ZH_TongPian_S052 : MonoBehaviour
         linkToProperty = new Lab3D.LinkToProperty();
         linkToProperty.linkType = "方向引导";
         linkToProperty.linkNameSW = "TCBoxColl";
-        linkToProperty.xRevType = 1;
-        linkToProperty.yRevType = 1;
-        linkToProperty.zRevType = 1;
+        linkToProperty.xRevType = Lab3D.RevType.DingDian;
+        linkToProperty.yRevType = Lab3D.RevType.DingDian;
+        linkToProperty.zRevType = Lab3D.RevType.DingDian;
         linkToProperty.rangeMin.x = 0f;
         linkToProperty.rangeMin.y = 0.003f;
         linkToProperty.rangeMin.z = 0f;

@@ -94,7 +94,7 @@ public class _ZhengLiuShaoPing_S : MonoBehaviour
         linkTo.linkType = "连接";
         linkTo.linkNameSW = "中心Empty";
         linkTo.position = linkToCenter.transform.position;
-        linkTo.yRevType = 2;
+        linkTo.yRevType = Lab3D.RevType.HuaDong;
 
         if (mlType == "鼠标")
         {

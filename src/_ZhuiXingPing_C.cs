@@ -179,11 +179,11 @@ public class _ZhuiXingPing_C : MonoBehaviour
         labTo.linkType = StringUtil.GetString(19648);
         labTo.linkNameSW = StringUtil.GetString(31082);
         labTo.position = new Vector3(0, 0, 0);
-        labTo.xRevType = 1;
+        labTo.xRevType = Lab3D.RevType.DingDian;
         labTo.rangeMin.x = 0;
-        labTo.yRevType = 1;
+        labTo.yRevType = Lab3D.RevType.DingDian;
         labTo.rangeMin.y = 0;
-        labTo.zRevType = 1;
+        labTo.zRevType = Lab3D.RevType.DingDian;
         labTo.rangeMin.z = 0;
         labObj.linkToPropertys.Add(labTo);
 
@@ -191,7 +191,7 @@ public class _ZhuiXingPing_C : MonoBehaviour
         labTo.linkType = StringUtil.GetString(19002);
         labTo.linkNameSW = StringUtil.GetString(31082);
         labTo.position = new Vector3(0, 0, 0);
-        labTo.yRevType = 1;
+        labTo.yRevType = Lab3D.RevType.DingDian;
         labTo.ryRevType = 1;
         labTo.rangeMin.y = 0;
         // Only the first size variant gets the larger ry of 0.02.
@@ -205,7 +205,7 @@ public class _ZhuiXingPing_C : MonoBehaviour
         labTo.linkType = StringUtil.GetString(19610);
         labTo.linkNameSW = StringUtil.GetString(31082);
         labTo.position = new Vector3(0, 0, 0);
-        labTo.yRevType = 1;
+        labTo.yRevType = Lab3D.RevType.DingDian;
         labTo.rangeMin.y = 0;
         labObj.linkToPropertys.Add(labTo);
 
@@ -213,11 +213,11 @@ public class _ZhuiXingPing_C : MonoBehaviour
         labTo.linkType = StringUtil.GetString(20812);
         labTo.linkNameSW = StringUtil.GetString(31082);
         labTo.position = new Vector3(0, 0, 0);
-        labTo.xRevType = 1;
+        labTo.xRevType = Lab3D.RevType.DingDian;
         labTo.rangeMin.x = 0;
-        labTo.yRevType = 1;
+        labTo.yRevType = Lab3D.RevType.DingDian;
         labTo.rangeMin.y = 0;
-        labTo.zRevType = 1;
+        labTo.zRevType = Lab3D.RevType.DingDian;
         labTo.rangeMin.z = 0;
         labObj.linkToPropertys.Add(labTo);
 
@@ -225,11 +225,11 @@ public class _ZhuiXingPing_C : MonoBehaviour
         labTo.linkType = StringUtil.GetString(20844);
         labTo.linkNameSW = StringUtil.GetString(31082);
         labTo.position = new Vector3(0, 0, 0);
-        labTo.xRevType = 1;
+        labTo.xRevType = Lab3D.RevType.DingDian;
         labTo.rangeMin.x = 0;
-        labTo.yRevType = 1;
+        labTo.yRevType = Lab3D.RevType.DingDian;
         labTo.rangeMin.y = 0;
-        labTo.zRevType = 1;
+        labTo.zRevType = Lab3D.RevType.DingDian;
         labTo.rangeMin.z = 0;
         labObj.linkToPropertys.Add(labTo);
 
@@ -237,11 +237,11 @@ public class _ZhuiXingPing_C : MonoBehaviour
         labTo.linkType = StringUtil.GetString(20206);
         labTo.linkNameSW = StringUtil.GetString(31082);
         labTo.position = new Vector3(0, 0, 0);
-        labTo.xRevType = 1;
+        labTo.xRevType = Lab3D.RevType.DingDian;
         labTo.rangeMin.x = 0;
-        labTo.yRevType = 1;
+        labTo.yRevType = Lab3D.RevType.DingDian;
         labTo.rangeMin.y = 0;
-        labTo.zRevType = 1;
+        labTo.zRevType = Lab3D.RevType.DingDian;
         labTo.rangeMin.z = 0;
         labObj.linkToPropertys.Add(labTo);
 
@@ -249,7 +249,7 @@ public class _ZhuiXingPing_C : MonoBehaviour
         labTo.linkType = StringUtil.GetString(19632);
         labTo.linkNameSW = StringUtil.GetString(31082);
         labTo.position = new Vector3(0, 0, 0);
-        labTo.yRevType = 1;
+        labTo.yRevType = Lab3D.RevType.DingDian;
         labTo.rangeMin.y = 0;
         labObj.linkToPropertys.Add(labTo);
 

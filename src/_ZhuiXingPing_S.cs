@@ -189,11 +189,11 @@ public partial class _ZhuiXingPing_S : MonoBehaviour {
 		linkToProperty.linkType = MyCommon.KX0Str(0x4CC0);
 		linkToProperty.linkNameSW = MyCommon.KX0Str(0x796A);
 		linkToProperty.position = new Vector3(0, 0, 0);
-		linkToProperty.xRevType = 1;
+		linkToProperty.xRevType = Lab3D.RevType.DingDian;
 		linkToProperty.rangeMin.x = 0;
-		linkToProperty.yRevType = 1;
+		linkToProperty.yRevType = Lab3D.RevType.DingDian;
 		linkToProperty.rangeMin.y = 0;
-		linkToProperty.zRevType = 1;
+		linkToProperty.zRevType = Lab3D.RevType.DingDian;
 		linkToProperty.rangeMin.z = 0;
 		labObj.linkToPropertys.Add(linkToProperty);
 
@@ -201,7 +201,7 @@ public partial class _ZhuiXingPing_S : MonoBehaviour {
 		linkToProperty.linkType = MyCommon.KX0Str(0x4A3A);
 		linkToProperty.linkNameSW = MyCommon.KX0Str(0x796A);
 		linkToProperty.position = new Vector3(0, 0, 0);
-		linkToProperty.yRevType = 1;
+		linkToProperty.yRevType = Lab3D.RevType.DingDian;
 		linkToProperty.ryRevType = 1;
 		linkToProperty.rangeMin.y = 0;
 		// Only the size matched first gets ry 0.02; every other size uses 0.01.
@@ -219,7 +219,7 @@ public partial class _ZhuiXingPing_S : MonoBehaviour {
 		linkToProperty.linkType = MyCommon.KX0Str(0x4C9A);
 		linkToProperty.linkNameSW = MyCommon.KX0Str(0x796A);
 		linkToProperty.position = new Vector3(0, 0, 0);
-		linkToProperty.yRevType = 1;
+		linkToProperty.yRevType = Lab3D.RevType.DingDian;
 		linkToProperty.rangeMin.y = 0;
 		labObj.linkToPropertys.Add(linkToProperty);
 
@@ -227,11 +227,11 @@ public partial class _ZhuiXingPing_S : MonoBehaviour {
 		linkToProperty.linkType = MyCommon.KX0Str(0x514C);
 		linkToProperty.linkNameSW = MyCommon.KX0Str(0x796A);
 		linkToProperty.position = new Vector3(0, 0, 0);
-		linkToProperty.xRevType = 1;
+		linkToProperty.xRevType = Lab3D.RevType.DingDian;
 		linkToProperty.rangeMin.x = 0;
-		linkToProperty.yRevType = 1;
+		linkToProperty.yRevType = Lab3D.RevType.DingDian;
 		linkToProperty.rangeMin.y = 0;
-		linkToProperty.zRevType = 1;
+		linkToProperty.zRevType = Lab3D.RevType.DingDian;
 		linkToProperty.rangeMin.z = 0;
 		labObj.linkToPropertys.Add(linkToProperty);
 
@@ -239,11 +239,11 @@ public partial class _ZhuiXingPing_S : MonoBehaviour {
 		linkToProperty.linkType = MyCommon.KX0Str(0x516C);
 		linkToProperty.linkNameSW = MyCommon.KX0Str(0x796A);
 		linkToProperty.position = new Vector3(0, 0, 0);
-		linkToProperty.xRevType = 1;
+		linkToProperty.xRevType = Lab3D.RevType.DingDian;
 		linkToProperty.rangeMin.x = 0;
-		linkToProperty.yRevType = 1;
+		linkToProperty.yRevType = Lab3D.RevType.DingDian;
 		linkToProperty.rangeMin.y = 0;
-		linkToProperty.zRevType = 1;
+		linkToProperty.zRevType = Lab3D.RevType.DingDian;
 		linkToProperty.rangeMin.z = 0;
 		labObj.linkToPropertys.Add(linkToProperty);
 
@@ -251,11 +251,11 @@ public partial class _ZhuiXingPing_S : MonoBehaviour {
 		linkToProperty.linkType = MyCommon.KX0Str(0x4EEE);
 		linkToProperty.linkNameSW = MyCommon.KX0Str(0x796A);
 		linkToProperty.position = new Vector3(0, 0, 0);
-		linkToProperty.xRevType = 1;
+		linkToProperty.xRevType = Lab3D.RevType.DingDian;
 		linkToProperty.rangeMin.x = 0;
-		linkToProperty.yRevType = 1;
+		linkToProperty.yRevType = Lab3D.RevType.DingDian;
 		linkToProperty.rangeMin.y = 0;
-		linkToProperty.zRevType = 1;
+		linkToProperty.zRevType = Lab3D.RevType.DingDian;
 		linkToProperty.rangeMin.z = 0;
 		labObj.linkToPropertys.Add(linkToProperty);
 
@@ -263,7 +263,7 @@ public partial class _ZhuiXingPing_S : MonoBehaviour {
 		linkToProperty.linkType = MyCommon.KX0Str(0x4CB0);
 		linkToProperty.linkNameSW = MyCommon.KX0Str(0x796A);
 		linkToProperty.position = new Vector3(0, 0, 0);
-		linkToProperty.yRevType = 1;
+		linkToProperty.yRevType = Lab3D.RevType.DingDian;
 		linkToProperty.rangeMin.y = 0;
 		labObj.linkToPropertys.Add(linkToProperty);
 

@@ -150,9 +150,9 @@ public class chm_003_XingPiSai : MonoBehaviour
             Lab3D.LinkToProperty linkToPropertyNeg = new Lab3D.LinkToProperty();
             linkToPropertyNeg.linkNameSW = Lab3D.sw.DEG;
             linkToPropertyNeg.linkType = Lab3D.sw.JIN_YAO;
-            linkToPropertyNeg.xRevType = 1;
-            linkToPropertyNeg.yRevType = 1;
-            linkToPropertyNeg.zRevType = 1;
+            linkToPropertyNeg.xRevType = Lab3D.RevType.DingDian;
+            linkToPropertyNeg.yRevType = Lab3D.RevType.DingDian;
+            linkToPropertyNeg.zRevType = Lab3D.RevType.DingDian;
             linkToPropertyNeg.rangeMin = new Vector3(0.0f, 0.0f, 0.0f);
             linkToPropertyNeg.rangeMax = new Vector3(0, 0, 0);
             linkToPropertyNeg.position = gmeObjMain.transform.position;
@@ -175,9 +175,9 @@ public class chm_003_XingPiSai : MonoBehaviour
             Lab3D.LinkToProperty linkToPropertyPos = new Lab3D.LinkToProperty();
             linkToPropertyPos.linkNameSW = Lab3D.sw.DEG;
             linkToPropertyPos.linkType = Lab3D.sw.JIN_YAO;
-            linkToPropertyPos.xRevType = 1;
-            linkToPropertyPos.yRevType = 1;
-            linkToPropertyPos.zRevType = 1;
+            linkToPropertyPos.xRevType = Lab3D.RevType.DingDian;
+            linkToPropertyPos.yRevType = Lab3D.RevType.DingDian;
+            linkToPropertyPos.zRevType = Lab3D.RevType.DingDian;
             linkToPropertyPos.rangeMin = new Vector3(0.0f, 0.0f, 0.0f);
             linkToPropertyPos.rangeMax = new Vector3(0, 0, 0);
             linkToPropertyPos.position = gmeObjMain.transform.position;
@@ -211,7 +211,7 @@ public class chm_003_XingPiSai : MonoBehaviour
             linkToPropertyCover.linkNameSW = Lab3D.sw.DEG;
             linkToPropertyCover.linkType = Lab3D.sw.FU_JI_SHEN_CHUAN_SHENG + Lab3D.sw.ZHENG_JI_SHEN_CHUAN_SHENG;
             // Only the Y reversal type is set for Cover; X and Z keep their defaults.
-            linkToPropertyCover.yRevType = 1;
+            linkToPropertyCover.yRevType = Lab3D.RevType.DingDian;
             linkToPropertyCover.rangeMin = new Vector3(0.0f, 0.0f, 0.0f);
             linkToPropertyCover.rangeMax = new Vector3(0, 0, 0);
             linkToPropertyCover.position = gmeObjMain.transform.position;

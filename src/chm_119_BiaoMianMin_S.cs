@@ -118,9 +118,9 @@ public class chm_119_BiaoMianMin_S : UnityEngine.MonoBehaviour {
         linkToProperty.linkType = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(19648);
         linkToProperty.linkNameSW = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(32130);
         linkToProperty.position = new UnityEngine.Vector3(0, 0, 0);
-        linkToProperty.xRevType = 1;
-        linkToProperty.yRevType = 1;
-        linkToProperty.zRevType = 1;
+        linkToProperty.xRevType = Lab3D.RevType.DingDian;
+        linkToProperty.yRevType = Lab3D.RevType.DingDian;
+        linkToProperty.zRevType = Lab3D.RevType.DingDian;
         linkToProperty.rangeMin = new UnityEngine.Vector3(0f, 0f, 0f);
         labObj.linkToPropertys.Add(linkToProperty);
 
@@ -128,7 +128,7 @@ public class chm_119_BiaoMianMin_S : UnityEngine.MonoBehaviour {
         linkToProperty.linkType = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(19002);
         linkToProperty.linkNameSW = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(32130);
         linkToProperty.position = new UnityEngine.Vector3(0, 0, 0);
-        linkToProperty.yRevType = 1;
+        linkToProperty.yRevType = Lab3D.RevType.DingDian;
         linkToProperty.ryRevType = 1;
         linkToProperty.rangeMin.y = 0.002f;
         labObj.linkToPropertys.Add(linkToProperty);
@@ -137,7 +137,7 @@ public class chm_119_BiaoMianMin_S : UnityEngine.MonoBehaviour {
         linkToProperty.linkType = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(19610);
         linkToProperty.linkNameSW = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(32130);
         linkToProperty.position = new UnityEngine.Vector3(0, 0, 0);
-        linkToProperty.yRevType = 1;
+        linkToProperty.yRevType = Lab3D.RevType.DingDian;
         linkToProperty.rangeMin.y = 0f;
         labObj.linkToPropertys.Add(linkToProperty);
 
@@ -145,9 +145,9 @@ public class chm_119_BiaoMianMin_S : UnityEngine.MonoBehaviour {
         linkToProperty.linkType = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(20812);
         linkToProperty.linkNameSW = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(32130);
         linkToProperty.position = new UnityEngine.Vector3(0, 0, 0);
-        linkToProperty.xRevType = 1;
-        linkToProperty.yRevType = 1;
-        linkToProperty.zRevType = 1;
+        linkToProperty.xRevType = Lab3D.RevType.DingDian;
+        linkToProperty.yRevType = Lab3D.RevType.DingDian;
+        linkToProperty.zRevType = Lab3D.RevType.DingDian;
         linkToProperty.rangeMin = new UnityEngine.Vector3(0f, -0.0018f, 0f);
         labObj.linkToPropertys.Add(linkToProperty);
 
@@ -155,9 +155,9 @@ public class chm_119_BiaoMianMin_S : UnityEngine.MonoBehaviour {
         linkToProperty.linkType = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(20844);
         linkToProperty.linkNameSW = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(32130);
         linkToProperty.position = new UnityEngine.Vector3(0, 0, 0);
-        linkToProperty.xRevType = 1;
-        linkToProperty.yRevType = 1;
-        linkToProperty.zRevType = 1;
+        linkToProperty.xRevType = Lab3D.RevType.DingDian;
+        linkToProperty.yRevType = Lab3D.RevType.DingDian;
+        linkToProperty.zRevType = Lab3D.RevType.DingDian;
         linkToProperty.rangeMin = new UnityEngine.Vector3(0f, -0.004f, 0f);
         labObj.linkToPropertys.Add(linkToProperty);
 
@@ -165,9 +165,9 @@ public class chm_119_BiaoMianMin_S : UnityEngine.MonoBehaviour {
         linkToProperty.linkType = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(20206);
         linkToProperty.linkNameSW = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(31132);
         linkToProperty.position = new UnityEngine.Vector3(0, 0, 0);
-        linkToProperty.xRevType = 1;
-        linkToProperty.yRevType = 1;
-        linkToProperty.zRevType = 1;
+        linkToProperty.xRevType = Lab3D.RevType.DingDian;
+        linkToProperty.yRevType = Lab3D.RevType.DingDian;
+        linkToProperty.zRevType = Lab3D.RevType.DingDian;
         linkToProperty.rangeMin = new UnityEngine.Vector3(0f, -0.006f, 0f);
         labObj.linkToPropertys.Add(linkToProperty);
 
@@ -175,16 +175,16 @@ public class chm_119_BiaoMianMin_S : UnityEngine.MonoBehaviour {
         linkToProperty.linkType = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(19632);
         linkToProperty.linkNameSW = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(32130);
         linkToProperty.position = new UnityEngine.Vector3(0, 0, 0);
-        linkToProperty.yRevType = 1;
+        linkToProperty.yRevType = Lab3D.RevType.DingDian;
         linkToProperty.rangeMin.y = 0f;
         labObj.linkToPropertys.Add(linkToProperty);
 
         linkToProperty = new Lab3D.LinkToProperty();
         linkToProperty.linkType = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(87860);
         linkToProperty.linkNameSW = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(32130);
-        linkToProperty.xRevType = 1;
-        linkToProperty.yRevType = 1;
-        linkToProperty.zRevType = 1;
+        linkToProperty.xRevType = Lab3D.RevType.DingDian;
+        linkToProperty.yRevType = Lab3D.RevType.DingDian;
+        linkToProperty.zRevType = Lab3D.RevType.DingDian;
         linkToProperty.rangeMin = new UnityEngine.Vector3(0f, 0f, 0f);
         labObj.linkToPropertys.Add(linkToProperty);
 

@@ -131,11 +131,11 @@ public partial class chm_FenCeng_FenYeLouDou_S : MonoBehaviour {
         _lnp.linkType = "";
         _lnp.linkNameSW = "linkTo_center";
         _lnp.position = new Vector3(0, 0, 0);
-        _lnp.xRevType = 1;
+        _lnp.xRevType = Lab3D.RevType.DingDian;
         _lnp.rangeMin.x = 0f;
-        _lnp.yRevType = 1;
+        _lnp.yRevType = Lab3D.RevType.DingDian;
         _lnp.rangeMin.y = 0f;
-        _lnp.zRevType = 1;
+        _lnp.zRevType = Lab3D.RevType.DingDian;
         _lnp.rangeMin.z = 0f;
         _lnp._rangeMin.y = -0.03f;
         _lnp._rangeMax.y = 0.04f;
@@ -145,9 +145,9 @@ public partial class chm_FenCeng_FenYeLouDou_S : MonoBehaviour {
         _lnp.linkType = "TCBox1";
         _lnp.linkNameSW = "linkTo_center";
         _lnp.position = new Vector3(0, 0, 0);
-        _lnp.xRevType = 1;
-        _lnp.yRevType = 2;
-        _lnp.zRevType = 1;
+        _lnp.xRevType = Lab3D.RevType.DingDian;
+        _lnp.yRevType = Lab3D.RevType.HuaDong;
+        _lnp.zRevType = Lab3D.RevType.DingDian;
         _lnp.rangeMin.x = 0f;
         _lnp.rangeMin.y = 0.1088f;
         _lnp.rangeMax.y = 0.1588f;

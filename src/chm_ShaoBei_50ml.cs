@@ -251,11 +251,11 @@ public class chm_ShaoBei_50ml : MonoBehaviour
         ltpForLinkA.linkType = FontName.LinkToTypeA;
         ltpForLinkA.linkNameSW = FontName.RZw;
         ltpForLinkA.position = new Vector3(0, 0f, 0f);
-        ltpForLinkA.xRevType = 1;
+        ltpForLinkA.xRevType = Lab3D.RevType.DingDian;
         ltpForLinkA.rangeMin.x = 0f;
-        ltpForLinkA.yRevType = 1;
+        ltpForLinkA.yRevType = Lab3D.RevType.DingDian;
         ltpForLinkA.rangeMin.y = 0f;
-        ltpForLinkA.zRevType = 1;
+        ltpForLinkA.zRevType = Lab3D.RevType.DingDian;
         ltpForLinkA.rangeMin.z = 0f;
         labObj.linkToPropertys.Add(ltpForLinkA);
 
@@ -263,7 +263,7 @@ public class chm_ShaoBei_50ml : MonoBehaviour
         ltpForLinkB.linkType = FontName.LinkToTypeB;
         ltpForLinkB.linkNameSW = FontName.RZw;
         ltpForLinkB.position = new Vector3(0, 0f, 0f);
-        ltpForLinkB.yRevType = 1;
+        ltpForLinkB.yRevType = Lab3D.RevType.DingDian;
         ltpForLinkB.ryRevType = 1;
         ltpForLinkB.rangeMin.y = 0f;
         // Only the SBMlB size uses a 0.02 ry offset. Every other size uses 0.01.
@@ -281,7 +281,7 @@ public class chm_ShaoBei_50ml : MonoBehaviour
         ltpForLinkC.linkType = FontName.LinkToTypeC;
         ltpForLinkC.linkNameSW = FontName.RZw;
         ltpForLinkC.position = new Vector3(0, 0f, 0f);
-        ltpForLinkC.yRevType = 1;
+        ltpForLinkC.yRevType = Lab3D.RevType.DingDian;
         ltpForLinkC.rangeMin.y = 0f;
         labObj.linkToPropertys.Add(ltpForLinkC);
 
@@ -289,18 +289,18 @@ public class chm_ShaoBei_50ml : MonoBehaviour
         ltpForLinkD.linkType = FontName.LinkToTypeD;
         ltpForLinkD.linkNameSW = FontName.RZw;
         ltpForLinkD.position = new Vector3(0, 0f, 0f);
-        ltpForLinkD.yRevType = 1;
+        ltpForLinkD.yRevType = Lab3D.RevType.DingDian;
         ltpForLinkD.rangeMin.y = 0f;
         labObj.linkToPropertys.Add(ltpForLinkD);
 
         LinkToProperty ltpForLinkE = new LinkToProperty();
         ltpForLinkE.linkType = FontName.LinkToTypeE;
         ltpForLinkE.linkNameSW = FontName.RZw;
-        ltpForLinkE.xRevType = 1;
+        ltpForLinkE.xRevType = Lab3D.RevType.DingDian;
         ltpForLinkE.rangeMin.x = 0f;
-        ltpForLinkE.yRevType = 1;
+        ltpForLinkE.yRevType = Lab3D.RevType.DingDian;
         ltpForLinkE.rangeMin.y = 0f;
-        ltpForLinkE.zRevType = 1;
+        ltpForLinkE.zRevType = Lab3D.RevType.DingDian;
         ltpForLinkE.rangeMin.z = 0f;
         labObj.linkToPropertys.Add(ltpForLinkE);
 

@@ -189,7 +189,7 @@ public partial class chm_ShiGuan_S : MonoBehaviour {
             lpexit.linkType = "NullA-B";
             lpexit.linkNameSW = "consCenterShiGuanKou";//中心
             lpexit.position = gameObject.transform.position;
-            lpexit.yRevType = 2;
+            lpexit.yRevType = Lab3D.RevType.HuaDong;
             // rangeY stays -1 when the type is unknown. In that case the default Y range of the
             // link is kept.
             if (rangeY > 0f) {
@@ -207,7 +207,7 @@ public partial class chm_ShiGuan_S : MonoBehaviour {
             lp_inside.linkType = "NullnB2";
             lp_inside.linkNameSW = "consCenterShiGuanKou";
             lp_inside.position = gameObject.transform.position;
-            lp_inside.yRevType = 2;
+            lp_inside.yRevType = Lab3D.RevType.HuaDong;
             if (rangeY > 0f) {
                 lp_inside.rangeMin.y = -rangeY;
                 lp_inside.rangeMax.y = rangeY;
@@ -224,9 +224,9 @@ public partial class chm_ShiGuan_S : MonoBehaviour {
             lp_inside2.linkType = "a-B";
             lp_inside2.linkNameSW = "consLiquidMeshInside";
             lp_inside2.position = gameObject.transform.position;
-            lp_inside2.xRevType = 1;
-            lp_inside2.yRevType = 1;
-            lp_inside2.zRevType = 1;
+            lp_inside2.xRevType = Lab3D.RevType.DingDian;
+            lp_inside2.yRevType = Lab3D.RevType.DingDian;
+            lp_inside2.zRevType = Lab3D.RevType.DingDian;
             lp_inside2.rangeMin = new Vector3(0f, 0f, 0f);
             lp_inside2.isCheckByColliderTrigger = false;
             this.labObj.linkToPropertys.Add(lp_inside2);

@@ -115,9 +115,9 @@ public class chm_YaoChi_S : MonoBehaviour
             linkTo.linkType = Lab3D.staticPNames.MenuTriggerDown;
             linkTo.linkNameSW = "Yao_AoXiDai";
             linkTo.position = base.gameObject.transform.position;
-            linkTo.xRevType = 1;
-            linkTo.yRevType = 1;
-            linkTo.zRevType = 1;
+            linkTo.xRevType = Lab3D.RevType.DingDian;
+            linkTo.yRevType = Lab3D.RevType.DingDian;
+            linkTo.zRevType = Lab3D.RevType.DingDian;
             linkTo.rangeMin = new Vector3(0, 0, 0);
             linkTo.isCheckByColliderTrigger = false;
             labObj.linkToPropertys.Add(linkTo);

@@ -100,9 +100,9 @@ public class chm_YaoChi_S_082 : MonoBehaviour
         ltp.linkType = "chm_YaoChi_S_082";
         ltp.linkNameSW = "YJ_59NH4";
         ltp.position = gameObject.transform.position;
-        ltp.xRevType = 1;
-        ltp.yRevType = 1;
-        ltp.zRevType = 1;
+        ltp.xRevType = Lab3D.RevType.DingDian;
+        ltp.yRevType = Lab3D.RevType.DingDian;
+        ltp.zRevType = Lab3D.RevType.DingDian;
         ltp.rangeMin = new Vector3(0, 0, 0);
         ltp.isCheckByColliderTrigger = false;
         labObj.linkToPropertys.Add(ltp);

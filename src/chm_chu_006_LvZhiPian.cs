@@ -140,9 +140,9 @@ public class chm_chu_006_LvZhiPian : MonoBehaviour {
         liqungXFQModelScreenToProperty.linkType = "zx21046";
         liqungXFQModelScreenToProperty.linkNameSW = "all";
         liqungXFQModelScreenToProperty.position = new Vector3(0, 0, 0);
-        liqungXFQModelScreenToProperty.xRevType = 1;
-        liqungXFQModelScreenToProperty.yRevType = 1;
-        liqungXFQModelScreenToProperty.zRevType = 1;
+        liqungXFQModelScreenToProperty.xRevType = Lab3D.RevType.DingDian;
+        liqungXFQModelScreenToProperty.yRevType = Lab3D.RevType.DingDian;
+        liqungXFQModelScreenToProperty.zRevType = Lab3D.RevType.DingDian;
         liqungXFQModelScreenToProperty.rangeMin = new Vector3(0.0f, 0.0f, 0.0f);
         labObj.linkToPropertys.Add(liqungXFQModelScreenToProperty);
 
@@ -150,7 +150,7 @@ public class chm_chu_006_LvZhiPian : MonoBehaviour {
         liqungXFQModelScreenToProperty.linkType = "tranq";
         liqungXFQModelScreenToProperty.linkNameSW = "all";
         liqungXFQModelScreenToProperty.position = new Vector3(0, 0, 0);
-        liqungXFQModelScreenToProperty.yRevType = 1;
+        liqungXFQModelScreenToProperty.yRevType = Lab3D.RevType.DingDian;
         liqungXFQModelScreenToProperty.rangeMin.y = 0.0f;
         labObj.linkToPropertys.Add(liqungXFQModelScreenToProperty);
 

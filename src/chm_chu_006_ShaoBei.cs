@@ -187,11 +187,11 @@ public class chm_chu_006_ShaoBei : MonoBehaviour
         todA.linkType = "19648";
         todA.linkNameSW = "";
         todA.position = new Vector3(0, 0, 0);
-        todA.xRevType = 1;
+        todA.xRevType = Lab3D.RevType.DingDian;
         todA.rangeMin.x = 0;
-        todA.yRevType = 1;
+        todA.yRevType = Lab3D.RevType.DingDian;
         todA.rangeMin.y = 0;
-        todA.zRevType = 1;
+        todA.zRevType = Lab3D.RevType.DingDian;
         todA.rangeMin.z = 0;
         labObj.linkToPropertys.Add(todA);
 
@@ -199,7 +199,7 @@ public class chm_chu_006_ShaoBei : MonoBehaviour
         todA.linkType = "19002";
         todA.linkNameSW = "";
         todA.position = new Vector3(0, 0, 0);
-        todA.yRevType = 1;
+        todA.yRevType = Lab3D.RevType.DingDian;
         todA.ryRevType = 1;
         todA.rangeMin.y = 0;
         // The link's ry factor is 1/50 for mlType "40562" and 1/100 for every other type.
@@ -213,7 +213,7 @@ public class chm_chu_006_ShaoBei : MonoBehaviour
         todA.linkType = "19610";
         todA.linkNameSW = "";
         todA.position = new Vector3(0, 0, 0);
-        todA.yRevType = 1;
+        todA.yRevType = Lab3D.RevType.DingDian;
         todA.rangeMin.y = 0;
         labObj.linkToPropertys.Add(todA);
 
@@ -221,11 +221,11 @@ public class chm_chu_006_ShaoBei : MonoBehaviour
         todA.linkType = "20812";
         todA.linkNameSW = "";
         todA.position = new Vector3(0, 0, 0);
-        todA.xRevType = 1;
+        todA.xRevType = Lab3D.RevType.DingDian;
         todA.rangeMin.x = 0;
-        todA.yRevType = 1;
+        todA.yRevType = Lab3D.RevType.DingDian;
         todA.rangeMin.y = 0;
-        todA.zRevType = 1;
+        todA.zRevType = Lab3D.RevType.DingDian;
         todA.rangeMin.z = 0;
         labObj.linkToPropertys.Add(todA);
 
@@ -233,11 +233,11 @@ public class chm_chu_006_ShaoBei : MonoBehaviour
         todA.linkType = "20844";
         todA.linkNameSW = "";
         todA.position = new Vector3(0, 0, 0);
-        todA.xRevType = 1;
+        todA.xRevType = Lab3D.RevType.DingDian;
         todA.rangeMin.x = 0;
-        todA.yRevType = 1;
+        todA.yRevType = Lab3D.RevType.DingDian;
         todA.rangeMin.y = 0;
-        todA.zRevType = 1;
+        todA.zRevType = Lab3D.RevType.DingDian;
         todA.rangeMin.z = 0;
         labObj.linkToPropertys.Add(todA);
 
@@ -245,7 +245,7 @@ public class chm_chu_006_ShaoBei : MonoBehaviour
         todA.linkType = "19632";
         todA.linkNameSW = "";
         todA.position = new Vector3(0, 0, 0);
-        todA.yRevType = 1;
+        todA.yRevType = Lab3D.RevType.DingDian;
         todA.rangeMin.y = 0;
         labObj.linkToPropertys.Add(todA);
 

@@ -88,12 +88,12 @@ public partial class chm_chu_039_LaZhu_S : MonoBehaviour
 		fp.position = new Vector3(0, 0, 0);
 		// The link accepts an x offset of ±0.03 and a y offset of at least 0.001 relative to the
 		// target.
-		fp.xRevType = 2;
+		fp.xRevType = Lab3D.RevType.HuaDong;
 		fp.rangeMin.x = -0.03f; //L
 		fp.rangeMax.x = 0.03f; //L
-		fp.yRevType = 1;
+		fp.yRevType = Lab3D.RevType.DingDian;
 		fp.rangeMin.y = 0.001f; //L
-		fp.zRevType = 1;
+		fp.zRevType = Lab3D.RevType.DingDian;
 		fp.rangeMin.z = 0f; //L
 		labObj.linkToPropertys.Add(fp);
 

@@ -168,11 +168,11 @@ public class chm_chu_039_ShaoBei : MonoBehaviour {
 		linkTo.linkType = KX0HrYNeb (19648);
 		linkTo.linkNameSW = KX0HrYNeb (31132);
 		linkTo.position = new Vector3 (0, 0, 0);
-		linkTo.xRevType = 1;
+		linkTo.xRevType = Lab3D.RevType.DingDian;
 		linkTo.rangeMin.x = 0;
-		linkTo.yRevType = 1;
+		linkTo.yRevType = Lab3D.RevType.DingDian;
 		linkTo.rangeMin.y = 0;
-		linkTo.zRevType = 1;
+		linkTo.zRevType = Lab3D.RevType.DingDian;
 		linkTo.rangeMin.z = 0;
 		labObj.linkToPropertys.Add (linkTo);
 
@@ -180,7 +180,7 @@ public class chm_chu_039_ShaoBei : MonoBehaviour {
 		linkTo.linkType = KX0HrYNeb (19002);
 		linkTo.linkNameSW = KX0HrYNeb (31132);
 		linkTo.position = new Vector3 (0, 0, 0);
-		linkTo.yRevType = 1;
+		linkTo.yRevType = Lab3D.RevType.DingDian;
 		linkTo.ryRevType = 1;
 		linkTo.rangeMin.y = 0;
 		// Only the matching model uses a 0.02 ry tolerance; all other models use 0.01.
@@ -195,7 +195,7 @@ public class chm_chu_039_ShaoBei : MonoBehaviour {
 		linkTo.linkType = KX0HrYNeb (19610);
 		linkTo.linkNameSW = KX0HrYNeb (31132);
 		linkTo.position = new Vector3 (0, 0, 0);
-		linkTo.yRevType = 1;
+		linkTo.yRevType = Lab3D.RevType.DingDian;
 		linkTo.rangeMin.y = 0;
 		labObj.linkToPropertys.Add (linkTo);
 
@@ -203,11 +203,11 @@ public class chm_chu_039_ShaoBei : MonoBehaviour {
 		linkTo.linkType = KX0HrYNeb (20812);
 		linkTo.linkNameSW = KX0HrYNeb (31132);
 		linkTo.position = new Vector3 (0, 0, 0);
-		linkTo.xRevType = 1;
+		linkTo.xRevType = Lab3D.RevType.DingDian;
 		linkTo.rangeMin.x = 0;
-		linkTo.yRevType = 1;
+		linkTo.yRevType = Lab3D.RevType.DingDian;
 		linkTo.rangeMin.y = 0;
-		linkTo.zRevType = 1;
+		linkTo.zRevType = Lab3D.RevType.DingDian;
 		linkTo.rangeMin.z = 0;
 		labObj.linkToPropertys.Add (linkTo);
 
@@ -215,11 +215,11 @@ public class chm_chu_039_ShaoBei : MonoBehaviour {
 		linkTo.linkType = KX0HrYNeb (20844);
 		linkTo.linkNameSW = KX0HrYNeb (31132);
 		linkTo.position = new Vector3 (0, 0, 0);
-		linkTo.xRevType = 1;
+		linkTo.xRevType = Lab3D.RevType.DingDian;
 		linkTo.rangeMin.x = 0;
-		linkTo.yRevType = 1;
+		linkTo.yRevType = Lab3D.RevType.DingDian;
 		linkTo.rangeMin.y = 0;
-		linkTo.zRevType = 1;
+		linkTo.zRevType = Lab3D.RevType.DingDian;
 		linkTo.rangeMin.z = 0;
 		labObj.linkToPropertys.Add (linkTo);
 
@@ -227,7 +227,7 @@ public class chm_chu_039_ShaoBei : MonoBehaviour {
 		linkTo.linkType = KX0HrYNeb (19632);
 		linkTo.linkNameSW = KX0HrYNeb (31132);
 		linkTo.position = new Vector3 (0, 0, 0);
-		linkTo.yRevType = 1;
+		linkTo.yRevType = Lab3D.RevType.DingDian;
 		linkTo.rangeMin.y = 0;
 		labObj.linkToPropertys.Add (linkTo);
 

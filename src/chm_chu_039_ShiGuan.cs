@@ -230,7 +230,7 @@ public partial class chm_chu_039_ShiGuan : MonoBehaviour
 		linkToProperty.linkType = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(21152);
 		linkToProperty.linkNameSW = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(22250);
 		linkToProperty.position = base.gameObject.transform.position;
-		linkToProperty.yRevType = 2;
+		linkToProperty.yRevType = Lab3D.RevType.HuaDong;
 		// The Y capture window grows with tube size, from ±0.04 for the first size to ±0.1 for the
 		// largest. The same ladder is repeated for each link that attaches by linkToCenter.
 		if (mlType == vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(49518))
@@ -284,7 +284,7 @@ public partial class chm_chu_039_ShiGuan : MonoBehaviour
 		linkToProperty.linkType = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(21776);
 		linkToProperty.linkNameSW = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(22250);
 		linkToProperty.position = base.gameObject.transform.position;
-		linkToProperty.yRevType = 2;
+		linkToProperty.yRevType = Lab3D.RevType.HuaDong;
 		if (mlType == vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(49518))
 		{
 			linkToProperty.rangeMin.y = -0.04f;
@@ -336,9 +336,9 @@ public partial class chm_chu_039_ShiGuan : MonoBehaviour
 		linkToProperty.linkType = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(31258);
 		linkToProperty.linkNameSW = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(21866);
 		linkToProperty.position = base.gameObject.transform.position;
-		linkToProperty.xRevType = 1;
-		linkToProperty.yRevType = 1;
-		linkToProperty.zRevType = 1;
+		linkToProperty.xRevType = Lab3D.RevType.DingDian;
+		linkToProperty.yRevType = Lab3D.RevType.DingDian;
+		linkToProperty.zRevType = Lab3D.RevType.DingDian;
 		// This link has zero range and no trigger check. It is positioned at the object's own
 		// origin, unlike the other links, which use linkToCenter.
 		linkToProperty.rangeMin = new Vector3(0f, 0f, 0f);
@@ -351,7 +351,7 @@ public partial class chm_chu_039_ShiGuan : MonoBehaviour
 		// UpdateLinkToPropertys later writes indexes 0 to 4, so the order in which links are added
 		// here must not change.
 		linkToProperty.position = linkToCenter.transform.position;
-		linkToProperty.yRevType = 2;
+		linkToProperty.yRevType = Lab3D.RevType.HuaDong;
 		if (mlType == vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(49518))
 		{
 			linkToProperty.rangeMin.y = -0.04f;

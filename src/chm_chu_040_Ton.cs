@@ -69,9 +69,9 @@ public class chm_chu_040_Ton : MonoBehaviour
 		linkToProperty.rangeMin.z = 0;
 
 		linkToProperty.rangeMax.x = 0.03f;
-		linkToProperty.xRevType = 2;
-		linkToProperty.yRevType = 1;
-		linkToProperty.zRevType = 1;
+		linkToProperty.xRevType = Lab3D.RevType.HuaDong;
+		linkToProperty.yRevType = Lab3D.RevType.DingDian;
+		linkToProperty.zRevType = Lab3D.RevType.DingDian;
 
 
 		labObj.linkToPropertys.Add (linkToProperty);

@@ -69,9 +69,9 @@ public partial class chm_chu_050_Al_S : MonoBehaviour
 		linkToProperty.linkType = Lab3D.LinkType_YS;
 		linkToProperty.linkNameSW = "cj01";
 		linkToProperty.position = gameObject.transform.position;
-		linkToProperty.xRevType = 1;
-		linkToProperty.zRevType = 1;
-		linkToProperty.yRevType = 1;
+		linkToProperty.xRevType = Lab3D.RevType.DingDian;
+		linkToProperty.zRevType = Lab3D.RevType.DingDian;
+		linkToProperty.yRevType = Lab3D.RevType.DingDian;
 		linkToProperty.rangeMin.x = 0;
 		// -0.126 is the default lower range, used again whenever the liquid is too low.
 		linkToProperty.rangeMin.y = -0.126F;
@@ -82,9 +82,9 @@ public partial class chm_chu_050_Al_S : MonoBehaviour
 		linkToProperty.linkType = Lab3D.LinkType_TS;
 		linkToProperty.linkNameSW = "cj01";
 		linkToProperty.position = gameObject.transform.position;
-		linkToProperty.xRevType = 1;
-		linkToProperty.zRevType = 1;
-		linkToProperty.yRevType = 1;
+		linkToProperty.xRevType = Lab3D.RevType.DingDian;
+		linkToProperty.zRevType = Lab3D.RevType.DingDian;
+		linkToProperty.yRevType = Lab3D.RevType.DingDian;
 		linkToProperty.rangeMin = new Vector3(0, 0.07F, 0);
 		linkToProperty.isCheckByColliderTrigger = false;
 		labObj.linkToPropertys.Add(linkToProperty);
@@ -150,9 +150,9 @@ public partial class chm_chu_050_Al_S : MonoBehaviour
 				linkToProperty.linkType = Lab3D.LinkType_YS;
 				linkToProperty.linkNameSW = "cj01";
 				linkToProperty.position = gameObject.transform.position;
-				linkToProperty.xRevType = 1;
-				linkToProperty.zRevType = 1;
-				linkToProperty.yRevType = 1;
+				linkToProperty.xRevType = Lab3D.RevType.DingDian;
+				linkToProperty.zRevType = Lab3D.RevType.DingDian;
+				linkToProperty.yRevType = Lab3D.RevType.DingDian;
 				linkToProperty.rangeMin.x = 0;
 				linkToProperty.rangeMin.y = lpp.labRongQi.liquidHeight - 0.2F;
 				linkToProperty.rangeMin.z = 0;
@@ -168,9 +168,9 @@ public partial class chm_chu_050_Al_S : MonoBehaviour
 				linkToProperty.linkType = Lab3D.LinkType_YS;
 				linkToProperty.linkNameSW = "cj01";
 				linkToProperty.position = gameObject.transform.position;
-				linkToProperty.xRevType = 1;
-				linkToProperty.zRevType = 1;
-				linkToProperty.yRevType = 1;
+				linkToProperty.xRevType = Lab3D.RevType.DingDian;
+				linkToProperty.zRevType = Lab3D.RevType.DingDian;
+				linkToProperty.yRevType = Lab3D.RevType.DingDian;
 				linkToProperty.rangeMin.x = 0;
 				linkToProperty.rangeMin.y = -0.126F;
 				linkToProperty.rangeMin.z = 0;

@@ -215,7 +215,7 @@ public partial class chm_chu_050_ShiGuan : MonoBehaviour
 		linkToPropertyC.linkType = "使用连接标记距离";
 		linkToPropertyC.linkNameSW = "chm_chu_050_ShiGuan_Body2";
 		linkToPropertyC.position = this.gameObject.transform.position;
-		linkToPropertyC.yRevType = 2;
+		linkToPropertyC.yRevType = Lab3D.RevType.HuaDong;
 		if (linkRangeY > 0)
 		{
 			linkToPropertyC.rangeMin.y = -linkRangeY;
@@ -232,7 +232,7 @@ public partial class chm_chu_050_ShiGuan : MonoBehaviour
 		linkToPropertyF.linkType = "使用连接标记角度";
 		linkToPropertyF.linkNameSW = "chm_chu_050_ShiGuan_Body2";
 		linkToPropertyF.position = this.gameObject.transform.position;
-		linkToPropertyF.yRevType = 2;
+		linkToPropertyF.yRevType = Lab3D.RevType.HuaDong;
 		if (linkRangeY > 0)
 		{
 			linkToPropertyF.rangeMin.y = -linkRangeY;
@@ -249,9 +249,9 @@ public partial class chm_chu_050_ShiGuan : MonoBehaviour
 		linkToPropertyG.linkType = "使用连接标记角度方向";
 		linkToPropertyG.linkNameSW = "chm_chu_050__shuijia_Body3";
 		linkToPropertyG.position = this.gameObject.transform.position;
-		linkToPropertyG.xRevType = 1;
-		linkToPropertyG.yRevType = 1;
-		linkToPropertyG.zRevType = 1;
+		linkToPropertyG.xRevType = Lab3D.RevType.DingDian;
+		linkToPropertyG.yRevType = Lab3D.RevType.DingDian;
+		linkToPropertyG.zRevType = Lab3D.RevType.DingDian;
 		linkToPropertyG.rangeMin = new Vector3(0, 0, 0);
 		linkToPropertyG.isCheckByColliderTrigger = false;
 		labObj.linkToPropertys.Add(linkToPropertyG);

@@ -82,9 +82,9 @@ public class chm_chu_051_DingZi : MonoBehaviour
 		linkToPropertyX.linkType = "Nothing";
 		linkToPropertyX.linkNameSW = "Chemical";
 		linkToPropertyX.position = gmeObjMain.transform.position;
-		linkToPropertyX.xRevType = 1;
-		linkToPropertyX.yRevType = 1;
-		linkToPropertyX.zRevType = 1;
+		linkToPropertyX.xRevType = Lab3D.RevType.DingDian;
+		linkToPropertyX.yRevType = Lab3D.RevType.DingDian;
+		linkToPropertyX.zRevType = Lab3D.RevType.DingDian;
 		linkToPropertyX.rangeMin.x = 0f;
 		linkToPropertyX.rangeMin.y = 0f;
 		linkToPropertyX.rangeMin.z = -0.197f;

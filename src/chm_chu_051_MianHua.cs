@@ -51,9 +51,9 @@ public class chm_chu_051_MianHua : MonoBehaviour
         linkToProperty.linkType = "RongQi";
         linkToProperty.linkNameSW = "棉花";
         linkToProperty.isStrong = true;
-        linkToProperty.zRevType = 1;
-		linkToProperty.xRevType = 1;
-		linkToProperty.yRevType = 1;
+        linkToProperty.zRevType = Lab3D.RevType.DingDian;
+		linkToProperty.xRevType = Lab3D.RevType.DingDian;
+		linkToProperty.yRevType = Lab3D.RevType.DingDian;
         // Only the z range is non-zero, so a link needs offset along z alone, up to 0.0375.
         linkToProperty.rangeMin.x = 0;
 		linkToProperty.rangeMin.y = 0;

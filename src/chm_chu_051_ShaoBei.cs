@@ -202,11 +202,11 @@ public class chm_chu_051_ShaoBei : MonoBehaviour
         linkToTemp.linkType = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(19648);
         linkToTemp.linkNameSW = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(31132);
         linkToTemp.position = new Vector3(0, 0, 0);
-        linkToTemp.xRevType = 1;
+        linkToTemp.xRevType = Lab3D.RevType.DingDian;
         linkToTemp.rangeMin.x = 0;
-        linkToTemp.yRevType = 1;
+        linkToTemp.yRevType = Lab3D.RevType.DingDian;
         linkToTemp.rangeMin.y = 0;
-        linkToTemp.zRevType = 1;
+        linkToTemp.zRevType = Lab3D.RevType.DingDian;
         linkToTemp.rangeMin.z = 0;
         labObj.linkToPropertys.Add(linkToTemp);
 
@@ -214,7 +214,7 @@ public class chm_chu_051_ShaoBei : MonoBehaviour
         linkToTemp.linkType = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(19002);
         linkToTemp.linkNameSW = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(31132);
         linkToTemp.position = new Vector3(0, 0, 0);
-        linkToTemp.yRevType = 1;
+        linkToTemp.yRevType = Lab3D.RevType.DingDian;
         linkToTemp.ryRevType = 1;
         linkToTemp.rangeMin.y = 0;
         // The variant whose capacity string is read at 40562 gets a larger ry on this link, 0.02
@@ -230,7 +230,7 @@ public class chm_chu_051_ShaoBei : MonoBehaviour
         linkToTemp.linkType = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(19610);
         linkToTemp.linkNameSW = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(31132);
         linkToTemp.position = new Vector3(0, 0, 0);
-        linkToTemp.yRevType = 1;
+        linkToTemp.yRevType = Lab3D.RevType.DingDian;
         linkToTemp.rangeMin.y = 0;
         labObj.linkToPropertys.Add(linkToTemp);
 
@@ -238,11 +238,11 @@ public class chm_chu_051_ShaoBei : MonoBehaviour
         linkToTemp.linkType = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(20812);
         linkToTemp.linkNameSW = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(31132);
         linkToTemp.position = new Vector3(0, 0, 0);
-        linkToTemp.xRevType = 1;
+        linkToTemp.xRevType = Lab3D.RevType.DingDian;
         linkToTemp.rangeMin.x = 0;
-        linkToTemp.yRevType = 1;
+        linkToTemp.yRevType = Lab3D.RevType.DingDian;
         linkToTemp.rangeMin.y = 0;
-        linkToTemp.zRevType = 1;
+        linkToTemp.zRevType = Lab3D.RevType.DingDian;
         linkToTemp.rangeMin.z = 0;
         labObj.linkToPropertys.Add(linkToTemp);
 
@@ -250,11 +250,11 @@ public class chm_chu_051_ShaoBei : MonoBehaviour
         linkToTemp.linkType = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(20844);
         linkToTemp.linkNameSW = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(31132);
         linkToTemp.position = new Vector3(0f, 0f, 0);
-        linkToTemp.xRevType = 1;
+        linkToTemp.xRevType = Lab3D.RevType.DingDian;
         linkToTemp.rangeMin.x = 0;
-        linkToTemp.yRevType = 1;
+        linkToTemp.yRevType = Lab3D.RevType.DingDian;
         linkToTemp.rangeMin.y = 0;
-        linkToTemp.zRevType = 1;
+        linkToTemp.zRevType = Lab3D.RevType.DingDian;
         linkToTemp.rangeMin.z = 0;
         labObj.linkToPropertys.Add(linkToTemp);
 
@@ -262,7 +262,7 @@ public class chm_chu_051_ShaoBei : MonoBehaviour
         linkToTemp.linkType = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(19632);
         linkToTemp.linkNameSW = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(31132);
         linkToTemp.position = new Vector3(0, 0, 0);
-        linkToTemp.yRevType = 1;
+        linkToTemp.yRevType = Lab3D.RevType.DingDian;
         linkToTemp.rangeMin.y = 0;
         labObj.linkToPropertys.Add(linkToTemp);
 

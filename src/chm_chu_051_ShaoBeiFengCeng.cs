@@ -184,11 +184,11 @@ public class chm_chu_051_ShaoBeiFengCeng : MonoBehaviour
       linkToProperty.linkType = "LinkType_0";
       linkToProperty.linkNameSW = "少杯封三层";
       linkToProperty.position = new Vector3(0, 0, 0);
-      linkToProperty.xRevType = 1;
+      linkToProperty.xRevType = Lab3D.RevType.DingDian;
       linkToProperty.rangeMin.x = 0;
-      linkToProperty.yRevType = 1;
+      linkToProperty.yRevType = Lab3D.RevType.DingDian;
       linkToProperty.rangeMin.y = 0;
-      linkToProperty.zRevType = 1;
+      linkToProperty.zRevType = Lab3D.RevType.DingDian;
       linkToProperty.rangeMin.z = 0;
       labObj.linkToPropertys.Add(linkToProperty);
 
@@ -196,7 +196,7 @@ public class chm_chu_051_ShaoBeiFengCeng : MonoBehaviour
       linkToProperty.linkType = "LinkType_1";
       linkToProperty.linkNameSW = "少杯封三层";
       linkToProperty.position = new Vector3(0, 0, 0);
-      linkToProperty.yRevType = 1;
+      linkToProperty.yRevType = Lab3D.RevType.DingDian;
       linkToProperty.ryRevType = 1;
       linkToProperty.rangeMin.y = 0;
       // The 100 ml size uses a larger ry on its LinkType_1 entry than every other size.
@@ -214,7 +214,7 @@ public class chm_chu_051_ShaoBeiFengCeng : MonoBehaviour
       linkToProperty.linkType = "LinkType_2";
       linkToProperty.linkNameSW = "少杯封三层";
       linkToProperty.position = new Vector3(0, 0, 0);
-      linkToProperty.yRevType = 1;
+      linkToProperty.yRevType = Lab3D.RevType.DingDian;
       linkToProperty.rangeMin.y = 0;
       labObj.linkToPropertys.Add(linkToProperty);
 
@@ -222,11 +222,11 @@ public class chm_chu_051_ShaoBeiFengCeng : MonoBehaviour
       linkToProperty.linkType = "LinkType_3";
       linkToProperty.linkNameSW = "少杯封三层";
       linkToProperty.position = new Vector3(0, 0, 0);
-      linkToProperty.xRevType = 1;
+      linkToProperty.xRevType = Lab3D.RevType.DingDian;
       linkToProperty.rangeMin.x = 0;
-      linkToProperty.yRevType = 1;
+      linkToProperty.yRevType = Lab3D.RevType.DingDian;
       linkToProperty.rangeMin.y = 0;
-      linkToProperty.zRevType = 1;
+      linkToProperty.zRevType = Lab3D.RevType.DingDian;
       linkToProperty.rangeMin.z = 0;
       labObj.linkToPropertys.Add(linkToProperty);
 
@@ -234,11 +234,11 @@ public class chm_chu_051_ShaoBeiFengCeng : MonoBehaviour
       linkToProperty.linkType = "LinkType_4";
       linkToProperty.linkNameSW = "少杯封三层";
       linkToProperty.position = new Vector3(0, 0, 0);
-      linkToProperty.xRevType = 1;
+      linkToProperty.xRevType = Lab3D.RevType.DingDian;
       linkToProperty.rangeMin.x = 0;
-      linkToProperty.yRevType = 1;
+      linkToProperty.yRevType = Lab3D.RevType.DingDian;
       linkToProperty.rangeMin.y = 0;
-      linkToProperty.zRevType = 1;
+      linkToProperty.zRevType = Lab3D.RevType.DingDian;
       linkToProperty.rangeMin.z = 0;
       labObj.linkToPropertys.Add(linkToProperty);
 
@@ -246,7 +246,7 @@ public class chm_chu_051_ShaoBeiFengCeng : MonoBehaviour
       linkToProperty.linkType = "LinkType_5";
       linkToProperty.linkNameSW = "少杯封三层";
       linkToProperty.position = new Vector3(0, 0, 0);
-      linkToProperty.yRevType = 1;
+      linkToProperty.yRevType = Lab3D.RevType.DingDian;
       linkToProperty.rangeMin.y = 0;
       labObj.linkToPropertys.Add(linkToProperty);
 

@@ -227,7 +227,7 @@ public partial class chm_chu_051_ShiGuan : MonoBehaviour
 		lP.linkType = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(21152);
 		lP.linkNameSW = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(22250);
 		lP.position = gameObject.transform.position;
-		lP.yRevType = 2;
+		lP.yRevType = Lab3D.RevType.HuaDong;
 		// Only a known size changes the vertical range. With 0 the property keeps its own
 		// defaults.
 		if (rangeY > 0f)
@@ -246,7 +246,7 @@ public partial class chm_chu_051_ShiGuan : MonoBehaviour
 		lP.linkType = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(21776);
 		lP.linkNameSW = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(22250);
 		lP.position = gameObject.transform.position;
-		lP.yRevType = 2;
+		lP.yRevType = Lab3D.RevType.HuaDong;
 		if (rangeY > 0f)
 		{
 			lP.rangeMin.y = -rangeY;
@@ -263,9 +263,9 @@ public partial class chm_chu_051_ShiGuan : MonoBehaviour
 		lP.linkType = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(31258);
 		lP.linkNameSW = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(21866);
 		lP.position = gameObject.transform.position;
-		lP.xRevType = 1;
-		lP.yRevType = 1;
-		lP.zRevType = 1;
+		lP.xRevType = Lab3D.RevType.DingDian;
+		lP.yRevType = Lab3D.RevType.DingDian;
+		lP.zRevType = Lab3D.RevType.DingDian;
 		lP.rangeMin = new Vector3(0, 0, 0);
 		lP.isCheckByColliderTrigger = false;
 		labObj.linkToPropertys.Add(lP);

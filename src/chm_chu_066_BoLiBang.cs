@@ -65,9 +65,9 @@ public class chm_chu_066_BoLiBang : MonoBehaviour {
 
         ltp.position = gameObject.transform.position;
 
-        ltp.xRevType = 1;
-        ltp.yRevType = 1;
-        ltp.zRevType = 1;
+        ltp.xRevType = Lab3D.RevType.DingDian;
+        ltp.yRevType = Lab3D.RevType.DingDian;
+        ltp.zRevType = Lab3D.RevType.DingDian;
 
         ltp.rangeMin = new Vector3(0, 0, 0);
 

@@ -72,7 +72,7 @@ public class chm_chu_066_Cloth : MonoBehaviour
         linkToProperty.linkType = "属性连接";
         linkToProperty.linkNameSW = "属性连接";
         linkToProperty.position = new Vector3(0, 0, 0);
-        linkToProperty.yRevType = 1;
+        linkToProperty.yRevType = Lab3D.RevType.DingDian;
         linkToProperty.rangeMin.y = 0;
         labObj.linkToPropertys.Add(linkToProperty);
 

@@ -51,7 +51,7 @@ public class chm_chu_066_Paper : MonoBehaviour {
 		link.linkNameSW = "TCBox_A_Wulihuaxue";
 		link.position = new Vector3(0f, 0f, 0f);
 		//旋转设置
-		link.yRevType = 1;
+		link.yRevType = Lab3D.RevType.DingDian;
 		link.rangeMin.y = 0f;
 		labObj.linkToPropertys.Add(link);
 

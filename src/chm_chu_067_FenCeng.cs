@@ -173,11 +173,11 @@ public class chm_chu_067_FenCeng : MonoBehaviour
 		link.linkType = "level";
 		link.linkNameSW = "容器身体";
 		link.position = new Vector3 (0, 0, 0);
-		link.xRevType = 1;
+		link.xRevType = Lab3D.RevType.DingDian;
 		link.rangeMin.x = 0;
-		link.yRevType = 1;
+		link.yRevType = Lab3D.RevType.DingDian;
 		link.rangeMin.y = 0;
-		link.zRevType = 1;
+		link.zRevType = Lab3D.RevType.DingDian;
 		link.rangeMin.z = 0;
 		labObj.linkToPropertys.Add (link);
 
@@ -186,7 +186,7 @@ public class chm_chu_067_FenCeng : MonoBehaviour
 		link.linkType = "link_2";
 		link.linkNameSW = "容器身体";
 		link.position = new Vector3 (0, 0, 0);
-		link.yRevType = 1;
+		link.yRevType = Lab3D.RevType.DingDian;
 		link.ryRevType = 1;
 		link.rangeMin.y = 0;
 		// The "small" vessel gets a larger ry offset for the link_2 attachment than all the other
@@ -203,7 +203,7 @@ public class chm_chu_067_FenCeng : MonoBehaviour
 		link.linkType = "link_3";
 		link.linkNameSW = "容器身体";
 		link.position = new Vector3 (0, 0, 0);
-		link.yRevType = 1;
+		link.yRevType = Lab3D.RevType.DingDian;
 		link.rangeMin.y = 0;
 		labObj.linkToPropertys.Add (link);
 
@@ -212,11 +212,11 @@ public class chm_chu_067_FenCeng : MonoBehaviour
 		link.linkType = "link_4";
 		link.linkNameSW = "容器身体";
 		link.position = new Vector3 (0, 0, 0);
-		link.xRevType = 1;
+		link.xRevType = Lab3D.RevType.DingDian;
 		link.rangeMin.x = 0;
-		link.yRevType = 1;
+		link.yRevType = Lab3D.RevType.DingDian;
 		link.rangeMin.y = 0;
-		link.zRevType = 1;
+		link.zRevType = Lab3D.RevType.DingDian;
 		link.rangeMin.z = 0;
 		labObj.linkToPropertys.Add (link);
 
@@ -225,11 +225,11 @@ public class chm_chu_067_FenCeng : MonoBehaviour
 		link.linkType = "link_5";
 		link.linkNameSW = "容器身体";
 		link.position = new Vector3 (0, 0, 0);
-		link.xRevType = 1;
+		link.xRevType = Lab3D.RevType.DingDian;
 		link.rangeMin.x = 0;
-		link.yRevType = 1;
+		link.yRevType = Lab3D.RevType.DingDian;
 		link.rangeMin.y = 0;
-		link.zRevType = 1;
+		link.zRevType = Lab3D.RevType.DingDian;
 		link.rangeMin.z = 0;
 		labObj.linkToPropertys.Add (link);
 
@@ -238,7 +238,7 @@ public class chm_chu_067_FenCeng : MonoBehaviour
 		link.linkType = "link_6";
 		link.linkNameSW = "容器身体";
 		link.position = new Vector3 (0, 0, 0);
-		link.yRevType = 1;
+		link.yRevType = Lab3D.RevType.DingDian;
 		link.rangeMin.y = 0;
 		labObj.linkToPropertys.Add (link);
 

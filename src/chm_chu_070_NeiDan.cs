@@ -233,7 +233,7 @@ public partial class chm_chu_070_NeiDan : MonoBehaviour
 			// 匹配的连接属性名
 			linkToProperty_01.linkNameSW = "对象_LinkToCenter";
 			linkToProperty_01.position = gameObject.transform.position;
-			linkToProperty_01.yRevType = 2;
+			linkToProperty_01.yRevType = Lab3D.RevType.HuaDong;
 			// With linkRange at 0, for an unknown size, the y range of the link is left at its
 			// defaults.
 			if (linkRange > 0f)
@@ -260,7 +260,7 @@ public partial class chm_chu_070_NeiDan : MonoBehaviour
 			// 匹配的连接属性名
 			linkToProperty_02.linkNameSW = "对象_LinkToCenter";
 			linkToProperty_02.position = gameObject.transform.position;
-			linkToProperty_02.yRevType = 2;
+			linkToProperty_02.yRevType = Lab3D.RevType.HuaDong;
 			if (linkRange > 0f)
 			{
 				linkToProperty_02.rangeMin.y = -linkRange;
@@ -285,9 +285,9 @@ public partial class chm_chu_070_NeiDan : MonoBehaviour
 			// 匹配的连接属性名
 			linkToProperty_03.linkNameSW = "对象_LinkToNeiDan";
 			linkToProperty_03.position = gameObject.transform.position;
-			linkToProperty_03.xRevType = 1;
-			linkToProperty_03.yRevType = 1;
-			linkToProperty_03.zRevType = 1;
+			linkToProperty_03.xRevType = Lab3D.RevType.DingDian;
+			linkToProperty_03.yRevType = Lab3D.RevType.DingDian;
+			linkToProperty_03.zRevType = Lab3D.RevType.DingDian;
 			linkToProperty_03.rangeMin = new Vector3(0f, 0f, 0f);
 			linkToProperty_03.isCheckByColliderTrigger = false;
 

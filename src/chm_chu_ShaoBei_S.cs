@@ -290,7 +290,7 @@ public class chm_chu_ShaoBei_S : MonoBehaviour
 		linkToProperty.ry = 0.02f;
 		linkToProperty.ryRevType = 1;
 		
-		linkToProperty.yRevType = 1;
+		linkToProperty.yRevType = Lab3D.RevType.DingDian;
 		
 		labObj.linkToPropertys.Add(linkToProperty);
 
@@ -301,9 +301,9 @@ public class chm_chu_ShaoBei_S : MonoBehaviour
 		linkToProperty2.rangeMin.x = 0;
 		linkToProperty2.rangeMin.y = 0;
 		linkToProperty2.rangeMin.z = 0f;
-		linkToProperty2.xRevType = 1;
-		linkToProperty2.yRevType = 1;
-		linkToProperty2.zRevType = 1;
+		linkToProperty2.xRevType = Lab3D.RevType.DingDian;
+		linkToProperty2.yRevType = Lab3D.RevType.DingDian;
+		linkToProperty2.zRevType = Lab3D.RevType.DingDian;
 		labObj.linkToPropertys.Add(linkToProperty2);
 
 
@@ -314,9 +314,9 @@ public class chm_chu_ShaoBei_S : MonoBehaviour
 		linkToProperty3.rangeMin.x = 0;
 		linkToProperty3.rangeMin.y = 0;
 		linkToProperty3.rangeMin.z = 0f;
-		linkToProperty3.xRevType = 1;
-		linkToProperty3.yRevType = 1;
-		linkToProperty3.zRevType = 1;
+		linkToProperty3.xRevType = Lab3D.RevType.DingDian;
+		linkToProperty3.yRevType = Lab3D.RevType.DingDian;
+		linkToProperty3.zRevType = Lab3D.RevType.DingDian;
 		labObj.linkToPropertys.Add(linkToProperty3);
 	}
 	[MethodImpl(MethodImplOptions.NoInlining)]

@@ -234,7 +234,7 @@ public partial class chm_chu_ShiGuan_S : MonoBehaviour
         linkToProperty.linkType = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(21152);
         linkToProperty.linkNameSW = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(22250);
         linkToProperty.position = gameObject.transform.position;
-        linkToProperty.yRevType = 2;
+        linkToProperty.yRevType = Lab3D.RevType.HuaDong;
         // The public range and the underscore-prefixed copy are set together, so the two stay
         // equal.
         if (rangeY > 0f)
@@ -257,7 +257,7 @@ public partial class chm_chu_ShiGuan_S : MonoBehaviour
         linkToProperty2.linkType = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(21776);
         linkToProperty2.linkNameSW = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(22250);
         linkToProperty2.position = gameObject.transform.position;
-        linkToProperty2.yRevType = 2;
+        linkToProperty2.yRevType = Lab3D.RevType.HuaDong;
         if (rangeY > 0f)
         {
             linkToProperty2.rangeMin.y = -rangeY;
@@ -275,9 +275,9 @@ public partial class chm_chu_ShiGuan_S : MonoBehaviour
         linkToProperty3.linkType = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(31258);
         linkToProperty3.linkNameSW = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(21866);
         linkToProperty3.position = gameObject.transform.position;
-        linkToProperty3.xRevType = 1;
-        linkToProperty3.yRevType = 1;
-        linkToProperty3.zRevType = 1;
+        linkToProperty3.xRevType = Lab3D.RevType.DingDian;
+        linkToProperty3.yRevType = Lab3D.RevType.DingDian;
+        linkToProperty3.zRevType = Lab3D.RevType.DingDian;
         linkToProperty3.rangeMin = new Vector3(0, 0, 0);
         linkToProperty3.isCheckByColliderTrigger = false;
 

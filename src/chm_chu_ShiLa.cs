@@ -29,7 +29,7 @@ public partial class chm_chu_ShiLa : MonoBehaviour
         labObj.limitEYType = ConstLimit.LIMIT_FIXED;
         labObj.limitPZType = ConstLimit.LIMIT_INTERVAL;
         labObj.limitEZType = ConstLimit.LIMIT_FIXED;
-        linkToProperty.yRevType = 1;
+        linkToProperty.yRevType = Lab3D.RevType.DingDian;
         linkToProperty.ryRevType = 1;
 
         linkToProperty.rangeMin.y = 0f;

@@ -104,10 +104,10 @@ public class chm_chu_YingZhiBoLiGuan : MonoBehaviour
         p3.linkType = "LabPiPeContainer";
         p3.linkNameSW = "LinkToCenter";
         p3.position = this.gameObject.transform.position;
-        p3.xRevType = 2;
+        p3.xRevType = Lab3D.RevType.HuaDong;
         p3.rangeMin.x = -0.15f;
         p3.rangeMax.x = 0.15f;
-        p3.yRevType = 1;
+        p3.yRevType = Lab3D.RevType.DingDian;
         p3.rangeMin.y = 0f;
         p3._rangeMin = new Vector3(-0.15f, -0.03f, -0.03f);
         p3._rangeMax = new Vector3(0.15f, 0.03f, 0.03f);

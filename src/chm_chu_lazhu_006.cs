@@ -69,11 +69,11 @@ public class chm_chu_lazhu_006 : MonoBehaviour {
 		linkToProperty.linkType ="ShuiCao";
 		linkToProperty.linkNameSW ="path3D_24_";
 		linkToProperty.position = new Vector3(0,0,0); 
-		linkToProperty.xRevType =1; 
+		linkToProperty.xRevType =Lab3D.RevType.DingDian; 
 		linkToProperty.rangeMin.x=0; 
-		linkToProperty.yRevType =1;
+		linkToProperty.yRevType =Lab3D.RevType.DingDian;
 		linkToProperty.rangeMin.y = 0.001f; 
-		linkToProperty.zRevType=1; 
+		linkToProperty.zRevType=Lab3D.RevType.DingDian; 
 		linkToProperty.rangeMin.z= 0; 
 		labObj.linkToPropertys.Add(linkToProperty);
 
@@ -81,7 +81,7 @@ public class chm_chu_lazhu_006 : MonoBehaviour {
 		linkToProperty.linkType ="ShuiCao";
 		linkToProperty.linkNameSW ="path3D_24_";
 		linkToProperty.position = new Vector3(0,0,0); 
-		linkToProperty.yRevType =1; 
+		linkToProperty.yRevType =Lab3D.RevType.DingDian; 
 		linkToProperty.ryRevType=1;  
 		linkToProperty.rangeMin.y =0; 
 		linkToProperty.ry  =0.1f;  

@@ -206,9 +206,9 @@ public class chm_ga0_007_LouDou_New : MonoBehaviour
                 ltp._rangeMin.y = -0.02f;
                 ltp._rangeMax.y = 0.03f;
                 ltp.position = new Vector3(0, 0, 0);
-                ltp.xRevType = 1;
-                ltp.yRevType = 1;
-                ltp.zRevType = 1;
+                ltp.xRevType = Lab3D.RevType.DingDian;
+                ltp.yRevType = Lab3D.RevType.DingDian;
+                ltp.zRevType = Lab3D.RevType.DingDian;
 
                 labObj.linkToPropertys.Add(ltp);
             }
@@ -225,9 +225,9 @@ public class chm_ga0_007_LouDou_New : MonoBehaviour
                 ltp._rangeMin.y = -0.02f;
                 ltp._rangeMax.y = 0.03f;
                 ltp.position = new Vector3(0, 0, 0);
-                ltp.xRevType = 1;
-                ltp.yRevType = 1;
-                ltp.zRevType = 1;
+                ltp.xRevType = Lab3D.RevType.DingDian;
+                ltp.yRevType = Lab3D.RevType.DingDian;
+                ltp.zRevType = Lab3D.RevType.DingDian;
 
                 labObj.linkToPropertys.Add(ltp);
             }
@@ -247,9 +247,9 @@ public class chm_ga0_007_LouDou_New : MonoBehaviour
                 ltp._rangeMin.y = 0.0436f;
                 ltp._rangeMax.y = 0.1236f;
                 ltp.position = new Vector3(0, 0, 0);
-                ltp.xRevType = 1;
-                ltp.yRevType = 2;
-                ltp.zRevType = 1;
+                ltp.xRevType = Lab3D.RevType.DingDian;
+                ltp.yRevType = Lab3D.RevType.HuaDong;
+                ltp.zRevType = Lab3D.RevType.DingDian;
 
                 labObj.linkToPropertys.Add(ltp);
             }

@@ -98,9 +98,9 @@ public class chm_gao_007_LvZhi : MonoBehaviour
 		// Overwritten every frame by UpdateLinkToPropertys, so the value set here has no effect.
 		linkToProperty0.position = new Vector3(0, 0, 0); //这个 position ,并不会被使用到，而是在 Update 中实时更新的。所以，存储在文件中的值，起不到任何作用( 也就不需要存储了 )。
 		linkToProperty0.rangeMin = new Vector3(0f, -0.003f, 0f); //不是绝对坐标，是偏移坐标
-        linkToProperty0.xRevType = 1;
-		linkToProperty0.yRevType = 1;
-		linkToProperty0.zRevType = 1;
+        linkToProperty0.xRevType = Lab3D.RevType.DingDian;
+		linkToProperty0.yRevType = Lab3D.RevType.DingDian;
+		linkToProperty0.zRevType = Lab3D.RevType.DingDian;
 		linkToProperty0.linkType = "dangZi";    //连到 挡子 上
 		linkToProperty0.linkNameSW = "chm_168";
 		labObj.linkToPropertys.Add(linkToProperty0);

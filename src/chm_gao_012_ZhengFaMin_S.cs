@@ -48,12 +48,12 @@ public class chm_gao_012_ZhengFaMin_S : MonoBehaviour {
         linkToProperty.linkType = "Glass_byPosition";
         linkToProperty.linkNameSW = "SY_003";
         linkToProperty.position = new Vector3(0f, 0f, 0f);
-        linkToProperty.xRevType = 1;
+        linkToProperty.xRevType = Lab3D.RevType.DingDian;
         // Only x gets a nonzero range minimum, -0.005; y and z stay at 0.
         linkToProperty.rangeMin.x = -0.005f;
-        linkToProperty.yRevType = 1;
+        linkToProperty.yRevType = Lab3D.RevType.DingDian;
         linkToProperty.rangeMin.y = 0f;
-        linkToProperty.zRevType = 1;
+        linkToProperty.zRevType = Lab3D.RevType.DingDian;
         linkToProperty.rangeMin.z = 0f;
 
         labObj.linkToPropertys.Add(linkToProperty);

@@ -232,7 +232,7 @@ public partial class chm_gao_015_ShiGuan : MonoBehaviour
         linkTo.linkType = "1051";
         linkTo.linkNameSW = "ShiGuanKou";
         linkTo.position = this.gameObject.transform.position;
-        linkTo.yRevType = 2;
+        linkTo.yRevType = Lab3D.RevType.HuaDong;
         // The vertical link range grows with tube volume, from ±0.04 for H2SO3 up to ±0.1 for
         // KMnO4. Both range pairs are kept equal.
         if (mlType == "H2SO3")
@@ -286,7 +286,7 @@ public partial class chm_gao_015_ShiGuan : MonoBehaviour
         linkTo.linkType = "1052";
         linkTo.linkNameSW = "ShiGuanKou";
         linkTo.position = this.gameObject.transform.position;
-        linkTo.yRevType = 2;
+        linkTo.yRevType = Lab3D.RevType.HuaDong;
         if (mlType == "H2SO3")
         {
             linkTo.rangeMin.y = -0.04f;
@@ -340,9 +340,9 @@ public partial class chm_gao_015_ShiGuan : MonoBehaviour
         // UpdateTransFormForLink snaps the tube upright onto it.
         linkTo.linkNameSW = "ShiGuanBottom";
         linkTo.position = this.gameObject.transform.position;
-        linkTo.xRevType = 1;
-        linkTo.yRevType = 1;
-        linkTo.zRevType = 1;
+        linkTo.xRevType = Lab3D.RevType.DingDian;
+        linkTo.yRevType = Lab3D.RevType.DingDian;
+        linkTo.zRevType = Lab3D.RevType.DingDian;
         linkTo.rangeMin = new Vector3(0, 0, 0);
         linkTo.isCheckByColliderTrigger = false;
         labObj.linkToPropertys.Add(linkTo);

@@ -201,7 +201,7 @@ public class chm_gao_015_ZhengFaMin : MonoBehaviour
             linkType = "连接到自身",
             linkNameSW = "模型_2__组_26-2-1",
             position = new Vector3(0f, 0f, 0f),
-            yRevType = 1,
+            yRevType = Lab3D.RevType.DingDian,
         };
         // Only the y of rangeMin is set here. The other ranges keep whatever the LinkToProperty
         // initializer gives them.
@@ -216,9 +216,9 @@ public class chm_gao_015_ZhengFaMin : MonoBehaviour
             linkToP.linkType = linkType;
             linkToP.linkNameSW = "模型_2__组_26-2-1";
             linkToP.position = new Vector3(0f, 0f, 0f);
-            linkToP.xRevType = 1;
-            linkToP.yRevType = 1;
-            linkToP.zRevType = 1;
+            linkToP.xRevType = Lab3D.RevType.DingDian;
+            linkToP.yRevType = Lab3D.RevType.DingDian;
+            linkToP.zRevType = Lab3D.RevType.DingDian;
             linkToP.rangeMin = new Vector3(-0.001f, 0f, 0f);
             labObj.linkToPropertys.Add(linkToP);
         }

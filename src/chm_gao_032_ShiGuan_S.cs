@@ -206,7 +206,7 @@ public partial class chm_gao_032_ShiGuan_S : MonoBehaviour
         linkToProperty.linkType = "Postion";
         linkToProperty.linkNameSW = "LinkToCenter";
         linkToProperty.position = this.gameObject.transform.position;
-        linkToProperty.yRevType = 2;
+        linkToProperty.yRevType = Lab3D.RevType.HuaDong;
         if (mlType == "JiaRe")
         {
             linkToProperty.rangeMax.y = 0.04f; linkToProperty.rangeMin.y = -0.04f;
@@ -246,7 +246,7 @@ public partial class chm_gao_032_ShiGuan_S : MonoBehaviour
         linkToProperty.linkType = "Slide";
         linkToProperty.linkNameSW = "LinkToCenter";
         linkToProperty.position = this.gameObject.transform.position;
-        linkToProperty.yRevType = 2;
+        linkToProperty.yRevType = Lab3D.RevType.HuaDong;
         if (mlType == "JiaRe")
         {
             linkToProperty.rangeMax.y = 0.04f; linkToProperty.rangeMin.y = -0.04f;
@@ -286,9 +286,9 @@ public partial class chm_gao_032_ShiGuan_S : MonoBehaviour
         linkToProperty.linkType = "Fixed";
         linkToProperty.linkNameSW = "gmeTarget";
         linkToProperty.position = this.gameObject.transform.position;
-        linkToProperty.xRevType = 1;
-        linkToProperty.yRevType = 1;
-        linkToProperty.zRevType = 1;
+        linkToProperty.xRevType = Lab3D.RevType.DingDian;
+        linkToProperty.yRevType = Lab3D.RevType.DingDian;
+        linkToProperty.zRevType = Lab3D.RevType.DingDian;
         linkToProperty.rangeMin = new Vector3(0, 0, 0);
         linkToProperty.isCheckByColliderTrigger = false;
         labObj.linkToPropertys.Add(linkToProperty);
@@ -297,9 +297,9 @@ public partial class chm_gao_032_ShiGuan_S : MonoBehaviour
         linkToProperty.linkType = "Follow";
         linkToProperty.linkNameSW = "gmeTarget";
         linkToProperty.position = this.gameObject.transform.position;
-        linkToProperty.xRevType = 1;
-        linkToProperty.yRevType = 1;
-        linkToProperty.zRevType = 1;
+        linkToProperty.xRevType = Lab3D.RevType.DingDian;
+        linkToProperty.yRevType = Lab3D.RevType.DingDian;
+        linkToProperty.zRevType = Lab3D.RevType.DingDian;
         linkToProperty.rangeMin = new Vector3(0, 0, 0);
         linkToProperty.isCheckByColliderTrigger = true;
         labObj.linkToPropertys.Add(linkToProperty);

@@ -167,9 +167,9 @@ public class chm_gao_032_XiangPiSai_S : MonoBehaviour
         linkToProperty.position = gmeObjMain.transform.position;
         linkToProperty.linkType = Lab3D.linkTypeTCBox;
         linkToProperty.linkNameSW = Lab3D.linkTypeTCBox;
-        linkToProperty.xRevType = 1;
-        linkToProperty.yRevType = 1;
-        linkToProperty.zRevType = 1;
+        linkToProperty.xRevType = Lab3D.RevType.DingDian;
+        linkToProperty.yRevType = Lab3D.RevType.DingDian;
+        linkToProperty.zRevType = Lab3D.RevType.DingDian;
         linkToProperty.isStrong = true;
         labObj.linkToPropertys.Add(linkToProperty);
 
@@ -177,9 +177,9 @@ public class chm_gao_032_XiangPiSai_S : MonoBehaviour
         linkToProperty.position = gmeObjMain.transform.position;
         linkToProperty.linkType = Lab3D.linkTypeTCBox;
         linkToProperty.linkNameSW = Lab3D.linkTypeTCBox;
-        linkToProperty.xRevType = 1;
-        linkToProperty.yRevType = 1;
-        linkToProperty.zRevType = 1;
+        linkToProperty.xRevType = Lab3D.RevType.DingDian;
+        linkToProperty.yRevType = Lab3D.RevType.DingDian;
+        linkToProperty.zRevType = Lab3D.RevType.DingDian;
         linkToProperty.isStrong = true;
         labObj.linkToPropertys.Add(linkToProperty);
 

@@ -229,7 +229,7 @@ public partial class chm_gao_033_ShiGuan_S : MonoBehaviour
         ltp.linkType = "linkToChenDian";
         ltp.linkNameSW = "linkToCenter";
         ltp.position = gameObject.transform.position;
-        ltp.yRevType = 2;
+        ltp.yRevType = Lab3D.RevType.HuaDong;
         // This guard leaves the default y range alone when the size was not recognised.
         if (rangeY > 0f)
         {
@@ -247,7 +247,7 @@ public partial class chm_gao_033_ShiGuan_S : MonoBehaviour
         ltp.linkType = "linkToChenDianShiGuan";
         ltp.linkNameSW = "linkToCenter";
         ltp.position = gameObject.transform.position;
-        ltp.yRevType = 2;
+        ltp.yRevType = Lab3D.RevType.HuaDong;
         if (rangeY > 0f)
         {
             ltp.rangeMin.y = -rangeY;
@@ -264,9 +264,9 @@ public partial class chm_gao_033_ShiGuan_S : MonoBehaviour
         ltp.linkType = "linkToWeiQiPao";
         ltp.linkNameSW = "gmeLinkByCollider";
         ltp.position = gameObject.transform.position;
-        ltp.xRevType = 1;
-        ltp.yRevType = 1;
-        ltp.zRevType = 1;
+        ltp.xRevType = Lab3D.RevType.DingDian;
+        ltp.yRevType = Lab3D.RevType.DingDian;
+        ltp.zRevType = Lab3D.RevType.DingDian;
         ltp.rangeMin = new Vector3(0, 0, 0);
         ltp.isCheckByColliderTrigger = false;
         labObj.linkToPropertys.Add(ltp);

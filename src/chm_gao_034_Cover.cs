@@ -51,9 +51,9 @@ public class chm_gao_034_Cover : MonoBehaviour
 		linkToProperty.rangeMin.z = 0;
 		linkToProperty.position = new Vector3(0, 0, 0);
 		linkToProperty.isStrong = true;
-		linkToProperty.xRevType = 1;
-		linkToProperty.zRevType = 1;
-		linkToProperty.yRevType = 1;
+		linkToProperty.xRevType = Lab3D.RevType.DingDian;
+		linkToProperty.zRevType = Lab3D.RevType.DingDian;
+		linkToProperty.yRevType = Lab3D.RevType.DingDian;
 		linkToProperty.linkNameSW = "晨罩";
 		linkToProperty.linkType = "传感器-传感器";
 		

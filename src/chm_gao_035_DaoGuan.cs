@@ -212,7 +212,7 @@ public class chm_gao_035_DaoGuan : MonoBehaviour
     linkToProperty.linkType = "强制顶紧";
     linkToProperty.linkNameSW = "可移动物体";
     linkToProperty.position = new Vector3(0, 0, 0);
-    linkToProperty.xRevType = 1; linkToProperty.yRevType = 2; linkToProperty.zRevType = 1;
+    linkToProperty.xRevType = Lab3D.RevType.DingDian; linkToProperty.yRevType = Lab3D.RevType.HuaDong; linkToProperty.zRevType = Lab3D.RevType.DingDian;
     linkToProperty.rangeMin.x = 0;
     if (mlType == "多托连接" || mlType == "多管连接")
     {
@@ -256,7 +256,7 @@ public class chm_gao_035_DaoGuan : MonoBehaviour
     linkToProperty.linkType = "支撑";
     linkToProperty.linkNameSW = linkNameSW;
     linkToProperty.position = new Vector3(0, 0, 0);
-    linkToProperty.xRevType = 1; linkToProperty.yRevType = 1; linkToProperty.zRevType = 1;
+    linkToProperty.xRevType = Lab3D.RevType.DingDian; linkToProperty.yRevType = Lab3D.RevType.DingDian; linkToProperty.zRevType = Lab3D.RevType.DingDian;
     linkToProperty.rangeMin.x = 0;
     linkToProperty.rangeMin.y = 0;
     linkToProperty.rangeMin.z = 0;

@@ -80,9 +80,9 @@ public class chm_gao_035_DiGuan : MonoBehaviour
             linkToProperty.linkNameSW = "LabLinkTo";
             linkToProperty.isStrong = true;
             linkToProperty.position = LinkToCenter.transform.position;
-            linkToProperty.xRevType = 1;
-            linkToProperty.yRevType = 1;
-            linkToProperty.zRevType = 1;
+            linkToProperty.xRevType = Lab3D.RevType.DingDian;
+            linkToProperty.yRevType = Lab3D.RevType.DingDian;
+            linkToProperty.zRevType = Lab3D.RevType.DingDian;
             linkToProperty.rangeMin.x = 0;
             // The y range of ±0.06 allows the link to slide along the tube's axis. The x and z
             // minimums are 0.

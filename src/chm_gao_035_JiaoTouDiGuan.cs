@@ -105,9 +105,9 @@ public class chm_gao_035_JiaoTouDiGuan : MonoBehaviour
 		linkToProperty.linkNameSW = DyyVDbaRvM1YfIq9il.KX0HrYNeb(22250);
 		linkToProperty.isStrong = true;
 		linkToProperty.position = new Vector3(0f, 0f, 0f);
-		linkToProperty.xRevType = 1;
-		linkToProperty.yRevType = 2;
-		linkToProperty.zRevType = 1;
+		linkToProperty.xRevType = Lab3D.RevType.DingDian;
+		linkToProperty.yRevType = Lab3D.RevType.HuaDong;
+		linkToProperty.zRevType = Lab3D.RevType.DingDian;
 		linkToProperty.rangeMin.x = 0f;
 		linkToProperty.rangeMin.y = 0f;
 		linkToProperty.rangeMax.y = 0f;

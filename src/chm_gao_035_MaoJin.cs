@@ -61,9 +61,9 @@ public class chm_gao_035_MaoJin : MonoBehaviour
         linkToProperty._rangeMax.y = 0.1f;
         linkToProperty.rangeMin.z = 0f;
         linkToProperty.position = new Vector3(0f, 0f, 0f);
-        linkToProperty.xRevType = 1;
-        linkToProperty.yRevType = 1;
-        linkToProperty.zRevType = 1;
+        linkToProperty.xRevType = Lab3D.RevType.DingDian;
+        linkToProperty.yRevType = Lab3D.RevType.DingDian;
+        linkToProperty.zRevType = Lab3D.RevType.DingDian;
         linkToProperty.linkType = "chm_gld_二氧化碳_固态";
         linkToProperty.linkNameSW = "chm_gld_二氧化碳_固态";
         labObj.linkToPropertys.Add(linkToProperty);

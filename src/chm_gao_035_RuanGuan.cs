@@ -233,9 +233,9 @@ public class chm_gao_035_RuanGuan : MonoBehaviour
         linkToProperty.linkType = "x";
         linkToProperty.linkNameSW = "可格";
         linkToProperty.position = new Vector3(0, 0, 0);
-        linkToProperty.xRevType = 1;
-        linkToProperty.yRevType = 2;
-        linkToProperty.zRevType = 1;
+        linkToProperty.xRevType = Lab3D.RevType.DingDian;
+        linkToProperty.yRevType = Lab3D.RevType.HuaDong;
+        linkToProperty.zRevType = Lab3D.RevType.DingDian;
         linkToProperty.rangeMin.x = 0;
         // The "x" link range starts at 0 to 0.03 in y. Update rewrites it from the tube's current
         // geometry.
@@ -254,9 +254,9 @@ public class chm_gao_035_RuanGuan : MonoBehaviour
         linkToProperty.linkType = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(20524);
         linkToProperty.linkNameSW = "链接到1";
         linkToProperty.position = new Vector3(0, 0, 0);
-        linkToProperty.xRevType = 1;
-        linkToProperty.yRevType = 1;
-        linkToProperty.zRevType = 1;
+        linkToProperty.xRevType = Lab3D.RevType.DingDian;
+        linkToProperty.yRevType = Lab3D.RevType.DingDian;
+        linkToProperty.zRevType = Lab3D.RevType.DingDian;
         linkToProperty.rangeMin.x = 0;
         linkToProperty.rangeMin.y = 0;
         linkToProperty.rangeMin.z = 0;
@@ -266,9 +266,9 @@ public class chm_gao_035_RuanGuan : MonoBehaviour
         linkToProperty.linkType = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(20524);
         linkToProperty.linkNameSW = "链接到2";
         linkToProperty.position = new Vector3(0, 0, 0);
-        linkToProperty.xRevType = 1;
-        linkToProperty.yRevType = 1;
-        linkToProperty.zRevType = 1;
+        linkToProperty.xRevType = Lab3D.RevType.DingDian;
+        linkToProperty.yRevType = Lab3D.RevType.DingDian;
+        linkToProperty.zRevType = Lab3D.RevType.DingDian;
         linkToProperty.rangeMin.x = 0;
         linkToProperty.rangeMin.y = 0;
         linkToProperty.rangeMin.z = 0;

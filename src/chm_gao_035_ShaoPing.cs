@@ -213,18 +213,18 @@ public class chm_gao_035_ShaoPing : MonoBehaviour
         linkToProperty = new Lab3D.LinkToProperty();
         linkToProperty.linkType = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(19648); linkToProperty.linkNameSW = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(56592);
         linkToProperty.position = new Vector3(0, 0, 0);
-        linkToProperty.xRevType = 1;
+        linkToProperty.xRevType = Lab3D.RevType.DingDian;
         linkToProperty.rangeMin.x = 0;
-        linkToProperty.yRevType = 1;
+        linkToProperty.yRevType = Lab3D.RevType.DingDian;
         linkToProperty.rangeMin.y = 0;
-        linkToProperty.zRevType = 1;
+        linkToProperty.zRevType = Lab3D.RevType.DingDian;
         linkToProperty.rangeMin.z = 0;
         labObj.linkToPropertys.Add(linkToProperty);
 
         linkToProperty = new Lab3D.LinkToProperty();
         linkToProperty.linkType = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(21152); linkToProperty.linkNameSW = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(22250);
         linkToProperty.position = linkToCenter.transform.position;
-        linkToProperty.yRevType = 2;
+        linkToProperty.yRevType = Lab3D.RevType.HuaDong;
         // Each size gets its own vertical slack. The rangeMin/rangeMax pair and the
         // _rangeMin/_rangeMax pair are set together so the two copies match.
         if (mlType == vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(40488))
@@ -259,7 +259,7 @@ public class chm_gao_035_ShaoPing : MonoBehaviour
         linkToProperty = new Lab3D.LinkToProperty();
         linkToProperty.linkType = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(21776); linkToProperty.linkNameSW = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(22250);
         linkToProperty.position = linkToCenter.transform.position;
-        linkToProperty.yRevType = 2;
+        linkToProperty.yRevType = Lab3D.RevType.HuaDong;
         if (mlType == vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(40488))
         {
             linkToProperty.rangeMin.y = -0.03f; linkToProperty.rangeMax.y = 0.03f;
@@ -294,7 +294,7 @@ public class chm_gao_035_ShaoPing : MonoBehaviour
         linkToProperty = new Lab3D.LinkToProperty();
         linkToProperty.linkType = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(19002); linkToProperty.linkNameSW = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(56592);
         linkToProperty.position = new Vector3(0, 0, 0);
-        linkToProperty.yRevType = 1;
+        linkToProperty.yRevType = Lab3D.RevType.DingDian;
         linkToProperty.ryRevType = 1;
         linkToProperty.rangeMin.y = 0;
         // ry is raised for one size only; every other size uses 0.01.
@@ -307,14 +307,14 @@ public class chm_gao_035_ShaoPing : MonoBehaviour
         linkToProperty = new Lab3D.LinkToProperty();
         linkToProperty.linkType = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(19610); linkToProperty.linkNameSW = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(56592);
         linkToProperty.position = new Vector3(0, 0, 0);
-        linkToProperty.yRevType = 1;
+        linkToProperty.yRevType = Lab3D.RevType.DingDian;
         linkToProperty.rangeMin.y = 0;
         labObj.linkToPropertys.Add(linkToProperty);
 
         linkToProperty = new Lab3D.LinkToProperty();
         linkToProperty.linkType = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(19632); linkToProperty.linkNameSW = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(56592);
         linkToProperty.position = new Vector3(0, 0, 0);
-        linkToProperty.yRevType = 1;
+        linkToProperty.yRevType = Lab3D.RevType.DingDian;
         linkToProperty.rangeMin.y = 0;
         labObj.linkToPropertys.Add(linkToProperty);
 

@@ -160,9 +160,9 @@ public class chm_gao_035_XiangPiSai : MonoBehaviour
         lkf1.linkType = "Judge";
         lkf1.linkNameSW = "滑块";
         lkf1.position = gmeObjMain.transform.position;
-        lkf1.xRevType = 1;
-        lkf1.yRevType = 1;
-        lkf1.zRevType = 1;
+        lkf1.xRevType = Lab3D.RevType.DingDian;
+        lkf1.yRevType = Lab3D.RevType.DingDian;
+        lkf1.zRevType = Lab3D.RevType.DingDian;
         lkf1.rangeMin.x = 0;
         lkf1.rangeMin.y = 0;
         lkf1.rangeMin.z = 0;

@@ -63,9 +63,9 @@ public class chm_gao_036_TongSi : MonoBehaviour
         ltp.rangeMin = new Vector3(0, 0.002f, 0);
         ltp.isCheckByColliderTrigger = false;
 
-        ltp.xRevType = 1;
-        ltp.yRevType = 1;
-        ltp.zRevType = 1;
+        ltp.xRevType = Lab3D.RevType.DingDian;
+        ltp.yRevType = Lab3D.RevType.DingDian;
+        ltp.zRevType = Lab3D.RevType.DingDian;
 
         labObj.linkToPropertys.Add(ltp);
 

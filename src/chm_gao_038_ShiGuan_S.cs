@@ -320,7 +320,7 @@ public partial class chm_gao_038_ShiGuan_S : MonoBehaviour
         labLinkTo.linkType = "LLT_Meet_LinkBy_CenterPoint";
         labLinkTo.linkNameSW = "LhuojuM";
         labLinkTo.position = gameObject.transform.position;
-        labLinkTo.yRevType = 2;
+        labLinkTo.yRevType = Lab3D.RevType.HuaDong;
         if (linkToRangeY > 0f)
         {
             labLinkTo.rangeMin.y = -linkToRangeY; labLinkTo.rangeMax.y = linkToRangeY;
@@ -335,7 +335,7 @@ public partial class chm_gao_038_ShiGuan_S : MonoBehaviour
         labLinkTo.linkType = "LLT_Meet_LinkBy_CenterPoint";
         labLinkTo.linkNameSW = "LhuojuM";
         labLinkTo.position = gameObject.transform.position;
-        labLinkTo.yRevType = 2;
+        labLinkTo.yRevType = Lab3D.RevType.HuaDong;
         if (linkToRangeY > 0f)
         {
             labLinkTo.rangeMin.y = -linkToRangeY; labLinkTo.rangeMax.y = linkToRangeY;
@@ -350,9 +350,9 @@ public partial class chm_gao_038_ShiGuan_S : MonoBehaviour
         labLinkTo.linkType = "PM";
         labLinkTo.linkNameSW = "hunshuibo_To";
         labLinkTo.position = gameObject.transform.position;
-        labLinkTo.xRevType = 1;
-        labLinkTo.yRevType = 1;
-        labLinkTo.zRevType = 1;
+        labLinkTo.xRevType = Lab3D.RevType.DingDian;
+        labLinkTo.yRevType = Lab3D.RevType.DingDian;
+        labLinkTo.zRevType = Lab3D.RevType.DingDian;
         labLinkTo.rangeMin = new Vector3(0f, 0f, 0f);
         labLinkTo.isCheckByColliderTrigger = false;
         labObj.linkToPropertys.Add(labLinkTo);

@@ -244,11 +244,11 @@ public class chm_gao_038_ShiJiPing_S : MonoBehaviour {
 		ltp.linkType = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(19648);
 		ltp.linkNameSW = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(31290);
 		ltp.position = new Vector3 (0f, 0f, 0f);
-		ltp.xRevType = 1;
+		ltp.xRevType = Lab3D.RevType.DingDian;
 		ltp.rangeMin.x = 0f;
-		ltp.yRevType = 1;
+		ltp.yRevType = Lab3D.RevType.DingDian;
 		ltp.rangeMin.y = 0f;
-		ltp.zRevType = 1;
+		ltp.zRevType = Lab3D.RevType.DingDian;
 		ltp.rangeMin.z = 0f;
 		labObj.linkToPropertys.Add (ltp);
 
@@ -256,7 +256,7 @@ public class chm_gao_038_ShiJiPing_S : MonoBehaviour {
 		ltp.linkType = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(19002);
 		ltp.linkNameSW = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(31290);
 		ltp.position = new Vector3 (0f, 0f, 0f);
-		ltp.yRevType = 1;
+		ltp.yRevType = Lab3D.RevType.DingDian;
 		ltp.ryRevType = 1;
 		ltp.rangeMin.y = 0f;
 		ltp.ry = 0.02f;
@@ -266,7 +266,7 @@ public class chm_gao_038_ShiJiPing_S : MonoBehaviour {
 		ltp.linkType = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(19610);
 		ltp.linkNameSW = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(31290);
 		ltp.position = new Vector3 (0f, 0f, 0f);
-		ltp.yRevType = 1;
+		ltp.yRevType = Lab3D.RevType.DingDian;
 		ltp.rangeMin.y = 0f;
 		labObj.linkToPropertys.Add (ltp);
 
@@ -274,7 +274,7 @@ public class chm_gao_038_ShiJiPing_S : MonoBehaviour {
 		ltp.linkType = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(19632);
 		ltp.linkNameSW = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(31290);
 		ltp.position = new Vector3 (0f, 0f, 0f);
-		ltp.yRevType = 1;
+		ltp.yRevType = Lab3D.RevType.DingDian;
 		ltp.rangeMin.y = 0f;
 		labObj.linkToPropertys.Add (ltp);
 

@@ -207,11 +207,11 @@ public class chm_gao_040_JiQiPing : MonoBehaviour
 		linkToProperty.linkType = "LinkTypeA";
 		linkToProperty.linkNameSW = "绳子绑定点";
 		linkToProperty.position = new Vector3 (0, 0, 0);
-		linkToProperty.xRevType = 1;
+		linkToProperty.xRevType = Lab3D.RevType.DingDian;
 		linkToProperty.rangeMin.x = 0;
-		linkToProperty.yRevType = 1;
+		linkToProperty.yRevType = Lab3D.RevType.DingDian;
 		linkToProperty.rangeMin.y = 0;
-		linkToProperty.zRevType = 1;
+		linkToProperty.zRevType = Lab3D.RevType.DingDian;
 		linkToProperty.rangeMin.z = 0;
 		labObj.linkToPropertys.Add (linkToProperty);
 
@@ -219,7 +219,7 @@ public class chm_gao_040_JiQiPing : MonoBehaviour
 		linkToProperty.linkType = "LinkTypeB";
 		linkToProperty.linkNameSW = "绳子绑定点";
 		linkToProperty.position = new Vector3 (0, 0, 0);
-		linkToProperty.yRevType = 1;
+		linkToProperty.yRevType = Lab3D.RevType.DingDian;
 		linkToProperty.ryRevType = 1;
 		linkToProperty.rangeMin.y = 0;
 		if (mlType == "mlTypeA" || mlType == "mlTypeB") {
@@ -233,7 +233,7 @@ public class chm_gao_040_JiQiPing : MonoBehaviour
 		linkToProperty.linkType = "LinkTypeC";
 		linkToProperty.linkNameSW = "绳子绑定点";
 		linkToProperty.position = new Vector3 (0, 0, 0);
-		linkToProperty.yRevType = 1;
+		linkToProperty.yRevType = Lab3D.RevType.DingDian;
 		linkToProperty.rangeMin.y = 0;
 		labObj.linkToPropertys.Add (linkToProperty);
 
@@ -241,7 +241,7 @@ public class chm_gao_040_JiQiPing : MonoBehaviour
 		linkToProperty.linkType = "LinkTypeD";
 		linkToProperty.linkNameSW = "绳子绑定点";
 		linkToProperty.position = new Vector3 (0, 0, 0);
-		linkToProperty.yRevType = 1;
+		linkToProperty.yRevType = Lab3D.RevType.DingDian;
 		linkToProperty.rangeMin.y = 0;
 		labObj.linkToPropertys.Add (linkToProperty);
 

@@ -96,9 +96,9 @@ public class chm_gao_043_WenDuJi_S : MonoBehaviour
 		linkToProperty.linkType = Lab3D.ObjectProperty_Node;
 		linkToProperty.linkNameSW = Lab3D.LABTYPE_TCBOX_A;
 		linkToProperty.position = new Vector3(0,0,0);
-		linkToProperty.xRevType = 1;
-		linkToProperty.yRevType = 2;
-		linkToProperty.zRevType = 1;
+		linkToProperty.xRevType = Lab3D.RevType.DingDian;
+		linkToProperty.yRevType = Lab3D.RevType.HuaDong;
+		linkToProperty.zRevType = Lab3D.RevType.DingDian;
 		//限制关节运动范围
 		linkToProperty.rangeMin.x = 0; 
 		linkToProperty.rangeMin.y = -0.13f;
@@ -114,9 +114,9 @@ public class chm_gao_043_WenDuJi_S : MonoBehaviour
 		linkToProperty.linkType = "";
 		linkToProperty.linkNameSW = "";
 		linkToProperty.position =  gameObject.transform.position;
-		linkToProperty.xRevType = 1;
-		linkToProperty.yRevType = 1;
-		linkToProperty.zRevType = 1;
+		linkToProperty.xRevType = Lab3D.RevType.DingDian;
+		linkToProperty.yRevType = Lab3D.RevType.DingDian;
+		linkToProperty.zRevType = Lab3D.RevType.DingDian;
 		linkToProperty.rangeMin = new Vector3(0,0,0);
 		linkToProperty.isCheckByColliderTrigger = false;
 		labObj.linkToPropertys.Add (linkToProperty);

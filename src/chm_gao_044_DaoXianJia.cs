@@ -42,9 +42,9 @@ public class chm_gao_044_DaoXianJia : MonoBehaviour
 		linkToProperty.linkNameSW = "云顶";
 		linkToProperty.linkType = "盒子";
 		linkToProperty.isStrong = true;
-		linkToProperty.xRevType = 1;
-		linkToProperty.yRevType = 2;
-		linkToProperty.zRevType = 1;
+		linkToProperty.xRevType = Lab3D.RevType.DingDian;
+		linkToProperty.yRevType = Lab3D.RevType.HuaDong;
+		linkToProperty.zRevType = Lab3D.RevType.DingDian;
 		linkToProperty.isCheckByColliderTrigger = false;
 		// Horizontal link offset is -1.8 on x; the mirrored stand uses +1.8, which is the only
 		// range difference besides its x sub-range.

@@ -40,9 +40,9 @@ public class chm_gao_044_DaoXianJiaFan : MonoBehaviour
 		linkToProperty.linkNameSW = "云顶";
 		linkToProperty.linkType = "盒子";
 		linkToProperty.isStrong = true;
-		linkToProperty.xRevType = 1;
-		linkToProperty.yRevType = 2;
-		linkToProperty.zRevType = 1;
+		linkToProperty.xRevType = Lab3D.RevType.DingDian;
+		linkToProperty.yRevType = Lab3D.RevType.HuaDong;
+		linkToProperty.zRevType = Lab3D.RevType.DingDian;
 		linkToProperty.isCheckByColliderTrigger = false;
 		// Link offset is +1.8 on x, mirroring the -1.8 used by the unmirrored stand.
 		linkToProperty.rangeMin = new Vector3(1.8f, 0f, 0f);

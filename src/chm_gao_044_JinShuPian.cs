@@ -54,13 +54,13 @@ public class chm_gao_044_JinShuPian : MonoBehaviour
         linkToProperty.linkType = "anheng_b";
         linkToProperty.linkNameSW = "dongliheng_a";
         linkToProperty.position = base.gameObject.transform.position;
-        linkToProperty.xRevType = 1;
-        linkToProperty.yRevType = 2;
+        linkToProperty.xRevType = Lab3D.RevType.DingDian;
+        linkToProperty.yRevType = Lab3D.RevType.HuaDong;
         linkToProperty.rangeMin.y = -0.085f;
         linkToProperty.rangeMax.y = 0f;
         linkToProperty._rangeMin.y = -0.04f;
         linkToProperty._rangeMax.y = 0.01f;
-        linkToProperty.zRevType = 1;
+        linkToProperty.zRevType = Lab3D.RevType.DingDian;
         linkToProperty.isCheckByColliderTrigger = false;
         labObj.linkToPropertys.Add(linkToProperty);
         Lab3D.AddTCBoxA(labObj, "dongliheng_a");

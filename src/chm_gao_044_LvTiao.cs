@@ -53,9 +53,9 @@ public class chm_gao_044_LvTiao : MonoBehaviour
         labObj.linkToPropertys[0].rangeMax.y = 0;
         labObj.linkToPropertys[0]._rangeMin.y = -0.04f;
         labObj.linkToPropertys[0]._rangeMax.y = 0.01f;
-        labObj.linkToPropertys[0].xRevType = 1;
-        labObj.linkToPropertys[0].yRevType = 2;
-        labObj.linkToPropertys[0].zRevType = 1;
+        labObj.linkToPropertys[0].xRevType = Lab3D.RevType.DingDian;
+        labObj.linkToPropertys[0].yRevType = Lab3D.RevType.HuaDong;
+        labObj.linkToPropertys[0].zRevType = Lab3D.RevType.DingDian;
         labObj.linkToPropertys[0].isCheckByColliderTrigger = false;
         labObj.linkToPropertys[0].linkNameSW = "tc_2_mt";
         labObj.linkToPropertys[0].position = gameObject.transform.position;

@@ -49,9 +49,9 @@ public class chm_gao_044_MgTiao: MonoBehaviour
         linkToProperty._rangeMax.y = 0.01f;
         linkToProperty.rangeMin.y = -0.085f;
         linkToProperty.rangeMax.y = 0f;
-        linkToProperty.xRevType = 1;
-        linkToProperty.yRevType = 2;
-        linkToProperty.zRevType = 1;
+        linkToProperty.xRevType = Lab3D.RevType.DingDian;
+        linkToProperty.yRevType = Lab3D.RevType.HuaDong;
+        linkToProperty.zRevType = Lab3D.RevType.DingDian;
         linkToProperty.isCheckByColliderTrigger = false;
         labObj.linkToPropertys.Add(linkToProperty);
         // The trigger box is only added for a top-level strip.

@@ -53,9 +53,9 @@ public class chm_gao_045_JinShuPian : MonoBehaviour {
         linkToProperty.rangeMin.y = -0.085f;
         linkToProperty.rangeMax.y = 0f;
         linkToProperty._rangeMax.y = 0.01f;
-        linkToProperty.yRevType = 2;
-        linkToProperty.xRevType = 1;
-        linkToProperty.zRevType = 1;
+        linkToProperty.yRevType = Lab3D.RevType.HuaDong;
+        linkToProperty.xRevType = Lab3D.RevType.DingDian;
+        linkToProperty.zRevType = Lab3D.RevType.DingDian;
         linkToProperty.linkType = "f";
         linkToProperty.position = this.gameObject.transform.position;
         linkToProperty.isCheckByColliderTrigger = false;

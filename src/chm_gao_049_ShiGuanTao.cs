@@ -194,9 +194,9 @@ public class chm_gao_049_ShiGuanTao : MonoBehaviour
 		
 		linkToProperty.position = gameObject.transform.position;
 
-		linkToProperty.xRevType = 1;
-		linkToProperty.yRevType = 1;
-		linkToProperty.zRevType = 1;
+		linkToProperty.xRevType = Lab3D.RevType.DingDian;
+		linkToProperty.yRevType = Lab3D.RevType.DingDian;
+		linkToProperty.zRevType = Lab3D.RevType.DingDian;
 		linkToProperty.rangeMin = new Vector3(0f, 0f, 0f);
 		
 		labObj.linkToPropertys.Add(linkToProperty);
@@ -209,9 +209,9 @@ public class chm_gao_049_ShiGuanTao : MonoBehaviour
 		
 		linkToProperty.position = gameObject.transform.position;
 
-		linkToProperty.xRevType = 1;
-		linkToProperty.yRevType = 1;
-		linkToProperty.zRevType = 1;
+		linkToProperty.xRevType = Lab3D.RevType.DingDian;
+		linkToProperty.yRevType = Lab3D.RevType.DingDian;
+		linkToProperty.zRevType = Lab3D.RevType.DingDian;
 		// The static-position link sits 0.02 above the object origin, and it tracks the object's
 		// own position rather than linkToCenter.
 		linkToProperty.rangeMin = new Vector3(0f, 0.02f,0f);

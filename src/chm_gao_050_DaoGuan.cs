@@ -276,9 +276,9 @@ public class chm_gao_050_DaoGuan : MonoBehaviour {
 
             lp.position = new Vector3(0, 0, 0);
 
-            lp.xRevType = 1;
-            lp.yRevType = 2;
-            lp.zRevType = 1;
+            lp.xRevType = Lab3D.RevType.DingDian;
+            lp.yRevType = Lab3D.RevType.HuaDong;
+            lp.zRevType = Lab3D.RevType.DingDian;
 
             lp.rangeMin.x = 0;
 
@@ -310,9 +310,9 @@ public class chm_gao_050_DaoGuan : MonoBehaviour {
 
             lp.position = new Vector3(0, 0, 0);
 
-            lp.xRevType = 1;
-            lp.yRevType = 1;
-            lp.zRevType = 1;
+            lp.xRevType = Lab3D.RevType.DingDian;
+            lp.yRevType = Lab3D.RevType.DingDian;
+            lp.zRevType = Lab3D.RevType.DingDian;
 
             lp.rangeMin.x = 0;
             lp.rangeMin.y = 0;

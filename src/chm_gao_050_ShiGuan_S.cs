@@ -240,7 +240,7 @@ public partial class chm_gao_050_ShiGuan_S : MonoBehaviour
 		lp.linkType = "ㅆ";
 		lp.linkNameSW = "LinkToCenter";
 		lp.position = gameObject.transform.position;
-		lp.yRevType = 2;
+		lp.yRevType = Lab3D.RevType.HuaDong;
 		if (rangeY != 0f)
 		{
 			lp.rangeMin.y = -rangeY;
@@ -257,7 +257,7 @@ public partial class chm_gao_050_ShiGuan_S : MonoBehaviour
 		lp.linkType = "ㅉ";
 		lp.linkNameSW = "LinkToCenter";
 		lp.position = gameObject.transform.position;
-		lp.yRevType = 2;
+		lp.yRevType = Lab3D.RevType.HuaDong;
 		if (rangeY != 0f)
 		{
 			lp.rangeMin.y = -rangeY;
@@ -274,9 +274,9 @@ public partial class chm_gao_050_ShiGuan_S : MonoBehaviour
 		lp.linkType = "ㄇ";
 		lp.linkNameSW = "2.5 ML";
 		lp.position = gameObject.transform.position;
-		lp.xRevType = 1;
-		lp.yRevType = 1;
-		lp.zRevType = 1;
+		lp.xRevType = Lab3D.RevType.DingDian;
+		lp.yRevType = Lab3D.RevType.DingDian;
+		lp.zRevType = Lab3D.RevType.DingDian;
 		lp.rangeMin = new Vector3(0, 0, 0);
 		lp.isCheckByColliderTrigger = false;
 		labObj.linkToPropertys.Add(lp);
@@ -285,9 +285,9 @@ public partial class chm_gao_050_ShiGuan_S : MonoBehaviour
 		lp.linkType = "ㅃ";
 		lp.linkNameSW = "2.5 ML";
 		lp.position = gameObject.transform.position;
-		lp.xRevType = 1;
-		lp.yRevType = 1;
-		lp.zRevType = 1;
+		lp.xRevType = Lab3D.RevType.DingDian;
+		lp.yRevType = Lab3D.RevType.DingDian;
+		lp.zRevType = Lab3D.RevType.DingDian;
 		lp.rangeMin = new Vector3(0, -0.02f, 0);
 		lp.isCheckByColliderTrigger = true;
 		labObj.linkToPropertys.Add(lp);

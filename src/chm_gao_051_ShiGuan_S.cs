@@ -235,7 +235,7 @@ public partial class chm_gao_051_ShiGuan_S : MonoBehaviour
         ltp.linkType = "静止";
         ltp.linkNameSW = "centerA";
         ltp.position = gameObject.transform.position;
-        ltp.yRevType = 2;
+        ltp.yRevType = Lab3D.RevType.HuaDong;
         if (rangeY > 0f)
         {
             ltp.rangeMin.y = -rangeY;
@@ -252,7 +252,7 @@ public partial class chm_gao_051_ShiGuan_S : MonoBehaviour
         ltp.linkType = "静止";
         ltp.linkNameSW = "centerA";
         ltp.position = gameObject.transform.position;
-        ltp.yRevType = 2;
+        ltp.yRevType = Lab3D.RevType.HuaDong;
         if (rangeY > 0f)
         {
             ltp.rangeMin.y = -rangeY;
@@ -269,9 +269,9 @@ public partial class chm_gao_051_ShiGuan_S : MonoBehaviour
         ltp.linkType = "追踪";
         ltp.linkNameSW = "fenCengShape";
         ltp.position = gameObject.transform.position;
-        ltp.xRevType = 1;
-        ltp.yRevType = 1;
-        ltp.zRevType = 1;
+        ltp.xRevType = Lab3D.RevType.DingDian;
+        ltp.yRevType = Lab3D.RevType.DingDian;
+        ltp.zRevType = Lab3D.RevType.DingDian;
         ltp.rangeMin = new Vector3(0, 0, 0);
         ltp.isCheckByColliderTrigger = false;
         labObj.linkToPropertys.Add(ltp);

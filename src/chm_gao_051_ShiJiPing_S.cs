@@ -295,11 +295,11 @@ public class chm_gao_051_ShiJiPing_S : MonoBehaviour {
         linkToProperty.linkType = "linkTo_a";
         linkToProperty.linkNameSW = "tcbox";
         linkToProperty.position = new Vector3(0, 0, 0);
-        linkToProperty.xRevType = 1;
+        linkToProperty.xRevType = Lab3D.RevType.DingDian;
         linkToProperty.rangeMin.x = 0;
-        linkToProperty.yRevType = 1;
+        linkToProperty.yRevType = Lab3D.RevType.DingDian;
         linkToProperty.rangeMin.y = 0;
-        linkToProperty.zRevType = 1;
+        linkToProperty.zRevType = Lab3D.RevType.DingDian;
         linkToProperty.rangeMin.z = 0;
         labObj.linkToPropertys.Add(linkToProperty);
 
@@ -307,7 +307,7 @@ public class chm_gao_051_ShiJiPing_S : MonoBehaviour {
         linkToProperty.linkType = "linkTo_b";
         linkToProperty.linkNameSW = "tcbox";
         linkToProperty.position = new Vector3(0, 0, 0);
-        linkToProperty.yRevType = 1;
+        linkToProperty.yRevType = Lab3D.RevType.DingDian;
         linkToProperty.ryRevType = 1;
         linkToProperty.rangeMin.y = 0;
         linkToProperty.ry = 0.02f;
@@ -317,7 +317,7 @@ public class chm_gao_051_ShiJiPing_S : MonoBehaviour {
         linkToProperty.linkType = "linkTo_c";
         linkToProperty.linkNameSW = "tcbox";
         linkToProperty.position = new Vector3(0, 0, 0);
-        linkToProperty.yRevType = 1;
+        linkToProperty.yRevType = Lab3D.RevType.DingDian;
         linkToProperty.rangeMin.y = 0;
         labObj.linkToPropertys.Add(linkToProperty);
 
@@ -325,7 +325,7 @@ public class chm_gao_051_ShiJiPing_S : MonoBehaviour {
         linkToProperty.linkType = "linkTo_d";
         linkToProperty.linkNameSW = "tcbox";
         linkToProperty.position = new Vector3(0, 0, 0);
-        linkToProperty.yRevType = 1;
+        linkToProperty.yRevType = Lab3D.RevType.DingDian;
         linkToProperty.rangeMin.y = 0;
         labObj.linkToPropertys.Add(linkToProperty);
 

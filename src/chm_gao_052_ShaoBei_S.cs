@@ -235,15 +235,15 @@ public class chm_gao_052_ShaoBei_S : MonoBehaviour
         //坐标与该物体的差（平移）
         linkTo.position = new Vector3(0, 0, 0);
         //该物体x坐标的旋转方式
-        linkTo.xRevType = 1;
+        linkTo.xRevType = Lab3D.RevType.DingDian;
         //x轴相对范围
         linkTo.rangeMin.x = 0;
         //该物体y坐标的旋转方式
-        linkTo.yRevType = 1;
+        linkTo.yRevType = Lab3D.RevType.DingDian;
         //y轴相对范围
         linkTo.rangeMin.y = 0;
         //该物体z坐标的旋转方式
-        linkTo.zRevType = 1;
+        linkTo.zRevType = Lab3D.RevType.DingDian;
         //z轴相对范围
         linkTo.rangeMin.z = 0;
         //将连结对象添加到实验对象的物体连结队列中
@@ -258,7 +258,7 @@ public class chm_gao_052_ShaoBei_S : MonoBehaviour
         //坐标与该物体的差（平移）
         linkTo.position = new Vector3(0, 0, 0);
         //该物体y坐标的旋转方式
-        linkTo.yRevType = 1;
+        linkTo.yRevType = Lab3D.RevType.DingDian;
         //y角度的旋转方式
         linkTo.ryRevType = 1;
         //y轴相对范围
@@ -286,7 +286,7 @@ public class chm_gao_052_ShaoBei_S : MonoBehaviour
         //坐标与该物体的差（平移）
         linkTo.position = new Vector3(0, 0, 0);
         //该物体y坐标的旋转方式
-        linkTo.yRevType = 1;
+        linkTo.yRevType = Lab3D.RevType.DingDian;
         //y轴相对范围
         linkTo.rangeMin.y = 0;
         //将连结对象添加到实验对象的物体连结队列中
@@ -301,15 +301,15 @@ public class chm_gao_052_ShaoBei_S : MonoBehaviour
         //坐标与该物体的差（平移）
         linkTo.position = new Vector3(0, 0, 0);
         //该物体x坐标的旋转方式
-        linkTo.xRevType = 1;
+        linkTo.xRevType = Lab3D.RevType.DingDian;
         //x轴相对范围
         linkTo.rangeMin.x = 0;
         //该物体y坐标的旋转方式
-        linkTo.yRevType = 1;
+        linkTo.yRevType = Lab3D.RevType.DingDian;
         //y轴相对范围
         linkTo.rangeMin.y = 0;
         //该物体z坐标的旋转方式
-        linkTo.zRevType = 1;
+        linkTo.zRevType = Lab3D.RevType.DingDian;
         //z轴相对范围
         linkTo.rangeMin.z = 0;
         //将连结对象添加到实验对象的物体连结队列中
@@ -324,15 +324,15 @@ public class chm_gao_052_ShaoBei_S : MonoBehaviour
         //坐标与该物体的差（平移）
         linkTo.position = new Vector3(0, 0, 0);
         //该物体x坐标的旋转方式
-        linkTo.xRevType = 1;
+        linkTo.xRevType = Lab3D.RevType.DingDian;
         //x轴相对范围
         linkTo.rangeMin.x = 0;
         //该物体y坐标的旋转方式
-        linkTo.yRevType = 1;
+        linkTo.yRevType = Lab3D.RevType.DingDian;
         //y轴相对范围
         linkTo.rangeMin.y = 0;
         //该物体z坐标的旋转方式
-        linkTo.zRevType = 1;
+        linkTo.zRevType = Lab3D.RevType.DingDian;
         //z轴相对范围
         linkTo.rangeMin.z = 0;
         //将连结对象添加到实验对象的物体连结队列中
@@ -347,7 +347,7 @@ public class chm_gao_052_ShaoBei_S : MonoBehaviour
         //坐标与该物体的差（平移）
         linkTo.position = new Vector3(0, 0, 0);
         //该物体y坐标的旋转方式
-        linkTo.yRevType = 1;
+        linkTo.yRevType = Lab3D.RevType.DingDian;
         //y轴相对范围
         linkTo.rangeMin.y = 0;
         //将连结对象添加到实验对象的物体连结队列中

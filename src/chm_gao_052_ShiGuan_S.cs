@@ -242,7 +242,7 @@ public partial class chm_gao_052_ShiGuan_S : MonoBehaviour
         linkTo.linkType = "插瓶器23";
         linkTo.linkNameSW = "linkToCenter";
         linkTo.position = gameObject.transform.position;
-        linkTo.yRevType = 2;
+        linkTo.yRevType = Lab3D.RevType.HuaDong;
         // linkRange grows with the variant (0.04 to 0.1). This widens the vertical window in which
         // a rack slot accepts the tube.
         if (linkRange > 0f)
@@ -261,7 +261,7 @@ public partial class chm_gao_052_ShiGuan_S : MonoBehaviour
         linkTo.linkType = "插瓶器26";
         linkTo.linkNameSW = "linkToCenter";
         linkTo.position = gameObject.transform.position;
-        linkTo.yRevType = 2;
+        linkTo.yRevType = Lab3D.RevType.HuaDong;
         if (linkRange > 0f)
         {
             linkTo.rangeMin.y = -linkRange;
@@ -278,9 +278,9 @@ public partial class chm_gao_052_ShiGuan_S : MonoBehaviour
         linkTo.linkType = "插杆";
         linkTo.linkNameSW = "tiaoJi0Name";
         linkTo.position = gameObject.transform.position;
-        linkTo.xRevType = 1;
-        linkTo.yRevType = 1;
-        linkTo.zRevType = 1;
+        linkTo.xRevType = Lab3D.RevType.DingDian;
+        linkTo.yRevType = Lab3D.RevType.DingDian;
+        linkTo.zRevType = Lab3D.RevType.DingDian;
         linkTo.rangeMin = new Vector3(0, 0, 0);
         linkTo.isCheckByColliderTrigger = false;
         labObj.linkToPropertys.Add(linkTo);
@@ -289,9 +289,9 @@ public partial class chm_gao_052_ShiGuan_S : MonoBehaviour
         linkTo.linkType = "插瓶器11";
         linkTo.linkNameSW = "tiaoJi0Name";
         linkTo.position = gameObject.transform.position;
-        linkTo.xRevType = 1;
-        linkTo.yRevType = 1;
-        linkTo.zRevType = 1;
+        linkTo.xRevType = Lab3D.RevType.DingDian;
+        linkTo.yRevType = Lab3D.RevType.DingDian;
+        linkTo.zRevType = Lab3D.RevType.DingDian;
         linkTo.rangeMin = new Vector3(0, -0.02f, 0);
         linkTo.isCheckByColliderTrigger = true;
         labObj.linkToPropertys.Add(linkTo);

@@ -66,11 +66,11 @@ public class chm_gao_056_JiPi : MonoBehaviour
         link1.linkType = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(103488);
         link1.linkNameSW = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(120932);
         link1.position = new Vector3(0, 0, 0);
-        link1.xRevType = 1;
+        link1.xRevType = Lab3D.RevType.DingDian;
         link1.rangeMin.x = -0.001f;
-        link1.yRevType = 1;
+        link1.yRevType = Lab3D.RevType.DingDian;
         link1.rangeMin.y = 0;
-        link1.zRevType = 1;
+        link1.zRevType = Lab3D.RevType.DingDian;
         link1.rangeMin.z = 0;
         labObj.linkToPropertys.Add(link1);
 

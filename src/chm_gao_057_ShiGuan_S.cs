@@ -235,7 +235,7 @@ public partial class chm_gao_057_ShiGuan_S : MonoBehaviour
         ltpCenter.linkType = "旋转";
         ltpCenter.linkNameSW = "linkToCenter";
         ltpCenter.position = gameObject.transform.position;
-        ltpCenter.yRevType = 2;
+        ltpCenter.yRevType = Lab3D.RevType.HuaDong;
         // The vertical link range grows with tube length, from ±0.04 for 10ml to ±0.1 for 50ml,
         // and is identical for the 旋转 and 线段 links.
         switch (mlType)
@@ -286,7 +286,7 @@ public partial class chm_gao_057_ShiGuan_S : MonoBehaviour
         ltpCenter.linkType = "线段";
         ltpCenter.linkNameSW = "linkToCenter";
         ltpCenter.position = gameObject.transform.position;
-        ltpCenter.yRevType = 2;
+        ltpCenter.yRevType = Lab3D.RevType.HuaDong;
         switch (mlType)
         {
             case "10ml":
@@ -335,9 +335,9 @@ public partial class chm_gao_057_ShiGuan_S : MonoBehaviour
         ltpCenter.linkType = "重合";
         ltpCenter.linkNameSW = "ShiGuan_S";
         ltpCenter.position = gameObject.transform.position;
-        ltpCenter.xRevType = 1;
-        ltpCenter.yRevType = 1;
-        ltpCenter.zRevType = 1;
+        ltpCenter.xRevType = Lab3D.RevType.DingDian;
+        ltpCenter.yRevType = Lab3D.RevType.DingDian;
+        ltpCenter.zRevType = Lab3D.RevType.DingDian;
         ltpCenter.rangeMin = new Vector3(0, 0, 0);
         ltpCenter.isCheckByColliderTrigger = false;
         labObj.linkToPropertys.Add(ltpCenter);
@@ -346,9 +346,9 @@ public partial class chm_gao_057_ShiGuan_S : MonoBehaviour
         ltpCenter.linkType = "平行";
         ltpCenter.linkNameSW = "ShiGuan_S";
         ltpCenter.position = gameObject.transform.position;
-        ltpCenter.xRevType = 1;
-        ltpCenter.yRevType = 1;
-        ltpCenter.zRevType = 1;
+        ltpCenter.xRevType = Lab3D.RevType.DingDian;
+        ltpCenter.yRevType = Lab3D.RevType.DingDian;
+        ltpCenter.zRevType = Lab3D.RevType.DingDian;
         ltpCenter.rangeMin = new Vector3(0, 0, 0);
         ltpCenter.isCheckByColliderTrigger = true;
         labObj.linkToPropertys.Add(ltpCenter);

@@ -211,11 +211,11 @@ public class chm_gao_058_GKP : MonoBehaviour {
         linkTo1.linkType = "linkType_GKP_A";
         linkTo1.linkNameSW = "TCBox";
         linkTo1.position = new Vector3(0f,0f,0f);
-        linkTo1.xRevType = 1;
+        linkTo1.xRevType = Lab3D.RevType.DingDian;
         linkTo1.rangeMin.x = 0f;
-        linkTo1.yRevType = 1;
+        linkTo1.yRevType = Lab3D.RevType.DingDian;
         linkTo1.rangeMin.y = 0f;
-        linkTo1.zRevType = 1;
+        linkTo1.zRevType = Lab3D.RevType.DingDian;
         linkTo1.rangeMin.z = 0f;
         labObj.linkToPropertys.Add(linkTo1);
 
@@ -223,7 +223,7 @@ public class chm_gao_058_GKP : MonoBehaviour {
         linkTo1.linkType = "linkType_GKP_B";
         linkTo1.linkNameSW = "TCBox";
         linkTo1.position = new Vector3(0f,0f,0f);
-        linkTo1.yRevType = 1;
+        linkTo1.yRevType = Lab3D.RevType.DingDian;
         linkTo1.ryRevType = 1;
         linkTo1.rangeMin.y = 0f;
         linkTo1.ry = 0.015f;
@@ -233,7 +233,7 @@ public class chm_gao_058_GKP : MonoBehaviour {
         linkTo1.linkType = "linkType_GKP_C";
         linkTo1.linkNameSW = "TCBox";
         linkTo1.position = new Vector3(0f,0f,0f);
-        linkTo1.yRevType = 1;
+        linkTo1.yRevType = Lab3D.RevType.DingDian;
         linkTo1.rangeMin.y = 0f;
         labObj.linkToPropertys.Add(linkTo1);
 
@@ -241,7 +241,7 @@ public class chm_gao_058_GKP : MonoBehaviour {
         linkTo1.linkType = "linkType_GKP_D";
         linkTo1.linkNameSW = "TCBox";
         linkTo1.position = new Vector3(0f,0f,0f);
-        linkTo1.yRevType = 1;
+        linkTo1.yRevType = Lab3D.RevType.DingDian;
         linkTo1.rangeMin.y = 0f;
         labObj.linkToPropertys.Add(linkTo1);
 

@@ -94,11 +94,11 @@ public class chm_gao_058_LvZhi : MonoBehaviour
         linkTo.linkType = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(30986);
         linkTo.linkNameSW = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(121682);
         linkTo.position = new Vector3(0f, 0f, 0f);
-        linkTo.xRevType = 1;
+        linkTo.xRevType = Lab3D.RevType.DingDian;
         linkTo.rangeMin.x = 0f;
-        linkTo.yRevType = 1;
+        linkTo.yRevType = Lab3D.RevType.DingDian;
         linkTo.rangeMin.y = 0f;
-        linkTo.zRevType = 1;
+        linkTo.zRevType = Lab3D.RevType.DingDian;
         linkTo.rangeMin.z = 0f;
         labObj.linkToPropertys.Add(linkTo);
 
@@ -106,11 +106,11 @@ public class chm_gao_058_LvZhi : MonoBehaviour
         linkTo.linkType = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(41806);
         linkTo.linkNameSW = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(121682);
         linkTo.position = linkToCenter.transform.position;
-        linkTo.xRevType = 1;
+        linkTo.xRevType = Lab3D.RevType.DingDian;
         linkTo.rangeMin.x = 0f;
-        linkTo.yRevType = 1;
+        linkTo.yRevType = Lab3D.RevType.DingDian;
         linkTo.rangeMin.y = 0f;
-        linkTo.zRevType = 1;
+        linkTo.zRevType = Lab3D.RevType.DingDian;
         linkTo.rangeMin.z = 0f;
         labObj.linkToPropertys.Add(linkTo);
 
@@ -118,12 +118,12 @@ public class chm_gao_058_LvZhi : MonoBehaviour
         linkTo.linkType = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(20812);
         linkTo.linkNameSW = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(121682);
         linkTo.position = linkToCenter.transform.position;
-        linkTo.xRevType = 1;
+        linkTo.xRevType = Lab3D.RevType.DingDian;
         linkTo.rangeMin.x = 0f;
-        linkTo.yRevType = 2;
+        linkTo.yRevType = Lab3D.RevType.HuaDong;
         linkTo.rangeMin.y = 0f;
         linkTo.rangeMax.y = 0f;
-        linkTo.zRevType = 1;
+        linkTo.zRevType = Lab3D.RevType.DingDian;
         linkTo.rangeMin.z = 0f;
         labObj.linkToPropertys.Add(linkTo);
 

@@ -127,9 +127,9 @@ public class chm_gao_058_LvZhi_2 : MonoBehaviour
                     link.rangeMin.x = 0;
                     link.rangeMin.y = 0;
                     link.rangeMin.z = 0;
-                    link.xRevType = 1;
-                    link.yRevType = 1;
-                    link.zRevType = 1;
+                    link.xRevType = Lab3D.RevType.DingDian;
+                    link.yRevType = Lab3D.RevType.DingDian;
+                    link.zRevType = Lab3D.RevType.DingDian;
                     // This link stays disabled until the opening animation has finished.
                     link.isEnable = false;
                     link.position = new Vector3(0, 0, 0);
@@ -145,9 +145,9 @@ public class chm_gao_058_LvZhi_2 : MonoBehaviour
                     link.rangeMin.y = 0;
                     link.rangeMax.y = 0;
                     link.rangeMin.z = 0;
-                    link.xRevType = 1;
-                    link.yRevType = 2;
-                    link.zRevType = 1;
+                    link.xRevType = Lab3D.RevType.DingDian;
+                    link.yRevType = Lab3D.RevType.HuaDong;
+                    link.zRevType = Lab3D.RevType.DingDian;
                     link.position = linkToCenter.transform.position;
                     link.linkNameSW = "";
                 }

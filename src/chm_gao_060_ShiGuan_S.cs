@@ -233,7 +233,7 @@ public partial class chm_gao_060_ShiGuan_S : MonoBehaviour
         linkToPropertys.linkType = "TieJia";
         linkToPropertys.linkNameSW = "ZhongXinQiXingDianZhongXin";
         linkToPropertys.position = this.gameObject.transform.position;
-        linkToPropertys.yRevType = 2;
+        linkToPropertys.yRevType = Lab3D.RevType.HuaDong;
         // The clamp's allowed y range grows with tube size, from 0.04 to 0.1.
         switch (mlType)
         {
@@ -283,7 +283,7 @@ public partial class chm_gao_060_ShiGuan_S : MonoBehaviour
         linkToPropertys.linkType = "TieJiaJia";
         linkToPropertys.linkNameSW = "ZhongXinQiXingDianZhongXin";
         linkToPropertys.position = this.gameObject.transform.position;
-        linkToPropertys.yRevType = 2;
+        linkToPropertys.yRevType = Lab3D.RevType.HuaDong;
         switch (mlType)
         {
             case "06A":
@@ -332,9 +332,9 @@ public partial class chm_gao_060_ShiGuan_S : MonoBehaviour
         linkToPropertys.linkType = "JiaRe";
         linkToPropertys.linkNameSW = "TCBoxA";
         linkToPropertys.position = this.gameObject.transform.position;
-        linkToPropertys.xRevType = 1;
-        linkToPropertys.yRevType = 1;
-        linkToPropertys.zRevType = 1;
+        linkToPropertys.xRevType = Lab3D.RevType.DingDian;
+        linkToPropertys.yRevType = Lab3D.RevType.DingDian;
+        linkToPropertys.zRevType = Lab3D.RevType.DingDian;
         linkToPropertys.rangeMin = new Vector3(0, 0, 0);
         linkToPropertys.isCheckByColliderTrigger = false;
         labObj.linkToPropertys.Add(linkToPropertys);
@@ -343,9 +343,9 @@ public partial class chm_gao_060_ShiGuan_S : MonoBehaviour
         linkToPropertys.linkType = "KongWan";
         linkToPropertys.linkNameSW = "TCBoxA";
         linkToPropertys.position = this.gameObject.transform.position;
-        linkToPropertys.xRevType = 1;
-        linkToPropertys.yRevType = 1;
-        linkToPropertys.zRevType = 1;
+        linkToPropertys.xRevType = Lab3D.RevType.DingDian;
+        linkToPropertys.yRevType = Lab3D.RevType.DingDian;
+        linkToPropertys.zRevType = Lab3D.RevType.DingDian;
         linkToPropertys.rangeMin = new Vector3(0, 0, 0);
         linkToPropertys.isCheckByColliderTrigger = true;
         labObj.linkToPropertys.Add(linkToPropertys);

@@ -81,7 +81,7 @@ public class chm_gao_066_LouDou_S : MonoBehaviour {
 			linkToProperty.rangeMin.y=0;
 			linkToProperty.rangeMin.z=0;
 			linkToProperty._rangeMin.y=-0.02f; linkToProperty._rangeMax.y=0.03f;
-			linkToProperty.xRevType=1; linkToProperty.yRevType=1; linkToProperty.zRevType=1;
+			linkToProperty.xRevType=Lab3D.RevType.DingDian; linkToProperty.yRevType=Lab3D.RevType.DingDian; linkToProperty.zRevType=Lab3D.RevType.DingDian;
 		labObj.linkToPropertys.Add(linkToProperty);
 		linkToProperty=new Lab3D.LinkToProperty();
 			linkToProperty.linkType=vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(20844);
@@ -91,7 +91,7 @@ public class chm_gao_066_LouDou_S : MonoBehaviour {
 			linkToProperty.rangeMin.y=-0.015f;
 			linkToProperty.rangeMin.z=0;
 			linkToProperty._rangeMin.y=-0.02f; linkToProperty._rangeMax.y=0.03f;
-			linkToProperty.xRevType=1; linkToProperty.yRevType=1; linkToProperty.zRevType=1;
+			linkToProperty.xRevType=Lab3D.RevType.DingDian; linkToProperty.yRevType=Lab3D.RevType.DingDian; linkToProperty.zRevType=Lab3D.RevType.DingDian;
 		labObj.linkToPropertys.Add(linkToProperty);
 		linkToProperty=new Lab3D.LinkToProperty();
 			linkToProperty.linkType=vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(22362);
@@ -101,7 +101,7 @@ public class chm_gao_066_LouDou_S : MonoBehaviour {
 			linkToProperty.rangeMin.y=0.0436f; linkToProperty.rangeMax.y=0.1236f;
 			linkToProperty.rangeMin.z=0;
 			linkToProperty._rangeMin.y=0.0436f; linkToProperty._rangeMax.y=0.1236f;
-			linkToProperty.xRevType=1; linkToProperty.yRevType=2; linkToProperty.zRevType=1;
+			linkToProperty.xRevType=Lab3D.RevType.DingDian; linkToProperty.yRevType=Lab3D.RevType.HuaDong; linkToProperty.zRevType=Lab3D.RevType.DingDian;
 		labObj.linkToPropertys.Add(linkToProperty);
 		Lab3D.AddTCBoxA(labObj,vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(22250));
 		// floatDates[0] is the stored gas amount that LateUpdate turns into bubbles.

@@ -46,9 +46,9 @@ public class chm_gao_086_ZhiShuiJia : MonoBehaviour {
 		p1.linkType = "passThrough";
 		p1.linkNameSW = "chm_gao_086_ZhiShuiJia.cs";
 		p1.position = gmeObjMain.transform.position;
-		p1.xRevType = 1;
-		p1.yRevType = 2;
-		p1.zRevType = 1;
+		p1.xRevType = Lab3D.RevType.DingDian;
+		p1.yRevType = Lab3D.RevType.HuaDong;
+		p1.zRevType = Lab3D.RevType.DingDian;
 		p1.rangeMin = new Vector3 (0, 0, 0);
 		p1.rangeMax.y = 0;
 		p1._rangeMin.y = -0.01f;

@@ -265,7 +265,7 @@ public partial class chm_gao_092_ShiGuan_S : MonoBehaviour
         linkToProperty.linkType = "default";
         linkToProperty.linkNameSW = "tc_box_a";
         linkToProperty.position = gameObject.transform.position;
-        linkToProperty.yRevType = 2;
+        linkToProperty.yRevType = Lab3D.RevType.HuaDong;
         if (linkRangeY > 0f)
         {
             linkToProperty.rangeMin.y = -linkRangeY;
@@ -282,7 +282,7 @@ public partial class chm_gao_092_ShiGuan_S : MonoBehaviour
         linkToProperty.linkType = "shiguankou";
         linkToProperty.linkNameSW = "tc_box_a";
         linkToProperty.position = gameObject.transform.position;
-        linkToProperty.yRevType = 2;
+        linkToProperty.yRevType = Lab3D.RevType.HuaDong;
         if (linkRangeY > 0f)
         {
             linkToProperty.rangeMin.y = -linkRangeY;
@@ -299,9 +299,9 @@ public partial class chm_gao_092_ShiGuan_S : MonoBehaviour
         linkToProperty.linkType = "body";
         linkToProperty.linkNameSW = "maokou";
         linkToProperty.position = gameObject.transform.position;
-        linkToProperty.xRevType = 1;
-        linkToProperty.yRevType = 1;
-        linkToProperty.zRevType = 1;
+        linkToProperty.xRevType = Lab3D.RevType.DingDian;
+        linkToProperty.yRevType = Lab3D.RevType.DingDian;
+        linkToProperty.zRevType = Lab3D.RevType.DingDian;
         linkToProperty.rangeMin = new Vector3(0f, 0f, 0f);
         linkToProperty.isCheckByColliderTrigger = false;
         labObj.linkToPropertys.Add(linkToProperty);

@@ -217,7 +217,7 @@ public partial class chm_gao_093_ShiGuan_S : MonoBehaviour
         linkToProperty.linkType = "LinkToType_1";
         linkToProperty.linkNameSW = "linkToCenter";
         linkToProperty.position = this.gameObject.transform.position;
-        linkToProperty.yRevType = 2;
+        linkToProperty.yRevType = Lab3D.RevType.HuaDong;
         if (mlType == "MlType_1")
         {
             linkToProperty.rangeMin.y = -0.04f;
@@ -269,7 +269,7 @@ public partial class chm_gao_093_ShiGuan_S : MonoBehaviour
         linkToProperty.linkType = "LinkToType_2";
         linkToProperty.linkNameSW = "linkToCenter";
         linkToProperty.position = this.gameObject.transform.position;
-        linkToProperty.yRevType = 2;
+        linkToProperty.yRevType = Lab3D.RevType.HuaDong;
         if (mlType == "MlType_1")
         {
             linkToProperty.rangeMin.y = -0.04f;
@@ -321,9 +321,9 @@ public partial class chm_gao_093_ShiGuan_S : MonoBehaviour
         linkToProperty.linkType = "试管口挂钩";
         linkToProperty.linkNameSW = "LinkToName_3";
         linkToProperty.position = this.gameObject.transform.position;
-        linkToProperty.xRevType = 1;
-        linkToProperty.yRevType = 1;
-        linkToProperty.zRevType = 1;
+        linkToProperty.xRevType = Lab3D.RevType.DingDian;
+        linkToProperty.yRevType = Lab3D.RevType.DingDian;
+        linkToProperty.zRevType = Lab3D.RevType.DingDian;
         linkToProperty.rangeMin = new Vector3(0, 0, 0);
         linkToProperty.isCheckByColliderTrigger = false;
         labObj.linkToPropertys.Add(linkToProperty);

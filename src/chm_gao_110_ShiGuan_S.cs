@@ -231,7 +231,7 @@ public partial class chm_gao_110_ShiGuan_S : MonoBehaviour
         c.linkType = "equalPosition";
         c.linkNameSW = "toCnt";
         c.position = gameObject.transform.position;
-        c.yRevType = 2;
+        c.yRevType = Lab3D.RevType.HuaDong;
         if (linkRangeY > 0f)
         {
             c.rangeMin.y = -linkRangeY;
@@ -249,7 +249,7 @@ public partial class chm_gao_110_ShiGuan_S : MonoBehaviour
         c.linkType = "equal";
         c.linkNameSW = "toCnt";
         c.position = gameObject.transform.position;
-        c.yRevType = 2;
+        c.yRevType = Lab3D.RevType.HuaDong;
         if (linkRangeY > 0f)
         {
             c.rangeMin.y = -linkRangeY;
@@ -267,9 +267,9 @@ public partial class chm_gao_110_ShiGuan_S : MonoBehaviour
         c.linkType = "equal";
         c.linkNameSW = "mG";
         c.position = gameObject.transform.position;
-        c.xRevType = 1;
-        c.yRevType = 1;
-        c.zRevType = 1;
+        c.xRevType = Lab3D.RevType.DingDian;
+        c.yRevType = Lab3D.RevType.DingDian;
+        c.zRevType = Lab3D.RevType.DingDian;
         // Zero range: the gas mesh link follows the tube origin exactly. It is not found by
         // trigger.
         c.rangeMin = new Vector3(0f, 0f, 0f);

@@ -284,7 +284,7 @@ public partial class chm_gao_117_ShiGuan_S : MonoBehaviour
 		linkToProperty.linkType = "ShiGuanJia";
 		linkToProperty.linkNameSW = "LinkToCenter";
 		linkToProperty.position = gameObject.transform.position;
-		linkToProperty.yRevType = 2;
+		linkToProperty.yRevType = Lab3D.RevType.HuaDong;
 		if (linkRangeY > 0)
 		{
 			linkToProperty.rangeMin.y = -linkRangeY;
@@ -301,7 +301,7 @@ public partial class chm_gao_117_ShiGuan_S : MonoBehaviour
 		linkToProperty.linkType = "ShiGuanJiaV";
 		linkToProperty.linkNameSW = "LinkToCenter";
 		linkToProperty.position = gameObject.transform.position;
-		linkToProperty.yRevType = 2;
+		linkToProperty.yRevType = Lab3D.RevType.HuaDong;
 		if (linkRangeY > 0)
 		{
 			linkToProperty.rangeMin.y = -linkRangeY;
@@ -318,9 +318,9 @@ public partial class chm_gao_117_ShiGuan_S : MonoBehaviour
 		linkToProperty.linkType = "ShiGuanQiBing";
 		linkToProperty.linkNameSW = "LinkToShiGuanKou";
 		linkToProperty.position = gameObject.transform.position;
-		linkToProperty.xRevType = 1;
-		linkToProperty.yRevType = 1;
-		linkToProperty.zRevType = 1;
+		linkToProperty.xRevType = Lab3D.RevType.DingDian;
+		linkToProperty.yRevType = Lab3D.RevType.DingDian;
+		linkToProperty.zRevType = Lab3D.RevType.DingDian;
 		linkToProperty.rangeMin = new Vector3(0, 0, 0);
 		linkToProperty.isCheckByColliderTrigger = false;
 		labObj.linkToPropertys.Add(linkToProperty);
@@ -329,9 +329,9 @@ public partial class chm_gao_117_ShiGuan_S : MonoBehaviour
 		linkToProperty.linkType = "ShiGuanHit";
 		linkToProperty.linkNameSW = "LinkToShiGuanKou";
 		linkToProperty.position = gameObject.transform.position;
-		linkToProperty.xRevType = 1;
-		linkToProperty.yRevType = 1;
-		linkToProperty.zRevType = 1;
+		linkToProperty.xRevType = Lab3D.RevType.DingDian;
+		linkToProperty.yRevType = Lab3D.RevType.DingDian;
+		linkToProperty.zRevType = Lab3D.RevType.DingDian;
 		linkToProperty.rangeMin = new Vector3(0, 0, 0);
 		linkToProperty.isCheckByColliderTrigger = true;
 		labObj.linkToPropertys.Add(linkToProperty);

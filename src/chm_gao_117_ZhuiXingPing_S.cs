@@ -194,11 +194,11 @@ public partial class chm_gao_117_ZhuiXingPing_S : MonoBehaviour
 		linkToProperty.linkType = "PUT-IN";
 		linkToProperty.linkNameSW = "在前面双击对应的通讯盒";
 		linkToProperty.position = new Vector3(0, 0, 0);
-		linkToProperty.xRevType = 1;
+		linkToProperty.xRevType = Lab3D.RevType.DingDian;
 		linkToProperty.rangeMin.x = 0f;
-		linkToProperty.yRevType = 1;
+		linkToProperty.yRevType = Lab3D.RevType.DingDian;
 		linkToProperty.rangeMin.y = 0f;
-		linkToProperty.zRevType = 1;
+		linkToProperty.zRevType = Lab3D.RevType.DingDian;
 		linkToProperty.rangeMin.z = 0f;
 		labObj.linkToPropertys.Add(linkToProperty);
 
@@ -206,7 +206,7 @@ public partial class chm_gao_117_ZhuiXingPing_S : MonoBehaviour
 		linkToProperty.linkType = "CAST-ADD-WATER";
 		linkToProperty.linkNameSW = "在前面双击对应的通讯盒";
 		linkToProperty.position = new Vector3(0, 0, 0);
-		linkToProperty.yRevType = 1;
+		linkToProperty.yRevType = Lab3D.RevType.DingDian;
 		linkToProperty.ryRevType = 1;
 		linkToProperty.rangeMin.y = 0f;
 		// The 250 mL flask gets a larger ry than the other sizes.
@@ -224,7 +224,7 @@ public partial class chm_gao_117_ZhuiXingPing_S : MonoBehaviour
 		linkToProperty.linkType = "HANG";
 		linkToProperty.linkNameSW = "在前面双击对应的通讯盒";
 		linkToProperty.position = new Vector3(0, 0, 0);
-		linkToProperty.yRevType = 1;
+		linkToProperty.yRevType = Lab3D.RevType.DingDian;
 		linkToProperty.rangeMin.y = 0f;
 		labObj.linkToPropertys.Add(linkToProperty);
 
@@ -232,11 +232,11 @@ public partial class chm_gao_117_ZhuiXingPing_S : MonoBehaviour
 		linkToProperty.linkType = "CLAMP";
 		linkToProperty.linkNameSW = "在前面双击对应的通讯盒";
 		linkToProperty.position = new Vector3(0, 0, 0);
-		linkToProperty.xRevType = 1;
+		linkToProperty.xRevType = Lab3D.RevType.DingDian;
 		linkToProperty.rangeMin.x = 0f;
-		linkToProperty.yRevType = 1;
+		linkToProperty.yRevType = Lab3D.RevType.DingDian;
 		linkToProperty.rangeMin.y = 0f;
-		linkToProperty.zRevType = 1;
+		linkToProperty.zRevType = Lab3D.RevType.DingDian;
 		linkToProperty.rangeMin.z = 0f;
 		labObj.linkToPropertys.Add(linkToProperty);
 
@@ -244,11 +244,11 @@ public partial class chm_gao_117_ZhuiXingPing_S : MonoBehaviour
 		linkToProperty.linkType = "PLUG";
 		linkToProperty.linkNameSW = "在前面双击对应的通讯盒";
 		linkToProperty.position = new Vector3(0, 0, 0);
-		linkToProperty.xRevType = 1;
+		linkToProperty.xRevType = Lab3D.RevType.DingDian;
 		linkToProperty.rangeMin.x = 0f;
-		linkToProperty.yRevType = 1;
+		linkToProperty.yRevType = Lab3D.RevType.DingDian;
 		linkToProperty.rangeMin.y = 0f;
-		linkToProperty.zRevType = 1;
+		linkToProperty.zRevType = Lab3D.RevType.DingDian;
 		linkToProperty.rangeMin.z = 0f;
 		labObj.linkToPropertys.Add(linkToProperty);
 
@@ -256,7 +256,7 @@ public partial class chm_gao_117_ZhuiXingPing_S : MonoBehaviour
 		linkToProperty.linkType = "PLACE";
 		linkToProperty.linkNameSW = "在前面双击对应的通讯盒";
 		linkToProperty.position = new Vector3(0, 0, 0);
-		linkToProperty.yRevType = 1;
+		linkToProperty.yRevType = Lab3D.RevType.DingDian;
 		linkToProperty.rangeMin.y = 0f;
 		labObj.linkToPropertys.Add(linkToProperty);
 		#endregion //linkTo

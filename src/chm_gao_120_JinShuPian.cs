@@ -68,15 +68,15 @@ public class chm_gao_120_JinShuPian: MonoBehaviour
         b.linkType = "金属片等";
         b.linkNameSW = "金属片";
         b.position = gameObject.transform.position;
-        b.xRevType = 1;
+        b.xRevType = Lab3D.RevType.DingDian;
         // A fixed y offset of -0.056 keeps the strip seated in the holder slot, while the wider
         // _range band from -0.04 to 0.01 is accepted for linking.
         b.rangeMin.y = -0.056f;//最初这里都是-0.04f正好左右面正好贴靠防止上下晃动，但是加入HR卡槽后方便燃烧会发生变形很不真实就来回各-0.016以解决
         b.rangeMax.y = -0.056f;
         b._rangeMin.y = -0.04f;
         b._rangeMax.y = 0.01f;
-        b.yRevType = 2;
-        b.zRevType = 1;
+        b.yRevType = Lab3D.RevType.HuaDong;
+        b.zRevType = Lab3D.RevType.DingDian;
         b.isCheckByColliderTrigger = false;
 
         psQiPao = gameObject.GetComponentInChildren<ParticleSystem>();

@@ -228,7 +228,7 @@
       c.linkType = "shiguanJia";
       c.linkNameSW = "LinkToCenter";
       c.position = gameObject.transform.position;
-      c.yRevType = 2;
+      c.yRevType = Lab3D.RevType.HuaDong;
       // Both the range and its _ copy receive the same size-dependent vertical travel.
       if (rangeY > 0) {
         c.rangeMin.y = -rangeY;
@@ -244,7 +244,7 @@
       c.linkType = "shiguanJiaB";
       c.linkNameSW = "LinkToCenter";
       c.position = gameObject.transform.position;
-      c.yRevType = 2;
+      c.yRevType = Lab3D.RevType.HuaDong;
       if (rangeY > 0) {
         c.rangeMin.y = -rangeY;
         c.rangeMax.y = rangeY;
@@ -259,9 +259,9 @@
       c.linkType = "shiguanDi";
       c.linkNameSW = "LinkToBottom";
       c.position = gameObject.transform.position;
-      c.xRevType = 1;
-      c.yRevType = 1;
-      c.zRevType = 1;
+      c.xRevType = Lab3D.RevType.DingDian;
+      c.yRevType = Lab3D.RevType.DingDian;
+      c.zRevType = Lab3D.RevType.DingDian;
       c.rangeMin = new Vector3(0, 0, 0);
       c.isCheckByColliderTrigger = false;
       labObj.linkToPropertys.Add(c);

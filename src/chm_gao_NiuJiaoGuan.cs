@@ -65,9 +65,9 @@ public class chm_gao_NiuJiaoGuan : MonoBehaviour
 		// The link anchor is the "Cube" child, found by name prefix, so the prefab must contain
 		// such a child.
 		linkToProperty.position = linkToCenter.transform.position;
-		linkToProperty.xRevType = 1;
-		linkToProperty.yRevType = 2;
-		linkToProperty.zRevType = 1;
+		linkToProperty.xRevType = Lab3D.RevType.DingDian;
+		linkToProperty.yRevType = Lab3D.RevType.HuaDong;
+		linkToProperty.zRevType = Lab3D.RevType.DingDian;
 		// 配置联系属性
 		linkToProperty.rangeMin = Vector3.zero; 
 		linkToProperty.rangeMax.y = 0f;

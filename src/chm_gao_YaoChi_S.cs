@@ -118,9 +118,9 @@ public class chm_gao_YaoChi_S : MonoBehaviour
         linkToProperty.linkType = "TransForm";
         linkToProperty.linkNameSW = "Hint_DanWan";
         linkToProperty.position = this.gameObject.transform.position;
-        linkToProperty.xRevType = 1;
-        linkToProperty.yRevType = 1;
-        linkToProperty.zRevType = 1;
+        linkToProperty.xRevType = Lab3D.RevType.DingDian;
+        linkToProperty.yRevType = Lab3D.RevType.DingDian;
+        linkToProperty.zRevType = Lab3D.RevType.DingDian;
         linkToProperty.rangeMin = new Vector3(0f, 0f, 0f);
         linkToProperty.isCheckByColliderTrigger = false;
         labObj.linkToPropertys.Add(linkToProperty);

@@ -220,11 +220,11 @@ public class chm_gao_ZhengLiuShaoPing_S : MonoBehaviour
         ltp1.linkType = "xiaobo";
         ltp1.linkNameSW = "ZhengLiuShaoPing";
         ltp1.position = new Vector3(0, 0, 0);
-        ltp1.xRevType = 1;
+        ltp1.xRevType = Lab3D.RevType.DingDian;
         ltp1.rangeMin.x = 0.0f;
-        ltp1.yRevType = 1;
+        ltp1.yRevType = Lab3D.RevType.DingDian;
         ltp1.rangeMin.y = 0.0f;
-        ltp1.zRevType = 1;
+        ltp1.zRevType = Lab3D.RevType.DingDian;
         ltp1.rangeMin.z = 0.0f;
         labObj.linkToPropertys.Add(ltp1);
 
@@ -232,7 +232,7 @@ public class chm_gao_ZhengLiuShaoPing_S : MonoBehaviour
         ltp2.linkType = "ChangFangKuaiHeYou";
         ltp2.linkNameSW = "minxingbo";
         ltp2.position = linkToCenter.transform.position;
-        ltp2.yRevType = 2;
+        ltp2.yRevType = Lab3D.RevType.HuaDong;
         // Each size has its own vertical slide range on the holder. rangeMin/rangeMax and
         // _rangeMin/_rangeMax are set as pairs, and for 500 ml the two maximums differ.
         if (mlType == "50")
@@ -278,7 +278,7 @@ public class chm_gao_ZhengLiuShaoPing_S : MonoBehaviour
         ltp3.linkType = "ChangFangKuaiHeZuo";
         ltp3.linkNameSW = "minxingbo";
         ltp3.position = linkToCenter.transform.position;
-        ltp3.yRevType = 2;
+        ltp3.yRevType = Lab3D.RevType.HuaDong;
         if (mlType == "50")
         {
             ltp3.rangeMin.y = -0.03f;
@@ -322,7 +322,7 @@ public class chm_gao_ZhengLiuShaoPing_S : MonoBehaviour
         ltp4.linkType = "tiejiajia";
         ltp4.linkNameSW = "ZhengLiuShaoPing";
         ltp4.position = new Vector3(0, 0, 0);
-        ltp4.yRevType = 1;
+        ltp4.yRevType = Lab3D.RevType.DingDian;
         ltp4.ryRevType = 1;
         ltp4.rangeMin.y = 0.0f;
         if (mlType == "100")
@@ -335,7 +335,7 @@ public class chm_gao_ZhengLiuShaoPing_S : MonoBehaviour
         ltp5.linkType = "diantai";
         ltp5.linkNameSW = "ZhengLiuShaoPing";
         ltp5.position = new Vector3(0, 0, 0);
-        ltp5.yRevType = 1;
+        ltp5.yRevType = Lab3D.RevType.DingDian;
         ltp5.rangeMin.y = 0.0f;
         labObj.linkToPropertys.Add(ltp5);
 
@@ -343,7 +343,7 @@ public class chm_gao_ZhengLiuShaoPing_S : MonoBehaviour
         ltp6.linkType = "shimianwang";
         ltp6.linkNameSW = "ZhengLiuShaoPing";
         ltp6.position = new Vector3(0, 0, 0);
-        ltp6.yRevType = 1;
+        ltp6.yRevType = Lab3D.RevType.DingDian;
         ltp6.rangeMin.y = 0.0f;
         labObj.linkToPropertys.Add(ltp6);
 
