@@ -898,7 +898,7 @@ public partial class PanelForDrawingBoard_S : MonoBehaviour
                                     drawObjs[drawObjs.Count - 1].penDots[i] = (drawObjs[drawObjs.Count - 1].penDots[i] + drawObjs[drawObjs.Count - 1].penDots[i + 1]) / 2;
                                 }
 
-                                int iIfYouLoveSomebodySetThemFree = 1;
+                                int iDotOffset = 1;
 
                                 // From i = 2 on, the start and end pieces named for index i - 2
                                 // are destroyed before new ones are made. The offset then drops to
@@ -908,7 +908,7 @@ public partial class PanelForDrawingBoard_S : MonoBehaviour
                                 {
                                     Destroy(GameObject.Find(StrLabelObject + drawObjs[drawObjs.Count - 1].iNumber + StrImageLine + StrpSkLine + (i - 2)));
                                     Destroy(GameObject.Find(StrLabelObject + drawObjs[drawObjs.Count - 1].iNumber + StrImageLine + StrpEnLine + (i - 2)));
-                                    iIfYouLoveSomebodySetThemFree = 0;
+                                    iDotOffset = 0;
                                 }
 
                                 //　生成节点对应的线段组件
@@ -916,8 +916,8 @@ public partial class PanelForDrawingBoard_S : MonoBehaviour
                                 //添加线条组件
                                 GameObject gmeBrokenLineWithWidthSeg = Instantiate(gmeImageBaseFull);
                                 gmeBrokenLineWithWidthSeg.transform.SetParent(gmeBrokenLineWithWidthFather.transform);
-                                Vector2 vct2PS = drawObjs[drawObjs.Count - 1].penDots[i + iIfYouLoveSomebodySetThemFree];
-                                Vector2 vct2PE = drawObjs[drawObjs.Count - 1].penDots[i + iIfYouLoveSomebodySetThemFree + 1];
+                                Vector2 vct2PS = drawObjs[drawObjs.Count - 1].penDots[i + iDotOffset];
+                                Vector2 vct2PE = drawObjs[drawObjs.Count - 1].penDots[i + iDotOffset + 1];
                                 gmeBrokenLineWithWidthSeg.transform.position = (vct2PS + vct2PE) / 2;
 
                                 float fLenth = Vector2.Distance(vct2PS, vct2PE);

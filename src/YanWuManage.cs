@@ -1,5 +1,5 @@
 // The lab's shared names for what LabRongQi.SendYaoPin moves: liquid or solid (gas is "yp_qiti"),
-// the same names that the pouring code (LabRongQi.7.cs) and the funnel send from the hidden-string lookup.
+// the same names that the funnel's outflow (LabRongQi.FunnelFlowFreeBubbles.cs) and the glass rods send from the hidden-string lookup.
 public class YanWuManage
 {
     public static YanWuManage inst = new YanWuManage();
