@@ -135,111 +135,111 @@ public class _QiPuFaShengQiTop_S : MonoBehaviour
 		this.labObj.labRongQi.HRCount = 52;
 		this.labObj.labRongQi.degStep = 6f;
 		this.labObj.labRongQi.HRStep = new float[this.labObj.labRongQi.HRCount, 2];
-		float num = 0.0008f;
+		float wallThickness = 0.0008f;
 		this.labObj.labRongQi.HRStep[0, 0] = 0f * this.initMeshScale;
-		this.labObj.labRongQi.HRStep[0, 1] = 0.00388f * this.initMeshScale - num * this.initMeshScale;
+		this.labObj.labRongQi.HRStep[0, 1] = 0.00388f * this.initMeshScale - wallThickness * this.initMeshScale;
 		this.labObj.labRongQi.HRStep[1, 0] = 0.01065f * this.initMeshScale;
-		this.labObj.labRongQi.HRStep[1, 1] = 0.00388f * this.initMeshScale - num * this.initMeshScale;
+		this.labObj.labRongQi.HRStep[1, 1] = 0.00388f * this.initMeshScale - wallThickness * this.initMeshScale;
 		this.labObj.labRongQi.HRStep[2, 0] = 0.01526f * this.initMeshScale;
-		this.labObj.labRongQi.HRStep[2, 1] = 0.00476f * this.initMeshScale - num * this.initMeshScale;
+		this.labObj.labRongQi.HRStep[2, 1] = 0.00476f * this.initMeshScale - wallThickness * this.initMeshScale;
 		this.labObj.labRongQi.HRStep[3, 0] = 0.02075f * this.initMeshScale;
-		this.labObj.labRongQi.HRStep[3, 1] = 0.00625f * this.initMeshScale - num * this.initMeshScale;
+		this.labObj.labRongQi.HRStep[3, 1] = 0.00625f * this.initMeshScale - wallThickness * this.initMeshScale;
 		this.labObj.labRongQi.HRStep[4, 0] = 0.10738f * this.initMeshScale;
-		this.labObj.labRongQi.HRStep[4, 1] = 0.00788f * this.initMeshScale - num * this.initMeshScale;
+		this.labObj.labRongQi.HRStep[4, 1] = 0.00788f * this.initMeshScale - wallThickness * this.initMeshScale;
 		this.labObj.labRongQi.HRStep[5, 0] = 0.14826f * this.initMeshScale;
-		this.labObj.labRongQi.HRStep[5, 1] = 0.01145f * this.initMeshScale - num * this.initMeshScale;
+		this.labObj.labRongQi.HRStep[5, 1] = 0.01145f * this.initMeshScale - wallThickness * this.initMeshScale;
 		this.labObj.labRongQi.HRStep[6, 0] = 0.15211f * this.initMeshScale;
-		this.labObj.labRongQi.HRStep[6, 1] = 0.01159f * this.initMeshScale - num * this.initMeshScale;
+		this.labObj.labRongQi.HRStep[6, 1] = 0.01159f * this.initMeshScale - wallThickness * this.initMeshScale;
 		this.labObj.labRongQi.HRStep[7, 0] = 0.15493f * this.initMeshScale;
-		this.labObj.labRongQi.HRStep[7, 1] = 0.01149f * this.initMeshScale - num * this.initMeshScale;
+		this.labObj.labRongQi.HRStep[7, 1] = 0.01149f * this.initMeshScale - wallThickness * this.initMeshScale;
 		this.labObj.labRongQi.HRStep[8, 0] = 0.1574f * this.initMeshScale;
-		this.labObj.labRongQi.HRStep[8, 1] = 0.01129f * this.initMeshScale - num * this.initMeshScale;
+		this.labObj.labRongQi.HRStep[8, 1] = 0.01129f * this.initMeshScale - wallThickness * this.initMeshScale;
 		this.labObj.labRongQi.HRStep[9, 0] = 0.15809f * this.initMeshScale;
-		this.labObj.labRongQi.HRStep[9, 1] = 0.01146f * this.initMeshScale - num * this.initMeshScale;
+		this.labObj.labRongQi.HRStep[9, 1] = 0.01146f * this.initMeshScale - wallThickness * this.initMeshScale;
 		this.labObj.labRongQi.HRStep[10, 0] = 0.15857f * this.initMeshScale;
-		this.labObj.labRongQi.HRStep[10, 1] = 0.01174f * this.initMeshScale - num * this.initMeshScale;
+		this.labObj.labRongQi.HRStep[10, 1] = 0.01174f * this.initMeshScale - wallThickness * this.initMeshScale;
 		this.labObj.labRongQi.HRStep[11, 0] = 0.159073f * this.initMeshScale;
-		this.labObj.labRongQi.HRStep[11, 1] = 0.01218f * this.initMeshScale - num * this.initMeshScale;
+		this.labObj.labRongQi.HRStep[11, 1] = 0.01218f * this.initMeshScale - wallThickness * this.initMeshScale;
 		this.labObj.labRongQi.HRStep[12, 0] = 0.159099f * this.initMeshScale;
-		this.labObj.labRongQi.HRStep[12, 1] = 0.012719f * this.initMeshScale - num * this.initMeshScale;
+		this.labObj.labRongQi.HRStep[12, 1] = 0.012719f * this.initMeshScale - wallThickness * this.initMeshScale;
 		this.labObj.labRongQi.HRStep[13, 0] = 0.159182f * this.initMeshScale;
-		this.labObj.labRongQi.HRStep[13, 1] = 0.013183f * this.initMeshScale - num * this.initMeshScale;
+		this.labObj.labRongQi.HRStep[13, 1] = 0.013183f * this.initMeshScale - wallThickness * this.initMeshScale;
 		this.labObj.labRongQi.HRStep[14, 0] = 0.159422f * this.initMeshScale;
-		this.labObj.labRongQi.HRStep[14, 1] = 0.013747f * this.initMeshScale - num * this.initMeshScale;
+		this.labObj.labRongQi.HRStep[14, 1] = 0.013747f * this.initMeshScale - wallThickness * this.initMeshScale;
 		this.labObj.labRongQi.HRStep[15, 0] = 0.159878f * this.initMeshScale;
-		this.labObj.labRongQi.HRStep[15, 1] = 0.014315f * this.initMeshScale - num * this.initMeshScale;
+		this.labObj.labRongQi.HRStep[15, 1] = 0.014315f * this.initMeshScale - wallThickness * this.initMeshScale;
 		this.labObj.labRongQi.HRStep[16, 0] = 0.160643f * this.initMeshScale;
-		this.labObj.labRongQi.HRStep[16, 1] = 0.014962f * this.initMeshScale - num * this.initMeshScale;
+		this.labObj.labRongQi.HRStep[16, 1] = 0.014962f * this.initMeshScale - wallThickness * this.initMeshScale;
 		this.labObj.labRongQi.HRStep[17, 0] = 0.161769f * this.initMeshScale;
-		this.labObj.labRongQi.HRStep[17, 1] = 0.01566f * this.initMeshScale - num * this.initMeshScale;
+		this.labObj.labRongQi.HRStep[17, 1] = 0.01566f * this.initMeshScale - wallThickness * this.initMeshScale;
 		this.labObj.labRongQi.HRStep[18, 0] = 0.163357f * this.initMeshScale;
-		this.labObj.labRongQi.HRStep[18, 1] = 0.016469f * this.initMeshScale - num * this.initMeshScale;
+		this.labObj.labRongQi.HRStep[18, 1] = 0.016469f * this.initMeshScale - wallThickness * this.initMeshScale;
 		this.labObj.labRongQi.HRStep[19, 0] = 0.165126f * this.initMeshScale;
-		this.labObj.labRongQi.HRStep[19, 1] = 0.017834f * this.initMeshScale - num * this.initMeshScale;
+		this.labObj.labRongQi.HRStep[19, 1] = 0.017834f * this.initMeshScale - wallThickness * this.initMeshScale;
 		this.labObj.labRongQi.HRStep[20, 0] = 0.166861f * this.initMeshScale;
-		this.labObj.labRongQi.HRStep[20, 1] = 0.02f * this.initMeshScale - num * this.initMeshScale;
+		this.labObj.labRongQi.HRStep[20, 1] = 0.02f * this.initMeshScale - wallThickness * this.initMeshScale;
 		this.labObj.labRongQi.HRStep[21, 0] = 0.16885f * this.initMeshScale;
-		this.labObj.labRongQi.HRStep[21, 1] = 0.02306f * this.initMeshScale - num * this.initMeshScale;
+		this.labObj.labRongQi.HRStep[21, 1] = 0.02306f * this.initMeshScale - wallThickness * this.initMeshScale;
 		this.labObj.labRongQi.HRStep[22, 0] = 0.17093f * this.initMeshScale;
-		this.labObj.labRongQi.HRStep[22, 1] = 0.026f * this.initMeshScale - num * this.initMeshScale;
+		this.labObj.labRongQi.HRStep[22, 1] = 0.026f * this.initMeshScale - wallThickness * this.initMeshScale;
 		this.labObj.labRongQi.HRStep[23, 0] = 0.17349f * this.initMeshScale;
-		this.labObj.labRongQi.HRStep[23, 1] = 0.029f * this.initMeshScale - num * this.initMeshScale;
+		this.labObj.labRongQi.HRStep[23, 1] = 0.029f * this.initMeshScale - wallThickness * this.initMeshScale;
 		this.labObj.labRongQi.HRStep[24, 0] = 0.17689f * this.initMeshScale;
-		this.labObj.labRongQi.HRStep[24, 1] = 0.03203f * this.initMeshScale - num * this.initMeshScale;
+		this.labObj.labRongQi.HRStep[24, 1] = 0.03203f * this.initMeshScale - wallThickness * this.initMeshScale;
 		this.labObj.labRongQi.HRStep[25, 0] = 0.18118f * this.initMeshScale;
-		this.labObj.labRongQi.HRStep[25, 1] = 0.03455f * this.initMeshScale - num * this.initMeshScale;
+		this.labObj.labRongQi.HRStep[25, 1] = 0.03455f * this.initMeshScale - wallThickness * this.initMeshScale;
 		this.labObj.labRongQi.HRStep[26, 0] = 0.18595f * this.initMeshScale;
-		this.labObj.labRongQi.HRStep[26, 1] = 0.03627f * this.initMeshScale - num * this.initMeshScale;
+		this.labObj.labRongQi.HRStep[26, 1] = 0.03627f * this.initMeshScale - wallThickness * this.initMeshScale;
 		this.labObj.labRongQi.HRStep[27, 0] = 0.1904f * this.initMeshScale;
-		this.labObj.labRongQi.HRStep[27, 1] = 0.03695f * this.initMeshScale - num * this.initMeshScale;
+		this.labObj.labRongQi.HRStep[27, 1] = 0.03695f * this.initMeshScale - wallThickness * this.initMeshScale;
 		this.labObj.labRongQi.HRStep[28, 0] = 0.19511f * this.initMeshScale;
-		this.labObj.labRongQi.HRStep[28, 1] = 0.03686f * this.initMeshScale - num * this.initMeshScale;
+		this.labObj.labRongQi.HRStep[28, 1] = 0.03686f * this.initMeshScale - wallThickness * this.initMeshScale;
 		this.labObj.labRongQi.HRStep[29, 0] = 0.19938f * this.initMeshScale;
-		this.labObj.labRongQi.HRStep[29, 1] = 0.03601f * this.initMeshScale - num * this.initMeshScale;
+		this.labObj.labRongQi.HRStep[29, 1] = 0.03601f * this.initMeshScale - wallThickness * this.initMeshScale;
 		this.labObj.labRongQi.HRStep[30, 0] = 0.20342f * this.initMeshScale;
-		this.labObj.labRongQi.HRStep[30, 1] = 0.03464f * this.initMeshScale - num * this.initMeshScale;
+		this.labObj.labRongQi.HRStep[30, 1] = 0.03464f * this.initMeshScale - wallThickness * this.initMeshScale;
 		this.labObj.labRongQi.HRStep[31, 0] = 0.20732f * this.initMeshScale;
-		this.labObj.labRongQi.HRStep[31, 1] = 0.03274f * this.initMeshScale - num * this.initMeshScale;
+		this.labObj.labRongQi.HRStep[31, 1] = 0.03274f * this.initMeshScale - wallThickness * this.initMeshScale;
 		this.labObj.labRongQi.HRStep[32, 0] = 0.21049f * this.initMeshScale;
-		this.labObj.labRongQi.HRStep[32, 1] = 0.03113f * this.initMeshScale - num * this.initMeshScale;
+		this.labObj.labRongQi.HRStep[32, 1] = 0.03113f * this.initMeshScale - wallThickness * this.initMeshScale;
 		this.labObj.labRongQi.HRStep[33, 0] = 0.21331f * this.initMeshScale;
-		this.labObj.labRongQi.HRStep[33, 1] = 0.02844f * this.initMeshScale - num * this.initMeshScale;
+		this.labObj.labRongQi.HRStep[33, 1] = 0.02844f * this.initMeshScale - wallThickness * this.initMeshScale;
 		this.labObj.labRongQi.HRStep[34, 0] = 0.21542f * this.initMeshScale;
-		this.labObj.labRongQi.HRStep[34, 1] = 0.02546f * this.initMeshScale - num * this.initMeshScale;
+		this.labObj.labRongQi.HRStep[34, 1] = 0.02546f * this.initMeshScale - wallThickness * this.initMeshScale;
 		this.labObj.labRongQi.HRStep[35, 0] = 0.21726f * this.initMeshScale;
-		this.labObj.labRongQi.HRStep[35, 1] = 0.02226f * this.initMeshScale - num * this.initMeshScale;
+		this.labObj.labRongQi.HRStep[35, 1] = 0.02226f * this.initMeshScale - wallThickness * this.initMeshScale;
 		this.labObj.labRongQi.HRStep[36, 0] = 0.21883f * this.initMeshScale;
-		this.labObj.labRongQi.HRStep[36, 1] = 0.01882f * this.initMeshScale - num * this.initMeshScale;
+		this.labObj.labRongQi.HRStep[36, 1] = 0.01882f * this.initMeshScale - wallThickness * this.initMeshScale;
 		this.labObj.labRongQi.HRStep[37, 0] = 0.21989f * this.initMeshScale;
-		this.labObj.labRongQi.HRStep[37, 1] = 0.01583f * this.initMeshScale - num * this.initMeshScale;
+		this.labObj.labRongQi.HRStep[37, 1] = 0.01583f * this.initMeshScale - wallThickness * this.initMeshScale;
 		this.labObj.labRongQi.HRStep[38, 0] = 0.22054f * this.initMeshScale;
-		this.labObj.labRongQi.HRStep[38, 1] = 0.01346f * this.initMeshScale - num * this.initMeshScale;
+		this.labObj.labRongQi.HRStep[38, 1] = 0.01346f * this.initMeshScale - wallThickness * this.initMeshScale;
 		this.labObj.labRongQi.HRStep[39, 0] = 0.22086f * this.initMeshScale;
-		this.labObj.labRongQi.HRStep[39, 1] = 0.01103f * this.initMeshScale - num * this.initMeshScale;
+		this.labObj.labRongQi.HRStep[39, 1] = 0.01103f * this.initMeshScale - wallThickness * this.initMeshScale;
 		this.labObj.labRongQi.HRStep[40, 0] = 0.22114f * this.initMeshScale;
-		this.labObj.labRongQi.HRStep[40, 1] = 0.01018f * this.initMeshScale - num * this.initMeshScale;
+		this.labObj.labRongQi.HRStep[40, 1] = 0.01018f * this.initMeshScale - wallThickness * this.initMeshScale;
 		this.labObj.labRongQi.HRStep[41, 0] = 0.2217f * this.initMeshScale;
-		this.labObj.labRongQi.HRStep[41, 1] = 0.00934f * this.initMeshScale - num * this.initMeshScale;
+		this.labObj.labRongQi.HRStep[41, 1] = 0.00934f * this.initMeshScale - wallThickness * this.initMeshScale;
 		this.labObj.labRongQi.HRStep[42, 0] = 0.22377f * this.initMeshScale;
-		this.labObj.labRongQi.HRStep[42, 1] = 0.00788f * this.initMeshScale - num * this.initMeshScale;
+		this.labObj.labRongQi.HRStep[42, 1] = 0.00788f * this.initMeshScale - wallThickness * this.initMeshScale;
 		this.labObj.labRongQi.HRStep[43, 0] = 0.23764f * this.initMeshScale;
-		this.labObj.labRongQi.HRStep[43, 1] = 0.00979f * this.initMeshScale - num * this.initMeshScale;
+		this.labObj.labRongQi.HRStep[43, 1] = 0.00979f * this.initMeshScale - wallThickness * this.initMeshScale;
 		this.labObj.labRongQi.HRStep[44, 0] = 0.24013f * this.initMeshScale;
-		this.labObj.labRongQi.HRStep[44, 1] = 0.01047f * this.initMeshScale - num * this.initMeshScale;
+		this.labObj.labRongQi.HRStep[44, 1] = 0.01047f * this.initMeshScale - wallThickness * this.initMeshScale;
 		this.labObj.labRongQi.HRStep[45, 0] = 0.2415f * this.initMeshScale;
-		this.labObj.labRongQi.HRStep[45, 1] = 0.01105f * this.initMeshScale - num * this.initMeshScale;
+		this.labObj.labRongQi.HRStep[45, 1] = 0.01105f * this.initMeshScale - wallThickness * this.initMeshScale;
 		this.labObj.labRongQi.HRStep[46, 0] = 0.24224f * this.initMeshScale;
-		this.labObj.labRongQi.HRStep[46, 1] = 0.01183f * this.initMeshScale - num * this.initMeshScale;
+		this.labObj.labRongQi.HRStep[46, 1] = 0.01183f * this.initMeshScale - wallThickness * this.initMeshScale;
 		this.labObj.labRongQi.HRStep[47, 0] = 0.24255f * this.initMeshScale;
-		this.labObj.labRongQi.HRStep[47, 1] = 0.01246f * this.initMeshScale - num * this.initMeshScale;
+		this.labObj.labRongQi.HRStep[47, 1] = 0.01246f * this.initMeshScale - wallThickness * this.initMeshScale;
 		this.labObj.labRongQi.HRStep[48, 0] = 0.24293f * this.initMeshScale;
-		this.labObj.labRongQi.HRStep[48, 1] = 0.01275f * this.initMeshScale - num * this.initMeshScale;
+		this.labObj.labRongQi.HRStep[48, 1] = 0.01275f * this.initMeshScale - wallThickness * this.initMeshScale;
 		this.labObj.labRongQi.HRStep[49, 0] = 0.24338f * this.initMeshScale;
-		this.labObj.labRongQi.HRStep[49, 1] = 0.01276f * this.initMeshScale - num * this.initMeshScale;
+		this.labObj.labRongQi.HRStep[49, 1] = 0.01276f * this.initMeshScale - wallThickness * this.initMeshScale;
 		this.labObj.labRongQi.HRStep[50, 0] = 0.24381f * this.initMeshScale;
-		this.labObj.labRongQi.HRStep[50, 1] = 0.01247f * this.initMeshScale - num * this.initMeshScale;
+		this.labObj.labRongQi.HRStep[50, 1] = 0.01247f * this.initMeshScale - wallThickness * this.initMeshScale;
 		this.labObj.labRongQi.HRStep[51, 0] = 0.24556f * this.initMeshScale;
-		this.labObj.labRongQi.HRStep[51, 1] = 0.01082f * this.initMeshScale - num * this.initMeshScale;
+		this.labObj.labRongQi.HRStep[51, 1] = 0.01082f * this.initMeshScale - wallThickness * this.initMeshScale;
 		// The initial mesh is built from HRStep, so the profile must be complete before this call.
 		this.labObj.labRongQi.CreatInitMesh(true, true, true);
 		this.labObj.labRongQi.HVCount = 5;
@@ -332,57 +332,57 @@ public class _QiPuFaShengQiTop_S : MonoBehaviour
 	/// </summary>
 	private void QiPaoXiuZhengDG(ParticleSystem ps, LabObjectChem otherLabobj)
 	{
-		Vector3 vector = otherLabobj.gmeObj.transform.InverseTransformPoint(ps.transform.position);
-		ParticleSystem.Particle[] array = new ParticleSystem.Particle[ps.particleCount];
-		int count = ps.GetParticles(array);
+		Vector3 emitterLocal = otherLabobj.gmeObj.transform.InverseTransformPoint(ps.transform.position);
+		ParticleSystem.Particle[] particles = new ParticleSystem.Particle[ps.particleCount];
+		int count = ps.GetParticles(particles);
 		if (otherLabobj.labRongQi.isDaoZhi)
 		{
 			for (int i = 0; i < count; i++)
 			{
-				Vector3 vector2 = otherLabobj.gmeObj.transform.InverseTransformPoint(array[i].position);
-				float y = vector2.y;
-				float num = vector2.x;
-				float num2 = vector2.z;
-				float num3 = 0.0025f;
-				float num4 = num - vector.x;
-				float num5 = num2 - vector.z;
-				float num6 = Mathf.Sqrt((num4 * num4) + (num5 * num5));
-				float num7 = Math3D.XYToRad(num4, num5);
-				num6 += 0.01f * Time.deltaTime;
-				num = vector.x + (num6 * Mathf.Cos(num7));
-				num2 = vector.z + (num6 * Mathf.Sin(num7));
-				bool flag = false;
-				if (y - num3 < otherLabobj.labRongQi.cutPlanePosition.y)
+				Vector3 localPos = otherLabobj.gmeObj.transform.InverseTransformPoint(particles[i].position);
+				float y = localPos.y;
+				float x = localPos.x;
+				float z = localPos.z;
+				float margin = 0.0025f;
+				float offsetX = x - emitterLocal.x;
+				float offsetZ = z - emitterLocal.z;
+				float driftRadius = Mathf.Sqrt((offsetX * offsetX) + (offsetZ * offsetZ));
+				float driftAngle = Math3D.XYToRad(offsetX, offsetZ);
+				driftRadius += 0.01f * Time.deltaTime;
+				x = emitterLocal.x + (driftRadius * Mathf.Cos(driftAngle));
+				z = emitterLocal.z + (driftRadius * Mathf.Sin(driftAngle));
+				bool positionSet = false;
+				if (y - margin < otherLabobj.labRongQi.cutPlanePosition.y)
 				{
-					array[i].position = new Vector3(0f, 1E+30f, 0f);
-					array[i].remainingLifetime = 0f;
-					flag = true;
+					particles[i].position = new Vector3(0f, 1E+30f, 0f);
+					particles[i].remainingLifetime = 0f;
+					positionSet = true;
 				}
-				else if (y + num3 > otherLabobj.labRongQi.HRStep[otherLabobj.labRongQi.HRCount - 1, 0])
+				else if (y + margin > otherLabobj.labRongQi.HRStep[otherLabobj.labRongQi.HRCount - 1, 0])
 				{
-					float num8 = Mathf.Sqrt((num * num) + (num2 * num2));
-					float num9 = Math3D.XYToRad(num, num2);
-					float num10 = otherLabobj.labRongQi.HRStep[0, 1] - num3;
+					float radius = Mathf.Sqrt((x * x) + (z * z));
+					float angle = Math3D.XYToRad(x, z);
+					float capRadius = otherLabobj.labRongQi.HRStep[0, 1] - margin;
 					Vector3 position;
-					if (num8 > num10)
+					if (radius > capRadius)
 					{
 						// Bubbles at the closed end are pinned just inside it, using the first
 						// row's radius as the limit. Their vertical velocity is zeroed so they
 						// stop rising through the glass.
-						position = new Vector3(num10 * Mathf.Cos(num9), otherLabobj.labRongQi.HRStep[otherLabobj.labRongQi.HRCount - 1, 0] - num3, num10 * Mathf.Sin(num9));
+						position = new Vector3(capRadius * Mathf.Cos(angle), otherLabobj.labRongQi.HRStep[otherLabobj.labRongQi.HRCount - 1, 0] - margin, capRadius * Mathf.Sin(angle));
 					}
 					else
 					{
-						position = new Vector3(num, otherLabobj.labRongQi.HRStep[otherLabobj.labRongQi.HRCount - 1, 0] - num3, num2);
+						position = new Vector3(x, otherLabobj.labRongQi.HRStep[otherLabobj.labRongQi.HRCount - 1, 0] - margin, z);
 					}
-					array[i].position = otherLabobj.gmeObj.transform.TransformPoint(position);
-					flag = true;
-					array[i].velocity = new Vector3(array[i].velocity.x, 0f, array[i].velocity.z);
+					particles[i].position = otherLabobj.gmeObj.transform.TransformPoint(position);
+					positionSet = true;
+					particles[i].velocity = new Vector3(particles[i].velocity.x, 0f, particles[i].velocity.z);
 				}
 				else
 				{
-					float num11 = Mathf.Sqrt((num * num) + (num2 * num2));
-					float num12 = Math3D.XYToRad(num, num2);
+					float radius = Mathf.Sqrt((x * x) + (z * z));
+					float angle = Math3D.XYToRad(x, z);
 					for (int k = 0; k < otherLabobj.labRongQi.HRCount - 1; k++)
 					{
 						if (y >= otherLabobj.labRongQi.HRStep[k, 0] && y < otherLabobj.labRongQi.HRStep[k + 1, 0])
@@ -390,92 +390,92 @@ public class _QiPuFaShengQiTop_S : MonoBehaviour
 							// Linear interpolation of the wall radius between profile rows k and
 							// k+1 at height y, minus the margin. Example: halfway between radii
 							// 0.01 and 0.02 gives 0.015 − 0.0025 = 0.0125.
-							float num13 = otherLabobj.labRongQi.HRStep[k, 1] + ((1f - ((otherLabobj.labRongQi.HRStep[k + 1, 0] - y) / (otherLabobj.labRongQi.HRStep[k + 1, 0] - otherLabobj.labRongQi.HRStep[k, 0]))) * (otherLabobj.labRongQi.HRStep[k + 1, 1] - otherLabobj.labRongQi.HRStep[k, 1])) - num3;
-							if (num11 > num13)
+							float wallRadius = otherLabobj.labRongQi.HRStep[k, 1] + ((1f - ((otherLabobj.labRongQi.HRStep[k + 1, 0] - y) / (otherLabobj.labRongQi.HRStep[k + 1, 0] - otherLabobj.labRongQi.HRStep[k, 0]))) * (otherLabobj.labRongQi.HRStep[k + 1, 1] - otherLabobj.labRongQi.HRStep[k, 1])) - margin;
+							if (radius > wallRadius)
 							{
-								Vector3 position2 = new Vector3(num13 * Mathf.Cos(num12), y, num13 * Mathf.Sin(num12));
-								array[i].position = otherLabobj.gmeObj.transform.TransformPoint(position2);
-								flag = true;
+								Vector3 position2 = new Vector3(wallRadius * Mathf.Cos(angle), y, wallRadius * Mathf.Sin(angle));
+								particles[i].position = otherLabobj.gmeObj.transform.TransformPoint(position2);
+								positionSet = true;
 							}
 							break;
 						}
 					}
 				}
-				if (!flag)
+				if (!positionSet)
 				{
-					array[i].position = otherLabobj.gmeObj.transform.TransformPoint(new Vector3(num, y, num2));
+					particles[i].position = otherLabobj.gmeObj.transform.TransformPoint(new Vector3(x, y, z));
 				}
 			}
 		}
 		else
 		{
-			float num14 = otherLabobj.labRongQi.oldTalmeRelDeg * 0.017453292f;
+			float tiltRad = otherLabobj.labRongQi.oldTalmeRelDeg * 0.017453292f;
 			for (int j = 0; j < count; j++)
 			{
-				Vector3 vector3 = otherLabobj.gmeObj.transform.InverseTransformPoint(array[j].position);
-				float y2 = vector3.y;
-				float num15 = vector3.x;
-				float num16 = vector3.z;
-				float num17 = 0.0025f;
-				float num18 = num15 - vector.x;
-				float num19 = num16 - vector.z;
-				float num20 = Mathf.Sqrt((num18 * num18) + (num19 * num19));
-				float num21 = Math3D.XYToRad(num18, num19);
-				num20 += 0.01f * Time.deltaTime;
-				num15 = vector.x + (num20 * Mathf.Cos(num21));
-				num16 = vector.z + (num20 * Mathf.Sin(num21));
-				bool flag2 = false;
-				if ((num15 * Mathf.Sin(num14)) + (y2 * Mathf.Cos(num14)) > (-num17) + (otherLabobj.labRongQi.cutPlanePosition.y * Mathf.Cos(num14)) + (otherLabobj.labRongQi.cutPlanePosition.x * Mathf.Sin(num14)))
+				Vector3 localPos = otherLabobj.gmeObj.transform.InverseTransformPoint(particles[j].position);
+				float y2 = localPos.y;
+				float x2 = localPos.x;
+				float z2 = localPos.z;
+				float margin = 0.0025f;
+				float offsetX = x2 - emitterLocal.x;
+				float offsetZ = z2 - emitterLocal.z;
+				float driftRadius = Mathf.Sqrt((offsetX * offsetX) + (offsetZ * offsetZ));
+				float driftAngle = Math3D.XYToRad(offsetX, offsetZ);
+				driftRadius += 0.01f * Time.deltaTime;
+				x2 = emitterLocal.x + (driftRadius * Mathf.Cos(driftAngle));
+				z2 = emitterLocal.z + (driftRadius * Mathf.Sin(driftAngle));
+				bool positionSet = false;
+				if ((x2 * Mathf.Sin(tiltRad)) + (y2 * Mathf.Cos(tiltRad)) > (-margin) + (otherLabobj.labRongQi.cutPlanePosition.y * Mathf.Cos(tiltRad)) + (otherLabobj.labRongQi.cutPlanePosition.x * Mathf.Sin(tiltRad)))
 				{
-					array[j].position = new Vector3(0f, 1E+30f, 0f);
-					array[j].remainingLifetime = 0f;
-					flag2 = true;
+					particles[j].position = new Vector3(0f, 1E+30f, 0f);
+					particles[j].remainingLifetime = 0f;
+					positionSet = true;
 				}
-				else if (y2 < otherLabobj.labRongQi.HRStep[0, 0] + num17)
+				else if (y2 < otherLabobj.labRongQi.HRStep[0, 0] + margin)
 				{
-					float num22 = Mathf.Sqrt((num15 * num15) + (num16 * num16));
-					float num23 = Math3D.XYToRad(num15, num16);
-					float num24 = otherLabobj.labRongQi.HRStep[0, 1] - num17;
+					float radius = Mathf.Sqrt((x2 * x2) + (z2 * z2));
+					float angle = Math3D.XYToRad(x2, z2);
+					float capRadius = otherLabobj.labRongQi.HRStep[0, 1] - margin;
 					Vector3 position3;
-					if (num22 > num24)
+					if (radius > capRadius)
 					{
-						position3 = new Vector3(num24 * Mathf.Cos(num23), otherLabobj.labRongQi.HRStep[0, 0] + num17, num24 * Mathf.Sin(num23));
+						position3 = new Vector3(capRadius * Mathf.Cos(angle), otherLabobj.labRongQi.HRStep[0, 0] + margin, capRadius * Mathf.Sin(angle));
 					}
 					else
 					{
-						position3 = new Vector3(num15, otherLabobj.labRongQi.HRStep[0, 0] + num17, num16);
+						position3 = new Vector3(x2, otherLabobj.labRongQi.HRStep[0, 0] + margin, z2);
 					}
-					array[j].position = otherLabobj.gmeObj.transform.TransformPoint(position3);
-					flag2 = true;
-					array[j].velocity = new Vector3(array[j].velocity.x, 0f, array[j].velocity.z);
+					particles[j].position = otherLabobj.gmeObj.transform.TransformPoint(position3);
+					positionSet = true;
+					particles[j].velocity = new Vector3(particles[j].velocity.x, 0f, particles[j].velocity.z);
 				}
 				else
 				{
-					float num25 = Mathf.Sqrt((num15 * num15) + (num16 * num16));
-					float num26 = Math3D.XYToRad(num15, num16);
+					float radius = Mathf.Sqrt((x2 * x2) + (z2 * z2));
+					float angle = Math3D.XYToRad(x2, z2);
 					for (int m = 0; m < otherLabobj.labRongQi.HRCount - 1; m++)
 					{
 						if (y2 >= otherLabobj.labRongQi.HRStep[m, 0] && y2 < otherLabobj.labRongQi.HRStep[m + 1, 0])
 						{
-							float num27 = otherLabobj.labRongQi.HRStep[m, 1] + ((1f - ((otherLabobj.labRongQi.HRStep[m + 1, 0] - y2) / (otherLabobj.labRongQi.HRStep[m + 1, 0] - otherLabobj.labRongQi.HRStep[m, 0]))) * (otherLabobj.labRongQi.HRStep[m + 1, 1] - otherLabobj.labRongQi.HRStep[m, 1])) - num17;
-							if (num25 > num27)
+							float wallRadius = otherLabobj.labRongQi.HRStep[m, 1] + ((1f - ((otherLabobj.labRongQi.HRStep[m + 1, 0] - y2) / (otherLabobj.labRongQi.HRStep[m + 1, 0] - otherLabobj.labRongQi.HRStep[m, 0]))) * (otherLabobj.labRongQi.HRStep[m + 1, 1] - otherLabobj.labRongQi.HRStep[m, 1])) - margin;
+							if (radius > wallRadius)
 							{
-								Vector3 position4 = new Vector3(num27 * Mathf.Cos(num26), y2, num27 * Mathf.Sin(num26));
-								array[j].position = otherLabobj.gmeObj.transform.TransformPoint(position4);
-								flag2 = true;
+								Vector3 position4 = new Vector3(wallRadius * Mathf.Cos(angle), y2, wallRadius * Mathf.Sin(angle));
+								particles[j].position = otherLabobj.gmeObj.transform.TransformPoint(position4);
+								positionSet = true;
 							}
 							break;
 						}
 					}
 				}
-				if (!flag2)
+				if (!positionSet)
 				{
-					array[j].position = otherLabobj.gmeObj.transform.TransformPoint(new Vector3(num15, y2, num16));
+					particles[j].position = otherLabobj.gmeObj.transform.TransformPoint(new Vector3(x2, y2, z2));
 				}
 			}
 		}
 		// Only the first count particles were read, so exactly that many are written back.
-		ps.SetParticles(array, count);
+		ps.SetParticles(particles, count);
 	}
 
 	private void LateUpdate()
@@ -512,23 +512,23 @@ public class _QiPuFaShengQiTop_S : MonoBehaviour
 		// Bubble count scales the accumulated gas amount by temperature over standard temperature
 		// and divides by pressure over standard pressure, so hotter or lower-pressure liquid gives
 		// more bubbles. The result is then divided by a fixed per-bubble size. Example: with
-		// floatDates[0] = 0.2 at standard temperature and pressure, num2 = 0.2 / 0.06544985 ≈
+		// floatDates[0] = 0.2 at standard temperature and pressure, bubbleAmount = 0.2 / 0.06544985 ≈
 		// 3.06.
-		float num2 = this.labObj.floatDates[0] * (labObject.chemContainer.wenduK / Lab3D.standardT) / (labObject.chemContainer.fPa / Lab3D.standardAP) / 0.06544985f;
-		int num = (int)num2;
-		if (num2 > 1f)
+		float bubbleAmount = this.labObj.floatDates[0] * (labObject.chemContainer.wenduK / Lab3D.standardT) / (labObject.chemContainer.fPa / Lab3D.standardAP) / 0.06544985f;
+		int bubbleCount = (int)bubbleAmount;
+		if (bubbleAmount > 1f)
 		{
 			// Only whole bubbles are emitted, and the fractional remainder stays in floatDates[0]
-			// to carry over to later frames. Example: num2 = 3.06 and num = 3 keeps 0.2 × 0.06 /
+			// to carry over to later frames. Example: bubbleAmount = 3.06 and bubbleCount = 3 keeps 0.2 × 0.06 /
 			// 3.06 ≈ 0.0039. The cap of six is applied after this step, so any bubbles above six
 			// are dropped rather than kept.
-			this.labObj.floatDates[0] = this.labObj.floatDates[0] * (num2 - num) / num2;
-			if (num > 6)
+			this.labObj.floatDates[0] = this.labObj.floatDates[0] * (bubbleAmount - bubbleCount) / bubbleAmount;
+			if (bubbleCount > 6)
 			{
-				num = 6;
+				bubbleCount = 6;
 			}
-			Math3D.intVar1 += num;
-			psQiPaoTypeC.Emit(num);
+			Math3D.intVar1 += bubbleCount;
+			psQiPaoTypeC.Emit(bubbleCount);
 		}
 		// Emission rate is forced to zero so the only bubbles are the ones emitted explicitly
 		// above. Play keeps the already emitted particles moving.
@@ -624,8 +624,8 @@ public class _QiPuFaShengQiTop_S : MonoBehaviour
 			if (linkedTo.linkType != "转移位置XZ")
 			{
 				// Non-XZ links snap the whole position to the linked object plus an offset.
-				Vector3 vector = this.labObj.gmeObj.transform.position = linkedTo.linkByProperty.position + linkedTo.relativePosition;
-				this.labObj.gmeObj.transform.position = vector;
+				Vector3 linkedPosition = this.labObj.gmeObj.transform.position = linkedTo.linkByProperty.position + linkedTo.relativePosition;
+				this.labObj.gmeObj.transform.position = linkedPosition;
 			}
 			else if (this.labObj.gmeObj.layer == LayerMask.NameToLayer("Item") || this.labObj.linkedTos.Count == 1)
 			{

@@ -292,9 +292,9 @@ public class _WaiZhao_S : MonoBehaviour
 			foreach (ParticleSystem system in systems)
 			{
 				ParticleSystem.Particle[] particles = new ParticleSystem.Particle[system.particleCount];
-				var num = system.GetParticles(particles);
+				var count = system.GetParticles(particles);
 
-				for (var i = 0; i < num; i++)
+				for (var i = 0; i < count; i++)
 				{
 					// The old pose is restored before the test and InverseTransformPoint, so each
 					// particle's local position is taken relative to where the vessel was last
@@ -312,7 +312,7 @@ public class _WaiZhao_S : MonoBehaviour
 					gameObject.transform.eulerAngles = rotation;
 					particles[i].position = transform.TransformPoint(v3);
 				}
-				system.SetParticles(particles, num);
+				system.SetParticles(particles, count);
 			}
 
 			// The current pose is restored after the loop, because a skipped last particle leaves

@@ -83,15 +83,15 @@ public partial class tieDing : MonoBehaviour
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	private void Update()
 	{
-		float num = this.labObj.chemContainer.yp_mol[this.labObj.chemContainer.GetYPIndex("酒精")];
-		// Fill ratio is num / 0.01, the amount added in Start. At a ratio of 0.5 the offset is
+		float jiuJingMol = this.labObj.chemContainer.yp_mol[this.labObj.chemContainer.GetYPIndex("酒精")];
+		// Fill ratio is jiuJingMol / 0.01, the amount added in Start. At a ratio of 0.5 the offset is
 		// 0.04 - 0.04 * 0.5 = 0.02, so the shape drops 0.02 local units; at a ratio of 1 it does
 		// not move.
-		Vector3 b = new Vector3(0f, 0.04f - 0.04f * (num / 0.01f), 0f);
+		Vector3 b = new Vector3(0f, 0.04f - 0.04f * (jiuJingMol / 0.01f), 0f);
 		this.gmeShapeTieSi.transform.position = base.transform.TransformPoint(b * -1f);
 		// X scale follows the same ratio, so the shape narrows to zero width as the amount reaches
 		// 0.
-		this.gmeShapeTieSi.transform.localScale = new Vector3(num / 0.01f, 1f, 1f);
+		this.gmeShapeTieSi.transform.localScale = new Vector3(jiuJingMol / 0.01f, 1f, 1f);
 		// Each frame multiplies every vertex x and y by 0.99, so after n frames they are scaled by
 		// 0.99^n, about 0.37 after 100 frames. The result does not depend on the remaining amount.
 		for (int i = 0; i < this.mesh.vertexCount; i++)
@@ -102,13 +102,13 @@ public partial class tieDing : MonoBehaviour
 		this.mesh.vertices = this.vertices;
 		LabObjectChem labObjectChem = null;
 		float posZ;
-		bool flag = false;
+		bool justSubmerged = false;
 		// Keeps the previous parent name so a change of container can be detected after the lookup
 		// below.
 		string parentName = this.labObj.parentName;
 		posZ = 0f;
 		labObjectChem = LabRongQi.WorldPositionInWitchRongQiByHRStep(this.labObj, this.gmeIn.transform.position, out posZ);
-		flag = false;
+		justSubmerged = false;
 		if (labObjectChem != null)
 		{
 			this.labObj.parentName = labObjectChem.name;
@@ -125,7 +125,7 @@ public partial class tieDing : MonoBehaviour
 				{
 					// Set only on the frame the object goes from not submerged to submerged, so a
 					// reaction refresh is requested once per entry.
-					flag = true;
+					justSubmerged = true;
 				}
 				this.labObj.chemContainer.isInParentLiquid = true;
 			}
@@ -139,10 +139,10 @@ public partial class tieDing : MonoBehaviour
 		}
 		// Uses the non-short-circuit | so both conditions are always evaluated; either a parent
 		// change or a fresh submersion marks the reaction for update.
-		if (parentName != this.labObj.parentName | flag)
+		if (parentName != this.labObj.parentName | justSubmerged)
 		{
 			this.labObj.chemContainer.isAutoFanYingNeedUpdate = true;
-			flag = false;
+			justSubmerged = false;
 		}
 		// Link properties are refreshed both before and after the position fix, so linked items
 		// see this object's final clamped position within the same frame.
@@ -178,11 +178,11 @@ public partial class tieDing : MonoBehaviour
 		{
 			return;
 		}
-		using (List<Lab3D.LinkedTo>.Enumerator enumerator = this.labObj.linkedTos.GetEnumerator())
+		using (List<Lab3D.LinkedTo>.Enumerator linkedToEnumerator = this.labObj.linkedTos.GetEnumerator())
 		{
-			while (enumerator.MoveNext())
+			while (linkedToEnumerator.MoveNext())
 			{
-				Lab3D.LinkedTo linkedTo = enumerator.Current;
+				Lab3D.LinkedTo linkedTo = linkedToEnumerator.Current;
 				// For any other link type, the object is made kinematic and placed at the linked
 				// item's position plus the stored offset.
 				if (linkedTo.linkType != "瓶盖与瓶的连接点")
