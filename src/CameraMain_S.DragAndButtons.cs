@@ -16,8 +16,8 @@ public partial class CameraMain_S : MonoBehaviour
 	private void MoveGameObjectByMouse(GameObject tmpGmeObj, float oldMouseX, float oldMouseY, float newMouseX, float newMouseY)
 	{
 	Vector3 pos;
-	Vector3 vector;
-	bool flag = false;
+	Vector3 newPos;
+	bool handled = false;
 	LabObject labObject = Lab3D.FindLabObjectByName(tmpGmeObj.name);
 	foreach (Lab3D.TranslateControl translateControl in Lab3D.tranCtrls)
 	{
@@ -31,8 +31,8 @@ public partial class CameraMain_S : MonoBehaviour
 			// the same sphere and their difference moves the object by the mouse drag at that
 			// range.
 			pos = Camera.main.ScreenToWorldPoint(new Vector3(oldMouseX, oldMouseY, Vector3.Distance(base.transform.position, tmpGmeObj.transform.position)));
-			vector = Camera.main.ScreenToWorldPoint(new Vector3(newMouseX, newMouseY, Vector3.Distance(base.transform.position, tmpGmeObj.transform.position)));
-			tmpGmeObj.transform.Translate(vector - pos, Space.World);
+			newPos = Camera.main.ScreenToWorldPoint(new Vector3(newMouseX, newMouseY, Vector3.Distance(base.transform.position, tmpGmeObj.transform.position)));
+			tmpGmeObj.transform.Translate(newPos - pos, Space.World);
 		}
 		else
 		{
@@ -105,11 +105,11 @@ public partial class CameraMain_S : MonoBehaviour
 			}
 		}
 		// Only the first translate control matching the object is used.
-		flag = true;
+		handled = true;
 		break;
 	}
 	// Linked movement is tried only when no translate control matched.
-	if (labObject != null && !flag)
+	if (labObject != null && !handled)
 	{
 		foreach (Lab3D.LinkedTo current in labObject.linkedTos)
 		{
@@ -129,22 +129,22 @@ public partial class CameraMain_S : MonoBehaviour
 			// oldPositionUsedByMove holds, so the grab point stays under the mouse.
 			RayCastPointToPosition -= tmpGmeObj.transform.position - oldPositionUsedByMove;
 			Ray ray = Camera.main.ScreenPointToRay(new Vector3(Input.mousePosition.x, Input.mousePosition.y, 0f));
-			int num2 = 1 << LayerMask.NameToLayer(XmlConst.PHYSICS_SIMULATION);
+			int layerMask = 1 << LayerMask.NameToLayer(XmlConst.PHYSICS_SIMULATION);
 			RaycastHit hitInfo;
-			if (Physics.Raycast(ray, out hitInfo, 100f, num2))
+			if (Physics.Raycast(ray, out hitInfo, 100f, layerMask))
 			{
 				tmpGmeObj.transform.position = hitInfo.point - RayCastPointToPosition;
 			}
-			flag = true;
+			handled = true;
 			break;
 		}
 	}
 	// With no control and no link, the object moves freely, as in type 0.
-	if (!flag)
+	if (!handled)
 	{
 		pos = Camera.main.ScreenToWorldPoint(new Vector3(oldMouseX, oldMouseY, Vector3.Distance(base.transform.position, tmpGmeObj.transform.position)));
-		vector = Camera.main.ScreenToWorldPoint(new Vector3(newMouseX, newMouseY, Vector3.Distance(base.transform.position, tmpGmeObj.transform.position)));
-		tmpGmeObj.transform.Translate(vector - pos, Space.World);
+		newPos = Camera.main.ScreenToWorldPoint(new Vector3(newMouseX, newMouseY, Vector3.Distance(base.transform.position, tmpGmeObj.transform.position)));
+		tmpGmeObj.transform.Translate(newPos - pos, Space.World);
 	}
 	Lab3D.FixPosition(labObject);
 	// These are saved after every move so the next call can correct its offset and skip the
@@ -168,9 +168,9 @@ public partial class CameraMain_S : MonoBehaviour
 	{
 		// Destroy is deferred to the end of the frame, so the children can be walked here while
 		// they are removed.
-		foreach (Transform transform in gmePanelQJXButtons.transform)
+		foreach (Transform button in gmePanelQJXButtons.transform)
 		{
-			UnityEngine.Object.Destroy(transform.gameObject);
+			UnityEngine.Object.Destroy(button.gameObject);
 		}
 	}
 	Lab3D.labQJX.buttons.Clear();
@@ -250,17 +250,17 @@ public partial class CameraMain_S : MonoBehaviour
 	{
 	// GameObject.Find returns null if the panel is missing or inactive, and GetComponent is then
 	// called on it.
-	GameObject gameObject = GameObject.Find(PanelBottomLockName);
+	GameObject panelBottomLock = GameObject.Find(PanelBottomLockName);
 	// The lock flag and the shown texture are switched together, so each click flips both.
 	if (isPanelBottomLocked)
 	{
 		isPanelBottomLocked = false;
-		gameObject.GetComponent<RawImage>().texture = (Resources.Load(XmlConst.BS_SHUTDOWN) as Texture);
+		panelBottomLock.GetComponent<RawImage>().texture = (Resources.Load(XmlConst.BS_SHUTDOWN) as Texture);
 	}
 	else
 	{
 		isPanelBottomLocked = true;
-		gameObject.GetComponent<RawImage>().texture = (Resources.Load(XmlConst.SOUND_FUSION) as Texture);
+		panelBottomLock.GetComponent<RawImage>().texture = (Resources.Load(XmlConst.SOUND_FUSION) as Texture);
 	}
 	Debug.Log(XmlConst.LILIES);
 	}

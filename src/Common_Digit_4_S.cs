@@ -58,57 +58,57 @@ public class Common_Digit_4_S : MonoBehaviour
 
 	private void UpdateShowSigned4()
 	{
-		string text;
+		string shownText;
 		if (Value <= -999f)
 		{
-			text = "+00.000;-00.000";
+			shownText = "+00.000;-00.000";
 		}
 		else if (Value <= -100f)
 		{
-			text = Value.ToString("00.000;-00.000", CultureInfo.InvariantCulture);
+			shownText = Value.ToString("00.000;-00.000", CultureInfo.InvariantCulture);
 		}
 		else if (Value <= -10f)
 		{
-			text = Value.ToString("0.00", CultureInfo.InvariantCulture);
+			shownText = Value.ToString("0.00", CultureInfo.InvariantCulture);
 		}
 		else if (Value <= -0.01)
 		{
-			text = Value.ToString("0.000", CultureInfo.InvariantCulture);
+			shownText = Value.ToString("0.000", CultureInfo.InvariantCulture);
 		}
 		else if (Value < 0.001)
 		{
-			text = "0.000";
+			shownText = "0.000";
 		}
 		else if (Value < 10f)
 		{
-			text = Value.ToString("0.0000", CultureInfo.InvariantCulture);
+			shownText = Value.ToString("0.0000", CultureInfo.InvariantCulture);
 		}
 		else if (Value < 100f)
 		{
-			text = Value.ToString("0.000", CultureInfo.InvariantCulture);
+			shownText = Value.ToString("0.000", CultureInfo.InvariantCulture);
 		}
 		else if (Value < 1000f)
 		{
-			text = Value.ToString("0.00", CultureInfo.InvariantCulture);
+			shownText = Value.ToString("0.00", CultureInfo.InvariantCulture);
 		}
 		else if (Value < 9999f)
 		{
-			text = Value.ToString("00.000;-00.000", CultureInfo.InvariantCulture);
+			shownText = Value.ToString("00.000;-00.000", CultureInfo.InvariantCulture);
 		}
 		else
 		{
-			text = "000.0";
+			shownText = "000.0";
 		}
-		int num = text.IndexOf('.');
-		if (num >= 0)
+		int dotIndex = shownText.IndexOf('.');
+		if (dotIndex >= 0)
 		{
-			Point1.SetActive(num == 3);
-			Point2.SetActive(num == 2);
-			Point3.SetActive(num == 1);
+			Point1.SetActive(dotIndex == 3);
+			Point2.SetActive(dotIndex == 2);
+			Point3.SetActive(dotIndex == 1);
 			// Dropping the dot leaves digits only, and the dot's index picks the marker. For
 			// example, 3.14159 formats as "3.1416", the dot is at index 1 so point3 lights, and
 			// the digits become "31416".
-			text = text.Substring(0, num) + text.Substring(num + 1, text.Length - num - 1);
+			shownText = shownText.Substring(0, dotIndex) + shownText.Substring(dotIndex + 1, shownText.Length - dotIndex - 1);
 		}
 		else
 		{
@@ -116,11 +116,11 @@ public class Common_Digit_4_S : MonoBehaviour
 			Point2.SetActive(false);
 			Point3.SetActive(false);
 		}
-		// Only the first four characters are shown, with text[0] on Number4, so further digits are
+		// Only the first four characters are shown, with shownText[0] on Number4, so further digits are
 		// cut off, not rounded.
-		Number4.Value = text[0];
-		Number3.Value = text[1];
-		Number2.Value = text[2];
-		Number1.Value = text[3];
+		Number4.Value = shownText[0];
+		Number3.Value = shownText[1];
+		Number2.Value = shownText[2];
+		Number1.Value = shownText[3];
 	}
 }

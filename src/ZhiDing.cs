@@ -47,18 +47,18 @@ public class ZhiDing : MonoBehaviour
     {
         if (StarNum == 0)
         {
-            RECT rECT = default(RECT);
-            rECT.right = 0;
-            rECT.left = 0;
-            rECT.bottom = 0;
-            rECT.top = 0;
+            RECT windowRect = default(RECT);
+            windowRect.right = 0;
+            windowRect.left = 0;
+            windowRect.bottom = 0;
+            windowRect.top = 0;
             IntPtr processWnd = GetProcessWnd();
-            GetWindowRect(processWnd, ref rECT);
-            float num = rECT.right - rECT.left;
-            float num2 = rECT.bottom - rECT.top;
+            GetWindowRect(processWnd, ref windowRect);
+            float width = windowRect.right - windowRect.left;
+            float height = windowRect.bottom - windowRect.top;
             // Reapplies the window's own rect. Insert-after 0 is HWND_TOP, and flag 64 is
             // SWP_SHOWWINDOW.
-            SetWindowPos(processWnd, 0, rECT.left, rECT.top, (int) num, (int)num2, 64u);
+            SetWindowPos(processWnd, 0, windowRect.left, windowRect.top, (int) width, (int)height, 64u);
             StarNum = 1;
         }
     }
