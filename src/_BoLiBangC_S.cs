@@ -281,10 +281,10 @@ public partial class _BoLiBangC_S : MonoBehaviour
 		if (other.name.StartsWith(DyyVDbaRvM1YfIq9il.KX0HrYNeb(82556)))
 		{
 			isZhengFa = true;
-			Transform transform = other.transform.parent.Find(DyyVDbaRvM1YfIq9il.KX0HrYNeb(91926));
-			if (base.transform.position.y < transform.position.y)
+			Transform lowestPoint = other.transform.parent.Find(DyyVDbaRvM1YfIq9il.KX0HrYNeb(91926));
+			if (base.transform.position.y < lowestPoint.position.y)
 			{
-				base.transform.position = new UnityEngine.Vector3(base.transform.position.x, transform.position.y + 0.0001f, base.transform.position.z);
+				base.transform.position = new UnityEngine.Vector3(base.transform.position.x, lowestPoint.position.y + 0.0001f, base.transform.position.z);
 			}
 			return;
 		}
@@ -353,12 +353,12 @@ public partial class _BoLiBangC_S : MonoBehaviour
 		// While the rod is being dragged it is never snapped to linked objects. Any link of
 		// another type pins the rod at the source position plus the stored offset and makes the
 		// body kinematic.
-		List<Lab3D.LinkedTo>.Enumerator enumerator = labObj.linkedTos.GetEnumerator();
+		List<Lab3D.LinkedTo>.Enumerator linkedToEnumerator = labObj.linkedTos.GetEnumerator();
 		try
 		{
-			while (enumerator.MoveNext())
+			while (linkedToEnumerator.MoveNext())
 			{
-				Lab3D.LinkedTo current = enumerator.Current;
+				Lab3D.LinkedTo current = linkedToEnumerator.Current;
 				if (current.linkType != DyyVDbaRvM1YfIq9il.KX0HrYNeb(2940))
 				{
 					labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
@@ -371,13 +371,13 @@ public partial class _BoLiBangC_S : MonoBehaviour
 				{
 					continue;
 				}
-				UnityEngine.GameObject gameObject = Lab3D.FindLabObjectByGuid(current.guid).gmeObj;
-				labObj.gmeObj.transform.position = new UnityEngine.Vector3(labObj.gmeObj.transform.position.x, labObj.gmeObj.transform.position.y, gameObject.transform.position.z);
+				UnityEngine.GameObject gmeObj = Lab3D.FindLabObjectByGuid(current.guid).gmeObj;
+				labObj.gmeObj.transform.position = new UnityEngine.Vector3(labObj.gmeObj.transform.position.x, labObj.gmeObj.transform.position.y, gmeObj.transform.position.z);
 			}
 		}
 		finally
 		{
-			((IDisposable)enumerator).Dispose();
+			((IDisposable)linkedToEnumerator).Dispose();
 		}
 	}
 }

@@ -81,27 +81,27 @@ public class chm_chu_013_S : MonoBehaviour
         {
             // This ends true only when the tube holds some water and its O amount is no longer
             // exactly 0.01.
-            bool flag = false;
+            bool canFade = false;
             for (int i = 0; i <= LabShiGuan.chemContainer.yp.Count - 1; i++)
             {
                 if (LabShiGuan.chemContainer.yp[i].symbol != "H2O")
                     continue;
                 if (LabShiGuan.chemContainer.yp_mol[i] > 0)
-                    flag = true;
+                    canFade = true;
             }
             for (int j = 0; j <= LabShiGuan.chemContainer.yp.Count - 1; j++)
             {
                 if (LabShiGuan.chemContainer.yp[j].symbol != "O")
                     continue;
                 if (LabShiGuan.chemContainer.yp_mol[j] == 0.01f)
-                    flag = false;
+                    canFade = false;
             }
 
             {
                 // This is the stain's height above the tube origin. The stain fades only while the
                 // liquid reaches at least this high.
                 float tansslider_rate = gmeWuZi1.transform.position.y - gmeShiGuan.transform.position.y;
-                if (liquidHeight >= tansslider_rate && flag)
+                if (liquidHeight >= tansslider_rate && canFade)
                 {
                     _time.Add(Time.time);
                     // Fading runs only within one second of the first stored shake time. For
@@ -122,7 +122,7 @@ public class chm_chu_013_S : MonoBehaviour
             }
             {
                 float tansslider_rate = gmeWuZi2.transform.position.y - gmeShiGuan.transform.position.y;
-                if (liquidHeight >= tansslider_rate && flag)
+                if (liquidHeight >= tansslider_rate && canFade)
                 {
                     _time.Add(Time.time);
                     if (_time[_time.Count - 1] - _time[0] < 1)

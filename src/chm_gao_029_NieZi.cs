@@ -199,8 +199,8 @@ public class chm_gao_029_NieZi : MonoBehaviour
 			}
 			else if (this.labObj.gmeObj.layer == LayerMask.NameToLayer(Program.SealString(2812)) || this.labObj.linkedTos.Count == 1)
 			{
-				GameObject gameObject = Lab3D.FindLabObjectByGuid(linkedTo.guid).gmeObj;
-				this.labObj.gmeObj.transform.position = new Vector3(this.labObj.gmeObj.transform.position.x, this.labObj.gmeObj.transform.position.y, gameObject.transform.position.z);
+				GameObject gmeObj = Lab3D.FindLabObjectByGuid(linkedTo.guid).gmeObj;
+				this.labObj.gmeObj.transform.position = new Vector3(this.labObj.gmeObj.transform.position.x, this.labObj.gmeObj.transform.position.y, gmeObj.transform.position.z);
 			}
 		}
 	}
@@ -236,15 +236,15 @@ public class chm_gao_029_NieZi : MonoBehaviour
 		if (this.go.name.StartsWith(Program.SealString(63920)) && !this.isMove)
 		{
 			this.isMove = true;
-			Vector3[] array = new Vector3[3];
+			Vector3[] path = new Vector3[3];
 			// The first point keeps the tweezers' current depth; the rest take the target's depth.
-			array[0] = new Vector3(base.transform.position.x, this.go.transform.position.y + 0.1f, base.transform.position.z);
-			array[1] = new Vector3(this.go.transform.position.x, this.go.transform.position.y + 0.1f, this.go.transform.position.z);
-			array[2] = new Vector3(this.go.transform.position.x, this.go.transform.position.y + 0.04f, this.go.transform.position.z);
+			path[0] = new Vector3(base.transform.position.x, this.go.transform.position.y + 0.1f, base.transform.position.z);
+			path[1] = new Vector3(this.go.transform.position.x, this.go.transform.position.y + 0.1f, this.go.transform.position.z);
+			path[2] = new Vector3(this.go.transform.position.x, this.go.transform.position.y + 0.04f, this.go.transform.position.z);
 			// The path runs in three fixed legs: level at 0.1 above the target, across to above
 			// its centre, then down to 0.04 above it; PutDownZhiTiao releases the strip only after
 			// the last leg, so isMove stays true for the whole 1.5 s plus the 0.5 s lift.
-			base.transform.DOPath(array, 1.5f, PathType.Linear, PathMode.Full3D, 10, null).OnComplete(new TweenCallback(this.PutDownZhiTiao));
+			base.transform.DOPath(path, 1.5f, PathType.Linear, PathMode.Full3D, 10, null).OnComplete(new TweenCallback(this.PutDownZhiTiao));
 			Lab3D.GetChildGameObjectByName(this.go, Program.SealString(39408)).transform.DOLocalMoveX(this.go.transform.position.x - 0.045f, 0.5f, false);
 		}
 	}

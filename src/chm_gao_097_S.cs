@@ -263,11 +263,11 @@ public class chm_gao_097_S : MonoBehaviour
 			{
 				gmeShuiHen.SetActive(value: true);
 			}
-			GameObject gameObject = Object.Instantiate(gmeShuiDi, gmeOutPutWater.transform.position, Quaternion.identity);
-			gameObject.SetActive(value: true);
-			chm_gao_003_ShuiDi component = gameObject.GetComponent<chm_gao_003_ShuiDi>();
-			component.startPos = gmeOutPutWater.transform.position;
-			component.endPos = component.startPos + new Vector3(0f, -0.007f, 0f);
+			GameObject drop = Object.Instantiate(gmeShuiDi, gmeOutPutWater.transform.position, Quaternion.identity);
+			drop.SetActive(value: true);
+			chm_gao_003_ShuiDi shuiDi = drop.GetComponent<chm_gao_003_ShuiDi>();
+			shuiDi.startPos = gmeOutPutWater.transform.position;
+			shuiDi.endPos = shuiDi.startPos + new Vector3(0f, -0.007f, 0f);
 			// Started once per tick, so one liquid transfer is tried about every 0.4 seconds while
 			// the link holds.
 			StartCoroutine(CreatWater());
