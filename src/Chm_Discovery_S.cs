@@ -30,12 +30,12 @@ public class Chm_Discovery_S : MonoBehaviour
 		{
 			return;
 		}
-		GameObject gameObject = GameObject.Find(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(60542));
-		if (gameObject != null)
+		GameObject gmeParent = GameObject.Find(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(60542));
+		if (gmeParent != null)
 		{
-			for (int num = 0; num < gameObject.transform.childCount; num++)
+			for (int i = 0; i < gmeParent.transform.childCount; i++)
 			{
-				gameObject.transform.GetChild(num).gameObject.SetActive(false);
+				gmeParent.transform.GetChild(i).gameObject.SetActive(false);
 			}
 		}
 		isFirstUpdate = false;

@@ -18,38 +18,38 @@ private void Start()
 [MethodImpl(MethodImplOptions.NoInlining)]
 private void Creatmesh(float radiu, int splitnum)
 {
-    MeshFilter component = base.GetComponent<MeshFilter>();
+    MeshFilter meshFilter = base.GetComponent<MeshFilter>();
     Mesh mesh = new Mesh();
-    int num = 1 + splitnum;
-    Vector3[] array = new Vector3[num];
-    array[0] = Vector3.zero;
-    float num2 = 360f;
+    int vertexCount = 1 + splitnum;
+    Vector3[] vertices = new Vector3[vertexCount];
+    vertices[0] = Vector3.zero;
+    float fullTurnDegrees = 360f;
     // Step angle in radians; for splitnum 4 this is 2π/4 ≈ 1.5708.
-    float num3 = 0.017453292f * num2 / (float)splitnum;
-    float num4 = 0f;
-    for (int i = 1; i < num; i++)
+    float stepAngle = 0.017453292f * fullTurnDegrees / (float)splitnum;
+    float angle = 0f;
+    for (int i = 1; i < vertexCount; i++)
         {
-        float num5 = Mathf.Cos(num4);
-        float num6 = Mathf.Sin(num4);
-        array[i] = new Vector3(num5 * radiu, 0f, num6 * radiu);
+        float cos = Mathf.Cos(angle);
+        float sin = Mathf.Sin(angle);
+        vertices[i] = new Vector3(cos * radiu, 0f, sin * radiu);
         // Angle decreases, so rim points run clockwise seen from above and the triangles face up.
-        num4 -= num3;
+        angle -= stepAngle;
     }
-    int[] array2 = new int[splitnum * 3];
+    int[] triangles = new int[splitnum * 3];
     // The last triangle closes the fan from the final rim vertex back to vertex 1.
-    array2[array2.Length - 3] = 0;
-    array2[array2.Length - 2] = num - 1;
-    array2[array2.Length - 1] = 1;
+    triangles[triangles.Length - 3] = 0;
+    triangles[triangles.Length - 2] = vertexCount - 1;
+    triangles[triangles.Length - 1] = 1;
     // Triangle k uses centre 0 and rim vertices k+1, k+2; splitnum must be at least 1.
-    for (int j = 0; j < array2.Length - 3; j += 3)
+    for (int j = 0; j < triangles.Length - 3; j += 3)
         {
-        array2[j] = 0;
-        array2[j + 1] = j / 3 + 1;
-        array2[j + 2] = j / 3 + 2;
+        triangles[j] = 0;
+        triangles[j + 1] = j / 3 + 1;
+        triangles[j + 2] = j / 3 + 2;
     }
     mesh.Clear();
-    mesh.vertices = array;
-    mesh.triangles = array2;
-    component.mesh = mesh;
+    mesh.vertices = vertices;
+    mesh.triangles = triangles;
+    meshFilter.mesh = mesh;
 }
 }

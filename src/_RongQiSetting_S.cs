@@ -113,36 +113,36 @@ public class _RongQiSetting_S : MonoBehaviour
 			{
 				if (this.chemContainer.yp_mol[k] < this.chemContainer.yp_mol[k + 1])
 				{
-					ChemYP value = this.chemContainer.yp[k + 1];
+					ChemYP tmpYP = this.chemContainer.yp[k + 1];
 					this.chemContainer.yp[k + 1] = this.chemContainer.yp[k];
-					this.chemContainer.yp[k] = value;
-					float value2 = this.chemContainer.yp_zhiliang[k + 1];
+					this.chemContainer.yp[k] = tmpYP;
+					float tmpValue = this.chemContainer.yp_zhiliang[k + 1];
 					this.chemContainer.yp_zhiliang[k + 1] = this.chemContainer.yp_zhiliang[k];
-					this.chemContainer.yp_zhiliang[k] = value2;
-					value2 = this.chemContainer.yp_tiji[k + 1];
+					this.chemContainer.yp_zhiliang[k] = tmpValue;
+					tmpValue = this.chemContainer.yp_tiji[k + 1];
 					this.chemContainer.yp_tiji[k + 1] = this.chemContainer.yp_tiji[k];
-					this.chemContainer.yp_tiji[k] = value2;
-					value2 = this.chemContainer.yp_mol[k + 1];
+					this.chemContainer.yp_tiji[k] = tmpValue;
+					tmpValue = this.chemContainer.yp_mol[k + 1];
 					this.chemContainer.yp_mol[k + 1] = this.chemContainer.yp_mol[k];
-					this.chemContainer.yp_mol[k] = value2;
-					string text2 = this.chemContainer.yp_zhiliang_bl[k + 1];
+					this.chemContainer.yp_mol[k] = tmpValue;
+					string tmpText = this.chemContainer.yp_zhiliang_bl[k + 1];
 					this.chemContainer.yp_zhiliang_bl[k + 1] = this.chemContainer.yp_zhiliang_bl[k];
-					this.chemContainer.yp_zhiliang_bl[k] = text2;
-					text2 = this.chemContainer.yp_mol_bl[k + 1];
+					this.chemContainer.yp_zhiliang_bl[k] = tmpText;
+					tmpText = this.chemContainer.yp_mol_bl[k + 1];
 					this.chemContainer.yp_mol_bl[k + 1] = this.chemContainer.yp_mol_bl[k];
-					this.chemContainer.yp_mol_bl[k] = text2;
-					int num = this.chemContainer.iType[k + 1];
+					this.chemContainer.yp_mol_bl[k] = tmpText;
+					int tmpType = this.chemContainer.iType[k + 1];
 					this.chemContainer.iType[k + 1] = this.chemContainer.iType[k];
-					this.chemContainer.iType[k] = num;
-					value2 = this.chemContainer.chendian_mol[k + 1];
+					this.chemContainer.iType[k] = tmpType;
+					tmpValue = this.chemContainer.chendian_mol[k + 1];
 					this.chemContainer.chendian_mol[k + 1] = this.chemContainer.chendian_mol[k];
-					this.chemContainer.chendian_mol[k] = value2;
-					value2 = this.chemContainer.chendian_mol_add[k + 1];
+					this.chemContainer.chendian_mol[k] = tmpValue;
+					tmpValue = this.chemContainer.chendian_mol_add[k + 1];
 					this.chemContainer.chendian_mol_add[k + 1] = this.chemContainer.chendian_mol_add[k];
-					this.chemContainer.chendian_mol_add[k] = value2;
-					value2 = this.chemContainer.chendian_mol_reduce[k + 1];
+					this.chemContainer.chendian_mol_add[k] = tmpValue;
+					tmpValue = this.chemContainer.chendian_mol_reduce[k + 1];
 					this.chemContainer.chendian_mol_reduce[k + 1] = this.chemContainer.chendian_mol_reduce[k];
-					this.chemContainer.chendian_mol_reduce[k] = value2;
+					this.chemContainer.chendian_mol_reduce[k] = tmpValue;
 				}
 			}
 		}
@@ -300,16 +300,16 @@ public class _RongQiSetting_S : MonoBehaviour
 
 	public void SetTextColor()
 	{
-		GameObject gameObject = null;
-		// The host canvas depends on the lab mode. For any other mode gameObject stays null, and
+		GameObject gmeCanvas = null;
+		// The host canvas depends on the lab mode. For any other mode gmeCanvas stays null, and
 		// the medium and large layouts or SetParent then use a null object.
 		if (Lab3D.LabModel == "桌面虚拟")
 		{
-			gameObject = GameObject.Find("PPanelBase");
+			gmeCanvas = GameObject.Find("PPanelBase");
 		}
 		else if (Lab3D.LabModel == "实验室")
 		{
-			gameObject = GameObject.Find("UIPanelBase");
+			gmeCanvas = GameObject.Find("UIPanelBase");
 		}
 		Vector3 position = Vector3.zero;
 		if (Lab3D.showModel == "小屏")
@@ -320,15 +320,15 @@ public class _RongQiSetting_S : MonoBehaviour
 		}
 		else if (Lab3D.showModel == "中屏" || Lab3D.showModel == "大屏")
 		{
-			position = new Vector3(gameObject.transform.position.x, gameObject.transform.position.y, 0f);
+			position = new Vector3(gmeCanvas.transform.position.x, gmeCanvas.transform.position.y, 0f);
 		}
-		GameObject value = Object.Instantiate(Resources.Load("PanelColorSetting"), position, Quaternion.identity) as GameObject;
-		value.transform.SetParent(gameObject.transform);
-		value.transform.localScale = new Vector3(1f, 1f, 1f);
-		value.GetComponent<_ColorSetting_S>().color = gmePanelTextColor.GetComponent<Image>().color;
+		GameObject gmeColorPanel = Object.Instantiate(Resources.Load("PanelColorSetting"), position, Quaternion.identity) as GameObject;
+		gmeColorPanel.transform.SetParent(gmeCanvas.transform);
+		gmeColorPanel.transform.localScale = new Vector3(1f, 1f, 1f);
+		gmeColorPanel.GetComponent<_ColorSetting_S>().color = gmePanelTextColor.GetComponent<Image>().color;
 		// The picker writes its result back to gmePanelTextColor's Image. OnApply reads the color
 		// from there.
-		value.GetComponent<_ColorSetting_S>().gmeReturn = gmePanelTextColor;
+		gmeColorPanel.GetComponent<_ColorSetting_S>().gmeReturn = gmePanelTextColor;
 	}
 
 	public void OnApplyClick()
@@ -600,15 +600,15 @@ public class _RongQiSetting_S : MonoBehaviour
 	/// </summary>
 	public void AddYP()
 	{
-		GameObject gameObject = Object.Instantiate(Resources.Load("PanelAddChemical"), new Vector3(0f, 0f, 0f), Quaternion.identity) as GameObject;
-		GameObject gameObject2;
+		GameObject gmeDialog = Object.Instantiate(Resources.Load("PanelAddChemical"), new Vector3(0f, 0f, 0f), Quaternion.identity) as GameObject;
+		GameObject gmeCanvas;
 		if (Lab3D.LabModel == "实验室")
 		{
-			gameObject2 = GameObject.Find("UIPanelBase");
+			gmeCanvas = GameObject.Find("UIPanelBase");
 		}
 		else if (Lab3D.LabModel == "桌面虚拟")
 		{
-			gameObject2 = GameObject.Find("PPanelBase");
+			gmeCanvas = GameObject.Find("PPanelBase");
 		}
 		else
 		{
@@ -616,50 +616,50 @@ public class _RongQiSetting_S : MonoBehaviour
 			// parented.
 			return;
 		}
-		gameObject.transform.SetParent(gameObject2.transform);
-		gameObject.transform.localScale = new Vector3(1f, 1f, 1f);
-		RectTransform component = gameObject.GetComponent<RectTransform>();
-		Rect rect = gameObject.GetComponent<RectTransform>().rect;
+		gmeDialog.transform.SetParent(gmeCanvas.transform);
+		gmeDialog.transform.localScale = new Vector3(1f, 1f, 1f);
+		RectTransform dialogRectTransform = gmeDialog.GetComponent<RectTransform>();
+		Rect rect = gmeDialog.GetComponent<RectTransform>().rect;
 		// The dialog's x is set to minus half its own width. Its y is minus half of (parent height
 		// minus dialog height). For a 600-high parent and a 200-high dialog, y is -200.
 		float x = (0f - rect.width) / 2f;
-		rect = gameObject2.GetComponent<RectTransform>().rect;
+		rect = gmeCanvas.GetComponent<RectTransform>().rect;
 		float height = rect.height;
-		rect = gameObject.GetComponent<RectTransform>().rect;
-		component.anchoredPosition = new Vector2(x, (0f - (height - rect.height)) / 2f);
-		gameObject.GetComponent<_PanelAddChemical_S>().tmpChemContainer = chemContainer;
-		gameObject.GetComponent<_PanelAddChemical_S>().gmeParent = base.gameObject;
-		gameObject.transform.localPosition = new Vector3(gameObject.transform.localPosition.x, gameObject.transform.localPosition.y, 0f);
+		rect = gmeDialog.GetComponent<RectTransform>().rect;
+		dialogRectTransform.anchoredPosition = new Vector2(x, (0f - (height - rect.height)) / 2f);
+		gmeDialog.GetComponent<_PanelAddChemical_S>().tmpChemContainer = chemContainer;
+		gmeDialog.GetComponent<_PanelAddChemical_S>().gmeParent = base.gameObject;
+		gmeDialog.transform.localPosition = new Vector3(gmeDialog.transform.localPosition.x, gmeDialog.transform.localPosition.y, 0f);
 	}
 
 	public void AddFCS()
 	{
-		GameObject gameObject = Object.Instantiate(Resources.Load("PanelAddFCS"), new Vector3(0f, 0f, 0f), Quaternion.identity) as GameObject;
-		GameObject gameObject2;
+		GameObject gmeDialog = Object.Instantiate(Resources.Load("PanelAddFCS"), new Vector3(0f, 0f, 0f), Quaternion.identity) as GameObject;
+		GameObject gmeCanvas;
 		if (Lab3D.LabModel == "实验室")
 		{
-			gameObject2 = GameObject.Find("UIPanelBase");
+			gmeCanvas = GameObject.Find("UIPanelBase");
 		}
 		else if (Lab3D.LabModel == "桌面虚拟")
 		{
-			gameObject2 = GameObject.Find("PPanelBase");
+			gmeCanvas = GameObject.Find("PPanelBase");
 		}
 		else
 		{
 			return;
 		}
-		gameObject.transform.SetParent(gameObject2.transform);
-		gameObject.transform.localScale = new Vector3(1f, 1f, 1f);
-		RectTransform component = gameObject.GetComponent<RectTransform>();
-		Rect rect = gameObject.GetComponent<RectTransform>().rect;
+		gmeDialog.transform.SetParent(gmeCanvas.transform);
+		gmeDialog.transform.localScale = new Vector3(1f, 1f, 1f);
+		RectTransform dialogRectTransform = gmeDialog.GetComponent<RectTransform>();
+		Rect rect = gmeDialog.GetComponent<RectTransform>().rect;
 		float x = (0f - rect.width) / 2f;
-		rect = gameObject2.GetComponent<RectTransform>().rect;
+		rect = gmeCanvas.GetComponent<RectTransform>().rect;
 		float height = rect.height;
-		rect = gameObject.GetComponent<RectTransform>().rect;
-		component.anchoredPosition = new Vector2(x, (0f - (height - rect.height)) / 2f);
-		gameObject.GetComponent<_PanelAddFCS_S>().chemContainer = chemContainer;
-		gameObject.GetComponent<_PanelAddFCS_S>().gmeParent = base.gameObject;
-		gameObject.transform.localPosition = new Vector3(gameObject.transform.localPosition.x, gameObject.transform.localPosition.y, 0f);
+		rect = gmeDialog.GetComponent<RectTransform>().rect;
+		dialogRectTransform.anchoredPosition = new Vector2(x, (0f - (height - rect.height)) / 2f);
+		gmeDialog.GetComponent<_PanelAddFCS_S>().chemContainer = chemContainer;
+		gmeDialog.GetComponent<_PanelAddFCS_S>().gmeParent = base.gameObject;
+		gmeDialog.transform.localPosition = new Vector3(gmeDialog.transform.localPosition.x, gmeDialog.transform.localPosition.y, 0f);
 	}
 
 	public void DeleteYP()
@@ -670,14 +670,14 @@ public class _RongQiSetting_S : MonoBehaviour
 		}
 		// Table rows are named after the substance symbol, which is how a row maps back to its
 		// entry.
-		string value = currentLineYP.name;
-		int num = 0;
+		string symbol = currentLineYP.name;
+		int deletedIndex = 0;
 		// The loop keeps running after RemoveAt, so the element that shifts into index i is
 		// skipped. The parallel arrays are shifted down with yp, so each index still describes
 		// the same substance.
 		for (int i = 0; i < chemContainer.yp.Count; i++)
 		{
-			if (value == chemContainer.yp[i].symbol)
+			if (symbol == chemContainer.yp[i].symbol)
 			{
 				chemContainer.yp.RemoveAt(i);
 				for (int k = i; k < chemContainer.yp.Count; k++)
@@ -692,7 +692,7 @@ public class _RongQiSetting_S : MonoBehaviour
 					chemContainer.chendian_mol_add[k] = chemContainer.chendian_mol_add[k + 1];
 					chemContainer.chendian_mol_reduce[k] = chemContainer.chendian_mol_reduce[k + 1];
 				}
-				num = i;
+				deletedIndex = i;
 			}
 		}
 		UnityEngine.Object.DestroyImmediate(currentLineYP);
@@ -700,15 +700,15 @@ public class _RongQiSetting_S : MonoBehaviour
 		{
 			// After a delete, the selection moves to the row that now holds the same index, or to
 			// the last row if the deleted row was at the end.
-			if (num >= chemContainer.yp.Count)
+			if (deletedIndex >= chemContainer.yp.Count)
 			{
-				value = chemContainer.yp[chemContainer.yp.Count - 1].symbol;
+				symbol = chemContainer.yp[chemContainer.yp.Count - 1].symbol;
 			}
 			else
 			{
-				value = chemContainer.yp[num].symbol;
+				symbol = chemContainer.yp[deletedIndex].symbol;
 			}
-			currentLineYP = Lab3D.GetChildGameObjectStartsWith(base.gameObject, value);
+			currentLineYP = Lab3D.GetChildGameObjectStartsWith(base.gameObject, symbol);
 			currentLineYP.GetComponent<_PanelTableLineInRongQiSetting_S>().OnPointDown();
 		}
 		else
@@ -754,28 +754,28 @@ public class _RongQiSetting_S : MonoBehaviour
 		}
 		// Reaction rows are named after the reaction name, and deletion and reselection work the
 		// same way as for substances.
-		string text = currentLineFCS.name;
-		int num = 0;
+		string fcsName = currentLineFCS.name;
+		int deletedIndex = 0;
 		for (int i = 0; i < chemContainer.fcs.Count; i++)
 		{
-			if (text == chemContainer.fcs[i].name)
+			if (fcsName == chemContainer.fcs[i].name)
 			{
 				chemContainer.fcs.RemoveAt(i);
-				num = i;
+				deletedIndex = i;
 			}
 		}
 		UnityEngine.Object.DestroyImmediate(currentLineFCS);
 		if (chemContainer.fcs.Count > 0)
 		{
-			if (num >= chemContainer.fcs.Count)
+			if (deletedIndex >= chemContainer.fcs.Count)
 			{
-				text = chemContainer.fcs[chemContainer.fcs.Count - 1].name;
+				fcsName = chemContainer.fcs[chemContainer.fcs.Count - 1].name;
 			}
 			else
 			{
-				text = chemContainer.fcs[num].name;
+				fcsName = chemContainer.fcs[deletedIndex].name;
 			}
-			currentLineFCS = Lab3D.GetChildGameObjectStartsWith(base.gameObject, text);
+			currentLineFCS = Lab3D.GetChildGameObjectStartsWith(base.gameObject, fcsName);
 			currentLineFCS.GetComponent<_PanelTableLineFCSInRongQiSetting_S>().OnPointDown();
 		}
 		else
@@ -819,66 +819,66 @@ public class _RongQiSetting_S : MonoBehaviour
 		}
 		for (int i = 0; i < chemContainer.yp.Count; i++)
 		{
-			GameObject gameObject = Object.Instantiate(Resources.Load("PanelTableLineInRongQiSetting"), new Vector3(0f, 0f, 0f), Quaternion.identity) as GameObject;
-			gameObject.name = chemContainer.yp[i].symbol;
-			gameObject.transform.SetParent(gmeTableContentYP.transform);
-			gameObject.transform.localScale = new Vector3(1f, 1f, 1f);
-			gameObject.GetComponent<_PanelTableLineInRongQiSetting_S>().chemContainer = chemContainer;
-			gameObject.GetComponent<_PanelTableLineInRongQiSetting_S>().gmeRongQiSetting = base.gameObject;
-			GameObject gameObject2 = Lab3D.GetChildGameObjectStartsWith(gameObject, "CHILD_YP_Name");
-			GameObject gameObject3 = Lab3D.GetChildGameObjectStartsWith(gameObject, "CHILD_YP_SearchSymbol");
-			GameObject gameObject4 = Lab3D.GetChildGameObjectStartsWith(gameObject, "CHILD_YP_Remark");
-			GameObject gameObject5 = Lab3D.GetChildGameObjectStartsWith(gameObject, "CHILD_YP_M");
-			GameObject gameObject6 = Lab3D.GetChildGameObjectStartsWith(gameObject, "CHILD_YP_Value");
-			GameObject gameObject7 = Lab3D.GetChildGameObjectStartsWith(gameObject, "CHILD_YP_mol");
-			gameObject2.GetComponent<Text>().text = chemContainer.yp[i].name;
+			GameObject gmeLine = Object.Instantiate(Resources.Load("PanelTableLineInRongQiSetting"), new Vector3(0f, 0f, 0f), Quaternion.identity) as GameObject;
+			gmeLine.name = chemContainer.yp[i].symbol;
+			gmeLine.transform.SetParent(gmeTableContentYP.transform);
+			gmeLine.transform.localScale = new Vector3(1f, 1f, 1f);
+			gmeLine.GetComponent<_PanelTableLineInRongQiSetting_S>().chemContainer = chemContainer;
+			gmeLine.GetComponent<_PanelTableLineInRongQiSetting_S>().gmeRongQiSetting = base.gameObject;
+			GameObject gmeName = Lab3D.GetChildGameObjectStartsWith(gmeLine, "CHILD_YP_Name");
+			GameObject gmeSearchSymbol = Lab3D.GetChildGameObjectStartsWith(gmeLine, "CHILD_YP_SearchSymbol");
+			GameObject gmeRemark = Lab3D.GetChildGameObjectStartsWith(gmeLine, "CHILD_YP_Remark");
+			GameObject gmeM = Lab3D.GetChildGameObjectStartsWith(gmeLine, "CHILD_YP_M");
+			GameObject gmeValue = Lab3D.GetChildGameObjectStartsWith(gmeLine, "CHILD_YP_Value");
+			GameObject gmeMol = Lab3D.GetChildGameObjectStartsWith(gmeLine, "CHILD_YP_mol");
+			gmeName.GetComponent<Text>().text = chemContainer.yp[i].name;
 			// Symbols carry a state suffix in brackets that is stripped for display, cut where the
 			// kernel cuts; a symbol with no bracket is shown whole.
-			gameObject3.GetComponent<Text>().text = ChemCommon.NormalSymbol_To_UpDownSymbol(ChemKernel.yp_chem_sign(chemContainer.yp[i].symbol));
+			gmeSearchSymbol.GetComponent<Text>().text = ChemCommon.NormalSymbol_To_UpDownSymbol(ChemKernel.yp_chem_sign(chemContainer.yp[i].symbol));
 			// The first character of wutai selects the category label. Codes outside the listed
 			// set leave the remark text as it is.
 			if (chemContainer.yp[i].wutai.StartsWith("0"))
 			{
-				gameObject4.GetComponent<Text>().text = "强酸";
+				gmeRemark.GetComponent<Text>().text = "强酸";
 			}
 			else if (chemContainer.yp[i].wutai.StartsWith("1"))
 			{
-				gameObject4.GetComponent<Text>().text = "弱酸";
+				gmeRemark.GetComponent<Text>().text = "弱酸";
 			}
 			else if (chemContainer.yp[i].wutai.StartsWith("2"))
 			{
-				gameObject4.GetComponent<Text>().text = "强碱";
+				gmeRemark.GetComponent<Text>().text = "强碱";
 			}
 			else if (chemContainer.yp[i].wutai.StartsWith("3"))
 			{
-				gameObject4.GetComponent<Text>().text = "弱碱";
+				gmeRemark.GetComponent<Text>().text = "弱碱";
 			}
 			else if (chemContainer.yp[i].wutai.StartsWith("4"))
 			{
-				gameObject4.GetComponent<Text>().text = "有机物";
+				gmeRemark.GetComponent<Text>().text = "有机物";
 			}
 			else if (chemContainer.yp[i].wutai.StartsWith("8"))
 			{
-				gameObject4.GetComponent<Text>().text = "盐";
+				gmeRemark.GetComponent<Text>().text = "盐";
 			}
 			else if (chemContainer.yp[i].wutai.StartsWith("9"))
 			{
-				gameObject4.GetComponent<Text>().text = "中性物";
+				gmeRemark.GetComponent<Text>().text = "中性物";
 			}
-			gameObject5.GetComponent<Text>().text = chemContainer.yp[i].fenziliang.ToString();
-			gameObject6.GetComponent<InputField>().text = chemContainer.yp_zhiliang[i].ToString(Lab3D.strNumberRule);
-			gameObject7.GetComponent<InputField>().text = chemContainer.yp_mol[i].ToString(Lab3D.strNumberRule);
+			gmeM.GetComponent<Text>().text = chemContainer.yp[i].fenziliang.ToString();
+			gmeValue.GetComponent<InputField>().text = chemContainer.yp_zhiliang[i].ToString(Lab3D.strNumberRule);
+			gmeMol.GetComponent<InputField>().text = chemContainer.yp_mol[i].ToString(Lab3D.strNumberRule);
 			// With "添加" the newest, last row is selected and scrolled into view. Otherwise the
 			// first row is selected.
 			if ((i == 0 && sType != "添加") || (i == chemContainer.yp.Count - 1 && sType == "添加"))
 			{
-				currentLineYP = gameObject;
-				Lab3D.GetChildGameObjectStartsWith(gameObject, "Transferring0").GetComponent<Image>().color = Lab3D.colorOrangeHighLight;
-				Lab3D.GetChildGameObjectStartsWith(gameObject, "Transferring1").GetComponent<Image>().color = Lab3D.colorOrangeHighLight;
-				Lab3D.GetChildGameObjectStartsWith(gameObject, "Transferring2").GetComponent<Image>().color = Lab3D.colorOrangeHighLight;
-				Lab3D.GetChildGameObjectStartsWith(gameObject, "Color").GetComponent<Image>().color = Lab3D.colorOrangeHighLight;
-				gameObject6.GetComponent<Image>().color = Lab3D.colorOrangeHighLight;
-				gameObject7.GetComponent<Image>().color = Lab3D.colorOrangeHighLight;
+				currentLineYP = gmeLine;
+				Lab3D.GetChildGameObjectStartsWith(gmeLine, "Transferring0").GetComponent<Image>().color = Lab3D.colorOrangeHighLight;
+				Lab3D.GetChildGameObjectStartsWith(gmeLine, "Transferring1").GetComponent<Image>().color = Lab3D.colorOrangeHighLight;
+				Lab3D.GetChildGameObjectStartsWith(gmeLine, "Transferring2").GetComponent<Image>().color = Lab3D.colorOrangeHighLight;
+				Lab3D.GetChildGameObjectStartsWith(gmeLine, "Color").GetComponent<Image>().color = Lab3D.colorOrangeHighLight;
+				gmeValue.GetComponent<Image>().color = Lab3D.colorOrangeHighLight;
+				gmeMol.GetComponent<Image>().color = Lab3D.colorOrangeHighLight;
 			}
 		}
 		gmeTableContentYP.GetComponent<RectTransform>().sizeDelta = new Vector2(465f, 19f * (float)chemContainer.yp.Count);
@@ -914,82 +914,82 @@ public class _RongQiSetting_S : MonoBehaviour
 		}
 		for (int i = 0; i < chemContainer.fcs.Count; i++)
 		{
-			GameObject gameObject = Object.Instantiate(Resources.Load("PanelTableLineFCSInRongQiSetting"), new Vector3(0f, 0f, 0f), Quaternion.identity) as GameObject;
-			gameObject.name = chemContainer.fcs[i].name;
-			gameObject.transform.SetParent(gmeTableContentFCS.transform);
-			gameObject.transform.localScale = new Vector3(1f, 1f, 1f);
-			gameObject.GetComponent<_PanelTableLineFCSInRongQiSetting_S>().chemContainer = chemContainer;
-			gameObject.GetComponent<_PanelTableLineFCSInRongQiSetting_S>().gmeRongQiSetting = base.gameObject;
-			GameObject gameObject2 = Lab3D.GetChildGameObjectStartsWith(gameObject, "Button");
+			GameObject gmeLine = Object.Instantiate(Resources.Load("PanelTableLineFCSInRongQiSetting"), new Vector3(0f, 0f, 0f), Quaternion.identity) as GameObject;
+			gmeLine.name = chemContainer.fcs[i].name;
+			gmeLine.transform.SetParent(gmeTableContentFCS.transform);
+			gmeLine.transform.localScale = new Vector3(1f, 1f, 1f);
+			gmeLine.GetComponent<_PanelTableLineFCSInRongQiSetting_S>().chemContainer = chemContainer;
+			gmeLine.GetComponent<_PanelTableLineFCSInRongQiSetting_S>().gmeRongQiSetting = base.gameObject;
+			GameObject gmeButton = Lab3D.GetChildGameObjectStartsWith(gmeLine, "Button");
 			if (ChemCommon.FcsStyle == 2)
 			{
-				gameObject2.GetComponent<Image>().sprite = JianTou;
+				gmeButton.GetComponent<Image>().sprite = JianTou;
 			}
-			GameObject gameObject3 = Lab3D.GetChildGameObjectStartsWith(gameObject, "CHILD_FCS_State");
-			GameObject gameObject4 = Lab3D.GetChildGameObjectStartsWith(gameObject, "CHILD_FCS_Conditions");
-			GameObject gameObject5 = Lab3D.GetChildGameObjectStartsWith(gameObject, "CHILD_FCS_Fanyingliu");
-			GameObject gameObject6 = Lab3D.GetChildGameObjectStartsWith(gameObject, "CHILD_FCS_Balanced");
-			GameObject gameObject7 = Lab3D.GetChildGameObjectStartsWith(gameObject, "CHILD_FCS_Heat");
-			string text = "";
-			bool flag = false;
-			bool flag2 = false;
+			GameObject gmeState = Lab3D.GetChildGameObjectStartsWith(gmeLine, "CHILD_FCS_State");
+			GameObject gmeConditions = Lab3D.GetChildGameObjectStartsWith(gmeLine, "CHILD_FCS_Conditions");
+			GameObject gmeFanyingliu = Lab3D.GetChildGameObjectStartsWith(gmeLine, "CHILD_FCS_Fanyingliu");
+			GameObject gmeBalanced = Lab3D.GetChildGameObjectStartsWith(gmeLine, "CHILD_FCS_Balanced");
+			GameObject gmeHeat = Lab3D.GetChildGameObjectStartsWith(gmeLine, "CHILD_FCS_Heat");
+			string equation = "";
+			bool hasGasReactant = false;
+			bool hasSolidReactant = false;
 			for (int j = 0; j < chemContainer.fcs[i].reactantCount; j++)
 			{
 				if (chemContainer.fcs[i].strReactant[j].EndsWith("(气)"))
 				{
-					flag = true;
+					hasGasReactant = true;
 				}
 				if (chemContainer.fcs[i].strReactant[j].EndsWith("(固)") || chemContainer.fcs[i].strReactant[j].EndsWith("(沉淀)"))
 				{
-					flag2 = true;
+					hasSolidReactant = true;
 				}
 				// A coefficient of 1 is left out, as in normal equation writing.
 				if (chemContainer.fcs[i].iReactant[j] != 1)
 				{
-					text += chemContainer.fcs[i].iReactant[j];
+					equation += chemContainer.fcs[i].iReactant[j];
 				}
-				text += ChemCommon.NormalSymbol_To_UpDownSymbol(ChemKernel.yp_chem_sign(chemContainer.fcs[i].strReactant[j]));
-				text += " ";
+				equation += ChemCommon.NormalSymbol_To_UpDownSymbol(ChemKernel.yp_chem_sign(chemContainer.fcs[i].strReactant[j]));
+				equation += " ";
 				if (j < chemContainer.fcs[i].reactantCount - 1)
 				{
-					text += "+ ";
+					equation += "+ ";
 				}
 			}
-			text += " = ";
+			equation += " = ";
 			for (int k = 0; k < chemContainer.fcs[i].productCount; k++)
 			{
 				if (chemContainer.fcs[i].iProduct[k] != 1)
 				{
-					text += chemContainer.fcs[i].iProduct[k];
+					equation += chemContainer.fcs[i].iProduct[k];
 				}
-				text += ChemCommon.NormalSymbol_To_UpDownSymbol(ChemKernel.yp_chem_sign(chemContainer.fcs[i].strProduct[k]));
-				if (!flag && chemContainer.fcs[i].strProduct[k].EndsWith("(气)"))
+				equation += ChemCommon.NormalSymbol_To_UpDownSymbol(ChemKernel.yp_chem_sign(chemContainer.fcs[i].strProduct[k]));
+				if (!hasGasReactant && chemContainer.fcs[i].strProduct[k].EndsWith("(气)"))
 				{
-					text += "↑";
+					equation += "↑";
 				}
-				if (!flag2 && (chemContainer.fcs[i].strProduct[k].EndsWith("(固)") || chemContainer.fcs[i].strProduct[k].EndsWith("(沉淀)")))
+				if (!hasSolidReactant && (chemContainer.fcs[i].strProduct[k].EndsWith("(固)") || chemContainer.fcs[i].strProduct[k].EndsWith("(沉淀)")))
 				{
-					text += "↓";
+					equation += "↓";
 				}
-				text += " ";
+				equation += " ";
 				if (k < chemContainer.fcs[i].productCount - 1)
 				{
-					text += "+ ";
+					equation += "+ ";
 				}
 			}
 			// The button is offset by how far the "=" sits from the centre of the whole equation,
 			// so the arrow lines up with the equals sign. This has to be measured on the
 			// single-line text before the line break is inserted.
-			int num = text.IndexOf("= ");
-			string text2 = text.Substring(0, num);
-			gameObject3.GetComponent<Text>().text = text2 + "=";
-			float num2 = gameObject3.GetComponent<Text>().preferredWidth;
-			gameObject3.GetComponent<Text>().text = text;
-			num2 = gameObject3.GetComponent<Text>().preferredWidth / 2f - num2;
-			gameObject2.GetComponent<RectTransform>().anchoredPosition = new Vector2(gameObject3.GetComponent<RectTransform>().anchoredPosition.x - num2, gameObject3.GetComponent<RectTransform>().anchoredPosition.y);
+			int equalsIndex = equation.IndexOf("= ");
+			string leftSide = equation.Substring(0, equalsIndex);
+			gmeState.GetComponent<Text>().text = leftSide + "=";
+			float equalsOffset = gmeState.GetComponent<Text>().preferredWidth;
+			gmeState.GetComponent<Text>().text = equation;
+			equalsOffset = gmeState.GetComponent<Text>().preferredWidth / 2f - equalsOffset;
+			gmeButton.GetComponent<RectTransform>().anchoredPosition = new Vector2(gmeState.GetComponent<RectTransform>().anchoredPosition.x - equalsOffset, gmeState.GetComponent<RectTransform>().anchoredPosition.y);
 			// The products move to a second line after the equals sign.
-			text = text.Replace("= ", "=\n");
-			gameObject3.GetComponent<Text>().text = text;
+			equation = equation.Replace("= ", "=\n");
+			gmeState.GetComponent<Text>().text = equation;
 			string strCondition = chemContainer.fcs[i].strCondition;
 			// Longer formulas are replaced before shorter ones that are contained in them. Putting
 			// "O2" first would break "MnO2" and "CO2".
@@ -1004,18 +1004,18 @@ public class _RongQiSetting_S : MonoBehaviour
 			strCondition = strCondition.Replace("N2", "N₂");
 			strCondition = strCondition.Replace("H2", "H₂");
 			strCondition = strCondition.Replace("O2", "O₂");
-			gameObject4.GetComponent<InputField>().text = strCondition;
-			gameObject5.GetComponent<InputField>().text = chemContainer.fcs[i].fSpeed.ToString(Lab3D.strNumberRule);
-			gameObject6.GetComponent<InputField>().text = chemContainer.fcs[i].fBalance.ToString(Lab3D.strNumberRule);
-			gameObject7.GetComponent<InputField>().text = chemContainer.fcs[i].fHeat.ToString(Lab3D.strNumberRule);
+			gmeConditions.GetComponent<InputField>().text = strCondition;
+			gmeFanyingliu.GetComponent<InputField>().text = chemContainer.fcs[i].fSpeed.ToString(Lab3D.strNumberRule);
+			gmeBalanced.GetComponent<InputField>().text = chemContainer.fcs[i].fBalance.ToString(Lab3D.strNumberRule);
+			gmeHeat.GetComponent<InputField>().text = chemContainer.fcs[i].fHeat.ToString(Lab3D.strNumberRule);
 			if ((i == 0 && sType != "添加") || (i == chemContainer.fcs.Count - 1 && sType == "添加"))
 			{
-				currentLineFCS = gameObject;
-				Lab3D.GetChildGameObjectStartsWith(gameObject, "Transferring0").GetComponent<Image>().color = Lab3D.colorOrangeHighLight;
-				gameObject4.GetComponent<Image>().color = Lab3D.colorOrangeHighLight;
-				gameObject5.GetComponent<Image>().color = Lab3D.colorOrangeHighLight;
-				gameObject6.GetComponent<Image>().color = Lab3D.colorOrangeHighLight;
-				gameObject7.GetComponent<Image>().color = Lab3D.colorOrangeHighLight;
+				currentLineFCS = gmeLine;
+				Lab3D.GetChildGameObjectStartsWith(gmeLine, "Transferring0").GetComponent<Image>().color = Lab3D.colorOrangeHighLight;
+				gmeConditions.GetComponent<Image>().color = Lab3D.colorOrangeHighLight;
+				gmeFanyingliu.GetComponent<Image>().color = Lab3D.colorOrangeHighLight;
+				gmeBalanced.GetComponent<Image>().color = Lab3D.colorOrangeHighLight;
+				gmeHeat.GetComponent<Image>().color = Lab3D.colorOrangeHighLight;
 			}
 		}
 		gmeTableContentFCS.GetComponent<RectTransform>().sizeDelta = new Vector2(467.1f, 19f * (float)chemContainer.fcs.Count);

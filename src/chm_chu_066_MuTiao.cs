@@ -41,14 +41,14 @@ public class chm_chu_066_MuTiao : MonoBehaviour
 		}
 		if (base.transform.position.y > gmeXiKouPing.transform.position.y)
 		{
-			float num = base.transform.position.y - (gmeXiKouPing.transform.position.y + labXiKouPing.labRongQi.liquidHeight);
-			if (num <= 0f)
+			float height = base.transform.position.y - (gmeXiKouPing.transform.position.y + labXiKouPing.labRongQi.liquidHeight);
+			if (height <= 0f)
 			{
-				// num ≤ 0 is the depth below the liquid surface; scale y = (0.2 + num) / 0.2, e.g.
-				// num = -0.05 gives 0.75. The check only lets the splint shorten, never grow back.
-				if (gmeBodyCube.transform.localScale.y >= (0.2f + num) / 0.2f)
+				// height ≤ 0 is the depth below the liquid surface; scale y = (0.2 + height) / 0.2, e.g.
+				// height = -0.05 gives 0.75. The check only lets the splint shorten, never grow back.
+				if (gmeBodyCube.transform.localScale.y >= (0.2f + height) / 0.2f)
 				{
-					gmeBodyCube.transform.localScale = new Vector3(1f, (0.2f + num) / 0.2f, 1f);
+					gmeBodyCube.transform.localScale = new Vector3(1f, (0.2f + height) / 0.2f, 1f);
 				}
 				// Subtracts from every colour channel each frame it stays submerged, at 0.1 per
 				// second, so the core darkens gradually.
