@@ -322,12 +322,12 @@ public class ChemContainer
         }
         // Millilitres become grams through midu, and grams become moles through fenziliang.
         // Example: 10 ml with midu 1 and fenziliang 18 gives 10 * 1 / 18 ≈ 0.556 mol.
-        float num = ml * chemYP.midu / chemYP.fenziliang;
+        float mol = ml * chemYP.midu / chemYP.fenziliang;
         if (i == yp.Count)
         {
             isAutoFanYingNeedUpdate = true;
             yp.Add(chemYP);
-            yp_mol[yp.Count - 1] = num;
+            yp_mol[yp.Count - 1] = mol;
             yp_zhiliang[yp.Count - 1] = 0f;
             yp_tiji[yp.Count - 1] = 0f;
             yp_zhiliang_bl[yp.Count - 1] = "";
@@ -342,12 +342,12 @@ public class ChemContainer
         }
         // bUpdated keeps the flag from being raised again after an entry has been refilled once,
         // until ClearYP or ClearSolid resets it.
-        if (yp_mol[i] == 0f && num > 0f && !bUpdated[i])
+        if (yp_mol[i] == 0f && mol > 0f && !bUpdated[i])
         {
             isAutoFanYingNeedUpdate = true;
             bUpdated[i] = true;
         }
-        yp_mol[i] += num;
+        yp_mol[i] += mol;
     }
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -365,12 +365,12 @@ public class ChemContainer
             return;
         }
         // Example: 5.85 g with fenziliang 58.5 gives 0.1 mol.
-        float num = g / chemYP.fenziliang;
+        float mol = g / chemYP.fenziliang;
         if (i == yp.Count)
         {
             isAutoFanYingNeedUpdate = true;
             yp.Add(chemYP);
-            yp_mol[yp.Count - 1] = num;
+            yp_mol[yp.Count - 1] = mol;
             yp_zhiliang[yp.Count - 1] = 0f;
             yp_tiji[yp.Count - 1] = 0f;
             yp_zhiliang_bl[yp.Count - 1] = "";
@@ -383,12 +383,12 @@ public class ChemContainer
             smoke_mol_reduce[yp.Count - 1] = 0f;
             return;
         }
-        if (yp_mol[i] == 0f && num > 0f && !bUpdated[i])
+        if (yp_mol[i] == 0f && mol > 0f && !bUpdated[i])
         {
             isAutoFanYingNeedUpdate = true;
             bUpdated[i] = true;
         }
-        yp_mol[i] += num;
+        yp_mol[i] += mol;
     }
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -495,12 +495,12 @@ public class ChemContainer
         isHydrogenion = br.ReadBoolean();
         isDissolving = br.ReadBoolean();
         //物质属性
-        int num = br.ReadInt32();
-        for (int i = 0; i < num; i++)
+        int ypCount = br.ReadInt32();
+        for (int i = 0; i < ypCount; i++)
         {
-            ChemYP item = new ChemYP();
-            item.Load(br);
-            yp.Add(item);
+            ChemYP chemYP = new ChemYP();
+            chemYP.Load(br);
+            yp.Add(chemYP);
             yp_zhiliang[i] = br.ReadSingle();
             yp_tiji[i] = br.ReadSingle();
             yp_mol[i] = br.ReadSingle();
@@ -518,12 +518,12 @@ public class ChemContainer
             strBL[i] = br.ReadString();
         }
         //附属物
-        int num2 = br.ReadInt32();
-        for (int j = 0; j < num2; j++)
+        int fcsCount = br.ReadInt32();
+        for (int j = 0; j < fcsCount; j++)
         {
-            ChemFCS item2 = new ChemFCS();
-            item2.Load(br);
-            fcs.Add(item2);
+            ChemFCS chemFCS = new ChemFCS();
+            chemFCS.Load(br);
+            fcs.Add(chemFCS);
         }
         //显示状态属性显示与否
         isShowWDAndQY = br.ReadBoolean();
@@ -611,8 +611,8 @@ public class ChemContainer
         fMaxV = from.fMaxV;
         //物质属性
         yp.Clear();
-        int count = from.yp.Count;
-        for (int i = 0; i < count; i++)
+        int ypCount = from.yp.Count;
+        for (int i = 0; i < ypCount; i++)
         {
             // Entries are shared by reference with the source vessel, not copied. The per-entry
             // precipitate, gas and iType arrays, and wendu_old, are not carried over by this
@@ -629,13 +629,13 @@ public class ChemContainer
         }
         //附属物
         fcs.Clear();
-        int count2 = from.fcs.Count;
-        for (int j = 0; j < count2; j++)
+        int fcsCount = from.fcs.Count;
+        for (int j = 0; j < fcsCount; j++)
         {
             // Each ChemFCS is rebuilt through its own Copy, so the two vessels do not share them.
-            ChemFCS item = new ChemFCS();
-            item.Copy(from.fcs[j]);
-            fcs.Add(item);
+            ChemFCS chemFCS = new ChemFCS();
+            chemFCS.Copy(from.fcs[j]);
+            fcs.Add(chemFCS);
         }
         //显示状态属性显示与否
         isShowWDAndQY = from.isShowWDAndQY;

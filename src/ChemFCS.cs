@@ -101,7 +101,7 @@ public class ChemFCS
 	[System.Runtime.CompilerServices.MethodImpl (System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 	public void Save (BinaryWriter bw)
 	{
-		int num;
+		int i;
 		bw.Write (type);
 		bw.Write (name);
 		bw.Write (reactantCount);
@@ -109,21 +109,21 @@ public class ChemFCS
 		bw.Write (isEnabled);
 		// Only the first reactantCount entries are written, so the reader learns the loop length
 		// from the count written just above.
-		for (num = 0; num < reactantCount; num++) {
-			bw.Write (strReactant [num]);
-			bw.Write (iReactant [num]);
-			bw.Write (fReactantSpeed_ND_A [num]);
-			bw.Write (fReactantSpeed_ND_B [num]);
-			bw.Write (fReactantSpeed_ND_Min [num]);
-			bw.Write (fReactantSpeed_ND_Max [num]);
+		for (i = 0; i < reactantCount; i++) {
+			bw.Write (strReactant [i]);
+			bw.Write (iReactant [i]);
+			bw.Write (fReactantSpeed_ND_A [i]);
+			bw.Write (fReactantSpeed_ND_B [i]);
+			bw.Write (fReactantSpeed_ND_Min [i]);
+			bw.Write (fReactantSpeed_ND_Max [i]);
 		}
-		for (num = 0; num < productCount; num++) {
-			bw.Write (strProduct [num]);
-			bw.Write (iProduct [num]);
-			bw.Write (fProductSpeed_ND_A [num]);
-			bw.Write (fProductSpeed_ND_B [num]);
-			bw.Write (fProductSpeed_ND_Min [num]);
-			bw.Write (fProductSpeed_ND_Max [num]);
+		for (i = 0; i < productCount; i++) {
+			bw.Write (strProduct [i]);
+			bw.Write (iProduct [i]);
+			bw.Write (fProductSpeed_ND_A [i]);
+			bw.Write (fProductSpeed_ND_B [i]);
+			bw.Write (fProductSpeed_ND_Min [i]);
+			bw.Write (fProductSpeed_ND_Max [i]);
 		}
 		bw.Write (fHeat);
 		bw.Write (strCondition);
@@ -151,7 +151,7 @@ public class ChemFCS
 	[System.Runtime.CompilerServices.MethodImpl (System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 	public void Load (BinaryReader br)
 	{
-		int num;
+		int i;
 		type = br.ReadInt32 ();
 		name = br.ReadString ();
 		// The counts are read before the loops and drive them, so a corrupt or truncated stream
@@ -161,21 +161,21 @@ public class ChemFCS
 		isEnabled = br.ReadBoolean ();
 		// Writes into existing arrays. Slots beyond the loaded count keep whatever values they
 		// held before.
-		for (num = 0; num < reactantCount; num++) {
-			strReactant [num] = br.ReadString ();
-			iReactant [num] = br.ReadInt32 ();
-			fReactantSpeed_ND_A [num] = br.ReadSingle ();
-			fReactantSpeed_ND_B [num] = br.ReadSingle ();
-			fReactantSpeed_ND_Min [num] = br.ReadSingle ();
-			fReactantSpeed_ND_Max [num] = br.ReadSingle ();
+		for (i = 0; i < reactantCount; i++) {
+			strReactant [i] = br.ReadString ();
+			iReactant [i] = br.ReadInt32 ();
+			fReactantSpeed_ND_A [i] = br.ReadSingle ();
+			fReactantSpeed_ND_B [i] = br.ReadSingle ();
+			fReactantSpeed_ND_Min [i] = br.ReadSingle ();
+			fReactantSpeed_ND_Max [i] = br.ReadSingle ();
 		}
-		for (num = 0; num < productCount; num++) {
-			strProduct [num] = br.ReadString ();
-			iProduct [num] = br.ReadInt32 ();
-			fProductSpeed_ND_A [num] = br.ReadSingle ();
-			fProductSpeed_ND_B [num] = br.ReadSingle ();
-			fProductSpeed_ND_Min [num] = br.ReadSingle ();
-			fProductSpeed_ND_Max [num] = br.ReadSingle ();
+		for (i = 0; i < productCount; i++) {
+			strProduct [i] = br.ReadString ();
+			iProduct [i] = br.ReadInt32 ();
+			fProductSpeed_ND_A [i] = br.ReadSingle ();
+			fProductSpeed_ND_B [i] = br.ReadSingle ();
+			fProductSpeed_ND_Min [i] = br.ReadSingle ();
+			fProductSpeed_ND_Max [i] = br.ReadSingle ();
 		}
 		fHeat = br.ReadSingle ();
 		strCondition = br.ReadString ();
@@ -207,7 +207,7 @@ public class ChemFCS
 	[System.Runtime.CompilerServices.MethodImpl (System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 	public void Copy (ChemFCS from)
 	{
-		int num;
+		int i;
 		type = from.type;
 		name = from.name;
 		reactantCount = from.reactantCount;
@@ -216,21 +216,21 @@ public class ChemFCS
 		// The destination arrays must already hold at least from.reactantCount elements, since
 		// Copy does not resize them. Element values are copied, so the two records keep separate
 		// arrays.
-		for (num = 0; num < reactantCount; num++) {
-			strReactant [num] = from.strReactant [num];
-			iReactant [num] = from.iReactant [num];
-			fReactantSpeed_ND_A [num] = from.fReactantSpeed_ND_A [num];
-			fReactantSpeed_ND_B [num] = from.fReactantSpeed_ND_B [num];
-			fReactantSpeed_ND_Min [num] = from.fReactantSpeed_ND_Min [num];
-			fReactantSpeed_ND_Max [num] = from.fReactantSpeed_ND_Max [num];
+		for (i = 0; i < reactantCount; i++) {
+			strReactant [i] = from.strReactant [i];
+			iReactant [i] = from.iReactant [i];
+			fReactantSpeed_ND_A [i] = from.fReactantSpeed_ND_A [i];
+			fReactantSpeed_ND_B [i] = from.fReactantSpeed_ND_B [i];
+			fReactantSpeed_ND_Min [i] = from.fReactantSpeed_ND_Min [i];
+			fReactantSpeed_ND_Max [i] = from.fReactantSpeed_ND_Max [i];
 		}
-		for (num = 0; num < productCount; num++) {
-			strProduct [num] = from.strProduct [num];
-			iProduct [num] = from.iProduct [num];
-			fProductSpeed_ND_A [num] = from.fProductSpeed_ND_A [num];
-			fProductSpeed_ND_B [num] = from.fProductSpeed_ND_B [num];
-			fProductSpeed_ND_Min [num] = from.fProductSpeed_ND_Min [num];
-			fProductSpeed_ND_Max [num] = from.fProductSpeed_ND_Max [num];
+		for (i = 0; i < productCount; i++) {
+			strProduct [i] = from.strProduct [i];
+			iProduct [i] = from.iProduct [i];
+			fProductSpeed_ND_A [i] = from.fProductSpeed_ND_A [i];
+			fProductSpeed_ND_B [i] = from.fProductSpeed_ND_B [i];
+			fProductSpeed_ND_Min [i] = from.fProductSpeed_ND_Min [i];
+			fProductSpeed_ND_Max [i] = from.fProductSpeed_ND_Max [i];
 		}
 		fHeat = from.fHeat;
 		strCondition = from.strCondition;

@@ -59,25 +59,25 @@ public class ZhiHua_S : MonoBehaviour
 		// Only an unparented flower looks for a vessel, so once attached it is never re-stacked.
 		if (base.transform.parent == null)
 		{
-			float num;
-			LabObjectChem labObjectChem = LabRongQi.WorldPositionInWitchRongQiByHRStep(this.labObj, base.transform.position, out num);
+			float waterDistance;
+			LabObjectChem labObjectChem = LabRongQi.WorldPositionInWitchRongQiByHRStep(this.labObj, base.transform.position, out waterDistance);
 			if (labObjectChem != null && labObjectChem.name.StartsWith(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(63920)))
 			{
-				float num2 = 0f;
+				float siblingCount = 0f;
 				// Only children whose names share this flower's prefix count toward the stacking
 				// height.
 				foreach (Transform transform in labObjectChem.gmeObj.transform)
 				{
 					if (transform.name.StartsWith(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(30522)))
 					{
-						num2 += 1f;
+						siblingCount += 1f;
 					}
 				}
 				base.transform.SetParent(labObjectChem.gmeObj.transform);
 				base.transform.localEulerAngles = Vector3.zero;
 				// Each sibling already attached adds 0.006 in local height, so with two siblings
 				// the flower sits at y = 0.018.
-				base.transform.localPosition = new Vector3(0f, 0.006f * (num2 + 1f), 0f);
+				base.transform.localPosition = new Vector3(0f, 0.006f * (siblingCount + 1f), 0f);
 			}
 		}
 		if (this.labObj.chemContainer.GetYPIndex(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(31698)) != -1)
@@ -86,8 +86,8 @@ public class ZhiHua_S : MonoBehaviour
 			{
 				if (this.labObj.chemContainer.GetYPIndex(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(92956)) == -1)
 				{
-					float num3 = 0f;
-					LabObjectChem labObjectChem2 = LabRongQi.WorldPositionInWitchRongQiByHRStep(this.labObj, base.gameObject.transform.position, out num3);
+					float waterDistance = 0f;
+					LabObjectChem labObjectChem2 = LabRongQi.WorldPositionInWitchRongQiByHRStep(this.labObj, base.gameObject.transform.position, out waterDistance);
 					if (labObjectChem2 != null && labObjectChem2.name.StartsWith(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(63920)) && labObjectChem2.chemContainer.GetYPIndex(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(74034)) != -1 && labObjectChem2.chemContainer.yp_mol[labObjectChem2.chemContainer.GetYPIndex(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(74034))] > 0.005f)
 					{
 						// The flag is set and cleared in the same frame, so tmpInitColor is always
@@ -168,8 +168,8 @@ public class ZhiHua_S : MonoBehaviour
 				// Matching links only copy the target's z, keeping the flower's own x and y.
 				if (Lab3D.FindLabObjectByGuid(linkedTo.guid) != null)
 				{
-					GameObject gameObject = Lab3D.FindLabObjectByGuid(linkedTo.guid).gmeObj;
-					this.labObj.gmeObj.transform.position = new Vector3(this.labObj.gmeObj.transform.position.x, this.labObj.gmeObj.transform.position.y, gameObject.transform.position.z);
+					GameObject gmeLinked = Lab3D.FindLabObjectByGuid(linkedTo.guid).gmeObj;
+					this.labObj.gmeObj.transform.position = new Vector3(this.labObj.gmeObj.transform.position.x, this.labObj.gmeObj.transform.position.y, gmeLinked.transform.position.z);
 				}
 			}
 		}

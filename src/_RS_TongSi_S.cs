@@ -154,54 +154,54 @@ public class _RS_TongSi_S : MonoBehaviour
 		mesh.vertices = vertices;
 		// Each colour channel fades linearly to zero as self energy reaches 0.003. For example, at
 		// 0.0015 red is 0.855 × 0.5 ≈ 0.427. The clamp stops negative values past 0.003.
-		float num3 = 0.85490197f * (1f - b / 0.003f);
-		if (num3 < 0f)
+		float red = 0.85490197f * (1f - b / 0.003f);
+		if (red < 0f)
 		{
-			num3 = 0f;
+			red = 0f;
 		}
-		float num4 = 0.40392157f * (1f - b / 0.003f);
-		if (num4 < 0f)
+		float green = 0.40392157f * (1f - b / 0.003f);
+		if (green < 0f)
 		{
-			num4 = 0f;
+			green = 0f;
 		}
-		float num2 = 0.050980393f * (1f - b / 0.003f);
-		if (num2 < 0f)
+		float blue = 0.050980393f * (1f - b / 0.003f);
+		if (blue < 0f)
 		{
-			num2 = 0f;
+			blue = 0f;
 		}
-		Color color = new Color(num3, num4, num2);
+		Color color = new Color(red, green, blue);
 		if (labObj.chemContainer.wendu > 300f)
 		{
 			// Above 300 degrees red is raised by up to 0.25, reached at 555 degrees. For example,
 			// at 427.5 degrees it is (127.5/255)/4 = 0.125 on top of the faded red, capped at 1.
-			float num = (labObj.chemContainer.wendu - 300f) / 255f;
-			if (num > 1f)
+			float hotRed = (labObj.chemContainer.wendu - 300f) / 255f;
+			if (hotRed > 1f)
 			{
-				num = 1f;
+				hotRed = 1f;
 			}
-			num /= 4f;
-			num += color.r;
-			if (num > 1f)
+			hotRed /= 4f;
+			hotRed += color.r;
+			if (hotRed > 1f)
 			{
-				num = 1f;
+				hotRed = 1f;
 			}
-			gmeShapeTongsi.GetComponent<MeshRenderer>().material.color = new Color(num, color.g, color.b);
+			gmeShapeTongsi.GetComponent<MeshRenderer>().material.color = new Color(hotRed, color.g, color.b);
 		}
 		else
 		{
 			gmeShapeTongsi.GetComponent<MeshRenderer>().material.color = color;
-			float num5 = 0.82f * (1f - b / 0.003f);
-			if (num5 < 0f)
+			float effectAmount = 0.82f * (1f - b / 0.003f);
+			if (effectAmount < 0f)
 			{
-				num5 = 0f;
+				effectAmount = 0f;
 			}
-			gmeShapeTongsi.GetComponent<MeshRenderer>().material.SetFloat("_SaturationAmount", num5);
-			num5 = 0.48f * (1f - b / 0.003f);
-			if (num5 < 0f)
+			gmeShapeTongsi.GetComponent<MeshRenderer>().material.SetFloat("_SaturationAmount", effectAmount);
+			effectAmount = 0.48f * (1f - b / 0.003f);
+			if (effectAmount < 0f)
 			{
-				num5 = 0f;
+				effectAmount = 0f;
 			}
-			gmeShapeTongsi.GetComponent<MeshRenderer>().material.SetFloat("_BloomAmount", num5);
+			gmeShapeTongsi.GetComponent<MeshRenderer>().material.SetFloat("_BloomAmount", effectAmount);
 		}
 		// The previous parent is kept so a change of vessel can flag the automatic reaction list
 		// for an update.
@@ -231,31 +231,31 @@ public class _RS_TongSi_S : MonoBehaviour
 		{
 			labObj.chemContainer.isAutoFanYingNeedUpdate = true;
 		}
-		float num6 = 0f;
+		float vapourRatio = 0f;
 		if (labObjectChem != null)
 		{
-			float num7 = 0f;
+			float waterMol = 0f;
 			int yPIndex = labObjectChem.chemContainer.GetYPIndex("C_0001._水_(l)");
 			if (yPIndex != -1)
 			{
-				num7 = labObjectChem.chemContainer.yp_mol[yPIndex];
+				waterMol = labObjectChem.chemContainer.yp_mol[yPIndex];
 			}
 			// The vapour ratio is the vessel's water amount over its total gas amount. It is set
 			// to zero when the gas total is near zero, which avoids dividing by zero.
 			if (labObjectChem.chemContainer.all_qiti_mol < 1E-10)
 			{
-				num6 = 0f;
+				vapourRatio = 0f;
 			}
 			else
 			{
-				num6 = num7 / labObjectChem.chemContainer.all_qiti_mol;
+				vapourRatio = waterMol / labObjectChem.chemContainer.all_qiti_mol;
 			}
 		}
 		if (labObj.chemContainer.isInParentLiquid)
 		{
 			// Inside liquid there is no burning. Each frame temperature closes one tenth of the
 			// gap to the vessel, or to 20 when there is no vessel.
-			num6 = 0f;
+			vapourRatio = 0f;
 			if (labObjectChem == null)
 			{
 				labObj.chemContainer.wendu -= (labObj.chemContainer.wendu - 20f) / 10f;
@@ -268,7 +268,7 @@ public class _RS_TongSi_S : MonoBehaviour
 		// Burning needs a ratio above 0.1, heat above zero and more than 200 degrees. The particle
 		// effects are started only on the change from not burning, so they are not restarted every
 		// frame.
-		if (num6 > 0.1)
+		if (vapourRatio > 0.1)
 		{
 			if (labObj.chemContainer.yp_mol[labObj.chemContainer.GetYPIndex("热能J")] > 0f && labObj.chemContainer.wendu > 200f)
 			{
@@ -355,8 +355,8 @@ public class _RS_TongSi_S : MonoBehaviour
 			}
 			else if (labObj.gmeObj.layer == LayerMask.NameToLayer("HandRightModelLayer") || labObj.linkedTos.Count == 1)
 			{
-				GameObject gameObject = Lab3D.FindLabObjectByGuid(item.guid).gmeObj;
-				labObj.gmeObj.transform.position = new Vector3(labObj.gmeObj.transform.position.x, labObj.gmeObj.transform.position.y, gameObject.transform.position.z);
+				GameObject gmeLinked = Lab3D.FindLabObjectByGuid(item.guid).gmeObj;
+				labObj.gmeObj.transform.position = new Vector3(labObj.gmeObj.transform.position.x, labObj.gmeObj.transform.position.y, gmeLinked.transform.position.z);
 			}
 		}
 	}

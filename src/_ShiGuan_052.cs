@@ -60,7 +60,7 @@ public partial class _ShiGuan_052 : MonoBehaviour
 	{
 		Rigidbody rigidbody;
 		Lab3D.LinkByProperty linkByPropertyX;
-		Lab3D.LinkToProperty item;
+		Lab3D.LinkToProperty linkToProperty;
 		gmeBody = Lab3D.GetChildGameObjectStartsWith(base.gameObject, "body");
 		gmePSQiPaoTypeA = Lab3D.GetChildGameObjectStartsWith(base.gameObject, "PSQiPaoTypeA");
 		gmePSQiPaoTypeB = Lab3D.GetChildGameObjectStartsWith(base.gameObject, "PSQiPaoTypeB");
@@ -122,11 +122,11 @@ public partial class _ShiGuan_052 : MonoBehaviour
 		gmeSolidMesh = Lab3D.GetChildGameObjectStartsWith(base.gameObject, "solidMesh");
 		gmeSolidMeshFenMo = Lab3D.GetChildGameObjectStartsWith(base.gameObject, "solidMeshFenMo");
 		gmeSolidMeshKeLi = new GameObject[10];
-		for (int num = 0; num < 10; num++)
+		for (int i = 0; i < 10; i++)
 		{
 			// The child objects are found by the prefixes "solidMeshKeLi0".."solidMeshKeLi9". A
 			// prefab with fewer children leaves null entries.
-			gmeSolidMeshKeLi[num] = Lab3D.GetChildGameObjectStartsWith(base.gameObject, "solidMeshKeLi" + num);
+			gmeSolidMeshKeLi[i] = Lab3D.GetChildGameObjectStartsWith(base.gameObject, "solidMeshKeLi" + i);
 		}
 		labObj = new LabObjectChem();
 		labObj.gmeObj = base.gameObject;
@@ -232,114 +232,114 @@ public partial class _ShiGuan_052 : MonoBehaviour
 		// linkToPropertys is also addressed by index in Update and UpdateLinkToPropertys. [0] is
 		// this keyhole link, and Update disables it whenever the stored tilt in intDates[0] is not
 		// 0 or 180.
-		item = new Lab3D.LinkToProperty();
-		item.linkType = "钥孔";
-		item.linkNameSW = "链点";
-		item.position = base.gameObject.transform.position;
-		item.yRevType = Lab3D.RevType.HuaDong;
+		linkToProperty = new Lab3D.LinkToProperty();
+		linkToProperty.linkType = "钥孔";
+		linkToProperty.linkNameSW = "链点";
+		linkToProperty.position = base.gameObject.transform.position;
+		linkToProperty.yRevType = Lab3D.RevType.HuaDong;
 		switch (mlType)
 		{
 		// The y range grows with tube length, from ±0.04 for 6 ml to ±0.1 for 98 ml. The same
 		// table is repeated for the next link type.
 		case "06ml":
-			item.rangeMin.y = -0.04f;
-			item.rangeMax.y = 0.04f;
-			item._rangeMin.y = -0.04f;
-			item._rangeMax.y = 0.04f;
+			linkToProperty.rangeMin.y = -0.04f;
+			linkToProperty.rangeMax.y = 0.04f;
+			linkToProperty._rangeMin.y = -0.04f;
+			linkToProperty._rangeMax.y = 0.04f;
 			break;
 		case "10ml":
-			item.rangeMin.y = -0.048f;
-			item.rangeMax.y = 0.048f;
-			item._rangeMin.y = -0.048f;
-			item._rangeMax.y = 0.048f;
+			linkToProperty.rangeMin.y = -0.048f;
+			linkToProperty.rangeMax.y = 0.048f;
+			linkToProperty._rangeMin.y = -0.048f;
+			linkToProperty._rangeMax.y = 0.048f;
 			break;
 		case "21ml":
-			item.rangeMin.y = -0.06f;
-			item.rangeMax.y = 0.06f;
-			item._rangeMin.y = -0.06f;
-			item._rangeMax.y = 0.06f;
+			linkToProperty.rangeMin.y = -0.06f;
+			linkToProperty.rangeMax.y = 0.06f;
+			linkToProperty._rangeMin.y = -0.06f;
+			linkToProperty._rangeMax.y = 0.06f;
 			break;
 		case "36ml":
-			item.rangeMin.y = -0.072f;
-			item.rangeMax.y = 0.072f;
-			item._rangeMin.y = -0.072f;
-			item._rangeMax.y = 0.072f;
+			linkToProperty.rangeMin.y = -0.072f;
+			linkToProperty.rangeMax.y = 0.072f;
+			linkToProperty._rangeMin.y = -0.072f;
+			linkToProperty._rangeMax.y = 0.072f;
 			break;
 		case "50ml":
-			item.rangeMin.y = -0.08f;
-			item.rangeMax.y = 0.08f;
-			item._rangeMin.y = -0.08f;
-			item._rangeMax.y = 0.08f;
+			linkToProperty.rangeMin.y = -0.08f;
+			linkToProperty.rangeMax.y = 0.08f;
+			linkToProperty._rangeMin.y = -0.08f;
+			linkToProperty._rangeMax.y = 0.08f;
 			break;
 		case "98ml":
-			item.rangeMin.y = -0.1f;
-			item.rangeMax.y = 0.1f;
-			item._rangeMin.y = -0.1f;
-			item._rangeMax.y = 0.1f;
+			linkToProperty.rangeMin.y = -0.1f;
+			linkToProperty.rangeMax.y = 0.1f;
+			linkToProperty._rangeMin.y = -0.1f;
+			linkToProperty._rangeMax.y = 0.1f;
 			break;
 		}
-		item.ryRevType = 1;
-		item.ry = 0f;
-		item.isCheckByColliderTrigger = true;
-		labObj.linkToPropertys.Add(item);
-		item = new Lab3D.LinkToProperty();
-		item.linkType = "硬软直接导管";
-		item.linkNameSW = "链点";
-		item.position = base.gameObject.transform.position;
-		item.yRevType = Lab3D.RevType.HuaDong;
+		linkToProperty.ryRevType = 1;
+		linkToProperty.ry = 0f;
+		linkToProperty.isCheckByColliderTrigger = true;
+		labObj.linkToPropertys.Add(linkToProperty);
+		linkToProperty = new Lab3D.LinkToProperty();
+		linkToProperty.linkType = "硬软直接导管";
+		linkToProperty.linkNameSW = "链点";
+		linkToProperty.position = base.gameObject.transform.position;
+		linkToProperty.yRevType = Lab3D.RevType.HuaDong;
 		switch (mlType)
 		{
 		case "06ml":
-			item.rangeMin.y = -0.04f;
-			item.rangeMax.y = 0.04f;
-			item._rangeMin.y = -0.04f;
-			item._rangeMax.y = 0.04f;
+			linkToProperty.rangeMin.y = -0.04f;
+			linkToProperty.rangeMax.y = 0.04f;
+			linkToProperty._rangeMin.y = -0.04f;
+			linkToProperty._rangeMax.y = 0.04f;
 			break;
 		case "10ml":
-			item.rangeMin.y = -0.048f;
-			item.rangeMax.y = 0.048f;
-			item._rangeMin.y = -0.048f;
-			item._rangeMax.y = 0.048f;
+			linkToProperty.rangeMin.y = -0.048f;
+			linkToProperty.rangeMax.y = 0.048f;
+			linkToProperty._rangeMin.y = -0.048f;
+			linkToProperty._rangeMax.y = 0.048f;
 			break;
 		case "21ml":
-			item.rangeMin.y = -0.06f;
-			item.rangeMax.y = 0.06f;
-			item._rangeMin.y = -0.06f;
-			item._rangeMax.y = 0.06f;
+			linkToProperty.rangeMin.y = -0.06f;
+			linkToProperty.rangeMax.y = 0.06f;
+			linkToProperty._rangeMin.y = -0.06f;
+			linkToProperty._rangeMax.y = 0.06f;
 			break;
 		case "36ml":
-			item.rangeMin.y = -0.072f;
-			item.rangeMax.y = 0.072f;
-			item._rangeMin.y = -0.072f;
-			item._rangeMax.y = 0.072f;
+			linkToProperty.rangeMin.y = -0.072f;
+			linkToProperty.rangeMax.y = 0.072f;
+			linkToProperty._rangeMin.y = -0.072f;
+			linkToProperty._rangeMax.y = 0.072f;
 			break;
 		case "50ml":
-			item.rangeMin.y = -0.08f;
-			item.rangeMax.y = 0.08f;
-			item._rangeMin.y = -0.08f;
-			item._rangeMax.y = 0.08f;
+			linkToProperty.rangeMin.y = -0.08f;
+			linkToProperty.rangeMax.y = 0.08f;
+			linkToProperty._rangeMin.y = -0.08f;
+			linkToProperty._rangeMax.y = 0.08f;
 			break;
 		case "98ml":
-			item.rangeMin.y = -0.1f;
-			item.rangeMax.y = 0.1f;
-			item._rangeMin.y = -0.1f;
-			item._rangeMax.y = 0.1f;
+			linkToProperty.rangeMin.y = -0.1f;
+			linkToProperty.rangeMax.y = 0.1f;
+			linkToProperty._rangeMin.y = -0.1f;
+			linkToProperty._rangeMax.y = 0.1f;
 			break;
 		}
-		item.ryRevType = 1;
-		item.ry = 0f;
-		item.isCheckByColliderTrigger = true;
-		labObj.linkToPropertys.Add(item);
-		item = new Lab3D.LinkToProperty();
-		item.linkType = "软管";
-		item.linkNameSW = "软饱和管";
-		item.position = base.gameObject.transform.position;
-		item.xRevType = Lab3D.RevType.DingDian;
-		item.yRevType = Lab3D.RevType.DingDian;
-		item.zRevType = Lab3D.RevType.DingDian;
-		item.rangeMin = new Vector3(0f, 0f, 0f);
-		item.isCheckByColliderTrigger = false;
-		labObj.linkToPropertys.Add(item);
+		linkToProperty.ryRevType = 1;
+		linkToProperty.ry = 0f;
+		linkToProperty.isCheckByColliderTrigger = true;
+		labObj.linkToPropertys.Add(linkToProperty);
+		linkToProperty = new Lab3D.LinkToProperty();
+		linkToProperty.linkType = "软管";
+		linkToProperty.linkNameSW = "软饱和管";
+		linkToProperty.position = base.gameObject.transform.position;
+		linkToProperty.xRevType = Lab3D.RevType.DingDian;
+		linkToProperty.yRevType = Lab3D.RevType.DingDian;
+		linkToProperty.zRevType = Lab3D.RevType.DingDian;
+		linkToProperty.rangeMin = new Vector3(0f, 0f, 0f);
+		linkToProperty.isCheckByColliderTrigger = false;
+		labObj.linkToPropertys.Add(linkToProperty);
 		// This adds a fourth linkToProperty. UpdateLinkToPropertys writes index 3, so without this
 		// call that index would be out of range.
 		Lab3D.AddTCBoxA(labObj, "链点");
@@ -517,11 +517,11 @@ public partial class _ShiGuan_052 : MonoBehaviour
 		{
 			return;
 		}
-		for (int num = 0; num < labObj.gmeLinkByColliders.Count; num++)
+		for (int i = 0; i < labObj.gmeLinkByColliders.Count; i++)
 		{
-			if (labObj.gmeLinkByColliders[num] == other.gameObject)
+			if (labObj.gmeLinkByColliders[i] == other.gameObject)
 			{
-				labObj.gmeLinkByColliders.RemoveAt(num);
+				labObj.gmeLinkByColliders.RemoveAt(i);
 				return;
 			}
 		}
@@ -824,25 +824,25 @@ public partial class _ShiGuan_052 : MonoBehaviour
 		{
 			return;
 		}
-		foreach (Lab3D.LinkedTo current in labObj.linkedTos)
+		foreach (Lab3D.LinkedTo linkedTo in labObj.linkedTos)
 		{
-			if (current.linkType != "液接导管")
+			if (linkedTo.linkType != "液接导管")
 			{
 				labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
-				if (current.linkType == "软管")
+				if (linkedTo.linkType == "软管")
 				{
-					labObj.gmeObj.transform.position = current.linkByProperty.position + current.relativePosition;
+					labObj.gmeObj.transform.position = linkedTo.linkByProperty.position + linkedTo.relativePosition;
 				}
 				else
 				{
 					// For non-hose links, the 链点 offset is subtracted, converted to world space,
 					// so that the link point rather than the origin lands on the target.
-					labObj.gmeObj.transform.position = current.linkByProperty.position + current.relativePosition - base.gameObject.transform.TransformVector(linkToCenter.transform.localPosition);
+					labObj.gmeObj.transform.position = linkedTo.linkByProperty.position + linkedTo.relativePosition - base.gameObject.transform.TransformVector(linkToCenter.transform.localPosition);
 				}
 			}
-			else if ((labObj.gmeObj.layer == LayerMask.NameToLayer("STATIC") || labObj.linkedTos.Count == 1) && Lab3D.FindLabObjectByGuid(current.guid) != null)
+			else if ((labObj.gmeObj.layer == LayerMask.NameToLayer("STATIC") || labObj.linkedTos.Count == 1) && Lab3D.FindLabObjectByGuid(linkedTo.guid) != null)
 			{
-				GameObject gmeObj = Lab3D.FindLabObjectByGuid(current.guid).gmeObj;
+				GameObject gmeObj = Lab3D.FindLabObjectByGuid(linkedTo.guid).gmeObj;
 				labObj.gmeObj.transform.position = new Vector3(labObj.gmeObj.transform.position.x, labObj.gmeObj.transform.position.y, gmeObj.transform.position.z);
 			}
 		}
