@@ -224,8 +224,8 @@ public partial class MuTiao_S : MonoBehaviour {
                     }
                 }
             } else if (Lab3D.currentSceneName == "SCENE_NAME_2" && parentObj.name.StartsWith("九孔垫片")) {
-                GameObject gameObject = Lab3D.GetChildGameObjectByName(parentObj.gmeObj, "ps_xj");
-                if (gameObject != null && !gameObject.GetComponent<MeshRenderer>().material.name.StartsWith("heat")) {
+                GameObject gmePsXj = Lab3D.GetChildGameObjectByName(parentObj.gmeObj, "ps_xj");
+                if (gmePsXj != null && !gmePsXj.GetComponent<MeshRenderer>().material.name.StartsWith("heat")) {
                     fKongQiConstant += Time.deltaTime;
                     fYangQi = (fKongQiConstant < 5f) ? 0.21f : 0f;
                 } else {
@@ -323,13 +323,13 @@ public partial class MuTiao_S : MonoBehaviour {
             return;
         }
         Vector3 position = gmeFire.transform.position;
-        float num = 0f;
+        float moveDistance = 0f;
         // A zero OldPos means there is no previous sample, so the first call never triggers.
         if (OldPos != Vector3.zero) {
-            num = Vector3.Distance(position, OldPos);
+            moveDistance = Vector3.Distance(position, OldPos);
         }
         OldPos = position;
-        if (num / Time.deltaTime > 5f) {
+        if (moveDistance / Time.deltaTime > 5f) {
             _KongQiStartSize = 0f;
         }
     }

@@ -149,11 +149,11 @@ public class _JiuJingDengZhao_S : MonoBehaviour
 
 	public void UpdateLinkToPropertys()
 	{
-		using (List<Lab3D.LinkToProperty>.Enumerator enumerator = this.labObj.linkToPropertys.GetEnumerator())
+		using (List<Lab3D.LinkToProperty>.Enumerator linkToEnumerator = this.labObj.linkToPropertys.GetEnumerator())
 		{
-			while (enumerator.MoveNext())
+			while (linkToEnumerator.MoveNext())
 			{
-				Lab3D.LinkToProperty linkToProperty = enumerator.Current;
+				Lab3D.LinkToProperty linkToProperty = linkToEnumerator.Current;
 				// Every attachment point uses the cap's current world position; the per-point
 				// positions set in Awake are overwritten here.
 				linkToProperty.position = this.labObj.gmeObj.transform.position;
@@ -167,7 +167,7 @@ public class _JiuJingDengZhao_S : MonoBehaviour
 		{
 			return;
 		}
-		GameObject gameObject = null;
+		GameObject gmeLinked = null;
 		foreach (Lab3D.LinkedTo linkedTo in this.labObj.linkedTos)
 		{
 			if (linkedTo.linkType != "Joint")
@@ -181,8 +181,8 @@ public class _JiuJingDengZhao_S : MonoBehaviour
 			{
 				if (Lab3D.FindLabObjectByGuid(linkedTo.guid) != null)
 				{
-					gameObject = Lab3D.FindLabObjectByGuid(linkedTo.guid).gmeObj;
-					this.labObj.gmeObj.transform.position = new Vector3(this.labObj.gmeObj.transform.position.x, this.labObj.gmeObj.transform.position.y, gameObject.transform.position.z);
+					gmeLinked = Lab3D.FindLabObjectByGuid(linkedTo.guid).gmeObj;
+					this.labObj.gmeObj.transform.position = new Vector3(this.labObj.gmeObj.transform.position.x, this.labObj.gmeObj.transform.position.y, gmeLinked.transform.position.z);
 				}
 			}
 		}

@@ -117,47 +117,47 @@ public class _TiePian_S : MonoBehaviour
         labObj.isRigidbody = true;
         labObj.isSeparateXZ = true;
         labObj.mass = labObj.gmeObj.GetComponent<Rigidbody>().mass;
-        Lab3D.LinkByProperty item = new Lab3D.LinkByProperty();
-        item.linkType = "Body";
-        item.linkNameSW = "Body";
-        item.rangeMin = new Vector3(-0.5f, 0f, -0.5f);
-        item.rangeMax = new Vector3(0.5f, 0.01f, 0.5f);
-        item.maxLinkCount = 30;
-        labObj.linkByPropertys.Add(item);
-        Lab3D.LinkToProperty item2 = new Lab3D.LinkToProperty();
-        item2.linkType = "Body";
-        item2.linkNameSW = "Body";
-        item2.position = new Vector3(0f, 0f, 0f);
-        item2.yRevType = Lab3D.RevType.DingDian;
-        item2.rangeMin.y = 0f;
-        labObj.linkToPropertys.Add(item2);
-        item2 = new Lab3D.LinkToProperty();
-        item2.linkType = "Body";
-        item2.linkNameSW = "Body";
-        item2.position = new Vector3(0f, 0f, 0f);
-        item2.xRevType = Lab3D.RevType.DingDian;
-        item2.yRevType = Lab3D.RevType.DingDian;
-        item2.zRevType = Lab3D.RevType.DingDian;
-        item2.rangeMin = new Vector3(-0.001f, 0.0001f, 0f);
-        labObj.linkToPropertys.Add(item2);
-        item2 = new Lab3D.LinkToProperty();
-        item2.linkType = "Body";
-        item2.linkNameSW = "Body";
-        item2.position = new Vector3(0f, 0f, 0f);
-        item2.xRevType = Lab3D.RevType.DingDian;
-        item2.yRevType = Lab3D.RevType.DingDian;
-        item2.zRevType = Lab3D.RevType.DingDian;
-        item2.rangeMin = new Vector3(-0.001f, 0.0001f, 0f);
-        labObj.linkToPropertys.Add(item2);
-        item2 = new Lab3D.LinkToProperty();
-        item2.linkType = "Body";
-        item2.linkNameSW = "Body";
-        item2.position = new Vector3(0f, 0f, 0f);
-        item2.xRevType = Lab3D.RevType.DingDian;
-        item2.yRevType = Lab3D.RevType.DingDian;
-        item2.zRevType = Lab3D.RevType.DingDian;
-        item2.rangeMin = new Vector3(0f, 0.0001f, 0f);
-        labObj.linkToPropertys.Add(item2);
+        Lab3D.LinkByProperty linkByProperty = new Lab3D.LinkByProperty();
+        linkByProperty.linkType = "Body";
+        linkByProperty.linkNameSW = "Body";
+        linkByProperty.rangeMin = new Vector3(-0.5f, 0f, -0.5f);
+        linkByProperty.rangeMax = new Vector3(0.5f, 0.01f, 0.5f);
+        linkByProperty.maxLinkCount = 30;
+        labObj.linkByPropertys.Add(linkByProperty);
+        Lab3D.LinkToProperty linkToProperty = new Lab3D.LinkToProperty();
+        linkToProperty.linkType = "Body";
+        linkToProperty.linkNameSW = "Body";
+        linkToProperty.position = new Vector3(0f, 0f, 0f);
+        linkToProperty.yRevType = Lab3D.RevType.DingDian;
+        linkToProperty.rangeMin.y = 0f;
+        labObj.linkToPropertys.Add(linkToProperty);
+        linkToProperty = new Lab3D.LinkToProperty();
+        linkToProperty.linkType = "Body";
+        linkToProperty.linkNameSW = "Body";
+        linkToProperty.position = new Vector3(0f, 0f, 0f);
+        linkToProperty.xRevType = Lab3D.RevType.DingDian;
+        linkToProperty.yRevType = Lab3D.RevType.DingDian;
+        linkToProperty.zRevType = Lab3D.RevType.DingDian;
+        linkToProperty.rangeMin = new Vector3(-0.001f, 0.0001f, 0f);
+        labObj.linkToPropertys.Add(linkToProperty);
+        linkToProperty = new Lab3D.LinkToProperty();
+        linkToProperty.linkType = "Body";
+        linkToProperty.linkNameSW = "Body";
+        linkToProperty.position = new Vector3(0f, 0f, 0f);
+        linkToProperty.xRevType = Lab3D.RevType.DingDian;
+        linkToProperty.yRevType = Lab3D.RevType.DingDian;
+        linkToProperty.zRevType = Lab3D.RevType.DingDian;
+        linkToProperty.rangeMin = new Vector3(-0.001f, 0.0001f, 0f);
+        labObj.linkToPropertys.Add(linkToProperty);
+        linkToProperty = new Lab3D.LinkToProperty();
+        linkToProperty.linkType = "Body";
+        linkToProperty.linkNameSW = "Body";
+        linkToProperty.position = new Vector3(0f, 0f, 0f);
+        linkToProperty.xRevType = Lab3D.RevType.DingDian;
+        linkToProperty.yRevType = Lab3D.RevType.DingDian;
+        linkToProperty.zRevType = Lab3D.RevType.DingDian;
+        linkToProperty.rangeMin = new Vector3(0f, 0.0001f, 0f);
+        labObj.linkToPropertys.Add(linkToProperty);
         // Must run after the link lists are filled, since it uses the "Body" part registered
         // above.
         Lab3D.AddTCBoxA(labObj, "Body");
@@ -309,16 +309,16 @@ public class _TiePian_S : MonoBehaviour
             labObj.mass = rigidbody.mass;
         }
         labObj.mass += labObj.chemContainer.all_zhi_liang * 0.001f - labObj.chemContainer.all_fuli;
-        using (List<Lab3D.LinkedBy>.Enumerator enumerator = labObj.linkedBys.GetEnumerator())
+        using (List<Lab3D.LinkedBy>.Enumerator linkedByEnumerator = labObj.linkedBys.GetEnumerator())
         {
-            while (enumerator.MoveNext())
+            while (linkedByEnumerator.MoveNext())
             {
-                LabObject labObject = Lab3D.FindLabObjectByGuid(enumerator.Current.linkByGuid);
+                LabObject linkedByObj = Lab3D.FindLabObjectByGuid(linkedByEnumerator.Current.linkByGuid);
                 // While the mouse is in state 1, linked objects on the Default layer do not add
                 // their mass.
-                if (Lab3D.mouseState != MouseState.MouseDown || labObject.gmeObj.layer != LayerMask.NameToLayer("Default"))
+                if (Lab3D.mouseState != MouseState.MouseDown || linkedByObj.gmeObj.layer != LayerMask.NameToLayer("Default"))
                 {
-                    labObj.mass += labObject.mass;
+                    labObj.mass += linkedByObj.mass;
                 }
             }
         }
@@ -405,8 +405,8 @@ public class _TiePian_S : MonoBehaviour
                 }
                 else if ((labObj.gmeObj.layer == LayerMask.NameToLayer("Default") || labObj.linkedTos.Count == 1) && Lab3D.FindLabObjectByGuid(linkedTo.guid) != null)
                 {
-                    GameObject gameObject = Lab3D.FindLabObjectByGuid(linkedTo.guid).gmeObj;
-                    labObj.gmeObj.transform.position = new Vector3(labObj.gmeObj.transform.position.x, labObj.gmeObj.transform.position.y, gameObject.transform.position.z);
+                    GameObject gmeLinked = Lab3D.FindLabObjectByGuid(linkedTo.guid).gmeObj;
+                    labObj.gmeObj.transform.position = new Vector3(labObj.gmeObj.transform.position.x, labObj.gmeObj.transform.position.y, gmeLinked.transform.position.z);
                 }
             }
         }

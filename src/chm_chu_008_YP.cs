@@ -407,7 +407,7 @@ public class chm_chu_008_YP : MonoBehaviour
     /// </summary>
     float Juli(Vector3 start, Vector3 end)
     {
-        Vector3 vector = start - end;
-        return Mathf.Sqrt(Mathf.Pow(vector.x, 2) + Mathf.Pow(vector.y, 2) + Mathf.Pow(vector.z, 2));
+        Vector3 difference = start - end;
+        return Mathf.Sqrt(Mathf.Pow(difference.x, 2) + Mathf.Pow(difference.y, 2) + Mathf.Pow(difference.z, 2));
     }
 }

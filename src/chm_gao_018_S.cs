@@ -169,9 +169,9 @@ public class chm_gao_018_S : MonoBehaviour
 			}
 		}
 		// Arms the one-time additions in Update for tubes 2 to 5, in that order by index.
-		for (int num = 0; num < 4; num++)
+		for (int i = 0; i < 4; i++)
 		{
-			isAddH2o[num] = true;
+			isAddH2o[i] = true;
 		}
 		Lab3D.mouseState = MouseState.None;
 		buttonCXSY.GetComponentInChildren<Text>().text = Lab3D.languagesDic[DyyVDbaRvM1YfIq9il.KX0HrYNeb(107036)];

@@ -216,9 +216,9 @@ public class chm_gao_058_YaoChi : MonoBehaviour
                     }
                     bool isFind = false;
                     LabObjectChem lab = null;
-                    for (int num = 0; num < CanAddYPByYC.Length; num++)
+                    for (int i = 0; i < CanAddYPByYC.Length; i++)
                     {
-                        if (CollideByYaoChi.name.StartsWith(CanAddYPByYC[num]))
+                        if (CollideByYaoChi.name.StartsWith(CanAddYPByYC[i]))
                         {
                             lab = Lab3D.FindLabObjectByGameObject(CollideByYaoChi) as LabObjectChem;
                             isFind = true;
