@@ -66,9 +66,9 @@ public class ZhiHua_S : MonoBehaviour
 				float siblingCount = 0f;
 				// Only children whose names share this flower's prefix count toward the stacking
 				// height.
-				foreach (Transform transform in labObjectChem.gmeObj.transform)
+				foreach (Transform child in labObjectChem.gmeObj.transform)
 				{
-					if (transform.name.StartsWith(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(30522)))
+					if (child.name.StartsWith(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(30522)))
 					{
 						siblingCount += 1f;
 					}

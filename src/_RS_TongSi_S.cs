@@ -331,9 +331,9 @@ public class _RS_TongSi_S : MonoBehaviour
 
 	public void UpdateLinkToPropertys()
 	{
-		foreach (Lab3D.LinkToProperty item in labObj.linkToPropertys)
+		foreach (Lab3D.LinkToProperty linkToProperty in labObj.linkToPropertys)
 		{
-			item.position = labObj.gmeObj.transform.position;
+			linkToProperty.position = labObj.gmeObj.transform.position;
 		}
 	}
 
@@ -344,18 +344,18 @@ public class _RS_TongSi_S : MonoBehaviour
 		{
 			return;
 		}
-		foreach (Lab3D.LinkedTo item in labObj.linkedTos)
+		foreach (Lab3D.LinkedTo linkedTo in labObj.linkedTos)
 		{
-			if (item.linkType != "柔性连接")
+			if (linkedTo.linkType != "柔性连接")
 			{
 				// Only rigid links pin the position. A flexible link takes the other object's z,
 				// but only while in the hand layer or when it is the only link.
 				labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
-				labObj.gmeObj.transform.position = item.linkByProperty.position + item.relativePosition;
+				labObj.gmeObj.transform.position = linkedTo.linkByProperty.position + linkedTo.relativePosition;
 			}
 			else if (labObj.gmeObj.layer == LayerMask.NameToLayer("HandRightModelLayer") || labObj.linkedTos.Count == 1)
 			{
-				GameObject gmeLinked = Lab3D.FindLabObjectByGuid(item.guid).gmeObj;
+				GameObject gmeLinked = Lab3D.FindLabObjectByGuid(linkedTo.guid).gmeObj;
 				labObj.gmeObj.transform.position = new Vector3(labObj.gmeObj.transform.position.x, labObj.gmeObj.transform.position.y, gmeLinked.transform.position.z);
 			}
 		}
