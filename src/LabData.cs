@@ -7,15 +7,15 @@ public static class LabData
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	public static void PasswordLock(byte[] _data, int _len)
 	{
-		byte[] array = Encoding.ASCII.GetBytes("PLACEHOLD");
-		int num = 0;
+		byte[] key = Encoding.ASCII.GetBytes("PLACEHOLD");
+		int keyIndex = 0;
 		for (int i = 0; i < _len; i++)
 		{
-			if (num >= 9)
+			if (keyIndex >= 9)
 			{
-				num = 0;
+				keyIndex = 0;
 			}
-			_data[i] ^= array[num++];
+			_data[i] ^= key[keyIndex++];
 		}
 		for (int j = 0; j < _len - 1; j += 2)
 		{
@@ -28,35 +28,35 @@ public static class LabData
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	public static void PasswordUNLock(byte[] _data, int _len)
 	{
-		byte[] array = Encoding.ASCII.GetBytes("PLACEHOLD");
+		byte[] key = Encoding.ASCII.GetBytes("PLACEHOLD");
 		for (int i = 0; i < _len - 1; i += 2)
 		{
 			byte b = _data[i];
 			_data[i] = _data[i + 1];
 			_data[i + 1] = b;
 		}
-		int num = 0;
+		int keyIndex = 0;
 		for (int j = 0; j < _len; j++)
 		{
-			if (num >= 9)
+			if (keyIndex >= 9)
 			{
-				num = 0;
+				keyIndex = 0;
 			}
-			_data[j] ^= array[num++];
+			_data[j] ^= key[keyIndex++];
 		}
 	}
 
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	public static void BytesLock(byte[] _data, int _len, byte[] _pw, int _pwLen)
 	{
-		int num = 0;
+		int keyIndex = 0;
 		for (int i = 0; i < _len; i++)
 		{
-			if (num >= _pwLen)
+			if (keyIndex >= _pwLen)
 			{
-				num = 0;
+				keyIndex = 0;
 			}
-			_data[i] ^= _pw[num++];
+			_data[i] ^= _pw[keyIndex++];
 		}
 		for (int j = 0; j < _len - 2; j += 3)
 		{
@@ -75,30 +75,30 @@ public static class LabData
 			_data[i] = _data[i + 2];
 			_data[i + 2] = b;
 		}
-		int num = 0;
+		int keyIndex = 0;
 		for (int j = 0; j < _len; j++)
 		{
-			if (num >= _pwLen)
+			if (keyIndex >= _pwLen)
 			{
-				num = 0;
+				keyIndex = 0;
 			}
-			_data[j] ^= _pw[num++];
+			_data[j] ^= _pw[keyIndex++];
 		}
 	}
 
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	public static void BytesLockAssets(byte[] _data, int _len, byte[] _pw, int _pwLen)
 	{
-		int num = 0;
+		int keyIndex = 0;
 		for (int i = 0; i < _len; i++)
 		{
-			if (num >= _pwLen)
+			if (keyIndex >= _pwLen)
 			{
-				num = 0;
+				keyIndex = 0;
 			}
 			if (i % 100 == 3)
 			{
-				_data[i] ^= _pw[num++];
+				_data[i] ^= _pw[keyIndex++];
 			}
 		}
 		for (int j = 0; j < _len - 2; j += 3)
@@ -118,16 +118,16 @@ public static class LabData
 			_data[i] = _data[i + 2];
 			_data[i + 2] = b;
 		}
-		int num = 0;
+		int keyIndex = 0;
 		for (int j = 0; j < _len; j++)
 		{
-			if (num >= _pwLen)
+			if (keyIndex >= _pwLen)
 			{
-				num = 0;
+				keyIndex = 0;
 			}
 			if (j % 100 == 3)
 			{
-				_data[j] ^= _pw[num++];
+				_data[j] ^= _pw[keyIndex++];
 			}
 		}
 	}

@@ -82,12 +82,12 @@ public class chm_chu_026_S : MonoBehaviour
         Lab3D.titleNamePY = "slJkKrskO|";
         // Lab objects are matched by their GameObject. Any of the five fields left unmatched stays
         // null, and the code after the loop or Update will then throw.
-        List<LabObject>.Enumerator enumerator = Lab3D.labObjs.GetEnumerator();
+        List<LabObject>.Enumerator labObjEnumerator = Lab3D.labObjs.GetEnumerator();
         try
         {
-            while (enumerator.MoveNext())
+            while (labObjEnumerator.MoveNext())
             {
-                LabObject current = enumerator.Current;
+                LabObject current = labObjEnumerator.Current;
                 if (current.gmeObj == gmeShaoPing)
                 {
                     LabShaoPing = current as LabObjectChem;
@@ -123,7 +123,7 @@ public class chm_chu_026_S : MonoBehaviour
         }
         finally
         {
-            enumerator.Dispose();
+            labObjEnumerator.Dispose();
         }
         PsYin = Lab3D.GetChildGameObjectStartsWith(gmeShiGuanYingshui, "PsYin");
         PsRuan = Lab3D.GetChildGameObjectStartsWith(gmeShiGuanRuanShui, "PsRuan");
@@ -183,20 +183,20 @@ public class chm_chu_026_S : MonoBehaviour
         }
         Vector3 localEulerAngles = gmeShiGuanRuanShui.transform.localEulerAngles;
         LabRongQi labRongQi = LabShiGuanRuan.labRongQi;
-        // These flags are rewritten every frame, so the tube's tilt always comes from num6 and
+        // These flags are rewritten every frame, so the tube's tilt always comes from tiltDeg and
         // never from the container's own tilting.
         labRongQi.isTalmeRel = false;
         labRongQi.isForceDeg = true;
-        int num6 = 0;
+        int tiltDeg = 0;
         // Euler z comes back in 0..360. This turns it into signed degrees: 15 gives 15, and 345
         // gives -15. Angles in (90, 270] fall through and leave 0.
         if (localEulerAngles.z >= 0f && localEulerAngles.z <= 90.00001f)
         {
-            num6 = (int)Mathf.Round(localEulerAngles.z);
+            tiltDeg = (int)Mathf.Round(localEulerAngles.z);
         }
         if (localEulerAngles.z > 270f && localEulerAngles.z <= 360f)
         {
-            num6 = (int)Mathf.Round(localEulerAngles.z - 360f);
+            tiltDeg = (int)Mathf.Round(localEulerAngles.z - 360f);
         }
         // The liquid is emptied only when z is just past 270 or exactly at the 90.00001 upper
         // bound, so only a tube turned nearly on its side empties.
@@ -204,8 +204,8 @@ public class chm_chu_026_S : MonoBehaviour
         {
             LabShiGuanRuan.chemContainer.ClearLiquid();
         }
-        LabShiGuanRuan.intDates[0] = num6;
-        labRongQi.forceDeg = num6;
+        LabShiGuanRuan.intDates[0] = tiltDeg;
+        labRongQi.forceDeg = tiltDeg;
         LabShiGuanRuan.labRongQi.isReDrawAll = true;
         // The snap check runs only while the tube is on layer "Rayleigh_0" and the mouse state is
         // 1. The snap below moves it to "Rayleigh", so it does not fire again until the layer is
@@ -280,27 +280,27 @@ public class chm_chu_026_S : MonoBehaviour
         }
         if (LabShiGuanRuan.labRongQi.isZhenDang)
         {
-            bool flag = false;
-            float num = 0f;
-            float num4 = 0f;
+            bool playFoam = false;
+            float mainMol = 0f;
+            float traceMol = 0f;
             for (int i = 0; i <= LabShiGuanRuan.chemContainer.yp.Count - 1; i++)
             {
                 if (LabShiGuanRuan.chemContainer.yp[i].symbol == "He")
                 {
-                    num4 = LabShiGuanRuan.chemContainer.yp_mol[i];
+                    traceMol = LabShiGuanRuan.chemContainer.yp_mol[i];
                 }
                 if (LabShiGuanRuan.chemContainer.yp[i].symbol == "He")
                 {
-                    num = LabShiGuanRuan.chemContainer.yp_mol[i];
+                    mainMol = LabShiGuanRuan.chemContainer.yp_mol[i];
                 }
             }
             // The foam plays only when both amounts read from the container are above their
             // thresholds.
-            if (num > 0.16f && num4 > 0.0006f)
+            if (mainMol > 0.16f && traceMol > 0.0006f)
             {
-                flag = true;
+                playFoam = true;
             }
-            if (flag)
+            if (playFoam)
             {
                 PsR.playbackSpeed = 1f;
                 PsRuan.transform.position = Rposition.transform.position;
@@ -314,17 +314,17 @@ public class chm_chu_026_S : MonoBehaviour
         }
         if (LabShiGuanYing.labRongQi.isZhenDang)
         {
-            bool flag2 = false;
+            bool hasHe = false;
             for (int j = 0; j <= LabShiGuanYing.chemContainer.yp.Count - 1; j++)
             {
                 if (LabShiGuanYing.chemContainer.yp[j].symbol == "He")
                 {
-                    flag2 = true;
+                    hasHe = true;
                 }
             }
             // Shaking starts the reaction and foam only when the container holds "He". When
             // shaking stops, the reaction speed is set back to 0.
-            if (flag2)
+            if (hasHe)
             {
                 LabShiGuanYing.chemContainer.fanYingSpeed = 0.1f;
                 PsY.playbackSpeed = 1f;
@@ -394,27 +394,27 @@ public class chm_chu_026_S : MonoBehaviour
     {
         // This is a small drop below the liquid surface. It is slightly larger when the tube is
         // tilted.
-        float num = 0.00075141f;
+        float dropBelowSurface = 0.00075141f;
         if (_JiaoDu != 0f)
         {
-            num = 0.00085f;
+            dropBelowSurface = 0.00085f;
         }
         Vector3 result = default(Vector3);
-        float num3 = gmeShiGuanRuanShui.transform.position.x;
-        float num2 = LabShiGuanRuan.labRongQi.liquidHeight + gmeShiGuanRuanShui.transform.position.y - num;
+        float foamX = gmeShiGuanRuanShui.transform.position.x;
+        float foamY = LabShiGuanRuan.labRongQi.liquidHeight + gmeShiGuanRuanShui.transform.position.y - dropBelowSurface;
         // f is the height of the foam point above the tube's origin, used as the lever arm for the
         // tilt shift.
-        float f = num2 - gmeShiGuanRuanShui.transform.position.y;
-        float num4 = Rposition.transform.position.z;
+        float f = foamY - gmeShiGuanRuanShui.transform.position.y;
+        float foamZ = Rposition.transform.position.z;
         if (LabShiGuanRuan.labRongQi.liquidHeight > 0f)
         {
             // The point slides sideways by tan(angle) times the height. For example, at 15 degrees
             // with f = 0.05, tan is about 0.268, so x moves by about 0.0134 toward -x. With no
             // liquid, x stays on the tube axis.
-            num3 = gmeShiGuanRuanShui.transform.position.x - Mathf.Tan(_JiaoDu * ((float)Math.PI / 180f)) * f;
+            foamX = gmeShiGuanRuanShui.transform.position.x - Mathf.Tan(_JiaoDu * ((float)Math.PI / 180f)) * f;
         }
         // A tilted tube lowers the point by a further 0.0011.
-        result = ((gmeShiGuanRuanShui.transform.localEulerAngles.z == 0f) ? new Vector3(num3, num2, num4) : new Vector3(num3, num2 - 0.0011f, num4));
+        result = ((gmeShiGuanRuanShui.transform.localEulerAngles.z == 0f) ? new Vector3(foamX, foamY, foamZ) : new Vector3(foamX, foamY - 0.0011f, foamZ));
         return result;
     }
 }

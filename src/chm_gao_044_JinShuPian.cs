@@ -113,7 +113,7 @@ public class chm_gao_044_JinShuPian : MonoBehaviour
         {
             base.transform.localEulerAngles = Vector3.zero;
         }
-        string text = labObj.parentName;
+        string oldParentName = labObj.parentName;
         float radMin = 0f;
         LabObjectChem labObjectChem = LabRongQi.WorldPositionInWitchRongQiByHRStep(labObj, base.gameObject.transform.position, out radMin);
         if (labObjectChem != null)
@@ -148,7 +148,7 @@ public class chm_gao_044_JinShuPian : MonoBehaviour
             labObj.chemContainer.parentLabObj = null;
         }
         // A change of container marks the automatic reaction state for recalculation.
-        if (text != labObj.parentName)
+        if (oldParentName != labObj.parentName)
         {
             labObj.chemContainer.isAutoFanYingNeedUpdate = true;
         }
@@ -227,8 +227,8 @@ public class chm_gao_044_JinShuPian : MonoBehaviour
             // "jiaoyingzuo" or when it is the sole link.
             if (labObj.gmeObj.layer == LayerMask.NameToLayer("jiaoyingzuo") || labObj.linkedTos.Count == 1)
             {
-                GameObject gameObject2 = Lab3D.FindLabObjectByGuid(linkedTo.guid).gmeObj;
-                labObj.gmeObj.transform.position = new Vector3(labObj.gmeObj.transform.position.x, labObj.gmeObj.transform.position.y, gameObject2.transform.position.z);
+                GameObject linkedObj = Lab3D.FindLabObjectByGuid(linkedTo.guid).gmeObj;
+                labObj.gmeObj.transform.position = new Vector3(labObj.gmeObj.transform.position.x, labObj.gmeObj.transform.position.y, linkedObj.transform.position.z);
             }
         }
     }
@@ -256,94 +256,94 @@ public class chm_gao_044_JinShuPian : MonoBehaviour
         }
         float radMin;
         LabObjectChem labObjectChem = LabRongQi.WorldPositionInWitchRongQiByHRStep(labObj, base.transform.position, out radMin);
-        ParticleSystem.Particle[] array = new ParticleSystem.Particle[ps.particleCount];
+        ParticleSystem.Particle[] bubbles = new ParticleSystem.Particle[ps.particleCount];
         // GetParticles returns the count actually copied, and only that many entries are used and
         // written back.
-        int particles = ps.GetParticles(array);
+        int particles = ps.GetParticles(bubbles);
         // With no vessel around the sheet, every live bubble is removed. It is sent far off and
         // its lifetime is set to zero so it dies on the next update.
         if (labObjectChem == null)
         {
             for (int k = 0; k < particles; k++)
             {
-                array[k].position = new Vector3(0f, 1000f, 0f);
-                array[k].remainingLifetime = 0f;
+                bubbles[k].position = new Vector3(0f, 1000f, 0f);
+                bubbles[k].remainingLifetime = 0f;
             }
-            ps.SetParticles(array, particles);
+            ps.SetParticles(bubbles, particles);
             return;
         }
-        Vector3 vector3 = labObjectChem.gmeObj.transform.InverseTransformPoint(ps.transform.position);
-        float num = labObjectChem.labRongQi.oldTalmeRelDeg * Mathf.Deg2Rad;
+        Vector3 emitterLocal = labObjectChem.gmeObj.transform.InverseTransformPoint(ps.transform.position);
+        float tiltRad = labObjectChem.labRongQi.oldTalmeRelDeg * Mathf.Deg2Rad;
         // This margin keeps bubbles just inside the wall, the bottom and the liquid surface. Half
         // of it is used at the surface.
-        float num2 = 0.0025f;
+        float margin = 0.0025f;
         for (int i = 0; i < particles; i++)
         {
             // Each particle is moved into the vessel's local frame, so the radius checks below
             // work against the vessel's profile and ignore its world rotation.
-            Vector3 vector4 = labObjectChem.gmeObj.transform.InverseTransformPoint(ps.transform.TransformPoint(array[i].position));
-            float num5 = vector4.y;
-            float num3 = vector4.x;
-            float num4 = vector4.z;
-            float num6 = num3 - vector3.x;
-            float num7 = num4 - vector3.z;
-            float num8 = Mathf.Sqrt(num6 * num6 + num7 * num7);
-            float num9 = Math3D.XYToRad(num6, num7);
+            Vector3 bubbleLocal = labObjectChem.gmeObj.transform.InverseTransformPoint(ps.transform.TransformPoint(bubbles[i].position));
+            float localY = bubbleLocal.y;
+            float localX = bubbleLocal.x;
+            float localZ = bubbleLocal.z;
+            float dx = localX - emitterLocal.x;
+            float dz = localZ - emitterLocal.z;
+            float driftRadius = Mathf.Sqrt(dx * dx + dz * dz);
+            float driftAngle = Math3D.XYToRad(dx, dz);
             // Bubbles drift outward from the sheet at 0.01 units per second in the vessel's XZ
             // plane, keeping their angle around the sheet.
-            num8 += 0.01f * Time.deltaTime;
-            num3 = vector3.x + num8 * Mathf.Cos(num9);
-            num4 = vector3.z + num8 * Mathf.Sin(num9);
+            driftRadius += 0.01f * Time.deltaTime;
+            localX = emitterLocal.x + driftRadius * Mathf.Cos(driftAngle);
+            localZ = emitterLocal.z + driftRadius * Mathf.Sin(driftAngle);
             // Particles whose vessel-local point lies above the tilted liquid plane are dropped.
             // The plane passes through cutPlanePosition and is rotated by oldTalmeRelDeg, so at 0
             // degrees this reduces to y > cutPlanePosition.y - 0.00125.
-            if (num3 * Mathf.Sin(num) + num5 * Mathf.Cos(num) > (0f - num2) / 2f + labObjectChem.labRongQi.cutPlanePosition.y * Mathf.Cos(num) + labObjectChem.labRongQi.cutPlanePosition.x * Mathf.Sin(num))
+            if (localX * Mathf.Sin(tiltRad) + localY * Mathf.Cos(tiltRad) > (0f - margin) / 2f + labObjectChem.labRongQi.cutPlanePosition.y * Mathf.Cos(tiltRad) + labObjectChem.labRongQi.cutPlanePosition.x * Mathf.Sin(tiltRad))
             {
-                array[i].position = new Vector3(0f, 1000f, 0f);
-                array[i].remainingLifetime = 0f;
+                bubbles[i].position = new Vector3(0f, 1000f, 0f);
+                bubbles[i].remainingLifetime = 0f;
                 continue;
             }
             // Below the lowest profile row plus the margin, a bubble is either dropped when it is
             // outside the bottom radius, or pinned to the bottom height. Its vertical velocity is
             // zeroed so it does not sink through.
-            if (num5 < labObjectChem.labRongQi.HRStep[0, 0] + num2)
+            if (localY < labObjectChem.labRongQi.HRStep[0, 0] + margin)
             {
-                float num10 = Mathf.Sqrt(num3 * num3 + num4 * num4);
-                Math3D.XYToRad(num3, num4);
-                float num11 = labObjectChem.labRongQi.HRStep[0, 1] - num2;
-                if (num10 > num11)
+                float bottomAxisDist = Mathf.Sqrt(localX * localX + localZ * localZ);
+                Math3D.XYToRad(localX, localZ);
+                float bottomRadius = labObjectChem.labRongQi.HRStep[0, 1] - margin;
+                if (bottomAxisDist > bottomRadius)
                 {
-                    array[i].position = new Vector3(0f, 1000f, 0f);
-                    array[i].remainingLifetime = 0f;
+                    bubbles[i].position = new Vector3(0f, 1000f, 0f);
+                    bubbles[i].remainingLifetime = 0f;
                 }
                 else
                 {
-                    array[i].position = ps.transform.InverseTransformPoint(labObjectChem.gmeObj.transform.TransformPoint(new Vector3(num3, labObjectChem.labRongQi.HRStep[0, 0] + num2, num4)));
+                    bubbles[i].position = ps.transform.InverseTransformPoint(labObjectChem.gmeObj.transform.TransformPoint(new Vector3(localX, labObjectChem.labRongQi.HRStep[0, 0] + margin, localZ)));
                 }
-                array[i].velocity = new Vector3(array[i].velocity.x, 0f, array[i].velocity.z);
+                bubbles[i].velocity = new Vector3(bubbles[i].velocity.x, 0f, bubbles[i].velocity.z);
                 continue;
             }
-            float num12 = Mathf.Sqrt(num3 * num3 + num4 * num4);
-            Math3D.XYToRad(num3, num4);
+            float axisDist = Mathf.Sqrt(localX * localX + localZ * localZ);
+            Math3D.XYToRad(localX, localZ);
             // A bubble above the top profile row, or one that fits no row, is left untouched by
             // the wall check.
             for (int j = 0; j < labObjectChem.labRongQi.HRCount - 1; j++)
             {
-                if (num5 >= labObjectChem.labRongQi.HRStep[j, 0] && num5 < labObjectChem.labRongQi.HRStep[j + 1, 0])
+                if (localY >= labObjectChem.labRongQi.HRStep[j, 0] && localY < labObjectChem.labRongQi.HRStep[j + 1, 0])
                 {
                     // This interpolates the vessel radius linearly between profile rows j and j+1,
                     // then subtracts the margin. For rows (0.0, 0.02) and (0.1, 0.04), a bubble at
                     // y 0.05 gets 0.03 - 0.0025 = 0.0275.
-                    float num13 = labObjectChem.labRongQi.HRStep[j, 1] + (1f - (labObjectChem.labRongQi.HRStep[j + 1, 0] - num5) / (labObjectChem.labRongQi.HRStep[j + 1, 0] - labObjectChem.labRongQi.HRStep[j, 0])) * (labObjectChem.labRongQi.HRStep[j + 1, 1] - labObjectChem.labRongQi.HRStep[j, 1]) - num2;
-                    if (num12 > num13)
+                    float wallRadius = labObjectChem.labRongQi.HRStep[j, 1] + (1f - (labObjectChem.labRongQi.HRStep[j + 1, 0] - localY) / (labObjectChem.labRongQi.HRStep[j + 1, 0] - labObjectChem.labRongQi.HRStep[j, 0])) * (labObjectChem.labRongQi.HRStep[j + 1, 1] - labObjectChem.labRongQi.HRStep[j, 1]) - margin;
+                    if (axisDist > wallRadius)
                     {
-                        array[i].position = new Vector3(0f, 1000f, 0f);
-                        array[i].remainingLifetime = 0f;
+                        bubbles[i].position = new Vector3(0f, 1000f, 0f);
+                        bubbles[i].remainingLifetime = 0f;
                     }
                     break;
                 }
             }
         }
-        ps.SetParticles(array, particles);
+        ps.SetParticles(bubbles, particles);
     }
 }
