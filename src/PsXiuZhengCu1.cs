@@ -19,8 +19,8 @@ public class PsXiuZhengCu1 : MonoBehaviour
 		{
 			return;
 		}
-		float num;
-		LabObjectChem labObjectChem = LabRongQi.WorldPositionInWitchRongQi(base.transform.position, out num);
+		float waterDistance;
+		LabObjectChem labObjectChem = LabRongQi.WorldPositionInWitchRongQi(base.transform.position, out waterDistance);
 		if (labObjectChem == null)
 		{
 			return;
@@ -28,8 +28,8 @@ public class PsXiuZhengCu1 : MonoBehaviour
 		// Sized to the live count each frame, so particles spawned later are picked up on the next
 		// frame.
 		ParticleSystem.Particle[] particles = new ParticleSystem.Particle[this.ps.particleCount];
-		int particles2 = this.ps.GetParticles(particles);
-		for (int i = 0; i < particles2; i++)
+		int liveCount = this.ps.GetParticles(particles);
+		for (int i = 0; i < liveCount; i++)
 		{
 			// Particles are refreshed to 1 s before they expire, so they live until they cross the
 			// surface.
@@ -52,6 +52,6 @@ public class PsXiuZhengCu1 : MonoBehaviour
 				particles[i].position = new Vector3(1000f, 0f, 0f);
 			}
 		}
-		this.ps.SetParticles(particles, particles2);
+		this.ps.SetParticles(particles, liveCount);
 	}
 }

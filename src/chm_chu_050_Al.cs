@@ -32,9 +32,9 @@ public class chm_chu_050_Al : MonoBehaviour
             // The scale grows linearly with distance: a 0.05479 gap gives about 0.0274, and a
             // doubled gap doubles it.
             _ScaleY = 0.027399450540542607f * (Vector3.Distance(Dot1.transform.position, Dot2.transform.position) / 0.05479f);
-            float num = Angle(new Vector2(Dot1.transform.position.x - Dot2.transform.position.x, Dot1.transform.position.y - Dot2.transform.position.y));
+            float angleDeg = Angle(new Vector2(Dot1.transform.position.x - Dot2.transform.position.x, Dot1.transform.position.y - Dot2.transform.position.y));
             gameObject.transform.localEulerAngles = new Vector3(90, 0, 0);
-            HuaHeng.transform.localEulerAngles = new Vector3(0, 0, 90 - num);
+            HuaHeng.transform.localEulerAngles = new Vector3(0, 0, 90 - angleDeg);
             HuaHeng.transform.localScale = new Vector3(HuaHeng.transform.localScale.x, _ScaleY, HuaHeng.transform.localScale.z);
         }
     }
@@ -43,11 +43,11 @@ public class chm_chu_050_Al : MonoBehaviour
     {
         // Acos gives 0 to 180 degrees, and 57.29578 converts radians to degrees. For example,
         // (1,1) gives 45, then -45 after the sign flip. (0,1) stays 90 because x is zero.
-        float num = Mathf.Acos(XiangLiang.x / Mathf.Sqrt(XiangLiang.x * XiangLiang.x + XiangLiang.y * XiangLiang.y)) * 57.29578f;
+        float angleDeg = Mathf.Acos(XiangLiang.x / Mathf.Sqrt(XiangLiang.x * XiangLiang.x + XiangLiang.y * XiangLiang.y)) * 57.29578f;
         if (XiangLiang.y > 0f && XiangLiang.x != 0f)
         {
-            num = -num;
+            angleDeg = -angleDeg;
         }
-        return num;
+        return angleDeg;
     }
 }

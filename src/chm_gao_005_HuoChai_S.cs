@@ -311,16 +311,16 @@ public partial class chm_gao_005_HuoChai_S : MonoBehaviour
             }
             OldPos = currentPosition;
             float currentTime = Time.time;
-            float num = 0f;
+            float elapsed = 0f;
             if (OldTime != 0f)
             {
-                num = currentTime - OldTime;
+                elapsed = currentTime - OldTime;
             }
             OldTime = currentTime;
             // A zero elapsed time on the first burning frame makes the ratio infinite or NaN; a
             // nonzero distance there reads as infinitely fast and puts the flame out, while NaN
             // compares false and keeps it lit. The threshold is 5 units per second.
-            if (distance / num > 5f)
+            if (distance / elapsed > 5f)
             {
                 gmeFire.GetComponent<ParticleSystem>().Stop();
                 gmeSmoke.SetActive(true);
@@ -336,11 +336,11 @@ public partial class chm_gao_005_HuoChai_S : MonoBehaviour
 
         if (transform.parent == null)
         {
-            float num3 = labObj.chemContainer.yp_mol[labObj.chemContainer.GetYPIndex("NO")];
+            float matchLength = labObj.chemContainer.yp_mol[labObj.chemContainer.GetYPIndex("NO")];
             // The "NO" amount is the match's remaining length: 0.02 is a full stick (scale 1), so
             // 0.01 gives half length and moves the flame tip to half of -0.06882 along x.
-            gmeBodyCube.transform.localScale = new Vector3(1f * num3 / 0.02f, 1f, 1f);
-            gmeHuoXin.transform.localPosition = new Vector3(-0.06882f * (num3 / 0.02f), 0f, 0f);
+            gmeBodyCube.transform.localScale = new Vector3(1f * matchLength / 0.02f, 1f, 1f);
+            gmeHuoXin.transform.localPosition = new Vector3(-0.06882f * (matchLength / 0.02f), 0f, 0f);
             gmeFire.transform.localPosition = gmeHuoXin.transform.localPosition - new Vector3(0.002f, 0f, 0f);
             parentObj = null;
             parentLabObjChem = null;
@@ -361,38 +361,38 @@ public partial class chm_gao_005_HuoChai_S : MonoBehaviour
                 }
             }
 
-            float num4 = 0f;
+            float o2Share = 0f;
             if (parentLabObjChem != null && parentLabObjChem.labRongQi.isFaMenOpen)
             {
                 labObj.parentName = parentLabObjChem.name;
                 labObj.chemContainer.parentLabObj = parentLabObjChem;
-                float num2 = 0f;
+                float o2Mol = 0f;
                 int h2Index = parentLabObjChem.chemContainer.GetYPIndex("O2");
                 if (h2Index != -1)
                 {
-                    num2 = parentLabObjChem.chemContainer.yp_mol[h2Index];
+                    o2Mol = parentLabObjChem.chemContainer.yp_mol[h2Index];
                 }
                 // An almost empty gas space (under 5e-05 mol) is treated as ordinary air, the same
                 // 0.21 share used outside any container, so the flame neither grows nor dies
                 // there.
                 if (parentLabObjChem.chemContainer.all_qiti_mol < 5e-05f)
                 {
-                    num4 = 0.21f;
+                    o2Share = 0.21f;
                 }
                 else
                 {
-                    num4 = num2 / parentLabObjChem.chemContainer.all_qiti_mol;
+                    o2Share = o2Mol / parentLabObjChem.chemContainer.all_qiti_mol;
                     // Any measurable oxygen share below 0.03 is raised to 0.031, which still
                     // lands below the 0.15 cutoff further down and so puts the match out.
-                    if (num4 < 0.03f)
+                    if (o2Share < 0.03f)
                     {
-                        num4 = 0.031f;
+                        o2Share = 0.031f;
                     }
                 }
             }
             else
             {
-                num4 = 0.21f;
+                o2Share = 0.21f;
                 if (labObj.chemContainer.iHeatingType == LabChem.HEATING_TYPE_HOT)
                 {
                     int noIndex = labObj.chemContainer.GetYPIndex("NO");
@@ -417,7 +417,7 @@ public partial class chm_gao_005_HuoChai_S : MonoBehaviour
             {
                 // A match inside liquid gets a zero share, which always falls into the extinguish
                 // band below, whatever gas the container holds.
-                num4 = 0f;
+                o2Share = 0f;
                 if (parentLabObjChem == null || gmeFire.GetComponent<ParticleSystem>().isPlaying)
                 {
                     gmeFire.GetComponent<ParticleSystem>().Stop();
@@ -428,12 +428,12 @@ public partial class chm_gao_005_HuoChai_S : MonoBehaviour
             // Share bands: above 0.22 the flame grows by 0.05 per unit of excess over air, so 0.41
             // gives a start size of 0.04; from 0.15 to 0.22 it keeps the base size 0.03; at or
             // below 0.15 a burning match goes out.
-            if (num4 > 0.22)
+            if (o2Share > 0.22)
             {
                 labObj.chemContainer.iHeatingType = LabChem.HEATING_TYPE_HOT;
-                gmeFire.GetComponent<ParticleSystem>().startSize = 0.05f * (num4 - 0.21f) + 0.03f;
+                gmeFire.GetComponent<ParticleSystem>().startSize = 0.05f * (o2Share - 0.21f) + 0.03f;
             }
-            else if (num4 > 0.15)
+            else if (o2Share > 0.15)
             {
                 gmeFire.GetComponent<ParticleSystem>().startSize = 0.03f;
             }

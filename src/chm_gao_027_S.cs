@@ -50,18 +50,18 @@ public class chm_gao_027_S : MonoBehaviour {
             // Setting every menu entry to -1 locks the tube's menu.
             if (current.gmeObj == gmeShiGuan1)
             {
-                for (int num2 = 0; num2 < current.labMenu.iCount; num2++)
+                for (int i = 0; i < current.labMenu.iCount; i++)
                 {
-                    current.labMenu.iMenuState[num2] = (int)EnumMenuState.Hide;
+                    current.labMenu.iMenuState[i] = (int)EnumMenuState.Hide;
                 }
                 labShiGuan1 = current as LabObjectChem;
                 labShiGuan1.chemContainer.AddYP_By_ml(StringEncrypt.decStr(31698), 20f);
             }
             else if (current.gmeObj == gmeShiGuan2)
             {
-                for (int num3 = 0; num3 < current.labMenu.iCount; num3++)
+                for (int i = 0; i < current.labMenu.iCount; i++)
                 {
-                    current.labMenu.iMenuState[num3] = (int)EnumMenuState.Hide;
+                    current.labMenu.iMenuState[i] = (int)EnumMenuState.Hide;
                 }
                 labShiGuan2 = current as LabObjectChem;
                 labShiGuan2.chemContainer.AddYP_By_ml(StringEncrypt.decStr(31698), 20f);

@@ -85,17 +85,17 @@ public class chm_gao_088_PHJi : MonoBehaviour
 
         // Link slot that accepts at most one partner within the given box around this object's
         // position.
-        Lab3D.LinkByProperty item = new Lab3D.LinkByProperty();
-        item.linkType = "chm_gao_088_PHJi_Link";
-        item.linkNameSW = "hx1_xuNiHx 1_遮挡片";
-        item.maxLinkCount = 1;
-        item.rangeMin.x = -0.024f;
-        item.rangeMin.y = -0.025f;
-        item.rangeMin.z = -0.1f;
-        item.rangeMax.x = 0.024f;
-        item.rangeMax.y = 0.012f;
-        item.rangeMax.z = 0.1f;
-        this.labObj.linkByPropertys.Add(item);
+        Lab3D.LinkByProperty linkByProperty = new Lab3D.LinkByProperty();
+        linkByProperty.linkType = "chm_gao_088_PHJi_Link";
+        linkByProperty.linkNameSW = "hx1_xuNiHx 1_遮挡片";
+        linkByProperty.maxLinkCount = 1;
+        linkByProperty.rangeMin.x = -0.024f;
+        linkByProperty.rangeMin.y = -0.025f;
+        linkByProperty.rangeMin.z = -0.1f;
+        linkByProperty.rangeMax.x = 0.024f;
+        linkByProperty.rangeMax.y = 0.012f;
+        linkByProperty.rangeMax.z = 0.1f;
+        this.labObj.linkByPropertys.Add(linkByProperty);
         Lab3D.AddTCBoxA(labObj, "chm_gao_088_PHJi_Link");
         Lab3D.labObjs.Add(labObj);
     }
@@ -199,9 +199,9 @@ public class chm_gao_088_PHJi : MonoBehaviour
     [MethodImpl(MethodImplOptions.NoInlining)]
     public void UpdateLinkToPropertys()
     {
-        foreach (Lab3D.LinkToProperty item in labObj.linkToPropertys)
+        foreach (Lab3D.LinkToProperty linkToProperty in labObj.linkToPropertys)
         {
-            item.position = labObj.gmeObj.transform.position;
+            linkToProperty.position = labObj.gmeObj.transform.position;
         }
     }
 
@@ -237,11 +237,11 @@ public class chm_gao_088_PHJi : MonoBehaviour
         // e.g. 12.34 shows 1, then 2 and 3.
         if (pH < 10)
         {
-            string text = pH.ToString("0.00");
+            string digits = pH.ToString("0.00");
             // Character codes minus 48 give digit values; index 1 is the decimal point in the
             // "0.00" format.
-            ge = text[0] - 48;
-            xs = text[2] - 48;
+            ge = digits[0] - 48;
+            xs = digits[2] - 48;
             ShiWei[0].SetActive(true);
             ShiWei[1].SetActive(false);
         }
@@ -249,10 +249,10 @@ public class chm_gao_088_PHJi : MonoBehaviour
         {
             ShiWei[0].SetActive(false);
             ShiWei[1].SetActive(true);
-            float num = pH - 10;
-            string text2 = num.ToString("0.00");
-            ge = text2[0] - 48;
-            xs = text2[2] - 48;
+            float pHAboveTen = pH - 10;
+            string digits = pHAboveTen.ToString("0.00");
+            ge = digits[0] - 48;
+            xs = digits[2] - 48;
         }
 
         // Exactly one digit object per array is active, the one at the computed index.
@@ -297,14 +297,14 @@ public class chm_gao_088_PHJi : MonoBehaviour
         }
 
         // Converts moles per liquid volume to mol/L, assuming liquidV is in millilitres.
-        float num = labObject.chemContainer.yp_mol[feIndex] / labObject.labRongQi.liquidV * 1000f;
+        float feConc = labObject.chemContainer.yp_mol[feIndex] / labObject.labRongQi.liquidV * 1000f;
         // [OH-] = cbrt(Ksp / [Fe3+]); e.g. [Fe3+] = 0.01 gives about 6.5E-13.
-        float num2 = Mathf.Pow(2.79E-39f / num, 1f / 3f);
+        float ohConc = Mathf.Pow(2.79E-39f / feConc, 1f / 3f);
         // pH = -log10(Kw / [OH-]); with the value above, about 1.8.
-        float num3 = (0f - Mathf.Log10(1E-14f / num2));
-        if (labObject.chemContainer.GetPH() > num3)
+        float feLimitPH = (0f - Mathf.Log10(1E-14f / ohConc));
+        if (labObject.chemContainer.GetPH() > feLimitPH)
         {
-            return num3;
+            return feLimitPH;
         }
 
         return labObject.chemContainer.GetPH();
