@@ -170,13 +170,13 @@ public class chm_gao_044_JinShuPian : MonoBehaviour
         }
         else
         {
-            foreach (Lab3D.LinkByProperty linkByProperty2 in labObj.linkByPropertys)
+            foreach (Lab3D.LinkByProperty linkByProperty in labObj.linkByPropertys)
             {
-                linkByProperty2.isEnable = true;
+                linkByProperty.isEnable = true;
             }
-            foreach (Lab3D.LinkToProperty linkToProperty2 in labObj.linkToPropertys)
+            foreach (Lab3D.LinkToProperty linkToProperty in labObj.linkToPropertys)
             {
-                linkToProperty2.isEnable = true;
+                linkToProperty.isEnable = true;
             }
         }
         // Link positions are refreshed before and after links, limits and velocity are applied, so
