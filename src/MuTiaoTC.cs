@@ -78,11 +78,11 @@ public partial class MuTiaoTC : MonoBehaviour
       }
     }
     // Start assigns LabJiQiPing in both the "shiyan_2" and "shiyan_3" scenes.
-    int num2 = this.LabJiQiPing.chemContainer.GetYPIndex("O2");
-    if (num2 != -1)
+    int o2Index = this.LabJiQiPing.chemContainer.GetYPIndex("O2");
+    if (o2Index != -1)
     {
       // If the container has no O2 entry, fO2mol keeps its previous value, which starts at 0.
-      this.fO2mol = this.LabJiQiPing.chemContainer.yp_mol[num2];
+      this.fO2mol = this.LabJiQiPing.chemContainer.yp_mol[o2Index];
     }
     // An empty jar counts as having no oxygen, which avoids dividing by a near-zero total gas
     // amount.

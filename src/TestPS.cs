@@ -48,8 +48,8 @@ public class TestPS : MonoBehaviour
 			this.ps[i].useAutoRandomSeed = false;
 			this.ps[i].Play(false);
 			ParticleSystem.MainModule main = this.ps[i].main;
-			float num = main.useUnscaledTime ? Time.unscaledDeltaTime : Time.deltaTime;
-			this.simulationTimes[i] -= num * this.ps[i].main.simulationSpeed * this.simulationSpeedScale;
+			float frameDelta = main.useUnscaledTime ? Time.unscaledDeltaTime : Time.deltaTime;
+			this.simulationTimes[i] -= frameDelta * this.ps[i].main.simulationSpeed * this.simulationSpeedScale;
 			this.ps[i].Simulate(currentSimulationTime, false, false, true);
 			this.ps[i].useAutoRandomSeed = useAutoRandomSeed;
 			// A negative time shows nothing.

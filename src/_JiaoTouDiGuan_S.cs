@@ -744,7 +744,7 @@ public class _JiaoTouDiGuan_S : MonoBehaviour
                 if (link.linkType == /*位置*/"Position" && base.transform.eulerAngles == Vector3.zero)
                 {
               
-                    int num=1;
+                    int touSearchResult=1;
                     foreach (GameObject player in Lab3D.Players)
                     {
                         if (player == labObj.gmeObj)
@@ -757,11 +757,11 @@ public class _JiaoTouDiGuan_S : MonoBehaviour
                         if (dis < 0.01f && player.name.StartsWith("Tou"))
                         {
                             labObj.gmeObj.transform.eulerAngles = player.transform.eulerAngles * (-1);
-                            num=2;
+                            touSearchResult=2;
                             break;
                         }
                     }
-                    if (num == 1)
+                    if (touSearchResult == 1)
                     {
                         labObj.gmeObj.transform.eulerAngles = new Vector3(0, 0, 20);
                     }

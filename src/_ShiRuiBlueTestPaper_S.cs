@@ -151,25 +151,25 @@ public class _ShiRuiBlueTestPaper_S : MonoBehaviour
 		// so pH is unchanged while the volume shrinks. E.g. 0.2 gives a factor of 0.25.
 		if (labObj.chemContainer.all_yeti_tiji > 0.05f)
 		{
-			float num = 0.05f / labObj.chemContainer.all_yeti_tiji;
+			float shrinkFactor = 0.05f / labObj.chemContainer.all_yeti_tiji;
 			for (int k = 0; k < labObj.chemContainer.yp.Count; k++)
 			{
-				labObj.chemContainer.yp_mol[k] *= num;
-				labObj.chemContainer.yp_zhiliang[k] *= num;
-				labObj.chemContainer.yp_tiji[k] *= num;
+				labObj.chemContainer.yp_mol[k] *= shrinkFactor;
+				labObj.chemContainer.yp_zhiliang[k] *= shrinkFactor;
+				labObj.chemContainer.yp_tiji[k] *= shrinkFactor;
 			}
 		}
 		float pH = labObj.chemContainer.GetPH();
 		// Table indices stand for whole pH steps 0 to 15. Values at or below 0 and at or above 15
 		// take the end colours.
-		Color color = Color.black;
+		Color phColor = Color.black;
 		if (pH <= 0f)
 		{
-			color = colPHS[0];
+			phColor = colPHS[0];
 		}
 		else if (pH >= 15f)
 		{
-			color = colPHS[15];
+			phColor = colPHS[15];
 		}
 		else
 		{
@@ -180,14 +180,14 @@ public class _ShiRuiBlueTestPaper_S : MonoBehaviour
 					float t = pH - (float)i;
 					// Linear blend between the two neighbouring table entries; e.g. pH 4.5 gives t
 					// = 0.5, halfway from the index 4 colour to the index 5 colour.
-					color = new Color(colPHS[i].r + t * (colPHS[i + 1].r - colPHS[i].r), colPHS[i].g + t * (colPHS[i + 1].g - colPHS[i].g), colPHS[i].b + t * (colPHS[i + 1].b - colPHS[i].b));
+					phColor = new Color(colPHS[i].r + t * (colPHS[i + 1].r - colPHS[i].r), colPHS[i].g + t * (colPHS[i + 1].g - colPHS[i].g), colPHS[i].b + t * (colPHS[i + 1].b - colPHS[i].b));
 					break;
 				}
 			}
 		}
 		// Black is the starting value, so it is left only if no table branch matched, for example
 		// when pH is NaN.
-		if (color == Color.black)
+		if (phColor == Color.black)
 		{
 			Debug.Log("PH color error");
 		}
@@ -196,7 +196,7 @@ public class _ShiRuiBlueTestPaper_S : MonoBehaviour
 		if (labObj.intDates[0] == 1)
 		{
 			labObj.intDates[0] = 0;
-			colorTop = color;
+			colorTop = phColor;
 			col_aTop = 0f;
 			if (baseScaleTop == 0f)
 			{
@@ -209,7 +209,7 @@ public class _ShiRuiBlueTestPaper_S : MonoBehaviour
 			{
 				isBottomEnabled = true;
 				baseScaleBottom = 1f;
-				colorBottom = color;
+				colorBottom = phColor;
 				col_aBottom = 0f;
 			}
 		}
@@ -229,7 +229,7 @@ public class _ShiRuiBlueTestPaper_S : MonoBehaviour
 			}
 			float x = baseScaleTop;
 			float x2 = baseScaleTop * 8f;
-			dotMaterialTop.color = new Color(color.r * 0.9f, color.g * 0.9f, color.b * 0.9f, col_aTop);
+			dotMaterialTop.color = new Color(phColor.r * 0.9f, phColor.g * 0.9f, phColor.b * 0.9f, col_aTop);
 			dotMaterialTop.SetTextureScale("_MainTex", new Vector2(x, x2));
 			// The offset centres the scaled texture: scale 0.5 gives an offset of 0.25, keeping
 			// the middle of the texture at 0.5. The height uses eight times the width.
@@ -257,7 +257,7 @@ public class _ShiRuiBlueTestPaper_S : MonoBehaviour
 			float y2 = baseScaleBottom * 8f;
 			// The bottom colour eases toward the current pH colour at half of deltaTime per frame,
 			// so it lags behind the top, which takes the new colour at once.
-			colorBottom = new Color(colorBottom.r + (color.r - colorBottom.r) / 2f * Time.deltaTime, colorBottom.g + (color.g - colorBottom.g) / 2f * Time.deltaTime, colorBottom.b + (color.b - colorBottom.b) / 2f * Time.deltaTime);
+			colorBottom = new Color(colorBottom.r + (phColor.r - colorBottom.r) / 2f * Time.deltaTime, colorBottom.g + (phColor.g - colorBottom.g) / 2f * Time.deltaTime, colorBottom.b + (phColor.b - colorBottom.b) / 2f * Time.deltaTime);
 			dotMaterialBottom.color = new Color(colorBottom.r * 0.9f, colorBottom.g * 0.9f, colorBottom.b * 0.9f, col_aBottom);
 			dotMaterialBottom.SetTextureScale("_MainTex", new Vector2(y, y2));
 			dotMaterialBottom.SetTextureOffset("_MainTex", new Vector2((0f - y) / 2f + 0.5f, (0f - y2) / 2f + 0.5f));
