@@ -127,9 +127,9 @@ public partial class HuangTong_052 : MonoBehaviour
         // Mass is rebuilt every frame from this body plus the objects hanging on it. Hanging
         // objects that are themselves held are skipped.
         labObj.mass = 0.0f;
-        Rigidbody component = labObj.gmeObj.GetComponent<Rigidbody>();
-        if (component != null)
-            labObj.mass = component.mass;
+        Rigidbody body = labObj.gmeObj.GetComponent<Rigidbody>();
+        if (body != null)
+            labObj.mass = body.mass;
         foreach (Lab3D.LinkedBy linkedBy in labObj.linkedBys)
         {
             LabObject labObject = Lab3D.FindLabObjectByGuid(linkedBy.linkByGuid);
@@ -258,9 +258,9 @@ public partial class HuangTong_052 : MonoBehaviour
             {
                 labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
                 Transform transform = labObj.gmeObj.transform;
-                Vector3 vector3 = labObj.gmeObj.transform.position =
+                Vector3 linkedPosition = labObj.gmeObj.transform.position =
                     linkedTo.linkByProperty.position + linkedTo.relativePosition;
-                transform.position = vector3;
+                transform.position = linkedPosition;
             }
             else if ((labObj.gmeObj.layer == LayerMask.NameToLayer("Tube") || labObj.linkedTos.Count == 1) &&
                      Lab3D.FindLabObjectByGuid(linkedTo.guid) != null)

@@ -67,7 +67,7 @@ public class chm_chu_006_S : MonoBehaviour
     float RongQiH(LabObjectChem labobj, float V)
     {
         float H = 0;
-        int num = 0;
+        int i = 0;
         if (labobj != null)
         {
             H = 0f;
@@ -82,16 +82,16 @@ public class chm_chu_006_S : MonoBehaviour
                 {
                     // Volumes below the first row, or volumes exactly equal to the last row's
                     // volume, match no interval and leave H at 0.
-                    for (; num < labobj.labRongQi.HVCount - 1; num++)
+                    for (; i < labobj.labRongQi.HVCount - 1; i++)
                     {
-                        if (V >= labobj.labRongQi.HVStep[num, 1])
+                        if (V >= labobj.labRongQi.HVStep[i, 1])
                         {
-                            if (V < labobj.labRongQi.HVStep[num + 1, 1])
+                            if (V < labobj.labRongQi.HVStep[i + 1, 1])
                             {
-                                // Linear interpolation between table rows num and num+1, where
+                                // Linear interpolation between table rows i and i+1, where
                                 // column 1 is volume and column 0 is height. Rows at volume 10 and
                                 // 20 with heights 1 and 3 give height 2 for volume 15.
-                                H = labobj.labRongQi.HVStep[num, 0] + (1 - (labobj.labRongQi.HVStep[num + 1, 1] - V) / (labobj.labRongQi.HVStep[num + 1, 1] - labobj.labRongQi.HVStep[num, 1])) * (labobj.labRongQi.HVStep[num + 1, 0] - labobj.labRongQi.HVStep[num, 0]);
+                                H = labobj.labRongQi.HVStep[i, 0] + (1 - (labobj.labRongQi.HVStep[i + 1, 1] - V) / (labobj.labRongQi.HVStep[i + 1, 1] - labobj.labRongQi.HVStep[i, 1])) * (labobj.labRongQi.HVStep[i + 1, 0] - labobj.labRongQi.HVStep[i, 0]);
                                 break;
                             }
                         }

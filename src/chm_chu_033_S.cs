@@ -202,8 +202,8 @@ public partial class chm_chu_033_S : MonoBehaviour
             {
                 backupPosition = gameObject.transform.position;
                 backupeulerAngles = gameObject.transform.eulerAngles;
-                Vector3 vector3 = gameObject.transform.position + new Vector3(0, float.Parse(mlType.Substring(0, 2)) * 0.0075f, 0);
-                gmeShake = UnityEngine.Object.Instantiate(Resources.Load("ZhenDang"), vector3, Quaternion.identity) as GameObject;
+                Vector3 shakerPosition = gameObject.transform.position + new Vector3(0, float.Parse(mlType.Substring(0, 2)) * 0.0075f, 0);
+                gmeShake = UnityEngine.Object.Instantiate(Resources.Load("ZhenDang"), shakerPosition, Quaternion.identity) as GameObject;
                 // The flask is parented to the shaker just long enough to take its rotation, then
                 // unparented at the end of the frame so it stays free.
                 gameObject.transform.parent = gmeShake.transform;

@@ -175,11 +175,11 @@ public partial class chm_chu_038_NieZi : MonoBehaviour
 
     public void UpdateLinkToPropertys()
     {
-        using (List<Lab3D.LinkToProperty>.Enumerator enumerator = this.labObj.linkToPropertys.GetEnumerator())
+        using (List<Lab3D.LinkToProperty>.Enumerator linkToPropertyEnumerator = this.labObj.linkToPropertys.GetEnumerator())
         {
-            while (enumerator.MoveNext())
+            while (linkToPropertyEnumerator.MoveNext())
             {
-                enumerator.Current.position = this.labObj.gmeObj.transform.position;
+                linkToPropertyEnumerator.Current.position = this.labObj.gmeObj.transform.position;
             }
         }
     }
@@ -196,11 +196,11 @@ public partial class chm_chu_038_NieZi : MonoBehaviour
                 return;
             }
         }
-        using (List<Lab3D.LinkedTo>.Enumerator enumerator = this.labObj.linkedTos.GetEnumerator())
+        using (List<Lab3D.LinkedTo>.Enumerator linkedToEnumerator = this.labObj.linkedTos.GetEnumerator())
         {
-            while (enumerator.MoveNext())
+            while (linkedToEnumerator.MoveNext())
             {
-                Lab3D.LinkedTo linkedTo = enumerator.Current;
+                Lab3D.LinkedTo linkedTo = linkedToEnumerator.Current;
                 // Any link type other than the named one snaps the tweezers to the linked position
                 // plus its stored offset.
                 if (linkedTo.linkType != vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(2940))

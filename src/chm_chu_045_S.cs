@@ -278,17 +278,17 @@ public class chm_chu_045_S : MonoBehaviour
             PsShuiDi.Play();
             // Counts droplets that have travelled past z 0.06.
             int count = PsShuiDi.GetParticles(arrPar);
-            int num = 0;
+            int farDropCount = 0;
             for (int i = 0; i < count; ++i)
             {
                 if (arrPar[i].position.z > 0.06f)
                 {
-                    num++;
+                    farDropCount++;
                 }
             }
             // At 100 or more such droplets, the object is turned off and on to restart the droplet
             // system.
-            if (num >= 100)
+            if (farDropCount >= 100)
             {
                 gmePs.SetActive(false);
                 gmePs.SetActive(true);
@@ -397,15 +397,15 @@ public class chm_chu_045_S : MonoBehaviour
     /// </summary>
     float QiTitiji(ChemContainer ChemContainer, string symbol)
     {
-        float num = 0;
+        float symbolTiji = 0;
         for (int i = 0; i < ChemContainer.yp.Count; i++)
         {
             if (ChemContainer.yp[i].symbol == symbol)
             {
-                num = ChemContainer.yp_tiji[i];
+                symbolTiji = ChemContainer.yp_tiji[i];
             }
         }
-        return num / ChemContainer.all_qiti_tiji;
+        return symbolTiji / ChemContainer.all_qiti_tiji;
     }
 
     float CO2Gas(ChemContainer chemContainer)
@@ -422,18 +422,18 @@ public class chm_chu_045_S : MonoBehaviour
     /// </summary>
     float Height(LabObjectChem Labobject)
     {
-        bool flag = false;
+        bool enoughCO2 = false;
         for (int i = 0; i < Labobject.chemContainer.yp.Count; i++)
         {
             if (Labobject.chemContainer.yp[i].symbol == "CO2")
             {
                 if (Labobject.chemContainer.yp_mol[i] > CO2Gas(Labobject.chemContainer))
                 {
-                    flag = true;
+                    enoughCO2 = true;
                 }
             }
         }
-        if (flag)
+        if (enoughCO2)
         {
             if (Labobject.labRongQi.liquidHeight > 0)
             {

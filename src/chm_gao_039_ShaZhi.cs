@@ -64,10 +64,10 @@ public class chm_gao_039_ShaZhi : MonoBehaviour
 		// the motion and the 4 s colour fade start once per rub.
 		if (MoCaToMeiTiao && timeToMoCa == 0f)
 		{
-			Vector3[] array = new Vector3[2];
-			array[0] = base.transform.position + new Vector3(0f, 0.03f, 0f);
-			array[1] = base.transform.position + new Vector3(0f, 0.01f, 0f);
-			PingPong(array[1], array[0]);
+			Vector3[] rubPoints = new Vector3[2];
+			rubPoints[0] = base.transform.position + new Vector3(0f, 0.03f, 0f);
+			rubPoints[1] = base.transform.position + new Vector3(0f, 0.01f, 0f);
+			PingPong(rubPoints[1], rubPoints[0]);
 			if ((bool)shapeMeiTiao)
 			{
 				iTween.ColorTo(shapeMeiTiao, new Color(1f, 1f, 1f, 1f), 4f);
