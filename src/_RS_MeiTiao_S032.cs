@@ -60,13 +60,13 @@ public class _RS_MeiTiao_S032 : MonoBehaviour
 		labObj.eulerAngles0 = base.transform.eulerAngles;
 		labObj.scale0 = base.transform.localScale;
 		labObj.isCastShadows = true;
-		Rigidbody component = labObj.gmeObj.GetComponent<Rigidbody>();
-		if (component != null)
+		Rigidbody body = labObj.gmeObj.GetComponent<Rigidbody>();
+		if (body != null)
 		{
 			labObj.isRigidbody = true;
-			labObj.isUseGravity = component.useGravity;
-			labObj.isKinematic = component.isKinematic;
-			labObj.mass = component.mass;
+			labObj.isUseGravity = body.useGravity;
+			labObj.isKinematic = body.isKinematic;
+			labObj.mass = body.mass;
 		}
 		else
 		{
@@ -213,8 +213,8 @@ public class _RS_MeiTiao_S032 : MonoBehaviour
 		{
 			labObj.chemContainer.isAutoFanYingNeedUpdate = true;
 		}
-		float num;
-		float num2;
+		float gas1Fraction;
+		float gas2Fraction;
 		if (labObject != null)
 		{
 			float gas1Mol = 0f;
@@ -233,26 +233,26 @@ public class _RS_MeiTiao_S032 : MonoBehaviour
 			// nothing burns.
 			if (labObject.chemContainer.all_qiti_mol < 1E-10)
 			{
-				num = 0f;
-				num2 = 0f;
+				gas1Fraction = 0f;
+				gas2Fraction = 0f;
 			}
 			else
 			{
-				num = gas1Mol / labObject.chemContainer.all_qiti_mol;
-				num2 = gas2Mol / labObject.chemContainer.all_qiti_mol;
+				gas1Fraction = gas1Mol / labObject.chemContainer.all_qiti_mol;
+				gas2Fraction = gas2Mol / labObject.chemContainer.all_qiti_mol;
 			}
 		}
 		else
 		{
 			// Outside any vessel it is treated as open air, with a 0.21 fraction of Gas1 and none
 			// of Gas2.
-			num = 0.21f;
-			num2 = 0f;
+			gas1Fraction = 0.21f;
+			gas2Fraction = 0f;
 		}
 		if (labObj.chemContainer.isInParentLiquid)
 		{
-			num = 0f;
-			num2 = 0f;
+			gas1Fraction = 0f;
+			gas2Fraction = 0f;
 			if (labObject != null)
 			{
 				// When submerged, the temperature moves a tenth of the way to the liquid's
@@ -266,7 +266,7 @@ public class _RS_MeiTiao_S032 : MonoBehaviour
 			}
 		}
 		// Burning needs either gas above a 0.1 fraction, some Mg left and a temperature above 300.
-		if (num > 0.1f || num2 > 0.1f)
+		if (gas1Fraction > 0.1f || gas2Fraction > 0.1f)
 		{
 			if (labObj.chemContainer.yp_mol[labObj.chemContainer.GetYPIndex("Mg")] > 0f && labObj.chemContainer.wendu > 300f)
 			{
@@ -277,11 +277,11 @@ public class _RS_MeiTiao_S032 : MonoBehaviour
 				{
 					psFlare.Play();
 					psSparks.Play();
-					if (num > 0.1f)
+					if (gas1Fraction > 0.1f)
 					{
 						psSmoke_Mg_O2.Play();
 					}
-					if (num2 > 0.1f)
+					if (gas2Fraction > 0.1f)
 					{
 						psSmoke_Mg_Cl2.Play();
 					}
@@ -295,11 +295,11 @@ public class _RS_MeiTiao_S032 : MonoBehaviour
 				}
 				iHeatingType_Mg = 3;
 				// This covers a second gas that rises past 0.1 after burning has already started.
-				if (num > 0.1f && !psSmoke_Mg_O2.isPlaying)
+				if (gas1Fraction > 0.1f && !psSmoke_Mg_O2.isPlaying)
 				{
 					psSmoke_Mg_O2.Play();
 				}
-				if (num2 > 0.1f && !psSmoke_Mg_Cl2.isPlaying)
+				if (gas2Fraction > 0.1f && !psSmoke_Mg_Cl2.isPlaying)
 				{
 					psSmoke_Mg_Cl2.Play();
 				}
@@ -358,8 +358,8 @@ public class _RS_MeiTiao_S032 : MonoBehaviour
 		{
 			// In steady burning, size and spark speed scale with the Gas1 fraction. A fraction of
 			// 0.21 gives 0.1 and 0.5, and a fraction of 1.0 gives 0.2 and 1.0.
-			psFlare.startSize = 0.1f + (num - 0.21f) / 0.79f * 0.1f;
-			psSparks.startSpeed = 0.5f + (num - 0.21f) / 0.79f * 0.5f;
+			psFlare.startSize = 0.1f + (gas1Fraction - 0.21f) / 0.79f * 0.1f;
+			psSparks.startSpeed = 0.5f + (gas1Fraction - 0.21f) / 0.79f * 0.5f;
 		}
 		// The extra smoke plays only while burning outside any vessel.
 		if (psFlare.isPlaying)
@@ -380,10 +380,10 @@ public class _RS_MeiTiao_S032 : MonoBehaviour
 		// Mass is rebuilt every frame from the rigidbody mass and the solid contents. yp_zhiliang
 		// is scaled by 0.001, e.g. 50 becomes 0.05. Linked objects are added as well.
 		labObj.mass = 0f;
-		Rigidbody component = labObj.gmeObj.GetComponent<Rigidbody>();
-		if (component != null)
+		Rigidbody body = labObj.gmeObj.GetComponent<Rigidbody>();
+		if (body != null)
 		{
-			labObj.mass = component.mass;
+			labObj.mass = body.mass;
 		}
 		for (int i = 0; i < labObj.chemContainer.yp.Count; i++)
 		{

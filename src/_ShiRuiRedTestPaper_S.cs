@@ -120,24 +120,24 @@ public class _ShiRuiRedTestPaper_S : MonoBehaviour
 			}
 		}
 		// Caps the liquid held by the paper at 0.05 by scaling every species by the same factor,
-		// so the ratios and the pH are unchanged. For example, 0.2 of liquid gives num = 0.25.
+		// so the ratios and the pH are unchanged. For example, 0.2 of liquid gives capScale = 0.25.
 		if (this.labObj.chemContainer.all_yeti_tiji > 0.05f)
 		{
-			float num = 0.05f / this.labObj.chemContainer.all_yeti_tiji;
+			float capScale = 0.05f / this.labObj.chemContainer.all_yeti_tiji;
 			for (int j = 0; j < this.labObj.chemContainer.yp.Count; j++)
 			{
-				this.labObj.chemContainer.yp_mol[j] = this.labObj.chemContainer.yp_mol[j] * num;
-				this.labObj.chemContainer.yp_zhiliang[j] = this.labObj.chemContainer.yp_zhiliang[j] * num;
-				this.labObj.chemContainer.yp_tiji[j] = this.labObj.chemContainer.yp_tiji[j] * num;
+				this.labObj.chemContainer.yp_mol[j] = this.labObj.chemContainer.yp_mol[j] * capScale;
+				this.labObj.chemContainer.yp_zhiliang[j] = this.labObj.chemContainer.yp_zhiliang[j] * capScale;
+				this.labObj.chemContainer.yp_tiji[j] = this.labObj.chemContainer.yp_tiji[j] * capScale;
 			}
 		}
-		float num3 = this.labObj.chemContainer.GetPH();
+		float pH = this.labObj.chemContainer.GetPH();
 		Color color = Color.black;
-		if (num3 <= 0f)
+		if (pH <= 0f)
 		{
 			color = this.colPHS[0];
 		}
-		else if (num3 >= 15f)
+		else if (pH >= 15f)
 		{
 			color = this.colPHS[15];
 		}
@@ -145,13 +145,13 @@ public class _ShiRuiRedTestPaper_S : MonoBehaviour
 		{
 			// Linear blend between neighbouring pH colours: pH 8.5 gives colPHS[8] + 0.5 *
 			// (colPHS[9] - colPHS[8]), halfway from red to blue. Values from 0 up to 15 reach this
-			// loop, so num4 + 1 never passes index 15.
-			for (int num4 = 0; num4 < 15; num4++)
+			// loop, so i + 1 never passes index 15.
+			for (int i = 0; i < 15; i++)
 			{
-				if (num3 >= (float)num4 && num3 < (float)(num4 + 1))
+				if (pH >= (float)i && pH < (float)(i + 1))
 				{
-					float num5 = num3 - (float)num4;
-					color = new Color(this.colPHS[num4].r + num5 * (this.colPHS[num4 + 1].r - this.colPHS[num4].r), this.colPHS[num4].g + num5 * (this.colPHS[num4 + 1].g - this.colPHS[num4].g), this.colPHS[num4].b + num5 * (this.colPHS[num4 + 1].b - this.colPHS[num4].b));
+					float blend = pH - (float)i;
+					color = new Color(this.colPHS[i].r + blend * (this.colPHS[i + 1].r - this.colPHS[i].r), this.colPHS[i].g + blend * (this.colPHS[i + 1].g - this.colPHS[i].g), this.colPHS[i].b + blend * (this.colPHS[i + 1].b - this.colPHS[i].b));
 					break;
 				}
 			}
@@ -197,10 +197,10 @@ public class _ShiRuiRedTestPaper_S : MonoBehaviour
 			}
 			// The texture is scaled 8 times more on the second axis than on the first. The offset
 			// below keeps the scaled texture centred: scale 0.5 gives offsets 0.25 and -1.5.
-			float num = 8f * this.baseScaleTop;
+			float scaleTopY = 8f * this.baseScaleTop;
 			this.dotMaterialTop.color = new Color(color.r * 0.9f, color.g * 0.9f, color.b * 0.9f, this.col_aTop);
-			this.dotMaterialTop.SetTextureScale("_MainTex", new Vector2(this.baseScaleTop, num));
-			this.dotMaterialTop.SetTextureOffset("_MainTex", new Vector2(-this.baseScaleTop / 2f + 0.5f, -num / 2f + 0.5f));
+			this.dotMaterialTop.SetTextureScale("_MainTex", new Vector2(this.baseScaleTop, scaleTopY));
+			this.dotMaterialTop.SetTextureOffset("_MainTex", new Vector2(-this.baseScaleTop / 2f + 0.5f, -scaleTopY / 2f + 0.5f));
 			// Once the top spot reaches its 0.25 scale floor it is frozen at that size by setting
 			// the scale to zero, which stops this block until a new touch sets it back to 1.
 			if (this.baseScaleTop == 0.25f)
@@ -220,16 +220,16 @@ public class _ShiRuiRedTestPaper_S : MonoBehaviour
 			{
 				this.col_aBottom = 1f;
 			}
-			float num2 = 8f * this.baseScaleBottom;
-			float num6 = color.r - this.colorBottom.r;
-			float num7 = color.g - this.colorBottom.g;
-			float num8 = color.b - this.colorBottom.b;
+			float scaleBottomY = 8f * this.baseScaleBottom;
+			float diffR = color.r - this.colorBottom.r;
+			float diffG = color.g - this.colorBottom.g;
+			float diffB = color.b - this.colorBottom.b;
 			// The bottom spot approaches the current pH colour at half the difference per second,
 			// so it lags behind the top spot when the liquid changes.
-			this.colorBottom = new Color(this.colorBottom.r + num6 / 2f * Time.deltaTime, this.colorBottom.g + num7 / 2f * Time.deltaTime, this.colorBottom.b + num8 / 2f * Time.deltaTime);
+			this.colorBottom = new Color(this.colorBottom.r + diffR / 2f * Time.deltaTime, this.colorBottom.g + diffG / 2f * Time.deltaTime, this.colorBottom.b + diffB / 2f * Time.deltaTime);
 			this.dotMaterialBottom.color = new Color(this.colorBottom.r * 0.9f, this.colorBottom.g * 0.9f, this.colorBottom.b * 0.9f, this.col_aBottom);
-			this.dotMaterialBottom.SetTextureScale("_MainTex", new Vector2(this.baseScaleBottom, num2));
-			this.dotMaterialBottom.SetTextureOffset("_MainTex", new Vector2(-this.baseScaleBottom / 2f + 0.5f, -num2 / 2f + 0.5f));
+			this.dotMaterialBottom.SetTextureScale("_MainTex", new Vector2(this.baseScaleBottom, scaleBottomY));
+			this.dotMaterialBottom.SetTextureOffset("_MainTex", new Vector2(-this.baseScaleBottom / 2f + 0.5f, -scaleBottomY / 2f + 0.5f));
 		}
 		// While the object on the desk layer is being dragged (mouseState 1), physics is frozen so
 		// that the drag controls the position. When it is released, the stored gravity and

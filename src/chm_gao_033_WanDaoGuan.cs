@@ -101,15 +101,15 @@ public class chm_gao_033_WanDaoGuan : MonoBehaviour
 	private void QiPaoXiuZhengDG(global::UnityEngine.ParticleSystem ps, LabObjectChem otherLabobj)
 	{
 		Vector3 localPosition = otherLabobj.gmeObj.transform.InverseTransformPoint(ps.transform.position);
-		global::UnityEngine.ParticleSystem.Particle[] array = new global::UnityEngine.ParticleSystem.Particle[ps.particleCount];
-		int num = ps.GetParticles(array);
+		global::UnityEngine.ParticleSystem.Particle[] particles = new global::UnityEngine.ParticleSystem.Particle[ps.particleCount];
+		int particleCount = ps.GetParticles(particles);
 		var rongQi = otherLabobj.labRongQi;
 		bool isDaoZhi = rongQi.isDaoZhi;
 		float rad = rongQi.oldTalmeRelDeg * 0.017453292f;
 		float margin = 0.0025f;
-		for (int i = 0; i < num; i++)
+		for (int i = 0; i < particleCount; i++)
 		{
-			Vector3 position = otherLabobj.gmeObj.transform.InverseTransformPoint(array[i].position);
+			Vector3 position = otherLabobj.gmeObj.transform.InverseTransformPoint(particles[i].position);
 			float x = position.x;
 			float y = position.y;
 			float z = position.z;
@@ -133,8 +133,8 @@ public class chm_gao_033_WanDaoGuan : MonoBehaviour
 			{
 				// The particle is moved far away and given zero lifetime, so it disappears this
 				// frame instead of showing for one more frame.
-				array[i].position = new Vector3(0f, 1000f, 0f);
-				array[i].remainingLifetime = 0f;
+				particles[i].position = new Vector3(0f, 1000f, 0f);
+				particles[i].remainingLifetime = 0f;
 				placed = true;
 			}
 			else if (isDaoZhi ? (y + margin > rongQi.HRStep[rongQi.HRCount - 1, 0]) : (y < rongQi.HRStep[0, 0] + margin))
@@ -145,16 +145,16 @@ public class chm_gao_033_WanDaoGuan : MonoBehaviour
 				float radius = rongQi.HRStep[0, 1] - margin;
 				if (distanceToAxis > radius)
 				{
-					array[i].position = otherLabobj.gmeObj.transform.TransformPoint(new Vector3(radius * Mathf.Cos(angleToAxis), endY, radius * Mathf.Sin(angleToAxis)));
+					particles[i].position = otherLabobj.gmeObj.transform.TransformPoint(new Vector3(radius * Mathf.Cos(angleToAxis), endY, radius * Mathf.Sin(angleToAxis)));
 				}
 				else
 				{
-					array[i].position = otherLabobj.gmeObj.transform.TransformPoint(new Vector3(x, endY, z));
+					particles[i].position = otherLabobj.gmeObj.transform.TransformPoint(new Vector3(x, endY, z));
 				}
 				placed = true;
 				// Vertical velocity is zeroed so the bubble rests against the end cap rather than
 				// pushing through it.
-				array[i].velocity = new Vector3(array[i].velocity.x, 0f, array[i].velocity.z);
+				particles[i].velocity = new Vector3(particles[i].velocity.x, 0f, particles[i].velocity.z);
 			}
 			else
 			{
@@ -171,7 +171,7 @@ public class chm_gao_033_WanDaoGuan : MonoBehaviour
 						float radius = rongQi.HRStep[k, 1] + (1f - (rongQi.HRStep[k + 1, 0] - y) / (rongQi.HRStep[k + 1, 0] - rongQi.HRStep[k, 0])) * (rongQi.HRStep[k + 1, 1] - rongQi.HRStep[k, 1]) - margin;
 						if (distanceToAxis > radius)
 						{
-							array[i].position = otherLabobj.gmeObj.transform.TransformPoint(new Vector3(radius * Mathf.Cos(angleToAxis), y, radius * Mathf.Sin(angleToAxis)));
+							particles[i].position = otherLabobj.gmeObj.transform.TransformPoint(new Vector3(radius * Mathf.Cos(angleToAxis), y, radius * Mathf.Sin(angleToAxis)));
 							placed = true;
 						}
 						break;
@@ -180,39 +180,39 @@ public class chm_gao_033_WanDaoGuan : MonoBehaviour
 			}
 			if (!placed)
 			{
-				array[i].position = otherLabobj.gmeObj.transform.TransformPoint(new Vector3(x, y, z));
+				particles[i].position = otherLabobj.gmeObj.transform.TransformPoint(new Vector3(x, y, z));
 			}
 		}
-		ps.SetParticles(array, num);
+		ps.SetParticles(particles, particleCount);
 	}
 
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	private void QiPaoXiuZhengDGInShuiCao(global::UnityEngine.ParticleSystem ps, LabObject otherLabObj)
 	{
-		Vector3 vector = otherLabObj.gmeObj.transform.InverseTransformPoint(ps.transform.position);
-		global::UnityEngine.ParticleSystem.Particle[] array = new global::UnityEngine.ParticleSystem.Particle[ps.particleCount];
-		int num = ps.GetParticles(array);
-		for (int i = 0; i < num; i++)
+		Vector3 localPosition = otherLabObj.gmeObj.transform.InverseTransformPoint(ps.transform.position);
+		global::UnityEngine.ParticleSystem.Particle[] particles = new global::UnityEngine.ParticleSystem.Particle[ps.particleCount];
+		int particleCount = ps.GetParticles(particles);
+		for (int i = 0; i < particleCount; i++)
 		{
-			Vector3 vector2 = otherLabObj.gmeObj.transform.InverseTransformPoint(array[i].position);
-			float x = vector2.x;
-			float y = vector2.y;
-			float z = vector2.z;
+			Vector3 position = otherLabObj.gmeObj.transform.InverseTransformPoint(particles[i].position);
+			float x = position.x;
+			float y = position.y;
+			float z = position.z;
 			float margin = 0.0025f;
-			float dx = x - vector.x;
-			float dz = z - vector.z;
+			float dx = x - localPosition.x;
+			float dz = z - localPosition.z;
 			float distance = Mathf.Sqrt(dx * dx + dz * dz);
 			float angle = Math3D.XYToRad(dx, dz);
 			distance += 0.01f * Time.deltaTime;
-			x = vector.x + distance * Mathf.Cos(angle);
-			z = vector.z + distance * Mathf.Sin(angle);
+			x = localPosition.x + distance * Mathf.Cos(angle);
+			z = localPosition.z + distance * Mathf.Sin(angle);
 			// The trough is handled as a fixed local box: x within ±0.092, z within ±0.063, with
 			// the floor at 0.005. Bubbles above 0.056 have reached the water surface and are
 			// removed.
 			if (y > 0.056f)
 			{
-				array[i].position = new Vector3(0f, 1000f, 0f);
-				array[i].remainingLifetime = 0f;
+				particles[i].position = new Vector3(0f, 1000f, 0f);
+				particles[i].remainingLifetime = 0f;
 				continue;
 			}
 			if (x < -0.092f)
@@ -234,11 +234,11 @@ public class chm_gao_033_WanDaoGuan : MonoBehaviour
 			if (y < 0.005f + margin)
 			{
 				y = 0.005f + margin;
-				array[i].velocity = new Vector3(array[i].velocity.x, 0f, array[i].velocity.z);
+				particles[i].velocity = new Vector3(particles[i].velocity.x, 0f, particles[i].velocity.z);
 			}
-			array[i].position = otherLabObj.gmeObj.transform.TransformPoint(new Vector3(x, y, z));
+			particles[i].position = otherLabObj.gmeObj.transform.TransformPoint(new Vector3(x, y, z));
 		}
-		ps.SetParticles(array, num);
+		ps.SetParticles(particles, particleCount);
 	}
 
 	[MethodImpl(MethodImplOptions.NoInlining)]
@@ -248,9 +248,9 @@ public class chm_gao_033_WanDaoGuan : MonoBehaviour
 		this.labObj.vector3Dates[1] = this.linkByCenter2.transform.localPosition;
 		// The emit speed follows the sine of the tube's slope between its two ends. Both ends get
 		// the same value.
-		float num = Math3D.XYToRad(this.gmeParticleQiPaoTypeC1.transform.position.x - this.gmeParticleQiPaoTypeC2.transform.position.x, this.gmeParticleQiPaoTypeC1.transform.position.y - this.gmeParticleQiPaoTypeC2.transform.position.y);
-		this.psQiPaoTypeC1.startSpeed = -0.05f * Mathf.Sin(num);
-		this.psQiPaoTypeC2.startSpeed = -0.05f * Mathf.Sin(num);
+		float slopeRad = Math3D.XYToRad(this.gmeParticleQiPaoTypeC1.transform.position.x - this.gmeParticleQiPaoTypeC2.transform.position.x, this.gmeParticleQiPaoTypeC1.transform.position.y - this.gmeParticleQiPaoTypeC2.transform.position.y);
+		this.psQiPaoTypeC1.startSpeed = -0.05f * Mathf.Sin(slopeRad);
+		this.psQiPaoTypeC2.startSpeed = -0.05f * Mathf.Sin(slopeRad);
 		foreach (ChemCommon.LogicDaoGuan logicDaoGuan in ChemCommon.logicDaoGuans)
 		{
 			if (logicDaoGuan.daoGuan1 == this.labObj)
@@ -276,31 +276,31 @@ public class chm_gao_033_WanDaoGuan : MonoBehaviour
 					}
 					else if (labObjectChem.chemContainer.all_yeti_tiji > 0.1f)
 					{
-						float num2 = this.labObj.floatDates[dateIndex];
+						float gasAmount = this.labObj.floatDates[dateIndex];
 						// Gas is scaled by temperature over standard temperature and divided by
 						// pressure over standard pressure, so hotter or lower-pressure liquid
 						// yields more bubbles from the same stored amount.
-						num2 = num2 * (labObjectChem.chemContainer.wenduK / Lab3D.standardT) / (labObjectChem.chemContainer.fPa / Lab3D.standardAP);
+						gasAmount = gasAmount * (labObjectChem.chemContainer.wenduK / Lab3D.standardT) / (labObjectChem.chemContainer.fPa / Lab3D.standardAP);
 						// Each 0.06544985 of stored gas becomes one bubble. Example: 0.2 gives
 						// 3.06 bubbles, so 3 are emitted and 0.06/3.06 of the amount is kept,
 						// which is about 0.004.
-						float num3 = num2 / 0.06544985f;
-						int num4 = (int)num3;
-						if (num3 > 1f)
+						float bubbleCount = gasAmount / 0.06544985f;
+						int emitCount = (int)bubbleCount;
+						if (bubbleCount > 1f)
 						{
 							// Only the fractional part of the bubble count is kept, so gas is not
 							// lost between frames. The stored value drops even when more than six
 							// bubbles were due, so any excess over six is discarded.
-							this.labObj.floatDates[dateIndex] = this.labObj.floatDates[dateIndex] * (num3 - (float)num4) / num3;
+							this.labObj.floatDates[dateIndex] = this.labObj.floatDates[dateIndex] * (bubbleCount - (float)emitCount) / bubbleCount;
 							// At most six bubbles are emitted per frame for each end.
-							if (num4 > 6)
+							if (emitCount > 6)
 							{
-								num4 = 6;
+								emitCount = 6;
 							}
 							// The second link branch below does not add to this counter, so the
 							// count depends on which link slot this tube fills.
-							Math3D.intVar1 += num4;
-							particleSystem.Emit(num4);
+							Math3D.intVar1 += emitCount;
+							particleSystem.Emit(emitCount);
 						}
 						// The emission rate is forced to zero, so every bubble comes from the
 						// explicit Emit call above.
@@ -327,21 +327,21 @@ public class chm_gao_033_WanDaoGuan : MonoBehaviour
 					}
 					else
 					{
-						float num5 = this.labObj.floatDates[dateIndex];
+						float gasAmount = this.labObj.floatDates[dateIndex];
 						// In a water trough only the room temperature is applied. No pressure
 						// correction is made here.
-						num5 *= Lab3D.environmentT / Lab3D.standardT;
-						float num6 = num5 / 0.06544985f;
-						int num7 = (int)num6;
-						if (num6 > 1f)
+						gasAmount *= Lab3D.environmentT / Lab3D.standardT;
+						float bubbleCount = gasAmount / 0.06544985f;
+						int emitCount = (int)bubbleCount;
+						if (bubbleCount > 1f)
 						{
-							this.labObj.floatDates[dateIndex] = this.labObj.floatDates[dateIndex] * (num6 - (float)num7) / num6;
-							if (num7 > 6)
+							this.labObj.floatDates[dateIndex] = this.labObj.floatDates[dateIndex] * (bubbleCount - (float)emitCount) / bubbleCount;
+							if (emitCount > 6)
 							{
-								num7 = 6;
+								emitCount = 6;
 							}
-							Math3D.intVar1 += num7;
-							particleSystem.Emit(num7);
+							Math3D.intVar1 += emitCount;
+							particleSystem.Emit(emitCount);
 						}
 						emissionModule.rate = new global::UnityEngine.ParticleSystem.MinMaxCurve(0f);
 						particleSystem.Play();
@@ -368,18 +368,18 @@ public class chm_gao_033_WanDaoGuan : MonoBehaviour
 					}
 					else if (labObjectChem2.chemContainer.all_yeti_tiji > 0.1f)
 					{
-						float num8 = this.labObj.floatDates[dateIndex2];
-						num8 = num8 * (labObjectChem2.chemContainer.wenduK / Lab3D.standardT) / (labObjectChem2.chemContainer.fPa / Lab3D.standardAP);
-						float num9 = num8 / 0.06544985f;
-						int num10 = (int)num9;
-						if (num9 > 1f)
+						float gasAmount = this.labObj.floatDates[dateIndex2];
+						gasAmount = gasAmount * (labObjectChem2.chemContainer.wenduK / Lab3D.standardT) / (labObjectChem2.chemContainer.fPa / Lab3D.standardAP);
+						float bubbleCount = gasAmount / 0.06544985f;
+						int emitCount = (int)bubbleCount;
+						if (bubbleCount > 1f)
 						{
-							this.labObj.floatDates[dateIndex2] = this.labObj.floatDates[dateIndex2] * (num9 - (float)num10) / num9;
-							if (num10 > 6)
+							this.labObj.floatDates[dateIndex2] = this.labObj.floatDates[dateIndex2] * (bubbleCount - (float)emitCount) / bubbleCount;
+							if (emitCount > 6)
 							{
-								num10 = 6;
+								emitCount = 6;
 							}
-							particleSystem2.Emit(num10);
+							particleSystem2.Emit(emitCount);
 						}
 						emissionModule2.rate = new global::UnityEngine.ParticleSystem.MinMaxCurve(0f);
 						particleSystem2.Play();
@@ -404,18 +404,18 @@ public class chm_gao_033_WanDaoGuan : MonoBehaviour
 					}
 					else
 					{
-						float num11 = this.labObj.floatDates[dateIndex2];
-						num11 *= Lab3D.environmentT / Lab3D.standardT;
-						float num12 = num11 / 0.06544985f;
-						int num13 = (int)num12;
-						if (num12 > 1f)
+						float gasAmount = this.labObj.floatDates[dateIndex2];
+						gasAmount *= Lab3D.environmentT / Lab3D.standardT;
+						float bubbleCount = gasAmount / 0.06544985f;
+						int emitCount = (int)bubbleCount;
+						if (bubbleCount > 1f)
 						{
-							this.labObj.floatDates[dateIndex2] = this.labObj.floatDates[dateIndex2] * (num12 - (float)num13) / num12;
-							if (num13 > 6)
+							this.labObj.floatDates[dateIndex2] = this.labObj.floatDates[dateIndex2] * (bubbleCount - (float)emitCount) / bubbleCount;
+							if (emitCount > 6)
 							{
-								num13 = 6;
+								emitCount = 6;
 							}
-							particleSystem2.Emit(num13);
+							particleSystem2.Emit(emitCount);
 						}
 						emissionModule2.rate = new global::UnityEngine.ParticleSystem.MinMaxCurve(0f);
 						particleSystem2.Play();
