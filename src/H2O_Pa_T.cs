@@ -108,23 +108,23 @@ public static class H2O_Pa_T
 		}
 		if (fPa < 101325f)
 		{
-			for (int num = 19; num > 0; num--)
+			for (int row = 19; row > 0; row--)
 			{
-				if (fPa < fPaT[num, 0] && fPa >= fPaT[num - 1, 0])
+				if (fPa < fPaT[row, 0] && fPa >= fPaT[row - 1, 0])
 				{
 					// Linear interpolation between the bracketing rows. For example, 1500 Pa gives
 					// 6.9696 + (17.495 - 6.9696) * 0.5 = 12.2323.
-					return fPaT[num - 1, 1] + (fPaT[num, 1] - fPaT[num - 1, 1]) * ((fPa - fPaT[num - 1, 0]) / (fPaT[num, 0] - fPaT[num - 1, 0]));
+					return fPaT[row - 1, 1] + (fPaT[row, 1] - fPaT[row - 1, 1]) * ((fPa - fPaT[row - 1, 0]) / (fPaT[row, 0] - fPaT[row - 1, 0]));
 				}
 			}
 			// Pressures below 1000 match no row and are clamped to the first temperature.
 			return fPaT[0, 1];
 		}
-		for (int num = 20; num < 40; num++)
+		for (int row = 20; row < 40; row++)
 		{
-			if (fPa < fPaT[num, 0] && fPa >= fPaT[num - 1, 0])
+			if (fPa < fPaT[row, 0] && fPa >= fPaT[row - 1, 0])
 			{
-				return fPaT[num - 1, 1] + (fPaT[num, 1] - fPaT[num - 1, 1]) * ((fPa - fPaT[num - 1, 0]) / (fPaT[num, 0] - fPaT[num - 1, 0]));
+				return fPaT[row - 1, 1] + (fPaT[row, 1] - fPaT[row - 1, 1]) * ((fPa - fPaT[row - 1, 0]) / (fPaT[row, 0] - fPaT[row - 1, 0]));
 			}
 		}
 		// Pressures at or above 2735775, and NaN (every comparison fails), fall through to the
