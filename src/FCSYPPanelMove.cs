@@ -19,14 +19,14 @@ internal partial class FCSYPPanelMove : MonoBehaviour
 		// Distance along the controller ray to the plane z = 0.584, using the angle between the
 		// ray and +z.
 		float distance = (0.584f - ShowLine.VRcontroller_obj.transform.position.z) / Mathf.Cos(angle * Mathf.PI / 180f);
-		Vector3 vector = ShowLine.VRcontroller_obj.transform.position + distance * ShowLine.VRcontroller_obj.transform.forward;
+		Vector3 rayHit = ShowLine.VRcontroller_obj.transform.position + distance * ShowLine.VRcontroller_obj.transform.forward;
 		// A zero relativePos means the grab has just started, so the panel keeps its place
 		// relative to the ray hit instead of jumping to it.
 		if (relativePos == Vector3.zero)
 		{
-			relativePos = Lab3D.gmePanelControlDown.transform.position - vector;
+			relativePos = Lab3D.gmePanelControlDown.transform.position - rayHit;
 		}
-		Lab3D.gmePanelControlDown.transform.position = vector + relativePos;
+		Lab3D.gmePanelControlDown.transform.position = rayHit + relativePos;
 		// Keeps the panel inside x [-630, -170] and y [-215, 215] in anchored units.
 		if (transform.GetComponent<RectTransform>().anchoredPosition.x <= -630f)
 		{

@@ -110,33 +110,33 @@ public partial class LabQJX
 
             // The count is written as an Int32 and read as one here, then held in a float for the
             // loop bounds.
-            float num = br.ReadInt32();
-            for (int j = 0; j < num; j++)
+            float dateCount = br.ReadInt32();
+            for (int j = 0; j < dateCount; j++)
             {
                 btn.intDates.Add(br.ReadInt32());
             }
-            num = br.ReadInt32();
-            for (int j = 0; j < num; j++)
+            dateCount = br.ReadInt32();
+            for (int j = 0; j < dateCount; j++)
             {
                 btn.floatDates.Add(br.ReadSingle());
             }
-            num = br.ReadInt32();
-            for (int j = 0; j < num; j++)
+            dateCount = br.ReadInt32();
+            for (int j = 0; j < dateCount; j++)
             {
                 btn.strDates.Add(br.ReadString());
             }
 
-            num = br.ReadInt32();
-            for (int j = 0; j < num; j++)
+            dateCount = br.ReadInt32();
+            for (int j = 0; j < dateCount; j++)
             {
-                float num0;
-                float num1;
-                float num2;
-                num0 = br.ReadSingle();
-                num1 = br.ReadSingle();
-                num2 = br.ReadSingle();
+                float x;
+                float y;
+                float z;
+                x = br.ReadSingle();
+                y = br.ReadSingle();
+                z = br.ReadSingle();
 
-                btn.vector3Dates.Add(new Vector3(num0, num1, num2));
+                btn.vector3Dates.Add(new Vector3(x, y, z));
             }
 
             // subPanelQJX, gmeCenter, isAlphaing and translateControl are not restored and keep

@@ -156,12 +156,12 @@ public class _FenTaiTestPaper_S : MonoBehaviour
 		// 0.05.
 		if (labObj.chemContainer.all_yeti_tiji > 0.05f)
 		{
-			float num = 0.05f / labObj.chemContainer.all_yeti_tiji;
+			float factor = 0.05f / labObj.chemContainer.all_yeti_tiji;
 			for (int j = 0; j < labObj.chemContainer.yp.Count; j++)
 			{
-				labObj.chemContainer.yp_mol[j] = labObj.chemContainer.yp_mol[j] * num;
-				labObj.chemContainer.yp_zhiliang[j] = labObj.chemContainer.yp_zhiliang[j] * num;
-				labObj.chemContainer.yp_tiji[j] = labObj.chemContainer.yp_tiji[j] * num;
+				labObj.chemContainer.yp_mol[j] = labObj.chemContainer.yp_mol[j] * factor;
+				labObj.chemContainer.yp_zhiliang[j] = labObj.chemContainer.yp_zhiliang[j] * factor;
+				labObj.chemContainer.yp_tiji[j] = labObj.chemContainer.yp_tiji[j] * factor;
 			}
 		}
 		float phvalue = labObj.chemContainer.GetPH();
@@ -188,10 +188,10 @@ public class _FenTaiTestPaper_S : MonoBehaviour
 					{
 						// Fractional part of the pH blends linearly between the two neighbouring
 						// table entries; pH 8.5 gives a colour halfway between entries 8 and 9.
-						float num3 = phvalue - (float)index;
-						float r = colPHS[index].r + num3 * (colPHS[index + 1].r - colPHS[index].r);
-						float g = colPHS[index].g + num3 * (colPHS[index + 1].g - colPHS[index].g);
-						float b = colPHS[index].b + num3 * (colPHS[index + 1].b - colPHS[index].b);
+						float fraction = phvalue - (float)index;
+						float r = colPHS[index].r + fraction * (colPHS[index + 1].r - colPHS[index].r);
+						float g = colPHS[index].g + fraction * (colPHS[index + 1].g - colPHS[index].g);
+						float b = colPHS[index].b + fraction * (colPHS[index + 1].b - colPHS[index].b);
 						colorPH = new Color(r, g, b);
 						break;
 					}
@@ -240,14 +240,14 @@ public class _FenTaiTestPaper_S : MonoBehaviour
 			{
 				col_aTop = 1f;
 			}
-			float num7 = baseScaleTop;
+			float scaleX = baseScaleTop;
 			// Y scale is eight times X, which keeps the dot round on a surface whose UVs are
 			// stretched in that ratio.
-			float num8 = baseScaleTop * 8f;
+			float scaleY = baseScaleTop * 8f;
 			dotMaterialTop.color = new Color(colorPH.r * 0.9f, colorPH.g * 0.9f, colorPH.b * 0.9f, col_aTop);
-			dotMaterialTop.SetTextureScale("_MainTex", new Vector2(num7, num8));
+			dotMaterialTop.SetTextureScale("_MainTex", new Vector2(scaleX, scaleY));
 			// Offset of (1 - scale) / 2 keeps the scaled texture centred on the face.
-			dotMaterialTop.SetTextureOffset("_MainTex", new Vector2((0f - num7) / 2f + 0.5f, (0f - num8) / 2f + 0.5f));
+			dotMaterialTop.SetTextureOffset("_MainTex", new Vector2((0f - scaleX) / 2f + 0.5f, (0f - scaleY) / 2f + 0.5f));
 			// Once the top face reaches its final size it is set to 0 so this block stops running;
 			// the material keeps its last colour and scale.
 			if (baseScaleTop == 0.25f)
@@ -267,17 +267,17 @@ public class _FenTaiTestPaper_S : MonoBehaviour
 			{
 				col_aBottom = 1f;
 			}
-			float num9 = baseScaleBottom;
-			float num10 = baseScaleBottom * 8f;
-			float num4 = colorPH.r - colorBottom.r;
-			float num5 = colorPH.g - colorBottom.g;
-			float num6 = colorPH.b - colorBottom.b;
+			float scaleX = baseScaleBottom;
+			float scaleY = baseScaleBottom * 8f;
+			float gapR = colorPH.r - colorBottom.r;
+			float gapG = colorPH.g - colorBottom.g;
+			float gapB = colorPH.b - colorBottom.b;
 			// Bottom colour moves half the remaining gap per second toward the pH colour, so the
 			// underside lags behind the top.
-			colorBottom = new Color(colorBottom.r + num4 / 2f * Time.deltaTime, colorBottom.g + num5 / 2f * Time.deltaTime, colorBottom.b + num6 / 2f * Time.deltaTime);
+			colorBottom = new Color(colorBottom.r + gapR / 2f * Time.deltaTime, colorBottom.g + gapG / 2f * Time.deltaTime, colorBottom.b + gapB / 2f * Time.deltaTime);
 			dotMaterialBottom.color = new Color(colorBottom.r * 0.9f, colorBottom.g * 0.9f, colorBottom.b * 0.9f, col_aBottom);
-			dotMaterialBottom.SetTextureScale("_MainTex", new Vector2(num9, num10));
-			dotMaterialBottom.SetTextureOffset("_MainTex", new Vector2((0f - num9) / 2f + 0.5f, (0f - num10) / 2f + 0.5f));
+			dotMaterialBottom.SetTextureScale("_MainTex", new Vector2(scaleX, scaleY));
+			dotMaterialBottom.SetTextureOffset("_MainTex", new Vector2((0f - scaleX) / 2f + 0.5f, (0f - scaleY) / 2f + 0.5f));
 		}
 		// While held by the hand, physics is frozen so the paper follows the cursor without
 		// falling or drifting.
@@ -338,8 +338,8 @@ public class _FenTaiTestPaper_S : MonoBehaviour
 				// held or when this is the sole link.
 				if (labObj.gmeObj.layer == LayerMask.NameToLayer("Hand") || labObj.linkedTos.Count == 1)
 				{
-					GameObject gameObject = Lab3D.FindLabObjectByGuid(linkedTo.guid).gmeObj;
-					labObj.gmeObj.transform.position = new Vector3(labObj.gmeObj.transform.position.x, labObj.gmeObj.transform.position.y, gameObject.transform.position.z);
+					GameObject gmeDropper = Lab3D.FindLabObjectByGuid(linkedTo.guid).gmeObj;
+					labObj.gmeObj.transform.position = new Vector3(labObj.gmeObj.transform.position.x, labObj.gmeObj.transform.position.y, gmeDropper.transform.position.z);
 				}
 			}
 			else

@@ -215,8 +215,8 @@ public class _YaoChi_S : MonoBehaviour
 								{
 									// The spoon's height scales with the target's child scale
 									// relative to 0.513.
-									float num = hitInfo.transform.Find("sdye_01_SY").localScale.x / 0.513f;
-									pos = new Vector3(hitInfo.transform.position.x + 0.05f, num * 0.12f + 0.02f + hitInfo.transform.position.y, 0f);
+									float scaleRatio = hitInfo.transform.Find("sdye_01_SY").localScale.x / 0.513f;
+									pos = new Vector3(hitInfo.transform.position.x + 0.05f, scaleRatio * 0.12f + 0.02f + hitInfo.transform.position.y, 0f);
 								}
 								else
 								{
@@ -284,10 +284,10 @@ public class _YaoChi_S : MonoBehaviour
 		{
 			if (isAddYP)
 			{
-				Vector3 vector = gmeRongQi.transform.position - gmeObjMain.transform.position;
+				Vector3 toRongQi = gmeRongQi.transform.position - gmeObjMain.transform.position;
 				// The spoon stops 0.08 short of the container's centre along the approach
 				// direction.
-				iTween.MoveTo(gmeObjMain, gmeRongQi.transform.position - vector.normalized * 0.08f, 1f);
+				iTween.MoveTo(gmeObjMain, gmeRongQi.transform.position - toRongQi.normalized * 0.08f, 1f);
 				base.StartCoroutine(GetYP());
 				isAddYP = false;
 			}
@@ -300,8 +300,8 @@ public class _YaoChi_S : MonoBehaviour
 				}
 				else
 				{
-					Vector3 vector2 = gmeRongQi.transform.position - gmeObjMain.transform.position;
-					iTween.MoveTo(gmeObjMain, gmeRongQi.transform.position - vector2.normalized * 0.085f * gmeObjMain.transform.localScale.x, 1f);
+					Vector3 toRongQi = gmeRongQi.transform.position - gmeObjMain.transform.position;
+					iTween.MoveTo(gmeObjMain, gmeRongQi.transform.position - toRongQi.normalized * 0.085f * gmeObjMain.transform.localScale.x, 1f);
 					base.StartCoroutine(DelYPToShaoBei());
 				}
 				isDelYP = false;
@@ -359,10 +359,10 @@ public class _YaoChi_S : MonoBehaviour
 		// recomputed only after both.
 		labObj.labRongQi.DealYiChu(labObj);
 		labObj.mass = 0f;
-		Rigidbody component = labObj.gmeObj.GetComponent<Rigidbody>();
-		if (component != null)
+		Rigidbody rb = labObj.gmeObj.GetComponent<Rigidbody>();
+		if (rb != null)
 		{
-			labObj.mass = component.mass;
+			labObj.mass = rb.mass;
 		}
 		// all_zhi_liang is scaled by 0.001, which suggests grams to kilograms, and the buoyancy
 		// term all_fuli is subtracted. Example: 3 g of contents with zero buoyancy adds 0.003.
@@ -484,31 +484,31 @@ public class _YaoChi_S : MonoBehaviour
 	private void FenMoXiuZhengInRongQi(ParticleSystem ps, GameObject otherGmeObj)
 	{
 		LabObjectChem labObjectChem = Lab3D.FindLabObjectByGameObject(otherGmeObj) as LabObjectChem;
-		// The buffer is sized to the current count, and only num particles are written back.
-		ParticleSystem.Particle[] array = new ParticleSystem.Particle[ps.particleCount];
-		int num = ps.GetParticles(array);
-		for (int i = 0; i < num; i++)
+		// The buffer is sized to the current count, and only aliveCount particles are written back.
+		ParticleSystem.Particle[] particles = new ParticleSystem.Particle[ps.particleCount];
+		int aliveCount = ps.GetParticles(particles);
+		for (int i = 0; i < aliveCount; i++)
 		{
-			Vector3 vector2 = labObjectChem.gmeObj.transform.InverseTransformPoint(array[i].position);
-			float y = vector2.y;
+			Vector3 localPos = labObjectChem.gmeObj.transform.InverseTransformPoint(particles[i].position);
+			float y = localPos.y;
 			if (labObjectChem.labRongQi.isTalmeRel)
 			{
 				float height;
 				// For an upside-down container, particles outside any container are moved far away
 				// and killed. For an upright one, particles below the first HR height are removed.
-				if (LabRongQi.WorldPositionInWitchRongQi(array[i].position, out height) == null)
+				if (LabRongQi.WorldPositionInWitchRongQi(particles[i].position, out height) == null)
 				{
-					array[i].position = new Vector3(0f, 0f, 10000f);
-					array[i].remainingLifetime = 0f;
+					particles[i].position = new Vector3(0f, 0f, 10000f);
+					particles[i].remainingLifetime = 0f;
 				}
 			}
 			else if (y < labObjectChem.labRongQi.HRStep[0, 0])
 			{
-				array[i].position = new Vector3(0f, 0f, 1000f);
-				array[i].remainingLifetime = 0f;
+				particles[i].position = new Vector3(0f, 0f, 1000f);
+				particles[i].remainingLifetime = 0f;
 			}
 		}
-		ps.SetParticles(array, num);
+		ps.SetParticles(particles, aliveCount);
 	}
 
 	[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
