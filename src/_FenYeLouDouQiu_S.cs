@@ -640,24 +640,24 @@ public partial class _FenYeLouDouQiu_S : MonoBehaviour {
                 // funnel is above that vessel's surface, its height above the pour bottom is under
                 // maxHeightQD, and this bulb still holds liquid.
                 if (labObj.labRongQi.DealLouDouShuChu(labObj, 0f, 0) == 1) {
-                    Vector3 vector3 = labObj.gmeObj.transform.position;
-                    int num = 1 << LayerMask.NameToLayer("blockAndUI");
+                    Vector3 spoutPos = labObj.gmeObj.transform.position;
+                    int layerMask = 1 << LayerMask.NameToLayer("blockAndUI");
                     RaycastHit hitInfo;
-                    if (Physics.Raycast(new Ray(vector3, Vector3.down), out hitInfo, 0.5f, num)) {
+                    if (Physics.Raycast(new Ray(spoutPos, Vector3.down), out hitInfo, 0.5f, layerMask)) {
                         GameObject raycastObj = Lab3D.GetRootGameObjectFormChild(hitInfo.transform.gameObject, 1);
                         LabObjectChem labObjTo = Lab3D.FindLabObjectByGameObject(raycastObj) as LabObjectChem;
                         float target_y_Water = raycastObj.transform.TransformPoint(0f, labObjTo.labRongQi.yBottomQD, 0f).y;
 
-                        if (vector3.y > labObjTo.gmeObj.transform.TransformPoint(labObjTo.labRongQi.cutPlanePosition).y) {
-                            if (vector3.y - target_y_Water < labObjTo.labRongQi.maxHeightQD) {
+                        if (spoutPos.y > labObjTo.gmeObj.transform.TransformPoint(labObjTo.labRongQi.cutPlanePosition).y) {
+                            if (spoutPos.y - target_y_Water < labObjTo.labRongQi.maxHeightQD) {
                                 if (labObj.chemContainer.all_yeti_tiji > 0.001f) {
-                                    GameObject gameObject = Object.Instantiate(Resources.Load("LiuShui_T"), vector3, Quaternion.identity) as GameObject;
-                                    gameObject.GetComponent<MeshRenderer>().material.color = new Color(labObj.labRongQi.liquidColor.r, labObj.labRongQi.liquidColor.g, labObj.labRongQi.liquidColor.b, 0.5f);
-                                    _ShuiDi_S component = gameObject.GetComponent<_ShuiDi_S>();
-                                    component.startPosition = vector3;
-                                    component.endPosition = new Vector3(hitInfo.point.x, labObjTo.gmeObj.transform.TransformPoint(labObjTo.labRongQi.cutPlanePosition).y, hitInfo.point.z);
-                                    component.from = labObj;
-                                    component.to = labObjTo;
+                                    GameObject gmeDrop = Object.Instantiate(Resources.Load("LiuShui_T"), spoutPos, Quaternion.identity) as GameObject;
+                                    gmeDrop.GetComponent<MeshRenderer>().material.color = new Color(labObj.labRongQi.liquidColor.r, labObj.labRongQi.liquidColor.g, labObj.labRongQi.liquidColor.b, 0.5f);
+                                    _ShuiDi_S shuiDi = gmeDrop.GetComponent<_ShuiDi_S>();
+                                    shuiDi.startPosition = spoutPos;
+                                    shuiDi.endPosition = new Vector3(hitInfo.point.x, labObjTo.gmeObj.transform.TransformPoint(labObjTo.labRongQi.cutPlanePosition).y, hitInfo.point.z);
+                                    shuiDi.from = labObj;
+                                    shuiDi.to = labObjTo;
                                 }
                             }
                         }
@@ -757,14 +757,14 @@ public partial class _FenYeLouDouQiu_S : MonoBehaviour {
         }
 
         foreach (Lab3D.LinkedTo linkTo in labObj.linkedTos) {
-            GameObject gameObject = null;
+            GameObject gmeKey = null;
 
             if (linkTo.linkType == "key") {
                 // A "key" link only lines up z with the key object, and only when dragging or when
                 // it is the only link.
                 if (labObj.gmeObj.layer == LayerMask.NameToLayer("Ignore Raycast") || labObj.linkedTos.Count == 1) {
-                    gameObject = Lab3D.FindLabObjectByGuid(linkTo.guid).gmeObj;
-                    labObj.gmeObj.transform.position = new Vector3(labObj.gmeObj.transform.position.x, labObj.gmeObj.transform.position.y, gameObject.transform.position.z);
+                    gmeKey = Lab3D.FindLabObjectByGuid(linkTo.guid).gmeObj;
+                    labObj.gmeObj.transform.position = new Vector3(labObj.gmeObj.transform.position.x, labObj.gmeObj.transform.position.y, gmeKey.transform.position.z);
                 }
                 continue;
             }

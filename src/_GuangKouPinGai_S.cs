@@ -281,25 +281,25 @@ public class _GuangKouPinGai_S : MonoBehaviour
 		{
 			return;
 		}
-		foreach (Lab3D.LinkedTo item in labObj.linkedTos)
+		foreach (Lab3D.LinkedTo linkedTo in labObj.linkedTos)
 		{
-			if (item.linkType != vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(2940))
+			if (linkedTo.linkType != vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(2940))
 			{
 				labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
 				// Linked parts other than the one special link type follow their host rigidly: the
 				// body becomes kinematic and takes the host's position plus the stored offset each
 				// frame.
-				labObj.gmeObj.transform.position = item.linkByProperty.position + item.relativePosition;
+				labObj.gmeObj.transform.position = linkedTo.linkByProperty.position + linkedTo.relativePosition;
 				colliders.isTrigger = true;
 			}
 			else if (labObj.gmeObj.layer == LayerMask.NameToLayer(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(2812)) || labObj.linkedTos.Count == 1)
 			{
 				// FindLabObjectByGuid may return null when the linked object is gone; that entry
 				// is then skipped.
-				if (Lab3D.FindLabObjectByGuid(item.guid) != null)
+				if (Lab3D.FindLabObjectByGuid(linkedTo.guid) != null)
 				{
-					GameObject gameObject2 = Lab3D.FindLabObjectByGuid(item.guid).gmeObj;
-					labObj.gmeObj.transform.position = new Vector3(labObj.gmeObj.transform.position.x, labObj.gmeObj.transform.position.y, gameObject2.transform.position.z);
+					GameObject gmeLinked = Lab3D.FindLabObjectByGuid(linkedTo.guid).gmeObj;
+					labObj.gmeObj.transform.position = new Vector3(labObj.gmeObj.transform.position.x, labObj.gmeObj.transform.position.y, gmeLinked.transform.position.z);
 				}
 			}
 		}

@@ -175,8 +175,8 @@ public class _XiKouPingGai_S : MonoBehaviour
             // RotateTowards with a max angle step of zero and a magnitude step of 10 keeps the
             // direction of the current euler vector and moves only its length toward the target's
             // length, so this is a gradual correction, not a snap.
-            Vector3 vector3 = Vector3.RotateTowards(base.gameObject.transform.eulerAngles, new Vector3(0, 0, 180), 0, 10);
-            base.gameObject.transform.eulerAngles = vector3;
+            Vector3 newEuler = Vector3.RotateTowards(base.gameObject.transform.eulerAngles, new Vector3(0, 0, 180), 0, 10);
+            base.gameObject.transform.eulerAngles = newEuler;
             if (base.gameObject.transform.eulerAngles.z < 179)
             {
                 // While the z angle is still under 179 the cap is pinned at a height of 0.04, so
@@ -186,8 +186,8 @@ public class _XiKouPingGai_S : MonoBehaviour
         }
         else
         {
-            Vector3 vector3 = Vector3.RotateTowards(base.gameObject.transform.eulerAngles, new Vector3(0, 0, 0), 0, 10);
-            base.gameObject.transform.eulerAngles = vector3;
+            Vector3 newEuler = Vector3.RotateTowards(base.gameObject.transform.eulerAngles, new Vector3(0, 0, 0), 0, 10);
+            base.gameObject.transform.eulerAngles = newEuler;
         }
         if (gmeObjMain.layer == LayerMask.NameToLayer("Desk1") && Lab3D.mouseState == MouseState.MouseDown)
         {
