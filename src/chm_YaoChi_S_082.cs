@@ -509,9 +509,9 @@ public class chm_YaoChi_S_082 : MonoBehaviour
         LabObjectChem loc = Lab3D.FindLabObjectByGameObject(otherGmeObj) as LabObjectChem;
 
         ParticleSystem.Particle[] ps1 = new ParticleSystem.Particle[ps.particleCount];
-        int num = ps.GetParticles(ps1);
+        int aliveCount = ps.GetParticles(ps1);
         loc.gmeObj.transform.InverseTransformPoint(ps.transform.position);
-        for (int i = 0; i < num; i++)
+        for (int i = 0; i < aliveCount; i++)
         {
             Vector3 vTemp = loc.gmeObj.transform.InverseTransformPoint(ps1[i].position);
             float height = vTemp.y;

@@ -82,73 +82,73 @@ public partial class chm_gao_004_S : MonoBehaviour
 		buttonCXSY.GetComponent<RectTransform>().anchoredPosition = new Vector2(-46.6f, 0);
 		buttonYH.GetComponent<RectTransform>().anchoredPosition = new Vector2(-46.6f, 40);
 
-		foreach (LabObject item in Lab3D.labObjs)
+		foreach (LabObject labObject in Lab3D.labObjs)
 		{
-			if (item.gmeObj == gmeFenYeLD)
+			if (labObject.gmeObj == gmeFenYeLD)
 			{
-				for (int i = 0; i < item.labMenu.iCount; i++)
+				for (int i = 0; i < labObject.labMenu.iCount; i++)
 				{
 					// All funnel menu states start at -1; the drain check in Update later sets
 					// items 4 and up to 1.
-					item.labMenu.iMenuState[i] = (int)EnumMenuState.Hide;
+					labObject.labMenu.iMenuState[i] = (int)EnumMenuState.Hide;
 				}
-				labFenYeLD = item as LabObjectChem;
+				labFenYeLD = labObject as LabObjectChem;
 				gmeSlider_VR = Lab3D.GetChildGameObjectStartsWith(gmeFenYeLD, "Slider_VR");
 				continue;
 			}
 
-			if (item.gmeObj == gmeXikouPing_1)
+			if (labObject.gmeObj == gmeXikouPing_1)
 			{
-				labXiKouPing_1 = item as LabObjectChem;
+				labXiKouPing_1 = labObject as LabObjectChem;
 				labXiKouPing_1.chemContainer.AddYP("I2", 0.05f);
 				labXiKouPing_1.chemContainer.AddYP_By_ml("H2O", 40);
 				labXiKouPing_1.labRongQi.speedXiShuQD = 0.5f;
 				continue;
 			}
 
-			if (item.gmeObj == gmeXikouPing_2)
+			if (labObject.gmeObj == gmeXikouPing_2)
 			{
-				labXiKouPing_2 = item as LabObjectChem;
+				labXiKouPing_2 = labObject as LabObjectChem;
 				labXiKouPing_2.chemContainer.AddYP_By_ml("Liquid", 40);
 				labXiKouPing_2.labRongQi.speedXiShuQD = 0.5f;
 				continue;
 			}
 
-			if (item.gmeObj == gmeShaoBei)
+			if (labObject.gmeObj == gmeShaoBei)
 			{
-				labShaoBei = item as LabObjectChem;
+				labShaoBei = labObject as LabObjectChem;
 				labShaoBei.isMenuEnable = false;
 				continue;
 			}
 
-			if (item.gmeObj == gmeShaoBei2)
+			if (labObject.gmeObj == gmeShaoBei2)
 			{
-				labShaoBei2 = item as LabObjectChem;
+				labShaoBei2 = labObject as LabObjectChem;
 				labShaoBei2.isMenuEnable = false;
 				continue;
 			}
-			if (item.gmeObj == gmeTieJiaTai)
+			if (labObject.gmeObj == gmeTieJiaTai)
 			{
-				labTieJiaTai = item;
-				item.intDates[1] = 1;
-				item.intDates[0] = 0;
-				item.intDates[2] = 0;
-				item.isMenuEnable = false;
+				labTieJiaTai = labObject;
+				labObject.intDates[1] = 1;
+				labObject.intDates[0] = 0;
+				labObject.intDates[2] = 0;
+				labObject.isMenuEnable = false;
 				continue;
 			}
-			if (item.gmeObj == gmeFenCeng)
+			if (labObject.gmeObj == gmeFenCeng)
 			{
-				labFenCeng = item as LabObjectChem;
+				labFenCeng = labObject as LabObjectChem;
 				continue;
 			}
-			if (item.gmeObj == gmeShaoBeiFC)
+			if (labObject.gmeObj == gmeShaoBeiFC)
 			{
-				labShaoBeiFC = item as LabObjectChem;
+				labShaoBeiFC = labObject as LabObjectChem;
 				continue;
 			}
-			if (item.gmeObj == gmeShaoBeiFC2)
+			if (labObject.gmeObj == gmeShaoBeiFC2)
 			{
-				labShaoBeiFC2 = item as LabObjectChem;
+				labShaoBeiFC2 = labObject as LabObjectChem;
 				continue;
 			}
 		}

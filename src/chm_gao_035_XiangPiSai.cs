@@ -424,9 +424,9 @@ public class chm_gao_035_XiangPiSai : MonoBehaviour
             {
                 continue;
             }            
-            GameObject gameObject1 = Lab3D.FindLabObjectByGuid(lkdTo.guid).gmeObj;
+            GameObject gmeLinked = Lab3D.FindLabObjectByGuid(lkdTo.guid).gmeObj;
             // Only z is taken from the linked object; x and y keep their current values.
-            labObj.gmeObj.transform.position = new Vector3(labObj.gmeObj.transform.position.x, labObj.gmeObj.transform.position.y, gameObject1.transform.position.z);
+            labObj.gmeObj.transform.position = new Vector3(labObj.gmeObj.transform.position.x, labObj.gmeObj.transform.position.y, gmeLinked.transform.position.z);
         }
 
     }

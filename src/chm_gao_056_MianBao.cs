@@ -24,10 +24,10 @@ public class chm_gao_056_MianBao : MonoBehaviour
 		labObj.isRigidbody = true;
 		labObj.isUseGravity = false;
 		labObj.isKinematic = false;
-		Rigidbody component = labObj.gmeObj.GetComponent<Rigidbody>();
-		if (component != null)
+		Rigidbody rb = labObj.gmeObj.GetComponent<Rigidbody>();
+		if (rb != null)
 		{
-			labObj.mass = component.mass;
+			labObj.mass = rb.mass;
 		}
 		else
 		{
@@ -81,11 +81,11 @@ public class chm_gao_056_MianBao : MonoBehaviour
 		// records that amount, so a steady amount adds nothing more.
 		if (labObj.chemContainer.GetYPIndex("zhishi") != -1 && I2 < labObj.chemContainer.yp_zhiliang[labObj.chemContainer.GetYPIndex("zhishi")])
 		{
-			GameObject gameObject = Lab3D.FindLabObjectByName(Lab3D.lastSelectedGmeObjName).gmeObj;
+			GameObject gmeLastSelected = Lab3D.FindLabObjectByName(Lab3D.lastSelectedGmeObjName).gmeObj;
 			// The spot takes x and z from the last selected object and sits 0.018 above this
 			// object's y. A random spin about its axis varies the spots, and parenting makes them
 			// move with this object.
-			UnityEngine.Object.Instantiate(banDian, new Vector3(gameObject.transform.position.x, this.gameObject.transform.position.y + 0.018f, gameObject.transform.position.z), Quaternion.Euler(-90f, 0f, UnityEngine.Random.Range(0, 360))).transform.SetParent(labObj.gmeObj.transform);
+			UnityEngine.Object.Instantiate(banDian, new Vector3(gmeLastSelected.transform.position.x, this.gameObject.transform.position.y + 0.018f, gmeLastSelected.transform.position.z), Quaternion.Euler(-90f, 0f, UnityEngine.Random.Range(0, 360))).transform.SetParent(labObj.gmeObj.transform);
 			I2 = labObj.chemContainer.yp_zhiliang[labObj.chemContainer.GetYPIndex("zhishi")];
 		}
 		// While this object is on the "enable" layer and mouseState is 1, it is held still. Sleep
@@ -120,17 +120,17 @@ public class chm_gao_056_MianBao : MonoBehaviour
 		}
 		// Any link type other than the listed one makes the body kinematic. A matching link copies
 		// only the linked object's z, and only if this object is enabled or has a single link.
-		foreach (Lab3D.LinkedTo current in labObj.linkedTos)
+		foreach (Lab3D.LinkedTo linkedTo in labObj.linkedTos)
 		{
-			if (current.linkType != "偻佦肔佦偻佦")
+			if (linkedTo.linkType != "偻佦肔佦偻佦")
 			{
 				labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
 				continue;
 			}
-			if ((labObj.gmeObj.layer == LayerMask.NameToLayer("enable") || labObj.linkedTos.Count == 1) && Lab3D.FindLabObjectByGuid(current.guid) != null)
+			if ((labObj.gmeObj.layer == LayerMask.NameToLayer("enable") || labObj.linkedTos.Count == 1) && Lab3D.FindLabObjectByGuid(linkedTo.guid) != null)
 			{
-				GameObject original = Lab3D.FindLabObjectByGuid(current.guid).gmeObj;
-				labObj.gmeObj.transform.position = new Vector3(labObj.gmeObj.transform.position.x, labObj.gmeObj.transform.position.y, original.transform.position.z);
+				GameObject gmeLinked = Lab3D.FindLabObjectByGuid(linkedTo.guid).gmeObj;
+				labObj.gmeObj.transform.position = new Vector3(labObj.gmeObj.transform.position.x, labObj.gmeObj.transform.position.y, gmeLinked.transform.position.z);
 			}
 		}
 	}
