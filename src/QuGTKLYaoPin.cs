@@ -340,7 +340,7 @@ public partial class QuGTKLYaoPin: MonoBehaviour
     /// </summary>
     [MethodImpl(MethodImplOptions.NoInlining)] float Juli(UnityEngine.Vector3 start, UnityEngine.Vector3 end)
     {
-        UnityEngine.Vector3 vector = start-end;
-        return Mathf.Sqrt(Mathf.Pow(vector.x, 2f)+Mathf.Pow(vector.y, 2f)+Mathf.Pow(vector.z, 2f));
+        UnityEngine.Vector3 diff = start-end;
+        return Mathf.Sqrt(Mathf.Pow(diff.x, 2f)+Mathf.Pow(diff.y, 2f)+Mathf.Pow(diff.z, 2f));
     }
 }

@@ -42,9 +42,9 @@ public class _RS_LiuFen_S : MonoBehaviour
         gmeSolidMesh = Lab3D.GetChildGameObjectStartsWith(base.gameObject, "Mesh_FenMo");
         gmeSolidMeshFenMo = Lab3D.GetChildGameObjectStartsWith(base.gameObject, "Mesh_FenMo");
         gmeSolidMeshKeLi = new GameObject[10];
-        for (int num = 0; num < 10; num++)
+        for (int i = 0; i < 10; i++)
         {
-            gmeSolidMeshKeLi[num] = Lab3D.GetChildGameObjectStartsWith(base.gameObject, "Mesh_KeLi_" + num);
+            gmeSolidMeshKeLi[i] = Lab3D.GetChildGameObjectStartsWith(base.gameObject, "Mesh_KeLi_" + i);
         }
         psParticleSteam = Lab3D.GetChildGameObjectStartsWith(base.gameObject, "ParticleSystem_Steam").GetComponent<UnityEngine.ParticleSystem>();
         labObj = new LabObjectChem();
@@ -237,9 +237,9 @@ public class _RS_LiuFen_S : MonoBehaviour
         // across frames. Contents add all_zhi_liang * 0.001; 5 units of contents gives 0.015.
         labObj.mass = 0.01f;
         labObj.mass += labObj.chemContainer.all_zhi_liang * 0.001f;
-        foreach (Lab3D.LinkedBy item in labObj.linkedBys)
+        foreach (Lab3D.LinkedBy linkedBy in labObj.linkedBys)
         {
-            LabObject linkedByObj = Lab3D.FindLabObjectByGuid(item.linkByGuid);
+            LabObject linkedByObj = Lab3D.FindLabObjectByGuid(linkedBy.linkByGuid);
             // An attached object carried by the mouse (layer HandOn while mouseState is 1) is left
             // out of the mass.
             if (Lab3D.mouseState != MouseState.MouseDown || linkedByObj.gmeObj.layer != UnityEngine.LayerMask.NameToLayer("HandOn"))
@@ -419,9 +419,9 @@ public class _RS_LiuFen_S : MonoBehaviour
     [MethodImpl(MethodImplOptions.NoInlining)]
     public void UpdateLinkToPropertys()
     {
-        foreach (Lab3D.LinkToProperty item in labObj.linkToPropertys)
+        foreach (Lab3D.LinkToProperty linkToProperty in labObj.linkToPropertys)
         {
-            item.position = labObj.gmeObj.transform.position;
+            linkToProperty.position = labObj.gmeObj.transform.position;
         }
     }
 
@@ -433,23 +433,23 @@ public class _RS_LiuFen_S : MonoBehaviour
         {
             return;
         }
-        foreach (Lab3D.LinkedTo current in labObj.linkedTos)
+        foreach (Lab3D.LinkedTo linkedTo in labObj.linkedTos)
         {
             // A "Mu" link only aligns z with the linked object, and only when this object is on
             // the HandOn layer or has a single link. Any other link type makes the body kinematic
             // and places it at the linked point plus its offset.
-            if (current.linkType == "Mu")
+            if (linkedTo.linkType == "Mu")
             {
                 if (labObj.gmeObj.layer == UnityEngine.LayerMask.NameToLayer("HandOn") || labObj.linkedTos.Count == 1)
                 {
-                    GameObject linkedObj = Lab3D.FindLabObjectByGuid(current.guid).gmeObj;
+                    GameObject linkedObj = Lab3D.FindLabObjectByGuid(linkedTo.guid).gmeObj;
                     labObj.gmeObj.transform.position = new UnityEngine.Vector3(labObj.gmeObj.transform.position.x, labObj.gmeObj.transform.position.y, linkedObj.transform.position.z);
                 }
             }
             else
             {
                 labObj.gmeObj.GetComponent<UnityEngine.Rigidbody>().isKinematic = true;
-                labObj.gmeObj.transform.position = current.linkByProperty.position + current.relativePosition;
+                labObj.gmeObj.transform.position = linkedTo.linkByProperty.position + linkedTo.relativePosition;
             }
         }
     }
