@@ -69,24 +69,24 @@ public class YaoShao_021_S : MonoBehaviour
 		}
 		if (_isAdding)
 		{
-			float num = 5f * Time.deltaTime;
+			float gramsStep = 5f * Time.deltaTime;
 			// Transfers 5 g over about one second (5 g/s times deltaTime); the final frame is
 			// clamped so the sum never exceeds 5.
-			if (fAdded + num >= 5f)
+			if (fAdded + gramsStep >= 5f)
 			{
-				num = 5f - fAdded;
+				gramsStep = 5f - fAdded;
 				_isAdding = false;
 			}
-			labShiGuan.chemContainer.AddYP_By_g("KMnO4", num);
+			labShiGuan.chemContainer.AddYP_By_g("KMnO4", gramsStep);
 			// fAdded grows by the unclamped step, so on the last frame it can pass 5; only the
-			// clamped num reaches the tube, keeping the total transferred at exactly 5 g.
+			// clamped gramsStep reaches the tube, keeping the total transferred at exactly 5 g.
 			fAdded += 5f * Time.deltaTime;
 			if (_isAdding)
 			{
 				// Powder model shrinks with the amount left on the spoon: after 2 g added, scale
 				// is (5-2)/5 = 0.6.
-				float num2 = (5f - fAdded) / 5f;
-				_gmeYan.transform.localScale = new Vector3(num2, num2, num2);
+				float powderScale = (5f - fAdded) / 5f;
+				_gmeYan.transform.localScale = new Vector3(powderScale, powderScale, powderScale);
 			}
 			else
 			{
@@ -108,12 +108,12 @@ public class YaoShao_021_S : MonoBehaviour
 		}
 		if (_shangSheng && base.transform.position.y < _LinkByCenter1.transform.position.y)
 		{
-			float num3 = base.transform.position.y;
+			float spoonY = base.transform.position.y;
 			// Descent speed covers the gap between the two bottle link points in 0.2 s; the
 			// movement is frame-rate independent through deltaTime.
-			float num4 = (_LinkByCenter2.transform.position.y - _LinkByCenter1.transform.position.y) / 0.2f;
-			num3 -= num4 * Time.deltaTime;
-			base.transform.position = new Vector3(base.transform.position.x, num3, base.transform.position.z);
+			float descentSpeed = (_LinkByCenter2.transform.position.y - _LinkByCenter1.transform.position.y) / 0.2f;
+			spoonY -= descentSpeed * Time.deltaTime;
+			base.transform.position = new Vector3(base.transform.position.x, spoonY, base.transform.position.z);
 		}
 	}
 
@@ -140,8 +140,8 @@ public class YaoShao_021_S : MonoBehaviour
 				// Making the tube a trigger lets the spoon enter its mouth instead of colliding
 				// with its wall.
 				_ShiGuang.GetComponent<CapsuleCollider>().isTrigger = true;
-				Vector3 vector = YsPos.transform.position;
-				iTween.MoveTo(base.gameObject, vector, 1.5f);
+				Vector3 spoonTarget = YsPos.transform.position;
+				iTween.MoveTo(base.gameObject, spoonTarget, 1.5f);
 			}
 			else if (_ShiGuang.transform.localEulerAngles.z >= 270f && _ShiGuang.transform.localEulerAngles.z <= 315f)
 			{
@@ -149,8 +149,8 @@ public class YaoShao_021_S : MonoBehaviour
 				// On a left tilt the label is flipped so its text is not shown mirrored.
 				Lab3D.GetChildGameObjectStartsWith(base.gameObject, "Text(Clone)").transform.localEulerAngles = new Vector3(0f, 180f, 180f);
 				_ShiGuang.GetComponent<CapsuleCollider>().isTrigger = true;
-				Vector3 vector = YsPos.transform.position;
-				iTween.MoveTo(base.gameObject, vector, 1.5f);
+				Vector3 spoonTarget = YsPos.transform.position;
+				iTween.MoveTo(base.gameObject, spoonTarget, 1.5f);
 			}
 		}
 	}
@@ -172,12 +172,12 @@ public class YaoShao_021_S : MonoBehaviour
 		}
 		if (other.transform.name == _XiKouPingGai.name)
 		{
-			Vector3 vector = base.transform.position;
+			Vector3 spoonPos = base.transform.position;
 			if (base.transform.position.y < 0.155f)
 			{
 				// Keeps the spoon above the lid height while it overlaps the lid, also pinning it
 				// to z = 0.
-				base.transform.position = new Vector3(vector.x, 0.155f, 0f);
+				base.transform.position = new Vector3(spoonPos.x, 0.155f, 0f);
 			}
 		}
 		if (other.name == _ShiGuang.name)
@@ -200,15 +200,15 @@ public class YaoShao_021_S : MonoBehaviour
 						GameObject gameObject = base.transform.Find("Text(Clone)").gameObject;
 						if (gameObject.transform.localEulerAngles.x == 0f)
 						{
-							float num = gameObject.transform.localEulerAngles.x - 1f;
-							gameObject.transform.localEulerAngles = new Vector3(num, gameObject.transform.localEulerAngles.y, gameObject.transform.localEulerAngles.z);
+							float labelAngleX = gameObject.transform.localEulerAngles.x - 1f;
+							gameObject.transform.localEulerAngles = new Vector3(labelAngleX, gameObject.transform.localEulerAngles.y, gameObject.transform.localEulerAngles.z);
 						}
 						if (gameObject.transform.localEulerAngles.x > 280f)
 						{
 							// Label tilts at about 52.67 degrees per second while the spoon is
 							// tipped, down to 280.
-							float num2 = gameObject.transform.localEulerAngles.x - Time.deltaTime * 52.666668f;
-							gameObject.transform.localEulerAngles = new Vector3(num2, gameObject.transform.localEulerAngles.y, gameObject.transform.localEulerAngles.z);
+							float labelAngleX = gameObject.transform.localEulerAngles.x - Time.deltaTime * 52.666668f;
+							gameObject.transform.localEulerAngles = new Vector3(labelAngleX, gameObject.transform.localEulerAngles.y, gameObject.transform.localEulerAngles.z);
 						}
 					}
 				}
@@ -221,11 +221,11 @@ public class YaoShao_021_S : MonoBehaviour
 			}
 			if (!_gmeYan.activeSelf && Vector3.Distance(_Link.transform.position, _ShiGuang.transform.position) > 0.044f)
 			{
-				GameObject gameObject2 = base.transform.Find("Text(Clone)").gameObject;
-				if (gameObject2.transform.localEulerAngles.x < 359f)
+				GameObject textLabel = base.transform.Find("Text(Clone)").gameObject;
+				if (textLabel.transform.localEulerAngles.x < 359f)
 				{
-					float num3 = gameObject2.transform.localEulerAngles.x + Time.deltaTime * 52.666668f;
-					gameObject2.transform.localEulerAngles = new Vector3(num3, gameObject2.transform.localEulerAngles.y, gameObject2.transform.localEulerAngles.z);
+					float labelAngleX = textLabel.transform.localEulerAngles.x + Time.deltaTime * 52.666668f;
+					textLabel.transform.localEulerAngles = new Vector3(labelAngleX, textLabel.transform.localEulerAngles.y, textLabel.transform.localEulerAngles.z);
 				}
 			}
 		}
@@ -249,15 +249,15 @@ public class YaoShao_021_S : MonoBehaviour
 
 	private void GaoMengSuanJia()
 	{
-		for (int num = 0; num < labGaoMengSuanJia.chemContainer.yp.Count; num++)
+		for (int i = 0; i < labGaoMengSuanJia.chemContainer.yp.Count; i++)
 		{
-			if (labGaoMengSuanJia.chemContainer.yp[num].symbol == "KMnO4")
+			if (labGaoMengSuanJia.chemContainer.yp[i].symbol == "KMnO4")
 			{
 				ChemYP chemYP = ChemCommon.all_yp[ChemCommon.allyp_symbol_to_index("KMnO4")];
 				// Removes the same 5 g from the bottle as is later added to the tube, converted to
 				// moles with the molar mass; e.g. a molar mass of 158 gives about 0.0316 mol.
-				float num2 = 5f / chemYP.fenziliang;
-				labGaoMengSuanJia.chemContainer.yp_mol[num] -= num2;
+				float molRemoved = 5f / chemYP.fenziliang;
+				labGaoMengSuanJia.chemContainer.yp_mol[i] -= molRemoved;
 				// Refreshes the bottle after its mole count changes so the shown contents match.
 				LabRongQi.UpdateChemContainer(labGaoMengSuanJia.chemContainer, 0f);
 			}
@@ -266,12 +266,12 @@ public class YaoShao_021_S : MonoBehaviour
 
 	private float YeMian(LabObjectChem labObj)
 	{
-		float num = 0f;
+		float tiltRad = 0f;
 		// Uses the forced tilt angle when set, otherwise the last recorded one, converted to
 		// radians.
-		num = ((!labObj.labRongQi.isForceDeg) ? (labObj.labRongQi.oldTalmeRelDeg * Mathf.Deg2Rad) : (labObj.labRongQi.forceDeg * Mathf.Deg2Rad));
+		tiltRad = ((!labObj.labRongQi.isForceDeg) ? (labObj.labRongQi.oldTalmeRelDeg * Mathf.Deg2Rad) : (labObj.labRongQi.forceDeg * Mathf.Deg2Rad));
 		// Projects the cut-plane point onto the vertical of the tilted vessel to get the liquid
 		// level height.
-		return labObj.labRongQi.cutPlanePosition.y * Mathf.Cos(num) + labObj.labRongQi.cutPlanePosition.x * Mathf.Sin(num);
+		return labObj.labRongQi.cutPlanePosition.y * Mathf.Cos(tiltRad) + labObj.labRongQi.cutPlanePosition.x * Mathf.Sin(tiltRad);
 	}
 }

@@ -94,34 +94,34 @@ public partial class _TieSiA_S : MonoBehaviour
 				break;
 			}
 		}
-		Vector3 vector = labObjectChem.gmeObj.transform.InverseTransformPoint(particleSystem.transform.position);
+		Vector3 emitterLocal = labObjectChem.gmeObj.transform.InverseTransformPoint(particleSystem.transform.position);
 		ParticleSystem.Particle[] particles = new ParticleSystem.Particle[particleSystem.particleCount];
 		int particleCount = particleSystem.GetParticles(particles);
 		for (int i = 0; i < particleCount; i++)
 		{
-			Vector3 vector2 = labObjectChem.gmeObj.transform.InverseTransformPoint(particles[i].position);
-			float y = vector2.y;
-			float x = vector2.x;
-			float z = vector2.z;
-			float num = x - vector.x;
-			float num2 = z - vector.z;
-			float num3 = Mathf.Sqrt(num * num + num2 * num2);
-			float num4 = Math3D.XYToRad(num, num2);
+			Vector3 particleLocal = labObjectChem.gmeObj.transform.InverseTransformPoint(particles[i].position);
+			float y = particleLocal.y;
+			float x = particleLocal.x;
+			float z = particleLocal.z;
+			float dx = x - emitterLocal.x;
+			float dz = z - emitterLocal.z;
+			float driftRadius = Mathf.Sqrt(dx * dx + dz * dz);
+			float driftAngle = Math3D.XYToRad(dx, dz);
 			// Each spark drifts outward in the vessel's horizontal plane by 0.01 units per second,
 			// measured from the emitter's position in vessel space.
-			num3 += 0.01f * Time.deltaTime;
-			x = vector.x + num3 * Mathf.Cos(num4);
-			z = vector.z + num3 * Mathf.Sin(num4);
-			bool flag = false;
+			driftRadius += 0.01f * Time.deltaTime;
+			x = emitterLocal.x + driftRadius * Mathf.Cos(driftAngle);
+			z = emitterLocal.z + driftRadius * Mathf.Sin(driftAngle);
+			bool killParticle = false;
 			// Anything at or below the first HRStep height plus 0.001 is treated as through the
 			// floor.
 			if (y < labObjectChem.labRongQi.HRStep[0, 0] + 0.001f)
 			{
-				flag = true;
+				killParticle = true;
 			}
 			else
 			{
-				float num5 = Mathf.Sqrt(x * x + z * z);
+				float axisDistance = Mathf.Sqrt(x * x + z * z);
 				for (int j = 0; j < labObjectChem.labRongQi.HRCount - 1; j++)
 				{
 					if (y >= labObjectChem.labRongQi.HRStep[j, 0] && y < labObjectChem.labRongQi.HRStep[j + 1, 0])
@@ -130,16 +130,16 @@ public partial class _TieSiA_S : MonoBehaviour
 						// height, column 1 radius), minus 0.001 so sparks die just inside the
 						// wall. Example: rows (0, 0.02) and (0.1, 0.03) at y 0.05 give 0.025 -
 						// 0.001 = 0.024.
-						float num6 = labObjectChem.labRongQi.HRStep[j, 1] + (1f - (labObjectChem.labRongQi.HRStep[j + 1, 0] - y) / (labObjectChem.labRongQi.HRStep[j + 1, 0] - labObjectChem.labRongQi.HRStep[j, 0])) * (labObjectChem.labRongQi.HRStep[j + 1, 1] - labObjectChem.labRongQi.HRStep[j, 1]) - 0.001f;
-						if (num5 > num6)
+						float wallRadius = labObjectChem.labRongQi.HRStep[j, 1] + (1f - (labObjectChem.labRongQi.HRStep[j + 1, 0] - y) / (labObjectChem.labRongQi.HRStep[j + 1, 0] - labObjectChem.labRongQi.HRStep[j, 0])) * (labObjectChem.labRongQi.HRStep[j + 1, 1] - labObjectChem.labRongQi.HRStep[j, 1]) - 0.001f;
+						if (axisDistance > wallRadius)
 						{
-							flag = true;
+							killParticle = true;
 						}
 						break;
 					}
 				}
 			}
-			if (flag)
+			if (killParticle)
 			{
 				// Parking the particle far away and zeroing its lifetime makes it vanish this
 				// frame, so a spark never shows outside the vessel wall or below its floor.
@@ -157,10 +157,10 @@ public partial class _TieSiA_S : MonoBehaviour
 	private void Update()
 	{
 		RotateTo();
-		float num = labObj.chemContainer.yp_mol[labObj.chemContainer.GetYPIndex("yp_Fe3O4")];
+		float fe3O4Mol = labObj.chemContainer.yp_mol[labObj.chemContainer.GetYPIndex("yp_Fe3O4")];
 		// Flame moves along local z as Fe3O4 mol drops: 0.02 mol puts it at z 0, 0.01 at 0.02, and
 		// 0 at 0.04. Fe3O4 mol stands in for the unburnt wire here.
-		gmeFlare.transform.localPosition = new Vector3(0f, 0f, 0.04f - 0.04f * (num / 0.02f));
+		gmeFlare.transform.localPosition = new Vector3(0f, 0f, 0.04f - 0.04f * (fe3O4Mol / 0.02f));
 		for (int i = 0; i < mesh.vertexCount; i++)
 		{
 			// Vertices behind the flame collapse onto the axis at the flame's z, so the wire
@@ -177,13 +177,13 @@ public partial class _TieSiA_S : MonoBehaviour
 		{
 			// Red rises from 0.5 at 300 degrees to 1.0 at 555 degrees and above; (wendu - 300) /
 			// 255 is clamped to 1 and then halved.
-			float num2 = (labObj.chemContainer.wendu - 300f) / 255f;
-			if (num2 > 1f)
+			float redBoost = (labObj.chemContainer.wendu - 300f) / 255f;
+			if (redBoost > 1f)
 			{
-				num2 = 1f;
+				redBoost = 1f;
 			}
-			num2 /= 2f;
-			base.gameObject.GetComponent<MeshRenderer>().material.color = new Color(num2 + 0.5f, 0.5f, 0.5f);
+			redBoost /= 2f;
+			base.gameObject.GetComponent<MeshRenderer>().material.color = new Color(redBoost + 0.5f, 0.5f, 0.5f);
 		}
 		else
 		{
@@ -206,10 +206,10 @@ public partial class _TieSiA_S : MonoBehaviour
 			{
 				continue;
 			}
-			Vector3 vector = labObjectChem.gmeObj.transform.InverseTransformPoint(position);
+			Vector3 flameLocal = labObjectChem.gmeObj.transform.InverseTransformPoint(position);
 			// The 0.02 margin below daoGuanAxisMax means the flame tip must sit well inside the
 			// vessel opening, not at its rim.
-			if (vector.y <= labObjectChem.labRongQi.daoGuanAxisMax.y - 0.02f && vector.y >= labObjectChem.labRongQi.daoGuanAxisMin.y && vector.x * vector.x + vector.z * vector.z <= labObjectChem.labRongQi.daoGuanAxisR * labObjectChem.labRongQi.daoGuanAxisR)
+			if (flameLocal.y <= labObjectChem.labRongQi.daoGuanAxisMax.y - 0.02f && flameLocal.y >= labObjectChem.labRongQi.daoGuanAxisMin.y && flameLocal.x * flameLocal.x + flameLocal.z * flameLocal.z <= labObjectChem.labRongQi.daoGuanAxisR * labObjectChem.labRongQi.daoGuanAxisR)
 			{
 				labObj.parentName = labObjectChem.name;
 				break;
@@ -219,26 +219,26 @@ public partial class _TieSiA_S : MonoBehaviour
 			labObj.parentName = "";
 			labObjectChem = null;
 		}
-		float num3 = 0f;
+		float oxygenFraction = 0f;
 		if (labObjectChem == null)
 		{
 			// Outside any vessel the oxygen fraction is taken as 0.21, below the 0.3 threshold, so
 			// the wire never burns in open air.
-			num3 = 0.21f;
+			oxygenFraction = 0.21f;
 		}
 		else
 		{
-			float num4 = 0f;
+			float gasMol = 0f;
 			int yPIndex = labObjectChem.chemContainer.GetYPIndex("yp_gas");
 			if (yPIndex != -1)
 			{
-				num4 = labObjectChem.chemContainer.yp_mol[yPIndex];
+				gasMol = labObjectChem.chemContainer.yp_mol[yPIndex];
 			}
 			// A gas total under 1e-10 mol yields fraction 0, which avoids dividing by zero in an
 			// empty vessel.
-			num3 = ((!(labObjectChem.chemContainer.all_qiti_mol < 1E-10)) ? (num4 / labObjectChem.chemContainer.all_qiti_mol) : 0f);
+			oxygenFraction = ((!(labObjectChem.chemContainer.all_qiti_mol < 1E-10)) ? (gasMol / labObjectChem.chemContainer.all_qiti_mol) : 0f);
 		}
-		if (num3 > 0.3)
+		if (oxygenFraction > 0.3)
 		{
 			// Burning needs the splint object to be in heating type 3. Particles start only on the
 			// transition from 0, so they aren't restarted every frame.
@@ -290,9 +290,9 @@ public partial class _TieSiA_S : MonoBehaviour
 				// offset.
 				labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
 				Transform obj = labObj.gmeObj.transform;
-				Vector3 vector = linkedTo.linkByProperty.position + linkedTo.relativePosition;
-				labObj.gmeObj.transform.position = vector;
-				obj.position = vector;
+				Vector3 linkedPosition = linkedTo.linkByProperty.position + linkedTo.relativePosition;
+				labObj.gmeObj.transform.position = linkedPosition;
+				obj.position = linkedPosition;
 				continue;
 			}
 			if (labObj.gmeObj.layer != LayerMask.NameToLayer("GrabPost") && labObj.linkedTos.Count != 1)

@@ -82,16 +82,16 @@ public class _YaoShao_S : MonoBehaviour
 		}
 		if (_isAdding)
 		{
-			float num2 = 5f * Time.deltaTime;
+			float gramsStep = 5f * Time.deltaTime;
 			// Each scoop moves 5 g into the tube at 5 g per second, about one second in all. The
 			// final frame's amount is clamped so the total is exactly 5 g, for example 4.96
 			// already added gives 0.04.
-			if (fAdded + num2 >= 5f)
+			if (fAdded + gramsStep >= 5f)
 			{
-				num2 = 5f - fAdded;
+				gramsStep = 5f - fAdded;
 				_isAdding = false;
 			}
-			labShiGuan.chemContainer.AddYP_By_g("KMnO4", num2);
+			labShiGuan.chemContainer.AddYP_By_g("KMnO4", gramsStep);
 			// fAdded grows by the full 5*deltaTime even when the last transfer was clamped, so it
 			// can pass 5; the loop has already stopped by then and this value is reset before the
 			// next scoop.
@@ -100,8 +100,8 @@ public class _YaoShao_S : MonoBehaviour
 			{
 				// The powder heap shrinks linearly with what is left, for example 2.5 g added
 				// scales it to 0.5.
-				float num = (5f - fAdded) / 5f;
-				_gmeYan.transform.localScale = new Vector3(num, num, num);
+				float powderScale = (5f - fAdded) / 5f;
+				_gmeYan.transform.localScale = new Vector3(powderScale, powderScale, powderScale);
 			}
 			else
 			{
@@ -211,15 +211,15 @@ public class _YaoShao_S : MonoBehaviour
 					// and the check below starts decreasing it.
 					if (gameObject.transform.localEulerAngles.x == 0f)
 					{
-						float num = gameObject.transform.localEulerAngles.x - 1f;
-						gameObject.transform.localEulerAngles = new Vector3(num, gameObject.transform.localEulerAngles.y, gameObject.transform.localEulerAngles.z);
+						float angleX = gameObject.transform.localEulerAngles.x - 1f;
+						gameObject.transform.localEulerAngles = new Vector3(angleX, gameObject.transform.localEulerAngles.y, gameObject.transform.localEulerAngles.z);
 					}
 					if (gameObject.transform.localEulerAngles.x > 280f)
 					{
 						// TiLong tilts down to 280 degrees at about 52.7 degrees per second. The
 						// loop below brings it back up toward 359.
-						float num2 = gameObject.transform.localEulerAngles.x - Time.deltaTime * 52.666668f;
-						gameObject.transform.localEulerAngles = new Vector3(num2, gameObject.transform.localEulerAngles.y, gameObject.transform.localEulerAngles.z);
+						float angleX = gameObject.transform.localEulerAngles.x - Time.deltaTime * 52.666668f;
+						gameObject.transform.localEulerAngles = new Vector3(angleX, gameObject.transform.localEulerAngles.y, gameObject.transform.localEulerAngles.z);
 					}
 				}
 			}
@@ -233,11 +233,11 @@ public class _YaoShao_S : MonoBehaviour
 		}
 		if (!_gmeYan.activeSelf && Vector3.Distance(_Link.transform.position, _ShiGuang.transform.position) > 0.044f)
 		{
-			GameObject gameObject2 = base.transform.Find("TiLong").gameObject;
-			if (gameObject2.transform.localEulerAngles.x < 359f)
+			GameObject tiLong = base.transform.Find("TiLong").gameObject;
+			if (tiLong.transform.localEulerAngles.x < 359f)
 			{
-				float num3 = gameObject2.transform.localEulerAngles.x + Time.deltaTime * 52.666668f;
-				gameObject2.transform.localEulerAngles = new Vector3(num3, gameObject2.transform.localEulerAngles.y, gameObject2.transform.localEulerAngles.z);
+				float angleX = tiLong.transform.localEulerAngles.x + Time.deltaTime * 52.666668f;
+				tiLong.transform.localEulerAngles = new Vector3(angleX, tiLong.transform.localEulerAngles.y, tiLong.transform.localEulerAngles.z);
 			}
 		}
 	}
@@ -265,10 +265,10 @@ public class _YaoShao_S : MonoBehaviour
 				continue;
 			}
 			ChemYP chemYP = ChemCommon.all_yp[ChemCommon.allyp_symbol_to_index("KMnO4")];
-			float num = 5f / chemYP.fenziliang;
+			float molRemoved = 5f / chemYP.fenziliang;
 			// Bottle amounts are held in mol, so the 5 g scoop is converted with the molar mass
 			// before it is taken away.
-			labGaoMengSuanJia.chemContainer.yp_mol[i] -= num;
+			labGaoMengSuanJia.chemContainer.yp_mol[i] -= molRemoved;
 			LabRongQi.UpdateChemContainer(labGaoMengSuanJia.chemContainer, 0f);
 		}
 	}
