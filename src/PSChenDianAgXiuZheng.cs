@@ -21,7 +21,7 @@ public class PSChenDianAgXiuZheng : MonoBehaviour
             return;
         }
         ParticleSystem.Particle[] particle;
-        int num;
+        int particleCount;
         int i;
         float delta;
         float deltaX;
@@ -32,8 +32,8 @@ public class PSChenDianAgXiuZheng : MonoBehaviour
         int k;
 
         particle = new ParticleSystem.Particle[psAg.particleCount];
-        num = psAg.GetParticles(particle);
-        for (i = 0; i < num; i++)
+        particleCount = psAg.GetParticles(particle);
+        for (i = 0; i < particleCount; i++)
         {
             // Particles are refreshed before they can expire, so they stay for as long as the
             // system plays. They leave only through the cut-plane check below.
@@ -83,7 +83,7 @@ public class PSChenDianAgXiuZheng : MonoBehaviour
             }
         }
         // Changes to the copied array take effect only when it is written back here.
-        psAg.SetParticles(particle, num);
+        psAg.SetParticles(particle, particleCount);
 
     }
     // Update is called once per frame

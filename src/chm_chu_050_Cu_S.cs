@@ -251,12 +251,12 @@ public partial class chm_chu_050_Cu_S : MonoBehaviour
             float liquidHeight = parentObj.labRongQi.liquidHeight;
             if (liquidHeight < 0.074f && liquidHeight > 0f)
             {
-                float num2 = 0f;
-                // num2 is the change in liquid height since the last frame. It stays 0 on the
+                float levelChange = 0f;
+                // levelChange is the change in liquid height since the last frame. It stays 0 on the
                 // first sample so that no jump is reported.
                 if (oldLiuideH != 0f)
                 {
-                    num2 = liquidHeight - oldLiuideH;
+                    levelChange = liquidHeight - oldLiuideH;
                 }
                 oldLiuideH = liquidHeight;
                 // _CanShu is a step offset added to the liquid level before trimming. For example,
@@ -278,23 +278,23 @@ public partial class chm_chu_050_Cu_S : MonoBehaviour
                 {
                     _CanShu = 0.11f;
                 }
-                Vector3[] array = gmeBody.GetComponent<MeshFilter>().mesh.vertices;
+                Vector3[] bodyVertices = gmeBody.GetComponent<MeshFilter>().mesh.vertices;
                 for (int i = 0; i < mesh.vertexCount; i++)
                 {
                     // Any vertex whose z lies above the liquid height plus the parent's world y
                     // plus _CanShu is moved to (0,0,-10000). This removes it from the emitter
                     // shape without changing the vertex count.
-                    if (array[i].z > parentObj.labRongQi.liquidHeight + parentObj.gmeObj.transform.position.y + _CanShu)
+                    if (bodyVertices[i].z > parentObj.labRongQi.liquidHeight + parentObj.gmeObj.transform.position.y + _CanShu)
                     {
-                        array[i].x = 0f;
-                        array[i].y = 0f;
-                        array[i].z = -10000f;
+                        bodyVertices[i].x = 0f;
+                        bodyVertices[i].y = 0f;
+                        bodyVertices[i].z = -10000f;
                     }
                 }
-                mesh.vertices = array;
+                mesh.vertices = bodyVertices;
                 // When the level has moved and the cached array's last vertex is already at
                 // -10000, the emitter mesh is restored from the body mesh.
-                if (!(Mathf.Abs(num2) < 1E-05f) && vertices[mesh.vertexCount - 1].z == -10000f)
+                if (!(Mathf.Abs(levelChange) < 1E-05f) && vertices[mesh.vertexCount - 1].z == -10000f)
                 {
                     mesh.vertices = gmeBody.GetComponent<MeshFilter>().mesh.vertices;
                 }
@@ -383,20 +383,20 @@ public partial class chm_chu_050_Cu_S : MonoBehaviour
     }
     private void UpdateParticleSystem(ParticleSystem Ps1, LabObjectChem lab)
     {
-        ParticleSystem.Particle[] array = new ParticleSystem.Particle[PsCD.particleCount];
-        int num = PsCD.GetParticles(array);
-        for (int num2 = 0; num2 < num; num2++)
+        ParticleSystem.Particle[] particles = new ParticleSystem.Particle[PsCD.particleCount];
+        int particleCount = PsCD.GetParticles(particles);
+        for (int i = 0; i < particleCount; i++)
         {
             // Particles at x=0 and z=0 are moved far away and given no remaining lifetime.
             // Vertices trimmed to (0,0,-10000) produce such positions, so this keeps particles
             // from appearing on removed vertices.
-            if (array[num2].position.x == 0f && array[num2].position.z == 0f)
+            if (particles[i].position.x == 0f && particles[i].position.z == 0f)
             {
-                array[num2].position = new Vector3(0f, 0f, 10000f);
-                array[num2].remainingLifetime = 0f;
+                particles[i].position = new Vector3(0f, 0f, 10000f);
+                particles[i].remainingLifetime = 0f;
             }
         }
         // The Ps1 and lab parameters are not used. The method always works on PsCD.
-        PsCD.SetParticles(array, num);
+        PsCD.SetParticles(particles, particleCount);
     }
 }

@@ -296,17 +296,17 @@ public class chm_gao_067_S : MonoBehaviour
     private void ChangeChenDianColor(ParticleSystem ps, float liveTime)
     {
         ParticleSystem.Particle[] particles;
-        int num;
+        int particleCount;
         int i = 0;
         if (ps.isPlaying)
         {
             particles = new ParticleSystem.Particle[ps.particleCount];
-            num = ps.GetParticles(particles);
-            for (; i < num; i++)
+            particleCount = ps.GetParticles(particles);
+            for (; i < particleCount; i++)
             {
                 particles[i].startSize = 0.001f;
             }
-            ps.SetParticles(particles, num);
+            ps.SetParticles(particles, particleCount);
         }
     }
     public void CXSY()

@@ -332,13 +332,13 @@ public class chm_gao_090_S : MonoBehaviour
     void ChangeColor(ParticleSystem ps) 
     {
 		ParticleSystem.Particle[] particles;//实例化粒子数组
-		int num = 0;        //当前粒子数量 
+		int particleCount = 0;        //当前粒子数量 
 		float d = 0;//Ag2S的摩尔量
 		float c = 0;//AgI的摩尔量
 		if (ps.isPlaying)//如果粒子正在播放
 		{
 			particles = new ParticleSystem.Particle[ps.particleCount];//申请粒子
-			num = ps.GetParticles(particles); //获取粒子，赋给particles数组，同时num值发生改变
+			particleCount = ps.GetParticles(particles); //获取粒子，赋给particles数组，同时particleCount值发生改变
 			if (labShiGuan.chemContainer.GetYPIndex("AgI") != -1)
 			{
 				c = labShiGuan.chemContainer.yp_mol[labShiGuan.chemContainer.GetYPIndex("AgI")];
@@ -347,20 +347,20 @@ public class chm_gao_090_S : MonoBehaviour
 			{
 				d = labShiGuan.chemContainer.yp_mol[labShiGuan.chemContainer.GetYPIndex("Ag2S")];
 			}
-			for (int i = 0; i < num; i++)
+			for (int i = 0; i < particleCount; i++)
 			{
-				// This uses 5e-5 and scales by num, not the 1e-6 per particle used in PSXiuZheng,
+				// This uses 5e-5 and scales by particleCount, not the 1e-6 per particle used in PSXiuZheng,
 				// so the two colourings only agree by chance.
-				if (i <= Convert.ToInt16(d * 2 / 0.00005f * num))
+				if (i <= Convert.ToInt16(d * 2 / 0.00005f * particleCount))
 				{
 					particles[i].startColor = Color.black;
 				}
-				else if (i <= Convert.ToInt16((d * 2 + c) / 0.00005f * num))
+				else if (i <= Convert.ToInt16((d * 2 + c) / 0.00005f * particleCount))
 				{
 					particles[i].startColor = new Color(179f / 255f, 183f / 255f, 134f / 255f, 200f / 255f);
 				}
 			}
-			ps.SetParticles(particles, num);
+			ps.SetParticles(particles, particleCount);
 		}
 	}
 
@@ -386,7 +386,7 @@ public class chm_gao_090_S : MonoBehaviour
 			return;
 		}
 		ParticleSystem.Particle[] particles = new ParticleSystem.Particle[ps.particleCount];//申请粒子
-		int num = ps.GetParticles(particles);//获取粒子，赋给particles数组
+		int particleCount = ps.GetParticles(particles);//获取粒子，赋给particles数组
 		float deg = 0;
 		if (labObj.labRongQi.isForceDeg)
 		{
@@ -398,7 +398,7 @@ public class chm_gao_090_S : MonoBehaviour
 		{
 			deg = labObj.labRongQi.oldTalmeRelDeg * 0.017453292f;
 		}
-		for (int index = 0; index < num; index++)
+		for (int index = 0; index < particleCount; index++)
 		{
 			// The particle's local z is used as the tube's height axis, and localPosition moves it
 			// into the container's space; this is why the writes below go back into position.z.
@@ -473,7 +473,7 @@ public class chm_gao_090_S : MonoBehaviour
 				}
 			}
 		}
-		ps.SetParticles(particles, num);
+		ps.SetParticles(particles, particleCount);
 		if (iType == 1 || iType == 2)
 		{
 			// Kinds 1 and 2 keep the container's particle timer topped up, at 0.78 each frame.

@@ -125,33 +125,33 @@ public class chm_gao_QinQi : UnityEngine.MonoBehaviour
         {
             arrCount = PsShuiDi.GetParticles(arrPar);
             vec4 = Vector3.zero;
-            for (int num = 0; num < arrCount; num++)
+            for (int j = 0; j < arrCount; j++)
             {
                 // Only even indices move: those at z 0.025 or below, then multiples of 6 up to
                 // 0.035, then multiples of 12. The other particles stay still, which staggers the
                 // motion.
-                if (num % 2 == 0)
+                if (j % 2 == 0)
                 {
-                    if (arrPar[num].position.z <= 0.025f)
+                    if (arrPar[j].position.z <= 0.025f)
                     {
-                        vec4 = new Vector3(arrPar[num].position.x, arrPar[num].position.y, Z);
-                        arrPar[num].position = Vector3.Lerp(arrPar[num].position, vec4, speed);
+                        vec4 = new Vector3(arrPar[j].position.x, arrPar[j].position.y, Z);
+                        arrPar[j].position = Vector3.Lerp(arrPar[j].position, vec4, speed);
                     }
-                    else if (num % 3 == 0)
+                    else if (j % 3 == 0)
                     {
-                        if (arrPar[num].position.z <= 0.035f)
+                        if (arrPar[j].position.z <= 0.035f)
                         {
-                            vec4 = new Vector3(arrPar[num].position.x, arrPar[num].position.y, Z);
-                            arrPar[num].position = Vector3.Lerp(arrPar[num].position, vec4, speed);
+                            vec4 = new Vector3(arrPar[j].position.x, arrPar[j].position.y, Z);
+                            arrPar[j].position = Vector3.Lerp(arrPar[j].position, vec4, speed);
                         }
-                        else if (num % 4 == 0)
+                        else if (j % 4 == 0)
                         {
-                            if (arrPar[num].position.z > 0.05f)
+                            if (arrPar[j].position.z > 0.05f)
                             {
-                                arrPar[num].position = new Vector3(0f, 0f, 10000f);
+                                arrPar[j].position = new Vector3(0f, 0f, 10000f);
                             }
-                            vec4 = new Vector3(arrPar[num].position.x, arrPar[num].position.y, Z);
-                            arrPar[num].position = Vector3.Lerp(arrPar[num].position, vec4, speed);
+                            vec4 = new Vector3(arrPar[j].position.x, arrPar[j].position.y, Z);
+                            arrPar[j].position = Vector3.Lerp(arrPar[j].position, vec4, speed);
                         }
                     }
                 }
@@ -185,9 +185,9 @@ public class chm_gao_QinQi : UnityEngine.MonoBehaviour
             }
         }
         //烧杯底部100多个粒子
-        int num = PsShuiDi.GetParticles(arrPar);
+        int particleCount = PsShuiDi.GetParticles(arrPar);
         int count = 0;
-        for (int j = 0; j < num; j++)
+        for (int j = 0; j < particleCount; j++)
         {
             if (arrPar[j].position.z > 0.06f)
             {
@@ -252,9 +252,9 @@ public class chm_gao_QinQi : UnityEngine.MonoBehaviour
     //统计高于0.06的粒子数
     public void OnJishu()
     {
-        int num = PsShuiDi.GetParticles(arrPar);
+        int particleCount = PsShuiDi.GetParticles(arrPar);
         int count = 0;
-        for (int j = 0; j < num; j++)
+        for (int j = 0; j < particleCount; j++)
         {
             if (arrPar[j].position.z > 0.06f)
             {
