@@ -123,13 +123,13 @@ public partial class FeiZhi_S : MonoBehaviour
 		if (iDianRanState == 2)
 		{
 			iHeatingType_HC = 3f;
-			float num = labObj.chemContainer.yp_mol[labObj.chemContainer.GetYPIndex("二氧化氮四氧化二氮")];
+			float fuelMol = labObj.chemContainer.yp_mol[labObj.chemContainer.GetYPIndex("二氧化氮四氧化二氮")];
 			// Size and colour scale with the fuel left against the starting 0.1 mol; e.g. at 0.05
 			// mol the ratio is 0.5, giving scale (0.5, 0.1776, 0.5) and red (36 + 105) / 255.
-			gmeBodyCube.transform.localScale = new Vector3(num / 0.1f, num / 0.1f * 0.35521f, num / 0.1f);
+			gmeBodyCube.transform.localScale = new Vector3(fuelMol / 0.1f, fuelMol / 0.1f * 0.35521f, fuelMol / 0.1f);
 			// At full fuel the colour is (246, 242, 242) / 255 and it darkens toward (36, 31, 31)
 			// / 255 as the fuel reaches zero.
-			mat_Body.color = new Color((36f + 210f * num / 0.1f) / 255f, (31f + 211f * num / 0.1f) / 255f, (31f + 211f * num / 0.1f) / 255f);
+			mat_Body.color = new Color((36f + 210f * fuelMol / 0.1f) / 255f, (31f + 211f * fuelMol / 0.1f) / 255f, (31f + 211f * fuelMol / 0.1f) / 255f);
 			LabObjectChem labBeaker = null;
 			string parentName = labObj.parentName;
 			float outDistance = 0f;
@@ -333,18 +333,18 @@ public partial class FeiZhi_S : MonoBehaviour
 			return;
 		}
 		Vector3 position = gmeFire.transform.position;
-		float num = 0f;
+		float movedDistance = 0f;
 		// OldPos equal to Vector3.zero is treated as no previous sample, so the first call
 		// measures a distance of 0 instead of a jump from the origin.
 		if (OldPos != Vector3.zero)
 		{
-			num = Vector3.Distance(position, OldPos);
+			movedDistance = Vector3.Distance(position, OldPos);
 		}
 		OldPos = position;
 		// Speed is distance moved since the last call divided by this frame's delta time; e.g. 0.1
 		// units in a 0.016 s frame is 6.25 units per second, above the 5 limit, so
 		// _KongQiStartSize is zeroed.
-		if (num / Time.deltaTime > 5f)
+		if (movedDistance / Time.deltaTime > 5f)
 		{
 			_KongQiStartSize = 0f;
 		}

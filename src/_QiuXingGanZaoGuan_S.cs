@@ -267,7 +267,7 @@ public class _QiuXingGanZaoGuan_S : MonoBehaviour
                 // change, not every frame.
                 labObj.isChanged = false;
 
-                bool b = false;
+                bool useSolveMaterial = false;
                 for (var i = 0; i < labObj.chemContainer.yp.Count; i++)
                 {
                     string symbol = labObj.chemContainer.yp[i].symbol;
@@ -276,12 +276,12 @@ public class _QiuXingGanZaoGuan_S : MonoBehaviour
                     // Otherwise the Empty material is used.
                     if ((symbol == "SIO2" || symbol == "H+(aq)" || symbol == "OH-(aq)" || symbol == "SOL") && (labObj.chemContainer.yp_mol[i] > 0.01f))
                     {
-                        b = true;
+                        useSolveMaterial = true;
                         break;
                     }
                 }
 
-                if (b == true)
+                if (useSolveMaterial == true)
                 {
                     MRInnerSolidMesh1.material = Resources.Load("0411-清洗液-Solve") as Material;
                     MRInnerSolidMesh2.material = Resources.Load("0411-清洗液-Solve") as Material;

@@ -165,12 +165,12 @@ public class _ZH_TongPian_S052 : MonoBehaviour
         {
             labObj.chemContainer.isAutoFanYingNeedUpdate = true;
         }
-        float num = labObj.chemContainer.yp_mol[labObj.chemContainer.GetYPIndex("肉桂酸")];
+        float rouGuiSuanMol = labObj.chemContainer.yp_mol[labObj.chemContainer.GetYPIndex("肉桂酸")];
         // Height follows the remaining amount relative to the 0.05 loaded in Start, so 0.05 gives
         // scale 1 and 0.025 gives 0.5; at zero the object and its collider flatten to zero height.
-        gameObject.transform.localScale = new Vector3(1f, num / 0.05f, 1f);
+        gameObject.transform.localScale = new Vector3(1f, rouGuiSuanMol / 0.05f, 1f);
         // The collider is scaled the same way so its shape stays in step with the visible height.
-        gmeCollider.transform.localScale = new Vector3(1f, num / 0.05f, 1f);
+        gmeCollider.transform.localScale = new Vector3(1f, rouGuiSuanMol / 0.05f, 1f);
         // Mass is rebuilt from zero every frame so the additions below never pile up across
         // frames.
         labObj.mass = 0f;

@@ -77,10 +77,10 @@ public partial class chm_chu_083_S : MonoBehaviour
                 allgameobject.Add(current.gmeObj);
             }
         }
-        for (int num = 0; num < allgameobject.Count; num++)
+        for (int index = 0; index < allgameobject.Count; index++)
         {
-            _V3.Add(allgameobject[num].transform.position);
-            _Quaternion.Add(allgameobject[num].transform.rotation);
+            _V3.Add(allgameobject[index].transform.position);
+            _Quaternion.Add(allgameobject[index].transform.rotation);
         }
         gmeSuLiao = Lab3D.GetChildGameObjectByName(gmeShiGuan, vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(106304));
     }

@@ -27,13 +27,13 @@ public class chm_gao_035_ShuiCao : MonoBehaviour
 		labObj.isSeparateXZ = true;
 		// Records the prefab's own physics settings so the Update method can restore them after
 		// the object has been frozen.
-		Rigidbody component = labObj.gmeObj.GetComponent<Rigidbody>();
-		if (component != null)
+		Rigidbody body = labObj.gmeObj.GetComponent<Rigidbody>();
+		if (body != null)
 		{
 			labObj.isRigidbody = true;
-			labObj.isUseGravity = component.useGravity;
-			labObj.isKinematic = component.isKinematic;
-			labObj.mass = component.mass;
+			labObj.isUseGravity = body.useGravity;
+			labObj.isKinematic = body.isKinematic;
+			labObj.mass = body.mass;
 		}
 		else
 		{

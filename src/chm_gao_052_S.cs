@@ -249,8 +249,8 @@ public class chm_gao_052_S : MonoBehaviour
             && labShiGuan2.chemContainer.yp_tiji[index] > labShiGuan2.chemContainer.all_qiti_tiji - 1e-06)
         {
             gmeShou.SetActive(true);
-            Vector3 vector = new Vector3(0, labShiGuan2.labRongQi.talmeRelPoint.y / 2f - 0.0006f, 0);
-            Vector3 pos = labShiGuan2.gmeObj.transform.TransformPoint(vector);
+            Vector3 pivotLocal = new Vector3(0, labShiGuan2.labRongQi.talmeRelPoint.y / 2f - 0.0006f, 0);
+            Vector3 pos = labShiGuan2.gmeObj.transform.TransformPoint(pivotLocal);
             labShiGuan2.gmeObj.transform.RotateAround(pos, Vector3.forward, -45);
         }
 
