@@ -23,7 +23,7 @@ public class CreatCircle : MonoBehaviour
         float circleAngle = 360;
         VertixArgu[0] = Vector3.zero;
         // 0.017453292 is π/180, so 360 gives 2π and Angle_P is 2π/1000 per slice.
-        float angle_AB = 0.017453292f * circleAngle; //定义弧度
+        float angle_AB = Mathf.Deg2Rad * circleAngle; //定义弧度
         float angle_W = 0;
         float Angle_P = angle_AB / splitnum;//算出每个Triangle的平均角度
 

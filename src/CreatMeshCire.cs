@@ -25,7 +25,7 @@ private void Creatmesh(float radiu, int splitnum)
     vertices[0] = Vector3.zero;
     float fullTurnDegrees = 360f;
     // Step angle in radians; for splitnum 4 this is 2π/4 ≈ 1.5708.
-    float stepAngle = 0.017453292f * fullTurnDegrees / (float)splitnum;
+    float stepAngle = Mathf.Deg2Rad * fullTurnDegrees / (float)splitnum;
     float angle = 0f;
     for (int i = 1; i < vertexCount; i++)
         {

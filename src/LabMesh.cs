@@ -420,7 +420,7 @@ public static partial class LabMesh
         // The tiny epsilon keeps values such as 360/7.5 from truncating one short because of float
         // error.
         j = (int)(360.0f / degStep + 0.00001f);
-        step = degStep * 0.017453292f;
+        step = degStep * Mathf.Deg2Rad;
         o = Mathf.Sqrt((1.0f + h * h * b) * a);
         // The array is sized for rows from y = h down to just past 0, plus one spare row.
         R = new float[(int)((h + 0.5 * i) / i) + 1, 4];
@@ -668,7 +668,7 @@ public static partial class LabMesh
         // The segment count is worked out the same way as in CreatSolidMesh, so the vertex layout
         // matches initMesh.
         int count = (int)(360.0f / degStep + 0.00001f);
-        float step = degStep * 0.017453292f;
+        float step = degStep * Mathf.Deg2Rad;
         // The number of height rows is recovered from the vertex count. Integer division drops the
         // bottom-cap vertices, since they are fewer than one ring.
         int heightCount = initMesh.vertexCount / (count * 6) + 1;

@@ -215,7 +215,7 @@ public partial class Rotate_GameObject : MonoBehaviour
                 if (shapesH.transform.localEulerAngles.z <= 180)
                 {
                     float Andg = 180f - this.transform.localEulerAngles.z;
-                    float x = hkq * Mathf.Cos(Andg * 0.017453292f);
+                    float x = hkq * Mathf.Cos(Andg * Mathf.Deg2Rad);
                     if (this.transform.position.y - x < 0)
                     {
                         this.transform.position = new Vector3(this.transform.position.x, x, this.transform.position.z);
@@ -224,7 +224,7 @@ public partial class Rotate_GameObject : MonoBehaviour
                 else
                 {
                     float Andg = this.transform.localEulerAngles.z - 180f;
-                    float y = hkq * Mathf.Cos(Andg * 0.017453292f);
+                    float y = hkq * Mathf.Cos(Andg * Mathf.Deg2Rad);
                     if (this.transform.position.y - y < 0)
                     {
                         this.transform.position = new Vector3(this.transform.position.x, y, this.transform.position.z);

@@ -428,7 +428,7 @@ public class RuanGuan_ : MonoBehaviour
         {
             // The tilt from oldTalmeRelDeg is converted from degrees to radians (0.017453292 =
             // π/180).
-            float tilt = rongQi.oldTalmeRelDeg * 0.017453292f;
+            float tilt = rongQi.oldTalmeRelDeg * Mathf.Deg2Rad;
             for (int f = 0; f < count; f++)
             {
                 Vector3 local = container.InverseTransformPoint(particles[f].position);
@@ -970,7 +970,7 @@ public class RuanGuan_ : MonoBehaviour
             }
             // Radians are recomputed from the possibly snapped degrees, so the dragged end is
             // moved onto the snapped direction.
-            radians = degrees / 180f * 3.1415927f;
+            radians = degrees / 180f * Mathf.PI;
             // The segment's x scale is length * 100. For example, a length of 0.2 gives a scale of
             // 20.
             shapesH.transform.localScale = new Vector3(length * 100f, 1f, 1f);

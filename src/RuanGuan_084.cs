@@ -642,7 +642,7 @@ public class RuanGuan_084 : MonoBehaviour
                 else if (Mathf.Abs(deg - 360) < 3)
                     deg = 0;
             }
-            rad = deg / 180f * 3.1415927f;
+            rad = deg / 180f * Mathf.PI;
             // Mesh scale is 100 per world unit. A length of 0.05 gives x scale 5.
             shapesH.transform.localScale = new Vector3(length * 100, 1, 1);
             shapesH.transform.rotation = Quaternion.identity;

@@ -349,7 +349,7 @@ public class _ChangJingLouDou_S : MonoBehaviour
 		{
 			// oldTalmeRelDeg is converted to radians for the tilted-plane test below. 0.017453292
 			// is pi / 180.
-			float talmeRelRad = rongQi.oldTalmeRelDeg * 0.017453292f;
+			float talmeRelRad = rongQi.oldTalmeRelDeg * Mathf.Deg2Rad;
 			for (int n = 0; n < count; n++)
 			{
 				Vector3 local = rongQiTransform.InverseTransformPoint(particles[n].position);

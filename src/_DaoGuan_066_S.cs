@@ -747,7 +747,7 @@ public class _DaoGuan_066_S : MonoBehaviour
             }
             // Radians are rebuilt from the snapped angle so the end placed below lies exactly on
             // the snapped axis.
-            angleRad = angle / 180f * 3.1415927f;
+            angleRad = angle / 180f * Mathf.PI;
 
             shapesH.transform.localScale = new Vector3(distance * 100f, 1f, 1f);
             shapesH.transform.rotation = Quaternion.identity;
@@ -1200,7 +1200,7 @@ public class _DaoGuan_066_S : MonoBehaviour
         else
         {
             // oldTalmeRelDeg is turned into radians so the removal plane tilts with the container.
-            float tilt = otherLabObj.labRongQi.oldTalmeRelDeg * 0.017453292f;
+            float tilt = otherLabObj.labRongQi.oldTalmeRelDeg * Mathf.Deg2Rad;
             for (int f = 0; f < count; f++)
             {
                 Vector3 local = otherLabObj.gmeObj.transform.InverseTransformPoint(particles[f].position);

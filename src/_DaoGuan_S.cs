@@ -371,7 +371,7 @@ public class _DaoGuan_S : MonoBehaviour
 
         var labRongQi = otherLabobj.labRongQi;
         bool isDaoZhi = labRongQi.isDaoZhi;
-        float radDaoGuan = labRongQi.oldTalmeRelDeg * 0.017453292f;
+        float radDaoGuan = labRongQi.oldTalmeRelDeg * Mathf.Deg2Rad;
         int topIndex = labRongQi.HRCount - 1;
 
         // 更改所有粒子属性 

@@ -418,7 +418,7 @@ public partial class _FenYeLouDouQiu_S : MonoBehaviour {
         else {
             // Tilt angle of the vessel converted from degrees to radians. The test below compares
             // the height of each particle across that tilt with the height of the cut plane.
-            float radDeg = otherLabobj.labRongQi.oldTalmeRelDeg * 0.017453292f;
+            float radDeg = otherLabobj.labRongQi.oldTalmeRelDeg * Mathf.Deg2Rad;
             for (int i = 0; i < pCount; i++) {
                 Vector3 oldPosition = otherLabobj.gmeObj.transform.InverseTransformPoint(particles[i].position);
                 float y = oldPosition.y;

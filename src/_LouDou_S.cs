@@ -286,7 +286,7 @@ public class _LouDou_S : MonoBehaviour
 		int count = ps.GetParticles(particles);
 		bool isDaoZhi = otherLabobj.labRongQi.isDaoZhi;
 		// oldTalmeRelDeg is in degrees; 0.017453292 is pi / 180.
-		float talmeRelRad = otherLabobj.labRongQi.oldTalmeRelDeg * 0.017453292f;
+		float talmeRelRad = otherLabobj.labRongQi.oldTalmeRelDeg * Mathf.Deg2Rad;
 		for (int k = 0; k < count; k++)
 		{
 			Vector3 local = otherTransform.InverseTransformPoint(particles[k].position);

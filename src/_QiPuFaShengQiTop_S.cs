@@ -409,7 +409,7 @@ public class _QiPuFaShengQiTop_S : MonoBehaviour
 		}
 		else
 		{
-			float tiltRad = otherLabobj.labRongQi.oldTalmeRelDeg * 0.017453292f;
+			float tiltRad = otherLabobj.labRongQi.oldTalmeRelDeg * Mathf.Deg2Rad;
 			for (int j = 0; j < count; j++)
 			{
 				Vector3 localPos = otherLabobj.gmeObj.transform.InverseTransformPoint(particles[j].position);

@@ -291,11 +291,11 @@ public class chm_chu_009_YaoShao : MonoBehaviour
         if (labObj.labRongQi.isForceDeg)
         {
             // 0.017453292 is pi / 180, converting degrees to radians.
-            deg = labObj.labRongQi.forceDeg * 0.017453292f;
+            deg = labObj.labRongQi.forceDeg * Mathf.Deg2Rad;
         }
         else
         {
-            deg = labObj.labRongQi.oldTalmeRelDeg * 0.017453292f;
+            deg = labObj.labRongQi.oldTalmeRelDeg * Mathf.Deg2Rad;
         }
         return labObj.labRongQi.cutPlanePosition.y * Mathf.Cos(deg) + labObj.labRongQi.cutPlanePosition.x * Mathf.Sin(deg);
     }

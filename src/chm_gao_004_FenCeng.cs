@@ -237,7 +237,7 @@ public class chm_gao_004_FenCeng : MonoBehaviour
 		float[,] hrStep = otherLabobj.labRongQi.HRStep;
 		int lastStep = otherLabobj.labRongQi.HRCount - 1;
 		float fF = 0.0025f;
-		float deg = otherLabobj.labRongQi.oldTalmeRelDeg * 0.017453292f;
+		float deg = otherLabobj.labRongQi.oldTalmeRelDeg * Mathf.Deg2Rad;
 		
 		for(int i = 0; i < sizePSP; i++)
 		{

@@ -367,10 +367,10 @@ public partial class chm_gao_005_HuoChai_S : MonoBehaviour
                 labObj.parentName = parentLabObjChem.name;
                 labObj.chemContainer.parentLabObj = parentLabObjChem;
                 float o2Mol = 0f;
-                int h2Index = parentLabObjChem.chemContainer.GetYPIndex("O2");
-                if (h2Index != -1)
+                int o2Index = parentLabObjChem.chemContainer.GetYPIndex("O2");
+                if (o2Index != -1)
                 {
-                    o2Mol = parentLabObjChem.chemContainer.yp_mol[h2Index];
+                    o2Mol = parentLabObjChem.chemContainer.yp_mol[o2Index];
                 }
                 // An almost empty gas space (under 5e-05 mol) is treated as ordinary air, the same
                 // 0.21 share used outside any container, so the flame neither grows nor dies

@@ -105,7 +105,7 @@ public class chm_gao_033_WanDaoGuan : MonoBehaviour
 		int particleCount = ps.GetParticles(particles);
 		var rongQi = otherLabobj.labRongQi;
 		bool isDaoZhi = rongQi.isDaoZhi;
-		float rad = rongQi.oldTalmeRelDeg * 0.017453292f;
+		float rad = rongQi.oldTalmeRelDeg * Mathf.Deg2Rad;
 		float margin = 0.0025f;
 		for (int i = 0; i < particleCount; i++)
 		{

@@ -283,7 +283,7 @@ public class chm_gao_035_DaoGuan : MonoBehaviour
     // from degrees to radians.
     if (!rongQi.isDaoZhi)
     {
-      talmeRelRad = rongQi.oldTalmeRelDeg * 0.017453292f;
+      talmeRelRad = rongQi.oldTalmeRelDeg * Mathf.Deg2Rad;
     }
 
     for (int psNo = 0; psNo < particleCount; psNo++)
@@ -735,7 +735,7 @@ public class chm_gao_035_DaoGuan : MonoBehaviour
         else if (Mathf.Abs(indicateAngle - 270) < 3f) indicateAngle = 270;
         else if (Mathf.Abs(indicateAngle - 360) < 3f) indicateAngle = 0;
       }
-      indicateRad = indicateAngle / 180f * 3.1415927f;
+      indicateRad = indicateAngle / 180f * Mathf.PI;
 
       // The horizontal shape is modelled with 100 scale units per world unit, so 0.05 apart gives
       // x scale 5.

@@ -442,7 +442,7 @@ public class chm_gao_035_RuanGuan : MonoBehaviour
                     deg = 0f;
                 }
             }
-            rad = deg / 180f * 3.1415927f;
+            rad = deg / 180f * Mathf.PI;
 
             // An x scale of length × 100 means the tube mesh is 0.01 long at scale 1.
             shapesH.transform.localScale = new Vector3(length * 100f, 1f, 1f);
@@ -1106,7 +1106,7 @@ public class chm_gao_035_RuanGuan : MonoBehaviour
         float talmeRelRad = 0f;
         if (!isDaoZhi)
         {
-            talmeRelRad = labRongQi.oldTalmeRelDeg * 0.017453292f;
+            talmeRelRad = labRongQi.oldTalmeRelDeg * Mathf.Deg2Rad;
         }
 
         for (int j = 0; j < numParticlesAlive; j++)

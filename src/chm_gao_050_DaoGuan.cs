@@ -445,7 +445,7 @@ public class chm_gao_050_DaoGuan : MonoBehaviour {
                 }
             } else {
                 // Converts degrees to radians; 0.017453292 is π/180.
-                float talmeRelRad = otherLabobj.labRongQi.oldTalmeRelDeg * 0.017453292f;
+                float talmeRelRad = otherLabobj.labRongQi.oldTalmeRelDeg * Mathf.Deg2Rad;
 
                 // Tests which side of the tilted cut plane the bubble is on, by projecting the
                 // point and the plane's anchor onto the plane normal (sin, cos).

@@ -392,11 +392,11 @@ public class chm_gao_090_S : MonoBehaviour
 		{
 			// Converts degrees to radians. A forced tilt angle takes priority over the tube's
 			// current pour angle.
-			deg = labObj.labRongQi.forceDeg * 0.017453292f;
+			deg = labObj.labRongQi.forceDeg * Mathf.Deg2Rad;
 		}
 		else
 		{
-			deg = labObj.labRongQi.oldTalmeRelDeg * 0.017453292f;
+			deg = labObj.labRongQi.oldTalmeRelDeg * Mathf.Deg2Rad;
 		}
 		for (int index = 0; index < particleCount; index++)
 		{

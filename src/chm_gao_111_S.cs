@@ -670,11 +670,11 @@ public class chm_gao_111_S : MonoBehaviour {
 
             // The tilt angle in degrees is turned into radians; a forced angle overrides the
             // current tilt.
-            tanRad = labObj.labRongQi.oldTalmeRelDeg * 0.017453292f;
+            tanRad = labObj.labRongQi.oldTalmeRelDeg * Mathf.Deg2Rad;
         }
         else
         {
-            tanRad = labObj.labRongQi.forceDeg * 0.017453292f;
+            tanRad = labObj.labRongQi.forceDeg * Mathf.Deg2Rad;
         }
 
         for (index = 0; index < count; index++)

@@ -187,7 +187,7 @@ public class chm_gao_WanDaoGuan : MonoBehaviour
         {
             // Converts the tilt from degrees to radians (0.017453292 is pi/180) for the Sin and
             // Cos calls below. When upright, tDeg stays 0 and is not used.
-            tDeg = otherLabobj.labRongQi.oldTalmeRelDeg * 0.017453292f;
+            tDeg = otherLabobj.labRongQi.oldTalmeRelDeg * Mathf.Deg2Rad;
         }
 
         for (int i = 0; i < numParticles; i++)
