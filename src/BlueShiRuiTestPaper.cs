@@ -166,8 +166,8 @@ public class BlueShiRuiTestPaper : MonoBehaviour
 			}
 			else if (this.labObj.gmeObj.layer == LayerMask.NameToLayer(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(2812)) || this.labObj.linkedTos.Count == 1)
 			{
-				GameObject gameObject = Lab3D.FindLabObjectByGuid(linkedTo.guid).gmeObj;
-				this.labObj.gmeObj.transform.position = new Vector3(this.labObj.gmeObj.transform.position.x, this.labObj.gmeObj.transform.position.y, gameObject.transform.position.z);
+				GameObject linkedObj = Lab3D.FindLabObjectByGuid(linkedTo.guid).gmeObj;
+				this.labObj.gmeObj.transform.position = new Vector3(this.labObj.gmeObj.transform.position.x, this.labObj.gmeObj.transform.position.y, linkedObj.transform.position.z);
 			}
 		}
 	}

@@ -314,8 +314,8 @@ public partial class FeiZhi_S : MonoBehaviour
 			{
 				if (Lab3D.FindLabObjectByGuid(linkTo.guid) != null)
 				{
-					GameObject gameObject = Lab3D.FindLabObjectByGuid(linkTo.guid).gmeObj;
-					labObj.gmeObj.transform.position = new Vector3(labObj.gmeObj.transform.position.x, labObj.gmeObj.transform.position.y, gameObject.transform.position.z);
+					GameObject linkedObj = Lab3D.FindLabObjectByGuid(linkTo.guid).gmeObj;
+					labObj.gmeObj.transform.position = new Vector3(labObj.gmeObj.transform.position.x, labObj.gmeObj.transform.position.y, linkedObj.transform.position.z);
 				}
 			}
 		}

@@ -103,9 +103,9 @@ public class FenBi : MonoBehaviour
 	[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 	public void UpdateLinkToPropertys()
 	{
-		foreach (Lab3D.LinkToProperty current in labObj.linkToPropertys)
+		foreach (Lab3D.LinkToProperty linkToProperty in labObj.linkToPropertys)
 		{
-			current.position = labObj.gmeObj.transform.position;
+			linkToProperty.position = labObj.gmeObj.transform.position;
 		}
 	}
 
@@ -118,16 +118,16 @@ public class FenBi : MonoBehaviour
 		{
 			return;
 		}
-		foreach (Lab3D.LinkedTo current in labObj.linkedTos)
+		foreach (Lab3D.LinkedTo linkedTo in labObj.linkedTos)
 		{
-			if (current.linkType != "绝对")
+			if (linkedTo.linkType != "绝对")
 			{
-				labObj.gmeObj.transform.position = current.linkByProperty.position + current.relativePosition;
+				labObj.gmeObj.transform.position = linkedTo.linkByProperty.position + linkedTo.relativePosition;
 			}
 			else if (labObj.gmeObj.layer == LayerMask.NameToLayer("标签") || labObj.linkedTos.Count == 1)
 			{
-				GameObject gameObject = Lab3D.FindLabObjectByGuid(current.guid).gmeObj;
-				labObj.gmeObj.transform.position = new Vector3(labObj.gmeObj.transform.position.x, labObj.gmeObj.transform.position.y, gameObject.transform.position.z);
+				GameObject linkedObj = Lab3D.FindLabObjectByGuid(linkedTo.guid).gmeObj;
+				labObj.gmeObj.transform.position = new Vector3(labObj.gmeObj.transform.position.x, labObj.gmeObj.transform.position.y, linkedObj.transform.position.z);
 			}
 		}
 	}

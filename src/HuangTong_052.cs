@@ -223,12 +223,12 @@ public partial class HuangTong_052 : MonoBehaviour
     {
         if (!other.gameObject.name.StartsWith("zhuan_mz4") && !other.gameObject.name.StartsWith("zhuan_mz5"))
             return;
-        foreach (Transform transform in other.gameObject.transform.parent)
+        foreach (Transform child in other.gameObject.transform.parent)
         {
             // Only scratch children that still have zero scale, meaning they never grew, are
             // destroyed on exit.
-            if (transform.name == "scratchParent" && transform.localScale == Vector3.zero)
-                Object.Destroy(transform.gameObject);
+            if (child.name == "scratchParent" && child.localScale == Vector3.zero)
+                Object.Destroy(child.gameObject);
         }
     }
 
@@ -257,18 +257,18 @@ public partial class HuangTong_052 : MonoBehaviour
             if (linkedTo.linkType != "frame_part")
             {
                 labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
-                Transform transform = labObj.gmeObj.transform;
+                Transform gmeObjTransform = labObj.gmeObj.transform;
                 Vector3 linkedPosition = labObj.gmeObj.transform.position =
                     linkedTo.linkByProperty.position + linkedTo.relativePosition;
-                transform.position = linkedPosition;
+                gmeObjTransform.position = linkedPosition;
             }
             else if ((labObj.gmeObj.layer == LayerMask.NameToLayer("Tube") || labObj.linkedTos.Count == 1) &&
                      Lab3D.FindLabObjectByGuid(linkedTo.guid) != null)
             {
-                GameObject gameObject = Lab3D.FindLabObjectByGuid(linkedTo.guid).gmeObj;
+                GameObject linkedObj = Lab3D.FindLabObjectByGuid(linkedTo.guid).gmeObj;
                 labObj.gmeObj.transform.position =
                     new Vector3(labObj.gmeObj.transform.position.x, labObj.gmeObj.transform.position.y,
-                        gameObject.transform.position.z);
+                        linkedObj.transform.position.z);
             }
         }
     }

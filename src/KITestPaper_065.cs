@@ -154,9 +154,9 @@ public class KITestPaper_065 : MonoBehaviour
 			}
 			else if (labObj.gmeObj.layer == LayerMask.NameToLayer(DyyVDbaRvM1YfIq9il.KX0HrYNeb(2812)) || labObj.linkedTos.Count == 1)
 			{
-				GameObject gameObject = Lab3D.FindLabObjectByGuid(linkedTo.guid).gmeObj;
+				GameObject linkedObj = Lab3D.FindLabObjectByGuid(linkedTo.guid).gmeObj;
 				// Only z is taken from the linked object; x and y stay where they are.
-				labObj.gmeObj.transform.position = new Vector3(labObj.gmeObj.transform.position.x, labObj.gmeObj.transform.position.y, gameObject.transform.position.z);
+				labObj.gmeObj.transform.position = new Vector3(labObj.gmeObj.transform.position.x, labObj.gmeObj.transform.position.y, linkedObj.transform.position.z);
 			}
 		}
 	}

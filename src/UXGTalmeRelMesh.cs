@@ -201,10 +201,10 @@ public class UXGTalmeRelMesh : MonoBehaviour
 			{
 				continue;
 			}
-			GameObject gameObject = Lab3D.FindLabObjectByGuid(linkedTo.guid).gmeObj;
+			GameObject linkedObj = Lab3D.FindLabObjectByGuid(linkedTo.guid).gmeObj;
 			// Only the z coordinate is copied from the partner, so the container stays in the
 			// partner's plane while keeping its own x and y.
-			labObj.gmeObj.transform.position = new Vector3(labObj.gmeObj.transform.position.x, labObj.gmeObj.transform.position.y, gameObject.transform.position.z);
+			labObj.gmeObj.transform.position = new Vector3(labObj.gmeObj.transform.position.x, labObj.gmeObj.transform.position.y, linkedObj.transform.position.z);
 		}
 	}
 }

@@ -197,18 +197,18 @@ public class YaoShao_021_S : MonoBehaviour
 					}
 					if ((_ShiGuang.transform.localEulerAngles.z >= 45f && _ShiGuang.transform.localEulerAngles.z <= 90f) || (_ShiGuang.transform.localEulerAngles.z >= 270f && _ShiGuang.transform.localEulerAngles.z <= 315f))
 					{
-						GameObject gameObject = base.transform.Find("Text(Clone)").gameObject;
-						if (gameObject.transform.localEulerAngles.x == 0f)
+						GameObject textLabel = base.transform.Find("Text(Clone)").gameObject;
+						if (textLabel.transform.localEulerAngles.x == 0f)
 						{
-							float labelAngleX = gameObject.transform.localEulerAngles.x - 1f;
-							gameObject.transform.localEulerAngles = new Vector3(labelAngleX, gameObject.transform.localEulerAngles.y, gameObject.transform.localEulerAngles.z);
+							float labelAngleX = textLabel.transform.localEulerAngles.x - 1f;
+							textLabel.transform.localEulerAngles = new Vector3(labelAngleX, textLabel.transform.localEulerAngles.y, textLabel.transform.localEulerAngles.z);
 						}
-						if (gameObject.transform.localEulerAngles.x > 280f)
+						if (textLabel.transform.localEulerAngles.x > 280f)
 						{
 							// Label tilts at about 52.67 degrees per second while the spoon is
 							// tipped, down to 280.
-							float labelAngleX = gameObject.transform.localEulerAngles.x - Time.deltaTime * 52.666668f;
-							gameObject.transform.localEulerAngles = new Vector3(labelAngleX, gameObject.transform.localEulerAngles.y, gameObject.transform.localEulerAngles.z);
+							float labelAngleX = textLabel.transform.localEulerAngles.x - Time.deltaTime * 52.666668f;
+							textLabel.transform.localEulerAngles = new Vector3(labelAngleX, textLabel.transform.localEulerAngles.y, textLabel.transform.localEulerAngles.z);
 						}
 					}
 				}

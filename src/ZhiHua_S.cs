@@ -158,10 +158,10 @@ public class ZhiHua_S : MonoBehaviour
 				// Non-matching links pin the flower to its target's position plus offset, made
 				// kinematic so physics does not move it.
 				this.labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
-				Transform transform = this.labObj.gmeObj.transform;
+				Transform gmeObjTransform = this.labObj.gmeObj.transform;
 				Vector3 position = linkedTo.linkByProperty.position + linkedTo.relativePosition;
 				this.labObj.gmeObj.transform.position = position;
-				transform.position = position;
+				gmeObjTransform.position = position;
 			}
 			else if (this.labObj.gmeObj.layer == LayerMask.NameToLayer(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(2812)) || this.labObj.linkedTos.Count == 1)
 			{
