@@ -358,11 +358,11 @@ public partial class _BoLiBangC_S : MonoBehaviour
 		{
 			while (linkedToEnumerator.MoveNext())
 			{
-				Lab3D.LinkedTo current = linkedToEnumerator.Current;
-				if (current.linkType != DyyVDbaRvM1YfIq9il.KX0HrYNeb(2940))
+				Lab3D.LinkedTo linkedTo = linkedToEnumerator.Current;
+				if (linkedTo.linkType != DyyVDbaRvM1YfIq9il.KX0HrYNeb(2940))
 				{
 					labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
-					labObj.gmeObj.transform.position = current.linkByProperty.position + current.relativePosition;
+					labObj.gmeObj.transform.position = linkedTo.linkByProperty.position + linkedTo.relativePosition;
 					continue;
 				}
 				// For this link type only z is copied from the linked object, and only when the
@@ -371,7 +371,7 @@ public partial class _BoLiBangC_S : MonoBehaviour
 				{
 					continue;
 				}
-				UnityEngine.GameObject gmeObj = Lab3D.FindLabObjectByGuid(current.guid).gmeObj;
+				UnityEngine.GameObject gmeObj = Lab3D.FindLabObjectByGuid(linkedTo.guid).gmeObj;
 				labObj.gmeObj.transform.position = new UnityEngine.Vector3(labObj.gmeObj.transform.position.x, labObj.gmeObj.transform.position.y, gmeObj.transform.position.z);
 			}
 		}

@@ -401,12 +401,12 @@ public class _JiQiPing_S : MonoBehaviour
     {
       Vector3 position = this.gameObject.transform.position;
       Vector3 eulerAngles = this.gameObject.transform.eulerAngles;
-      foreach (ParticleSystem current in Lab3D.psWorlds)
+      foreach (ParticleSystem psWorld in Lab3D.psWorlds)
       {
         // The buffer is sized from particleCount, and only the count returned by GetParticles is
         // used and written back.
-        ParticleSystem.Particle[] particleArray = new ParticleSystem.Particle[current.particleCount];
-        int count = current.GetParticles(particleArray);
+        ParticleSystem.Particle[] particleArray = new ParticleSystem.Particle[psWorld.particleCount];
+        int count = psWorld.GetParticles(particleArray);
         for (int index = 0; index < count; ++index)
         {
           // The containment test must run against last frame's pose, so the transform is put back
@@ -425,7 +425,7 @@ public class _JiQiPing_S : MonoBehaviour
           this.gameObject.transform.eulerAngles = eulerAngles;
           particleArray[index].position = this.transform.TransformPoint(pt);
         }
-        current.SetParticles(particleArray, count);
+        psWorld.SetParticles(particleArray, count);
       }
       // This restores the current pose even when no particle matched, because the loop may have
       // left the old pose applied.
@@ -598,16 +598,16 @@ public class _JiQiPing_S : MonoBehaviour
       }
       // While the bottle is upside down, its own link targets are turned off, so nothing can
       // attach to it.
-      foreach (Lab3D.LinkToProperty current in this.labObj.linkToPropertys)
+      foreach (Lab3D.LinkToProperty linkToProperty in this.labObj.linkToPropertys)
       {
-        if (current.linkType != "None")
-          current.isEnable = false;
+        if (linkToProperty.linkType != "None")
+          linkToProperty.isEnable = false;
       }
     }
     else
     {
-      foreach (Lab3D.LinkToProperty current in this.labObj.linkToPropertys)
-        current.isEnable = true;
+      foreach (Lab3D.LinkToProperty linkToProperty in this.labObj.linkToPropertys)
+        linkToProperty.isEnable = true;
     }
 
     this.labObj.labRongQi.DrawAll(this.labObj, ref this.gmeLiquidMesh, ref this.gmeGasMesh, ref this.gmeSolidMeshFenMo, ref this.gmeSolidMeshKeLi);
@@ -629,9 +629,9 @@ public class _JiQiPing_S : MonoBehaviour
     // buoyancy term, plus the linked objects. Linked objects being dragged on the Default layer
     // are left out.
     this.labObj.mass += this.labObj.chemContainer.all_zhi_liang * 0.001f - this.labObj.chemContainer.all_fuli;
-    foreach (Lab3D.LinkedBy current in this.labObj.linkedBys)
+    foreach (Lab3D.LinkedBy linkedBy in this.labObj.linkedBys)
     {
-      LabObject linkedByLabObject = Lab3D.FindLabObjectByGuid(current.linkByGuid);
+      LabObject linkedByLabObject = Lab3D.FindLabObjectByGuid(linkedBy.linkByGuid);
       if (Lab3D.mouseState == MouseState.MouseDown && linkedByLabObject.gmeObj.layer == LayerMask.NameToLayer("Default"))
         continue;
       this.labObj.mass += linkedByLabObject.mass;
@@ -713,22 +713,22 @@ public class _JiQiPing_S : MonoBehaviour
     // While the object is being dragged with the mouse, links do not move it.
     if (this.gmeObjMain.layer == LayerMask.NameToLayer("Default") && Lab3D.mouseState == MouseState.MouseDown)
       return;
-    foreach (Lab3D.LinkedTo current in this.labObj.linkedTos)
+    foreach (Lab3D.LinkedTo linkedTo in this.labObj.linkedTos)
     {
       // A typed link makes the bottle kinematic and pins it at the link point plus its relative
       // offset. A "None" link only copies the Z of the other object.
-      if (current.linkType != "None")
+      if (linkedTo.linkType != "None")
       {
         this.labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
-        this.labObj.gmeObj.transform.position = current.linkByProperty.position + current.relativePosition;
+        this.labObj.gmeObj.transform.position = linkedTo.linkByProperty.position + linkedTo.relativePosition;
         continue;
       }
       if (this.labObj.gmeObj.layer != LayerMask.NameToLayer("Default") && this.labObj.linkedTos.Count != 1)
         continue;
-      if (Lab3D.FindLabObjectByGuid(current.guid) == null)
+      if (Lab3D.FindLabObjectByGuid(linkedTo.guid) == null)
         continue;
-      GameObject gameObject = Lab3D.FindLabObjectByGuid(current.guid).gmeObj;
-      this.labObj.gmeObj.transform.position = new Vector3(this.labObj.gmeObj.transform.position.x, this.labObj.gmeObj.transform.position.y, gameObject.transform.position.z);
+      GameObject linkedObj = Lab3D.FindLabObjectByGuid(linkedTo.guid).gmeObj;
+      this.labObj.gmeObj.transform.position = new Vector3(this.labObj.gmeObj.transform.position.x, this.labObj.gmeObj.transform.position.y, linkedObj.transform.position.z);
     }
   }
 }

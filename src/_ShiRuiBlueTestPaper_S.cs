@@ -324,9 +324,9 @@ public class _ShiRuiBlueTestPaper_S : MonoBehaviour
 			}
 			else if (labObj.gmeObj.layer == LayerMask.NameToLayer("lab3ddessktop") || labObj.linkedTos.Count == 1)
 			{
-				GameObject gameObject = Lab3D.FindLabObjectByGuid(linkedTo.guid).gmeObj;
+				GameObject linkedObj = Lab3D.FindLabObjectByGuid(linkedTo.guid).gmeObj;
 				// A constant-force link only copies the z coordinate of the linked object.
-				labObj.gmeObj.transform.position = new Vector3(labObj.gmeObj.transform.position.x, labObj.gmeObj.transform.position.y, gameObject.transform.position.z);
+				labObj.gmeObj.transform.position = new Vector3(labObj.gmeObj.transform.position.x, labObj.gmeObj.transform.position.y, linkedObj.transform.position.z);
 			}
 		}
 	}

@@ -126,23 +126,23 @@ public class _ShuiCao_S : MonoBehaviour
 		{
 			return;
 		}
-		foreach (Lab3D.LinkedTo current in labObj.linkedTos)
+		foreach (Lab3D.LinkedTo linkedTo in labObj.linkedTos)
 		{
-			if (current.linkType != vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(2940))
+			if (linkedTo.linkType != vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(2940))
 			{
 				// Non-matching link types pin the trough to the linked point and make it
 				// kinematic, so physics stops moving it.
 				labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
-				labObj.gmeObj.transform.position = current.linkByProperty.position + current.relativePosition;
+				labObj.gmeObj.transform.position = linkedTo.linkByProperty.position + linkedTo.relativePosition;
 			}
 			else if (labObj.gmeObj.layer == LayerMask.NameToLayer(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(2812)) || labObj.linkedTos.Count == 1)
 			{
-				if (Lab3D.FindLabObjectByGuid(current.guid) == null)
+				if (Lab3D.FindLabObjectByGuid(linkedTo.guid) == null)
 				{
 					continue;
 				}
-				GameObject gameObject = Lab3D.FindLabObjectByGuid(current.guid).gmeObj;
-				labObj.gmeObj.transform.position = new Vector3(labObj.gmeObj.transform.position.x, labObj.gmeObj.transform.position.y, gameObject.transform.position.z);
+				GameObject linkedObj = Lab3D.FindLabObjectByGuid(linkedTo.guid).gmeObj;
+				labObj.gmeObj.transform.position = new Vector3(labObj.gmeObj.transform.position.x, labObj.gmeObj.transform.position.y, linkedObj.transform.position.z);
 			}
 		}
 	}

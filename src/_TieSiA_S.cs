@@ -86,11 +86,11 @@ public partial class _TieSiA_S : MonoBehaviour
 		}
 		ParticleSystem particleSystem = psSparks;
 		LabObjectChem labObjectChem = null;
-		foreach (LabObject current in Lab3D.labObjs)
+		foreach (LabObject labObject in Lab3D.labObjs)
 		{
-			if (current.name == labObj.parentName)
+			if (labObject.name == labObj.parentName)
 			{
-				labObjectChem = current as LabObjectChem;
+				labObjectChem = labObject as LabObjectChem;
 				break;
 			}
 		}
@@ -195,13 +195,13 @@ public partial class _TieSiA_S : MonoBehaviour
 			return;
 		}
 		LabObjectChem labObjectChem = null;
-		foreach (LabObject current in Lab3D.labObjs)
+		foreach (LabObject labObject in Lab3D.labObjs)
 		{
-			if (current.name == labObj.name)
+			if (labObject.name == labObj.name)
 			{
 				continue;
 			}
-			labObjectChem = current as LabObjectChem;
+			labObjectChem = labObject as LabObjectChem;
 			if (labObjectChem == null)
 			{
 				continue;
@@ -299,9 +299,9 @@ public partial class _TieSiA_S : MonoBehaviour
 			{
 				continue;
 			}
-			GameObject gameObject = Lab3D.FindLabObjectByGuid(linkedTo.guid).gmeObj;
+			GameObject linkedObj = Lab3D.FindLabObjectByGuid(linkedTo.guid).gmeObj;
 			// Torque links copy only z, and only while grabbed or when this is the sole link.
-			labObj.gmeObj.transform.position = new Vector3(labObj.gmeObj.transform.position.x, labObj.gmeObj.transform.position.y, gameObject.transform.position.z);
+			labObj.gmeObj.transform.position = new Vector3(labObj.gmeObj.transform.position.x, labObj.gmeObj.transform.position.y, linkedObj.transform.position.z);
 		}
 	}
 

@@ -376,20 +376,20 @@ public partial class _XiaoPenPing_S : MonoBehaviour
 		{
 			return;
 		}
-		foreach (Lab3D.LinkedTo current in labObj.linkedTos)
+		foreach (Lab3D.LinkedTo linkedTo in labObj.linkedTos)
 		{
-			if (current.linkType != "Anchor")
+			if (linkedTo.linkType != "Anchor")
 			{
 				// Any non-anchor link makes the body kinematic and puts it at the linked point
 				// plus its relative offset.
 				labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
-				Transform transform = labObj.gmeObj.transform;
-				Vector3 position = (labObj.gmeObj.transform.position = current.linkByProperty.position + current.relativePosition);
-				transform.position = position;
+				Transform gmeObjTransform = labObj.gmeObj.transform;
+				Vector3 position = (labObj.gmeObj.transform.position = linkedTo.linkByProperty.position + linkedTo.relativePosition);
+				gmeObjTransform.position = position;
 			}
-			else if ((labObj.gmeObj.layer == LayerMask.NameToLayer("VapMid2") || labObj.linkedTos.Count == 1) && Lab3D.FindLabObjectByGuid(current.guid) != null)
+			else if ((labObj.gmeObj.layer == LayerMask.NameToLayer("VapMid2") || labObj.linkedTos.Count == 1) && Lab3D.FindLabObjectByGuid(linkedTo.guid) != null)
 			{
-				GameObject gmeObj = Lab3D.FindLabObjectByGuid(current.guid).gmeObj;
+				GameObject gmeObj = Lab3D.FindLabObjectByGuid(linkedTo.guid).gmeObj;
 				labObj.gmeObj.transform.position = new Vector3(labObj.gmeObj.transform.position.x, labObj.gmeObj.transform.position.y, gmeObj.transform.position.z);
 			}
 		}

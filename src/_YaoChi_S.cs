@@ -444,8 +444,8 @@ public class _YaoChi_S : MonoBehaviour
 		// left.
 		labObj.chemContainer.ClearYP();
 		YPZhiLiangInYC = 0f;
-		Vector3 vector = gmeRongQi.transform.position - gmeObjMain.transform.position;
-		iTween.MoveTo(gmeObjMain, Lab3D.GetChildGameObjectStartsWith(gmeRongQi, "zuiBuZhong").transform.position - vector.normalized * 0.08f * gmeObjMain.transform.localScale.x, 1f);
+		Vector3 toRongQi = gmeRongQi.transform.position - gmeObjMain.transform.position;
+		iTween.MoveTo(gmeObjMain, Lab3D.GetChildGameObjectStartsWith(gmeRongQi, "zuiBuZhong").transform.position - toRongQi.normalized * 0.08f * gmeObjMain.transform.localScale.x, 1f);
 		yield return new WaitForSeconds(0.8f);
 		iTween.RotateTo(gmeObjMain, new Vector3(0f, 0f, 0f), 0.5f);
 		iTween.RotateTo(gmeChild, Vector3.zero, 0.5f);

@@ -69,8 +69,8 @@ public class _YaoShao_S : MonoBehaviour
 		if (base.gameObject.layer == LayerMask.NameToLayer("UI") && Lab3D.mouseState == MouseState.MouseDown && !_gmeYan.activeSelf)
 		{
 			base.transform.localEulerAngles = new Vector3(0f, 0f, -80f);
-			Transform transform = base.transform.Find("TiLong");
-			transform.transform.localEulerAngles = new Vector3(0f, 0f, 0f);
+			Transform tiLong = base.transform.Find("TiLong");
+			tiLong.transform.localEulerAngles = new Vector3(0f, 0f, 0f);
 		}
 		if (base.gameObject.layer == LayerMask.NameToLayer("UI") && Lab3D.mouseState == MouseState.MouseDown && _gmeYan.activeSelf)
 		{
@@ -154,8 +154,8 @@ public class _YaoShao_S : MonoBehaviour
 			else if (z >= 270f && z <= 315f)
 			{
 				base.transform.localEulerAngles = _ShiGuang.transform.localEulerAngles - new Vector3(0f, 0f, 90f);
-				Transform transform = base.transform.Find("TiLong");
-				transform.transform.localEulerAngles = new Vector3(0f, 180f, 180f);
+				Transform tiLong = base.transform.Find("TiLong");
+				tiLong.transform.localEulerAngles = new Vector3(0f, 180f, 180f);
 			}
 			_ShiGuang.GetComponent<CapsuleCollider>().isTrigger = true;
 			Vector3 position = YsPos.transform.position;
@@ -206,20 +206,20 @@ public class _YaoShao_S : MonoBehaviour
 				float z = _ShiGuang.transform.localEulerAngles.z;
 				if ((z >= 45f && z <= 90f) || (z >= 270f && z <= 315f))
 				{
-					GameObject gameObject = base.transform.Find("TiLong").gameObject;
+					GameObject tiLong = base.transform.Find("TiLong").gameObject;
 					// At exactly 0 the x angle is nudged below zero so Unity reports it near 360
 					// and the check below starts decreasing it.
-					if (gameObject.transform.localEulerAngles.x == 0f)
+					if (tiLong.transform.localEulerAngles.x == 0f)
 					{
-						float angleX = gameObject.transform.localEulerAngles.x - 1f;
-						gameObject.transform.localEulerAngles = new Vector3(angleX, gameObject.transform.localEulerAngles.y, gameObject.transform.localEulerAngles.z);
+						float angleX = tiLong.transform.localEulerAngles.x - 1f;
+						tiLong.transform.localEulerAngles = new Vector3(angleX, tiLong.transform.localEulerAngles.y, tiLong.transform.localEulerAngles.z);
 					}
-					if (gameObject.transform.localEulerAngles.x > 280f)
+					if (tiLong.transform.localEulerAngles.x > 280f)
 					{
 						// TiLong tilts down to 280 degrees at about 52.7 degrees per second. The
 						// loop below brings it back up toward 359.
-						float angleX = gameObject.transform.localEulerAngles.x - Time.deltaTime * 52.666668f;
-						gameObject.transform.localEulerAngles = new Vector3(angleX, gameObject.transform.localEulerAngles.y, gameObject.transform.localEulerAngles.z);
+						float angleX = tiLong.transform.localEulerAngles.x - Time.deltaTime * 52.666668f;
+						tiLong.transform.localEulerAngles = new Vector3(angleX, tiLong.transform.localEulerAngles.y, tiLong.transform.localEulerAngles.z);
 					}
 				}
 			}

@@ -316,8 +316,8 @@ public class _YingZhiBoLiGuan_S : MonoBehaviour
 			{
 				continue;
 			}
-			GameObject gameObject = Lab3D.FindLabObjectByGuid(item.guid).gmeObj;
-			labObj.gmeObj.transform.position = new Vector3(labObj.gmeObj.transform.position.x, labObj.gmeObj.transform.position.y, gameObject.transform.position.z);
+			GameObject linkedObj = Lab3D.FindLabObjectByGuid(item.guid).gmeObj;
+			labObj.gmeObj.transform.position = new Vector3(labObj.gmeObj.transform.position.x, labObj.gmeObj.transform.position.y, linkedObj.transform.position.z);
 		}
 	}
 }

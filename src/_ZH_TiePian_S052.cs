@@ -269,8 +269,8 @@ public class _ZH_TiePian_S052 : MonoBehaviour
 				// layer or when it is the sole link.
 				if (labObj.gmeObj.layer == LayerMask.NameToLayer(DyyVDbaRvM1YfIq9il.KX0HrYNeb(2812)) || labObj.linkedTos.Count == 1)
 				{
-					GameObject gameObject = Lab3D.FindLabObjectByGuid(linkedTo.guid).gmeObj;
-					labObj.gmeObj.transform.position = new Vector3(labObj.gmeObj.transform.position.x, labObj.gmeObj.transform.position.y, gameObject.transform.position.z);
+					GameObject linkedObj = Lab3D.FindLabObjectByGuid(linkedTo.guid).gmeObj;
+					labObj.gmeObj.transform.position = new Vector3(labObj.gmeObj.transform.position.x, labObj.gmeObj.transform.position.y, linkedObj.transform.position.z);
 				}
 			}
 			else
