@@ -87,36 +87,36 @@ public class chm_chu_026_S : MonoBehaviour
         {
             while (labObjEnumerator.MoveNext())
             {
-                LabObject current = labObjEnumerator.Current;
-                if (current.gmeObj == gmeShaoPing)
+                LabObject labObject = labObjEnumerator.Current;
+                if (labObject.gmeObj == gmeShaoPing)
                 {
-                    LabShaoPing = current as LabObjectChem;
+                    LabShaoPing = labObject as LabObjectChem;
                     LabShaoPing.chemContainer.AddYP("He", 9f);
                 }
-                if (current.gmeObj == gmeShaoBei)
+                if (labObject.gmeObj == gmeShaoBei)
                 {
-                    LabShaoBei = current as LabObjectChem;
+                    LabShaoBei = labObject as LabObjectChem;
                     LabShaoBei.chemContainer.AddYP("He", 7f);
                 }
-                if (current.gmeObj == gmeFeiZaoShui)
+                if (labObject.gmeObj == gmeFeiZaoShui)
                 {
-                    LabFeiZaoShui = current as LabObjectChem;
+                    LabFeiZaoShui = labObject as LabObjectChem;
                     LabFeiZaoShui.chemContainer.AddYP("He", 1.8f);
                     LabFeiZaoShui.chemContainer.AddYP("He", 1f);
                     LabFeiZaoShui.labRongQi.speedXiShuQD = 1f;
                 }
-                if (current.gmeObj == gmeShiGuanYingshui)
+                if (labObject.gmeObj == gmeShiGuanYingshui)
                 {
-                    LabShiGuanYing = current as LabObjectChem;
+                    LabShiGuanYing = labObject as LabObjectChem;
                     LabShiGuanYing.chemContainer.AddYP("H2O", 1f);
                     LabShiGuanYing.chemContainer.AddYP("He", 0.2f);
                     LabShiGuanYing.chemContainer.AddYP("He", 0.2f);
                     LabShiGuanYing.chemContainer.fanYingSpeed = 0f;
                     LabShiGuanYing.isMenuAutoControl = true;
                 }
-                if (current.gmeObj == gmeShiGuanRuanShui)
+                if (labObject.gmeObj == gmeShiGuanRuanShui)
                 {
-                    LabShiGuanRuan = current as LabObjectChem;
+                    LabShiGuanRuan = labObject as LabObjectChem;
                     LabShiGuanRuan.isMenuAutoControl = true;
                 }
             }

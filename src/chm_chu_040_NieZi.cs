@@ -147,15 +147,15 @@ public class chm_chu_040_NieZi : MonoBehaviour
 		{
 			if (linkedTo.linkType != "InHold")
 			{
-				Transform transform = this.labObj.gmeObj.transform;
+				Transform gmeObjTransform = this.labObj.gmeObj.transform;
 				Vector3 position = linkedTo.linkByProperty.position + linkedTo.relativePosition;
 				this.labObj.gmeObj.transform.position = position;
-				transform.position = position;
+				gmeObjTransform.position = position;
 			}
 			else if (this.labObj.gmeObj.layer == LayerMask.NameToLayer("Selected") || this.labObj.linkedTos.Count == 1)
 			{
-				GameObject gameObject = Lab3D.FindLabObjectByGuid(linkedTo.guid).gmeObj;
-				this.labObj.gmeObj.transform.position = new Vector3(this.labObj.gmeObj.transform.position.x, this.labObj.gmeObj.transform.position.y, gameObject.transform.position.z);
+				GameObject linkedObj = Lab3D.FindLabObjectByGuid(linkedTo.guid).gmeObj;
+				this.labObj.gmeObj.transform.position = new Vector3(this.labObj.gmeObj.transform.position.x, this.labObj.gmeObj.transform.position.y, linkedObj.transform.position.z);
 			}
 		}
 	}

@@ -271,9 +271,9 @@ public class chm_chu_051_DingZi : MonoBehaviour
 
 	public void UpdateLinkToPropertys()
 	{
-		foreach (Lab3D.LinkToProperty current in labObj.linkToPropertys)
+		foreach (Lab3D.LinkToProperty linkToProperty in labObj.linkToPropertys)
 		{
-			current.position = labObj.gmeObj.transform.position;
+			linkToProperty.position = labObj.gmeObj.transform.position;
 		}
 	}
 
@@ -283,19 +283,19 @@ public class chm_chu_051_DingZi : MonoBehaviour
 		{
 			return;
 		}
-		foreach (Lab3D.LinkedTo current in labObj.linkedTos)
+		foreach (Lab3D.LinkedTo linkedTo in labObj.linkedTos)
 		{
-			if (current.linkType != "Nothing")
+			if (linkedTo.linkType != "Nothing")
 			{
 				labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
-				labObj.gmeObj.transform.position = current.linkByProperty.position + current.relativePosition;
+				labObj.gmeObj.transform.position = linkedTo.linkByProperty.position + linkedTo.relativePosition;
 				labObj.gmeObj.transform.eulerAngles = new Vector3(273f, 270f, 90f);
 				base.transform.GetComponent<BoxCollider>().enabled = false;
 			}
-			else if ((labObj.gmeObj.layer == LayerMask.NameToLayer("Mask") || labObj.linkedTos.Count == 1) && Lab3D.FindLabObjectByGuid(current.guid) != null)
+			else if ((labObj.gmeObj.layer == LayerMask.NameToLayer("Mask") || labObj.linkedTos.Count == 1) && Lab3D.FindLabObjectByGuid(linkedTo.guid) != null)
 			{
-				GameObject gameObject = Lab3D.FindLabObjectByGuid(current.guid).gmeObj;
-				labObj.gmeObj.transform.position = new Vector3(labObj.gmeObj.transform.position.x, labObj.gmeObj.transform.position.y, gameObject.transform.position.z);
+				GameObject linkedObj = Lab3D.FindLabObjectByGuid(linkedTo.guid).gmeObj;
+				labObj.gmeObj.transform.position = new Vector3(labObj.gmeObj.transform.position.x, labObj.gmeObj.transform.position.y, linkedObj.transform.position.z);
 			}
 		}
 	}

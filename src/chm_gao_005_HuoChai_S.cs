@@ -549,9 +549,9 @@ public partial class chm_gao_005_HuoChai_S : MonoBehaviour
             if (linkedTo.linkType != "CanSiJiaBase")
             {
                 labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
-                Transform transform = labObj.gmeObj.transform;
+                Transform gmeObjTransform = labObj.gmeObj.transform;
                 labObj.gmeObj.transform.position = linkedTo.linkByProperty.position + linkedTo.relativePosition;
-                transform.position = linkedTo.linkByProperty.position + linkedTo.relativePosition;
+                gmeObjTransform.position = linkedTo.linkByProperty.position + linkedTo.relativePosition;
                 continue;
             }
             if (labObj.gmeObj.layer != LayerMask.NameToLayer("Platform") && labObj.linkedTos.Count != 1)
@@ -562,7 +562,7 @@ public partial class chm_gao_005_HuoChai_S : MonoBehaviour
             {
                 continue;
             }
-            GameObject gameObject = Lab3D.FindLabObjectByGuid(linkedTo.guid).gmeObj;
+            GameObject linkedObj = Lab3D.FindLabObjectByGuid(linkedTo.guid).gmeObj;
             if (gmeHuoXin.activeSelf)
             {
                 labObj.limitMinEulerAngles = new Vector3(0f, 0f, -136.6489f);
@@ -574,7 +574,7 @@ public partial class chm_gao_005_HuoChai_S : MonoBehaviour
             }
 
             // 重置该对象的位置
-            labObj.gmeObj.transform.position = new Vector3(labObj.gmeObj.transform.position.x, labObj.gmeObj.transform.position.y, gameObject.transform.position.z);
+            labObj.gmeObj.transform.position = new Vector3(labObj.gmeObj.transform.position.x, labObj.gmeObj.transform.position.y, linkedObj.transform.position.z);
         }
     }
 
@@ -612,10 +612,10 @@ public partial class chm_gao_005_HuoChai_S : MonoBehaviour
         // 把和其他器材的联动LinkTo断开
         Lab3D.RemoveLinkTos(labObj, true);
 
-        GameObject gameObject = Lab3D.GetChildGameObjectByName(labObj.gmeObj, "Table");
-        if (gameObject != null)
+        GameObject gmeTable = Lab3D.GetChildGameObjectByName(labObj.gmeObj, "Table");
+        if (gmeTable != null)
         {
-            gameObject.transform.SetParent(null);
+            gmeTable.transform.SetParent(null);
         }
         // The transform controller is looked up before DestroyImmediate, while the GameObject
         // still exists.
@@ -638,17 +638,17 @@ public partial class chm_gao_005_HuoChai_S : MonoBehaviour
 
     void OnTriggerStay(Collider other)
     {
-        GameObject gameObject;
+        GameObject otherRoot;
         MuTiao_S muTiao_S;
         _mutiao_019_S _mutiao_019_S;
         mutiaoJCH2 mutiaoJCH;
         MuTiao005_S muTiao005_S;
         chm_chu_MuTiao chm_chu_MuTiao;
         chm_chu_QinQi chm_chu_QinQi;
-        gameObject = Lab3D.GetRootGameObjectFormChild(other.gameObject, 1);
-        if (gameObject.transform.name.Length > 6 && gameObject.transform.name.Substring(0, 6) == "CaoZha" && gmeFire.GetComponent<ParticleSystem>().isPlaying)
+        otherRoot = Lab3D.GetRootGameObjectFormChild(other.gameObject, 1);
+        if (otherRoot.transform.name.Length > 6 && otherRoot.transform.name.Substring(0, 6) == "CaoZha" && gmeFire.GetComponent<ParticleSystem>().isPlaying)
         {
-            muTiao_S = gameObject.transform.GetComponent<MuTiao_S>();
+            muTiao_S = otherRoot.transform.GetComponent<MuTiao_S>();
             // The flame must be within 0.003 in x and lie 0 to 0.02338 below the other flame point
             // before that object is lit.
             if (muTiao_S != null && Mathf.Abs(gmeFire.transform.position.x - muTiao_S.gmeFire.transform.position.x) < 0.003f
@@ -662,7 +662,7 @@ public partial class chm_gao_005_HuoChai_S : MonoBehaviour
 
             if (Lab3D.currentSceneName == "tyh_xx_011-1")
             {
-                _mutiao_019_S = gameObject.transform.GetComponent<_mutiao_019_S>();
+                _mutiao_019_S = otherRoot.transform.GetComponent<_mutiao_019_S>();
                 if (_mutiao_019_S != null && Mathf.Abs(gmeFire.transform.position.x - _mutiao_019_S.gmeFire.transform.position.x) < 0.003f
                     && _mutiao_019_S.gmeFire.transform.position.y - gmeFire.transform.position.y < 0.02338f
                     && _mutiao_019_S.gmeFire.transform.position.y - gmeFire.transform.position.y >= 0)
@@ -674,54 +674,54 @@ public partial class chm_gao_005_HuoChai_S : MonoBehaviour
             }
             else if (Lab3D.currentSceneName == "tyh_xx_009-1-5")
             {
-                chm_chu_MuTiao = gameObject.transform.GetComponent<chm_chu_MuTiao>();
+                chm_chu_MuTiao = otherRoot.transform.GetComponent<chm_chu_MuTiao>();
                 if (chm_chu_MuTiao != null && Mathf.Abs(gmeFire.transform.position.x - chm_chu_MuTiao.gmeFire.transform.position.x) < 0.003f
                     && chm_chu_MuTiao.gmeFire.transform.position.y - gmeFire.transform.position.y < 0.02338f
                     && chm_chu_MuTiao.gmeFire.transform.position.y - gmeFire.transform.position.y >= 0)
                 {
                     chm_chu_MuTiao.iDianRanState = 1;
                     chm_chu_MuTiao.labObj.isDianRaning = true;
-                    chm_chu_MuTiao.gmeHuoChai.transform.position = gameObject.transform.position + new Vector3(-0.03f, -0.1971936f, 0f);
+                    chm_chu_MuTiao.gmeHuoChai.transform.position = otherRoot.transform.position + new Vector3(-0.03f, -0.1971936f, 0f);
                 }
             }
             else if (Lab3D.currentSceneName == "chm_chu_049")
             {
-                mutiaoJCH = gameObject.transform.GetComponent<mutiaoJCH2>();
+                mutiaoJCH = otherRoot.transform.GetComponent<mutiaoJCH2>();
                 if (mutiaoJCH != null && Mathf.Abs(gmeFire.transform.position.x - mutiaoJCH.gmeFire.transform.position.x) < 0.003f
                     && mutiaoJCH.gmeFire.transform.position.y - gmeFire.transform.position.y < 0.02338f
                     && mutiaoJCH.gmeFire.transform.position.y - gmeFire.transform.position.y >= 0)
                 {
                     mutiaoJCH.iDianRanState = 1;
                     mutiaoJCH.labObj.isDianRaning = true;
-                    mutiaoJCH.gmeHuoChai.transform.position = gameObject.transform.position + new Vector3(-0.03f, -0.1971936f, 0f);
+                    mutiaoJCH.gmeHuoChai.transform.position = otherRoot.transform.position + new Vector3(-0.03f, -0.1971936f, 0f);
                 }
             }
             else if (Lab3D.currentSceneName == "chm_xx_025-5kai")
             {
-                muTiao005_S = gameObject.transform.GetComponent<MuTiao005_S>();
+                muTiao005_S = otherRoot.transform.GetComponent<MuTiao005_S>();
                 if (muTiao005_S != null && Mathf.Abs(gmeFire.transform.position.x - muTiao005_S.gmeFire.transform.position.x) < 0.003f
                     && muTiao005_S.gmeFire.transform.position.y - gmeFire.transform.position.y < 0.02338f
                     && muTiao005_S.gmeFire.transform.position.y - gmeFire.transform.position.y >= 0)
                 {
                     muTiao005_S.iDianRanState = 1;
                     muTiao005_S.labObj.isDianRaning = true;
-                    muTiao005_S.gmeHuoChai.transform.position = gameObject.transform.position + new Vector3(-0.03f, -0.1971936f, 0f);
+                    muTiao005_S.gmeHuoChai.transform.position = otherRoot.transform.position + new Vector3(-0.03f, -0.1971936f, 0f);
                 }
             }
         }
 
-        if (gameObject.transform.name.Length >= 5 && gameObject.transform.name.Substring(0, 5) == "QinQi"
+        if (otherRoot.transform.name.Length >= 5 && otherRoot.transform.name.Substring(0, 5) == "QinQi"
             && gmeFire.GetComponent<ParticleSystem>().isPlaying
             && Lab3D.currentSceneName == "pwt_xxsy_“搅拌氨气和氯化氢”发白烟实验")
         {
-            chm_chu_QinQi = gameObject.transform.GetComponent<chm_chu_QinQi>();
+            chm_chu_QinQi = otherRoot.transform.GetComponent<chm_chu_QinQi>();
             if (chm_chu_QinQi != null && Mathf.Abs(gmeFire.transform.position.x - chm_chu_QinQi.gmeFire.transform.position.x) < 0.00881909f
                 && chm_chu_QinQi.gmeFire.transform.position.y - gmeFire.transform.position.y < 0.00598728f
                 && chm_chu_QinQi.gmeFire.transform.position.y - gmeFire.transform.position.y >= 0)
             {
                 chm_chu_QinQi.iDianRanState = 1;
                 chm_chu_QinQi.labObj.isDianRaning = true;
-                chm_chu_QinQi.gmeHuoChai.transform.position = gameObject.transform.position + new Vector3(0.07f, 0.045f, 0f);
+                chm_chu_QinQi.gmeHuoChai.transform.position = otherRoot.transform.position + new Vector3(0.07f, 0.045f, 0f);
             }
         }
     }

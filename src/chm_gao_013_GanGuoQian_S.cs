@@ -170,8 +170,8 @@ public class chm_gao_013_GanGuoQian_S : MonoBehaviour
 			}
 			else if (labObj.gmeObj.layer == LayerMask.NameToLayer(Strings.KX0HrYNeb(2812)) || labObj.linkedTos.Count == 1)
 			{
-				GameObject gameObject = Lab3D.FindLabObjectByGuid(linkedTo.guid).gmeObj;
-				labObj.gmeObj.transform.position = new Vector3(labObj.gmeObj.transform.position.x, labObj.gmeObj.transform.position.y, gameObject.transform.position.z);
+				GameObject linkedObj = Lab3D.FindLabObjectByGuid(linkedTo.guid).gmeObj;
+				labObj.gmeObj.transform.position = new Vector3(labObj.gmeObj.transform.position.x, labObj.gmeObj.transform.position.y, linkedObj.transform.position.z);
 			}
 		}
 	}

@@ -167,39 +167,39 @@ public class chm_gao_037_NieZi : MonoBehaviour {
 		// The ray starts at rayPoint and looks 0.2 units straight down. It skips the MoveObject
 		// layer so that the piece held by the tweezers cannot count as the surface below.
 		if (Physics.Raycast(this.ray, out this.hit, 0.2f, ~(1 << LayerMask.NameToLayer("MoveObject")))) {
-			GameObject gameObject = Lab3D.GetRootGameObjectFormChild(this.hit.collider.gameObject, 1);
+			GameObject hitRoot = Lab3D.GetRootGameObjectFormChild(this.hit.collider.gameObject, 1);
 
 			// A drop happens only while the mouse is released (mouseState 0) and a piece is held.
 			// isHaveK is cleared at once so that the next frame does not start a second PutDown.
 			if ((this.K != null) && this.isHaveK && Lab3D.mouseState == MouseState.None) {
-				if (gameObject.name.StartsWith("Slide_Point")) {
+				if (hitRoot.name.StartsWith("Slide_Point")) {
 					this.isHaveK = false;
-					this.KParent = gameObject;
+					this.KParent = hitRoot;
 
-					transform.DOMove(new Vector3(gameObject.transform.position.x, gameObject.transform.position.y + 0.02f, gameObject.transform.position.z), 1f);
+					transform.DOMove(new Vector3(hitRoot.transform.position.x, hitRoot.transform.position.y + 0.02f, hitRoot.transform.position.z), 1f);
 
 					// The -0.004 offset is passed to PutDown and added to the piece's 0.003 local
 					// x, so a piece on a Slide_Point sits at local x -0.001. On the desktop it
 					// sits at 0.003.
 					StartCoroutine(PutDown(-0.004f));
-				} else if (gameObject.name.StartsWith("Desktop")) {
+				} else if (hitRoot.name.StartsWith("Desktop")) {
 					this.isHaveK = false;
-					this.KParent = gameObject;
+					this.KParent = hitRoot;
 
-					transform.DOMove(new Vector3(gameObject.transform.position.x, gameObject.transform.position.y + 0.04f, gameObject.transform.position.z), 1f);
+					transform.DOMove(new Vector3(hitRoot.transform.position.x, hitRoot.transform.position.y + 0.04f, hitRoot.transform.position.z), 1f);
 
 					StartCoroutine(PutDown(0f));
-				} else if (gameObject.name.StartsWith("chm_gao_039_NieZiJia")) {
+				} else if (hitRoot.name.StartsWith("chm_gao_039_NieZiJia")) {
 					// The wipe runs only once per piece (isCaShi) and only when no other move is
 					// in progress. isMove also blocks a repeat trigger from OnTriggerEnter.
 					if (!this.K.GetComponent<chm_gao_037_K>().isCaShi && !this.isMove) {
 						this.isMove = true;
-						this.KParent = gameObject;
+						this.KParent = hitRoot;
 
-						transform.DOMove(new Vector3(gameObject.transform.position.x, gameObject.transform.position.y + 0.02f, gameObject.transform.position.z), 1f);
+						transform.DOMove(new Vector3(hitRoot.transform.position.x, hitRoot.transform.position.y + 0.02f, hitRoot.transform.position.z), 1f);
 
-						this.animator = gameObject.GetComponent<Animator>();
-						this.material = gameObject.GetComponentInChildren<SkinnedMeshRenderer>().material;
+						this.animator = hitRoot.GetComponent<Animator>();
+						this.material = hitRoot.GetComponentInChildren<SkinnedMeshRenderer>().material;
 						this.StartCoroutine(CaShiK());
 					}
 				}
@@ -286,7 +286,7 @@ public class chm_gao_037_NieZi : MonoBehaviour {
 	///		根据LinkedBy相对位置等信息更新LinkedBy对象坐标
 	/// </summary>
 	public void UpdateTransFormForLink() {
-		GameObject gameObject = null;
+		GameObject linkedObj = null;
 
 		// No link following happens while the tweezers are being dragged. Otherwise the links
 		// would pull them away from the cursor.
@@ -298,9 +298,9 @@ public class chm_gao_037_NieZi : MonoBehaviour {
 				// For a correlation link, only the z axis follows the linked object. It does so
 				// only when the tweezers are dragged or that link is their only one.
 				if (this.labObj.gmeObj.layer == LayerMask.NameToLayer("Drag") || this.labObj.linkedTos.Count == 1) {
-					gameObject = Lab3D.FindLabObjectByGuid(linkedTo.guid).gmeObj;
+					linkedObj = Lab3D.FindLabObjectByGuid(linkedTo.guid).gmeObj;
 					this.labObj.gmeObj.transform.position =
-			new Vector3(this.labObj.gmeObj.transform.position.x, this.labObj.gmeObj.transform.position.y, gameObject.transform.position.z); //z轴方向上的位移与correlation耦合
+			new Vector3(this.labObj.gmeObj.transform.position.x, this.labObj.gmeObj.transform.position.y, linkedObj.transform.position.z); //z轴方向上的位移与correlation耦合
 				}
 			} else {
 				// Any other link type makes the body kinematic and places it at the linked

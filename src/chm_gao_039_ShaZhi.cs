@@ -148,8 +148,8 @@ public class chm_gao_039_ShaZhi : MonoBehaviour
 			{
 				continue;
 			}
-			GameObject gameObject = Lab3D.FindLabObjectByGuid(linkedTos.guid).gmeObj;
-			labObj.gmeObj.transform.position = new Vector3(labObj.gmeObj.transform.position.x, labObj.gmeObj.transform.position.y, gameObject.transform.position.z);
+			GameObject linkedObj = Lab3D.FindLabObjectByGuid(linkedTos.guid).gmeObj;
+			labObj.gmeObj.transform.position = new Vector3(labObj.gmeObj.transform.position.x, labObj.gmeObj.transform.position.y, linkedObj.transform.position.z);
 		}
 	}
 	private void OnTriggerEnter(Collider other)
