@@ -203,8 +203,8 @@ public class chm_gao_045_JinShuPian : MonoBehaviour {
                 // offset, and make it kinematic so physics does not pull it away.
                 labObj.gmeObj.transform.position = linkTo.linkByProperty.position + linkTo.relativePosition;
             } else if (labObj.gmeObj.layer == LayerMask.NameToLayer("Mask006") || labObj.linkedTos.Count == 1) {
-                GameObject gameObject = Lab3D.FindLabObjectByGuid(linkTo.guid).gmeObj;
-                labObj.gmeObj.transform.position = new Vector3(labObj.gmeObj.transform.position.x, labObj.gmeObj.transform.position.y, gameObject.transform.position.z);
+                GameObject linkedObj = Lab3D.FindLabObjectByGuid(linkTo.guid).gmeObj;
+                labObj.gmeObj.transform.position = new Vector3(labObj.gmeObj.transform.position.x, labObj.gmeObj.transform.position.y, linkedObj.transform.position.z);
             }
         }
     }

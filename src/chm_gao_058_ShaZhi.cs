@@ -115,9 +115,9 @@ public class chm_gao_058_ShaZhi : MonoBehaviour
 
 	public void UpdateLinkToPropertys()
 	{
-		foreach (Lab3D.LinkToProperty current in labObj.linkToPropertys)
+		foreach (Lab3D.LinkToProperty linkToProperty in labObj.linkToPropertys)
 		{
-			current.position = labObj.gmeObj.transform.position;
+			linkToProperty.position = labObj.gmeObj.transform.position;
 		}
 	}
 
@@ -139,8 +139,8 @@ public class chm_gao_058_ShaZhi : MonoBehaviour
 			}
 			else if (labObj.gmeObj.layer == LayerMask.NameToLayer("hyLayer") || labObj.linkedTos.Count == 1)
 			{
-				GameObject gameObject = Lab3D.FindLabObjectByGuid(linkedTo.guid).gmeObj;
-				labObj.gmeObj.transform.position = new Vector3(labObj.gmeObj.transform.position.x, labObj.gmeObj.transform.position.y, gameObject.transform.position.z);
+				GameObject linkedObj = Lab3D.FindLabObjectByGuid(linkedTo.guid).gmeObj;
+				labObj.gmeObj.transform.position = new Vector3(labObj.gmeObj.transform.position.x, labObj.gmeObj.transform.position.y, linkedObj.transform.position.z);
 			}
 		}
 	}

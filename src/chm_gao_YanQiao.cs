@@ -145,8 +145,8 @@ public class chm_gao_YanQiao : MonoBehaviour
             }
             else if (labObj.gmeObj.layer == LayerMask.NameToLayer("GrabObject") || labObj.linkedTos.Count == 1)
             {
-                GameObject gameObject = Lab3D.FindLabObjectByGuid(linkedTo.guid).gmeObj;
-                labObj.gmeObj.transform.position = new Vector3(labObj.gmeObj.transform.position.x, labObj.gmeObj.transform.position.y, gameObject.transform.position.z);
+                GameObject linkedObj = Lab3D.FindLabObjectByGuid(linkedTo.guid).gmeObj;
+                labObj.gmeObj.transform.position = new Vector3(labObj.gmeObj.transform.position.x, labObj.gmeObj.transform.position.y, linkedObj.transform.position.z);
             }
         }
     }
