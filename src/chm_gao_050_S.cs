@@ -491,9 +491,9 @@ public class chm_gao_050_S : MonoBehaviour
         }
     }
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-    bool IsInShuiCao(Vector3 vector)
+    bool IsInShuiCao(Vector3 worldPosition)
     {
-        Vector3 vec = labShuiCao.gmeObj.transform.InverseTransformPoint(vector);
+        Vector3 vec = labShuiCao.gmeObj.transform.InverseTransformPoint(worldPosition);
         if (vec.y >= 0.056f)
         {
             return false;

@@ -307,24 +307,24 @@ public class chm_gao_097_S : MonoBehaviour
 		// empty container, so no liquid reaches any vessel.
 		if (labObjectChem == null)
 		{
-			GameObject gameObject = Object.Instantiate(Resources.Load(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(30902)), gmeWater.transform.position, Quaternion.identity) as GameObject;
-			gameObject.GetComponent<MeshRenderer>().material.color = new Color(labShaoPing.labRongQi.liquidColor.r, labShaoPing.labRongQi.liquidColor.g, labShaoPing.labRongQi.liquidColor.b, 0.5f);
-			_ShuiDi_S component = gameObject.GetComponent<_ShuiDi_S>();
-			component.startPosition = gmeWater.transform.position;
-			component.endPosition = hitInfo.point;
-			component.from = labShaoPing;
-			component.to = new LabObjectChem();
+			GameObject strayDrop = Object.Instantiate(Resources.Load(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(30902)), gmeWater.transform.position, Quaternion.identity) as GameObject;
+			strayDrop.GetComponent<MeshRenderer>().material.color = new Color(labShaoPing.labRongQi.liquidColor.r, labShaoPing.labRongQi.liquidColor.g, labShaoPing.labRongQi.liquidColor.b, 0.5f);
+			_ShuiDi_S strayShuiDi = strayDrop.GetComponent<_ShuiDi_S>();
+			strayShuiDi.startPosition = gmeWater.transform.position;
+			strayShuiDi.endPosition = hitInfo.point;
+			strayShuiDi.from = labShaoPing;
+			strayShuiDi.to = new LabObjectChem();
 			yield break;
 		}
-		GameObject gameObject2 = Object.Instantiate(Resources.Load(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(30902)), gmeWater.transform.position, Quaternion.identity) as GameObject;
-		gameObject2.GetComponent<MeshRenderer>().material.color = new Color(labShaoPing.labRongQi.liquidColor.r, labShaoPing.labRongQi.liquidColor.g, labShaoPing.labRongQi.liquidColor.b, 0.5f);
-		_ShuiDi_S component2 = gameObject2.GetComponent<_ShuiDi_S>();
-		component2.startPosition = gmeWater.transform.position;
+		GameObject drop = Object.Instantiate(Resources.Load(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(30902)), gmeWater.transform.position, Quaternion.identity) as GameObject;
+		drop.GetComponent<MeshRenderer>().material.color = new Color(labShaoPing.labRongQi.liquidColor.r, labShaoPing.labRongQi.liquidColor.g, labShaoPing.labRongQi.liquidColor.b, 0.5f);
+		_ShuiDi_S shuiDi = drop.GetComponent<_ShuiDi_S>();
+		shuiDi.startPosition = gmeWater.transform.position;
 		// The drop ends at the hit vessel's cut plane height, so it appears to land on the liquid
 		// surface rather than the hit point.
-		component2.endPosition = new Vector3(hitInfo.point.x, labObjectChem.gmeObj.transform.TransformPoint(labObjectChem.labRongQi.cutPlanePosition).y, hitInfo.point.z);
-		component2.from = labShaoPing;
-		component2.to = labObjectChem;
+		shuiDi.endPosition = new Vector3(hitInfo.point.x, labObjectChem.gmeObj.transform.TransformPoint(labObjectChem.labRongQi.cutPlanePosition).y, hitInfo.point.z);
+		shuiDi.from = labShaoPing;
+		shuiDi.to = labObjectChem;
 		// state picks the fraction being collected: 0 up to 19 in one vessel, 1 up to 59, 2 up to
 		// 19 again. The receiver must already hold more than 1 and must not be tipped.
 		if (state == 0)

@@ -255,11 +255,11 @@ public class chm_gao_100_S : MonoBehaviour
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
-    private bool IsInShuiCao(Vector3 vector)
+    private bool IsInShuiCao(Vector3 worldPosition)
     {
         // Converts to trough-local space so the test follows the trough's position, rotation and
         // scale.
-        Vector3 v = labShuiCao.gmeObj.transform.InverseTransformPoint(vector);
+        Vector3 v = labShuiCao.gmeObj.transform.InverseTransformPoint(worldPosition);
 
         // Box half-widths are 0.092 in x and 0.063 in z, with y below 0.056. There is no lower y
         // bound, so a point under the trough also counts. For example, local (0, -1, 0) returns
