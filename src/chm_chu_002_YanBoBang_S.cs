@@ -13,14 +13,12 @@ public class chm_chu_002_YanBoBang_S : MonoBehaviour {
     private bool _YboBangTc = false;
 
     /// <summary>
-    /// This Start also adds 1.5 of "B" to the vessel, so if the scene script runs too, the vessel
-    /// holds 3.0.
+    /// Finds the vessel's lab object; the scene script fills it with its 1.5 of "B".
     /// </summary>
     void Start() {
         foreach (LabObject obj in Lab3D.labObjs) {
             if (obj.gmeObj == gmeYanBo) {
                 labYanBo = obj as LabObjectChem;
-                labYanBo.chemContainer.AddYP("B", 1.5f);
             }
         }
 

@@ -73,6 +73,28 @@ public class ChuTests
         return g;
     }
 
+    // chm_chu_002 (amount of substance): the scene's camera, the vessel registered as a lab object
+    // and the stirring rod beside it, the scene script and the rod's script both on.
+    [Fact]
+    public void TheVesselStartsWithOneAndAHalfOfBThatEachStirTurnsIntoL()
+    {
+        ApparatusARTests.Bench();
+        new GameObject("CameraMain").AddComponent<Camera>();
+        var ctrl = new GameObject("chm_chu_002").AddComponent<chm_chu_002_S>();
+        ctrl.gmeYanBo = Labelled("YanBo");
+        ctrl.gmeYanBoBang = new GameObject("YanBoBang");
+        var rod = ctrl.gmeYanBoBang.AddComponent<chm_chu_002_YanBoBang_S>();
+        rod.gmeYanBo = ctrl.gmeYanBo;
+        FrameLoop.Step();
+        ChemContainer c = ApparatusARTests.Contents(ctrl.gmeYanBo.transform);
+        Assert.Equal(1.5f, c.yp_mol[c.GetYPIndex("B")], 4);
+
+        // The rod touches the liquid (the engine's trigger message): 0.05 of B becomes L.
+        rod.SendMessage("OnTriggerEnter", new GameObject("JL_YanBoBang_min_900ml_1").AddComponent<BoxCollider>());
+        Assert.Equal(1.45f, c.yp_mol[c.GetYPIndex("B")], 4);
+        Assert.Equal(0.05f, c.yp_mol[c.GetYPIndex("L")], 4);
+    }
+
     // chm_chu_012 (copper sulphate and sodium hydroxide): the scene's camera, the two reagent bottles
     // with their labels, the measuring cylinder and the tube, each registered as a lab object.
     [Fact]
