@@ -169,16 +169,15 @@ public static partial class ChemKernel
 				else if (conditions[conditionIndex].StartsWith(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(65484)))
 				{
 					string conditionValue = conditions[conditionIndex].Substring(3, conditions[conditionIndex].Length - 3);
-					// These two names map to thresholds the other way round from the heating
-					// branch above: here the first gives 90 and the second 600.
-					if (conditionValue == vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(27922))
+					// The two heating levels give the same thresholds as in the heating branch above.
+					if (conditionValue == vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(27866))
 					{
 						if (chemContainer.wendu < 90.0)
 						{
 							return false;
 						}
 					}
-					else if (conditionValue == vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(27866))
+					else if (conditionValue == vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(27922))
 					{
 						if (chemContainer.wendu < 600.0)
 						{
