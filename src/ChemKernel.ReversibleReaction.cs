@@ -252,18 +252,11 @@ public static partial class ChemKernel
                 cc.fcs[i].fLastMol = -d;
                 cc.yp_mol[idx] += d;
 
+                // A regenerated reactant that has settled solid adds to the solid.
                 if (yp_biao_shi(cc.fcs[i].strReactant[ir]).StartsWith("UNREADABLE_STRING") && cc.chendian_mol[idx] > 0f)
                 {
-                    if (cc.chendian_mol[idx] > d)
-                    {
-                        cc.chendian_mol[idx] -= d;
-                        cc.chendian_mol_reduce[idx] += d;
-                    }
-                    else
-                    {
-                        cc.chendian_mol_reduce[idx] += cc.chendian_mol[idx];
-                        cc.chendian_mol[idx] = 0f;
-                    }
+                    cc.chendian_mol[idx] += d;
+                    cc.chendian_mol_add[idx] += d;
                 }
             }
 
