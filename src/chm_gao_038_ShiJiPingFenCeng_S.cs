@@ -307,21 +307,19 @@ public class chm_gao_038_ShiJiPingFenCeng_S : MonoBehaviour
                     break;
                 case 1:
                     labObj.labRongQi.HVStep[i, 0] = 0.0582f * initOtherScale;
-                    // mlType has its last character dropped before parsing, so only the types
-                    // ending in "%" parse to a number; "64v/m" leaves "64v/" and "mlTypeE" leaves
-                    // "mlType", which throw FormatException here. Example: "30%" gives 30, so this
-                    // row is 60 * 30 / 60 = 30.
-                    labObj.labRongQi.HVStep[i, 1] = 60 * (float.Parse(mlType.Substring(0, mlType.Length - 1))) / 60;
+                    // The volumes are the bottle profile's own (as in chm_gao_051_ShiJiPingFenCeng_S);
+                    // mlType names a kind of bottle, not a volume.
+                    labObj.labRongQi.HVStep[i, 1] = 60;
                     break;
                 case 2:
                     labObj.labRongQi.HVStep[i, 0] = 0.07719f * initOtherScale;
-                    labObj.labRongQi.HVStep[i, 1] = 62 * (float.Parse(mlType.Substring(0, mlType.Length - 1))) / 60;
+                    labObj.labRongQi.HVStep[i, 1] = 62;
                     break;
             }
         }
 
-        // Each QDStep row holds three values; row 1 reuses the same capacity formula as the top
-        // HVStep row.
+        // Each QDStep row holds three values; row 1 reuses the same capacity as the top HVStep
+        // row.
         labObj.labRongQi.QDCount = 2;
         labObj.labRongQi.QDStep = new float[labObj.labRongQi.QDCount, 3];
         for (int i = 0; i < labObj.labRongQi.QDCount; i++)
@@ -335,7 +333,7 @@ public class chm_gao_038_ShiJiPingFenCeng_S : MonoBehaviour
                     break;
                 case 1:
                     labObj.labRongQi.QDStep[i, 0] = 30;
-                    labObj.labRongQi.QDStep[i, 1] = 62 * (float.Parse(mlType.Substring(0, mlType.Length - 1))) / 60;
+                    labObj.labRongQi.QDStep[i, 1] = 62;
                     labObj.labRongQi.QDStep[i, 2] = 0;
                     break;
             }
@@ -371,8 +369,8 @@ public class chm_gao_038_ShiJiPingFenCeng_S : MonoBehaviour
         labObj.labRongQi.daoGuanAxisMax = new Vector3(0, 0.07719f * initOtherScale, 0);
         labObj.labRongQi.daoGuanAxisR = 0.005f * initOtherScale;
 
-        // Capacity comes from the top row of HVStep, scaled by 1e-6; with mlType "60%" that row is
-        // 62 * 60 / 60 = 62, so fMaxV = 6.2e-5. It must be set after HVStep is filled and before
+        // Capacity comes from the top row of HVStep, scaled by 1e-6; that row is 62, so
+        // fMaxV = 6.2e-5. It must be set after HVStep is filled and before
         // initGasDX reads the container.
         labObj.chemContainer.fMaxV = labObj.labRongQi.HVStep[labObj.labRongQi.HVCount - 1, 1] * 1e-6f;
         LabRongQi.initGasDX(labObj.chemContainer);

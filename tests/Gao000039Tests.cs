@@ -231,6 +231,24 @@ public class Gao000039Tests
         Assert.InRange(funnel.transform.eulerAngles.z, 60f, 135f);
     }
 
+    // chm_gao_038's layered reagent bottles laid out as their prefab holds them, one per kind of name ("v/m", unnumbered,
+    // "%"): each starts with no exception and holds the 60/62 mL its profile holds, whatever its kind.
+    [Fact]
+    public void Experiment038LayeredBottlesOfEveryKindStart()
+    {
+        ApparatusARTests.Bench();
+        var bottles = new List<GameObject>();
+        int thrown = ApparatusARTests.Thrown(() =>
+        {
+            foreach (string name in new[] { "spTypeC", "spTypeE", "spTypeB" })
+                bottles.Add(ApparatusARTests.Lay<chm_gao_038_ShiJiPingFenCeng_S>(name, new Vector3(1.3f, 1.3f, 1.3f), "KeLiMesh/chm_scale_32_", new[] { "mainInvert/mainInvertHuiBody",
+                    "linkByCenter", "YTLiquidMesh", "HQGasMesh", "ZTSolidMesh", "ZTSolidMesh/Sphere" }, "GusaiBallPSQiPaoTypeA", "GusaiBallPSQiPaoTypeB", "GusaiBallPSChenDianTypeA", "GusaiBallPSChenDianTypeB").gameObject);
+            FrameLoop.Step();
+        });
+        Assert.Equal(0, thrown);
+        foreach (GameObject bottle in bottles) Assert.Equal(62e-6f, ApparatusARTests.Contents(bottle.transform).fMaxV, 9);
+    }
+
     // chm_gao_017's splint: a shake asked for from its menu swings it and ends after two seconds.
     [Fact]
     public void Experiment017SplintShakesWhenFirstAsked()
