@@ -15,7 +15,7 @@ public class _JDUIHighLightMgr_S : MonoBehaviour
 
     private static int totalCount = 0;//用于记录颜色切换了多少次
     private float tmpTime;//用于记录距上次切换经过的时间
-    private float frequency;//用于记录闪烁频率
+    private float frequency = 2;//用于记录闪烁频率
     private static bool isHighLightColor;//用于（正常-高亮-正常）间的切换
     private static ColorBlock tmpCb;//控制按钮变色的方块（Selectable.ColorBlock类型）
     private static List<Color> tmpHighLightColorList = new List<Color>();//用于记录按钮变化高亮颜色的记录

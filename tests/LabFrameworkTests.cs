@@ -149,6 +149,26 @@ public class LabFrameworkTests
         Near(new Vector3(1f, 2f, 3f), rb.velocity);
     }
 
+    // The UI highlight manager on the lab camera as a scene holds it, blink count 2 in the Inspector.
+    [Fact]
+    public void UIHighLightBlinksItsTargetAndEndsAfterItsCount()
+    {
+        FrameLoop.Reset();
+        var mgr = new GameObject("CameraMain").AddComponent<_JDUIHighLightMgr_S>();
+        mgr.highLightCount = 2;
+        var img = new GameObject("TipImage", typeof(RectTransform)).AddComponent<UnityEngine.UI.Image>();
+        FrameLoop.RunSeconds(3.1f); // requests within 3 s of Start are dropped
+        _JDUIHighLightMgr_S.SetUIHighLight(img);
+        FrameLoop.RunSeconds(0.6f);
+        Assert.Equal(new Color(0.4f, 0.4f, 0.4f), img.color);
+        FrameLoop.RunSeconds(0.5f);
+        Assert.Equal(Color.white, img.color);
+        FrameLoop.RunSeconds(1.2f);
+        Assert.False(_JDUIHighLightMgr_S.isUIHighLighting);
+        Assert.Null(_JDUIHighLightMgr_S.highLightObj);
+        Assert.Equal(Color.white, img.color);
+    }
+
     // The lab camera as the scene holds it, with the pop-up panel "PMB" its field names.
     internal static CameraMain_S LabCamera()
     {
