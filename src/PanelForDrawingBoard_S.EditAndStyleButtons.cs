@@ -65,12 +65,14 @@ public partial class PanelForDrawingBoard_S : MonoBehaviour
                     }
                 }
             }
-            else if (strUndoType != "Erase" && strUndoType == "RevokeAll")
+            else if (strUndoType == "Erase" || strUndoType == "RevokeAll")
             {
                 // A fresh DrawObject is filled from the record's copy, so the record can be
-                // dropped without affecting the restored stroke.
+                // dropped without affecting the restored stroke. An erased stroke's cut form is
+                // taken off the list first, so the stroke is listed once.
                 drawObjCreat = new DrawObject();
                 drawObjCreat.Copy(operateRecorders[operateRecorders.Count - 1].drawObj);
+                drawObjs.RemoveAll(drawObj => drawObj.iNumber == drawObjCreat.iNumber);
                 drawObjs.Add(drawObjCreat);
 
                 ReFresh(drawObjCreat);
@@ -88,8 +90,8 @@ public partial class PanelForDrawingBoard_S : MonoBehaviour
                 }
             }
 
-            // The top record is always popped, whatever its type. Records that are neither "Draw"
-            // nor "RevokeAll" are removed without changing the board.
+            // The top record is always popped, whatever its type. Records that are neither "Draw",
+            // "Erase" nor "RevokeAll" are removed without changing the board.
             operateRecorders.RemoveAt(operateRecorders.Count - 1);
         }
         while (isFinded);

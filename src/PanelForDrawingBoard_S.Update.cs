@@ -123,7 +123,6 @@ public partial class PanelForDrawingBoard_S : MonoBehaviour
                                                     drawObjs[i].rect.xMax = drawObjs[i].penDots[k].x;
                                                     drawObjs[i].rect.yMin = drawObjs[i].penDots[0].y;
                                                     drawObjs[i].rect.yMax = drawObjs[i].penDots[k].y;
-                                                    operateRecorder.drawObj.Copy(drawObjs[i]);
                                                     operateRecorders.Add(operateRecorder);
 
                                                     /*显示图片修改显示*/

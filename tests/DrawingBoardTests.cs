@@ -174,12 +174,19 @@ public class DrawingBoardTests
         // The eraser held on the first stroke at (150,100) takes the dots it covers out of it and
         // leaves the rest drawn on the board, its start piece moved onto the dot after the cut; the
         // eraser's press makes no record.
+        var beforeErase = pen.penDots.ToArray();
         b.OnButtonRubberClick();
         Drag(b, 150, 100, 150, 100);
         Assert.Equal(new[] { new Vector2(100, 100), new Vector2(175, 100), new Vector2(200, 100) }, pen.penDots.ToArray());
         Assert.Same(b.gmePanelForDrawingBoard_Paint.transform, penDrawn.parent);
         Assert.Equal(penPieces, penDrawn.childCount);
         Assert.Equal(new Vector3(175, 100, 0), penDrawn.Find("pSkPen0").position);
+        Assert.Equal(6, b.drawObjs.Count);
+
+        // Undo of the erase takes the cut drawing off and brings the stroke back as it was, once.
+        b.OnButtonUndoClick();
+        Assert.True(penDrawn == null);
+        Assert.Equal(beforeErase, b.drawObjs.Find(d => d.iNumber == pen.iNumber).penDots.ToArray());
         Assert.Equal(6, b.drawObjs.Count);
 
         // Delete all clears the board, and one undo brings back the records that keep their lengths (the ellipse's are cleared).
