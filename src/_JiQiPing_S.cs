@@ -44,7 +44,7 @@ public class _JiQiPing_S : MonoBehaviour
     // later lookups by name stay distinct. No other branch sets mlType, which would leave it null.
     if (this.gmeObjMain.name.StartsWith("_ShiJi_ChengGeSanJiao"))
     {
-      this.mlType = "0";
+      this.mlType = "60";
       this.gmeObjMain.name = "_ShiJi_ChengGeSanJiao" + Lab3D.ObjNameNO++;
     }
     else if (this.gmeObjMain.name.StartsWith("_ShiJi_BiaoJi"))
@@ -82,7 +82,7 @@ public class _JiQiPing_S : MonoBehaviour
     translateControl.gameObject = this.gmeCubeBoLiPian;
     translateControl.type = 3;
     translateControl.isCheckMinMax = false;
-    if (this.mlType == "0")
+    if (this.mlType == "60")
     {
       translateControl.position = new Vector3(0.0f, 0.0793f, 0.0f);
       translateControl.lineBegin = new Vector3(-0.039f, 0.0793f, 0.0f);
@@ -116,7 +116,7 @@ public class _JiQiPing_S : MonoBehaviour
     // post-increment has already advanced it.
     this.labObj.showName = "集气瓶" + (Lab3D.ObjNameNO - 1);
     this.labObj.parentName = "";
-    if (this.mlType == "0")
+    if (this.mlType == "60")
     {
       this.labObj.prefabName = "_ShiJi_ChengGeSanJiao";
       this.labObj.type = "_ShiJi_ChengGeSanJiao";
@@ -202,7 +202,7 @@ public class _JiQiPing_S : MonoBehaviour
     linkToProperty.ryRevType = 1;
     linkToProperty.rangeMin.y = 0.0f;
     // The two smaller variants use a larger ry (0.02) than the two larger ones (0.01).
-    if (this.mlType == "0" || this.mlType == "1")
+    if (this.mlType == "60" || this.mlType == "1")
       linkToProperty.ry = 0.02f;
     else
       linkToProperty.ry = 0.01f;
@@ -305,7 +305,7 @@ public class _JiQiPing_S : MonoBehaviour
     this.labObj.labRongQi.HVStep[0, 1] = 0.0f;
     this.labObj.labRongQi.HVStep[1, 0] = 0.06f * this.initOtherScale;
     // Because 60f * x / 60f reduces to x, and 70f * x / 60f to 7x/6, the volume column is the
-    // mlType digit scaled. For example, mlType "2" gives 2 and about 2.333.
+    // mlType number scaled. For example, mlType "2" gives 2 and about 2.333.
     this.labObj.labRongQi.HVStep[1, 1] = 60f * float.Parse(this.mlType) / 60f;
     this.labObj.labRongQi.HVStep[2, 0] = 0.0775f * this.initOtherScale;
     this.labObj.labRongQi.HVStep[2, 1] = 70f * float.Parse(this.mlType) / 60f;

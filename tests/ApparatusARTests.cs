@@ -239,6 +239,20 @@ public class ApparatusARTests
     }
 
     [Fact]
+    public void SmallestGasJarHasItsCapacityAndLevelsItsLiquid()
+    {
+        Bench();
+        var jar = Lay<_JiQiPing_S>("_ShiJi_ChengGeSanJiao", new Vector3(0.95f, 0.95f, 0.95f), "_SolidMeshKeLi", new[] { "gmeBody", "_YeTi01", "_QiTi01", "_SolidMesh", "_SolidMeshFenMo", "gmeCubeBoLiPian", "linkByCenter" },
+            "_PS_QiPao_A", "_PS_QiPao_B", "_PS_ChenDian_A", "_PS_ChenDian_B", "psParticleSteam");
+        FrameLoop.Step();
+        ChemContainer c = Contents(jar);
+        Assert.Equal(70e-6f, c.fMaxV, 7); // the 60 ml jar holds 70 ml to its brim
+        c.AddYP_By_ml(ChemCommon.yp_shui.symbol, 10f);
+        FrameLoop.RunSeconds(0.2f);
+        Assert.Equal(10f, c.liquidV, 3);
+    }
+
+    [Fact]
     public void DropperDippedBelowTheSurfaceDrawsTheLiquidUpToItsThreeMillilitres()
     {
         Bench();
