@@ -215,12 +215,18 @@ public class ApparatusARTests
         finally { CameraMain_S.IsVR = false; } // a static: the next test's lab starts in the normal view
     }
 
+    // The gas jar as its prefab holds it; its name prefix picks its size.
+    static _JiQiPing_S LayJiQiPing(string name)
+    {
+        return Lay<_JiQiPing_S>(name, new Vector3(0.95f, 0.95f, 0.95f), "_SolidMeshKeLi", new[] { "gmeBody", "_YeTi01", "_QiTi01", "_SolidMesh", "_SolidMeshFenMo", "gmeCubeBoLiPian", "linkByCenter" },
+            "_PS_QiPao_A", "_PS_QiPao_B", "_PS_ChenDian_A", "_PS_ChenDian_B", "psParticleSteam");
+    }
+
     [Fact]
     public void GasJarHoldsItsReactionAndInvertedWithThePlateOffLosesGasAndLiquid()
     {
         Bench();
-        var jar = Lay<_JiQiPing_S>("_ShiJi_Liti", new Vector3(0.95f, 0.95f, 0.95f), "_SolidMeshKeLi", new[] { "gmeBody", "_YeTi01", "_QiTi01", "_SolidMesh", "_SolidMeshFenMo", "gmeCubeBoLiPian", "linkByCenter" },
-            "_PS_QiPao_A", "_PS_QiPao_B", "_PS_ChenDian_A", "_PS_ChenDian_B", "psParticleSteam");
+        var jar = LayJiQiPing("_ShiJi_Liti");
         FrameLoop.Step();
         ChemContainer c = Contents(jar);
         c.AddYP(Tag("Zn", "s"), 0.01f);
@@ -242,8 +248,7 @@ public class ApparatusARTests
     public void SmallestGasJarHasItsCapacityAndLevelsItsLiquid()
     {
         Bench();
-        var jar = Lay<_JiQiPing_S>("_ShiJi_ChengGeSanJiao", new Vector3(0.95f, 0.95f, 0.95f), "_SolidMeshKeLi", new[] { "gmeBody", "_YeTi01", "_QiTi01", "_SolidMesh", "_SolidMeshFenMo", "gmeCubeBoLiPian", "linkByCenter" },
-            "_PS_QiPao_A", "_PS_QiPao_B", "_PS_ChenDian_A", "_PS_ChenDian_B", "psParticleSteam");
+        var jar = LayJiQiPing("_ShiJi_ChengGeSanJiao");
         FrameLoop.Step();
         ChemContainer c = Contents(jar);
         Assert.Equal(70e-6f, c.fMaxV, 7); // the 60 ml jar holds 70 ml to its brim
