@@ -266,18 +266,29 @@ public static partial class ChemKernel
                 d = cc.fcs[i].iProduct[ip] * fREact;
                 cc.yp_mol[idx] -= d;
 
+                // A consumed solid product comes out of the settled solid, never below zero, as
+                // the forward step takes its reactants.
                 if (cc.yp[idx].i_wutai == ChemCommon.WUTAI_GUTI && cc.liquidV > 0.01)
                 {
-                    cc.chendian_mol[idx] += d;
-                    cc.chendian_mol_add[idx] += d;
+                    if (cc.chendian_mol[idx] > d)
+                    {
+                        cc.chendian_mol[idx] -= d;
+                        cc.chendian_mol_reduce[idx] += d;
+                    }
+                    else
+                    {
+                        cc.chendian_mol_reduce[idx] += cc.chendian_mol[idx];
+                        cc.chendian_mol[idx] = 0f;
+                    }
                 }
 
+                // A consumed gaseous product is taken off this step's bubble tally.
                 if (cc.yp[idx].i_wutai == ChemCommon.WUTAI_QITI)
                 {
                     if (bQiPaoA)
-                        cc.qi_pao_molA = cc.qi_pao_molA + d;
+                        cc.qi_pao_molA = cc.qi_pao_molA - d;
                     else
-                        cc.qi_pao_molB = cc.qi_pao_molB + d;
+                        cc.qi_pao_molB = cc.qi_pao_molB - d;
                 }
             }
 
