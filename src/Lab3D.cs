@@ -615,9 +615,12 @@ public static partial class Lab3D
 					break;
 				}
 			}	
-			// FindLabObjectByGuid returns null for an unknown guid, and the loop below would then
-			// throw.
+			// A link whose partner is gone (FindLabObjectByGuid returns null) keeps its old linkByProperty.
 			tmpLabObj = FindLabObjectByGuid(linkedTo.guid);
+			if(tmpLabObj == null)
+			{
+				continue;
+			}
 			foreach(LinkByProperty linkByProperty in tmpLabObj.linkByPropertys)
 			{
 				if((linkedTo.linkType == linkByProperty.linkType) && (linkedTo.linkNameSW == linkByProperty.linkNameSW))

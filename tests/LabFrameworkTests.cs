@@ -85,6 +85,20 @@ public class LabFrameworkTests
     }
 
     [Fact]
+    public void RelinkingPropertiesSkipsALinkWhosePartnerWasDeleted()
+    {
+        Begin();
+        LabObject lampObj = Lab3D.FindLabObjectByGameObject(Lamp("JiuJingDeng", Vector3.zero));
+        LabObject stand = Stand("SanJiaoJia", new Vector3(0.02f, 0.1f, 0f));
+        FrameLoop.Step();
+        Lab3D.LinkedTo link = Assert.Single(lampObj.linkedTos);
+        Lab3D.DeleteLabObject("SanJiaoJia"); // the lamp keeps its link to the stand's guid
+        Lab3D.UpdateLinkedProperty(lampObj);
+        Assert.Same(link, Assert.Single(lampObj.linkedTos));
+        Assert.Same(stand.linkByPropertys[0], link.linkByProperty);
+    }
+
+    [Fact]
     public void AFullRingTakesNoSecondLampAndOnlyAForcedUnlinkBreaksAStrongLink()
     {
         Begin();
