@@ -93,10 +93,9 @@ public class chm_gao_129_S : MonoBehaviour
 
     /// <summary>
     /// Drives the step sequence in Update: 0 weigh before, 1 acid reaction, 2 weigh after, 3
-    /// evaporating dish, 4 done. It starts at -1, and nothing in this class sets it to 0, so the
-    /// steps only run once another script sets it.
+    /// evaporating dish, 4 done. It starts at 0, the first step.
     /// </summary>
-    private int state = -1;//实验步骤状态
+    private int state = 0;//实验步骤状态
 
     void Awake()
     {

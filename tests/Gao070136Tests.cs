@@ -185,4 +185,39 @@ public class Gao070136Tests
         FrameLoop.Step();
         Assert.Equal(new Vector3(0.01f, 0.22f, -0.53f), camera.transform.position);
     }
+    // chm_gao_129_S (iron and dilute sulfuric acid) with what its run reaches: the two wide-mouth bottles (250 ml reagent
+    // bottles stand in), the flask (a 100 ml beaker stands in) with its timer canvas, the two beakers and the balance's
+    // object (the weighing is not reached). Its steps start at the first: the flask, rinsed and poured out over the
+    // empty beaker, stops pouring and stands up once it is empty.
+    [Fact]
+    public void Chm129StopsPouringTheRinsedFlaskOnceItIsEmpty()
+    {
+        ApparatusARTests.Bench();
+        new GameObject("lab_mainCamera").AddComponent<Camera>();
+        Gao040069Tests.StepPanel(out GameObject button);
+        GameObject flask = ApparatusSZTests.LayShaoBei(new Vector3(0.07f, 0f, 0f));
+        new GameObject("gmeCanvasTime").transform.SetParent(flask.transform, false);
+        var scene = new GameObject("chm_gao_129");
+        scene.SetActive(false);
+        var s = scene.AddComponent<chm_gao_129_S>();
+        s.buttonCXSY = button;
+        s.gmeGuangKouPing = ShiJiPing("实验器材_试剂瓶250mL").gmeObj;
+        s.gmeGuangKouPing2 = ShiJiPing("实验器材_试剂瓶250mL").gmeObj;
+        s.gmeZhuiXingPing = flask;
+        s.gmeShaoBei = ApparatusSZTests.LayShaoBei(new Vector3(0.3f, 0f, 0f));
+        s.gmeShaoBei2 = ApparatusSZTests.LayShaoBei(Vector3.zero);
+        foreach (GameObject g in new[] { flask, s.gmeShaoBei, s.gmeShaoBei2 }) g.SetActive(true);
+        s.gmeTuoPanTianPing = new GameObject("TuoPanTianPing");
+        scene.SetActive(true);
+        FrameLoop.Step();
+
+        LabObjectChem labFlask = Lab(flask.transform);
+        labFlask.chemContainer.AddYP_By_ml("chemYp_H2O", 5f);
+        FrameLoop.RunSeconds(0.5f);
+        ApparatusSZTests.PressMenu<PMBTalmeRel_S>(flask);
+        FrameLoop.RunSeconds(8f);   // 1 ml a second, the pour speed the scene gives the flask
+        Assert.Equal(5f, Lab(s.gmeShaoBei2.transform).chemContainer.all_yeti_tiji, 2);
+        Assert.False(labFlask.labRongQi.isTalmeRel);
+        Assert.Equal(0f, Mathf.DeltaAngle(0f, flask.transform.eulerAngles.z), 2);   // stood back up
+    }
 }
