@@ -56,7 +56,7 @@ public class chm_gao_117_S : MonoBehaviour
 
 	public Material liq_ZXP;
 
-	private float speed;
+	private float speed = 2f;
 
 	public int state;
 
@@ -303,8 +303,8 @@ public class chm_gao_117_S : MonoBehaviour
 			else
 			{
 				// While shaken with the third reagent present the timer resets to zero; once
-				// shaking stops it counts up and fades the colour back toward the start colour
-				// over changeColorTime seconds.
+				// shaking stops it counts up at speed, as the stopwatch does, and fades the colour
+				// back toward the start colour over changeColorTime of the stopwatch's seconds.
 				timer += Time.deltaTime * speed;
 				liq_ZXP.color = Color.Lerp(color, colorStart, timer / changeColorTime);
 				if (timer >= changeColorTime)
