@@ -83,20 +83,18 @@ public class XiuZhengPs : MonoBehaviour
             {
                 angle = Mathf.Acos(Mathf.Clamp((particles[i].position.y - (gmeRlp.transform.position.y - 0.039f))/0.039f, -1f, 1f));
                 D = 0.039f * Mathf.Sin(angle);
-                // The radial direction ignores z because the centre's z is 0, so the flask is
-                // assumed to sit at z 0.
-                d = particles[i].position - new Vector3(gmeRlp.transform.position.x,particles[i].position.y,0);
+                d = particles[i].position - new Vector3(gmeRlp.transform.position.x,particles[i].position.y,gmeRlp.transform.position.z);
                 d = d.normalized;
                 // Each particle is pushed inward by its half size so its edge touches the wall.
-                particles[i].position = d * (D - size) + new Vector3(gmeRlp.transform.position.x, particles[i].position.y, 0);
+                particles[i].position = d * (D - size) + new Vector3(gmeRlp.transform.position.x, particles[i].position.y, gmeRlp.transform.position.z);
             }
             else if (h > 0.086f && h <= labRlp.labRongQi.HRStep[labRlp.labRongQi.HRCount - 1, 0])
             {
-                d = particles[i].position - new Vector3(gmeRlp.transform.position.x, particles[i].position.y, 0);
+                d = particles[i].position - new Vector3(gmeRlp.transform.position.x, particles[i].position.y, gmeRlp.transform.position.z);
                 d = d.normalized;
                 // Below the neck the radius comes from row 28 of HRStep, and the x and z speed is
                 // dropped with the fall speed jittered by plus or minus 20 percent.
-                particles[i].position = d * (labRlp.labRongQi.HRStep[28, 1] - size) + new Vector3(gmeRlp.transform.position.x, particles[i].position.y, 0);
+                particles[i].position = d * (labRlp.labRongQi.HRStep[28, 1] - size) + new Vector3(gmeRlp.transform.position.x, particles[i].position.y, gmeRlp.transform.position.z);
                 particles[i].velocity = new Vector3(0, particles[i].velocity.y * Random.Range(0.8f, 1.2f), 0);
             }
             else if (h > labRlp.labRongQi.HRStep[labRlp.labRongQi.HRCount - 1, 0])

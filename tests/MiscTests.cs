@@ -40,4 +40,28 @@ public class MiscTests
         Assert.Equal(-1, Lab3D.ChangeLR);
         Assert.Equal(new[] { "QuadBuffer", "-30.5", "-1" }, File.ReadAllLines(settings));
     }
+
+    // XiuZhengPs on a flask standing off z 0: a spray particle in the round top band and one in the neck are
+    // each put on the wall along their own way out from the flask's axis, at the flask's z.
+    [Fact]
+    public void XiuZhengPsPutsParticlesOnTheWallOfAFlaskStandingOffZZero()
+    {
+        ApparatusARTests.Bench();
+        var root = new GameObject("NAME_PREFIX_4");
+        root.SetActive(false);
+        root.transform.position = new Vector3(0.2f, 0.5f, 0.3f);
+        var flask = ApparatusARTests.Lay<_RongLiangPing_S>(root, new Vector3(1.077f, 1.077f, 1.077f), "keLiMesh", new[] { "Body", "GaiZi", "白色发泡塑料", "LiquidMesh", "GasMesh", "SolidMesh", "PowderMesh" },
+            "PSQiPaoTypeA", "PSQiPaoTypeB", "PSChenDianTypeA", "PSChenDianTypeB");
+        var ps = new GameObject("PSXiuZheng").AddComponent<ParticleSystem>();
+        var fix = ps.gameObject.AddComponent<XiuZhengPs>();
+        fix.penShui = new GameObject("PengShuiQiPao").AddComponent<ParticleSystem>();
+        fix.gmeRlp = flask.gameObject;
+        ps.Emit(new ParticleSystem.EmitParams { position = new Vector3(0.21f, 0.461f, 0.3f), startSize = 0.002f }, 1);
+        ps.Emit(new ParticleSystem.EmitParams { position = new Vector3(0.2f, 0.4f, 0.31f), startSize = 0.002f }, 1);
+        FrameLoop.Step();
+        var p = new ParticleSystem.Particle[2];
+        ps.GetParticles(p);
+        Assert.True(Vector3.Distance(new Vector3(0.238f, 0.461f, 0.3f), p[0].position) < 1e-4f, p[0].position.ToString("F4"));   // the 0.039 sphere, less half a size
+        Assert.True(Vector3.Distance(new Vector3(0.2f, 0.4f, 0.3164f), p[1].position) < 1e-4f, p[1].position.ToString("F4"));    // the neck's 0.0174, less half a size
+    }
 }
