@@ -331,9 +331,9 @@ public partial class _RongLiangPing_S : MonoBehaviour {
         labObj.labRongQi.HRStep[36, 1] = 0.01329f * initMeshScale;
         // Builds the mesh from HRStep, so the table must be complete before this call.
         labObj.labRongQi.CreatInitMesh(true, true, true);
-        // Capacity is relative to 1000 ml; any mlType that is not a numeric string keeps the
-        // reference capacity, a factor of 1.
-        float mlScale = float.TryParse(mlType, out float mlValue) ? mlValue / 1000f : 1f;
+        // The four sizes are the 1000 ml profile scaled by initMeshScale (their lid seats give 100,
+        // 250, 500 and 1000 ml), so volumes scale by its cube; mlType names a size, not a volume.
+        float mlScale = initMeshScale * initMeshScale * initMeshScale;
         // Height-to-volume table. The last row is the largest volume, and fMaxV reads it.
         labObj.labRongQi.HVCount = 6;
         labObj.labRongQi.HVStep = new float[labObj.labRongQi.HVCount, 2];

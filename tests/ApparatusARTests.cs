@@ -144,14 +144,24 @@ public class ApparatusARTests
     public void RongLiangPingRegistersAndHoldsWhatIsPouredIn()
     {
         Bench();
-        var flask = Lay<_RongLiangPing_S>("NAME_PREFIX_1", new Vector3(1.077f, 1.077f, 1.077f), "keLiMesh", new[] { "Body", "GaiZi", "白色发泡塑料", "LiquidMesh", "GasMesh", "SolidMesh", "PowderMesh" },
+        var flask = Lay<_RongLiangPing_S>("NAME_PREFIX_4", new Vector3(1.077f, 1.077f, 1.077f), "keLiMesh", new[] { "Body", "GaiZi", "白色发泡塑料", "LiquidMesh", "GasMesh", "SolidMesh", "PowderMesh" },
+            "PSQiPaoTypeA", "PSQiPaoTypeB", "PSChenDianTypeA", "PSChenDianTypeB");
+        // The 100 ml flask: the same prefab with its body at 0.5.
+        var root = new GameObject("NAME_PREFIX_1");
+        root.SetActive(false);
+        root.transform.position = new Vector3(0.5f, 0f, 0f);
+        var small = Lay<_RongLiangPing_S>(root, new Vector3(0.5f, 0.5f, 0.5f), "keLiMesh", new[] { "Body", "GaiZi", "白色发泡塑料", "LiquidMesh", "GasMesh", "SolidMesh", "PowderMesh" },
             "PSQiPaoTypeA", "PSQiPaoTypeB", "PSChenDianTypeA", "PSChenDianTypeB");
         FrameLoop.Step();
-        ChemContainer c = Contents(flask);
+        ChemContainer c = Contents(flask), s = Contents(small);
         Assert.Equal(1100e-6f, c.fMaxV);   // its brim, at the 1000 ml reference size
+        Assert.Equal(110e-6f, s.fMaxV, 6);   // its brim, at the 100 ml size
         c.AddYP_By_ml(ChemCommon.yp_shui.symbol, 100f);
+        s.AddYP_By_ml(ChemCommon.yp_shui.symbol, 100f);
         FrameLoop.RunSeconds(0.5f);
         Assert.Equal(100f, c.all_yeti_tiji, 2);
+        Assert.Equal(100f, s.all_yeti_tiji, 2);
+        Assert.InRange(((LabObjectChem)Lab3D.FindLabObjectByGameObject(small.gameObject)).labRongQi.cutPlanePosition.y, 0.082f, 0.086f);   // at its mark, 0.1809 * 0.5 / 1.077 up
     }
 
     [Fact]
