@@ -92,14 +92,15 @@ public partial class tieDing : MonoBehaviour
 		// X scale follows the same ratio, so the shape narrows to zero width as the amount reaches
 		// 0.
 		this.gmeShapeTieSi.transform.localScale = new Vector3(jiuJingMol / 0.01f, 1f, 1f);
-		// Each frame multiplies every vertex x and y by 0.99, so after n frames they are scaled by
-		// 0.99^n, about 0.37 after 100 frames. The result does not depend on the remaining amount.
+		// Vertex x and y follow the same ratio, taken from the vertices read in Awake, so the shape is
+		// whole at a ratio of 1 and thins with the amount left rather than frame by frame.
+		Vector3[] shrunk = (Vector3[])this.vertices.Clone();
 		for (int i = 0; i < this.mesh.vertexCount; i++)
 		{
-			this.vertices[i].x = this.vertices[i].x * 0.99f;
-			this.vertices[i].y = this.vertices[i].y * 0.99f;
+			shrunk[i].x = this.vertices[i].x * (jiuJingMol / 0.01f);
+			shrunk[i].y = this.vertices[i].y * (jiuJingMol / 0.01f);
 		}
-		this.mesh.vertices = this.vertices;
+		this.mesh.vertices = shrunk;
 		LabObjectChem labObjectChem = null;
 		float posZ;
 		bool justSubmerged = false;

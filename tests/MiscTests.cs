@@ -64,4 +64,29 @@ public class MiscTests
         Assert.True(Vector3.Distance(new Vector3(0.238f, 0.461f, 0.3f), p[0].position) < 1e-4f, p[0].position.ToString("F4"));   // the 0.039 sphere, less half a size
         Assert.True(Vector3.Distance(new Vector3(0.2f, 0.4f, 0.3164f), p[1].position) < 1e-4f, p[1].position.ToString("F4"));    // the neck's 0.0174, less half a size
     }
+
+    // tieDing's shape keeps its mesh whole while all of its amount is left, however long it runs, and thins
+    // with the amount left: at half, its vertices are at half.
+    [Fact]
+    public void TieDingShapeThinsWithTheAmountLeftNotWithTime()
+    {
+        ApparatusARTests.Bench();
+        var root = new GameObject("tieDing");
+        root.SetActive(false);
+        var shape = new GameObject("TieSi");
+        shape.transform.SetParent(root.transform, false);
+        Mesh mesh = shape.AddComponent<MeshFilter>().mesh;
+        mesh.vertices = new[] { new Vector3(0.002f, 0.04f, 0f), new Vector3(-0.002f, -0.04f, 0.01f) };
+        var nail = root.AddComponent<tieDing>();
+        nail.gmeShapeTieSi = shape;
+        nail.gmeIn = new GameObject("In");
+        nail.gmeIn.transform.SetParent(root.transform, false);
+        root.SetActive(true);
+        FrameLoop.RunSeconds(3f);
+        Assert.Equal(new Vector3(0.002f, 0.04f, 0f), mesh.vertices[0]);
+        ApparatusARTests.Contents(nail).AddYP("酒精", -0.005f);
+        FrameLoop.RunSeconds(1f);
+        Assert.Equal(new Vector3(0.001f, 0.02f, 0f), mesh.vertices[0]);
+        Assert.Equal(new Vector3(-0.001f, -0.02f, 0.01f), mesh.vertices[1]);
+    }
 }
