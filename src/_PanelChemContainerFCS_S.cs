@@ -134,8 +134,8 @@ public class _PanelChemContainerFCS_S : MonoBehaviour
 
             if (FCSCount == 0)
             {
-                // With no visible reaction, the first remaining child shows the empty-table
-                // message. This requires TableContent to still have at least one child.
+                // With no visible reaction, the first child shows the empty-table message: the
+                // prefab's sample row until it is gone, then the one row the table keeps for it.
                 GameObject gmeObj = gmeTableContent.transform.GetChild(0).gameObject;
                 Lab3D.GetChildGameObjectStartsWith(gmeObj, "Text").GetComponent<Text>().text = Lab3D.languagesDic["LookText_5"];
             }
@@ -150,16 +150,17 @@ public class _PanelChemContainerFCS_S : MonoBehaviour
         // As in the substance viewer, row objects are reused: only the difference between the old
         // and new row counts is destroyed or created. Rows destroyed this frame (the prefab's
         // sample row, rows no longer needed) stay at the front until the frame ends, so the rows
-        // are filled from the first one that stays.
-        for (int i = FCSCount; i < FCSRowCount; i++)
-            Destroy(gmeTableContent.transform.GetChild(i - FCSCount).gameObject);
-        for (int i = FCSRowCount; i < FCSCount; i++)
+        // are filled from the first one that stays. An empty table keeps one row for its message.
+        int iRowCount = Mathf.Max(FCSCount, 1);
+        for (int i = iRowCount; i < FCSRowCount; i++)
+            Destroy(gmeTableContent.transform.GetChild(i - iRowCount).gameObject);
+        for (int i = FCSRowCount; i < iRowCount; i++)
         {
             GameObject gmeRow = Instantiate(Resources.Load("Prefab/_RowPanel"), new Vector3(0, 0, 0), Quaternion.identity) as GameObject;
             gmeRow.transform.SetParent(gmeTableContent.transform);
             gmeRow.transform.localScale = new Vector3(1f, 1f, 1f);
         }
-        FCSRowCount = FCSCount;
+        FCSRowCount = iRowCount;
         int rowIndex = 0;
 
         for (int i = 0; i < chemContainer.fcs.Count; i++)

@@ -32,6 +32,20 @@ public class LabPanelsTests
         return g;
     }
 
+    // The reaction viewer as its prefab holds it, with the prefab's sample row; gives its table content.
+    static GameObject FcsViewer(out Text placeholder)
+    {
+        GameObject fcs = Kid(null, "PanelChemContainerFCS"); fcs.SetActive(false);
+        Kid(fcs, "Text_Title", typeof(Text)); Kid(fcs, "Scroll");
+        GameObject body = Kid(Kid(fcs, "ScrollView"), "ScrollView_TableBody");
+        GameObject content = Kid(body, "TableContent");
+        placeholder = Kid(Kid(content, "Row"), "Text", typeof(Text)).GetComponent<Text>();
+        Kid(Kid(fcs, "PanelTable"), "PageSwitch");
+        fcs.AddComponent<_PanelChemContainerFCS_S>();
+        fcs.SetActive(true);
+        return content;
+    }
+
     [Fact]
     public void AddChemicalSearchesByNameAndBySymbol()
     {
@@ -137,14 +151,7 @@ public class LabPanelsTests
         s.textTitleZhiLiang = Kid(yp, "ColC", typeof(Text)).GetComponent<Text>(); s.textTitleWuZhiDeLiang = Kid(yp, "ColD", typeof(Text)).GetComponent<Text>();
         yp.SetActive(true);
 
-        GameObject fcs = Kid(null, "PanelChemContainerFCS"); fcs.SetActive(false);
-        Kid(fcs, "Text_Title", typeof(Text)); Kid(fcs, "Scroll");
-        GameObject body = Kid(Kid(fcs, "ScrollView"), "ScrollView_TableBody");
-        GameObject fcsContent = Kid(body, "TableContent");
-        Text placeholder = Kid(Kid(fcsContent, "Row"), "Text", typeof(Text)).GetComponent<Text>(); // the prefab's sample row
-        Kid(Kid(fcs, "PanelTable"), "PageSwitch");
-        fcs.AddComponent<_PanelChemContainerFCS_S>();
-        fcs.SetActive(true);
+        GameObject fcsContent = FcsViewer(out Text placeholder);
         FrameLoop.RunSeconds(1f);
 
         // One row per substance present, once each, by amount, most first, with name and formula; the title and
@@ -164,5 +171,15 @@ public class LabPanelsTests
         Assert.Equal(1, fcsContent.transform.childCount);
         Assert.Equal(ChemCommon.all_fcs[0].name, fcsContent.transform.GetChild(0).name);
         Assert.StartsWith("Zn", fcsContent.transform.GetChild(0).Find("Text").GetComponent<Text>().text);
+    }
+
+    [Fact]
+    public void ReactionViewerOfAContainerWithoutReactionsKeepsShowingItsEmptyMessage()
+    {
+        Bench().chemContainer.AddYP_By_ml(ChemCommon.yp_shui.symbol, 10f);
+        GameObject content = FcsViewer(out _);
+        Assert.Equal(0, ApparatusARTests.Thrown(() => FrameLoop.RunSeconds(0.5f)));
+        Assert.Equal(1, content.transform.childCount);
+        Assert.Equal("LookText_5", content.transform.GetChild(0).Find("Text").GetComponent<Text>().text);
     }
 }
