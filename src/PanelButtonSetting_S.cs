@@ -16,9 +16,9 @@ public class PanelButtonSetting_S : MonoBehaviour
         {
             return;
         }
-        // A canvas is only chosen for the two lab models checked below. Any other model leaves it
-        // null.
-        gmeSettingCanvas = null;
+        // The two lab models checked below have their own canvas; any other model opens the dialog
+        // on the form canvas, where the lab's message boxes open too.
+        gmeSettingCanvas = GameObject.Find("CanvasForm");
         if(Lab3D.LabModel == "检电器")
         {
             gmeSettingCanvas = GameObject.Find("_GUI2D/INFO_DianZhong");

@@ -55,4 +55,29 @@ public class UiHomeNetTests
         dialog.SetActive(false);
         Assert.Equal(new Color(1f, 0.5f, 0f, 0.25f), gmeReturn.GetComponent<Image>().color);
     }
+
+    [Fact]
+    public void SettingsButtonOpensTheSelectedObjectsDialogOnTheFormCanvas()
+    {
+        LabFrameworkTests.Begin();
+        new GameObject("Discovery").AddComponent<Chm_Discovery_S>(); // the exploration scene's setup names the lab model
+        GameObject form = new GameObject("CanvasForm", typeof(RectTransform), typeof(Canvas));
+        LabFrameworkTests.LabCamera();
+        // A beaker selected with the mouse shows its menu; the settings button sits in the menu's first layer.
+        GameObject beaker = ApparatusSZTests.LayShaoBei(Vector3.zero);
+        beaker.layer = LayerMask.NameToLayer("Player");
+        beaker.SetActive(true);
+        Lab3D.lastSelectedGmeObjName = beaker.name;
+        Lab3D.isMouseSelected = true;
+        FrameLoop.Step();
+        var layer = new GameObject("实验仪器第一层");
+        var button = new GameObject("ButtonSetting", typeof(Button));
+        button.transform.SetParent(layer.transform);
+        button.GetComponent<Button>().onClick.AddListener(button.AddComponent<PanelButtonSetting_S>().OnButtonSettingDown);
+
+        button.GetComponent<Button>().onClick.Invoke();
+        Assert.NotNull(Lab3D.GetChildGameObjectStartsWith(form, Lab3D.FindLabObjectByName(beaker.name).settingDialogName));
+        Assert.False(layer.activeSelf);
+        Assert.True(Lab3D.isMouseCtrlButton);
+    }
 }
