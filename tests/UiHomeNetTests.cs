@@ -60,7 +60,6 @@ public class UiHomeNetTests
     public void SettingsButtonOpensTheSelectedObjectsDialogOnTheFormCanvas()
     {
         LabFrameworkTests.Begin();
-        new GameObject("Discovery").AddComponent<Chm_Discovery_S>(); // the exploration scene's setup names the lab model
         GameObject form = new GameObject("CanvasForm", typeof(RectTransform), typeof(Canvas));
         LabFrameworkTests.LabCamera();
         // A beaker selected with the mouse shows its menu; the settings button sits in the menu's first layer.
