@@ -158,12 +158,14 @@ public class chm_gao_108_S : MonoBehaviour
                 {
                     labObj.labMenu.iMenuState[i] = (int)EnumMenuState.Hide;
                 }
+                labShiJiPingPuTaoTang.chemContainer.AddYP_By_g("C6H12O6", 5);
                 labShiJiPingPuTaoTang.chemContainer.AddYP_By_ml("H2O", 50);
             }
             else if (labObj.gmeObj == gmeShiJiPingDiGuanPuTaoTang)
             {
                 labShiJiPingDiGuanPuTaoTang = labObj as LabObjectChem;
 
+                labShiJiPingDiGuanPuTaoTang.chemContainer.AddYP_By_g("C6H12O6", 0.05f);
                 labShiJiPingDiGuanPuTaoTang.chemContainer.AddYP_By_ml("H2O", 0.5f);
             }
         }

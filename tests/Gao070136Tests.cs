@@ -41,6 +41,32 @@ public class Gao070136Tests
         return tiShi;
     }
 
+    // chm_gao_108_S (the silver mirror): the glucose bottle and its dropper, from which glucose goes into the tube, hold
+    // glucose in their water (10 %: 5 g in 50 ml, 0.05 g in the dropper's 0.5 ml).
+    [Fact]
+    public void Chm108FillsTheGlucoseBottleAndItsDropperWithGlucose()
+    {
+        ApparatusARTests.Bench();
+        new GameObject("FirstPersonCharactor").AddComponent<Camera>();
+        new GameObject("Canvas_PanelAll_UI", typeof(RectTransform), typeof(Canvas));
+        Gao040069Tests.StepPanel(out GameObject button);
+        GameObject tube = ApparatusSZTests.LayShiGuan("ShiGuan_20ml");
+        Gao040069Tests.Kid<MeshRenderer>("LiqQD", tube.transform);
+        Gao040069Tests.Kid<ParticleSystem>("psChenDian", tube.transform);
+        LabObjectChem bottle = ShiJiPing("实验器材_试剂瓶125mL");
+        var dropper = new GameObject("ChemObj2_DiGuan");   // the bottle's dropper: its strip with the squeeze clip and bulb
+        dropper.SetActive(false);
+        var strip = new GameObject("Mesh_ShiTiao_HorLying", typeof(Animator));
+        strip.transform.SetParent(dropper.transform, false);
+        new GameObject("Mesh_JiaoTou", typeof(SkinnedMeshRenderer)).transform.SetParent(strip.transform, false);
+        LabObjectChem diGuan = Lab(ApparatusARTests.Lay<_ShiJiPingDiGuan_S>(dropper, Vector3.one, "Mesh_KeLi_", new[] { "LinktoCenter", "LiquidMesh", "GasMesh", "SolidMesh", "Mesh_FenMo" }));
+        var s = new GameObject("chm_gao_108").AddComponent<chm_gao_108_S>();
+        s.gmeShiGuan = tube; s.buttonCXSY = button; s.gmeShiJiPingPuTaoTang = bottle.gmeObj; s.gmeShiJiPingDiGuanPuTaoTang = dropper;
+        FrameLoop.Step();
+        Assert.Equal(5f / 180.156f, bottle.chemContainer.yp_mol[bottle.chemContainer.GetYPIndex("C6H12O6")], 5);
+        Assert.Equal(0.05f / 180.156f, diGuan.chemContainer.yp_mol[diGuan.chemContainer.GetYPIndex("C6H12O6")], 6);
+    }
+
     [Fact]
     public void Chm126StartFillsTheBottlesAndTheFirstStepAdvancesWhenABeakerIsFilledToTheMark()
     {
