@@ -127,7 +127,7 @@ public class chm_gao_098_S : MonoBehaviour
         buttonCXSY.GetComponentInChildren<Text>().text = Lab3D.languagesDic["ChongXinKaiShi"];
 
         // Restart reloads the scene by this name, so it must match the scene this script lives in.
-        Lab3D.currentSceneName = "chm_028";
+        Lab3D.currentSceneName = SceneManager.GetActiveScene().name;
         Lab3D.labScene.backGroundColor1 = new Color(0x50 / 255.0f, 0x50 / 255.0f, 0x50 / 255.0f, 0xFF / 255.0f);
         Lab3D.labScene.initCameraPosition1 = new Vector3(-0.08f, 0.31f, -0.76f);
         Lab3D.labScene.initCamrea(GameObject.Find("ExperimentCamera").GetComponent<Camera>(), 1);

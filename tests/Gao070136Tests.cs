@@ -67,6 +67,24 @@ public class Gao070136Tests
         Assert.Equal(0.05f / 180.156f, diGuan.chemContainer.yp_mol[diGuan.chemContainer.GetYPIndex("C6H12O6")], 6);
     }
 
+    // chm_gao_098: its restart button, wired to CXSY as in the scene, reloads this experiment's own scene.
+    [Fact]
+    public void Chm098RestartReloadsItsOwnScene()
+    {
+        ApparatusARTests.Bench();
+        new GameObject("ExperimentCamera").AddComponent<Camera>();
+        Gao040069Tests.StepPanel(out GameObject button);
+        var s = new GameObject("chm_gao_098").AddComponent<chm_gao_098_S>();
+        s.buttonCXSY = button;
+        FrameLoop.Step();
+        string scene = UnityEngine.SceneManagement.SceneManager.GetActiveScene().name;
+        Button restart = button.AddComponent<Button>();
+        restart.onClick.AddListener(s.CXSY);
+        restart.onClick.Invoke();
+        FrameLoop.Step();
+        Assert.Equal(scene, UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+    }
+
     [Fact]
     public void Chm126StartFillsTheBottlesAndTheFirstStepAdvancesWhenABeakerIsFilledToTheMark()
     {
