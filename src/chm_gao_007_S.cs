@@ -43,9 +43,9 @@ public partial class chm_gao_007_S : MonoBehaviour
     private Color colorFeCl;//记录溶液颜色
     private bool recordColor;
     private bool showTiShi;
-    Dictionary<LabObjectChem, float> lab_Timers;
+    Dictionary<LabObjectChem, float> lab_Timers = new Dictionary<LabObjectChem, float>();
 
-    float[] timers;
+    float[] timers = new float[5];
     //-----------------------定义变量
 
     public GameObject gmeHuoChaiHe;//火柴盒

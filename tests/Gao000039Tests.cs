@@ -262,4 +262,73 @@ public class Gao000039Tests
         FrameLoop.RunSeconds(2.5f);
         Assert.False(labObj.labRongQi.isZhenDang);
     }
+
+    // chm_gao_007 (a colloid made by heating) laid out as its scene holds it: the lab camera, the light, the tip panel,
+    // the restart and light buttons, the matchbox, five beakers (each with its precipitate particles "ParticleChenDian",
+    // its residue mesh "LvZha" and its heating collider), the reagent bottle (with its "LvZha"), two glass rods, two
+    // filter papers, and a spirit lamp under beaker D. Start gives each beaker its heating timer and shows its notice.
+    // Beaker D, holding water with a little of the salt, heated over the lit lamp: once ten seconds above 100 degrees
+    // have passed with the acid made, its timer starts the precipitate.
+    [Fact]
+    public void Experiment007HeatedBeakerPrecipitatesOnItsTimer()
+    {
+        ApparatusARTests.Bench();
+        new GameObject("MyCanvas");
+        new GameObject("LabCameraObj").AddComponent<Camera>();
+        new GameObject("PointLight");
+        _MessageTiShi_S tiShi = Gao070136Tests.TipsPanel();
+        GameObject Kid(GameObject parent, string name, params System.Type[] types) { var g = new GameObject(name, types); g.transform.SetParent(parent.transform, false); return g; }
+        GameObject Beaker(float x, float y)
+        {
+            GameObject b = ApparatusSZTests.LayShaoBei(new Vector3(x, y, 0f));
+            Kid(b, "ParticleChenDian", typeof(ParticleSystem)); Kid(b, "LvZha", typeof(MeshRenderer));
+            var heater = Kid(b, "CanBeFired", typeof(BoxCollider), typeof(CanBeFired_S)).GetComponent<BoxCollider>();
+            heater.center = new Vector3(0f, 0.005f, 0f); heater.size = new Vector3(0.05f, 0.01f, 0.05f);
+            b.SetActive(true); return b;
+        }
+        GameObject Rod(float x)
+        {
+            var r = new GameObject("BoLiBangYL"); r.SetActive(false); r.transform.position = new Vector3(x, 0f, 0.3f);
+            Kid(r, DyyVDbaRvM1YfIq9il.KX0HrYNeb(32824), typeof(MeshRenderer));
+            r.AddComponent<_BoLiBangYL_S>().gmeLiuShui = Kid(r, "LiuShui"); r.SetActive(true); return r;
+        }
+        GameObject Filter()
+        {
+            var f = new GameObject("LvZhi"); f.SetActive(false);
+            foreach (string m in new[] { "body", "liquidMeshOfLv", "gasMeshOfLv", "solidMeshOfLv", "solidMeshOfLvFenMo", "LvZhaMesh", "LvZha" }) Kid(f, m, typeof(MeshFilter), typeof(MeshRenderer));
+            for (int i = 0; i < 10; i++) Kid(f, "solidMeshOfLvKeLi" + i, typeof(MeshFilter), typeof(MeshRenderer));
+            f.AddComponent<chm_gao_007_LvZhi>(); f.SetActive(true); return f;
+        }
+        var ctrlObj = new GameObject("chm_gao_007"); ctrlObj.SetActive(false);
+        var ctrl = ctrlObj.AddComponent<chm_gao_007_S>();
+        ctrl.gmeShaoBei_A = Beaker(-0.3f, 0f); ctrl.gmeShaoBei_B = Beaker(-0.2f, 0f); ctrl.gmeShaoBei_C = Beaker(-0.1f, 0f); ctrl.gmeShaoBei_D = Beaker(0f, 0.15f); ctrl.gmeShaoBei_E = Beaker(0.1f, 0f);
+        ctrl.gmeShiJiPing = Gao070136Tests.ShiJiPing("实验器材_试剂瓶125mL").gmeObj; Kid(ctrl.gmeShiJiPing, "LvZha", typeof(MeshRenderer));
+        ctrl.gmeBoLiBangYL = Rod(0f); ctrl.gmeBoLiBangYL_2 = Rod(0.1f); ctrl.gmeLvZhi = Filter(); ctrl.gmeLvZhi_2 = Filter();
+        ctrl.gmeHuoChaiHe = new GameObject("HuoChaiHe");
+        ctrl.buttonCXSY = UI<Text>("Text", UI<RectTransform>("buttonCXSY", null).transform).transform.parent.gameObject;
+        ctrl.GuanDeng = UI<Text>("Text", UI<Button>("buttonGD", null).transform);
+        ctrl.buttonGD = ctrl.GuanDeng.transform.parent.gameObject;
+        GameObject lamp = LabFrameworkTests.Lamp("JiuJingDeng", Vector3.zero);
+        var flame = new GameObject("Surface").AddComponent<BoxCollider>();   // the flame's trigger, reaching up to beaker D
+        flame.transform.SetParent(lamp.GetComponent<_JiuJingDeng_S>().gmeFlare_JJD.transform, false);
+        flame.center = new Vector3(0f, 0.14f, 0f); flame.size = new Vector3(0.02f, 0.06f, 0.02f); flame.isTrigger = true;
+        int thrown = ApparatusARTests.Thrown(() => { ctrlObj.SetActive(true); FrameLoop.RunSeconds(1f); });
+        Assert.Equal(0, thrown);
+        Assert.Equal("注意", tiShi.buZhou.text);   // the notice (each caption holds its own key)
+        Assert.Equal("关灯", ctrl.GuanDeng.text);
+
+        ChemContainer d = ApparatusARTests.Contents(ctrl.gmeShaoBei_D.transform);
+        d.AddYP_By_ml(ChemCommon.yp_shui.symbol, 5f); d.AddYP("CaCO3", 0.001f);
+        Material residue = ctrl.gmeShaoBei_D.transform.Find("LvZha").GetComponent<MeshRenderer>().material;
+        var heater = ctrl.gmeShaoBei_D.transform.Find("CanBeFired").GetComponent<BoxCollider>();
+        ApparatusSZTests.PressMenu<PMBDianRan_S>(lamp);
+        // The engine's part: each step, the burning flame that touches the beaker's collider sends it OnTriggerStay.
+        void Heat(System.Func<bool> until) { for (int i = 0; i < 3600 && !until(); i++) { if (flame.bounds.Intersects(heater.bounds)) heater.SendMessage("OnTriggerStay", flame); FrameLoop.Step(); } }
+        thrown = ApparatusARTests.Thrown(() => Heat(() => d.wendu > 100f));
+        Assert.Equal(0, thrown);
+        float hot = Time.time;
+        Heat(() => d.GetYPIndex("Fe(OH)3") != -1);
+        Assert.NotEqual(-1, d.GetYPIndex("Fe(OH)3"));
+        Assert.InRange(Time.time - hot, 10f, 20f);
+    }
 }
