@@ -41,7 +41,7 @@ public partial class chm_gao_007_S : MonoBehaviour
     private GameObject gmeLvZha_1, gmeLvZha_2;
 
     private Color colorFeCl;//记录溶液颜色
-    private bool recordColor;
+    private bool recordColor = true;
     private bool showTiShi;
     Dictionary<LabObjectChem, float> lab_Timers = new Dictionary<LabObjectChem, float>();
 

@@ -267,8 +267,9 @@ public class Gao000039Tests
     // the restart and light buttons, the matchbox, five beakers (each with its precipitate particles "ParticleChenDian",
     // its residue mesh "LvZha" and its heating collider), the reagent bottle (with its "LvZha"), two glass rods, two
     // filter papers, and a spirit lamp under beaker D. Start gives each beaker its heating timer and shows its notice.
-    // Beaker D, holding water with a little of the salt, heated over the lit lamp: once ten seconds above 100 degrees
-    // have passed with the acid made, its timer starts the precipitate.
+    // Beaker D, holding water with a little of the salt, heated over the lit lamp: past 90 degrees its residue keeps its
+    // own colour while the acid made is weak, and once ten seconds above 100 degrees have passed with the acid made, its
+    // timer starts the precipitate.
     [Fact]
     public void Experiment007HeatedBeakerPrecipitatesOnItsTimer()
     {
@@ -326,6 +327,7 @@ public class Gao000039Tests
         void Heat(System.Func<bool> until) { for (int i = 0; i < 3600 && !until(); i++) { if (flame.bounds.Intersects(heater.bounds)) heater.SendMessage("OnTriggerStay", flame); FrameLoop.Step(); } }
         thrown = ApparatusARTests.Thrown(() => Heat(() => d.wendu > 100f));
         Assert.Equal(0, thrown);
+        Assert.Equal(Color.white, residue.color);
         float hot = Time.time;
         Heat(() => d.GetYPIndex("Fe(OH)3") != -1);
         Assert.NotEqual(-1, d.GetYPIndex("Fe(OH)3"));
