@@ -42,7 +42,7 @@ public partial class chm_gao_007_S : MonoBehaviour
 
     private Color colorFeCl;//记录溶液颜色
     private bool recordColor = true;
-    private bool showTiShi;
+    private bool showTiShi = true;
     Dictionary<LabObjectChem, float> lab_Timers = new Dictionary<LabObjectChem, float>();
 
     float[] timers = new float[5];

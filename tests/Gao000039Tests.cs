@@ -268,8 +268,8 @@ public class Gao000039Tests
     // its residue mesh "LvZha" and its heating collider), the reagent bottle (with its "LvZha"), two glass rods, two
     // filter papers, and a spirit lamp under beaker D. Start gives each beaker its heating timer and shows its notice.
     // Beaker D, holding water with a little of the salt, heated over the lit lamp: past 90 degrees its residue keeps its
-    // own colour while the acid made is weak, and once ten seconds above 100 degrees have passed with the acid made, its
-    // timer starts the precipitate.
+    // own colour while the acid made is weak; once that acid is stronger the chemistry hint shows, and once ten seconds
+    // above 100 degrees have passed with it, the beaker's timer starts the precipitate.
     [Fact]
     public void Experiment007HeatedBeakerPrecipitatesOnItsTimer()
     {
@@ -332,5 +332,6 @@ public class Gao000039Tests
         Heat(() => d.GetYPIndex("Fe(OH)3") != -1);
         Assert.NotEqual(-1, d.GetYPIndex("Fe(OH)3"));
         Assert.InRange(Time.time - hot, 10f, 20f);
+        Assert.Equal("化学知识", tiShi.buZhou.text);
     }
 }
