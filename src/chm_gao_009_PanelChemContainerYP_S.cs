@@ -63,6 +63,7 @@ public class chm_gao_009_PanelChemContainerYP_S : MonoBehaviour
 
 	private void Start()
 	{
+		YPCountLimit = 7;
 		// Fills the panel once before the first frame is drawn.
 		Update();
 	}

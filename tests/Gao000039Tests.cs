@@ -334,4 +334,32 @@ public class Gao000039Tests
         Assert.InRange(Time.time - hot, 10f, 20f);
         Assert.Equal("化学知识", tiShi.buZhou.text);
     }
+
+    // chm_gao_009's contents viewer laid out as its prefab holds it (the table's body and scroll bar, its content and
+    // scroll body, the title, temperature and pressure labels, the header and the table), opened on the selected beaker,
+    // which holds water and a little chalk: the table shows a row for each of the two, under its header.
+    [Fact]
+    public void Experiment009ContentsViewerShowsARowPerSubstance()
+    {
+        ApparatusARTests.Bench();
+        GameObject beaker = ApparatusSZTests.LayShaoBei(Vector3.zero);
+        beaker.SetActive(true);
+        ChemContainer c = ApparatusARTests.Contents(beaker.transform);
+        c.AddYP_By_ml(ChemCommon.yp_shui.symbol, 10f); c.AddYP("CaCO3", 0.01f);
+        Lab3D.lastSelectedGmeObjName = beaker.name;
+        var panel = UI<RectTransform>("PanelChemContainerYP", null);
+        panel.gameObject.SetActive(false);
+        RectTransform body = UI<RectTransform>("m_UsingYP_Body", panel), content = UI<RectTransform>("m_Table_Content", panel);
+        UI<RectTransform>("m_UsingYP_Scroll", panel); UI<RectTransform>("m_Table_Body", panel);
+        foreach (string label in new[] { "m_PanelChemContainerYT_STitle", "m_TSTK_FLabelWendu", "m_TSTK_FLabelYaQiang" }) UI<Text>(label, panel);
+        var viewer = panel.gameObject.AddComponent<chm_gao_009_PanelChemContainerYP_S>();
+        viewer.gmeWenDuYaQiang = UI<RectTransform>("WenDuYaQiang", panel).gameObject;
+        viewer.gmePanelTableTitle = UI<RectTransform>("PanelTableTitle", panel).gameObject;
+        viewer.gmePanelTable = UI<RectTransform>("PanelTable", panel).gameObject;
+        panel.gameObject.SetActive(true);
+        FrameLoop.Step();
+        Assert.Equal(2, content.childCount);
+        Assert.Equal(23.3f + 2 * 19.5f, body.sizeDelta.y, 3);   // the header and two rows
+        Assert.Equal(2 * 19.5f, viewer.gmePanelTable.GetComponent<RectTransform>().sizeDelta.y, 3);
+    }
 }
