@@ -229,6 +229,26 @@ public class ChemContainer
         }
     }
 
+    // Removes entry i and shifts every later entry down with its amounts, as deleting a row in
+    // _RongQiSetting_S does, so each index still describes the same substance.
+    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+    public void RemoveYP(int i)
+    {
+        yp.RemoveAt(i);
+        for (int k = i; k < yp.Count; k++)
+        {
+            yp_zhiliang[k] = yp_zhiliang[k + 1];
+            yp_tiji[k] = yp_tiji[k + 1];
+            yp_mol[k] = yp_mol[k + 1];
+            yp_zhiliang_bl[k] = yp_zhiliang_bl[k + 1];
+            yp_mol_bl[k] = yp_mol_bl[k + 1];
+            iType[k] = iType[k + 1];
+            chendian_mol[k] = chendian_mol[k + 1];
+            chendian_mol_add[k] = chendian_mol_add[k + 1];
+            chendian_mol_reduce[k] = chendian_mol_reduce[k + 1];
+        }
+    }
+
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public int GetYPIndex(string symbol)
     {

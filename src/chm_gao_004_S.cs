@@ -201,10 +201,10 @@ public partial class chm_gao_004_S : MonoBehaviour
 				{
 					labFenCeng.chemContainer.AddYP("I2", labFenYeLD.chemContainer.yp_mol[num_I2]);
 					// H2O is removed first and the I2 index is looked up again afterwards, because
-					// RemoveAt shifts every later entry down by one. Reusing num_I2 here could
-					// remove the wrong entry.
-					labFenYeLD.chemContainer.yp.RemoveAt(num_H2O);
-					labFenYeLD.chemContainer.yp.RemoveAt(labFenYeLD.chemContainer.GetYPIndex("I2"));
+					// RemoveYP shifts every later entry (with its amounts) down by one. Reusing num_I2
+					// here could remove the wrong entry.
+					labFenYeLD.chemContainer.RemoveYP(num_H2O);
+					labFenYeLD.chemContainer.RemoveYP(labFenYeLD.chemContainer.GetYPIndex("I2"));
 					num_H2O = -1;
 					num_I2 = -1;
 					LabRongQi.UpdateChemContainer(labFenYeLD.chemContainer, 0);
@@ -243,8 +243,8 @@ public partial class chm_gao_004_S : MonoBehaviour
 				labFenYeLD.chemContainer.yp_zhiliang[num_H2O] = 0;
 				labFenYeLD.chemContainer.yp_zhiliang[num_I2] = 0;
 				// Same order as above: the I2 index is only valid after the H2O entry is gone.
-				labFenYeLD.chemContainer.yp.RemoveAt(num_H2O);
-				labFenYeLD.chemContainer.yp.RemoveAt(labFenYeLD.chemContainer.GetYPIndex("I2"));
+				labFenYeLD.chemContainer.RemoveYP(num_H2O);
+				labFenYeLD.chemContainer.RemoveYP(labFenYeLD.chemContainer.GetYPIndex("I2"));
 				num_H2O = -1;
 				num_I2 = -1;
 				if (newLiquidMesh == null)
@@ -278,8 +278,8 @@ public partial class chm_gao_004_S : MonoBehaviour
 			if (labShaoBei.chemContainer.GetYPIndex("H2O") != -1)
 			{
 				labShaoBeiFC.chemContainer.AddYP("I2", labShaoBei.chemContainer.yp_mol[labShaoBei.chemContainer.GetYPIndex("I2")]);
-				labShaoBei.chemContainer.yp.RemoveAt(labShaoBei.chemContainer.GetYPIndex("H2O"));
-				labShaoBei.chemContainer.yp.RemoveAt(labShaoBei.chemContainer.GetYPIndex("I2"));
+				labShaoBei.chemContainer.RemoveYP(labShaoBei.chemContainer.GetYPIndex("H2O"));
+				labShaoBei.chemContainer.RemoveYP(labShaoBei.chemContainer.GetYPIndex("I2"));
 			}
 			old_LiquidV_SB = labShaoBei.chemContainer.yp_tiji[labShaoBei.chemContainer.GetYPIndex("Liquid")];
 		}
@@ -326,8 +326,8 @@ public partial class chm_gao_004_S : MonoBehaviour
 			if (labShaoBei2.chemContainer.GetYPIndex("H2O") != -1)
 			{
 				labShaoBeiFC2.chemContainer.AddYP("I2", labShaoBei2.chemContainer.yp_mol[labShaoBei2.chemContainer.GetYPIndex("I2")]);
-				labShaoBei2.chemContainer.yp.RemoveAt(labShaoBei2.chemContainer.GetYPIndex("H2O"));
-				labShaoBei2.chemContainer.yp.RemoveAt(labShaoBei2.chemContainer.GetYPIndex("I2"));
+				labShaoBei2.chemContainer.RemoveYP(labShaoBei2.chemContainer.GetYPIndex("H2O"));
+				labShaoBei2.chemContainer.RemoveYP(labShaoBei2.chemContainer.GetYPIndex("I2"));
 			}
 			old_LiquidV_SB2 = labShaoBei2.chemContainer.yp_tiji[labShaoBei2.chemContainer.GetYPIndex("Liquid")];
 		}

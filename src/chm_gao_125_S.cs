@@ -604,8 +604,8 @@ public class chm_gao_125_S : MonoBehaviour
 					labFenCeng.chemContainer.AddYP(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(73514), labFenYeLD.chemContainer.yp_mol[num_I2]);
 					// The water entry is removed before the looked-up I2 entry. Removing I2 first
 					// would shift the water entry and make num_H2O point at the wrong item.
-					labFenYeLD.chemContainer.yp.RemoveAt(num_H2O);
-					labFenYeLD.chemContainer.yp.RemoveAt(labFenYeLD.chemContainer.GetYPIndex(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(73514)));
+					labFenYeLD.chemContainer.RemoveYP(num_H2O);
+					labFenYeLD.chemContainer.RemoveYP(labFenYeLD.chemContainer.GetYPIndex(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(73514)));
 					// Both cached indices are reset to -1 after the removal, because they are
 					// stale now. The next frame with liquid in the funnel looks them up again.
 					num_H2O = -1;
@@ -643,14 +643,14 @@ public class chm_gao_125_S : MonoBehaviour
 				{
 					labFenCeng.chemContainer.AddYP_By_ml(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(31698), labFenYeLD.chemContainer.liquidV);
 					labFenCeng.chemContainer.AddYP(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(73514), labFenYeLD.chemContainer.yp_mol[num_I2]);
-					// Masses are zeroed before the entries are removed from yp, which keeps the
-					// zhiliang values for these slots at zero.
+					// Masses are zeroed before the entries are removed; RemoveYP then shifts the
+					// later entries and their amounts down into the freed slots.
 					labFenYeLD.chemContainer.yp_zhiliang[num_H2O] = 0f;
 					labFenYeLD.chemContainer.yp_zhiliang[num_I2] = 0f;
 					// Same order as above: num_H2O was cached before any removal, so it must be
 					// used while still valid, and the I2 index is looked up again afterwards.
-					labFenYeLD.chemContainer.yp.RemoveAt(num_H2O);
-					labFenYeLD.chemContainer.yp.RemoveAt(labFenYeLD.chemContainer.GetYPIndex(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(73514)));
+					labFenYeLD.chemContainer.RemoveYP(num_H2O);
+					labFenYeLD.chemContainer.RemoveYP(labFenYeLD.chemContainer.GetYPIndex(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(73514)));
 					num_H2O = -1;
 					num_I2 = -1;
 					if (newLiquidMesh == null)
@@ -686,8 +686,8 @@ public class chm_gao_125_S : MonoBehaviour
 				if (labShaoBei_1.chemContainer.GetYPIndex(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(31698)) != -1)
 				{
 					labShaoBeiFC.chemContainer.AddYP(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(73514), labShaoBei_1.chemContainer.yp_mol[labShaoBei_1.chemContainer.GetYPIndex(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(73514))]);
-					labShaoBei_1.chemContainer.yp.RemoveAt(labShaoBei_1.chemContainer.GetYPIndex(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(31698)));
-					labShaoBei_1.chemContainer.yp.RemoveAt(labShaoBei_1.chemContainer.GetYPIndex(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(73514)));
+					labShaoBei_1.chemContainer.RemoveYP(labShaoBei_1.chemContainer.GetYPIndex(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(31698)));
+					labShaoBei_1.chemContainer.RemoveYP(labShaoBei_1.chemContainer.GetYPIndex(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(73514)));
 				}
 				old_LiquidV_SB = labShaoBei_1.chemContainer.yp_tiji[labShaoBei_1.chemContainer.GetYPIndex(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(107670))];
 			}

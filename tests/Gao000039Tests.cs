@@ -182,8 +182,9 @@ public class Gao000039Tests
     // separating funnel (with its valve canvas and "YaoPin_Net", the liquid mesh that the shake moves away), two reagent
     // bottles, two beakers with a layer beaker over each and the layer vessel (each with its layer mesh "YaoPin_Net"), and
     // the iron stand. Start captions and hides the shake button and shows the first step, and the lab runs with no
-    // exception. The bottles poured into the stoppered funnel part into layers and show the shake button, whose press
-    // tilts the funnel about that point, still with no exception.
+    // exception. The bottles poured into the stoppered funnel, iodine water first, part into layers: the funnel keeps only
+    // the extractant, with its own amount, and shows the shake button, whose press tilts the funnel about that point,
+    // still with no exception.
     [Fact]
     public void Experiment004StartsAndShowsItsFirstStep()
     {
@@ -219,8 +220,11 @@ public class Gao000039Tests
         Assert.False(ctrl.buttonYH.activeSelf);
         Assert.Equal("Begin1", tiShi.buZhou.text);   // the first step (each caption holds its own key)
         Assert.Equal("BuZhou1unit4_4_4", tiShi.message_SV.text);
-        foreach (GameObject bottle in new[] { ctrl.gmeXikouPing_1, ctrl.gmeXikouPing_2 }) LabRongQi.SendYaoPin(YanWuManage.inst.YP_CHEMICAL, ApparatusARTests.Contents(bottle.transform), ApparatusARTests.Contents(funnel.transform), 10f);
-        FrameLoop.Step();
+        foreach (GameObject bottle in new[] { ctrl.gmeXikouPing_1, ctrl.gmeXikouPing_2 }) { LabRongQi.SendYaoPin(YanWuManage.inst.YP_CHEMICAL, ApparatusARTests.Contents(bottle.transform), ApparatusARTests.Contents(funnel.transform), 10f); FrameLoop.Step(); }
+        ChemContainer inFunnel = ApparatusARTests.Contents(funnel.transform);   // the water and iodine have left for the layer vessel
+        Assert.Equal(new[] { "Liquid" }, inFunnel.yp.ConvertAll(y => y.symbol));
+        Assert.Equal(0.1f, Mol(inFunnel, "Liquid"), 4);   // its own 10 ml, not the iodine's 0.0125 mol
+        Assert.Equal(10f, inFunnel.yp_tiji[0], 3);
         Assert.True(ctrl.buttonYH.activeSelf);
         Assert.Equal("Begin2", tiShi.buZhou.text);
         ctrl.buttonYH.GetComponent<Button>().onClick.Invoke();
