@@ -144,14 +144,8 @@ public class ApparatusARTests
     public void RongLiangPingRegistersAndHoldsWhatIsPouredIn()
     {
         Bench();
-        var flask = Lay<_RongLiangPing_S>("NAME_PREFIX_4", new Vector3(1.077f, 1.077f, 1.077f), "keLiMesh", new[] { "Body", "GaiZi", "白色发泡塑料", "LiquidMesh", "GasMesh", "SolidMesh", "PowderMesh" },
-            "PSQiPaoTypeA", "PSQiPaoTypeB", "PSChenDianTypeA", "PSChenDianTypeB");
-        // The 100 ml flask: the same prefab with its body at 0.5.
-        var root = new GameObject("NAME_PREFIX_1");
-        root.SetActive(false);
-        root.transform.position = new Vector3(0.5f, 0f, 0f);
-        var small = Lay<_RongLiangPing_S>(root, new Vector3(0.5f, 0.5f, 0.5f), "keLiMesh", new[] { "Body", "GaiZi", "白色发泡塑料", "LiquidMesh", "GasMesh", "SolidMesh", "PowderMesh" },
-            "PSQiPaoTypeA", "PSQiPaoTypeB", "PSChenDianTypeA", "PSChenDianTypeB");
+        var flask = LayRongLiangPing("NAME_PREFIX_4", Vector3.zero, 1.077f);
+        var small = LayRongLiangPing("NAME_PREFIX_1", new Vector3(0.5f, 0f, 0f), 0.5f);   // the 100 ml flask: the same prefab with its body at 0.5
         FrameLoop.Step();
         ChemContainer c = Contents(flask), s = Contents(small);
         Assert.Equal(1100e-6f, c.fMaxV);   // its brim, at the 1000 ml reference size
@@ -223,6 +217,16 @@ public class ApparatusARTests
             Assert.Equal(20f - c.all_yeti_tiji, beaker.all_yeti_tiji, 2);
         }
         finally { CameraMain_S.IsVR = false; } // a static: the next test's lab starts in the normal view
+    }
+
+    // The volumetric flask as its prefab holds it, standing at a place; its name prefix and body scale pick its size.
+    internal static _RongLiangPing_S LayRongLiangPing(string name, Vector3 at, float body)
+    {
+        var root = new GameObject(name);
+        root.SetActive(false);
+        root.transform.position = at;
+        return Lay<_RongLiangPing_S>(root, new Vector3(body, body, body), "keLiMesh", new[] { "Body", "GaiZi", "白色发泡塑料", "LiquidMesh", "GasMesh", "SolidMesh", "PowderMesh" },
+            "PSQiPaoTypeA", "PSQiPaoTypeB", "PSChenDianTypeA", "PSChenDianTypeB");
     }
 
     // The gas jar as its prefab holds it; its name prefix picks its size.

@@ -45,10 +45,15 @@ public class Gao040069Tests
         Assert.Equal(0.1f, t2.chemContainer.fanYingSpeed);
         Assert.Equal(0.15f, t3.chemContainer.fanYingSpeed);
 
-        // The restart button, wired to CXSY as in the scene, reloads this experiment's own scene.
+        RestartReloadsItsOwnScene(button, s.CXSY);
+    }
+
+    // The restart button, wired to the controller's CXSY as in the scene, reloads this experiment's own scene.
+    internal static void RestartReloadsItsOwnScene(GameObject button, UnityEngine.Events.UnityAction cxsy)
+    {
         string scene = UnityEngine.SceneManagement.SceneManager.GetActiveScene().name;
         Button restart = button.AddComponent<Button>();
-        restart.onClick.AddListener(s.CXSY);
+        restart.onClick.AddListener(cxsy);
         restart.onClick.Invoke();
         FrameLoop.Step();
         Assert.Equal(scene, UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);

@@ -77,12 +77,7 @@ public class Gao070136Tests
         var s = new GameObject("chm_gao_098").AddComponent<chm_gao_098_S>();
         s.buttonCXSY = button;
         FrameLoop.Step();
-        string scene = UnityEngine.SceneManagement.SceneManager.GetActiveScene().name;
-        Button restart = button.AddComponent<Button>();
-        restart.onClick.AddListener(s.CXSY);
-        restart.onClick.Invoke();
-        FrameLoop.Step();
-        Assert.Equal(scene, UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+        Gao040069Tests.RestartReloadsItsOwnScene(button, s.CXSY);
     }
 
     [Fact]

@@ -47,11 +47,7 @@ public class MiscTests
     public void XiuZhengPsPutsParticlesOnTheWallOfAFlaskStandingOffZZero()
     {
         ApparatusARTests.Bench();
-        var root = new GameObject("NAME_PREFIX_4");
-        root.SetActive(false);
-        root.transform.position = new Vector3(0.2f, 0.5f, 0.3f);
-        var flask = ApparatusARTests.Lay<_RongLiangPing_S>(root, new Vector3(1.077f, 1.077f, 1.077f), "keLiMesh", new[] { "Body", "GaiZi", "白色发泡塑料", "LiquidMesh", "GasMesh", "SolidMesh", "PowderMesh" },
-            "PSQiPaoTypeA", "PSQiPaoTypeB", "PSChenDianTypeA", "PSChenDianTypeB");
+        var flask = ApparatusARTests.LayRongLiangPing("NAME_PREFIX_4", new Vector3(0.2f, 0.5f, 0.3f), 1.077f);
         var ps = new GameObject("PSXiuZheng").AddComponent<ParticleSystem>();
         var fix = ps.gameObject.AddComponent<XiuZhengPs>();
         fix.penShui = new GameObject("PengShuiQiPao").AddComponent<ParticleSystem>();
