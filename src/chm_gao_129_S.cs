@@ -389,10 +389,7 @@ public class chm_gao_129_S : MonoBehaviour
 
             case 3://蒸发皿
 
-                // The index tested here and the index read on the next line are looked up with
-                // different names. If the second lookup returns -1, indexing yp_mol with it
-                // throws.
-                if (labZhengFaMin.chemContainer.GetYPIndex("chemYp_茅CuO") != -1)
+                if (labZhengFaMin.chemContainer.GetYPIndex("chemYp_CuO") != -1)
                 {
                     if (labZhengFaMin.chemContainer.yp_mol[labZhengFaMin.chemContainer.GetYPIndex("chemYp_CuO")] <= 0)
                     {
