@@ -732,9 +732,9 @@ public partial class _ShiGuan_S057 : MonoBehaviour
                     break;
                 }
 
-                // Note this branch runs inside the loop, so it repeats once per substance entry
-                // that is not the emulsifier, each frame.
-                if (!isRuHua)
+                // Runs once a frame, at the last entry: the emulsifier check above breaks out
+                // first, so reaching the last entry means no emulsifier is present.
+                if (!isRuHua && j == labObj.chemContainer.yp.Count - 1)
                 {
                     if (psYouDi.isPlaying)
                     {
