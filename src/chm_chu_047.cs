@@ -15,12 +15,12 @@ public class chm_chu_047 : MonoBehaviour
     LabObjectChem labTongPian;
     private void Start()
     {
-        Lab3D.labScene.initCamrea(GameObject.Find(Scripts.I18N.I18N.Translate("braceMainCam")).GetComponent<Camera>(), 1);
         Lab3D.labScene.initLookAtPosition1= new Vector3(0f, 0.1f, 0f);
         Lab3D.currentSceneTitleName = Scripts.I18N.I18N.Translate("ExperimentNumber2522");
         Lab3D.labScene.initCameraPosition1 = new Vector3(0f, 0.13f, -0.65f);
         Lab3D.labScene.backGroundColor1 = new Color(0.3137255f, 0.3137255f, 0.3137255f, 1f);
         Lab3D.labScene.initfieldOfView1 = 60f;
+        Lab3D.labScene.initCamrea(GameObject.Find(Scripts.I18N.I18N.Translate("braceMainCam")).GetComponent<Camera>(), 1);
         Lab3D.currentSceneNotesName = Scripts.I18N.I18N.Translate("ExperimentalObjectives1");
         Lab3D.titleNamePY = Scripts.I18N.I18N.Translate("Principle1");
         // Each scene object is matched by reference to its inspector field; objects matching none

@@ -32,9 +32,9 @@ public class chm_chu_050_S : MonoBehaviour {
         Lab3D.labScene.initfieldOfView1 = 60;//相机视野范围
         Lab3D.labScene.backGroundColor1 = new Color(80f / 255f, 80f / 255f, 80f / 255f);
         Lab3D.currentSceneName = LC3.LC3.LC3("ワɜǱɲँԣݕࡊࡍ㕞溃");
-        Lab3D.labScene.initCamrea(GameObject.Find(LC3.LC3.LC3("ワɜǱɲँԣݕࡊࡍ㕞")).GetComponent<Camera>(), 1);
         Lab3D.labScene.initCameraPosition1 = new Vector3(0, 0.13f, -0.65f);  //vr相机位置，防止交互隐藏
         Lab3D.labScene.initLookAtPosition1 = new Vector3(0, 0.1f, 0f);  //vr相机注视位置，防止交互隐藏
+        Lab3D.labScene.initCamrea(GameObject.Find(LC3.LC3.LC3("ワɜǱɲँԣݕࡊࡍ㕞")).GetComponent<Camera>(), 1);
                                                                        
         Lab3D.titleNamePY = LC3.LC3.LC3("ŘŤŒवমݕࡊࡍ㔳");
 

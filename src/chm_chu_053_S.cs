@@ -15,13 +15,13 @@ public class chm_chu_053_S : MonoBehaviour
         // Scene settings are set before the objects are filled, in the order the shared Lab3D
         // state expects.
         Lab3D.currentSceneName = "chm_chu_053_S";
-        Lab3D.labScene.initCamrea(GameObject.Find("CameraRig").GetComponent<Camera>(), 1);
         Lab3D.labScene.backGroundColor1 = new Color(80/255f,80/255f,80/255f,1);
         Lab3D.labScene.initfieldOfView1 = 60;
         Lab3D.currentSceneTitleName = "氯化镁溶液与碳酸钠溶液混合";
 
         Lab3D.labScene.initCameraPosition1 = new Vector3(0, 0.13f, -0.65f);
         Lab3D.labScene.initLookAtPosition1 = new Vector3(0, 0.1f, 0);
+        Lab3D.labScene.initCamrea(GameObject.Find("CameraRig").GetComponent<Camera>(), 1);
         
         Lab3D.currentSceneNotesName = "CHM_CHU_053_NOTES";
         Lab3D.titleNamePY = "ljh_haixi_01";

@@ -31,7 +31,6 @@ public class chm_chu_056_S : MonoBehaviour
         Lab3D.currentSceneName = "CHM_CHU_056_S";
         Lab3D.currentSceneTitleName = "（NH₄）₂SO₄溶液和NaOH溶液反应";
 
-        Lab3D.labScene.initCamrea(GameObject.Find("CameraRig").GetComponent<Camera>(), 1);
         Lab3D.labScene.backGroundColor1 = new Color(80 / 255f, 80 / 255f, 80 / 255f, 1);
         Lab3D.labScene.initCameraPosition1 = new Vector3(0, 0.13f, -0.65f);
         Lab3D.labScene.initLookAtPosition1 = new Vector3(0, 0.1f, 0);
@@ -39,6 +38,7 @@ public class chm_chu_056_S : MonoBehaviour
         Lab3D.currentSceneNotesName = "CHM_CHU_056_NOTES";
         Lab3D.titleNamePY = "ljh_haixi_04";
         Lab3D.labScene.initfieldOfView1 = 60;
+        Lab3D.labScene.initCamrea(GameObject.Find("CameraRig").GetComponent<Camera>(), 1);
         // Beaker A gets (NH4)2SO4, B and C get NaOH, and bottles B and C hold NH4NO3 that can be
         // poured in to cool the mix.
         foreach (LabObject LO in Lab3D.labObjs)

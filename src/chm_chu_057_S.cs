@@ -22,10 +22,10 @@ public class chm_chu_057_S : MonoBehaviour {
 	void Start () {
 		Lab3D.currentSceneTitleName = "煮沸液体"; Lab3D.titleNamePY = "煮沸液体 (实验)"; Lab3D.currentSceneNotesName = "chm_short_057";
 		Lab3D.labScene.backGroundColor1 = new Color(0.3137255f, 0.3137255f, 0.3137255f, 1f);
-		Lab3D.labScene.initCamrea(GameObject.Find("Main Camera").GetComponent<Camera>(), 1);
 		Lab3D.labScene.initLookAtPosition1 = new Vector3 (0, 0.1f, 0);
 		Lab3D.labScene.initCameraPosition1 = new Vector3 (0, 0.13f, -0.65f);
 		Lab3D.labScene.initfieldOfView1 = 60;
+		Lab3D.labScene.initCamrea(GameObject.Find("Main Camera").GetComponent<Camera>(), 1);
 		Lab3D.currentSceneName = "chm_chu_057_S";
 		foreach (LabObject labobj in Lab3D.labObjs) {
 			if (labobj.gmeObj == gmeShiGuanZhiJia) {

@@ -24,13 +24,13 @@ public class chm_chu_058_S : MonoBehaviour
     // Use this for initialization
     void Start(){
         Lab3D.labScene.backGroundColor1 = new Color(80.0f/255, 80.0f/255, 80.0f/255, 1);
-        Lab3D.labScene.initCamrea(GameObject.Find("Camera (eye)").GetComponent<Camera>(), 1);
         Lab3D.currentSceneName = "chm_chu_058_S"; //NaCl溶解于水
         Lab3D.currentSceneTitleName = "氯化钠的溶解";
         Lab3D.currentSceneNotesName = "chm_chu_058_S_1";
         Lab3D.labScene.initLookAtPosition1 = Lab3D.labScene.initLookAtPosition1Value;
         Lab3D.labScene.initfieldOfView1 = Lab3D.labScene.initFieldOfView1Value;
         Lab3D.labScene.initCameraPosition1 = new Vector3(0.0f, 0.35f, -0.8f);
+        Lab3D.labScene.initCamrea(GameObject.Find("Camera (eye)").GetComponent<Camera>(), 1);
         
         Lab3D.titleNamePY = "烧杯-300ml";
         gmeYaoChi.SetActive(false);

@@ -36,7 +36,6 @@ public class chm_chu_063_S : MonoBehaviour
     public MeshRenderer pgz_2;
     // Use this for initialization
     void Start(){
-        Lab3D.labScene.initCamrea(GameObject.Find("Camera (eye)").GetComponent<Camera>(), 1);
         Lab3D.currentSceneName = "chm_chu_063_S";
         Lab3D.currentSceneTitleName = "指示剂的使用";
         Lab3D.currentSceneNotesName = "chm_chu_063_S_1";
@@ -45,6 +44,7 @@ public class chm_chu_063_S : MonoBehaviour
         Lab3D.labScene.initCameraPosition1 = new Vector3(0.0f, 0.13f, -0.65f);
         Lab3D.titleNamePY = "石灰石";
         Lab3D.labScene.initfieldOfView1 = 60;
+        Lab3D.labScene.initCamrea(GameObject.Find("Camera (eye)").GetComponent<Camera>(), 1);
         foreach (LabObject lo in Lab3D.labObjs)
         {
             // Each indicator bottle holds 4 g of indicator in 40 ml of water, and its object menu

@@ -152,12 +152,12 @@ public class chm_chu_064_S : MonoBehaviour {
 
         #region Lab3D.cs启动类配置
 
-        Lab3D.labScene.initCamrea(GameObject.Find(DyyVDbaRvM1YfIq9il.KX0HrYNeb(2522)).GetComponent<Camera>(), 1);
         Lab3D.labScene.initCameraPosition1 = new Vector3(0, 0.13f, -0.65f);
         Lab3D.labScene.initLookAtPosition1 = new Vector3(0, 0.1f, 0);
         // Colour channels are 0–1 floats, so 80/255 gives a mid grey of about 0.31.
         Lab3D.labScene.backGroundColor1 = new Color(80 / 255.0f, 80 / 255.0f, 80 / 255.0f);
         Lab3D.labScene.initfieldOfView1 = 60;
+        Lab3D.labScene.initCamrea(GameObject.Find(DyyVDbaRvM1YfIq9il.KX0HrYNeb(2522)).GetComponent<Camera>(), 1);
 
         Lab3D.currentSceneName = DyyVDbaRvM1YfIq9il.KX0HrYNeb(93022);
         Lab3D.currentSceneTitleName = DyyVDbaRvM1YfIq9il.KX0HrYNeb(93048);

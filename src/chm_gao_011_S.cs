@@ -38,10 +38,10 @@ public class chm_gao_011_S : MonoBehaviour
         buttonCXSY.GetComponentInChildren<Text>().text = Lab3D.languagesDic["cxsyText"];
         //相机参数
         Lab3D.labScene.backGroundColor1 = new Color(0.3137255f, 0.3137255f, 0.3137255f, 1);
-        Lab3D.labScene.initCamrea(GameObject.Find("Main Camera The Scene").GetComponent<Camera>(), 1);
         Lab3D.labScene.initCameraPosition1 = new Vector3(-0.01f, 0.22f, -0.46f);
         Lab3D.labScene.initLookAtPosition1 = new Vector3(-0.01f, 0.18f, 0.0f);
         Lab3D.labScene.initfieldOfView1 = 60f;
+        Lab3D.labScene.initCamrea(GameObject.Find("Main Camera The Scene").GetComponent<Camera>(), 1);
 
         //========================================
         //**非通用部分

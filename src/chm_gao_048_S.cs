@@ -24,7 +24,6 @@ public class chm_gao_048_S : MonoBehaviour
         Lab3D.currentSceneName = "chm_gao_048";
         Lab3D.mouseState = MouseState.None;
         Lab3D.labScene.initfieldOfView1 = 60;
-        Lab3D.labScene.initCamrea(GameObject.Find("LabMainCamera4").GetComponent<Camera>(), 1);
         Lab3D.labScene.backGroundColor1 = new Color(80F / 255F, 80F / 255F, 80F / 255F, 1F);
 
         // Throws KeyNotFoundException if the loaded language table lacks "CXSY".
@@ -34,6 +33,7 @@ public class chm_gao_048_S : MonoBehaviour
         buttonCXSY.GetComponent<RectTransform>().anchoredPosition = new Vector2(-46.6F, 0);
         Lab3D.labScene.initCameraPosition1 = new Vector3(0F, 0.17F, -0.62F);
         Lab3D.labScene.initLookAtPosition1 = new Vector3(0F, 0.15F, 0F);
+        Lab3D.labScene.initCamrea(GameObject.Find("LabMainCamera4").GetComponent<Camera>(), 1);
 
         Lab3D.titleNamePY = "mar_gao_048_PY";
         Lab3D.currentSceneTitleName = "chm_gao_048_c";

@@ -41,11 +41,11 @@ public class chm_gao_059_S : MonoBehaviour
         Lab3D.titleNamePY = "";
 
         Lab3D.mouseState = MouseState.None;
-        Lab3D.labScene.initCamrea(GameObject.Find("PhysicalExperimentPlaces").GetComponent<Camera>(), 1);
         Lab3D.labScene.backGroundColor1 = new Color(80f / 255, 80f / 255, 80f / 255, 1);
         Lab3D.labScene.initCameraPosition1 = new Vector3(0.02f, 0.27f, -0.59f);
         Lab3D.labScene.initLookAtPosition1 = new Vector3(0.02f, 0.21f, 0);
         Lab3D.labScene.initfieldOfView1 = 60;
+        Lab3D.labScene.initCamrea(GameObject.Find("PhysicalExperimentPlaces").GetComponent<Camera>(), 1);
 
 		buttonCXSY.GetComponentInChildren<Text>().text = Lab3D.languagesDic["chm_gao_059_S_l_text1"];
 		buttonCXSY.GetComponent<RectTransform> ().anchoredPosition = new Vector2 (-46.6f, 0);

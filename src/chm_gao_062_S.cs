@@ -161,13 +161,13 @@ public class chm_gao_062_S : MonoBehaviour
 
         buttonCXSY.GetComponent<RectTransform>().anchoredPosition = new Vector2(-46.6f, 0 );
         
-        // The scene needs an object named currentCamera with a Camera component; otherwise Find
-        // returns null and this line throws.
-        Lab3D.labScene.initCamrea(GameObject.Find("currentCamera").GetComponent<Camera>() , 1);
 
         Lab3D.labScene.initCameraPosition1 = new Vector3(0.03f, 0.23f, -0.49f);
         Lab3D.labScene.initLookAtPosition1 = new Vector3(0.03f, 0.18f, -0f);
         Lab3D.labScene.initfieldOfView1 = 60;
+        // The scene needs an object named currentCamera with a Camera component; otherwise Find
+        // returns null and this line throws.
+        Lab3D.labScene.initCamrea(GameObject.Find("currentCamera").GetComponent<Camera>() , 1);
 
         strStep2 = Lab3D.languagesDic["TEST_CASE_STEP_2_MSG"];
         strBuZhou2 = Lab3D.languagesDic["BUZHOU_FYYDE"];

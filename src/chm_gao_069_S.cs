@@ -91,9 +91,9 @@ public class chm_gao_069_S : MonoBehaviour
 		Lab3D.mouseState = MouseState.None;
 
         Lab3D.labScene.initfieldOfView1 = 60;
-        Lab3D.labScene.initCamrea(GameObject.Find("Main Camera").GetComponent<Camera>(), 1);
         Lab3D.labScene.initCameraPosition1 = new Vector3(0.02f, 0.25f, -0.53f);
         Lab3D.labScene.initLookAtPosition1 = new Vector3(0.02f, 0.22f, 0);
+        Lab3D.labScene.initCamrea(GameObject.Find("Main Camera").GetComponent<Camera>(), 1);
 
         buttonCXSY.GetComponentInChildren<Text>().text = Lab3D.languagesDic["CXSY"];
         // Cached once so Update does not look up the dictionary every frame.

@@ -82,11 +82,11 @@ public class chm_gao_081_S : MonoBehaviour
 
         Lab3D.currentSceneTitleName = "label/481_CHM_CangLvQuan_TSHX";
 
-        Lab3D.labScene.initCamrea(GameObject.Find("CameraScene").GetComponent<Camera>());
         Lab3D.labScene.backGroundColor1 = new Color(80 / 255f, 80 / 255f, 80 / 255f);
         Lab3D.labScene.initfieldOfView1 = 60;
         Lab3D.labScene.initCameraPosition1 = new Vector3(0.02f, 0.27f, -0.65f);
         Lab3D.labScene.initLookAtPosition1 = new Vector3(0.02f, 0.22f, 0);
+        Lab3D.labScene.initCamrea(GameObject.Find("CameraScene").GetComponent<Camera>());
 
         //传送、返回
         Lab3D.currentSceneName = SceneManager.GetActiveScene().name;

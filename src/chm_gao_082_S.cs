@@ -161,10 +161,10 @@ public class chm_gao_082_S : MonoBehaviour {
 
 		buttonCXSY.GetComponentInChildren<Text>().text = Lab3D.languagesDic["AgainExp"];
 
-		Lab3D.labScene.initCamrea(GameObject.Find("CenterPoint").GetComponent<Camera>(), 1);
 		Lab3D.labScene.initCameraPosition1 = new Vector3(0f, 0.21f, -0.5f);
 		Lab3D.labScene.initfieldOfView1 = 60;
 		Lab3D.labScene.initLookAtPosition1 = new Vector3(0, 0.19f, 0);
+		Lab3D.labScene.initCamrea(GameObject.Find("CenterPoint").GetComponent<Camera>(), 1);
 
 		buttonCXSY.GetComponent<RectTransform>().anchoredPosition = new Vector2(-46.6f, 0);
 

@@ -153,10 +153,10 @@ public class chm_gao_087_S : MonoBehaviour
 
 		Lab3D.currentSceneNotesName = "Notes_Chm_Gao_087";
 		//摄像头
-		Lab3D.labScene.initCamrea(GameObject.Find("OVRPlayerController2").GetComponent<Camera>(), 1);
         Lab3D.labScene.initfieldOfView1 = 60;
 		Lab3D.labScene.initCameraPosition1 = new Vector3(-0.01f, 0.21f, -0.65f);
 		Lab3D.labScene.initLookAtPosition1 = new Vector3(-0.01f, 0.19f, 0.0f);
+		Lab3D.labScene.initCamrea(GameObject.Find("OVRPlayerController2").GetComponent<Camera>(), 1);
 		Lab3D.mouseState = MouseState.None;
 
 		Lab3D.titleNamePY = "chugaozhongxuehuaxueshiyan-rongyedeSuanjianxing";

@@ -54,7 +54,6 @@ public class chm_gao_088_S : MonoBehaviour
 
         Lab3D.labScene.backGroundColor1 = new Color(80f / 255f, 80f / 255f, 80f / 255f);
         Lab3D.labScene.initfieldOfView1 = 60;
-        Lab3D.labScene.initCamrea(GameObject.Find("CameraPoints/CameraExp").GetComponent<Camera>(), 1);
         Lab3D.currentSceneNotesName = "lab_gaozhong_notes_088";
         Lab3D.currentSceneTitleName = "lab_gaozhong_title_088";
         Lab3D.currentSceneName = "lab_gaozhong_088";
@@ -64,6 +63,7 @@ public class chm_gao_088_S : MonoBehaviour
         Lab3D.labScene.initLookAtPosition1 = new Vector3(0f, 0.18f, 0f);
         Lab3D.mouseState = MouseState.None;
         Lab3D.labScene.initCameraPosition1 = new Vector3(0, 0.21f, -0.53f);
+        Lab3D.labScene.initCamrea(GameObject.Find("CameraPoints/CameraExp").GetComponent<Camera>(), 1);
 
 
         foreach (LabObject labObj in Lab3D.labObjs)

@@ -106,10 +106,10 @@ public class chm_gao_0991_S : MonoBehaviour
 
         Lab3D.mouseState = MouseState.None;
 
-        Lab3D.labScene.initCamrea(GameObject.Find("Main Camera").GetComponent<Camera>(), 1);
 
         Lab3D.labScene.initCameraPosition1 = new Vector3(0, 0.13f, -0.5f);
         Lab3D.labScene.initLookAtPosition1 = new Vector3(0, 0.11f, 0);
+        Lab3D.labScene.initCamrea(GameObject.Find("Main Camera").GetComponent<Camera>(), 1);
 
         Lab3D.currentSceneNotesName = "20180401_chm_gao_099";
         Lab3D.titleNamePY = "gaozhongshiyan3";

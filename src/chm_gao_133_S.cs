@@ -60,11 +60,11 @@ public class chm_gao_133_S : MonoBehaviour
         Lab3D.currentSceneName = "chm-gao-133" + Lab3D.languageStr;
         Lab3D.titleNamePY = "chgzhlcym";
         Lab3D.currentSceneTitleName = "城市污水处理";
-        Lab3D.labScene.initCamrea(GameObject.Find("CamPos_Main").GetComponent<Camera>(), 1);
 
         Lab3D.labScene.backGroundColor1 = new Color(80f / 255f, 80f / 255f, 80f / 255f, 255f / 255f);
         Lab3D.labScene.initCameraPosition1 = new Vector3(0, 0.13f, -0.65f);
         Lab3D.labScene.initLookAtPosition1 = new Vector3(0, 0.1f, 0);
+        Lab3D.labScene.initCamrea(GameObject.Find("CamPos_Main").GetComponent<Camera>(), 1);
 
 
         if (Lab3D.labObjs == null)

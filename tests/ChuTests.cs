@@ -197,4 +197,18 @@ public class ChuTests
         Assert.Equal(0, ApparatusARTests.Thrown(() => FrameLoop.Run(3)));
         Assert.Equal(0f, yanMo.ani[0].speed);
     }
+
+    // chm_chu_056 on a first scene (the lab scene's camera values still unset): its camera,
+    // "CameraRig", starts at the scene's own view.
+    [Fact]
+    public void Experiment056StartsItsCameraAtItsOwnView()
+    {
+        ApparatusARTests.Bench();
+        Camera camera = new GameObject("CameraRig").AddComponent<Camera>();
+        new GameObject("chm_chu_056").AddComponent<chm_chu_056_S>();
+        FrameLoop.Step();
+        Assert.Equal(60f, camera.fieldOfView);
+        Assert.Equal(new Vector3(0f, 0.13f, -0.65f), camera.transform.position);
+        Assert.Equal(new Color(80 / 255f, 80 / 255f, 80 / 255f, 1), camera.backgroundColor);
+    }
 }
