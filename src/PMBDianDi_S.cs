@@ -8,7 +8,7 @@ public	class	PMBDianDi_S:MonoBehaviour	{
 
 bool	_InDianDi;
 float	fDianDiTime;
-float	fDianDiStep;
+float	fDianDiStep = 0.5f;
 
 float	startTime;
 GameObject	GmeTmpYiqi;
@@ -19,7 +19,7 @@ GameObject	lastSelectGmeObj;
 Animator	ani;
 
 float	time_TiShi;
-int	shiJian;
+int	shiJian = 4;
 
 string	hint1;
 string	hint2;
