@@ -31,7 +31,7 @@ public class _JiaoTouDiGuan_S : MonoBehaviour
 
     private bool _InDianDi;//是否在点滴
     private float fDianDiTime, // 点滴开始时间
-        fDianDiStep;    // 点滴时间间隔
+        fDianDiStep = 0.5f;    // 点滴时间间隔
 
 
 
@@ -43,7 +43,7 @@ public class _JiaoTouDiGuan_S : MonoBehaviour
     private GameObject Canvas;
     private GameObject jiaoTou;
     private float time_TiShi;  // 提示时线
-    private int shiJian, lastMouseState;
+    private int shiJian = 4, lastMouseState;
     private string hint1, hint2, hint3, hint4, hint5;
     // Use this for initialization
     [MethodImpl(MethodImplOptions.NoInlining)]
@@ -319,8 +319,7 @@ public class _JiaoTouDiGuan_S : MonoBehaviour
         if (_InDianDi)  // 如果在点滴
         {
             // The first drop waits 0.5 s after the press. After that, drops follow every
-            // fDianDiStep seconds, and fDianDiStep is never assigned in this class, so it keeps
-            // its default.
+            // fDianDiStep (0.5 s).
             if (Time.time - startTime > 0.5f && Time.time - fDianDiTime > fDianDiStep)
             {
                 OnDianDi();
@@ -583,7 +582,7 @@ public class _JiaoTouDiGuan_S : MonoBehaviour
         {
             String str1;
 
-            // shiJian is never assigned in this class, so time_TiShi is set from its default.
+            // The hint counts as showing for shiJian (4 s).
             time_TiShi = shiJian;
             Tishi.GetComponent<_Message_S>().ShowMessage(hint1, 0);
 

@@ -32,7 +32,7 @@ public class chm_gao_035_JiaoTouDiGuan : MonoBehaviour
 
 	private float fDianDiTime;
 
-	private float fDianDiStep;
+	private float fDianDiStep = 0.5f;
 
 	private float startTime;
 
