@@ -331,6 +331,8 @@ public class _PanelChemContainerFCS_S : MonoBehaviour
                 // Centres the arrow image over the "→". The reactant part plus "([Δ]" is measured
                 // at size 12 and subtracted from half the full formula width. For example, a width
                 // of 200 and a prefix of 60 move the image 40 units left of the text's x position.
+                // The label then gets its condition text and font size back.
+                int iFontSize = text1.fontSize;
                 float halfA = text.preferredWidth;
                 int iIndex = text.text.IndexOf("→ ");
                 string str2 = text.text.Substring(0, iIndex);
@@ -338,6 +340,8 @@ public class _PanelChemContainerFCS_S : MonoBehaviour
                 text1.fontSize = 12;
                 float size = 0;
                 size = text1.preferredWidth;
+                text1.text = strExp;
+                text1.fontSize = iFontSize;
                 size = halfA / 2 - size;
                 img.GetComponent<RectTransform>().anchoredPosition = new Vector2(text.GetComponent<RectTransform>().anchoredPosition.x - size, text1.GetComponent<RectTransform>().anchoredPosition.y);
             }

@@ -171,6 +171,14 @@ public class LabPanelsTests
         Assert.Equal(1, fcsContent.transform.childCount);
         Assert.Equal(ChemCommon.all_fcs[0].name, fcsContent.transform.GetChild(0).name);
         Assert.StartsWith("Zn", fcsContent.transform.GetChild(0).Find("Text").GetComponent<Text>().text);
+        // Its condition label shows the reaction's condition at the view's size (14, the row sets none).
+        Text condition = fcsContent.transform.GetChild(0).Find("Text1").GetComponent<Text>();
+        Assert.Equal(("常温", 14), (condition.text, condition.fontSize));
+        // A longer condition (6 to 8 characters) keeps the smaller size the panel gives it.
+        v.chemContainer.AddYP(Sym("SO2", "g"), 1f); v.chemContainer.AddYP(Sym("O2", "g"), 1f);
+        FrameLoop.RunSeconds(0.5f);
+        condition = fcsContent.transform.Find("V2O5/Text1").GetComponent<Text>();
+        Assert.Equal(("催化剂、加热", 5), (condition.text, condition.fontSize));
     }
 
     [Fact]
