@@ -231,7 +231,7 @@ public class _JDUIBlackboardSelfAdaption : MonoBehaviour {
                         else
                         {
                             string cloneText = cloneTx.text;
-                            cloneText = cloneText.Remove(cloneText.Length - 1);
+                            if (cloneText.Length > 0) cloneText = cloneText.Remove(cloneText.Length - 1);
                             cloneTx.text = cloneText;
                             cloneTx.text += ch.ToString() + "\n";
                         }
